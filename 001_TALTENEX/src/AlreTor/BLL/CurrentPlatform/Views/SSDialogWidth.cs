@@ -1,0 +1,11 @@
+namespace AlreTor.BLL.CurrentPlatform.Views;
+
+/// <summary>
+/// Preset widths for dialogs, listed from widest to narrowest.
+/// </summary>
+public enum SSDialogWidth {
+    Wide,
+    Medium,
+    Normal,
+    Narrow
+}

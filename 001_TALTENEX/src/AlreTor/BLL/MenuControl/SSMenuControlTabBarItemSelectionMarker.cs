@@ -1,0 +1,9 @@
+namespace AlreTor.BLL.MenuControl;
+
+/// <summary>
+/// The marker drawn under the selected tab.
+/// </summary>
+public enum SSMenuControlTabBarItemSelectionMarker {
+    Dot,
+    Stroke
+}

@@ -1,0 +1,29 @@
+using Android.OS;
+using AlreTor.BLL.RxUI;
+
+namespace AlreTor.BLL.Messaging
+{
+    public class AndroidNotification : PushNotification
+    {
+		private WELNEVIKMessage payload;
+
+		public WELNEVIKMessage Payload
+        {
+			get
+            {
+				return payload;
+            }
+        }
+
+
+		/// <summary>
+		/// The title and body come straight from the payload; a null payload throws here.
+		/// </summary>
+		public AndroidNotification(WELNEVIKMessage payload)  
+		{
+			this.payload = payload;
+			AlertMessage = payload.NotificationBody;
+			AlertTitle = payload.NotificationTitle;
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+using AlreTor.BLL.ControlConfiguration;
+using TALTENEX.Fodbold.BLL.ViewModels;
+using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
+
+namespace TALTENEX.Fodbold.BLL.ControlConfiguration
+{
+	public class HOActivityInfoTileConfiguration : ListItemTileConfiguration
+	{
+		/// <summary>
+		/// Team data the tile is built from; set once by the constructor.
+		/// </summary>
+		public HOTeamDTO HOTeam { get; set; }
+		public Action<(StatusButtonConfigurations.Configuration button, HOTeamActivity.TeamActivityPersonModel person)> OnStatusButtonClick { get; set; }
+
+		public HOActivityInfoTileConfiguration( TileIdentifier identifier, HOTeamDTO hoTeam ) : base( identifier )
+		{
+			HOTeam = hoTeam;
+		}
+	}
+}

@@ -1,0 +1,13 @@
+using AlreTor.BLL;
+using AlreTor.BLL.Enums;
+
+namespace TALTENEX.Fodbold.BLL.ControlConfiguration
+{
+	/// <summary>
+	/// Page header that carries a set of tag strings.
+	/// </summary>
+	public class TagCloudHeaderConfiguration : PageHeaderConfiguration
+	{
+        public string[] Tags { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+namespace TALTENEX.Fodbold.BLL{
+
+	public enum MatchRulesScope{
+
+		/// <summary>
+		/// Match is value 0 and is the default scope.
+		/// </summary>
+		Match,
+		Pool,
+		Referee
+
+	}
+
+}

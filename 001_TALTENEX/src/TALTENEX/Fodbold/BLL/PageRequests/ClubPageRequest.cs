@@ -1,0 +1,15 @@
+using System.AppPageManager;
+
+namespace TALTENEX.Fodbold.BLL.PageRequests
+{
+    public class ClubPageRequest : PageRequest
+    {
+        public int ClubId { get; private set; }
+        public ClubPageRequest(int clubId, int targetTabIndex) : base("ClubPage")
+        {
+            this.ClubId = clubId;
+            // The target tab index is passed as its decimal string, e.g. 2 becomes "2".
+            this.ChildPageIdentifier = targetTabIndex.ToString();
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using System.AppPageManager;
+using TALTENEX.Fodbold.BLL.Communications;
+
+namespace TALTENEX.Fodbold.BLL.PageRequests
+{
+    public class MessageCenterMessagePageRequest : PageRequest
+    {
+        public int MessageId { get; set; }
+
+        /// <summary>
+        /// The message id is the only data this request carries.
+        /// </summary>
+        public MessageCenterMessagePageRequest(int messageId) : base("MessageCenterMessage")
+        {
+            MessageId = messageId;
+        }
+    }
+}

@@ -1,0 +1,21 @@
+namespace TALTENEX.Fodbold.BLL.Styling
+{
+    public static partial class StyleManager
+    {
+        public class ImageResource
+        {
+            /// <summary>
+            /// These are resource names, so they must match the image asset names exactly.
+            /// </summary>
+            public static string CheckboxUnchecked => "Checkbox_Unchecked_30";
+            public static string CheckboxChecked => "Checkbox_Checked_30";
+
+            public static string RadioButtonUnchecked => "RadioButtonUnchecked_30";
+            public static string RadioButtonChecked => "RadioButtonChecked_30";
+
+            public static string ProfileDummy => "ProfileImageDummy";
+
+            public static string ClubDummy => "ClubLogoDummy";
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using EWSoftware.PDI.Objects;
+using System;
+using System.Collections.Generic;
+
+
+using TALTENEX.Fodbold.BLL.ViewModels.Legacy;
+using AlreTor.BLL.DAL;
+using TALTENEX.Fodbold.BLL.DAL.AppService;
+using TALTENEX.Fodbold.BLL.Webservice;
+
+
+namespace TALTENEX.Fodbold.BLL.ViewModels
+{
+    public static class Wallet
+    {
+
+
+        /// <summary>
+        /// Returns null, not an empty list, when the request or the parsing fails, so callers must
+        /// tell that apart from a person with no cards.
+        /// </summary>
+        public static async System.Threading.Tasks.Task<List<TALTENEX.Fodbold.BLL.DAL.AppService.DTO.WalletCardDTO>> GetWalletCardList(long personId)
+        {
+            try
+            {
+                var client = new AlreTor.BLL.DAL.Remote.Service.ServiceProxy<string>("GetWalletCardList");
+                AlreTor.BLL.DAL.Remote.Service.PostPayload payload = new AlreTor.BLL.DAL.Remote.Service.PostPayload();
+                // The person id is posted under the key "Person".
+                payload.AddItem("Person", personId);
+
+                var result = await client.Post(payload);
+                
+                var cards = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.WalletCardDTO.ParseList(result);
+                return cards;
+            }
+            catch
+            {
+                return null;
+            }
+
+
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace TALTENEX.Fodbold.BLL{
+
+	public enum WwwSourceType{
+
+		/// <summary>
+		/// DirectUrl is value 0 and is the default source.
+		/// </summary>
+		DirectUrl,
+		ServiceProvided,
+		HtmlText
+
+	}
+
+}
