@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using SQLite;
 using AlreTor.BLL.Utilities;
 using System.Threading.Tasks;
-using AlreTor.Ext;
 
 namespace AlreTor.LocalDB.SQLite
 {

@@ -1,0 +1,7 @@
+// Plain Android stand-in (stubs/): the app's context, the root of Application and Activity.
+namespace Android.Content
+{
+    public abstract partial class Context : Java.Lang.Object
+    {
+    }
+}
