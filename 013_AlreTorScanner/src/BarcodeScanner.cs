@@ -1,5 +1,4 @@
 using Android.Content;
-using Android.Gms.Extensions;
 using Android.Gms.Tasks;
 using Android.Graphics;
 using System;

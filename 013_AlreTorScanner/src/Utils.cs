@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using ZXing.Mobile;
-using Java.Interop;
 using Android.Content;
 using Android.Views;
 using Android.Graphics;
@@ -10,7 +9,6 @@ using ZXing.QrCode;
 using Xamarin.Google.MLKit.Vision.BarCode;
 using Xamarin.Google.MLKit.Vision.Common;
 using System;
-using Android.Gms.Extensions;
 using Android.Gms.Tasks;
 using Android.Runtime;
 using Xamarin.Google.MLKit.Vision.Barcode.Common;

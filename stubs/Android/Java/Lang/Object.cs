@@ -10,6 +10,8 @@ namespace Java.Lang
 
         public IntPtr Handle => IntPtr.Zero;
 
+        public static explicit operator string(Object value) => value?.ToString();
+
         public void Dispose()
         {
             Dispose(true);

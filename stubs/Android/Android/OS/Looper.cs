@@ -1,0 +1,40 @@
+// Plain Android stand-in (stubs/): the main looper's queue of UI work. Nothing runs it by itself:
+// the host runs the queued work whose time has come.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Android.OS
+{
+    public sealed partial class Looper : Java.Lang.Object
+    {
+        readonly List<(long Due, Action Work)> queue = new List<(long, Action)>();
+
+        public static Looper MainLooper { get; } = new Looper();
+
+        internal void Enqueue(Action work, long delayMillis)
+        {
+            lock (queue)
+                queue.Add((Environment.TickCount64 + Math.Max(0, delayMillis), work));
+        }
+
+        /// <summary>
+        /// Runs, in time order, the queued work whose time has come; work posted meanwhile waits
+        /// for the next call. Returns how many ran.
+        /// </summary>
+        public int RunQueued()
+        {
+            List<(long Due, Action Work)> due;
+            lock (queue)
+            {
+                var now = Environment.TickCount64;
+                due = queue.Where(x => x.Due <= now).OrderBy(x => x.Due).ToList();
+                foreach (var item in due)
+                    queue.Remove(item);
+            }
+            foreach (var item in due)
+                item.Work();
+            return due.Count;
+        }
+    }
+}

@@ -1,0 +1,75 @@
+// Plain Android stand-in (stubs/): a web view with no browser engine. It keeps the page it is told
+// to load (a URL, or HTML data with its base URL) and runs its client's page-started and
+// page-finished at once; each script handed to it is kept with its result callback, which the page
+// (the host playing it) may answer. A navigation that the page makes is put to the client first.
+using System.Collections.Generic;
+
+namespace Android.Webkit
+{
+    public partial class WebView : Android.Widget.AbsoluteLayout
+    {
+        public WebView(Android.Content.Context context) : this(context, null) { }
+
+        public WebView(Android.Content.Context context, Android.Util.IAttributeSet attrs) : base(context, attrs) { }
+
+        public WebSettings Settings { get; } = new WebSettings();
+
+        public WebViewClient WebViewClient { get; private set; } = new WebViewClient();
+
+        public WebChromeClient WebChromeClient { get; private set; }
+
+        public string Url { get; private set; }
+
+        /// <summary>The HTML of a page loaded from data, and the base URL its references resolve against.</summary>
+        public string Data { get; private set; }
+
+        public string BaseUrl { get; private set; }
+
+        public List<(string Script, IValueCallback Callback)> EvaluatedScripts { get; } = new List<(string, IValueCallback)>();
+
+        public virtual void SetWebViewClient(WebViewClient client) => WebViewClient = client ?? new WebViewClient();
+
+        public virtual void SetWebChromeClient(WebChromeClient client) => WebChromeClient = client;
+
+        public virtual void LoadUrl(string url)
+        {
+            Data = null;
+            BaseUrl = null;
+            Load(url);
+        }
+
+        public virtual void LoadDataWithBaseURL(string baseUrl, string data, string mimeType, string encoding, string historyUrl)
+        {
+            Data = data;
+            BaseUrl = baseUrl;
+            Load(string.IsNullOrEmpty(historyUrl) ? baseUrl ?? "about:blank" : historyUrl);
+        }
+
+        void Load(string url)
+        {
+            Url = url;
+            WebViewClient.OnPageStarted(this, url, null);
+            WebViewClient.OnPageFinished(this, url);
+        }
+
+        public virtual void EvaluateJavascript(string script, IValueCallback resultCallback)
+            => EvaluatedScripts.Add((script, resultCallback));
+
+        /// <summary>
+        /// The page navigates to a URL (a link, or a page script setting the location): the client
+        /// may take it over; otherwise the view loads it.
+        /// </summary>
+        public void NavigateFromPage(string url)
+        {
+            if (!WebViewClient.ShouldOverrideUrlLoading(this, new WebResourceRequest(Android.Net.Uri.Parse(url))))
+                LoadUrl(url);
+        }
+
+        sealed partial class WebResourceRequest : Java.Lang.Object, IWebResourceRequest
+        {
+            public WebResourceRequest(Android.Net.Uri url) { Url = url; }
+
+            public Android.Net.Uri Url { get; }
+        }
+    }
+}

@@ -1,0 +1,24 @@
+// Plain Android stand-in (stubs/): a relative layout; its layout params keep their rules.
+using System.Collections.Generic;
+
+namespace Android.Widget
+{
+    public partial class RelativeLayout : Android.Views.ViewGroup
+    {
+        public RelativeLayout(Android.Content.Context context) : base(context) { }
+
+        public RelativeLayout(Android.Content.Context context, Android.Util.IAttributeSet attrs) : base(context, attrs) { }
+
+        public new partial class LayoutParams : MarginLayoutParams
+        {
+            public LayoutParams(int width, int height) : base(width, height) { }
+
+            /// <summary>Each rule with its anchor view id (-1, "true", for rules without one).</summary>
+            public Dictionary<LayoutRules, int> Rules { get; } = new Dictionary<LayoutRules, int>();
+
+            public void AddRule(LayoutRules verb) => Rules[verb] = -1;
+
+            public void AddRule(LayoutRules verb, int subject) => Rules[verb] = subject;
+        }
+    }
+}
