@@ -10,7 +10,7 @@ namespace ZXing.Mobile
     {
         Action<Result> scanResultCallback;
         BarcodeReaderGeneric reader;
-        long lastResultTicks = long.MinValue;
+        long? lastResultTicks;
 
         public ZXingSurfaceView(Android.Content.Context context, MobileBarcodeScanningOptions options) : base(context)
         {
