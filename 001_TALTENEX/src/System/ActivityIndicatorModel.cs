@@ -1,5 +1,4 @@
 using System.Runtime.CompilerServices;
-using TALTENEX.Fodbold.BLL.ViewModels;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 

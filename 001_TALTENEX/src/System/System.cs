@@ -5,8 +5,7 @@ using Newtonsoft.Json;
 using ReactiveUI;
 using Java.Util;
 using AlreTor.BLL;
-using AlreTor.BLL.CurrentPlatform;
-using AlreTor.BLL.Localization;
+using TALTENEX.Fodbold.BLL;
 using AlreTor.BLL.Timing;
 using Exception = System.Exception;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using AlreTor.BLL.Localization;
 using AlreTor.BLL.RxUI;
 using AlreTor.BLL.Media;
 

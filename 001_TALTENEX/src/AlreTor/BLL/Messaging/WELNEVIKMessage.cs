@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using AlreTor.BLL.Localization;
 
 namespace AlreTor.BLL.Messaging
 {

@@ -7,7 +7,6 @@ using System.Reactive.Concurrency;
 using System.Threading.Tasks;
 using ReactiveUI;
 using AlreTor.BLL.Drawing;
-using AlreTor.BLL.Localization;
 using AlreTor.BLL.ViewModels;
 
 namespace AlreTor.BLL.RxUI

@@ -1,5 +1,6 @@
 using System;
 using System.Threading.Tasks;
+using TALTENEX.Fodbold.BLL;
 
 namespace AlreTor.BLL.Timing
 {

@@ -1,4 +1,4 @@
-using AlreTor.BLL.RxUI.RxInteraction;
+using static AlreTor.BLL.RxUI.RxInteraction;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -10,7 +10,7 @@ using AlreTor.BLL.ErrorHandling;
 using AlreTor.BLL.Timing;
 using AlreTor.BLL.Utilities;
 using AlreTor.BLL.RxUI;
-using AlreTor.BLL.RxUI.RxInteraction;
+using static AlreTor.BLL.RxUI.RxInteraction;
 
 namespace AlreTor.BLL.ViewModels
 {

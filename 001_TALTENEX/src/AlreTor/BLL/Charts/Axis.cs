@@ -1,0 +1,8 @@
+namespace AlreTor.BLL.Charts
+{
+    public enum Axis
+    {
+        X,
+        Y
+    }
+}

@@ -1,0 +1,9 @@
+namespace AlreTor.BLL
+{
+    public enum HorizontalAlignment
+    {
+        Left,
+        Center,
+        Right
+    }
+}

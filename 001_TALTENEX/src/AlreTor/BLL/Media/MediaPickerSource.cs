@@ -1,0 +1,8 @@
+namespace AlreTor.BLL.Media
+{
+    public enum MediaPickerSource
+    {
+        Camera,
+        Library
+    }
+}

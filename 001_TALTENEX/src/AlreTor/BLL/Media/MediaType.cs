@@ -1,0 +1,9 @@
+namespace AlreTor.BLL.Media
+{
+    public enum MediaType
+    {
+        Unknown,
+        Image,
+        Video
+    }
+}

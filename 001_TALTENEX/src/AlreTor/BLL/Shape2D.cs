@@ -1,0 +1,9 @@
+namespace AlreTor.BLL
+{
+    public enum Shape2D
+    {
+        Rect,
+        Square,
+        Circle
+    }
+}

@@ -1,0 +1,9 @@
+namespace AlreTor.BLL
+{
+    public enum VerticalAlignment
+    {
+        Top,
+        Center,
+        Bottom
+    }
+}

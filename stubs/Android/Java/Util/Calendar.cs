@@ -1,0 +1,42 @@
+// Plain Android stand-in (stubs/): java.util.Calendar in the machine's local time zone, with
+// Java's field conventions (MONTH from 0, DAY_OF_WEEK from 1 = Sunday).
+using System;
+
+namespace Java.Util
+{
+    public enum CalendarField
+    {
+        Year = 1,
+        Month = 2,
+        DayOfMonth = 5,
+        DayOfWeek = 7,
+        HourOfDay = 11,
+        Minute = 12,
+        Second = 13,
+        Millisecond = 14
+    }
+
+    public partial class Calendar : Java.Lang.Object
+    {
+        public static Calendar Instance => new Calendar { Time = new Date() };
+
+        public Date Time { get; set; }
+
+        public int Get(CalendarField field)
+        {
+            var local = DateTimeOffset.FromUnixTimeMilliseconds(Time.Time).ToLocalTime();
+            return field switch
+            {
+                CalendarField.Year => local.Year,
+                CalendarField.Month => local.Month - 1,
+                CalendarField.DayOfMonth => local.Day,
+                CalendarField.DayOfWeek => (int)local.DayOfWeek + 1,
+                CalendarField.HourOfDay => local.Hour,
+                CalendarField.Minute => local.Minute,
+                CalendarField.Second => local.Second,
+                CalendarField.Millisecond => local.Millisecond,
+                _ => 0
+            };
+        }
+    }
+}

@@ -1,0 +1,69 @@
+// Replacement (stubs/) for the ReactiveUI.Fody weaver: every auto-property marked
+// [ReactiveUI.Fody.Helpers.Reactive] gets the setter
+//     this.RaiseAndSetIfChanged(ref <backing field>, value, "<Name>");
+// so that it raises ReactiveObject's PropertyChanging/PropertyChanged (and WhenAnyValue sees it)
+// exactly when the value changes. Other properties are left as they are.
+using System.Collections.Generic;
+using System.Linq;
+using Fody;
+using Mono.Cecil;
+using Mono.Cecil.Cil;
+using Mono.Cecil.Rocks;
+
+public class ModuleWeaver : BaseModuleWeaver
+{
+    const string ReactiveAttributeName = "ReactiveUI.Fody.Helpers.ReactiveAttribute";
+
+    public override IEnumerable<string> GetAssembliesForScanning()
+    {
+        yield return "netstandard";
+        yield return "mscorlib";
+        yield return "ReactiveUI";
+    }
+
+    public override void Execute()
+    {
+        var extensions = FindTypeDefinition("ReactiveUI.IReactiveObjectExtensions");
+        var raiseAndSet = ModuleDefinition.ImportReference(
+            extensions.Methods.Single(m => m.Name == "RaiseAndSetIfChanged" && m.Parameters.Count == 4));
+
+        foreach (var type in ModuleDefinition.GetTypes())
+        {
+            foreach (var property in type.Properties.Where(p => p.CustomAttributes.Any(a => a.AttributeType.FullName == ReactiveAttributeName)))
+            {
+                var field = type.Fields.FirstOrDefault(f => f.Name == $"<{property.Name}>k__BackingField");
+                if (property.SetMethod == null || field == null)
+                {
+                    WriteError($"[Reactive] needs an auto-property with a setter: {type.FullName}.{property.Name}");
+                    continue;
+                }
+
+                TypeReference owner = type;
+                FieldReference fieldRef = field;
+                if (type.HasGenericParameters)
+                {
+                    owner = type.MakeGenericInstanceType(type.GenericParameters.ToArray());
+                    fieldRef = new FieldReference(field.Name, field.FieldType, owner);
+                }
+
+                var call = new GenericInstanceMethod(raiseAndSet);
+                call.GenericArguments.Add(owner);
+                call.GenericArguments.Add(property.PropertyType);
+
+                var body = property.SetMethod.Body;
+                body.Instructions.Clear();
+                var il = body.GetILProcessor();
+                il.Emit(OpCodes.Ldarg_0);
+                il.Emit(OpCodes.Ldarg_0);
+                il.Emit(OpCodes.Ldflda, fieldRef);
+                il.Emit(OpCodes.Ldarg_1);
+                il.Emit(OpCodes.Ldstr, property.Name);
+                il.Emit(OpCodes.Call, call);
+                il.Emit(OpCodes.Pop);
+                il.Emit(OpCodes.Ret);
+            }
+        }
+    }
+
+    public override bool ShouldCleanReference => false;
+}
