@@ -46,7 +46,7 @@ namespace DidomiBinding
         }
 
         [Register(".ctor", "()V", "")]
-        public DidomiSdk() : base(IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
+        public unsafe DidomiSdk() : base(IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
         {
             // Skip creation when a subclass activation already set a handle, so the Java object is
             // not constructed twice.

@@ -1,14 +1,37 @@
 // Plain Android stand-in (stubs/): Java.Lang.Object, the base of every Java-backed type. There is
 // no Java here: an object is an ordinary C# object and its handle is always zero.
 using System;
+using Android.Runtime;
+using Java.Interop;
 
 namespace Java.Lang
 {
-    public partial class Object : IDisposable
+    public partial class Object : IDisposable, IJavaObject, IJavaPeerable
     {
+        static readonly JniPeerMembers _members = new XAPeerMembers("java/lang/Object", typeof(Object));
+
         public Object() { }
 
+        /// <summary>The binding constructor: wraps a Java object's handle (there is none here).</summary>
+        public Object(IntPtr handle, JniHandleOwnership transfer) { }
+
         public IntPtr Handle => IntPtr.Zero;
+
+        public JniObjectReference PeerReference => default;
+
+        public virtual JniPeerMembers JniPeerMembers => _members;
+
+        protected virtual IntPtr ThresholdClass => IntPtr.Zero;
+
+        protected virtual Type ThresholdType => GetType();
+
+        /// <summary>Binds the new Java object to this peer; there is no Java object, so nothing is kept.</summary>
+        protected void SetHandle(IntPtr value, JniHandleOwnership transfer) { }
+
+        /// <summary>The C# peer of a Java handle: none, as there is no Java object behind a handle.</summary>
+        public static T GetObject<T>(IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject => null;
+
+        public static T GetObject<T>(IntPtr jnienv, IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject => null;
 
         public void Dispose()
         {

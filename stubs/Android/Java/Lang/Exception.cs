@@ -1,0 +1,15 @@
+// Plain Android stand-in (stubs/): java.lang.Exception.
+using System;
+using Android.Runtime;
+
+namespace Java.Lang
+{
+    public partial class Exception : Throwable
+    {
+        public Exception() { }
+
+        public Exception(string message) : base(message) { }
+
+        public Exception(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
+    }
+}
