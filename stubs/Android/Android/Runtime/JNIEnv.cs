@@ -27,9 +27,12 @@ namespace Android.Runtime
         public static IntPtr GetStaticFieldID(IntPtr jclass, string name, string sig) => IntPtr.Zero;
         public static IntPtr GetStaticObjectField(IntPtr jclass, IntPtr jfieldID) => IntPtr.Zero;
 
-        public static void CallVoidMethod(IntPtr jobject, IntPtr jmethod, JValue* parms = null) { }
-        public static bool CallBooleanMethod(IntPtr jobject, IntPtr jmethod, JValue* parms = null) => false;
-        public static IntPtr CallObjectMethod(IntPtr jobject, IntPtr jmethod, JValue* parms = null) => IntPtr.Zero;
+        public static void CallVoidMethod(IntPtr jobject, IntPtr jmethod) { }
+        public static void CallVoidMethod(IntPtr jobject, IntPtr jmethod, JValue* parms) { }
+        public static bool CallBooleanMethod(IntPtr jobject, IntPtr jmethod) => false;
+        public static bool CallBooleanMethod(IntPtr jobject, IntPtr jmethod, JValue* parms) => false;
+        public static IntPtr CallObjectMethod(IntPtr jobject, IntPtr jmethod) => IntPtr.Zero;
+        public static IntPtr CallObjectMethod(IntPtr jobject, IntPtr jmethod, JValue* parms) => IntPtr.Zero;
 
         public static IntPtr NewArray<T>(T[] array) => IntPtr.Zero;
         public static T[] GetArray<T>(IntPtr array_ptr) => null;

@@ -9,6 +9,7 @@ namespace Android.Runtime
 {
     public partial class JavaList : Java.Lang.Object
     {
+        public static IList FromJniHandle(IntPtr handle, JniHandleOwnership transfer) => null;
         public static IntPtr ToLocalJniHandle(IList items) => IntPtr.Zero;
     }
 
