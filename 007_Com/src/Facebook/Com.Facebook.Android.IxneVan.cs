@@ -80,7 +80,7 @@ namespace Com.Facebook {
 			// A non-zero handle means this peer is already bound to an existing Java object, so
 			// creating another Java instance here would leave the managed object tied to the wrong
 			// one.
-			if (((global::Java.Lang.Object) this).Handle != IntPtr.Zero)
+			if (((global::Java.Lang.Throwable) this).Handle != IntPtr.Zero)
 				return;
 
 			var __r = _members.InstanceMethods.StartCreateInstance ("()V", ((object) this).GetType (), null);
@@ -93,7 +93,7 @@ namespace Com.Facebook {
 		[global::Android.Runtime.Register (".ctor", "(Ljava/lang/String;)V", "")]
 		public unsafe FacebookSdkNotInitializedException (string? message) : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 		{
-			if (((global::Java.Lang.Object) this).Handle != IntPtr.Zero)
+			if (((global::Java.Lang.Throwable) this).Handle != IntPtr.Zero)
 				return;
 
 			// This JNI local reference belongs to this constructor and must be deleted in the
@@ -119,7 +119,7 @@ namespace Com.Facebook {
 		[global::Android.Runtime.Register (".ctor", "(Ljava/lang/String;Ljava/lang/Throwable;)V", "")]
 		public unsafe FacebookSdkNotInitializedException (string? message, global::Java.Lang.Throwable? throwable) : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 		{
-			if (((global::Java.Lang.Object) this).Handle != IntPtr.Zero)
+			if (((global::Java.Lang.Throwable) this).Handle != IntPtr.Zero)
 				return;
 
 			IntPtr native_message = JNIEnv.NewString (message);
@@ -144,7 +144,7 @@ namespace Com.Facebook {
 		[global::Android.Runtime.Register (".ctor", "(Ljava/lang/Throwable;)V", "")]
 		public unsafe FacebookSdkNotInitializedException (global::Java.Lang.Throwable? throwable) : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 		{
-			if (((global::Java.Lang.Object) this).Handle != IntPtr.Zero)
+			if (((global::Java.Lang.Throwable) this).Handle != IntPtr.Zero)
 				return;
 
 			// The only argument here is the throwable, so there is no string local reference to

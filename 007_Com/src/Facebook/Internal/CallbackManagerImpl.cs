@@ -6,7 +6,7 @@ namespace Com.Facebook.Internal
 {
 	// Metadata.xml XPath class reference: path="/api/package[@name='com.facebook.internal']/class[@name='CallbackManagerImpl']"
 	[global::Android.Runtime.Register ("com/facebook/internal/CallbackManagerImpl", DoNotGenerateAcw=true)]
-	public sealed class CallbackManagerImpl : global::Java.Lang.Object, global::Com.Facebook.Internal.ICallbackManager {
+	public sealed class CallbackManagerImpl : global::Java.Lang.Object, global::Com.Facebook.ICallbackManager {
 
 		[global::Android.Runtime.Register ("Companion")]
 		public static new global::Com.Facebook.Internal.CallbackManagerImpl.Companion CompanionField {

@@ -747,7 +747,7 @@ namespace Com.Facebook.Internal {
 			}
 
 			// Metadata.xml XPath method reference: path="/api/package[@name='com.facebook.internal']/class[@name='FeatureManager.Feature']/method[@name='getParent' and count(parameter)=0]"
-			public global::Com.Facebook.Internal.FeatureManager.Feature? Parent {
+			public unsafe global::Com.Facebook.Internal.FeatureManager.Feature? Parent {
 				// Parent may be null, as the nullable return type shows; callers walking up a
 				// chain of parents should stop there.
 				[global::Android.Runtime.Register ("getParent", "()Lcom/facebook/internal/FeatureManager$Feature;", "")] get {

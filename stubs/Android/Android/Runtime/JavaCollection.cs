@@ -9,6 +9,7 @@ namespace Android.Runtime
 {
     public partial class JavaCollection : Java.Lang.Object
     {
+        public static IntPtr ToLocalJniHandle(ICollection items) => IntPtr.Zero;
     }
 
     public partial class JavaCollection<T> : JavaCollection

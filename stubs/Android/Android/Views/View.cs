@@ -10,5 +10,10 @@ namespace Android.Views
         public int Id { get; set; }
 
         public Java.Lang.Object Tag { get; set; }
+
+        public partial interface IOnClickListener : Android.Runtime.IJavaObject
+        {
+            void OnClick(View v);
+        }
     }
 }

@@ -1,0 +1,7 @@
+// Plain Android stand-in (stubs/): an activity, a screen of the app.
+namespace Android.App
+{
+    public partial class Activity : Android.Content.Context
+    {
+    }
+}
