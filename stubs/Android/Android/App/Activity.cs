@@ -3,5 +3,8 @@ namespace Android.App
 {
     public partial class Activity : Android.Content.Context
     {
+        public Activity() { }
+
+        protected Activity(System.IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 }

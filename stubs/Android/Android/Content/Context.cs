@@ -3,5 +3,8 @@ namespace Android.Content
 {
     public abstract partial class Context : Java.Lang.Object
     {
+        protected Context() { }
+
+        protected Context(System.IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 }

@@ -1,0 +1,7 @@
+// Plain stand-in (stubs/) for the social network's SDK, a class that no binding part holds: one photo or video of shared content, named by the bindings as a parameter.
+namespace Com.Facebook.Share.Model
+{
+    public partial class ShareMedia : Java.Lang.Object
+    {
+    }
+}
