@@ -16,7 +16,7 @@ namespace Com.ZenlaLio {
 			// Metadata.xml XPath method reference: path="/api/package[@name='com.facebook.gamingservices']/class[@name='TournamentJoinDialog']/method[@name='getOrderedModeHandlers' and count(parameter)=0]"
 			[global::Android.Runtime.Register ("getOrderedModeHandlers", "()Ljava/util/List;", "")]
 			get {
-				global::Android.Runtime.JniObjectReference __rm = _members.InstanceMethods.InvokeAbstractObjectMethod (
+				global::Java.Interop.JniObjectReference __rm = _members.InstanceMethods.InvokeAbstractObjectMethod (
 						"getOrderedModeHandlers.()Ljava/util/List;", this, null);
 				// TransferLocalRef hands the returned local reference to the JavaList wrapper,
 				// which becomes responsible for releasing it, so it is not deleted here.
@@ -166,7 +166,7 @@ namespace Com.ZenlaLio {
 		protected override unsafe global::Com.Facebook.Internal.AppCall CreateBaseAppCall ()
 		{
 			// The AppCall wrapper takes ownership of the local reference returned here.
-			global::Android.Runtime.JniObjectReference __rm = _members.InstanceMethods.InvokeAbstractObjectMethod ("createBaseAppCall.()Lcom/facebook/internal/AppCall;", this, null);
+			global::Java.Interop.JniObjectReference __rm = _members.InstanceMethods.InvokeAbstractObjectMethod ("createBaseAppCall.()Lcom/facebook/internal/AppCall;", this, null);
 			return global::Java.Lang.Object.GetObject<global::Com.Facebook.Internal.AppCall> (__rm.Handle, JniHandleOwnership.TransferLocalRef);
 		}
 		
@@ -356,7 +356,7 @@ namespace Com.ZenlaLio {
 				get {
 					// Each get crosses JNI and returns a new managed string converted from the
 					// Java value, so cache it if it is read often.
-					global::Android.Runtime.JniObjectReference __rm = _members.InstanceMethods.InvokeNonvirtualObjectMethod ("getPayload.()Ljava/lang/String;", this, null);
+					global::Java.Interop.JniObjectReference __rm = _members.InstanceMethods.InvokeNonvirtualObjectMethod ("getPayload.()Ljava/lang/String;", this, null);
 					return global::Android.Runtime.JNIEnv.GetString (__rm.Handle, JniHandleOwnership.TransferLocalRef);
 				}
 				// Metadata.xml XPath method reference: path="/api/package[@name='com.facebook.gamingservices']/class[@name='TournamentJoinDialog']/class[@name='Result']/method[@name='setPayload' and count(parameter)=1 and parameter[1][@type='java.lang.String']]"
@@ -381,7 +381,7 @@ namespace Com.ZenlaLio {
 				get {
 					// This follows the same pattern as Payload, with one JNI call per read or
 					// write.
-					global::Android.Runtime.JniObjectReference __rm = _members.InstanceMethods.InvokeNonvirtualObjectMethod ("getRequestID.()Ljava/lang/String;", this, null);
+					global::Java.Interop.JniObjectReference __rm = _members.InstanceMethods.InvokeNonvirtualObjectMethod ("getRequestID.()Ljava/lang/String;", this, null);
 					return global::Android.Runtime.JNIEnv.GetString (__rm.Handle, JniHandleOwnership.TransferLocalRef);
 				}
 				// Metadata.xml XPath method reference: path="/api/package[@name='com.facebook.gamingservices']/class[@name='TournamentJoinDialog']/class[@name='Result']/method[@name='setRequestID' and count(parameter)=1 and parameter[1][@type='java.lang.String']]"
@@ -402,7 +402,7 @@ namespace Com.ZenlaLio {
 				// Metadata.xml XPath method reference: path="/api/package[@name='com.facebook.gamingservices']/class[@name='TournamentJoinDialog']/class[@name='Result']/method[@name='getTournamentID' and count(parameter)=0]"
 				[global::Android.Runtime.Register ("getTournamentID", "()Ljava/lang/String;", "")]
 				get {
-					global::Android.Runtime.JniObjectReference __rm = _members.InstanceMethods.InvokeNonvirtualObjectMethod ("getTournamentID.()Ljava/lang/String;", this, null);
+					global::Java.Interop.JniObjectReference __rm = _members.InstanceMethods.InvokeNonvirtualObjectMethod ("getTournamentID.()Ljava/lang/String;", this, null);
 					return global::Android.Runtime.JNIEnv.GetString (__rm.Handle, JniHandleOwnership.TransferLocalRef);
 				}
 				// Metadata.xml XPath method reference: path="/api/package[@name='com.facebook.gamingservices']/class[@name='TournamentJoinDialog']/class[@name='Result']/method[@name='setTournamentID' and count(parameter)=1 and parameter[1][@type='java.lang.String']]"

@@ -54,7 +54,7 @@ namespace Com.ZenlaLio.Cloudgaming {
 
 		// Metadata.xml XPath constructor reference: path="/api/package[@name='com.facebook.gamingservices.cloudgaming']/class[@name='InAppPurchaseLibrary']/constructor[@name='InAppPurchaseLibrary' and count(parameter)=0]"
 		[global::Android.Runtime.RegisterAttribute (".ctor", "()V", "")]
-		public InAppPurchaseLibrary () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
+		public unsafe InAppPurchaseLibrary () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 		{
 			// A handle is already set when this peer is being bound to an existing Java object.
 			// Returning here keeps one Java object behind each peer.

@@ -42,7 +42,7 @@ namespace Com.ZenlaLio.Cloudgaming {
 
 		// Metadata.xml XPath constructor reference: path="/api/package[@name='com.facebook.gamingservices.cloudgaming']/class[@name='PlayableAdsLibrary']/constructor[@name='PlayableAdsLibrary' and count(parameter)=0]"
 		[global::Android.Runtime.RegisterAttribute (".ctor", "()V", "")]
-		public PlayableAdsLibrary () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
+		public unsafe PlayableAdsLibrary () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 		{
 			// Returns early when a handle is already set, so only one Java object backs this peer.
 			if (Handle != IntPtr.Zero)

@@ -102,7 +102,7 @@ namespace Com.ZenlaLio.Cloudgaming.Internal {
 
 		// Metadata.xml XPath constructor reference: path="/api/package[@name='com.facebook.gamingservices.cloudgaming.internal']/class[@name='SDKAnalyticsEvents']/constructor[@name='SDKAnalyticsEvents' and count(parameter)=0]"
 		[global::Android.Runtime.RegisterAttribute (".ctor", "()V", "")]
-		public SDKAnalyticsEvents () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
+		public unsafe SDKAnalyticsEvents () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 		{
 			// Returns early when a handle is already set, so no second Java object is created for
 			// this peer.

@@ -161,7 +161,7 @@ namespace Com.ZenlaLio.Cloudgaming.Internal {
 				JniArgumentValue* __args = stackalloc JniArgumentValue [2];
 				// Each null argument becomes a zero handle, so Java receives null for it.
 				__args [0] = new JniArgumentValue (functionType == null ? IntPtr.Zero : ((global::Java.Lang.Object) functionType).Handle);
-				__args [1] = new JniArgumentValue ((e == null) ? IntPtr.Zero : ((global::Java.Lang.Object) e).Handle);
+				__args [1] = new JniArgumentValue ((e == null) ? IntPtr.Zero : ((global::Java.Lang.Throwable) e).Handle);
 				_members.InstanceMethods.InvokeVirtualVoidMethod (__id, this, __args);
 			} finally {
 				// Both arguments are kept alive until the Java method returns, for the same reason
