@@ -1,4 +1,7 @@
-// Plain Android stand-in (stubs/): a Java list (java.util.ArrayList) of objects, kept in order.
+// Plain Android stand-in (stubs/): a Java list (java.util.ArrayList) of objects, kept in order. The
+// bindings hand collections to and from Java with it; there is no Java here: a collection handed to
+// Java becomes the zero handle, and the zero handle comes back as null.
+using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -29,5 +32,14 @@ namespace Android.Runtime
             items.Add(item);
             return items.Count - 1;
         }
+
+        public static IList FromJniHandle(IntPtr handle, JniHandleOwnership transfer) => null;
+        public static IntPtr ToLocalJniHandle(IList items) => IntPtr.Zero;
+    }
+
+    public partial class JavaList<T> : JavaList
+    {
+        public static new IList<T> FromJniHandle(IntPtr handle, JniHandleOwnership transfer) => null;
+        public static IntPtr ToLocalJniHandle(IList<T> items) => IntPtr.Zero;
     }
 }

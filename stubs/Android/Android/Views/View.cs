@@ -104,5 +104,10 @@ namespace Android.Views
 
             public View AttachedView { get; }
         }
+
+        public partial interface IOnClickListener : Android.Runtime.IJavaObject
+        {
+            void OnClick(View v);
+        }
     }
 }

@@ -1,4 +1,7 @@
 // Plain Android stand-in (stubs/): java.lang.Exception.
+using System;
+using Android.Runtime;
+
 namespace Java.Lang
 {
     public partial class Exception : Throwable
@@ -6,5 +9,7 @@ namespace Java.Lang
         public Exception() { }
 
         public Exception(string message) : base(message) { }
+
+        public Exception(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
     }
 }
