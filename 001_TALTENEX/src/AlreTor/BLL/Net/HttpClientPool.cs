@@ -132,7 +132,7 @@ namespace AlreTor.BLL.Net
 
                     client.DefaultRequestHeaders.ConnectionClose = true;
 
-                    SSLogger.Log("[ServiceProxy][HttpClientPool] ## Client created");
+                    Console.WriteLine("[ServiceProxy][HttpClientPool] ## Client created");
                 }
                 else
                 {
@@ -140,7 +140,7 @@ namespace AlreTor.BLL.Net
                     {
                         timeout = TimeSpan.FromMilliseconds(resourceTimeout);
                     }
-                    SSLogger.Log("[ServiceProxy][HttpClientPool] ## Client reused");
+                    Console.WriteLine("[ServiceProxy][HttpClientPool] ## Client reused");
                 }
 
                 client.DefaultRequestHeaders.Accept.Clear();
@@ -198,7 +198,7 @@ namespace AlreTor.BLL.Net
             secure = 0;
             try
             {
-                if (clients.NullOrEmpty()) { return; }
+                if (clients == null || clients.Count == 0) { return; }
                 insecure = clients.Where(x => !x.IsSecure).Count();
                 secure = clients.Where(x => x.IsSecure).Count();
             }

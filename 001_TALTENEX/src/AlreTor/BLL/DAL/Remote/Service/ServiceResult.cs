@@ -69,13 +69,13 @@ namespace AlreTor.BLL.DAL.Remote.Service
         /// Error is filled only when parsed is false. A true flag with an exception keeps the
         /// exception but no Error.
         /// </summary>
-        public ServiceResult(bool parsed, Exception parseException)
+        public ServiceResult(bool success, Exception exception)
         {
-            Parsed = parsed;
-            ParseException = parseException;
-            if (!parsed)
+            Parsed = success;
+            ParseException = exception;
+            if (!success)
             {
-                Error = new ErrorInfo(DataParseError, parseException);
+                Error = new ErrorInfo(DataParseError, exception);
             }
         }
 

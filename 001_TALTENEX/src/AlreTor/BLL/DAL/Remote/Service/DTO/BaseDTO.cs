@@ -4,7 +4,6 @@ using Newtonsoft.Json;
 using System.Xml.Linq;
 using System.Xml.Serialization;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
-using BCLXForms.Extensions;
 using static AlreTor.BLL.DAL.Remote.Service.Request;
 using AlreTor.BLL.ErrorHandling;
 
