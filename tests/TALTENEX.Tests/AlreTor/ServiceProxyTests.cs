@@ -66,16 +66,16 @@ namespace TALTENEX.Tests.AlreTor
         }
 
         readonly TestServer server = new TestServer();
-        readonly string savedBackend = Environment.GetEnvironmentVariable(ServiceProxy<string>.BackendSettingName);
+        readonly string savedBackend = Environment.GetEnvironmentVariable(ServiceProxy.BackendSettingName);
 
         public ServiceProxyTests()
         {
-            Environment.SetEnvironmentVariable(ServiceProxy<string>.BackendSettingName, null);
+            Environment.SetEnvironmentVariable(ServiceProxy.BackendSettingName, null);
         }
 
         public void Dispose()
         {
-            Environment.SetEnvironmentVariable(ServiceProxy<string>.BackendSettingName, savedBackend);
+            Environment.SetEnvironmentVariable(ServiceProxy.BackendSettingName, savedBackend);
             server.Dispose();
         }
 
@@ -188,7 +188,7 @@ namespace TALTENEX.Tests.AlreTor
         [Fact]
         public async Task With_the_backend_setting_a_host_is_requested_as_the_first_path_segment_of_the_backend()
         {
-            Environment.SetEnvironmentVariable(ServiceProxy<string>.BackendSettingName, server.Url + "/");
+            Environment.SetEnvironmentVariable(ServiceProxy.BackendSettingName, server.Url + "/");
             var proxy = new ServiceProxy<string>("Club/GetListActive", new ServiceInfo("https://webapi.club.example:8443/api"));
             proxy.AddQueryStringParameter("deviceId", 1);
 
