@@ -5,7 +5,8 @@ using Newtonsoft.Json;
 using ReactiveUI;
 using Java.Util;
 using AlreTor.BLL;
-using TALTENEX.Fodbold.BLL;
+using AlreTor.BLL.CurrentPlatform;
+using AlreTor.BLL.Localization;
 using AlreTor.BLL.Timing;
 using Exception = System.Exception;
 

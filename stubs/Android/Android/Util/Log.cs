@@ -9,5 +9,18 @@ namespace Android.Util
             System.Console.Error.WriteLine(line);
             return line.Length;
         }
+
+        public static int Warn(string tag, string msg) => Write("W", tag, msg);
+
+        public static int Info(string tag, string msg) => Write("I", tag, msg);
+
+        public static int Debug(string tag, string msg) => Write("D", tag, msg);
+
+        static int Write(string level, string tag, string msg)
+        {
+            var line = $"{level}/{tag}: {msg}";
+            System.Console.Error.WriteLine(line);
+            return line.Length;
+        }
     }
 }

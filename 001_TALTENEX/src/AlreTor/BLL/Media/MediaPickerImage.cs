@@ -1,5 +1,6 @@
 using Android.Graphics;
 using Java.IO;
+using File = Java.IO.File;
 using AlreTor.BLL.CurrentPlatform;
 
 namespace AlreTor.BLL.Media

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using AlreTor.BLL.Localization;
 using AlreTor.BLL.RxUI;
 using AlreTor.BLL.Media;
 

@@ -7,6 +7,7 @@ using System.Reactive.Concurrency;
 using System.Threading.Tasks;
 using ReactiveUI;
 using AlreTor.BLL.Drawing;
+using AlreTor.BLL.Localization;
 using AlreTor.BLL.ViewModels;
 
 namespace AlreTor.BLL.RxUI

@@ -65,7 +65,7 @@ namespace AlreTor.BLL.Utilities
             return DateTime.ParseExact(str, "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
         }
 
-        public static string MonthNameFullYearDateString(DateTime dt)
+        public static string MonthNameFullYearDateString(this DateTime dt)
         {
             return $"{DanishMonthNames[dt.Month - 1]} {dt.ToString("yyyy")}";
         }

@@ -1,10 +1,7 @@
-using TALTENEX.Fodbold.BLL.ReqRes;
 using Newtonsoft.Json;
 using ReactiveUI;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
 using AlreTor.BLL.DataSet;
-using AlreTor.BLL.Networking;
-using AlreTor.BLL.Resources;
 using AlreTor.BLL.Utilities;
 
 namespace AlreTor.BLL.ViewModels

@@ -1,4 +1,4 @@
-namespace TALTENEX.Fodbold.BLL{
+namespace AlreTor.BLL{
 
 	public enum WwwSourceType{
 
@@ -7,7 +7,8 @@ namespace TALTENEX.Fodbold.BLL{
 		/// </summary>
 		DirectUrl,
 		ServiceProvided,
-		HtmlText
+		HtmlText,
+		Url
 
 	}
 

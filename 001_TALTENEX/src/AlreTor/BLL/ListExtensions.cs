@@ -1,0 +1,43 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace AlreTor.BLL
+{
+    /// <summary>
+    /// Null-safe tests and loops over sequences (strings, arrays, lists).
+    /// </summary>
+    public static class ListExtensions
+    {
+        /// <summary>True when the sequence is null or has no element.</summary>
+        public static bool NullOrEmpty<T>(this IEnumerable<T> source)
+        {
+            return source == null || !source.Any();
+        }
+
+        /// <summary>True when the sequence is not null and has an element.</summary>
+        public static bool NotNullAndAny<T>(this IEnumerable<T> source)
+        {
+            return source != null && source.Any();
+        }
+
+        /// <summary>True when the sequence is not null and has an element that matches.</summary>
+        public static bool NotNullAndAny<T>(this IEnumerable<T> source, Func<T, bool> predicate)
+        {
+            return source != null && source.Any(predicate);
+        }
+
+        /// <summary>Runs the action on each element in order.</summary>
+        public static void ForEach<T>(this IEnumerable<T> source, Action<T> action)
+        {
+            foreach (var item in source)
+                action(item);
+        }
+
+        /// <summary>The elements of all inner sequences in one list, in order.</summary>
+        public static List<T> Flatten<T>(this IEnumerable<IEnumerable<T>> source)
+        {
+            return source.SelectMany(x => x ?? Enumerable.Empty<T>()).ToList();
+        }
+    }
+}
