@@ -4,7 +4,6 @@ using System.Drawing;
 using Android.Content;
 using Android.Graphics;
 using Android.Graphics.Drawables;
-using Android.Media;
 using Android.OS;
 using Android.Text;
 using Android.Util;
@@ -18,17 +17,12 @@ using AlreTor.BLL.Geometry;
 using AlreTor.BLL.MenuControl;
 using AlreTor.BLL.Sys;
 using AlreTor.BLL.Text;
-using AlreTor.Droid;
 using Activity = Android.App.Activity;
 using Dialog = Android.App.Dialog;
 using Environment = System.Environment;
 using Uri = Android.Net.Uri;
-using static AlreTor.BLL.CurrentPlatform.ClassExtensions;
-using Object = Android.Icu.Util.LocaleData;
 using Object1 = Java.Lang.Object;
 #if ANDROID
-using static AlreTor.BLL.CurrentPlatform.Build;
-using static AlreTor.BLL.CurrentPlatform.NotificationExtensions;
 #endif
 #if IOS
 using ObjCRuntime;

@@ -8,6 +8,22 @@ namespace Android.Content
             => new Android.Content.Res.TypedArray(attrs);
         protected Context() { }
 
+        static readonly Android.Content.Res.Resources appResources = new Android.Content.Res.Resources();
+
+        /// <summary>One set of resources for the whole app.</summary>
+        public virtual Android.Content.Res.Resources Resources => appResources;
+
+        static readonly ContentResolver contentResolver = new ContentResolver();
+
+        public virtual ContentResolver ContentResolver => contentResolver;
+
+        public virtual string PackageName => "dk.taltenex.fodbold";
+
+        public virtual Context ApplicationContext => Android.App.Application.Context;
+
+        /// <summary>Nothing on the stand-in device opens another app or screen by itself.</summary>
+        public virtual void StartActivity(Intent intent) { }
+
         protected Context(System.IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 }

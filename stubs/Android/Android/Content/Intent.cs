@@ -1,7 +1,116 @@
-// Plain Android stand-in (stubs/): an intent, named by the bindings as a parameter.
+// Plain Android stand-in (stubs/): an intent keeps its action, data, type, flags, component and extras.
 namespace Android.Content
 {
     public partial class Intent : Java.Lang.Object
     {
+        public const string ActionView = "android.intent.action.VIEW";
+        public const string ActionSend = "android.intent.action.SEND";
+        public const string ActionChooser = "android.intent.action.CHOOSER";
+        public const string ExtraIntent = "android.intent.extra.INTENT";
+        public const string ExtraTitle = "android.intent.extra.TITLE";
+
+        public Intent() { }
+
+        public Intent(string action) { Action = action; }
+
+        public Intent(string action, Android.Net.Uri uri) : this(action) { Data = uri; }
+
+        public Intent(Context packageContext, System.Type type) { Component = new ComponentName(packageContext, type); }
+
+        public string Action { get; set; }
+
+        public Android.Net.Uri Data { get; private set; }
+
+        public string Type { get; private set; }
+
+        public ActivityFlags Flags { get; private set; }
+
+        public ComponentName Component { get; private set; }
+
+        public Android.OS.Bundle Extras { get; private set; }
+
+        public Intent SetDataAndType(Android.Net.Uri data, string type)
+        {
+            Data = data;
+            Type = type;
+            return this;
+        }
+
+        public Intent SetData(Android.Net.Uri data)
+        {
+            Data = data;
+            return this;
+        }
+
+        public Intent SetType(string type)
+        {
+            Type = type;
+            return this;
+        }
+
+        public Intent AddFlags(ActivityFlags flags)
+        {
+            Flags |= flags;
+            return this;
+        }
+
+        public Intent SetFlags(ActivityFlags flags)
+        {
+            Flags = flags;
+            return this;
+        }
+
+        public Intent SetComponent(ComponentName component)
+        {
+            Component = component;
+            return this;
+        }
+
+        public Intent PutExtra(string name, string value)
+        {
+            (Extras ??= new Android.OS.Bundle()).PutString(name, value);
+            return this;
+        }
+
+        public string GetStringExtra(string name) => Extras?.GetString(name);
+
+        /// <summary>A chooser intent carrying the target intent and the title.</summary>
+        public static Intent CreateChooser(Intent target, string title)
+        {
+            var chooser = new Intent(ActionChooser) { Target = target };
+            chooser.PutExtra(ExtraTitle, title);
+            return chooser;
+        }
+
+        public Intent Target { get; private set; }
+    }
+
+    public partial class ComponentName : Java.Lang.Object
+    {
+        public ComponentName(string pkg, string cls)
+        {
+            PackageName = pkg;
+            ClassName = cls;
+        }
+
+        public ComponentName(Context pkg, System.Type cls) : this(pkg?.PackageName, cls.FullName) { }
+
+        public string PackageName { get; }
+
+        public string ClassName { get; }
+    }
+
+    [System.Flags]
+    public enum ActivityFlags
+    {
+        GrantReadUriPermission = 0x1,
+        GrantWriteUriPermission = 0x2,
+        NoHistory = 0x40000000,
+        SingleTop = 0x20000000,
+        NewTask = 0x10000000,
+        ClearTop = 0x04000000,
+        ReorderToFront = 0x00020000,
+        NoAnimation = 0x00010000,
+        ClearTask = 0x00008000,
     }
 }

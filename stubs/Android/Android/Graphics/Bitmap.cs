@@ -44,6 +44,72 @@ namespace Android.Graphics
                 Array.Copy(pixels, offset + row * stride, this.pixels, (y + row) * Width + x, width);
         }
 
+        public bool IsRecycled { get; private set; }
+
+        public void Recycle() => IsRecycled = true;
+
+        public int GetPixel(int x, int y) => pixels[y * Width + x];
+
+        public void SetPixel(int x, int y, int color) => pixels[y * Width + x] = color;
+
+        /// <summary>Nearest-neighbour scaling.</summary>
+        public static Bitmap CreateScaledBitmap(Bitmap src, int dstWidth, int dstHeight, bool filter)
+        {
+            var scaled = new Bitmap(dstWidth, dstHeight, src.BitmapConfig);
+            for (int y = 0; y < dstHeight; y++)
+                for (int x = 0; x < dstWidth; x++)
+                    scaled.pixels[y * dstWidth + x] = src.pixels[(y * src.Height / dstHeight) * src.Width + x * src.Width / dstWidth];
+            return scaled;
+        }
+
+        public static Bitmap CreateBitmap(Bitmap source, int x, int y, int width, int height)
+            => CreateBitmap(source, x, y, width, height, null, false);
+
+        /// <summary>
+        /// The part of the source, transformed by the matrix (if any) into a bitmap that just
+        /// holds it; each target pixel takes the source pixel it comes from.
+        /// </summary>
+        public static Bitmap CreateBitmap(Bitmap source, int x, int y, int width, int height, Matrix m, bool filter)
+        {
+            if (x < 0 || y < 0 || width <= 0 || height <= 0 || x + width > source.Width || y + height > source.Height)
+                throw new ArgumentException("the part must lie within the source bitmap");
+            m ??= new Matrix();
+            var corners = new[] { 0f, 0f, width, 0f, 0f, height, width, height };
+            m.MapPoints(corners);
+            float minX = float.MaxValue, minY = float.MaxValue, maxX = float.MinValue, maxY = float.MinValue;
+            for (int i = 0; i < 8; i += 2)
+            {
+                minX = Math.Min(minX, corners[i]); maxX = Math.Max(maxX, corners[i]);
+                minY = Math.Min(minY, corners[i + 1]); maxY = Math.Max(maxY, corners[i + 1]);
+            }
+            var result = new Bitmap((int)Math.Round(maxX - minX), (int)Math.Round(maxY - minY), source.BitmapConfig);
+            var inverse = m.Inverted();
+            var point = new float[2];
+            for (int ty = 0; ty < result.Height; ty++)
+                for (int tx = 0; tx < result.Width; tx++)
+                {
+                    point[0] = tx + minX + 0.5f;
+                    point[1] = ty + minY + 0.5f;
+                    inverse.MapPoints(point);
+                    int sx = (int)Math.Floor(point[0]), sy = (int)Math.Floor(point[1]);
+                    if (sx >= 0 && sy >= 0 && sx < width && sy < height)
+                        result.pixels[ty * result.Width + tx] = source.pixels[(y + sy) * source.Width + x + sx];
+                }
+            return result;
+        }
+
+        /// <summary>There are no image encoders on the stand-in: nothing is written.</summary>
+        public bool Compress(CompressFormat format, int quality, System.IO.Stream stream) => false;
+
+        public sealed partial class CompressFormat : Java.Lang.Enum
+        {
+            CompressFormat() : base(IntPtr.Zero, Android.Runtime.JniHandleOwnership.DoNotTransfer) { }
+
+            public static CompressFormat Jpeg { get; } = new CompressFormat();
+            public static CompressFormat Png { get; } = new CompressFormat();
+            public static CompressFormat Webp { get; } = new CompressFormat();
+        }
+
         public sealed partial class Config : Java.Lang.Object
         {
             Config() { }

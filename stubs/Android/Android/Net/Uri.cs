@@ -5,6 +5,11 @@ namespace Android.Net
     {
         public static Uri Parse(string uriString) => new StringUri(uriString);
 
+        /// <summary>The decoded path part.</summary>
+        public string Path => System.Uri.TryCreate(ToString(), System.UriKind.Absolute, out var uri) ? System.Uri.UnescapeDataString(uri.AbsolutePath) : null;
+
+        public static Uri FromFile(Java.IO.File file) => new StringUri("file://" + file.AbsolutePath);
+
         sealed partial class StringUri : Uri
         {
             readonly string value;

@@ -22,6 +22,12 @@ namespace Android.OS
         /// Runs, in time order, the queued work whose time has come; work posted meanwhile waits
         /// for the next call. Returns how many ran.
         /// </summary>
+        internal void Remove(Action work)
+        {
+            lock (queue)
+                queue.RemoveAll(x => x.Work == work);
+        }
+
         public int RunQueued()
         {
             List<(long Due, Action Work)> due;

@@ -13,6 +13,17 @@ namespace Android.Views
 
         public int Id { get; set; }
 
+        /// <summary>Nothing lays out, so a view is as big as its layout params ask in pixels (0 for match or wrap).</summary>
+        public int Width => System.Math.Max(0, LayoutParameters?.Width ?? 0);
+
+        public int Height => System.Math.Max(0, LayoutParameters?.Height ?? 0);
+
+        public void GetLocationInWindow(int[] outLocation)
+        {
+            outLocation[0] = 0;
+            outLocation[1] = 0;
+        }
+
         public Java.Lang.Object Tag { get; set; }
 
         public ViewGroup.LayoutParams LayoutParameters { get; set; }

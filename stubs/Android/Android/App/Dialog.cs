@@ -1,0 +1,71 @@
+// Plain Android stand-in (stubs/): a dialog window. Show runs its create and start steps once and
+// marks it showing; dismiss ends it and tells its listeners.
+using System;
+
+namespace Android.App
+{
+    public partial class Dialog : Java.Lang.Object, Android.Content.IDialogInterface
+    {
+        bool created;
+
+        public Dialog(Android.Content.Context context) { Context = context; }
+
+        public Dialog(Android.Content.Context context, int themeResId) : this(context) { ThemeResId = themeResId; }
+
+        public Android.Content.Context Context { get; }
+
+        public int ThemeResId { get; }
+
+        public bool IsShowing { get; private set; }
+
+        public bool Cancelable { get; private set; } = true;
+
+        public Android.Views.View ContentView { get; private set; }
+
+        public event EventHandler ShowEvent;
+
+        public event EventHandler DismissEvent;
+
+        public event EventHandler CancelEvent;
+
+        public virtual void SetContentView(Android.Views.View view) => ContentView = view;
+
+        public virtual void SetCancelable(bool flag) => Cancelable = flag;
+
+        public virtual void Show()
+        {
+            if (IsShowing)
+                return;
+            if (!created)
+            {
+                created = true;
+                OnCreate(null);
+            }
+            IsShowing = true;
+            OnStart();
+            ContentView?.DispatchAttachedToWindow();
+            ShowEvent?.Invoke(this, EventArgs.Empty);
+        }
+
+        public virtual void Dismiss()
+        {
+            if (!IsShowing)
+                return;
+            IsShowing = false;
+            OnStop();
+            DismissEvent?.Invoke(this, EventArgs.Empty);
+        }
+
+        public virtual void Cancel()
+        {
+            CancelEvent?.Invoke(this, EventArgs.Empty);
+            Dismiss();
+        }
+
+        protected virtual void OnCreate(Android.OS.Bundle savedInstanceState) { }
+
+        protected virtual void OnStart() { }
+
+        protected virtual void OnStop() { }
+    }
+}

@@ -1,0 +1,60 @@
+// Plain Android stand-in (stubs/): the app's resources. Identifiers are looked up by name in the
+// designer constants (Android.Resource for the "android" package); the system's dimensions are
+// the stand-in device's.
+using System.Collections.Generic;
+
+namespace Android.Content.Res
+{
+    public partial class Resources : Java.Lang.Object
+    {
+        public static Resources System { get; } = new Resources();
+
+        public Android.Util.DisplayMetrics DisplayMetrics { get; } = new Android.Util.DisplayMetrics();
+
+        /// <summary>The stand-in device's system dimensions, in dip.</summary>
+        static readonly Dictionary<string, int> systemDimens = new Dictionary<string, int>
+        {
+            ["status_bar_height"] = 24,
+            ["navigation_bar_height"] = 48,
+        };
+
+        static readonly List<string> systemNames = new List<string>();
+
+        /// <summary>
+        /// The "android" package's dimensions get ids of their own here; other names are looked
+        /// up in the designer constants by type and name (0 when there is none).
+        /// </summary>
+        public int GetIdentifier(string name, string defType, string defPackage)
+        {
+            if (defPackage == "android")
+            {
+                if (defType != "dimen" || !systemDimens.ContainsKey(name))
+                    return 0;
+                if (!systemNames.Contains(name))
+                    systemNames.Add(name);
+                return 0x01050000 + systemNames.IndexOf(name) + 1;
+            }
+            var typeName = "_Microsoft.Android.Resource.Designer.ResourceConstant+" + char.ToUpper(defType[0]) + defType.Substring(1);
+            foreach (var assembly in global::System.AppDomain.CurrentDomain.GetAssemblies())
+            {
+                var field = assembly.GetType(typeName)?.GetField(name);
+                if (field != null)
+                    return (int)field.GetValue(null);
+            }
+            return 0;
+        }
+
+        public int GetDimensionPixelSize(int id)
+        {
+            var index = id - 0x01050000 - 1;
+            if (index >= 0 && index < systemNames.Count)
+                return (int)(systemDimens[systemNames[index]] * DisplayMetrics.Density + 0.5f);
+            throw new NotFoundException("Resource ID #0x" + id.ToString("x"));
+        }
+
+        public partial class NotFoundException : Java.Lang.RuntimeException
+        {
+            public NotFoundException(string message) : base(message) { }
+        }
+    }
+}

@@ -1,0 +1,56 @@
+// Plain Android stand-in (stubs/): a paint keeps its settings. Nothing draws, and there are no
+// fonts: text is measured as if each character were half the text size wide and one text size high.
+namespace Android.Graphics
+{
+    public partial class Paint : Java.Lang.Object
+    {
+        public Paint() { }
+
+        public Paint(PaintFlags flags) { Flags = flags; AntiAlias = flags.HasFlag(PaintFlags.AntiAlias); }
+
+        public PaintFlags Flags { get; set; }
+
+        public bool AntiAlias { get; set; }
+
+        public float TextSize { get; set; } = 12f;
+
+        public Color Color { get; set; }
+
+        public float StrokeWidth { get; set; }
+
+        public Typeface Typeface { get; private set; }
+
+        public Style PaintStyle { get; private set; } = Style.Fill;
+
+        public Typeface SetTypeface(Typeface typeface) => Typeface = typeface;
+
+        public void SetStyle(Style style) => PaintStyle = style;
+
+        public float MeasureText(string text) => (text?.Length ?? 0) * TextSize / 2f;
+
+        public void GetTextBounds(string text, int start, int end, Rect bounds)
+        {
+            bounds.Set(0, 0, (int)System.Math.Ceiling((end - start) * TextSize / 2f), end > start ? (int)System.Math.Ceiling(TextSize) : 0);
+        }
+
+        public sealed partial class Style : Java.Lang.Enum
+        {
+            Style() : base(System.IntPtr.Zero, Android.Runtime.JniHandleOwnership.DoNotTransfer) { }
+
+            public static Style Fill { get; } = new Style();
+            public static Style Stroke { get; } = new Style();
+            public static Style FillAndStroke { get; } = new Style();
+        }
+    }
+
+    [System.Flags]
+    public enum PaintFlags
+    {
+        AntiAlias = 1,
+        FilterBitmap = 2,
+        Dither = 4,
+        UnderlineText = 8,
+        StrikeThruText = 16,
+        FakeBoldText = 32,
+    }
+}

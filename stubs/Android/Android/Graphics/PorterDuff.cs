@@ -1,0 +1,37 @@
+// Plain Android stand-in (stubs/): colour filters keep their colour and blend mode.
+namespace Android.Graphics
+{
+    public partial class PorterDuff : Java.Lang.Object
+    {
+        public enum Mode
+        {
+            Clear, Src, Dst, SrcOver, DstOver, SrcIn, DstIn, SrcOut, DstOut, SrcAtop, DstAtop, Xor, Darken, Lighten, Multiply, Screen, Add, Overlay
+        }
+    }
+
+    public partial class ColorFilter : Java.Lang.Object
+    {
+    }
+
+    public partial class PorterDuffColorFilter : ColorFilter
+    {
+        public PorterDuffColorFilter(Color color, PorterDuff.Mode mode)
+        {
+            Color = color;
+            Mode = mode;
+        }
+
+        public Color Color { get; }
+
+        public PorterDuff.Mode Mode { get; }
+    }
+
+    public partial class Canvas : Java.Lang.Object
+    {
+        public Canvas() { }
+
+        public Canvas(Bitmap bitmap) { Bitmap = bitmap; }
+
+        public Bitmap Bitmap { get; }
+    }
+}
