@@ -34,6 +34,13 @@ namespace AlreTor.BLL
                 action(item);
         }
 
+        /// <summary>Runs the action on each element in order; a null sequence runs nothing.</summary>
+        public static void ForEachIfNotNull<T>(this IEnumerable<T> source, Action<T> action)
+        {
+            if (source != null)
+                source.ForEach(action);
+        }
+
         /// <summary>The elements of all inner sequences in one list, in order.</summary>
         public static List<T> Flatten<T>(this IEnumerable<IEnumerable<T>> source)
         {

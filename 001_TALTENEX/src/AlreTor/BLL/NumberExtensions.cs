@@ -14,6 +14,16 @@ namespace AlreTor.BLL
 
         public static int RoundedInt(this double value) => (int)Math.Round(value, MidpointRounding.AwayFromZero);
 
+        /// <summary>Rounded to the nearest whole value, halves away from zero, keeping the type.</summary>
+        public static float Rounded(this float value) => MathF.Round(value, MidpointRounding.AwayFromZero);
+
+        public static double Rounded(this double value) => Math.Round(value, MidpointRounding.AwayFromZero);
+
+        /// <summary>The whole part (the fraction is cut off: 2.7 gives 2).</summary>
+        public static int ToInt(this float value) => (int)value;
+
+        public static int ToInt(this double value) => (int)value;
+
         /// <summary>The smallest whole number not below the value (1.2 gives 2).</summary>
         public static int CeilingedInt(this float value) => (int)Math.Ceiling(value);
 
@@ -21,6 +31,8 @@ namespace AlreTor.BLL
 
         /// <summary>The largest whole number not above the value (1.8 gives 1.0).</summary>
         public static double Floored(this double value) => Math.Floor(value);
+
+        public static double ToDouble(this int value) => value;
 
         public static bool IsOdd(this int value) => value % 2 != 0;
 
