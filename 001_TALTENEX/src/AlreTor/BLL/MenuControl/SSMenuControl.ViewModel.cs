@@ -94,7 +94,7 @@ namespace AlreTor.BLL.MenuControl
             itemModels.CollectionChanged += ItemModels_CollectionChanged;
             // The app resource decides the indicator shape; only a rect marker takes its size from
             // the resource stroke thickness, otherwise the 5 px default stays.
-            SelectionIndicatorShape = SSLib.AppResources.GetSSMenuControlTabBarItemSelectionMarker() == SSLib.AppResources.Shape2d.Rect ? Shape2D.Rect : Shape2D.Circle;
+            SelectionIndicatorShape = SSLib.AppResources.GetSSMenuControlTabBarItemSelectionMarker() == SSMenuControlTabBarItemSelectionMarker.Stroke ? Shape2D.Rect : Shape2D.Circle;
             if (SelectionIndicatorShape == Shape2D.Rect)
             {
                 SelectionIndicatorSize = SSLib.AppResources.GetSSMenuControlTabBarItemSelectionStrokeThickness();
