@@ -3,6 +3,7 @@ using Xunit;
 
 namespace TALTENEX.Tests.LocalDB
 {
+    [Collection("LocalDB")]
     public class DBTests
     {
         public class TestNote : Entity

@@ -1,5 +1,3 @@
-using SSLibAnalytics;
-
 namespace TALTENEX.Fodbold.BLL
 {
 	public static class Lib

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using AlreTor.BLL;
 using static System.Net.Mime.MediaTypeNames;
-using static Android.Content.ClipData;
 using System.Threading.Tasks;
 
 namespace TALTENEX.Fodbold.BLL.DAL.SQLite.Entities
