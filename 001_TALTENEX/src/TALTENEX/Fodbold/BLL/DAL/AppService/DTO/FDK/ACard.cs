@@ -1,6 +1,5 @@
 using System;
 using AlreTor.BLL;
-using AlreTor.BLL.Utility;
 using AlreTor.BLL.DAL.Remote.Service;
 
 namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK

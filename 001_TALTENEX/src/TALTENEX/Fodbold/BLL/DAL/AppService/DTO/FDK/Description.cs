@@ -1,5 +1,4 @@
 using AlreTor.BLL;
-using AlreTor.BLL.Utility;
 using AlreTor.BLL.DAL.Remote.Service;
 
 

@@ -1,5 +1,4 @@
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Person;
-using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK.Localization;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK.Booking;
 
 namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK

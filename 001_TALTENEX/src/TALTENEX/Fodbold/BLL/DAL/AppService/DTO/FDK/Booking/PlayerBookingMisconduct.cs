@@ -1,4 +1,3 @@
-using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK.Localization;
 
 namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK.Booking
 {
