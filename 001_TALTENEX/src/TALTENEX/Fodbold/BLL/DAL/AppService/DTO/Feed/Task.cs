@@ -7,7 +7,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Feed
     /// Feed task tile for a match. It shares field names with FavoriteMatch, with HeaderText,
     /// ButtonText and ContentText added.
     /// </summary>
-    public class Task
+    public partial class Task
     {
         public int MatchId { get; set; }
         public int PoolId { get; set; }
