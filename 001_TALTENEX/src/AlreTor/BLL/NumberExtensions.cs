@@ -63,6 +63,14 @@ namespace AlreTor.BLL
         public static T ToEnum<T>(this int value) where T : Enum => (T)Enum.ToObject(typeof(T), value);
 
         /// <summary>
+        /// A size given in device-independent units as the platform's view unit: pixels on
+        /// Android (CurrentPlatform's Px), so 10 is the same physical size at any screen density.
+        /// </summary>
+        public static int UIDimension(this int value) => CurrentPlatform.NumberExtensions.Px(value);
+
+        public static float UIDimension(this float value) => CurrentPlatform.NumberExtensions.Px(value);
+
+        /// <summary>
         /// A byte count as text in the largest unit that keeps it at 1 or more, with at most two
         /// decimals: 512 gives "512 B", 1536 gives "1.5 KB".
         /// </summary>

@@ -7,6 +7,7 @@ using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform.Drawing;
 using AlreTor.BLL.CurrentPlatform.Utilities;
 using AlreTor.BLL.Geometry;
+using Rect = Android.Graphics.Rect;
 using Debug = System.Diagnostics.Debug;
 using Exception = System.Exception;
 

@@ -9,6 +9,7 @@ using Android.Widget;
 using AndroidX.Core.Content;
 using AlreTor.BLL.DAL.Remote.Service;
 using AlreTor.BLL.Geometry;
+using Rect = Android.Graphics.Rect;
 
 namespace AlreTor.BLL.CurrentPlatform
 {
