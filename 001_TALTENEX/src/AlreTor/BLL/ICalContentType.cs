@@ -1,0 +1,12 @@
+namespace AlreTor.BLL
+{
+    /// <summary>
+    /// What a calendar subscription holds.
+    /// </summary>
+    public enum ICalContentType
+    {
+        Match,
+        MatchProgram,
+        HOActivities
+    }
+}
