@@ -9,7 +9,6 @@ using AlreTor.BLL.CurrentPlatform.Sheets;
 using AlreTor.BLL.Drawing;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL;
-using AlreTor.Extensions;
 using AlreTor.BLL.Media;
 
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
@@ -25,23 +24,6 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
   public partial class ViewModelBase : ReactiveViewModelBase
   {
     #region Show platform requests
-    /// <summary>
-    /// Link to a map service for this service. Setting a new map
-    /// request will invoke a platform-specific map-service.
-    /// </summary>
-    public MapRequestInfo MapRequest
-    {
-      get => _mapRequest;
-      // Like the other request properties, this one only notifies when the value differs from the
-      // current one, so assigning the same request instance twice triggers the platform only once.
-      set => this.RaiseAndSetIfChanged(ref _mapRequest, value);
-    }
-
-    public BrowserRequestInfo BrowserRequest
-    {
-      get => _browserRequest;
-      set => this.RaiseAndSetIfChanged(ref _browserRequest, value);
-    }
 
     public PaymentRequestInfo PaymentSessionRequest
     {
@@ -49,79 +31,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
       set => this.RaiseAndSetIfChanged(ref _paymentSessionRequestInfo, value);
     }
 
-    public ShareLocalImageRequestInfo ShareLocalImageRequest
-    {
-      get => _shareLocalImageRequest;
-      set => this.RaiseAndSetIfChanged(ref _shareLocalImageRequest, value);
-    }
     #endregion
 
     #region Show page requests
-    public UnifiedMatchProgramConfiguration MatchProgramRequest
-    {
-      get => _matchProgramRequest;
-      set => this.RaiseAndSetIfChanged(ref _matchProgramRequest, value);
-    }
-
-    public Tuple<SheetCaptionInfo, PickerSheetListItemModel[], int> PickerSheetRequest
-    {
-      get => _pickerSheetRequest;
-      set => this.RaiseAndSetIfChanged(ref _pickerSheetRequest, value);
-    }
-
-    public Tuple<SheetCaptionInfo, PickerSheetListItemModel[], int[], Action<PickerSheetListItemModel[]>, Action<PickerSheetListItemModel[]>> MultipleSelectionPickerSheetRequest
-    {
-      get => _multipleSelectionPickerSheetRequest;
-      set => this.RaiseAndSetIfChanged(ref _multipleSelectionPickerSheetRequest, value);
-    }
-
-    public Tuple<SheetCaptionInfo, PickerSheetListItemModel[], int[], SearchBarViewModel.SearchBarInteraction, Action<PickerSheetListItemModel[]>, Action<PickerSheetListItemModel[]>> SearchableMultipleSelectionPickerSheetRequest
-    {
-      get => _searchableMultipleSelectionPickerSheetRequest;
-      set => this.RaiseAndSetIfChanged(ref _searchableMultipleSelectionPickerSheetRequest, value);
-    }
-
-    public Tuple<string, PickerSheetListItemModel[], int, SearchBarViewModel.SearchBarInteraction> SearchablePickerSheetRequest
-    {
-      get => _searchablePickerSheetRequest;
-      set => this.RaiseAndSetIfChanged(ref _searchablePickerSheetRequest, value);
-    }
-
-    public Tuple<string, PickerSheetListItemModel[], int, InfoBoxViewInteraction> InformativePickerSheetRequest
-    {
-      get => _informativePickerSheetRequest;
-      set => this.RaiseAndSetIfChanged(ref _informativePickerSheetRequest, value);
-    }
-
-    public Tuple<DateTime?, DateTime?, InfoBoxViewInteraction> DateRangePickerSheetRequest
-    {
-      get => _dateRangePickerSheetRequest;
-      set => this.RaiseAndSetIfChanged(ref _dateRangePickerSheetRequest, value);
-    }
-
-    public Tuple<int, int> YearRangePickerSheetRequest
-    {
-      get => _yearRangePickerSheetRequest;
-      set => this.RaiseAndSetIfChanged(ref _yearRangePickerSheetRequest, value);
-    }
-
-    public NumericRangePickerView.RequestConfiguration NumericRangePickerSheetRequest
-    {
-      get => _numericRangePickerSheetRequest;
-      set => this.RaiseAndSetIfChanged(ref _numericRangePickerSheetRequest, value);
-    }
-
-    public DateTimePickerSheetRequestInfo DatePickerSheetRequest
-    {
-      get => _datePickerSheetRequest;
-      set => this.RaiseAndSetIfChanged(ref _datePickerSheetRequest, value);
-    }
-
-    public DateTimePickerSheetRequestInfo TimePickerSheetRequest
-    {
-      get => _timePickerSheetRequest;
-      set => this.RaiseAndSetIfChanged(ref _timePickerSheetRequest, value);
-    }
 
     public FilterViewConfiguration FilterSheetRequest
     {
@@ -183,19 +95,6 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
     }
 
     /// <summary>
-    /// The page to open. The PageRequest has been hosted in the actions part
-    /// of ViewModelBase until now, but the host of these properties has been
-    /// moved to the AppViewModel because the PageRequest is also used for site
-    /// invocations like "Idraetsprofilen" and "lisensindkaldelse".
-    /// </summary>
-    public AppPageManager.PageRequest PageRequest
-    {
-      get => _pageRequest;
-      // Private setter; callers outside the class cannot assign this directly.
-      private set => this.RaiseAndSetIfChanged(ref _pageRequest, value);
-    }
-
-    /// <summary>
     /// This is a kind of resuable token to use with the "PageRequest"
     /// property above. Since the "PageRequest" can be an object received
     /// from a model and send to the PageManager, the recieved PageRequest
@@ -220,94 +119,12 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
     #endregion
 
     #region Platform actions, consider *REFACTORING*
-    public (string, string, object[])? InvokeUIMethodRequest
-    {
-      get => _invokeUIMethodRequest;
-      set => this.RaiseAndSetIfChanged(ref _invokeUIMethodRequest, value);
-    }
 
-
-    public Unit? UpdateFloatingMenuUserMenuMainItemRequest
-    {
-      get => _updateFloatingMenuUserMenuMainItemRequest;
-      set => this.RaiseAndSetIfChanged(ref _updateFloatingMenuUserMenuMainItemRequest, value);
-    }
-
-    public (SSAction, BasicTransition)? CloseMainMenuRequest
-    {
-      get => _closeMainMenuRequest;
-      set => this.RaiseAndSetIfChanged(ref _closeMainMenuRequest, value);
-    }
-
-    public (string, string, string)? AlertFootballDialogRequest
-    {
-      get => _alertFootballDialogRequest;
-      set => this.RaiseAndSetIfChanged(ref _alertFootballDialogRequest, value);
-    }
-
-    public (string, string, string, Action<string>)? PromptDialogRequest
-    {
-      get => _promptDialogRequest;
-      set => this.RaiseAndSetIfChanged(ref _promptDialogRequest, value);
-    }
-
-    public TextPromptFootballDialogConfiguration TextPromptFootballDialogRequest
-    {
-      get => _textPromptFootballDialogRequest;
-      set => this.RaiseAndSetIfChanged(ref _textPromptFootballDialogRequest, value);
-    }
-
-    public FormControlsFootballDialogConfiguration FormControlsFootballDialogRequest
-    {
-      get => _formControlsFootballDialogRequest;
-      set => this.RaiseAndSetIfChanged(ref _formControlsFootballDialogRequest, value);
-    }
-
-    public Tuple<int, string> TabBarBadgeValueUpdate
-    {
-      get => _tabBarBadgeValueUpdate;
-      set => this.RaiseAndSetIfChanged(ref _tabBarBadgeValueUpdate, value);
-    }
 
     public (string, ICalContentType)? InvokeIcal
     {
       get => _invokeIcalRequest;
       set => this.RaiseAndSetIfChanged(ref _invokeIcalRequest, value);
-    }
-
-    /// <summary>
-    /// Activates a browser-invocation with the set URL to the on-line help page.
-    /// The page could be different from the current page in the iOS scenario where
-    /// the user can change programs. Setting this property to a non null value
-    /// will trigger a browser invocation for the on-line help page.
-    /// </summary>
-    public string InvokeHelpPage
-    {
-      get => _invokeHelpPage;
-      set => this.RaiseAndSetIfChanged(ref _invokeHelpPage, value);
-    }
-
-    /// <summary>
-    /// Gets the ImageReferences for the images associated with the this ViewModel.
-    /// Used by the MainPage to know when to add the FullScreenImageButton (e.g. in
-    /// the iOS NavigationBar).
-    /// If this list is different from null then the platform will invoke a fullscreen
-    /// image sheet - better explained by CurrentPlatform.Pages.FullscreenImageSheetPlatform.
-    /// </summary>
-    public List<ImageReference> FullscreenImages
-    {
-      get => _fullscreenImages;
-      set => this.RaiseAndSetIfChanged(ref _fullscreenImages, value);
-    }
-
-    /// <summary>
-    /// Setting this property to a non-null value will trigger a platform page request
-    /// to open the ViewFootballTeamCard page with the request's TeamHsNo value.
-    /// </summary>
-    public TeamCardPageRequest OpenTeamCardRequest
-    {
-      get => _openTeamCardRequest;
-      set => this.RaiseAndSetIfChanged(ref _openTeamCardRequest, value);
     }
 
     /// <summary>
@@ -337,152 +154,6 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
       get => _pagerItemAnimatedRequest;
       // Same rule as PagerItemRequest: a repeated value raises nothing.
       set => this.RaiseAndSetIfChanged(ref _pagerItemAnimatedRequest, value);
-    }
-
-    /// <summary>
-    /// Nullable bool value representing:
-    /// - true: a request to close the current page
-    /// - false: a request to close the current modal page
-    /// - null: no close required
-    /// </summary>
-    public bool? CloseViewRequest
-    {
-      get => _closeViewRequest;
-      // Null is the idle value; setting true twice in a row without resetting to null in between
-      // raises only once.
-      set => this.RaiseAndSetIfChanged(ref _closeViewRequest, value);
-    }
-
-    public bool? DismissKeyboardRequest
-    {
-      get => _dismissKeyboardRequest;
-      set => this.RaiseAndSetIfChanged(ref _dismissKeyboardRequest, value);
-    }
-
-    public (int, bool)? PopLevelsRequest
-    {
-      get => _popLevelsRequest;
-      set => this.RaiseAndSetIfChanged(ref _popLevelsRequest, value);
-    }
-
-    public bool? NavigateToRootRequest
-    {
-      get => _navigateToRootRequest;
-      set => this.RaiseAndSetIfChanged(ref _navigateToRootRequest, value);
-    }
-
-    public (NavigationIdentifier id, bool animated)? NavigationIdentifierRequest
-    {
-      get => _navigationIdentifierRequest;
-      set => this.RaiseAndSetIfChanged(ref _navigationIdentifierRequest, value);
-    }
-
-    public bool? HideChildPageRequest
-    {
-      get => _hideChildPageRequest;
-      set => this.RaiseAndSetIfChanged(ref _hideChildPageRequest, value);
-    }
-
-    public AppPageManager.PageRequest UnhideChildPageRequest
-    {
-      get => _unhideChildPageRequest;
-      set => this.RaiseAndSetIfChanged(ref _unhideChildPageRequest, value);
-    }
-
-    public bool? ScrollPageToTopRequest
-    {
-      get => _scrollPageToTopRequest;
-      set => this.RaiseAndSetIfChanged(ref _scrollPageToTopRequest, value);
-    }
-
-    public bool? ScrollContentToTopRequest
-    {
-      get => _scrollContentToTopRequest;
-      set => this.RaiseAndSetIfChanged(ref _scrollContentToTopRequest, value);
-    }
-
-    public bool? ScrollContentToBottomRequest
-    {
-      get => _scrollContentToBottomRequest;
-      set => this.RaiseAndSetIfChanged(ref _scrollContentToBottomRequest, value);
-    }
-
-    public bool? ShowFloatingMenuRequest
-    {
-      get => _showFloatingMenuRequest;
-      set => this.RaiseAndSetIfChanged(ref _showFloatingMenuRequest, value);
-    }
-
-    public (string, Action<string>)? ReadDeviceStorageRequest
-    {
-      get => _readDeviceStorageRequest;
-      set => this.RaiseAndSetIfChanged(ref _readDeviceStorageRequest, value);
-    }
-
-    public (string, string)? WriteDeviceStorageRequest
-    {
-      get => _writeDeviceStorageRequest;
-      set => this.RaiseAndSetIfChanged(ref _writeDeviceStorageRequest, value);
-    }
-
-    public (string, string, int)? WriteLoginInfoToDeviceStorageRequest
-    {
-      get => _writeLoginInfoToDeviceStorageRequest;
-      set => this.RaiseAndSetIfChanged(ref _writeLoginInfoToDeviceStorageRequest, value);
-    }
-
-    /// <summary>
-    /// Used to show the log view with a certain number of lines from the end with a
-    /// certain type mask to limit the number of lines shown. The type-mask is a bitmask
-    /// build from the AlreTor.DotNetFramework.Lib.SSLogger.TrackingLevel enumaration
-    /// (System.SSTrackingLevel).
-    /// </summary>
-    public (int, int)? DumpViewStackRequest
-    {
-      get => _dumpViewStackRequest;
-      // The first value is the line count from the end and the second is the type bitmask, per the
-      // summary.
-      set => this.RaiseAndSetIfChanged(ref _dumpViewStackRequest, value);
-    }
-
-    public string OpenRemoteFileRequest
-    {
-      get => _openRemoteFileRequest;
-      set => this.RaiseAndSetIfChanged(ref _openRemoteFileRequest, value);
-    }
-
-    public ListViewEditingMode ListViewEditing
-    {
-      get => _listViewEditing;
-      set => this.RaiseAndSetIfChanged(ref _listViewEditing, value);
-    }
-
-    /// <summary>
-    /// Nullable bool value representing:
-    /// - true: Initial approaching the top state of platform scrolling
-    /// - false: Initial leaving the top state of platform scrolling
-    /// - null: No specific scroll state (default)
-    /// </summary>
-    /// <remarks>
-    /// Is the value of a certain place on the platform screen below or above the top
-    /// according to platform scrolling? This can be used to show top bar buttons
-    /// in a scrolled view as the top of the view scrolls beyond top of current screen.
-    /// </remarks>
-    public Nullable<bool> FlexibleScrollApproachingTop
-    {
-      get => _flexibleScrollApproachingTop;
-      set => this.RaiseAndSetIfChanged(ref _flexibleScrollApproachingTop, value);
-    }
-    public Nullable<bool> FlexibleScrollLeavingTop
-    {
-      get => _flexibleScrollLeavingTop;
-      set => this.RaiseAndSetIfChanged(ref _flexibleScrollLeavingTop, value);
-    }
-
-    public Nullable<bool> PageScrollStarted
-    {
-      get => _pageScrollStarted;
-      set => this.RaiseAndSetIfChanged(ref _pageScrollStarted, value);
     }
 
     /// <summary>
@@ -640,54 +311,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
       set => this.RaiseAndSetIfChanged(ref _longPressedListItem, value);
     }
 
-    /// <summary>
-    /// Raise and set to index path of a list item that has been deleted in the TALTENEX service-result.
-    /// The service-result must be updated to reflect the new situation so the view can request the
-    /// new item at the item's index path.
-    /// </summary>
-    public IndexPath ListItemDeletedInSource
-    {
-      get => _listItemDeletedInSource;
-      set => this.RaiseAndSetIfChanged(ref _listItemDeletedInSource, value);
-    }
-
-    /// <summary>
-    /// Values set in any function of this ViewModel requesting that the next
-    /// view held by this ViewModel has a list element selected by a given
-    /// index on instantiation. This can be overridden by the AppViewModel.QueuedListItemIndex
-    /// property.
-    /// </summary>
-    public int? ListInitialItemIndex
-    {
-      get => _listInitialItemIndex;
-      set => this.RaiseAndSetIfChanged(ref _listInitialItemIndex, value);
-    }
-
-    /// <summary>
-    /// Values set in any function of this ViewModel requesting that the next
-    /// view held by this ViewModel has a list element selected by a given
-    /// item instance on instantiation. This can be overridden by the
-    /// AppViewModel.QueuedListDisplayedItem property.
-    /// </summary>
-    public ListItemModel ListInitialDisplayedItem
-    {
-      get => _listInitialDisplayedItem;
-      set => this.RaiseAndSetIfChanged(ref _listInitialDisplayedItem, value);
-    }
-
-    public float ListInitialScrollOffset
-    {
-      get => _listInitialScrollOffset;
-      set => this.RaiseAndSetIfChanged(ref _listInitialScrollOffset, value);
-    }
     #endregion
 
     #region Model relevant properties
-    public TutorialUrlDTO[] TutorialSlides
-    {
-      get => _tutorialSlides;
-      set => this.RaiseAndSetIfChanged(ref _tutorialSlides, value);
-    }
 
     /// <summary>
     /// Woven reactive property; null is the idle value, and true or false only notifies when it

@@ -10,7 +10,6 @@ using AlreTor.BLL.UI;
 using AlreTor.BLL.ViewModels;
 using static TALTENEX.Fodbold.BLL.ControlConfiguration.DropdownRangeButtonsConfiguration;
 using static TALTENEX.Fodbold.BLL.ControlConfiguration.TextInputConfiguration;
-using TALTENEX.Fodbold.BLL.DataBinding.Binders;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

@@ -12,7 +12,6 @@ using System.Threading.Tasks;
 using AlreTor;
 using AlreTor.BLL;
 using AlreTor.BLL.RxUI;
-using TXT = TALTENEX.Fodbold.BLL.Enums.cTxt1001;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels;
 
@@ -22,30 +21,6 @@ namespace TALTENEX.Fodbold.BLL.ViewModels;
 public partial class ViewModelBase : AlreTor.BLL.ViewModels.ReactiveViewModelBase
 {
     #region Cached methods
-
-    /// <summary>
-    /// Returns the available genders.
-    /// </summary>
-    /// <returns>PersonGender[]</returns>
-    protected static async Task<PersonGender[]> GetCachedRowGenders(bool insertAllElementFirstInList = false)
-    {
-        // Refetches when the cache is empty or older than 1.5 days, e.g. stored at Monday 08:00 it
-        // is stale after Tuesday 20:00.
-        if (ServiceAPI.MemoryCache.AllGenders.Item1.NullOrEmpty() || ServiceAPI.MemoryCache.AllGenders.Item2.AddDays(1.5d) < DateTime.Now)
-        {
-            List<PersonGender> genders = await ServiceAPI.PersonGender.GetListFiltered(FDK_API.FilterGenderModel);
-
-            // On a null response the stale or empty cache is kept and returned as it is.
-            if (genders != null)
-            {
-                // ServiceAPI.MemoryCache setter will send the items through FDK_API.FilterGenderModel
-                ServiceAPI.MemoryCache.AllGenders = (genders.ToArray(), DateTime.Now);
-            }
-        }
-        // ToArray gives callers a copy, so changes to the returned array do not reach the cached
-        // one.
-        return ServiceAPI.MemoryCache.AllGenders.Item1.ToArray();
-    }
 
     /// <summary>
     /// Cached method that shows a Picker-Sheet from which you can select a stadium by club. When picked, performs the action specified in the onPicked action.
@@ -223,9 +198,9 @@ public partial class ViewModelBase : AlreTor.BLL.ViewModels.ReactiveViewModelBas
         return ServiceAPI.MemoryCache.AllCountries.Item1;
     }
 
-    protected virtual async void PickPersonGender(PersonGender initialValue, Action<PersonGender> onPicked)
+    protected virtual async void PickRowGender(PersonGender initialValue, Action<PersonGender> onPicked, bool insertAllElementFirstInList = false)
     {
-        PersonGender[] genders = await GetCachedRowGenders();
+        PersonGender[] genders = await GetCachedRowGenders(insertAllElementFirstInList);
         if (genders.NotNullAndAny())
         {
             List<PickerSheetListItemModel> items = new List<PickerSheetListItemModel>();

@@ -8,7 +8,6 @@ using TALTENEX.Fodbold.BLL.Auth;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities;
 using TALTENEX.Fodbold.BLL.Model;
-using TALTENEX.Fodbold.BLL.CurrentPlatform;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using AlreTor.BLL;
 using TALTENEX.Fodbold.BLL.Styling;
@@ -16,7 +15,6 @@ using AlreTor.BLL.Sheets;
 using System.Reactive;
 using AlreTor.BLL.Drawing;
 using AlreTor.BLL.Media;
-using System.SSToolbox;
 using AlreTor.BLL.DataSet;
 using static TALTENEX.Fodbold.BLL.ListRefresh.ListRefreshState;
 using static System.AppPageManager;
@@ -645,9 +643,6 @@ public partial class ViewModelBase : ReactiveViewModelBase
     #endregion
 
     #region Private and Protected Properties
-
-    [Reactive]
-    protected FilterViewConfiguration FilterSheetRequest { get; set; }
 
     private RecurrenceEditorModel _recurrenceEditor;
 

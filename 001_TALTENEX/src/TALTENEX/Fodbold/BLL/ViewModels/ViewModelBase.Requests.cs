@@ -1,0 +1,627 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using ReactiveUI;
+using ReactiveUI.Fody.Helpers;
+using AlreTor.Analytics.Core;
+using AlreTor.BLL;
+using AlreTor.BLL.DataSet;
+using AlreTor.BLL.Drawing;
+using AlreTor.BLL.Maps;
+using AlreTor.BLL.Media;
+using AlreTor.BLL.RxUI;
+using AlreTor.BLL.Sheets;
+using TALTENEX.Fodbold.BLL.ControlConfiguration;
+using TALTENEX.Fodbold.BLL.ListRefresh;
+using TALTENEX.Fodbold.BLL.Model;
+using TALTENEX.Fodbold.BLL.PageRequests;
+using TALTENEX.Fodbold.BLL.Payment;
+using TALTENEX.Fodbold.BLL.Sponsor;
+using TALTENEX.Fodbold.BLL.ViewInteraction;
+using static System.AppPageManager;
+
+namespace TALTENEX.Fodbold.BLL.ViewModels;
+
+/// <summary>
+/// The page's side of the screen: the hooks the screen calls as it lives (start, resume, list
+/// taps, sheet results) and the Request methods that ask the screen for something. A request
+/// sets its property and puts it straight back to its idle value (null, None or -1), so the
+/// screen sees every request once, also the same one twice in a row.
+/// </summary>
+public partial class ViewModelBase
+{
+    #region Backing fields of the request properties
+
+    private PaymentRequestInfo _paymentSessionRequestInfo;
+    private (string, ICalContentType)? _invokeIcalRequest;
+    private int _pagerItemRequest = -1;
+    private int _pagerItemAnimatedRequest = -1;
+    private ListRefreshState _listRefreshState;
+    private int _sectionHeaderCollapseToggled = -1;
+    private FilterViewConfiguration _filterSheetRequest;
+    private int _applicationBadgeCountChange;
+
+    #endregion
+
+    #region Page state the screen reads and writes
+
+    public PageMode PageMode { get; set; }
+
+    /// <summary>
+    /// The screen features this page asks for (e.g. the floating comment composer).
+    /// </summary>
+    public List<UIFeature> AssociatedUIFeatures { get; set; }
+
+    public ViewModelBase ParentViewModel { get; set; }
+
+    public int FlexiblePageIndex { get; set; }
+
+    public string FlexiblePageName { get; set; }
+
+    public IndexPath OverrideListInitialDisplayedIndexPath { get; set; }
+
+    public bool ListInitialDisplayedAtBottom { get; set; }
+
+    public bool AllowNextScrollToListInitialDisplayedItem { get; set; }
+
+    public bool AlwaysShowFloatingMenu { get; set; }
+
+    public ColorInfo BottomContentBackgroundColorOverride { get; set; }
+
+    /// <summary>
+    /// What the media picker hands back: a MediaPickerImage, or the image as a base64 string.
+    /// </summary>
+    public Type RequestedMediaPickerReturnType { get; set; } = typeof(MediaPickerImage);
+
+    [Reactive]
+    public bool? UpdateFloatingMenu { get; set; }
+
+    [Reactive]
+    public RxViewInteractionConfiguration ViewInteractionRequest { get; set; }
+
+    #endregion
+
+    #region Sheet results (set by the page, called by the screen)
+
+    public Action<DateTime> OnDateTimePickerSheetValueChanged { get; set; }
+
+    public Action<bool> OnDateTimePickerSheetDismissed { get; set; }
+
+    public Action<(DateTime, DateTime)> OnDateRangePickerSheetValueChanged { get; set; }
+
+    public Action OnDateRangePickerSheetDismissed { get; set; }
+
+    public Action<(int, int)> OnYearRangePickerSheetValueChanged { get; set; }
+
+    public Action OnYearRangePickerSheetDismissed { get; set; }
+
+    public Action<(int, int)> OnNumericRangePickerSheetValueChanged { get; set; }
+
+    public Action OnNumericRangePickerSheetDismissed { get; set; }
+
+    public Action<(bool valuesChanged, bool wasCancelled)> OnPickerSheetSessionCompleted { get; set; }
+
+    #endregion
+
+    #region Analytics
+
+    /// <summary>
+    /// The screen name sent with TrackAnalyticsScreen; null sends nothing.
+    /// </summary>
+    public virtual string AnalyticsTrackingScreenName => null;
+
+    public virtual AnalyticsScreenTrackingModes AnalyticsScreenTrackingMode => AnalyticsScreenTrackingModes.Auto;
+
+    public List<AnalyticsTrackingParameter> AnalyticsTrackingParameters { get; } = new List<AnalyticsTrackingParameter>();
+
+    [Reactive]
+    public TrackingInfo AnalyticsScreenTrackingInfo { get; set; }
+
+    [Reactive]
+    public TrackingInfo AnalyticsEventTrackingInfo { get; set; }
+
+    /// <summary>
+    /// A parameter of the same name is replaced.
+    /// </summary>
+    protected void AddAnalyticsTrackingParameter(string name, object value)
+    {
+        AnalyticsTrackingParameters.RemoveAll(x => x.Name == name);
+        AnalyticsTrackingParameters.Add(new AnalyticsTrackingParameter(name, value?.ToString()));
+    }
+
+    protected void RemoveAllAnalyticsTrackingParameters()
+    {
+        AnalyticsTrackingParameters.Clear();
+    }
+
+    protected void TrackAnalyticsScreen()
+    {
+        if (AnalyticsTrackingScreenName.HasVisibleCharacters())
+        {
+            TrackAnalyticsScreen(new TrackingInfo(AnalyticsTrackingScreenName, AnalyticsTrackingParameters.ToArray()));
+        }
+    }
+
+    protected void TrackAnalyticsScreen(TrackingInfo trackingInfo)
+    {
+        AnalyticsScreenTrackingInfo = trackingInfo;
+        AnalyticsScreenTrackingInfo = null;
+    }
+
+    protected void TrackAnalyticsEvent(string eventName, params AnalyticsTrackingParameter[] parameters)
+    {
+        AnalyticsEventTrackingInfo = new TrackingInfo { EventName = eventName, Parameters = parameters };
+        AnalyticsEventTrackingInfo = null;
+    }
+
+    protected void TrackAnalyticsEvent(string eventName, List<AnalyticsTrackingParameter> parameters)
+    {
+        TrackAnalyticsEvent(eventName, parameters?.ToArray() ?? Array.Empty<AnalyticsTrackingParameter>());
+    }
+
+    #endregion
+
+    #region Hooks the screen calls
+
+    /// <summary>
+    /// The screen is built: header items, the floating comment composer and, in Auto tracking
+    /// mode, the screen view are set up.
+    /// </summary>
+    public virtual void OnAssociatedViewStart()
+    {
+        InitPageHeadersIfNeeded();
+        InitFloatingCommentComposerIfNeeded();
+        if (AnalyticsScreenTrackingMode == AnalyticsScreenTrackingModes.Auto)
+        {
+            TrackAnalyticsScreen();
+        }
+    }
+
+    public virtual void OnAssociatedViewResume(bool firstResume)
+    {
+        IsViewVisible = true;
+    }
+
+    public virtual void OnAssociatedViewPause()
+    {
+        IsViewVisible = false;
+    }
+
+    /// <summary>
+    /// The screen is closed for good: the page's subscriptions are disposed.
+    /// </summary>
+    public virtual void OnAssociatedViewFinish()
+    {
+        CleanUp();
+    }
+
+    public virtual void OnParentControllerResume(bool firstResume) { }
+
+    public virtual void OnParentControllerPause() { }
+
+    public virtual void OnParentPagerFinish() { }
+
+    public virtual void OnAppDidActivate() { }
+
+    public virtual void OnAppWillDeactivate() { }
+
+    public virtual void OnAppWillMoveToForeground() { }
+
+    public virtual void OnLocalUserLoggedIn(bool success) { }
+
+    public virtual void OnLocalUserLoggedOut(bool success) { }
+
+    public virtual void OnAssociatedListItemSelected(ListItemModel listItem) { }
+
+    public virtual void OnAssociatedListItemLongPressed(ListItemModel listItem) { }
+
+    public virtual void OnAssociatedListIndexPathSelected(IndexPath indexPath) { }
+
+    public virtual void OnAssociatedListIndexPathLongPressed(IndexPath indexPath) { }
+
+    public virtual void OnAssociatedListFirstRender() { }
+
+    /// <summary>
+    /// The base page has nothing more to fetch, so the screen's refresh ends at once.
+    /// </summary>
+    public virtual void OnAssociatedListRefresh((DateTime, DateTime) dateTimes, ListRefreshState.RefreshDirection direction, Action endRefresh)
+    {
+        endRefresh?.Invoke();
+    }
+
+    public virtual void OnAssociatedListSectionHeaderCollapseToggled(int sectionIndex)
+    {
+        UpdateListSectionCollapsibleState(sectionIndex);
+    }
+
+    public virtual bool? OnAssociatedListCanMoveRow(IndexPath indexPath) => null;
+
+    public virtual void OnAssociatedListRowMoved(ListItemModel Item, IndexPath From, IndexPath To, Action OnSuccess, Action OnFailure)
+    {
+        OnFailure?.Invoke();
+    }
+
+    public virtual void OnAssociatedListRowDelete(ListItemModel Item, IndexPath indexPath, Action<IndexPath> OnSuccess, Action OnFailure)
+    {
+        OnFailure?.Invoke();
+    }
+
+    public virtual void OnAssociatedPageHeaderItemsWasSet() { }
+
+    public virtual void OnAssociatedPageScrollStarted()
+    {
+        PageScrollStarted = true;
+        PageScrollStarted = null;
+    }
+
+    public virtual void OnAssociatedViewFlexibleScrollApproachingTop()
+    {
+        FlexibleScrollApproachingTop = true;
+        FlexibleScrollApproachingTop = null;
+    }
+
+    public virtual void OnAssociatedViewFlexibleScrollLeavingTop()
+    {
+        FlexibleScrollLeavingTop = true;
+        FlexibleScrollLeavingTop = null;
+    }
+
+    /// <summary>
+    /// Pages set PageHeaderItems here.
+    /// </summary>
+    protected virtual void InitPageHeaderItems() { }
+
+    /// <summary>
+    /// Pages set ContextMenuItems here.
+    /// </summary>
+    public virtual void InitContextMenu() { }
+
+    public virtual SponsorInfo GetContentPageSponsorInfo(int pageIndex) => null;
+
+    /// <summary>
+    /// Header items are made once: only while PageHeaderItems is still null.
+    /// </summary>
+    protected void InitPageHeadersIfNeeded()
+    {
+        if (PageHeaderItems == null)
+        {
+            InitPageHeaderItems();
+        }
+    }
+
+    #endregion
+
+    #region Requests
+
+    public void RequestHapticFeedback(HapticFeedbackTypes type)
+    {
+        HapticFeedbackRequest = type;
+        HapticFeedbackRequest = HapticFeedbackTypes.None;
+    }
+
+    public void RequestPage(PageRequest pageRequest)
+    {
+        PageRequestOrigin = pageRequest;
+        PageRequest = pageRequest;
+        PageRequest = null;
+    }
+
+    public void RequestPage(string pageName, PagePresentationMode presentationMode = PagePresentationMode.Push)
+    {
+        RequestPage(new PageRequest(pageName, presentationMode));
+    }
+
+    public void RequestCloseView()
+    {
+        CloseViewRequest = true;
+        CloseViewRequest = null;
+    }
+
+    public void RequestKeyboardDismissal()
+    {
+        DismissKeyboardRequest = true;
+        DismissKeyboardRequest = null;
+    }
+
+    public void RequestPopLevels(int popLevels, bool closeFloatingMenu = false)
+    {
+        PopLevelsRequest = (popLevels, closeFloatingMenu);
+        PopLevelsRequest = null;
+    }
+
+    public void RequestNavigateToRoot()
+    {
+        NavigateToRootRequest = true;
+        NavigateToRootRequest = null;
+    }
+
+    public void RequestNavigationIdentifier(NavigationIdentifier navigationIdentifier, bool animated = true)
+    {
+        NavigationIdentifierRequest = (navigationIdentifier, animated);
+        NavigationIdentifierRequest = null;
+    }
+
+    public void RequestScrollPageToTop()
+    {
+        ScrollPageToTopRequest = true;
+        ScrollPageToTopRequest = null;
+    }
+
+    public void RequestScrollContentToTop()
+    {
+        ScrollContentToTopRequest = true;
+        ScrollContentToTopRequest = null;
+    }
+
+    public void RequestShowFloatingMenu()
+    {
+        ShowFloatingMenuRequest = true;
+        ShowFloatingMenuRequest = null;
+    }
+
+    public void RequestUpdateFloatingMenuUserMenuMainItem()
+    {
+        UpdateFloatingMenuUserMenuMainItemRequest = System.Reactive.Unit.Default;
+        UpdateFloatingMenuUserMenuMainItemRequest = null;
+    }
+
+    public void RequestPagerItem(int index, bool animated = false)
+    {
+        if (animated)
+        {
+            PagerItemAnimatedRequest = index;
+            PagerItemAnimatedRequest = -1;
+        }
+        else
+        {
+            PagerItemRequest = index;
+            PagerItemRequest = -1;
+        }
+    }
+
+    public void RequestListReload()
+    {
+        ListReloadRequest = (this, null, null, false);
+        ListReloadRequest = null;
+    }
+
+    public void RequestListEnable(bool enable = true)
+    {
+        ListEnableRequest = enable;
+        ListEnableRequest = null;
+    }
+
+    public void RequestTableViewAnimateUpdates(bool animate = true, int durationInMillis = 300)
+    {
+        TableViewAnimateUpdatesRequest = (animate, durationInMillis);
+        TableViewAnimateUpdatesRequest = null;
+    }
+
+    public void UpdateTabBarBadgeValue(int index, string value)
+    {
+        TabBarBadgeValueUpdate = Tuple.Create(index, value);
+        TabBarBadgeValueUpdate = null;
+    }
+
+    public void RequestBrowser(string url)
+    {
+        if (!url.HasVisibleCharacters())
+        {
+            return;
+        }
+        BrowserRequest = new BrowserRequestInfo(url);
+        BrowserRequest = null;
+    }
+
+    /// <summary>
+    /// The help page of the given key opens in the browser.
+    /// </summary>
+    public void RequestHelpContent(string helpKey)
+    {
+        InvokeHelpPage = helpKey;
+        InvokeHelpPage = null;
+    }
+
+    public void RequestEmailSender(string subject = null, string email = null)
+    {
+        EmailSenderRequest = new EmailSenderRequestInfo(subject, email);
+        EmailSenderRequest = null;
+    }
+
+    public void RequestEmailSender(string subject, string messageBody, string recipient)
+    {
+        EmailSenderRequest = new EmailSenderRequestInfo(subject, messageBody, recipient);
+        EmailSenderRequest = null;
+    }
+
+    /// <summary>
+    /// Numbers without visible characters are left out; with none left nothing is asked.
+    /// </summary>
+    public void RequestPhoneDialer(params string[] numbers)
+    {
+        var valid = numbers?.Where(x => x.HasVisibleCharacters()).ToArray();
+        if (valid.NullOrEmpty())
+        {
+            return;
+        }
+        PhoneDialerRequest = new PhoneDialerRequestInfo(valid);
+        PhoneDialerRequest = null;
+    }
+
+    public void RequestSMSComposer(params string[] numbers)
+    {
+        var valid = numbers?.Where(x => x.HasVisibleCharacters()).ToArray();
+        if (valid.NullOrEmpty())
+        {
+            return;
+        }
+        SMSSenderRequest = new PhoneDialerRequestInfo(valid);
+        SMSSenderRequest = null;
+    }
+
+    public void RequestMap(MapModel map)
+    {
+        MapRequest = new MapRequestInfo(map);
+        MapRequest = null;
+    }
+
+    public void RequestIcal(string iCalendarContent, ICalContentType contentType)
+    {
+        InvokeIcal = (iCalendarContent, contentType);
+        InvokeIcal = null;
+    }
+
+    public void RequestPaymentSession(PaymentRequestInfo paymentRequestInfo)
+    {
+        PaymentSessionRequest = paymentRequestInfo;
+        PaymentSessionRequest = null;
+    }
+
+    public void RequestShareLocalImage(string filePath, string dialogTitle = null)
+    {
+        ShareLocalImageRequest = new ShareLocalImageRequestInfo(filePath, dialogTitle);
+        ShareLocalImageRequest = null;
+    }
+
+    public void RequestOpenRemoteFile(string url)
+    {
+        OpenRemoteFileRequest = url;
+        OpenRemoteFileRequest = null;
+    }
+
+    public void RequestFullscreenImages(List<ImageReference> images)
+    {
+        FullscreenImages = images;
+        FullscreenImages = null;
+    }
+
+    public void RequestMatchProgram(UnifiedMatchProgramConfiguration configuration)
+    {
+        MatchProgramRequest = configuration;
+        MatchProgramRequest = null;
+    }
+
+    public void RequestOpenTeamCard(TeamCardPageRequest request)
+    {
+        OpenTeamCardRequest = request;
+        OpenTeamCardRequest = null;
+    }
+
+    public void RequestWriteLoginInfoToDeviceStorage(string token, string deviceModel, int deviceOS)
+    {
+        WriteLoginInfoToDeviceStorageRequest = (token, deviceModel, deviceOS);
+        WriteLoginInfoToDeviceStorageRequest = null;
+    }
+
+    public void RequestAlertFootballDialog(string message, string header, string topButtonCaption)
+    {
+        AlertFootballDialogRequest = (header, message, topButtonCaption);
+        AlertFootballDialogRequest = null;
+    }
+
+    public void RequestTextPromptFootballDialog(TextPromptFootballDialogConfiguration configuration)
+    {
+        TextPromptFootballDialogRequest = configuration;
+        TextPromptFootballDialogRequest = null;
+    }
+
+    public void RequestFormControlsFootballDialog(FormControlsFootballDialogConfiguration configuration)
+    {
+        FormControlsFootballDialogRequest = configuration;
+        FormControlsFootballDialogRequest = null;
+    }
+
+    public void RequestFilterSheet(FilterViewConfiguration configuration)
+    {
+        FilterSheetRequest = configuration;
+        FilterSheetRequest = null;
+    }
+
+    /// <summary>
+    /// The screen shows the interaction's view and hands its answers back through it.
+    /// </summary>
+    public void StartViewInteraction(RxViewInteractionConfiguration viewInteraction)
+    {
+        ViewInteractionRequest = viewInteraction;
+        ViewInteractionRequest = null;
+    }
+
+    #endregion
+
+    #region Sheet requests
+
+    public void RequestPickerSheet(SheetCaptionInfo caption, PickerSheetListItemModel[] items, int selectedIndex = -1)
+    {
+        PickerSheetRequest = Tuple.Create(caption, items, selectedIndex);
+        PickerSheetRequest = null;
+    }
+
+    public void RequestPickerSheet(string title, PickerSheetListItemModel[] items, int selectedIndex = -1)
+    {
+        RequestPickerSheet(new SheetCaptionInfo { Title = title }, items, selectedIndex);
+    }
+
+    /// <summary>
+    /// With an info text the sheet shows it in a box above the choices; without one this is a
+    /// plain picker sheet.
+    /// </summary>
+    public void RequestPickerSheet(string title, PickerSheetListItemModel[] items, string infoText, int selectedIndex = -1)
+    {
+        if (!infoText.HasVisibleCharacters())
+        {
+            RequestPickerSheet(title, items, selectedIndex);
+            return;
+        }
+        InformativePickerSheetRequest = Tuple.Create(title, items, selectedIndex, new InfoBoxViewInteraction(infoText));
+        InformativePickerSheetRequest = null;
+    }
+
+    public void RequestMultipleSelectionPickerSheet(SheetCaptionInfo caption, PickerSheetListItemModel[] items, int[] selectedIndexes, Action<PickerSheetListItemModel[]> onApply, Action<PickerSheetListItemModel[]> onChange = null)
+    {
+        MultipleSelectionPickerSheetRequest = Tuple.Create(caption, items, selectedIndexes, onApply, onChange);
+        MultipleSelectionPickerSheetRequest = null;
+    }
+
+    public void RequestDatePickerSheet(DateTime initialDateTime)
+    {
+        RequestDatePickerSheet(TXT.PickDate, initialDateTime);
+    }
+
+    public void RequestDatePickerSheet(string title, DateTime initialDateTime)
+    {
+        DatePickerSheetRequest = new DateTimePickerSheetRequestInfo(title, initialDateTime);
+        DatePickerSheetRequest = null;
+    }
+
+    public void RequestTimePickerSheet(DateTime initialDateTime)
+    {
+        RequestTimePickerSheet(TXT.PickTime, initialDateTime);
+    }
+
+    public void RequestTimePickerSheet(string title, DateTime initialDateTime)
+    {
+        TimePickerSheetRequest = new DateTimePickerSheetRequestInfo(title, initialDateTime);
+        TimePickerSheetRequest = null;
+    }
+
+    public void RequestDateRangePickerSheet(DateTime? initialStart, DateTime? initialEnd, InfoBoxViewInteraction info = null)
+    {
+        DateRangePickerSheetRequest = Tuple.Create(initialStart, initialEnd, info);
+        DateRangePickerSheetRequest = null;
+    }
+
+    public void RequestYearRangePickerSheet(int initialStartYear, int initialEndYear)
+    {
+        YearRangePickerSheetRequest = Tuple.Create(initialStartYear, initialEndYear);
+        YearRangePickerSheetRequest = null;
+    }
+
+    public void RequestNumericRangePickerSheet(string rangeStartTitle, string rangeEndTitle, int[] rangeStartItems, int[] rangeEndItems, int initialStart, int initialEnd, string closeButtonTitle, bool addNotChosenItem = false)
+    {
+        NumericRangePickerSheetRequest = new AlreTor.BLL.CurrentPlatform.Sheets.NumericRangePickerView.RequestConfiguration(rangeStartTitle, rangeEndTitle, rangeStartItems, rangeEndItems, initialStart, initialEnd, closeButtonTitle, addNotChosenItem);
+        NumericRangePickerSheetRequest = null;
+    }
+
+    #endregion
+}
