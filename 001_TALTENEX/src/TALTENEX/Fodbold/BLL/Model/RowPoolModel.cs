@@ -1,0 +1,21 @@
+namespace TALTENEX.Fodbold.BLL.Model;
+
+/// <summary>
+/// A pool of a tournament row (series), as picked in search.
+/// </summary>
+public partial class RowPoolModel
+{
+    public RowPoolModel()
+    {
+    }
+
+    public RowPoolModel(int rowId, int poolId)
+    {
+        RowId = rowId;
+        PoolId = poolId;
+    }
+
+    public int RowId { get; set; }
+
+    public int PoolId { get; set; }
+}
