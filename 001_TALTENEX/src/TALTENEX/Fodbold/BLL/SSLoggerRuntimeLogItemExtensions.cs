@@ -1,4 +1,4 @@
-using System.SSLogger;
+using static System.SSLogger;
 
 namespace TALTENEX.Fodbold.BLL;
 
