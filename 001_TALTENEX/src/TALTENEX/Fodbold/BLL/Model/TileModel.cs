@@ -1,4 +1,5 @@
 using AlreTor.BLL.Drawing;
+using AlreTor.BLL.Text;
 
 namespace TALTENEX.Fodbold.BLL.Model;
 
@@ -17,6 +18,11 @@ public partial class TileModel
     public string Title { get; set; }
 
     public string Subtitle { get; set; }
+
+    /// <summary>
+    /// Styled text shown below the subtitle.
+    /// </summary>
+    public AttributedTextItem[] SupplementaryText { get; set; }
 
     public ColorInfo CellBackgroundColor { get; set; }
 
