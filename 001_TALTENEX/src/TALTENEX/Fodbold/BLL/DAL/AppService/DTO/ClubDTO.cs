@@ -5,7 +5,6 @@ using Newtonsoft.Json;
 using AlreTor.BLL;
 using AlreTor.BLL.DAL.Remote.Service;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
-using static AlreTor.BLL.DAL.Remote.Service.ServiceConstants;
 
 namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
 {

@@ -4,7 +4,6 @@ using System.Xml.Linq;
 using AlreTor.BLL;
 using AlreTor.BLL.DAL.Remote.Service;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
-using static AlreTor.BLL.DAL.Remote.Service.ServiceConstants;
 
 namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
 {

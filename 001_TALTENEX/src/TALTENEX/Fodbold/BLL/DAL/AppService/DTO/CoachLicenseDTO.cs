@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using AlreTor.BLL;
+using AlreTor.BLL.DAL.Remote.Service;
 using System.Xml.Linq;
 using WalletLib.BLL.Models;
 
@@ -33,15 +34,15 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
         /// failed result rather than an exception, but a well-formed one whose fields fail to read
         /// gives a result holding null, because GetSingle swallows its own errors.
         /// </summary>
-        public static Result<CoachLicenseDTO> ParseSingle(string xml)
+        public static ServiceResult<CoachLicenseDTO> ParseSingle(string xml)
         {
             try
             {
-                    return new Result<CoachLicenseDTO>(GetSingle(XDocument.Parse(xml).Root.StripNameSpaces()));
+                    return new ServiceResult<CoachLicenseDTO>(GetSingle(XDocument.Parse(xml).Root.StripNameSpaces()));
             }
             catch (Exception e)
             {
-                return new Result<CoachLicenseDTO>(success: false, exception: e);
+                return new ServiceResult<CoachLicenseDTO>(success: false, exception: e);
             }
         }
 
@@ -49,15 +50,15 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
         /// Collects every CoachLicense element at any depth below the root, so the wrapper element
         /// name does not matter.
         /// </summary>
-        public static Result<CoachLicenseDTO> ParseList(string xml)
+        public static ServiceResult<CoachLicenseDTO> ParseList(string xml)
         {
             try
             {
-                return new Result<CoachLicenseDTO>(GetList(XDocument.Parse(xml).Root.StripNameSpaces()));
+                return new ServiceResult<CoachLicenseDTO>(GetList(XDocument.Parse(xml).Root.StripNameSpaces()));
             }
             catch (Exception e)
             {
-                return new Result<CoachLicenseDTO>(success: false, exception: e);
+                return new ServiceResult<CoachLicenseDTO>(success: false, exception: e);
             }
         }
 
@@ -65,18 +66,18 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
         /// Same as ParseList, but also hands back the namespace-stripped document. On failure the
         /// out value is null, so callers must check the result before using it.
         /// </summary>
-        public static Result<CoachLicenseDTO> ParseList(string xml, out XDocument cleanedXml)
+        public static ServiceResult<CoachLicenseDTO> ParseList(string xml, out XDocument cleanedXml)
         {
             try
             {
                 var xe = XDocument.Parse(xml).Root.StripNameSpaces();
                 cleanedXml = xe.Document;
-                return new Result<CoachLicenseDTO>(GetList(xe));
+                return new ServiceResult<CoachLicenseDTO>(GetList(xe));
             }
             catch (Exception e)
             {
                 cleanedXml = null;
-                return new Result<CoachLicenseDTO>(success: false, exception: e);
+                return new ServiceResult<CoachLicenseDTO>(success: false, exception: e);
             }
         }
 

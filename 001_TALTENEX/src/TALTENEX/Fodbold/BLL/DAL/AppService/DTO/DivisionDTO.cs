@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Text;
 using System.Xml.Linq;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
+using AlreTor.BLL;
+using AlreTor.BLL.DAL.Remote.Service;
 
 namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
 {

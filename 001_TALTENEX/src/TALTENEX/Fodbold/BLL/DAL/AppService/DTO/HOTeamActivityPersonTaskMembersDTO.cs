@@ -7,8 +7,6 @@ using System.Text;
 using System.Xml.Linq;
 using AlreTor.BLL;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
-using static TALTENEX.Fodbold.BLL.AppParams;
-using static TALTENEX.Fodbold.BLL.Model.HOTeamActivityModel;
 
 namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
 {

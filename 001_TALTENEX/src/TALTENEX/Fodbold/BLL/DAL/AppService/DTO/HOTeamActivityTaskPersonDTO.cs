@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Threading.Tasks;
 using System.Xml.Linq;
-using static TALTENEX.Fodbold.BLL.AppParams;
 
 namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
 {

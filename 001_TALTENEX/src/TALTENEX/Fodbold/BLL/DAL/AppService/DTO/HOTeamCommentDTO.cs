@@ -1,11 +1,11 @@
 using Newtonsoft.Json;
 using AlreTor.BLL;
+using AlreTor.BLL.DAL.Remote.Service;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
 using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Xml.Linq;
-using static TALTENEX.Fodbold.BLL.AppParams;
 
 namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
 {
@@ -246,7 +246,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
         /// This wraps GetList for callers that want a Result. Malformed XML gives a failed Result
         /// that carries the exception.
         /// </summary>
-        public static Result<HOTeamCommentDTO> ParseList(string xml)
+        public static ServiceResult<HOTeamCommentDTO> ParseList(string xml)
         {
             try
             {
@@ -254,11 +254,11 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
 
                 // Any exception inside GetList is already caught there, so in that case the Result
                 // is built from null.
-                return new Result<HOTeamCommentDTO>(HOTeamCommentDTO.GetList(n));
+                return new ServiceResult<HOTeamCommentDTO>(HOTeamCommentDTO.GetList(n));
             }
             catch (Exception ex)
             {
-                return new Result<HOTeamCommentDTO>(false, ex);
+                return new ServiceResult<HOTeamCommentDTO>(false, ex);
             }
         }
         #endregion

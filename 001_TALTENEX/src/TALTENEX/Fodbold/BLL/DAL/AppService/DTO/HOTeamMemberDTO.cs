@@ -22,7 +22,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
         /// instance. ParseList can overwrite it for all later parses, including ones from
         /// GetHOTeamMemberList.
         /// </summary>
-        private static HOTeamDTO.TeamRole _teamRole = HOViewModel.Instance.TeamRole;
+        private static HOTeamDTO.TeamRole _teamRole = (HOTeamDTO.TeamRole)HOViewModel.Instance.TeamRole;
         #endregion
 
 

@@ -9,7 +9,6 @@ using TALTENEX.Fodbold.BLL.LiveMatch;
 using AlreTor.BLL;
 using AlreTor.BLL.DAL.Remote.Service;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
-using Xdoc = TALTENEX.Fodbold.BLL.DAL.AppService.XDocService;
 
 namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
 {

@@ -4,7 +4,6 @@ using System;
 using System.Xml.Linq;
 using AlreTor.BLL;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using Xdoc = TALTENEX.Fodbold.BLL.DAL.AppService.XDocService;
 
 namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
 {

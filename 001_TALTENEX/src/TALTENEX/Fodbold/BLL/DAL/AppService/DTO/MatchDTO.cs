@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using System.Xml.Linq;
 using AlreTor.BLL;
-using AlreTor.BLL.DAL.Remote.Installation;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
 using AlreTor.BLL.DAL.Remote.Service;
 

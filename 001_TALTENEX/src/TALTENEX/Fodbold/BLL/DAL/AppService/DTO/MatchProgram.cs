@@ -2,8 +2,6 @@ using TALTENEX.Fodbold.BLL.Helper;
 using AlreTor.BLL;
 using AlreTor.BLL.DAL.Remote.Service;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
-using AlreTor.BLL.Utilities.IO;
-using AlreTor.BLL.Utilities.Storage;
 using System;
 using System.Collections.Generic;
 using System.Linq;

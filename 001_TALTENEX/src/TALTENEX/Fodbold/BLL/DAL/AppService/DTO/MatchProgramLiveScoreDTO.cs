@@ -2,7 +2,6 @@ using AlreTor.BLL;
 using AlreTor.BLL.DAL.Remote.Service;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
 using AlreTor.BLL.Utilities;
-using AlreTor.BLL.Utilities.IO;
 using System;
 
 namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO

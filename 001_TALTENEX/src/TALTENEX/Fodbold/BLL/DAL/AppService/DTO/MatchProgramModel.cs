@@ -1,12 +1,11 @@
 #region
 
 using System;
-using TALTENEX.Fodbold.BLL.API.Config;
+using static TALTENEX.Fodbold.BLL.DAL.AppService.Config;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using Newtonsoft.Json;
 using AlreTor.BLL;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
-using AlreTor.BLL.DAL.Remote.Service.RequestBuilder;
 
 #endregion
 

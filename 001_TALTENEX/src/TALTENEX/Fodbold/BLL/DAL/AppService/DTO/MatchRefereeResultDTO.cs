@@ -3,7 +3,7 @@ using System.Xml.Linq;
 using Newtonsoft.Json;
 using AlreTor.BLL;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
-using TALTENEX.Fodbold.BLL.API.Config;
+using static TALTENEX.Fodbold.BLL.DAL.AppService.Config;
 
 namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
 {

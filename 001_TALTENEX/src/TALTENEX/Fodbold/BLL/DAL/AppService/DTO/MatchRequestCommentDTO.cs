@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Xml.Linq;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
-using AlreTor.BLL.DAL.Remote.Service.RequestBuilder;
 
 namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 

@@ -6,7 +6,6 @@ using AlreTor.BLL;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
 using AlreTor.BLL.DAL.Remote.Service;
 
-using TALTENEX.Fodbold.BLL.BLO;
 
 namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
-using TALTENEX.Fodbold.BLL.DAL.Remote.Service.DTO;
 using Newtonsoft.Json;
 using AlreTor.BLL;
 using AlreTor.BLL.DAL.Remote.Service;

@@ -1,7 +1,7 @@
 using System;
 using System.Text;
 using System.Xml.Linq;
-using TALTENEX.Fodbold.BLL.DAL.Remote.Service.DTO;
+using AlreTor.BLL.DAL.Remote.Service.DTO;
 using Newtonsoft.Json;
 using AlreTor.BLL;
 

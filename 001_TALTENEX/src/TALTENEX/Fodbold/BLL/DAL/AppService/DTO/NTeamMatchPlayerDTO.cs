@@ -1,8 +1,6 @@
-using TALTENEX.Fodbold.BLL.DAL.AppService.ServicePayload;
 using AlreTor.BLL;
 using AlreTor.BLL.DAL.Remote.Service;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
-using AlreTor.BLL.DAL.Remote.Service.ServicePayload;
 using System;
 using System.Collections.Generic;
 using System.Text;

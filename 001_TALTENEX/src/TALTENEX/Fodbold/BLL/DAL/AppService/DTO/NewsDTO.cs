@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using WebServiceHandler.DAL.Interface;
 using AlreTor.BLL;
 using AlreTor.BLL.DAL.Remote;
 using System.Xml.Linq;

@@ -1,5 +1,4 @@
 using System;
-using WebServiceHandler.DAL.Interface;
 using AlreTor.BLL;
 using AlreTor.BLL.DAL.Remote;
 using AlreTor.BLL.DAL.Remote.Service;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Linq;
-using TALTENEX.Fodbold.BLL.DAL.Remote.Service.DTO;
 using Newtonsoft.Json;
 using AlreTor.BLL;
 using AlreTor.BLL.DAL.Remote.Service;

@@ -6,7 +6,6 @@ using System.Xml.Linq;
 using AlreTor.BLL.DAL.Remote.Service;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
 using Newtonsoft.Json;
-using AlreTor.BLL.DAL.Remote.Service.DTO.FriendlyMatch;
 
 namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
 {

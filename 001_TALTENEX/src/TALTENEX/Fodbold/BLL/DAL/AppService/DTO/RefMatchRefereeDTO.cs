@@ -5,7 +5,6 @@ using System.Xml.Linq;
 using AlreTor.BLL;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
-using AlreTor.BLL.DAL.Remote.Service.DTO.FriendlyMatch;
 
 namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
 {
@@ -80,7 +79,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
                 // Only the id and name are known here; the whole name goes into FirstName.
                 result.Add(new RefMatchRefereeDTO()
                 {
-                    Person = new PersonDTO() { ID = x.PersonId, FirstName = x.PersonName },
+                    Person = new PersonDTO() { ID = (long)x.PersonId, FirstName = x.PersonName },
                     RefereeTypeId = x.RefereeTypeId,
                     RefereeTypeName = x.RefereeTypeName,
                 });

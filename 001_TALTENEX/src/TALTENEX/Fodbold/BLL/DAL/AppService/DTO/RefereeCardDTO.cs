@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using System.Xml.Linq;
 using AlreTor.BLL.DAL.Remote.Service;
-using TALTENEX.Fodbold.BLL.DAL.Remote.Service.DTO;
 using AlreTor.BLL;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
 using WalletLib.BLL.Models;

@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Xml.Linq;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.ViewModels.MapViewModel;
+using static TALTENEX.Fodbold.BLL.ViewModels.MapViewModel;
 using AlreTor.BLL;
-using AlreTor.BLL.DAL.AppService.DTO;
 using AlreTor.BLL.DAL.Remote.Service;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
-using AlreTor.SharedPlatform;
 
 namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
 {

@@ -9,7 +9,6 @@ using System.Globalization;
 
 namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
 {
-    using AlreTor.BLL.DAL.AppService.DTO;
 
     /// <summary>
     /// A stadium read from search or by-club replies; the results are kept in ListOutput.

@@ -1,4 +1,3 @@
-using TALTENEX.Fodbold.BLL.DAL.AppService.Remote.Service.DTO;
 using AlreTor.BLL;
 using AlreTor.BLL.DAL.Remote.Service;
 using Newtonsoft.Json;

@@ -7,7 +7,6 @@ using Newtonsoft.Json;
 using AlreTor.BLL;
 using AlreTor.BLL.DAL.Remote.Service;
 
-using TALTENEX.Fodbold.BLL.DAL.AppService.Service;
 
 namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
 {

@@ -5,7 +5,6 @@ using Newtonsoft.Json;
 
 using AlreTor.BLL;
 
-using TALTENEX.Fodbold.BLL.DAL.AppService.Service;
 
 using AlreTor.BLL.DAL.Remote.Service;
 using AlreTor.BLL.DAL.Remote.Service.DTO;

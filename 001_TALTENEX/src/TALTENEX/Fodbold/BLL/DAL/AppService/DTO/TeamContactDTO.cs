@@ -7,7 +7,6 @@ using AlreTor.BLL;
 using AlreTor.BLL.DAL.Remote.Service;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
 
-using TALTENEX.Fodbold.BLL.DAL.AppService.Service;
 
 using Newtonsoft.Json;
 

@@ -1,5 +1,4 @@
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.DAL.Util;
 using AlreTor.BLL;
 using AlreTor.BLL.DAL.Remote.Service;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
@@ -55,7 +54,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
 
         public TeamInfoDTO()
         {
-            IsTest = TALTENEX.Fodbold.BLL.Config.Test.Team;
+            IsTest = TALTENEX.Fodbold.BLL.DAL.AppService.Config.Test.Team;
         }
 
         /// <summary>

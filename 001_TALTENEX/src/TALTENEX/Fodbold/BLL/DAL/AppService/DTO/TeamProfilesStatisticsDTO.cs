@@ -1,5 +1,3 @@
-using TALTENEX.Fodbold.BLL.DAL.ArchDTO;
-using TALTENEX.Fodbold.BLL.DAL.Util;
 using AlreTor.BLL;
 using AlreTor.BLL.DAL.Remote.Service;
 using AlreTor.BLL.DAL.Remote.Service.DTO;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using AlreTor.BLL;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
-using AlreTor.BLL.Misc;
 
 namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
 {

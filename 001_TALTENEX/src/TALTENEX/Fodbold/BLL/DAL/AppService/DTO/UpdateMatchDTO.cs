@@ -2,8 +2,6 @@ using System;
 using System.Xml.Linq;
 using AlreTor.BLL;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
-using AlreTor.BLL.Internet;
-using AlreTor.BLL.Misc;
 
 namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
 {

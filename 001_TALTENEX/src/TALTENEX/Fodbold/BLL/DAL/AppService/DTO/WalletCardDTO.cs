@@ -1,5 +1,6 @@
 using Newtonsoft.Json;
 using AlreTor.BLL;
+using AlreTor.BLL.DAL.Remote.Service;
 using System;
 using System.Collections.Generic;
 using System.Xml.Linq;
@@ -22,18 +23,18 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
 		/// A bad document becomes a failed Result carrying the exception; a good document with a
 		/// bad card becomes a successful Result holding null.
 		/// </summary>
-		public static Result<WalletCardDTO> ParseSingle(string xml)
+		public static ServiceResult<WalletCardDTO> ParseSingle(string xml)
 		{
 
 			try
 			{
 				XElement xe = XDocument.Parse(xml).Root.StripNameSpaces();
-				return new Result<WalletCardDTO>(GetSingle(xe));
+				return new ServiceResult<WalletCardDTO>(GetSingle(xe));
 
 			}
 			catch (Exception e)
 			{
-				return new Result<WalletCardDTO>(false, e);
+				return new ServiceResult<WalletCardDTO>(false, e);
 			}
 
 		}

@@ -1,0 +1,49 @@
+using AlreTor.BLL.DAL.Remote.Service;
+using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
+using Xunit;
+
+namespace TALTENEX.Tests.DAL
+{
+    public class DtoRootTests
+    {
+        [Fact]
+        public void OrderTeams_AreReadFromTheServiceXml()
+        {
+            var xml = "<ArrayOfOrderTeam xmlns=\"http://tempuri.org/\" xmlns:i=\"http://www.w3.org/2001/XMLSchema-instance\">"
+                    + "<OrderTeam><Team>12</Team><Pool>34</Pool><Changes>true</Changes><Start>false</Start><Result>true</Result><LiveScore>true</LiveScore><IsPool>false</IsPool></OrderTeam>"
+                    + "<OrderTeam><Team>56</Team><Pool>78</Pool><Changes>false</Changes><Start>true</Start><Result>false</Result><LiveScore>false</LiveScore><IsPool>true</IsPool></OrderTeam>"
+                    + "</ArrayOfOrderTeam>";
+
+            var result = OrderTeamDTO.ParseList(xml);
+
+            Assert.True(result.Parsed);
+            Assert.Collection(result.List,
+                a => Assert.Equal((12, 34, true, false, true, true, false), (a.Team, a.Pool, a.Changes, a.Start, a.Result, a.Livescore, a.IsPool)),
+                b => Assert.Equal((56, 78, false, true, false, false, true), (b.Team, b.Pool, b.Changes, b.Start, b.Result, b.Livescore, b.IsPool)));
+        }
+
+        [Fact]
+        public void AReplyThatIsNoXml_GivesAFailedResultOrNull()
+        {
+            var orders = OrderNewsDTO.ParseList("Service unavailable");
+
+            Assert.False(orders.Parsed);
+            Assert.NotNull(orders.ParseException);
+            Assert.Null(PoolInfoDTO.ParseSingle("Service unavailable"));
+        }
+
+        [Fact]
+        public void SubPoolScores_ReadTheirPositionsFromLPoolScore()
+        {
+            var json = "[{\"SubPoolName\":\"Pulje A\",\"lPoolScore\":["
+                     + "{\"Position\":1,\"TeamId\":7,\"TeamName\":\"B1909\",\"Matches\":3,\"Score\":9,\"ScoreAgainst\":2,\"Point\":9,\"HasLineAfter\":true,\"LineTypeId\":1},"
+                     + "{\"Position\":2,\"TeamId\":8,\"TeamName\":\"OB\",\"Matches\":3,\"Score\":4,\"ScoreAgainst\":4,\"Point\":4}]}]";
+
+            var scores = new ServiceProxy<string>().ParseResponse<List<SubPoolScoreDTO>>(json);
+
+            var positions = Assert.Single(scores).PoolPositions;
+            Assert.Equal((1, "B1909", "9:2", true, (int?)1), (positions[0].Position, positions[0].TeamName, positions[0].GoalDiffText, positions[0].HasLineAfter, positions[0].LineTypeId));
+            Assert.Equal((false, (int?)null), (positions[1].HasLineAfter, positions[1].LineTypeId));
+        }
+    }
+}
