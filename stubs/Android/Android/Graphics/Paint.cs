@@ -33,6 +33,34 @@ namespace Android.Graphics
             bounds.Set(0, 0, (int)System.Math.Ceiling((end - start) * TextSize / 2f), end > start ? (int)System.Math.Ceiling(TextSize) : 0);
         }
 
+        /// <summary>The font's vertical measures for the text size (ascent above the baseline is negative).</summary>
+        public FontMetricsInt GetFontMetricsInt()
+        {
+            var fm = new FontMetricsInt();
+            GetFontMetricsInt(fm);
+            return fm;
+        }
+
+        public int GetFontMetricsInt(FontMetricsInt fmi)
+        {
+            if (fmi != null)
+            {
+                fmi.Top = fmi.Ascent = -(int)System.Math.Ceiling(TextSize * 0.8f);
+                fmi.Bottom = fmi.Descent = (int)System.Math.Ceiling(TextSize * 0.2f);
+                fmi.Leading = 0;
+            }
+            return (int)System.Math.Ceiling(TextSize);
+        }
+
+        public partial class FontMetricsInt : Java.Lang.Object
+        {
+            public int Ascent { get; set; }
+            public int Bottom { get; set; }
+            public int Descent { get; set; }
+            public int Leading { get; set; }
+            public int Top { get; set; }
+        }
+
         public sealed partial class Style : Java.Lang.Enum
         {
             Style() : base(System.IntPtr.Zero, Android.Runtime.JniHandleOwnership.DoNotTransfer) { }

@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace Android.Views
 {
-    public abstract partial class ViewGroup : View
+    public abstract partial class ViewGroup : View, IViewParent
     {
         readonly List<View> children = new List<View>();
 
@@ -17,11 +17,116 @@ namespace Android.Views
 
         public View GetChildAt(int index) => index >= 0 && index < children.Count ? children[index] : null;
 
-        public virtual void AddView(View child)
+        public virtual void AddView(View child) => AddView(child, -1);
+
+        /// <summary>A child already in another group is refused, as Android refuses it.</summary>
+        public virtual void AddView(View child, int index)
         {
-            children.Add(child);
+            if (child.Parent != null)
+                throw new Java.Lang.IllegalStateException("The specified child already has a parent. You must call removeView() on the child's parent first.");
+            if (index < 0 || index > children.Count)
+                children.Add(child);
+            else
+                children.Insert(index, child);
+            child.Parent = this;
             if (IsAttachedToWindow)
                 child.DispatchAttachedToWindow();
+        }
+
+        public virtual void AddView(View child, int index, LayoutParams @params)
+        {
+            child.LayoutParameters = @params;
+            AddView(child, index);
+        }
+
+        public virtual void AddView(View child, LayoutParams @params) => AddView(child, -1, @params);
+
+        public virtual void AddView(View child, int width, int height) => AddView(child, -1, new LayoutParams(width, height));
+
+        public virtual void RemoveView(View view)
+        {
+            if (view == null || !children.Remove(view))
+                return;
+            view.Parent = null;
+            view.DispatchDetachedFromWindow();
+        }
+
+        public virtual void RemoveViewAt(int index) => RemoveView(GetChildAt(index));
+
+        public virtual void RemoveAllViews()
+        {
+            foreach (var child in children.ToArray())
+                RemoveView(child);
+        }
+
+        public virtual void RemoveAllViewsInLayout() => RemoveAllViews();
+
+        public int IndexOfChild(View child) => children.IndexOf(child);
+
+        public void BringChildToFront(View child)
+        {
+            if (children.Remove(child))
+                children.Add(child);
+        }
+
+        public bool ClipChildren { get; private set; } = true;
+
+        public void SetClipChildren(bool clipChildren) => ClipChildren = clipChildren;
+
+        public bool ClipToPadding { get; private set; } = true;
+
+        public void SetClipToPadding(bool clipToPadding) => ClipToPadding = clipToPadding;
+
+        public DescendantFocusability DescendantFocusability { get; set; }
+
+        public bool DisallowInterceptTouchEvent { get; private set; }
+
+        public virtual void RequestDisallowInterceptTouchEvent(bool disallowIntercept) => DisallowInterceptTouchEvent = disallowIntercept;
+
+        IViewParent IViewParent.Parent => Parent;
+
+        public override View FindViewById(int id)
+        {
+            if (id == Id)
+                return this;
+            foreach (var child in children)
+            {
+                var found = child.FindViewById(id);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        public override View FindViewWithTag(Java.Lang.Object tag)
+        {
+            var self = base.FindViewWithTag(tag);
+            if (self != null)
+                return self;
+            foreach (var child in children)
+            {
+                var found = child.FindViewWithTag(tag);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        /// <summary>A touch goes to the children, topmost first, until one handles it; then to the group.</summary>
+        public override bool DispatchTouchEvent(MotionEvent e)
+        {
+            if (!OnInterceptTouchEvent(e))
+                foreach (var child in Enumerable.Reverse(children.ToArray()))
+                    if (child.Visibility == ViewStates.Visible && child.DispatchTouchEvent(e))
+                        return true;
+            return base.DispatchTouchEvent(e);
+        }
+
+        public override void DispatchDetachedFromWindow()
+        {
+            foreach (var child in children.ToArray())
+                child.DispatchDetachedFromWindow();
+            base.DispatchDetachedFromWindow();
         }
 
         public override void DispatchAttachedToWindow()
@@ -42,6 +147,8 @@ namespace Android.Views
                 Height = height;
             }
 
+            public LayoutParams(LayoutParams source) : this(source?.Width ?? 0, source?.Height ?? 0) { }
+
             public int Width { get; set; }
             public int Height { get; set; }
         }
@@ -49,6 +156,15 @@ namespace Android.Views
         public partial class MarginLayoutParams : LayoutParams
         {
             public MarginLayoutParams(int width, int height) : base(width, height) { }
+
+            public MarginLayoutParams(LayoutParams source) : base(source)
+            {
+                if (source is MarginLayoutParams m)
+                    SetMargins(m.LeftMargin, m.TopMargin, m.RightMargin, m.BottomMargin);
+            }
+
+            public int MarginStart { get => LeftMargin; set => LeftMargin = value; }
+            public int MarginEnd { get => RightMargin; set => RightMargin = value; }
 
             public int LeftMargin { get; set; }
             public int TopMargin { get; set; }
@@ -63,5 +179,12 @@ namespace Android.Views
                 BottomMargin = bottom;
             }
         }
+    }
+
+    public enum DescendantFocusability
+    {
+        BeforeDescendants = 131072,
+        AfterDescendants = 262144,
+        BlockDescendants = 393216,
     }
 }

@@ -11,5 +11,11 @@ namespace Java.Lang
         public Boolean(bool value) { this.value = value; }
 
         public bool BooleanValue() => value;
+
+        public override bool Equals(object obj) => obj is Boolean other && other.value == value;
+
+        public override int GetHashCode() => value.GetHashCode();
+
+        public override string ToString() => value ? "true" : "false";
     }
 }

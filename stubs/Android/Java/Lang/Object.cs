@@ -18,6 +18,27 @@ namespace Java.Lang
         public IntPtr Handle => IntPtr.Zero;
 
         public static explicit operator string(Object value) => value?.ToString();
+
+        /// <summary>A .NET value passed where Java wants an object is boxed, as the bindings do.</summary>
+        public static implicit operator Object(string value) => value == null ? null : new String(value);
+
+        public static implicit operator Object(int value) => new Integer(value);
+
+        public static implicit operator Object(bool value) => new Boolean(value);
+
+        public static implicit operator Object(long value) => new Long(value);
+
+        public static implicit operator Object(double value) => new Double(value);
+
+        public static implicit operator Object(float value) => new Float(value);
+
+        public static explicit operator int(Object value) => ((Integer)value).IntValue();
+
+        public static explicit operator bool(Object value) => ((Boolean)value).BooleanValue();
+
+        public static explicit operator long(Object value) => ((Long)value).LongValue();
+
+        public static explicit operator float(Object value) => ((Float)value).FloatValue();
         public JniObjectReference PeerReference => default;
 
         public virtual JniPeerMembers JniPeerMembers => _members;

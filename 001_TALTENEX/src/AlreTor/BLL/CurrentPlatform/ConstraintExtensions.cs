@@ -3,7 +3,6 @@ using AndroidX.ConstraintLayout.Widget;
 using Java.Lang;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.Geometry;
-using AlreTor.HelperClasses.Extensions;
 
 namespace AlreTor.BLL.CurrentPlatform
 {

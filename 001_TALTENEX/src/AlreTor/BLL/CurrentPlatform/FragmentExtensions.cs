@@ -3,8 +3,7 @@ using Android.Views;
 using AndroidX.Fragment.App;
 using AlreTor.BLL.CurrentPlatform.Dialogs;
 using AlreTor.BLL.CurrentPlatform.Sheets;
-using CaldeLin;
-using CaldeLin.Coree.Utilities;
+using static AlreTor.BLL.CaldeLin;
 using Google.Android.Material.DatePicker;
 using Google.Android.Material.TimePicker;
 

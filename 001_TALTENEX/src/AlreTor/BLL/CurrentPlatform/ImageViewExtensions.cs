@@ -7,18 +7,14 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using Android.App;
-using AlreTor.BLL.CurrentPlatform.Graphics;
 using System.IO;
 using Android.Graphics;
 using System.Drawing;
-using AlreTor.Helpers;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using AlreTor.BLL.Media;
-using Anjo.Android.GoogleServices.AdsLite.Views;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AndroidX.AppCompat.App;
 using AndroidX.AppCompat.Content.Res;
-using Bumptech.Glide;
 using Google.Android.Material.Card;
 using AlreTor.BLL.CurrentPlatform.Utilities;
 using AndroidX.AppCompat.Content.Res;
@@ -26,7 +22,6 @@ using Android.Graphics.Drawables;
 using Color = Android.Graphics.Color;
 
 #if DEBUG
-using AlreTor.BLL.CurrentPlatform.Threading;
 #endif
 
 namespace AlreTor.BLL.CurrentPlatform

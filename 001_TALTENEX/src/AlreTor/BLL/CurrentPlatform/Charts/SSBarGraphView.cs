@@ -20,12 +20,9 @@ using AlreTor.BLL;
 using AlreTor.BLL.Charts;
 using AlreTor.BLL.Charts.ViewModels;
 using AlreTor.BLL.CurrentPlatform.Factories;
-using AlreTor.BLL.CurrentPlatform.Fonts;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.ViewModels;
-using AlreTor.BLL.ViewModels.Base;
 using ScaleType = Android.Widget.ImageView.ScaleType;
-using AlreTor.BLL.CurrentPlatform.Graphics;
 using AlreTor.BLL.CurrentPlatform.Dialogs;
 
 namespace AlreTor.BLL.CurrentPlatform.Charts;

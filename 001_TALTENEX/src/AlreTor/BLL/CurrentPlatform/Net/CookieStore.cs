@@ -5,7 +5,6 @@ using System.Net;
 using Android.OS;
 using Android.Webkit;
 using ReactiveUI;
-using CaldeLin;
 using AlreTor.BLL.Net;
 
 namespace AlreTor.BLL.CurrentPlatform.Net

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Android.OS;
-using CaldeLin;
 
 namespace AlreTor.BLL.CurrentPlatform.Notification
 {

@@ -5,7 +5,7 @@ using Android.Views;
 using Android.Webkit;
 using Android.Widget;
 using Google.Android.Material.BottomSheet;
-using SSLib;
+using static AlreTor.BLL.SSLib;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.Sheets;
 using Color = Android.Graphics.Color;

@@ -4,9 +4,8 @@ using System.Linq;
 using Android.Content;
 using Android.Views;
 using Android.Widget;
-using CaldeLin;
+using static AlreTor.BLL.CaldeLin;
 
-using CaldeLin.Android;
 using AndroidX.Fragment.App;
 using AlreTor.BLL.CurrentPlatform.Views;
 using Java.Util.Streams;

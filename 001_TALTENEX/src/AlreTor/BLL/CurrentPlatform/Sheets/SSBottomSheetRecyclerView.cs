@@ -7,11 +7,9 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using AndroidX.RecyclerView.Widget;
-using CaldeLin.Android;
 using AlreTor.BLL.Sheets;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.CurrentPlatform.Helpers;
-using AlreTor.BLL.CurrentPlatform.Data;
 
 namespace AlreTor.BLL.CurrentPlatform.Sheets
 {

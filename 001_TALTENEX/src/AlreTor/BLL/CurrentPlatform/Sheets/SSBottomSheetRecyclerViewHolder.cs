@@ -6,7 +6,7 @@ using Android.Widget;
 
 using AndroidX.Core.Graphics;
 
-using CaldeLin;
+using static AlreTor.BLL.CaldeLin;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Views;
 

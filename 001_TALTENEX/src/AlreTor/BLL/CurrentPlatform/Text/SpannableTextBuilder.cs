@@ -9,7 +9,7 @@ using Android.Graphics;
 using AlreTor.BLL.CurrentPlatform.Utilities;
 using AlreTor.BLL.CurrentPlatform.Helpers;
 
-using SSLib;
+using static AlreTor.BLL.SSLib;
 
 namespace AlreTor.BLL.CurrentPlatform.Text
 {

@@ -3,7 +3,6 @@
 using System;
 using System.Net.Http;
 
-using AlreTor.BLL.ExceptionEx;
 
 using Microsoft.Maui.ApplicationModel;
 

@@ -22,16 +22,12 @@ using ReactiveUI.Fody.Helpers;
 
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
-using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.CurrentPlatform.Animation;
+using AlreTor.BLL.CurrentPlatform.Views;
+using static AlreTor.BLL.RxUI.RxInteraction;
 using AlreTor.BLL.CurrentPlatform.Navigation;
-using AlreTor.BLL.CurrentPlatform.Resources;
-using AlreTor.BLL.CurrentPlatform.Localization;
-using AlreTor.BLL.CurrentPlatform.Dialogs.BindingSelect;
-using AlreTor.BLL.CurrentPlatform.Lib;
 using AlreTor.BLL.CurrentPlatform.Media;
 using AlreTor.BLL.CurrentPlatform.Utilities;
-using AlreTor.BLL.RxUI.RxInteraction;
 using AlreTor.BLL.ViewModels;
 using AlreTor.BLL.DAL.Remote.Service;
 

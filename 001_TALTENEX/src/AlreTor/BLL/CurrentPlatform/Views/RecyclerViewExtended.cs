@@ -5,7 +5,6 @@ using Android.Graphics;
 using Android.Util;
 using Android.Views;
 using Android.Runtime;
-using AlreTor.BLL.CurrentPlatform.Devices;
 
 namespace AlreTor.BLL.CurrentPlatform.Views
 {

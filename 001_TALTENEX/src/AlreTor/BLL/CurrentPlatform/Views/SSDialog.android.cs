@@ -4,7 +4,7 @@ using Android.Graphics.Drawables;
 using Android.Views;
 using Android.Widget;
 using AndroidX.AppCompat.App;
-using SSLib;
+using static AlreTor.BLL.SSLib;
 using System;
 
 #nullable enable

@@ -2,7 +2,7 @@ using Android.Animation;
 using Android.Content;
 using Android.Views;
 using AndroidX.Core.View;
-using SSLib;
+using static AlreTor.BLL.SSLib;
 using System;
 
 namespace AlreTor.BLL.CurrentPlatform.Views

@@ -1,17 +1,12 @@
 namespace AlreTor.BLL.CurrentPlatform.Views;
 
 using System;
-using Anjo.Android.GoogleServices.Ads;
-using Android.BLL_References;
-using Android.BLL_References.Views.BLL_Controls.NewsListing.Subviews;
-using Android.BLL_References.Views.BLL_ViewHolders;
 using Android.Content;
 using Android.Graphics;
 using Android.Text;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
-using BLL_References.Views.BLL_Controls.SSLightBox;
 using AlreTor.BLL;
 using AlreTor.BLL.Geometry;
 using AlreTor.BLL.Media;

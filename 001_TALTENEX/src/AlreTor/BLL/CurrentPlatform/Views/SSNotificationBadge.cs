@@ -5,7 +5,6 @@ using Android.Content;
 using Android.Graphics;
 using Android.Views;
 using Android.Widget;
-using BLL_References.Views.BLL_Controls.Post;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform.Factories;
 using AlreTor.BLL.Geometry;

@@ -9,7 +9,7 @@ using Android.Text.Style;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
-using SSLib;
+using static AlreTor.BLL.SSLib;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform.Text;
 using AlreTor.BLL.Drawing;

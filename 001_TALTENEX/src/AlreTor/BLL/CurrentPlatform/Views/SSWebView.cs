@@ -11,19 +11,12 @@ using Android.Webkit;
 using Android.Widget;
 using Java.Interop;
 using Microsoft.Maui.ApplicationModel;
-using CaldeLin;
+using static AlreTor.BLL.CaldeLin;
 using AlreTor.BLL;
 using AlreTor.BLL.ControlConfiguration;
-using AlreTor.BLL.CurrentPlatform.Implementations;
 using AlreTor.BLL.CurrentPlatform.Utilities;
-using AlreTor.BLL.Navigation;
 using AlreTor.BLL.Notification;
 using AlreTor.BLL.Utilities;
-using AlreTor.Views.Views;
-using AlreTor.Views.Views.Controls;
-using AlreTor.Views.Views.Controls.Internal;
-using AlreTor.Views.Views.Controls.Views;
-using AlreTor.Views.Views.Pages;
 
 namespace AlreTor.BLL.CurrentPlatform.Views
 {

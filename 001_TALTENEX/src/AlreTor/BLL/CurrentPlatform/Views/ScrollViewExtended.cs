@@ -5,7 +5,6 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using AlreTor.BLL.CurrentPlatform.Views;
-using AlreTor.BLL.CurrentPlatform.Devices;
 using AlreTor.BLL.Geometry;
 using Android.OS;
 

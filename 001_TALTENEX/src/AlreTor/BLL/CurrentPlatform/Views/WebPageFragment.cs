@@ -23,16 +23,11 @@ using Android.Content.PM;
 using System.Linq;
 using AndroidX.ExifInterface.Media;
 
-using SSLib;
-using AlreTor.BLL.DAL.Api.Rest.ResponseResultModels;
+using static AlreTor.BLL.SSLib;
 using AlreTor.BLL.DAL.Remote.Service;
 using AlreTor.BLL.CurrentPlatform.Utilities;
-using AlreTor.BLL.CurrentPlatform.Models;
 using AlreTor.BLL.CurrentPlatform.Views;
-using AlreTor.Droid.Views.Controls;
-using AlreTor.BLL.CurrentPlatform.Views.Controls;
 using AlreTor.BLL.ViewModels;
-using AlreTor.BLL.Remote.DAL.Api.Rest.RequestModels;
 using AlreTor.BLL;
 using AlreTor.BLL.Notification;
 using AlreTor.BLL.Payment;

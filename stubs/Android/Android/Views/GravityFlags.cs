@@ -1,0 +1,20 @@
+// Plain Android stand-in (stubs/): gravity flags, with Android's values.
+namespace Android.Views
+{
+    [System.Flags]
+    public enum GravityFlags
+    {
+        NoGravity = 0,
+        CenterHorizontal = 1,
+        Left = 3,
+        Right = 5,
+        CenterVertical = 16,
+        Center = 17,
+        Top = 48,
+        Bottom = 80,
+        FillVertical = 112,
+        Fill = 119,
+        Start = 8388611,
+        End = 8388613,
+    }
+}
