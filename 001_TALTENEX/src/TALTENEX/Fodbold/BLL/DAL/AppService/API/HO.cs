@@ -1,4 +1,3 @@
-using AlreTor.BLL.DAL.Local.Database;
 using AlreTor.BLL.DAL.Remote.Service;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
 using System;

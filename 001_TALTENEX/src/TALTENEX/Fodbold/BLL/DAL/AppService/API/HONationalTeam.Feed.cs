@@ -1,5 +1,4 @@
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Feed;
-using AlreTor.BLL.DAL.Local.Database;
 using AlreTor.BLL.DAL.Remote.Service;
 using System;
 using System.Collections.Generic;

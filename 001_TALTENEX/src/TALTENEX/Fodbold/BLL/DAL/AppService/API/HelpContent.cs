@@ -1,7 +1,5 @@
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using AlreTor.BLL;
-using AlreTor.BLL.DAL.Local.Database;
-using AlreTor.BLL.DAL.Local.Database.Account;
 using AlreTor.BLL.DAL.Remote.Service;
 using System;
 using System.Threading.Tasks;

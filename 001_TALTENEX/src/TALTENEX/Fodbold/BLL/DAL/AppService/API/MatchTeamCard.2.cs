@@ -2,7 +2,6 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
 using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities;
 using AlreTor.BLL;
-using AlreTor.BLL.DAL.Remote.Contracts;
 using AlreTor.BLL.DAL.Remote.Service;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
 using System;
@@ -17,7 +16,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.API
         /// Calls for the match team card. Club info goes through the named-method POST service and
         /// XML; the mail goes through the web API with query-string parameters and a JSON reply.
         /// </summary>
-        public static class MatchTeamCard
+        public static partial class MatchTeamCard
         {
 
             #region SQL

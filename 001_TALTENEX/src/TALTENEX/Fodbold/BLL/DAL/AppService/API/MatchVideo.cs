@@ -1,7 +1,6 @@
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities;
 using AlreTor.BLL;
-using AlreTor.BLL.DAL.Remote.Contracts;
 using AlreTor.BLL.DAL.Remote.Service;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
 using System;

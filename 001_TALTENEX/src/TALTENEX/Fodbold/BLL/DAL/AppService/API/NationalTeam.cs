@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.NationalTeam;
-using Lib;
-using AlreTor.BLL.DAL.Remote.Contracts;
 using AlreTor.BLL.DAL.Remote.Service;
 
 namespace TALTENEX.Fodbold.BLL.DAL.AppService.API

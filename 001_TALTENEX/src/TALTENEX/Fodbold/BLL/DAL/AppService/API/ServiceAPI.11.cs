@@ -5,7 +5,6 @@ using System.Xml.Serialization;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using static AlreTor.BLL.DateTimeExtensions;
 using AlreTor.BLL;
-using AlreTor.Extensions;
 using System.Collections.Concurrent;
 using TALTENEX.Fodbold.BLL.Auth;
 
@@ -141,7 +140,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.API
         /// Practice-match calls. List methods return (isSuccess, obj, exceptionMessage), and save
         /// and delete calls return a DBReturnDTO, so none of these methods throw to the caller.
         /// </summary>
-        public static class MatchPractice
+        public static partial class MatchPractice
         {
             public static async Task<(bool isSuccess, List<MatchRequestDTO> obj, string exceptionMessage)> GetPracticeMatchRequestList(int userId)
             {

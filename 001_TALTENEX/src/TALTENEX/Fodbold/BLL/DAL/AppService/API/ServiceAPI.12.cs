@@ -1,5 +1,3 @@
-using Anjo.SharedLib;
-using TALTENEX.Fodbold.App;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Person;

@@ -4,7 +4,6 @@ using System.Net.NetworkInformation;
 using System.Xml.Serialization;
 using System.Net.Http;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.DAL.AppService.Setup;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Questionnaire;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
 using TALTENEX.Fodbold.BLL.Auth;
@@ -280,7 +279,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.API
                     }
                     else
                     {
-                        return new(false, serviceResult.List, AlreTor.BLL.DAL.Localize.TXT.Get("response_parse_error"));
+                        return new(false, serviceResult.List, TXT.Get("response_parse_error"));
                     }
                 }
                 catch (Exception ex)

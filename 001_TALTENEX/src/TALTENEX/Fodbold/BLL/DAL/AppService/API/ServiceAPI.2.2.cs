@@ -1,5 +1,4 @@
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using AlreTor.BLL.DAL.Local.Database;
 using AlreTor.BLL.DAL.Remote.Service;
 using System;
 using System.Threading.Tasks;

@@ -1,8 +1,5 @@
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.KlubOffice;
-using TALTENEX.Fodbold.BLL.Enum;
-using TALTENEX.Fodbold.BLL.Language;
-using TALTENEX.Fodbold.BLL.Models;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Plugin.Connectivity;

@@ -4,12 +4,12 @@ using System.Threading.Tasks;
 using TALTENEX.Fodbold.BLL.Auth;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamActivity;
-using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamDTO;
+using static TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamDTO;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.KlubOffice;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.PageNotification;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.SignUp;
 using AlreTor.BLL.DAL.Remote.Service;
-using static Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 
 namespace TALTENEX.Fodbold.BLL.DAL.AppService.API
 {

@@ -17,7 +17,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.API
 {
    public static partial class ServiceAPI
    {
-     public static class HOTeamActivity
+     public static partial class HOTeamActivity
      {
         /// <summary>
         /// Returns null on any failure, because exceptions are swallowed. Callers must check for

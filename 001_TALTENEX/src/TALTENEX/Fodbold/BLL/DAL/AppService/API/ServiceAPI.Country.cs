@@ -2,7 +2,6 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.API;
 
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using FDK = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
 using AlreTor.BLL.DAL.Remote.Service;
 
 public static partial class ServiceAPI
@@ -13,7 +12,7 @@ public static partial class ServiceAPI
 		/// Returns null on any exception. A response that parses to nothing passes through whatever
 		/// ParseList leaves in List.
 		/// </summary>
-		public static async Task<List<FDK.Country>> GetCountries()
+		public static async Task<List<DTO.FDK.Country>> GetCountries()
 		{
 			try
 			{
@@ -21,7 +20,7 @@ public static partial class ServiceAPI
 				string result = await service.Get();
 				System.Console.WriteLine(result);
 
-				FDK.Country country = new FDK.Country();
+				DTO.FDK.Country country = new DTO.FDK.Country();
 				return country.ParseList(result).List;
 			}
 			catch (System.Exception)

@@ -10,7 +10,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.API
         /// <summary>
         /// Person-related calls made through named service methods with positional parameters.
         /// </summary>
-        public static class Person
+        public static partial class Person
         {
             /// <summary>
             /// Never throws: failures come back as a DBReturnDTO that carries either a localised

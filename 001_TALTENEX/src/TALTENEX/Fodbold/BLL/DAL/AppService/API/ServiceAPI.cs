@@ -60,7 +60,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.API
             public static (System.Collections.Generic.List<TALTENEX.Fodbold.BLL.DAL.AppService.DTO.StadiumBaseModel> items, int clubID) StadiumsByClub { get; set; }
             public static (System.Collections.Generic.List<KOField> items, int stadiumId, int clubId) KOFieldsByStadiumClub { get; set; }
             public static (ClubModel[] items, DateTime fetchTime) AllActiveClubs { get; set; }
-            public static (Country[] items, DateTime fetchTime) AllCountries { get; set; }
+            public static (DTO.FDK.Country[] items, DateTime fetchTime) AllCountries { get; set; }
         }
         
         public static class PushNotification

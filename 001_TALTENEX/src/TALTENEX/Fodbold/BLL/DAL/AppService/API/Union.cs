@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using AlreTor.BLL.DAL.Remote.Service;
 using System.Collections.Generic;
-using AlreTor.UI.Message;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.User;
 

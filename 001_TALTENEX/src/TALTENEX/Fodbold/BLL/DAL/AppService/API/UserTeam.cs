@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using AlreTor.BLL.DAL.Remote.Service;
-using AlreTor.UI.Message;
 
 namespace TALTENEX.Fodbold.BLL.DAL.AppService.API;
 

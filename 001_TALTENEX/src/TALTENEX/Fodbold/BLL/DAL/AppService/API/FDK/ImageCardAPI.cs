@@ -4,7 +4,6 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using AlreTor.BLL.DAL.Remote.Service;
 using Java.Util;
 
-using static Android.Icu.Text.ListFormatter;
 
 namespace TALTENEX.Fodbold.BLL.DAL.AppService.API.FDK
 {

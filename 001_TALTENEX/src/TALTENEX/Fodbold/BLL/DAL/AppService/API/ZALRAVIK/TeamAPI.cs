@@ -1,9 +1,7 @@
-using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.ZALRAVIK;
-using AlreTor.BLL.DAL.ExceptionManager;
 using AlreTor.BLL.DAL.Remote.Service;
 using System;
 using System.Collections.Generic;
-using TALTENEX.Fodbold.BLL.DAL.AppService.SmobilDTO;
+using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
 using System.Threading.Tasks;
 
 namespace TALTENEX.Fodbold.BLL.DAL.AppService.API.ZALRAVIK
