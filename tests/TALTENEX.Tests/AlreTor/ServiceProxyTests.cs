@@ -8,13 +8,14 @@ using Xunit;
 
 namespace TALTENEX.Tests.AlreTor
 {
+    [Collection("Backend")]
     public class ServiceProxyTests : IDisposable
     {
         /// <summary>
         /// A tiny HTTP server on 127.0.0.1: answers every request with the next queued reply
         /// (200 "ok" when none) and keeps what it got.
         /// </summary>
-        sealed class TestServer : IDisposable
+        internal sealed class TestServer : IDisposable
         {
             public record Received(string Method, string RawUrl, System.Collections.Specialized.NameValueCollection Headers, string Body);
 
