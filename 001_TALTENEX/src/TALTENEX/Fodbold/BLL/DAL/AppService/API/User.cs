@@ -1,7 +1,6 @@
 using TALTENEX.Fodbold.BLL.Auth;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
-using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Lookup;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.User;
 using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities;
 using TALTENEX.Fodbold.BLL.ViewModels;

@@ -96,7 +96,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.API.FDK
                 string response = await ws.Get();
                 // The body is parsed explicitly as Json into a string. This is the only read here
                 // that names a DataFormat.
-                return new Response<string>(ws.ParseResponse<string>(response, AlreTor.BLL.DataFormat.Json));
+                return new Response<string>(ws.ParseResponse<string>(response));
             }
             catch (Exception ex)
             {
