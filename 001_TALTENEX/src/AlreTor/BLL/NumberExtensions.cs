@@ -78,5 +78,10 @@ namespace AlreTor.BLL
             }
             return size.ToString("0.##", CultureInfo.InvariantCulture) + " " + units[unit];
         }
+
+        /// <summary>A size in points as the platform's UI unit: device pixels on Android.</summary>
+        public static int UIDimension(this int points) => CurrentPlatform.NumberExtensions.Px(points);
+
+        public static float UIDimension(this float points) => CurrentPlatform.NumberExtensions.Px(points);
     }
 }

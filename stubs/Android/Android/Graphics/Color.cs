@@ -20,6 +20,10 @@ namespace Android.Graphics
 
         public static Color White => new Color(255, 255, 255);
 
+        public static Color Black => new Color(0, 0, 0);
+
+        public static Color Transparent => new Color(0, 0, 0, 0);
+
         public int ToArgb() => (A << 24) | (R << 16) | (G << 8) | B;
     }
 }

@@ -15,6 +15,7 @@ using AlreTor.BLL.DataSet;
 using AlreTor.BLL.UI;
 using AlreTor.BLL.Media;
 using Size = AlreTor.BLL.Geometry.Size;
+using Orientation = AlreTor.BLL.Orientation;
 
 namespace TALTENEX.Fodbold.BLL.ControlConfiguration
 {

@@ -9,6 +9,7 @@ using Microsoft.Maui.Graphics;
 
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
+using Orientation = AlreTor.BLL.Orientation;
 
 namespace TALTENEX.Fodbold.BLL.ControlConfiguration
 {

@@ -2,7 +2,7 @@ using System.Net.Http.Headers;
 
 using Android.Graphics;
 using AlreTor.BLL;
-using TALTENEX.Fodbold.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 
 namespace TALTENEX.Fodbold.BLL.Styling
 {
