@@ -23,6 +23,24 @@ namespace TALTENEX.Tests.DAL
         }
 
         [Fact]
+        public void Persons_AreTheDirectPersonElements_WithUserAndPlayerInfoOnlyWhenGiven()
+        {
+            var list = System.Xml.Linq.XElement.Parse("<CarPassengerList>"
+                + "<Person><ID>4711</ID><FirstName>Anna</FirstName><LastName>Berg</LastName><Mobile>12345678</Mobile>"
+                + "<User><ID>9</ID><ProfileImagePath>https://img/9.png</ProfileImagePath><Person><ID>4711</ID></Person></User></Person>"
+                + "<Person><ID>4712</ID><LastName>Holm</LastName><PlayerInfo><NickName>Holle</NickName></PlayerInfo></Person>"
+                + "</CarPassengerList>");
+
+            var persons = PersonDTO.GetList(list);
+
+            Assert.Equal(2, persons.Count);
+            Assert.Equal(("Anna Berg", "https://img/9.png", (PlayerInfoDTO)null), (persons[0].FullName, persons[0].User.ProfileImagePath, persons[0].PlayerInfo));
+            Assert.Equal(new[] { "12345678" }, persons[0].DialablePhoneNumbers);
+            Assert.Equal(("Holm", (UserDTO)null, "Holle"), (persons[1].FullName, persons[1].User, persons[1].PlayerInfo.NickName));
+            Assert.Empty(persons[1].DialablePhoneNumbers);
+        }
+
+        [Fact]
         public void AReplyThatIsNoXml_GivesAFailedResultOrNull()
         {
             var orders = OrderNewsDTO.ParseList("Service unavailable");
