@@ -3,12 +3,13 @@ using System.Collections.Generic;
 namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
 {
     /// <summary>
-    /// How a coach may settle a team activity's conflict (TeamActivity/GetConflict, JSON): the
-    /// fields that changed, for a competition conflict the rounds to choose from, and which
+    /// How a coach may settle a team activity's conflict (TeamActivity/GetConflict, JSON): a
+    /// description (HTML), the fields that changed, for a competition conflict the rounds to choose from, and which
     /// actions the conflict page offers.
     /// </summary>
     public class HOTeamActivityConflictHandling
     {
+        public string Description { get; set; }
         public List<HOTeamActivityConflictHandlingData> DataChangeList { get; set; }
         public List<HOTeamActivityConflictCompetitionRoundData> CompetitionRoundList { get; set; }
         public bool ShowResetActivity { get; set; }

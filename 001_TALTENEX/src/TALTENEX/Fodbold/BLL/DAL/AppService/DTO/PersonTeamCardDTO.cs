@@ -10,12 +10,14 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
     /// <summary>
     /// A person found by the team card person search (GetPersonTeamCard), read from a
     /// PersonTeamCard element. ABList ("A" or "B") is the list the person belongs to when the
-    /// card is an A/B list; the rows are grouped by it.
+    /// card is an A/B list; the rows are grouped by it. ShirtNumber is the number the person
+    /// already has, if any.
     /// </summary>
     public class PersonTeamCardDTO : BaseDTO
     {
         public PersonDTO Person { get; set; }
         public string ABList { get; set; }
+        public int? ShirtNumber { get; set; }
         public bool IsOnTeamCard { get; set; }
         public bool IsBlocked { get; set; }
         public string BlockedReason { get; set; }
@@ -31,6 +33,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
             {
                 Person = new PersonDTO(xe.Element("Person"));
                 ABList = xe.Element("ABList").GetString("");
+                ShirtNumber = xe.Element("ShirtNumber").GetNullableInt();
                 IsOnTeamCard = xe.Element("IsOnTeamCard").GetBoolean();
                 IsBlocked = xe.Element("IsBlocked").GetBoolean();
                 BlockedReason = xe.Element("BlockedReason").GetString("");

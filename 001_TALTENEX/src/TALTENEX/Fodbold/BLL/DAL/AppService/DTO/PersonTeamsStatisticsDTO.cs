@@ -8,7 +8,8 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
 {
     /// <summary>
     /// A team a person has statistics for (GetPersonTeamsStatistics): the team in a row and pool,
-    /// and whether the person is a player or a coach on it.
+    /// whether the person is a player or a coach on it, and the persons whose contact person
+    /// statistics the person may see.
     /// </summary>
     public class PersonTeamsStatisticsDTO : BaseDTO
     {
@@ -21,6 +22,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
         public string ClubLogoImagePath { get; set; }
         public bool IsPlayer { get; set; }
         public bool IsCoach { get; set; }
+        public List<PersonDTO> HOContactPersons { get; set; }
 
         /// <summary>
         /// Null when the element does not parse.
@@ -39,7 +41,8 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
                     PoolName = xe.Element("PoolName").GetString(""),
                     ClubLogoImagePath = xe.Element("ClubLogoImagePath").GetString(""),
                     IsPlayer = xe.Element("IsPlayer").GetBoolean(),
-                    IsCoach = xe.Element("IsCoach").GetBoolean()
+                    IsCoach = xe.Element("IsCoach").GetBoolean(),
+                    HOContactPersons = PersonDTO.GetList(xe.Element("HOContactPersons"))
                 };
             }
             catch
