@@ -8,6 +8,7 @@ using ZXing;
 using ZXing.Mobile;
 using DrawSize = System.Drawing.Size;
 using Android.Views;
+using Result = ZXing.Result;
 
 namespace AlreTor.Scanner
 {

@@ -7,5 +7,18 @@ namespace Android
         {
             public const int Gravity = 16842927;
         }
+
+        public sealed partial class Id
+        {
+            public const int Content = 16908290;
+        }
+
+        public sealed partial class String
+        {
+            public const int Cancel = 17039360;
+            public const int Ok = 17039370;
+            public const int No = 17039369;
+            public const int Yes = 17039379;
+        }
     }
 }

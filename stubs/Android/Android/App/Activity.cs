@@ -44,5 +44,56 @@ namespace Android.App
 
         protected virtual void OnSaveInstanceState(Android.OS.Bundle outState)
             => Application?.DispatchActivitySaveInstanceState(this, outState);
+
+        protected virtual void OnRestoreInstanceState(Android.OS.Bundle savedInstanceState) { }
+
+        protected virtual void OnNewIntent(Android.Content.Intent intent) { }
+
+        protected virtual void OnActivityResult(int requestCode, Result resultCode, Android.Content.Intent data) { }
+
+        public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, Android.Content.PM.Permission[] grantResults) { }
+
+        public virtual void OnBackPressed() => Finish();
+
+        public virtual void OnWindowFocusChanged(bool hasFocus) { }
+
+        Android.Views.ViewGroup contentParent;
+
+        /// <summary>The window's content frame (android.R.id.content), which holds the content view.</summary>
+        public Android.Views.ViewGroup ContentParent => contentParent ??= new Android.Widget.FrameLayout(this) { Id = Android.Resource.Id.Content };
+
+        public virtual void SetContentView(Android.Views.View view)
+        {
+            ContentParent.RemoveAllViews();
+            ContentParent.AddView(view);
+            if (!ContentParent.IsAttachedToWindow)
+                ContentParent.DispatchAttachedToWindow();
+        }
+
+        /// <summary>No layout files are read here: the layout is a plain frame layout.</summary>
+        public virtual void SetContentView(int layoutResID) => SetContentView(LayoutInflater.Inflate(layoutResID, null));
+
+        public Android.Views.View FindViewById(int id) => ContentParent.FindViewById(id);
+
+        public T FindViewById<T>(int id) where T : Android.Views.View => FindViewById(id) as T;
+
+        public Android.Views.LayoutInflater LayoutInflater => Android.Views.LayoutInflater.From(this);
+
+        public Android.Views.View CurrentFocus { get; internal set; }
+
+        public Result ResultCode { get; private set; } = Result.Canceled;
+
+        public void SetResult(Result resultCode) => ResultCode = resultCode;
+
+        public void SetResult(Result resultCode, Android.Content.Intent data) => ResultCode = resultCode;
+
+        public virtual void StartActivityForResult(Android.Content.Intent intent, int requestCode) => StartActivity(intent);
+    }
+
+    public enum Result
+    {
+        Canceled = 0,
+        FirstUser = 1,
+        Ok = -1,
     }
 }

@@ -22,6 +22,33 @@ namespace Android.App
 
         public Android.Views.View ContentView { get; private set; }
 
+        public Android.Views.Window Window { get; } = new Android.Views.Window();
+
+        public virtual void OnWindowFocusChanged(bool hasFocus) { }
+
+        public Dialog(Android.Content.Context context, bool cancelable, Android.Content.IDialogInterfaceOnCancelListener cancelListener) : this(context)
+        {
+            Cancelable = cancelable;
+            if (cancelListener != null)
+                CancelEvent += (s, e) => cancelListener.OnCancel(this);
+        }
+
+        public void SetOnDismissListener(Android.Content.IDialogInterfaceOnDismissListener listener)
+        {
+            if (listener != null)
+                DismissEvent += (s, e) => listener.OnDismiss(this);
+        }
+
+        public void SetOnCancelListener(Android.Content.IDialogInterfaceOnCancelListener listener)
+        {
+            if (listener != null)
+                CancelEvent += (s, e) => listener.OnCancel(this);
+        }
+
+        public void SetCanceledOnTouchOutside(bool cancel) => CanceledOnTouchOutside = cancel;
+
+        public bool CanceledOnTouchOutside { get; private set; }
+
         public event EventHandler ShowEvent;
 
         public event EventHandler DismissEvent;

@@ -24,6 +24,14 @@ namespace Android.Content
         /// <summary>Nothing on the stand-in device opens another app or screen by itself.</summary>
         public virtual void StartActivity(Intent intent) { }
 
+        public string GetString(int resId) => Resources.GetString(resId);
+
+        Android.Content.PM.PackageManager packageManager;
+
+        public virtual Android.Content.PM.PackageManager PackageManager => packageManager ??= new Android.Content.PM.PackageManager.Device(this);
+
+        public virtual Android.Content.Res.Configuration Configuration => Resources.Configuration;
+
         protected Context(System.IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 }

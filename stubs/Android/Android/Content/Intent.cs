@@ -4,6 +4,7 @@ namespace Android.Content
     public partial class Intent : Java.Lang.Object
     {
         public const string ActionView = "android.intent.action.VIEW";
+        public const string ActionMain = "android.intent.action.MAIN";
         public const string ActionSend = "android.intent.action.SEND";
         public const string ActionChooser = "android.intent.action.CHOOSER";
         public const string ExtraIntent = "android.intent.extra.INTENT";
@@ -39,6 +40,14 @@ namespace Android.Content
         public Intent SetData(Android.Net.Uri data)
         {
             Data = data;
+            return this;
+        }
+
+        public string Package { get; private set; }
+
+        public Intent SetPackage(string packageName)
+        {
+            Package = packageName;
             return this;
         }
 

@@ -1,4 +1,5 @@
-// Plain Android stand-in (stubs/): an editable text field.
+// Plain Android stand-in (stubs/): an editable text field: typing sets its text (through its
+// input filters) and moves the cursor to the end.
 namespace Android.Widget
 {
     public partial class EditText : TextView
@@ -6,5 +7,25 @@ namespace Android.Widget
         public EditText(Android.Content.Context context) : base(context) { }
 
         public EditText(Android.Content.Context context, Android.Util.IAttributeSet attrs) : base(context, attrs) { }
+
+        public int SelectionStart { get; private set; }
+
+        public int SelectionEnd { get; private set; }
+
+        public void SetSelection(int index)
+        {
+            SelectionStart = index;
+            SelectionEnd = index;
+        }
+
+        public void SetSelection(int start, int stop)
+        {
+            SelectionStart = start;
+            SelectionEnd = stop;
+        }
+
+        public void SelectAll() => SetSelection(0, Text.Length);
+
+        public Android.Text.IEditable EditableText => new Android.Text.SpannableStringBuilder(TextFormatted);
     }
 }

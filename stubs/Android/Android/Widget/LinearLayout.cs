@@ -5,11 +5,44 @@ namespace Android.Widget
     {
         public LinearLayout(Android.Content.Context context) : base(context) { }
 
+        public LinearLayout(Android.Content.Context context, Android.Util.IAttributeSet attrs) : base(context, attrs) { }
+
         public Orientation Orientation { get; set; }
+
+        public Android.Views.GravityFlags Gravity { get; private set; }
+
+        public void SetGravity(Android.Views.GravityFlags gravity) => Gravity = gravity;
+
+        public ShowDividers ShowDividers { get; set; }
+
+        public Android.Graphics.Drawables.Drawable DividerDrawable { get; private set; }
+
+        public void SetDividerDrawable(Android.Graphics.Drawables.Drawable divider) => DividerDrawable = divider;
+
+        public float WeightSum { get; set; }
+
+        public bool BaselineAligned { get; set; } = true;
 
         public new partial class LayoutParams : MarginLayoutParams
         {
             public LayoutParams(int width, int height) : base(width, height) { }
+
+            public LayoutParams(int width, int height, float weight) : base(width, height) { Weight = weight; }
+
+            public LayoutParams(Android.Views.ViewGroup.LayoutParams source) : base(source) { }
+
+            public float Weight { get; set; }
+
+            public Android.Views.GravityFlags Gravity { get; set; } = (Android.Views.GravityFlags)(-1);
         }
+    }
+
+    [System.Flags]
+    public enum ShowDividers
+    {
+        None = 0,
+        Beginning = 1,
+        Middle = 2,
+        End = 4,
     }
 }

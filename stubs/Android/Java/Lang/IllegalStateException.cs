@@ -1,4 +1,4 @@
-// Plain Android stand-in (stubs/): java.lang.IllegalStateException and IllegalArgumentException.
+// Plain Android stand-in (stubs/): java.lang.IllegalStateException, IllegalArgumentException and IndexOutOfBoundsException.
 namespace Java.Lang
 {
     public partial class IllegalStateException : RuntimeException
@@ -13,5 +13,15 @@ namespace Java.Lang
         public IllegalArgumentException() { }
 
         public IllegalArgumentException(string message) : base(message) { }
+    }
+}
+
+namespace Java.Lang
+{
+    public partial class IndexOutOfBoundsException : RuntimeException
+    {
+        public IndexOutOfBoundsException() { }
+
+        public IndexOutOfBoundsException(string message) : base(message) { }
     }
 }

@@ -15,6 +15,7 @@ using AlreTor.BLL.CurrentPlatform.Factories;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.Drawing;
 using AlreTor.BLL.Geometry;
+using TALTENEX.Fodbold.BLL;
 using AlreTor.BLL.CurrentPlatform.CustomViews;
 using static AlreTor.BLL.CurrentPlatform.CustomViews.ProgressView;
 using AndroidX.ConstraintLayout.Widget;

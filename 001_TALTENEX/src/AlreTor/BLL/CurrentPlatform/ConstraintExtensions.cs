@@ -2,6 +2,7 @@ using Android.Views;
 using AndroidX.ConstraintLayout.Widget;
 using Java.Lang;
 using AlreTor.BLL.CurrentPlatform.Views;
+using AlreTor.BLL.Charts;
 using AlreTor.BLL.Geometry;
 
 namespace AlreTor.BLL.CurrentPlatform

@@ -11,6 +11,8 @@ namespace Android.Content.Res
 
         public Android.Util.DisplayMetrics DisplayMetrics { get; } = new Android.Util.DisplayMetrics();
 
+        public Configuration Configuration { get; } = new Configuration();
+
         /// <summary>The stand-in device's system dimensions, in dip.</summary>
         static readonly Dictionary<string, int> systemDimens = new Dictionary<string, int>
         {
@@ -51,6 +53,18 @@ namespace Android.Content.Res
                 return (int)(systemDimens[systemNames[index]] * DisplayMetrics.Density + 0.5f);
             throw new NotFoundException("Resource ID #0x" + id.ToString("x"));
         }
+
+        static readonly Dictionary<int, string> systemStrings = new Dictionary<int, string>
+        {
+            [Android.Resource.String.Ok] = "OK",
+            [Android.Resource.String.Cancel] = "Cancel",
+            [Android.Resource.String.Yes] = "Yes",
+            [Android.Resource.String.No] = "No",
+        };
+
+        /// <summary>The platform's own strings; the app has no string resources here.</summary>
+        public string GetString(int id)
+            => systemStrings.TryGetValue(id, out var text) ? text : throw new NotFoundException("String resource ID #0x" + id.ToString("x"));
 
         public partial class NotFoundException : Java.Lang.RuntimeException
         {

@@ -1,3 +1,7 @@
+using Android.Content;
+using Android.Graphics.Drawables;
+using Android.Graphics;
+using AlreTor.BLL.Drawing;
 using AlertDialog = AndroidX.AppCompat.App.AlertDialog;
 using Color = Android.Graphics.Color;
 

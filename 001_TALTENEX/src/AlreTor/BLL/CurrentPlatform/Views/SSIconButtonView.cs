@@ -1,3 +1,7 @@
+using Android.Content;
+using Android.Graphics;
+using AlreTor.BLL.DataSet;
+
 namespace AlreTor.BLL.CurrentPlatform.Views
 {
     /// <summary>

@@ -4,4 +4,11 @@ namespace AndroidX.Activity.Result.Contract
     public abstract partial class ActivityResultContract : Java.Lang.Object
     {
     }
+
+    public sealed partial class ActivityResultContracts
+    {
+        public sealed partial class StartActivityForResult : ActivityResultContract
+        {
+        }
+    }
 }

@@ -29,7 +29,7 @@ namespace Xamarin.Google.MLKit.Vision.BarCode
 
                     var reader = new BarcodeReaderGeneric { AutoRotate = true };
                     reader.Options.TryHarder = true;
-                    var found = reader.DecodeMultiple(luminance) ?? new Result[0];
+                    var found = reader.DecodeMultiple(luminance) ?? new ZXing.Result[0];
                     source.SetResult(new Android.Runtime.JavaList(found.Select(x => new Xamarin.Google.MLKit.Vision.Barcode.Common.Barcode(x.Text, x.BarcodeFormat)).ToList()));
                 }
                 catch (System.Exception ex)

@@ -1,0 +1,376 @@
+// Plain stand-in (stubs/) for AndroidX: a recycler view asks its adapter for all of its rows (one
+// holder per row, created and bound by the adapter) and holds their views as children; a change
+// notice from the adapter rebuilds them. Nothing scrolls or draws.
+using System;
+using System.Collections.Generic;
+
+namespace AndroidX.RecyclerView.Widget
+{
+    public partial class RecyclerView : Android.Views.ViewGroup
+    {
+        public const int NoPosition = -1;
+        public const int ScrollStateIdle = 0;
+        public const int ScrollStateDragging = 1;
+        public const int ScrollStateSettling = 2;
+        public const int Horizontal = 0;
+        public const int Vertical = 1;
+
+        readonly List<ViewHolder> holders = new List<ViewHolder>();
+        readonly List<ItemDecoration> decorations = new List<ItemDecoration>();
+        readonly List<OnScrollListener> scrollListeners = new List<OnScrollListener>();
+        Adapter adapter;
+        LayoutManager layoutManager;
+
+        public RecyclerView(Android.Content.Context context) : base(context) { }
+
+        public RecyclerView(Android.Content.Context context, Android.Util.IAttributeSet attrs) : base(context, attrs) { }
+
+        public RecyclerView(Android.Content.Context context, Android.Util.IAttributeSet attrs, int defStyle) : base(context, attrs) { }
+
+        protected RecyclerView(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(null) { }
+
+        public int ScrollState { get; private set; }
+
+        public bool HasFixedSize { get; private set; }
+
+        public void SetHasFixedSize(bool hasFixedSize) => HasFixedSize = hasFixedSize;
+
+        ItemAnimator itemAnimator;
+
+        public ItemAnimator GetItemAnimator() => itemAnimator;
+
+        public void SetItemAnimator(ItemAnimator animator) => itemAnimator = animator;
+
+        public IReadOnlyList<ItemDecoration> ItemDecorations => decorations;
+
+        public Adapter GetAdapter() => adapter;
+
+        public virtual void SetAdapter(Adapter adapter)
+        {
+            if (this.adapter != null)
+                this.adapter.Attached.Remove(this);
+            this.adapter = adapter;
+            adapter?.Attached.Add(this);
+            adapter?.OnAttachedToRecyclerView(this);
+            Rebuild();
+        }
+
+        public LayoutManager GetLayoutManager() => layoutManager;
+
+        public virtual void SetLayoutManager(LayoutManager layout)
+        {
+            layoutManager = layout;
+            if (layout != null)
+                layout.RecyclerView = this;
+        }
+
+        public void AddItemDecoration(ItemDecoration decor) => decorations.Add(decor);
+
+        public void RemoveItemDecoration(ItemDecoration decor) => decorations.Remove(decor);
+
+        public void AddOnScrollListener(OnScrollListener listener) => scrollListeners.Add(listener);
+
+        public void RemoveOnScrollListener(OnScrollListener listener) => scrollListeners.Remove(listener);
+
+        public void ClearOnScrollListeners() => scrollListeners.Clear();
+
+        public event EventHandler<ScrollEventArgs> ScrollChange;
+
+        public virtual void OnScrollStateChanged(int state) { }
+
+        public virtual void OnScrolled(int dx, int dy) { }
+
+        /// <summary>Moves to the row: nothing scrolls, so this tells the scroll listeners the row is reached at once.</summary>
+        public virtual void ScrollToPosition(int position)
+        {
+            if (adapter == null || position < 0 || position >= adapter.ItemCount)
+                return;
+            ReportScroll(0, 0);
+        }
+
+        public virtual void SmoothScrollToPosition(int position) => ScrollToPosition(position);
+
+        public override void ScrollBy(int x, int y)
+        {
+            base.ScrollBy(x, y);
+            ReportScroll(x, y);
+        }
+
+        void ReportScroll(int dx, int dy)
+        {
+            OnScrolled(dx, dy);
+            foreach (var l in scrollListeners.ToArray())
+                l.OnScrolled(this, dx, dy);
+            ScrollChange?.Invoke(this, new ScrollEventArgs(dx, dy));
+        }
+
+        public ViewHolder FindViewHolderForAdapterPosition(int position)
+            => position >= 0 && position < holders.Count ? holders[position] : null;
+
+        public ViewHolder FindViewHolderForLayoutPosition(int position) => FindViewHolderForAdapterPosition(position);
+
+        public int GetChildAdapterPosition(Android.Views.View child) => holders.FindIndex(h => h.ItemView == child);
+
+        public int GetChildLayoutPosition(Android.Views.View child) => GetChildAdapterPosition(child);
+
+        public ViewHolder GetChildViewHolder(Android.Views.View child) => holders.Find(h => h.ItemView == child);
+
+        /// <summary>The rows again from the adapter: each row's holder is created and bound anew.</summary>
+        internal void Rebuild()
+        {
+            foreach (var holder in holders)
+            {
+                holder.Position = NoPosition;
+                RemoveView(holder.ItemView);
+            }
+            holders.Clear();
+            if (adapter == null)
+                return;
+            for (int position = 0; position < adapter.ItemCount; position++)
+            {
+                var viewType = adapter.GetItemViewType(position);
+                var holder = adapter.OnCreateViewHolder(this, viewType);
+                holder.ItemViewType = viewType;
+                holder.Position = position;
+                adapter.OnBindViewHolder(holder, position);
+                holders.Add(holder);
+                if (holder.ItemView.Parent is Android.Views.ViewGroup oldParent)
+                    oldParent.RemoveView(holder.ItemView);
+                AddView(holder.ItemView);
+            }
+        }
+
+        /// <summary>One row again from the adapter: its holder is bound anew.</summary>
+        internal void RebindItem(int position)
+        {
+            if (adapter == null || position < 0 || position >= holders.Count)
+                return;
+            adapter.OnBindViewHolder(holders[position], position);
+        }
+
+        public partial class ScrollEventArgs : EventArgs
+        {
+            public ScrollEventArgs(int dx, int dy)
+            {
+                Dx = dx;
+                Dy = dy;
+            }
+
+            public int Dx { get; }
+
+            public int Dy { get; }
+        }
+
+        public abstract partial class Adapter : Java.Lang.Object
+        {
+            internal readonly List<RecyclerView> Attached = new List<RecyclerView>();
+
+            protected Adapter() { }
+
+            protected Adapter(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer) { }
+
+            public abstract int ItemCount { get; }
+
+            public virtual int GetItemViewType(int position) => 0;
+
+            public virtual long GetItemId(int position) => NoPosition;
+
+            public bool HasStableIds { get; set; }
+
+            public abstract ViewHolder OnCreateViewHolder(Android.Views.ViewGroup parent, int viewType);
+
+            public abstract void OnBindViewHolder(ViewHolder holder, int position);
+
+            public virtual void OnBindViewHolder(ViewHolder holder, int position, IList<Java.Lang.Object> payloads) => OnBindViewHolder(holder, position);
+
+            public virtual void OnAttachedToRecyclerView(RecyclerView recyclerView) { }
+
+            public virtual void OnViewRecycled(Java.Lang.Object holder) { }
+
+            public void NotifyDataSetChanged()
+            {
+                foreach (var rv in Attached.ToArray())
+                    rv.Rebuild();
+            }
+
+            public void NotifyItemChanged(int position)
+            {
+                foreach (var rv in Attached.ToArray())
+                    rv.RebindItem(position);
+            }
+
+            public void NotifyItemChanged(int position, Java.Lang.Object payload) => NotifyItemChanged(position);
+
+            public void NotifyItemRangeChanged(int positionStart, int itemCount) => NotifyDataSetChanged();
+
+            public void NotifyItemInserted(int position) => NotifyDataSetChanged();
+
+            public void NotifyItemRangeInserted(int positionStart, int itemCount) => NotifyDataSetChanged();
+
+            public void NotifyItemRemoved(int position) => NotifyDataSetChanged();
+
+            public void NotifyItemRangeRemoved(int positionStart, int itemCount) => NotifyDataSetChanged();
+
+            public void NotifyItemMoved(int fromPosition, int toPosition) => NotifyDataSetChanged();
+        }
+
+        public abstract partial class ViewHolder : Java.Lang.Object
+        {
+            protected ViewHolder(Android.Views.View itemView)
+            {
+                ItemView = itemView ?? throw new Java.Lang.IllegalArgumentException("itemView may not be null");
+            }
+
+            public Android.Views.View ItemView { get; }
+
+            internal int Position { get; set; } = NoPosition;
+
+            public int AdapterPosition => Position;
+
+            public int BindingAdapterPosition => Position;
+
+            public int AbsoluteAdapterPosition => Position;
+
+            public int LayoutPosition => Position;
+
+            public int ItemViewType { get; internal set; }
+
+            public bool IsRecyclable { get; private set; } = true;
+
+            public void SetIsRecyclable(bool recyclable) => IsRecyclable = recyclable;
+        }
+
+        public abstract partial class LayoutManager : Java.Lang.Object
+        {
+            public RecyclerView RecyclerView { get; internal set; }
+
+            public int ChildCount => RecyclerView?.ChildCount ?? 0;
+
+            public int ItemCount => RecyclerView?.GetAdapter()?.ItemCount ?? 0;
+
+            public Android.Views.View GetChildAt(int index) => RecyclerView?.GetChildAt(index);
+
+            public virtual Android.Views.View FindViewByPosition(int position)
+                => RecyclerView?.FindViewHolderForAdapterPosition(position)?.ItemView;
+
+            public virtual void ScrollToPosition(int position) => RecyclerView?.ScrollToPosition(position);
+
+            public virtual void SmoothScrollToPosition(RecyclerView recyclerView, State state, int position) => recyclerView?.ScrollToPosition(position);
+
+            public virtual bool CanScrollVertically() => false;
+
+            public virtual bool CanScrollHorizontally() => false;
+        }
+
+        public partial class LayoutParams : MarginLayoutParams
+        {
+            public LayoutParams(int width, int height) : base(width, height) { }
+
+            public LayoutParams(Android.Views.ViewGroup.LayoutParams source) : base(source) { }
+        }
+
+        public partial class State : Java.Lang.Object
+        {
+            public int ItemCount { get; internal set; }
+        }
+
+        public abstract partial class ItemDecoration : Java.Lang.Object
+        {
+            public virtual void GetItemOffsets(Android.Graphics.Rect outRect, Android.Views.View view, RecyclerView parent, State state) { }
+
+            public virtual void OnDraw(Android.Graphics.Canvas c, RecyclerView parent, State state) { }
+
+            public virtual void OnDrawOver(Android.Graphics.Canvas c, RecyclerView parent, State state) { }
+        }
+
+        public abstract partial class ItemAnimator : Java.Lang.Object
+        {
+        }
+
+        public abstract partial class OnScrollListener : Java.Lang.Object
+        {
+            public virtual void OnScrollStateChanged(RecyclerView recyclerView, int newState) { }
+
+            public virtual void OnScrolled(RecyclerView recyclerView, int dx, int dy) { }
+        }
+    }
+
+    public partial class LinearLayoutManager : RecyclerView.LayoutManager
+    {
+        public const int Horizontal = 0;
+        public const int Vertical = 1;
+
+        public LinearLayoutManager(Android.Content.Context context) : this(context, Vertical, false) { }
+
+        public LinearLayoutManager(Android.Content.Context context, int orientation, bool reverseLayout)
+        {
+            Orientation = orientation;
+            ReverseLayout = reverseLayout;
+        }
+
+        public int Orientation { get; set; }
+
+        public bool ReverseLayout { get; set; }
+
+        public bool StackFromEnd { get; set; }
+
+        public override bool CanScrollVertically() => Orientation == Vertical;
+
+        public override bool CanScrollHorizontally() => Orientation == Horizontal;
+
+        /// <summary>Nothing scrolls: the first row is the first shown (NoPosition without rows).</summary>
+        public int FindFirstVisibleItemPosition() => ItemCount > 0 ? 0 : RecyclerView.NoPosition;
+
+        public int FindFirstCompletelyVisibleItemPosition() => FindFirstVisibleItemPosition();
+
+        public int FindLastVisibleItemPosition() => ItemCount - 1;
+
+        public int FindLastCompletelyVisibleItemPosition() => ItemCount - 1;
+
+        public void ScrollToPositionWithOffset(int position, int offset) => ScrollToPosition(position);
+    }
+
+    public partial class GridLayoutManager : LinearLayoutManager
+    {
+        public GridLayoutManager(Android.Content.Context context, int spanCount) : base(context)
+        {
+            SpanCount = spanCount;
+        }
+
+        public GridLayoutManager(Android.Content.Context context, int spanCount, int orientation, bool reverseLayout) : base(context, orientation, reverseLayout)
+        {
+            SpanCount = spanCount;
+        }
+
+        public int SpanCount { get; set; }
+    }
+
+    public partial class StaggeredGridLayoutManager : RecyclerView.LayoutManager
+    {
+        public const int Horizontal = 0;
+        public const int Vertical = 1;
+
+        public StaggeredGridLayoutManager(int spanCount, int orientation)
+        {
+            SpanCount = spanCount;
+            Orientation = orientation;
+        }
+
+        public int SpanCount { get; set; }
+
+        public int Orientation { get; set; }
+    }
+
+    public partial class DividerItemDecoration : RecyclerView.ItemDecoration
+    {
+        public const int Horizontal = 0;
+        public const int Vertical = 1;
+
+        public DividerItemDecoration(Android.Content.Context context, int orientation)
+        {
+            Orientation = orientation;
+        }
+
+        public int Orientation { get; }
+    }
+}
