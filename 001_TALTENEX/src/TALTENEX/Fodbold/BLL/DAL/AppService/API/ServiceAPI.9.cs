@@ -9,7 +9,6 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamActivity;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.TeamMember;
-using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.ClubActivity;
 using AlreTor.BLL.DAL.Remote.Service;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
 
@@ -17,7 +16,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.API
 {
    public static partial class ServiceAPI
    {
-     public static class HOTeamActivity
+     public static partial class HOTeamActivity
      {
         /// <summary>
         /// Returns null on any failure, because exceptions are swallowed. Callers must check for
