@@ -18,6 +18,21 @@ namespace AlreTor.BLL.Media
         public string PrePickUserMessageContinueButtonText { get; set; } = "Fortsæt";
         public bool SquareCropped { get; set; }
 
+        public enum MediaSizeOptions
+        {
+            Original,
+            Square
+        }
+
+        /// <summary>
+        /// The same setting as SquareCropped, named by size.
+        /// </summary>
+        public MediaSizeOptions PickerSizeOption
+        {
+            get => SquareCropped ? MediaSizeOptions.Square : MediaSizeOptions.Original;
+            set => SquareCropped = value == MediaSizeOptions.Square;
+        }
+
         public MediaPickerSettings()
         {
         }

@@ -8,6 +8,7 @@ using AlreTor.BLL.Media;
 using AlreTor.BLL.Text;
 using AlreTor.BLL.UI;
 using AlreTor.BLL.ViewModels;
+using AlreTor.BLL.DataSet;
 using static TALTENEX.Fodbold.BLL.ControlConfiguration.DropdownRangeButtonsConfiguration;
 using static TALTENEX.Fodbold.BLL.ControlConfiguration.TextInputConfiguration;
 
@@ -617,7 +618,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
         /// <summary>
         /// Left and right margins are not set here and keep the FormTextConfiguration defaults.
         /// </summary>
-        protected static FormTextConfiguration CreateFormTextTileConfiguration(string identifier, List<DataSet.TextRow> textRows, int topMargin, int bottomMargin, bool initiallyHidden)
+        protected static FormTextConfiguration CreateFormTextTileConfiguration(string identifier, List<TextRow> textRows, int topMargin, int bottomMargin, bool initiallyHidden)
         {
             return new FormTextConfiguration
             {
