@@ -1,4 +1,5 @@
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
+using AlreTor.BLL;
 using AlreTor.BLL.DAL.Remote.Service;
 using System;
 using System.Collections.Generic;
