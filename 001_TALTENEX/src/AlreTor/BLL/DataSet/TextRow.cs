@@ -3,12 +3,22 @@ using AlreTor.BLL.Drawing;
 namespace AlreTor.BLL.DataSet
 {
     /// <summary>
-    /// One line of text in a list tile or form, with how it is drawn: size, weight and colour.
-    /// A row made from text alone gets regular black text of DefaultTextSize.
+    /// One line of styled text in a list tile, header or two-column block. Colour defaults to the
+    /// app's default text colour; a null alignment leaves the label's own alignment.
     /// </summary>
     public class TextRow
     {
-        public const float DefaultTextSize = 14;
+        public string Text { get; set; }
+
+        public float TextSize { get; set; } = 14f;
+
+        public SystemFontWeight TextFontWeight { get; set; } = SystemFontWeight.Regular;
+
+        public ColorInfo TextColor { get; set; } = SSLib.AppResources.GetDefaultTextColor();
+
+        public TextAlignment? TextAlignment { get; set; }
+
+        public float LineSpacing { get; set; }
 
         public TextRow()
         {
@@ -26,18 +36,5 @@ namespace AlreTor.BLL.DataSet
             TextFontWeight = textFontWeight;
             TextColor = textColor;
         }
-
-        public string Text { get; set; }
-
-        public float TextSize { get; set; } = DefaultTextSize;
-
-        public SystemFontWeight TextFontWeight { get; set; } = SystemFontWeight.Regular;
-
-        public ColorInfo TextColor { get; set; } = ColorInfo.Black;
-
-        /// <summary>
-        /// Extra space before the row, in pixels.
-        /// </summary>
-        public float LineSpacing { get; set; }
     }
 }
