@@ -1,3 +1,5 @@
+using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
+
 namespace TALTENEX.Fodbold.BLL.Model;
 
 /// <summary>
@@ -14,6 +16,8 @@ public partial class RowPoolModel
         RowId = rowId;
         PoolId = poolId;
     }
+
+    public Row Row { get; set; }
 
     public int RowId { get; set; }
 

@@ -1,3 +1,5 @@
+using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
+
 namespace TALTENEX.Fodbold.BLL.Model;
 
 /// <summary>
@@ -16,6 +18,8 @@ public partial class RowPoolTeamModel
         TeamId = teamId;
     }
 
+    public Row Row { get; set; }
+
     public int RowId { get; set; }
 
     public int PoolId { get; set; }
@@ -27,6 +31,6 @@ public partial class RowPoolTeamModel
     /// </summary>
     public static RowPoolTeamModel FromRowPoolModel(RowPoolModel rowPool)
     {
-        return new RowPoolTeamModel(rowPool.RowId, rowPool.PoolId, 0);
+        return new RowPoolTeamModel(rowPool.RowId, rowPool.PoolId, 0) { Row = rowPool.Row };
     }
 }
