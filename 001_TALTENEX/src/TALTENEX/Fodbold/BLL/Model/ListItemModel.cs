@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using AlreTor.BLL;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.Drawing;
 
@@ -47,7 +48,17 @@ public partial class ListItemModel : TileModel
 
     public ColorInfo TileContentBackgroundColor { get; set; }
 
+    /// <summary>
+    /// The row's place in a visual group of rows (top, middle, bottom), or none.
+    /// </summary>
+    public CellGroupStyle CellGroupStyle { get; set; }
+
     public int? CellGroupStyleTopPadding { get; set; }
+
+    /// <summary>
+    /// Detail lines shown under the title.
+    /// </summary>
+    public TextRow[] TextDetails { get; set; }
 
     public int PresetCellHeight { get; set; }
 
