@@ -5,10 +5,8 @@ using AlreTor.BLL.DataSet;
 using AlreTor.BLL.Drawing;
 using AlreTor.BLL.UI;
 using System;
-using TALTENEX.Fodbold.BLL.Styling.Extensions;
 using Android.Graphics;
 using TALTENEX.Fodbold.BLL.Styling;
-using TALTENEX.Fodbold.BLL.Extensions;
 using AlreTor.BLL.Accessibility;
 
 namespace TALTENEX.Fodbold.BLL.ControlConfiguration

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TALTENEX.Fodbold.BLL.Extensions;
-using TALTENEX.Fodbold.BLL.Media;
-using TALTENEX.Fodbold.BLL.Media.Images;
 using TALTENEX.Fodbold.BLL.Styling;
 using AlreTor.BLL;
 using AlreTor.BLL.Accessibility;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.Extensions;
 using TALTENEX.Fodbold.BLL.Model;
-using TALTENEX.Fodbold.BLL.Providers;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.Utils;
 using AlreTor.BLL;
@@ -11,6 +10,7 @@ using AlreTor.BLL.Drawing;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.Media;
 using AlreTor.BLL.Geometry;
+using Orientation = AlreTor.BLL.Orientation;
 
 namespace TALTENEX.Fodbold.BLL.ControlConfiguration
 {

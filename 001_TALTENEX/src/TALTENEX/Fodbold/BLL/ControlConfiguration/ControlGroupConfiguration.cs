@@ -1,7 +1,6 @@
 using System;
 using AlreTor.BLL.Accessibility;
 using AlreTor.BLL.ControlConfiguration;
-using AlreTor.BLL.EventPatterns;
 
 namespace TALTENEX.Fodbold.BLL.ControlConfiguration
 {

@@ -1,7 +1,6 @@
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
-using TALTENEX.Fodbold.BLL.Utils;
 using AlreTor.BLL;
 using AlreTor.BLL.Drawing;
 using AlreTor.BLL.UI;

@@ -2,13 +2,11 @@ using System;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
-using TALTENEX.Fodbold.BLL.Utils;
 using AlreTor.BLL;
 using AlreTor.BLL.Drawing;
 using AlreTor.BLL.UI;
 using AlreTor.BLL.Accessibility;
 using AlreTor.BLL.ControlConfiguration;
-using AlreTor.BLL.EventPatterns;
 
 namespace TALTENEX.Fodbold.BLL.ControlConfiguration
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using EWSoftware.PDI.Objects;
 
 using AlreTor.BLL;
 using AlreTor.BLL.Accessibility;

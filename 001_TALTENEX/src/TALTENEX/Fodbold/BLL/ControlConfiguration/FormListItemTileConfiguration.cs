@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 
 using AlreTor.BLL;
-using AlreTor.BLL.Model;
 using AlreTor.BLL.ControlConfiguration;
 using AlreTor.BLL.Drawing;
 using TALTENEX.Fodbold.BLL.Styling;

@@ -4,7 +4,7 @@ namespace TALTENEX.Fodbold.BLL.ControlConfiguration
     using AlreTor.BLL.Accessibility;
     using global::System;
     using DAL.AppService.DTO;
-    using DAL.AppService.DTO.HOTeamActivity;
+    using DAL.AppService.DTO.SignUp;
 
     /// <summary>
     /// Configuration for the sign-up counter row; each pair in Models becomes one counter tile.

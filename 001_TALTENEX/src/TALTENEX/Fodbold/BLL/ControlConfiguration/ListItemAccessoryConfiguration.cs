@@ -5,7 +5,6 @@ using Android.Content.Res;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.DataSet;
-using AlreTor.BLL.Device;
 using AlreTor.BLL.Drawing;
 using AlreTor.BLL.Geometry;
 using AlreTor.BLL.Media;

@@ -1,6 +1,5 @@
 using System;
 using AlreTor.BLL;
-using AlreTor.BLL.Framework.Controls;
 using AlreTor.BLL.Messaging;
 
 namespace TALTENEX.Fodbold.BLL.ControlConfiguration

@@ -3,9 +3,6 @@ using System.Linq;
 using AlreTor.BLL;
 using AlreTor.BLL.Drawing;
 using AlreTor.BLL.ControlConfiguration;
-using AlreTor.BLL.TextControl;
-using AlreTor.BLL.Validation;
-using AlreTor.BLL.Reactive;
 
 
 namespace TALTENEX.Fodbold.BLL.ControlConfiguration

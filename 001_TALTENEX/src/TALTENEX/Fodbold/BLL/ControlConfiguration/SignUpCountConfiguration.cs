@@ -2,7 +2,6 @@ using System;
 using AlreTor.BLL.ControlConfiguration;
 using AlreTor.BLL.Accessibility;
 using AlreTor.BLL.ViewModels;
-using TALTENEX.Fodbold.BLL.ViewModels.Legacy;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.SignUp;
 
 namespace TALTENEX.Fodbold.BLL.ControlConfiguration

@@ -1,7 +1,5 @@
-using State = AlreTor.BLL.PageHeader.PageHeaderState;
 using AlreTor.BLL;
 using AlreTor.BLL.Drawing;
-using AlreTor.BLL.Reactive;
 using System.Linq;
 using System.Collections.Generic;
 using AlreTor.BLL.ControlConfiguration;

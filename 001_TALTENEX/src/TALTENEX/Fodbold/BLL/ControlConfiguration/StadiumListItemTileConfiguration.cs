@@ -6,21 +6,15 @@ using System.Reactive.Linq;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.Extensions;
 using TALTENEX.Fodbold.BLL.Model;
-using TALTENEX.Fodbold.BLL.Overlays;
-using TALTENEX.Fodbold.BLL.Services;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels;
-using TALTENEX.Fodbold.BLL.ViewModels.Orchestrators;
 using AlreTor.BLL;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.Drawing;
-using AlreTor.BLL.Forms;
 using AlreTor.BLL.Maps;
 using AlreTor.BLL.Media;
-using AlreTor.BLL.Services;
-using AlreTor.BLL.Types;
 using AlreTor.BLL.ViewModels;
-using AlreTor.BLL.Web;
+using Orientation = AlreTor.BLL.Orientation;
 
 namespace TALTENEX.Fodbold.BLL.ControlConfiguration
 {

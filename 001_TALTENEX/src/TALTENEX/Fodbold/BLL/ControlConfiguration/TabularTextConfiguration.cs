@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TALTENEX.Fodbold.BLL.Model.BP;
 using AlreTor.BLL;
 using AlreTor.BLL.Accessibility;
 using AlreTor.BLL.ControlConfiguration;
 using AlreTor.BLL.Drawing;
 using AlreTor.BLL.Text;
-using AlreTor.Text;
 
 namespace TALTENEX.Fodbold.BLL.ControlConfiguration
 {

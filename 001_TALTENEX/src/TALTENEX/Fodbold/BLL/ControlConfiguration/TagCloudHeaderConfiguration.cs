@@ -1,5 +1,4 @@
 using AlreTor.BLL;
-using AlreTor.BLL.Enums;
 
 namespace TALTENEX.Fodbold.BLL.ControlConfiguration
 {

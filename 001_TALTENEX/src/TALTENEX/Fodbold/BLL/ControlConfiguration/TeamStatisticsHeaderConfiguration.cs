@@ -1,7 +1,5 @@
-using TALTENEX.Fodbold.BLL.Model.Enums;
 using AlreTor.BLL;
 using AlreTor.BLL.Drawing;
-using AlreTor.BLL.Enums;
 using TALTENEX.Fodbold.BLL.Model;
 using AlreTor.BLL.ControlConfiguration;
 

@@ -5,7 +5,6 @@ using AlreTor.BLL.Accessibility;
 using AlreTor.BLL.ControlConfiguration;
 using AlreTor.BLL.Geometry;
 using TALTENEX.Fodbold.BLL;
-using TALTENEX.Fodbold.BLL.DAL.Services;
 using TALTENEX.Fodbold.BLL.Styling;
 
 namespace TALTENEX.Fodbold.BLL.ControlConfiguration
