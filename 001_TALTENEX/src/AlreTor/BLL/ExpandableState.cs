@@ -1,14 +1,15 @@
 namespace AlreTor.BLL
 {
     /// <summary>
-    /// State of content that folds out and in; Expanding and Collapsing last while it animates.
+    /// Whether an expandable item is open or closed, or on its way between the two. Undefined is
+    /// the state before anything was set.
     /// </summary>
     public enum ExpandableState
     {
         Undefined,
-        Expanded,
         Collapsed,
         Expanding,
+        Expanded,
         Collapsing
     }
 }

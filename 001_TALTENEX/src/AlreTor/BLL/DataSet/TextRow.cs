@@ -20,6 +20,10 @@ namespace AlreTor.BLL.DataSet
 
         public float LineSpacing { get; set; }
 
+        public TextRow()
+        {
+        }
+
         public TextRow(string text)
         {
             Text = text;
