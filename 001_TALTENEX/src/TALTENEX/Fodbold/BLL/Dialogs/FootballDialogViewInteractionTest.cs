@@ -1,8 +1,5 @@
-using AlreTor.BLL.MVVM.Commands;
-using TALTENEX.Fodbold.BLL.Behaviours;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using ReactiveUI.Fody.Helpers;
-using ChainableAction = TALTENEX.Fodbold.BLL.Behaviours.ChainableAction;
 
 namespace TALTENEX.Fodbold.BLL.Dialogs;
 

@@ -1,7 +1,6 @@
 using System;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using AlreTor.BLL;
-using TALTENEX.Fodbold.BLL.DAL.Types.Match;
 
 namespace TALTENEX.Fodbold.BLL.Extensions
 {

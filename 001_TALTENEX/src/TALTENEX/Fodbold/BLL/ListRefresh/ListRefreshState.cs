@@ -1,5 +1,6 @@
 using System;
 using AlreTor.BLL;
+using DataSet = AlreTor.BLL.DataSet;
 
 namespace TALTENEX.Fodbold.BLL.ListRefresh
 {

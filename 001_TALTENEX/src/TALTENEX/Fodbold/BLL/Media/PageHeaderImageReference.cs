@@ -1,5 +1,4 @@
 using AlreTor.BLL.Media;
-using AlreTor.BLL.Utils;
 using System;
 
 namespace TALTENEX.Fodbold.BLL.Media

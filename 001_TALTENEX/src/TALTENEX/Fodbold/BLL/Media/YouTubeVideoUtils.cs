@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using AlreTor;
 using AlreTor.BLL;
-using TALTENEX.Fodbold.BLL.DAL.Model;
 using Plugin.Connectivity;
 
 namespace TALTENEX.Fodbold.BLL.Media

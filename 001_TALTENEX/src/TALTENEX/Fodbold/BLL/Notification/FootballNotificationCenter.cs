@@ -1,17 +1,15 @@
 namespace TALTENEX.Fodbold.BLL.Notification;
 
-using FodboldClientCMS.Fodbold.BLL.DAL.AppService.DTO;
 
 using TALTENEX.Fodbold.BLL.ViewModels;
 using TALTENEX.Fodbold.BLL.PageRequests;
 
 using AlreTor.BLL;
 using AlreTor.BLL.Notification;
-using System.AppPageManager;
-using AlreTor.BLL.RxUI.RxInteraction;
+using static System.AppPageManager;
+using static AlreTor.BLL.RxUI.RxInteraction;
 using AlreTor.BLL.CurrentPlatform.Utilities;
 using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities;
-using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities.App;
 
 public class FootballNotificationCenter : SSNotificationCenter {
 

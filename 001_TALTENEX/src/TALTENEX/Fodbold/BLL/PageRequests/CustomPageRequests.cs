@@ -3,12 +3,9 @@ namespace TALTENEX.Fodbold.BLL.PageRequests;
 using TALTENEX.Fodbold.BLL.ViewModels;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities.App;
 
 using AlreTor.BLL;
-using System.AppPageManager;
-using TALTENEX.Fodbold.BLL.Feature.TournamentSetup.Util;
-using TALTENEX.Fodbold.BLL.Feature.GroupTournament.Util;
+using static System.AppPageManager;
 using TALTENEX.Fodbold.BLL.Model;
 
 /// <summary>

@@ -1,6 +1,6 @@
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using System;
-using System.AppPageManager;
+using static System.AppPageManager;
 
 namespace TALTENEX.Fodbold.BLL.PageRequests
 {

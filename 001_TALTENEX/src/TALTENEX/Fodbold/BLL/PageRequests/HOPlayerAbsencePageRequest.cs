@@ -1,5 +1,5 @@
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using System.AppPageManager;
+using static System.AppPageManager;
 
 namespace TALTENEX.Fodbold.BLL.PageRequests
 {

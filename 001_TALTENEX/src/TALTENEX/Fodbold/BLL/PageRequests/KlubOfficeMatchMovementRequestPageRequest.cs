@@ -1,4 +1,4 @@
-using System.AppPageManager;
+using static System.AppPageManager;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.KlubOffice;
 
 namespace TALTENEX.Fodbold.BLL.PageRequests

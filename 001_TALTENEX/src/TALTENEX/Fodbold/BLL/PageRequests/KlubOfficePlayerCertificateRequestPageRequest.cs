@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using System.AppPageManager;
+using static System.AppPageManager;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.KlubOffice;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.TeamMember;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.RequestModels;

@@ -1,4 +1,4 @@
-using System.AppPageManager;
+using static System.AppPageManager;
 using TALTENEX.Fodbold.BLL.Model;
 
 namespace TALTENEX.Fodbold.BLL.PageRequests

@@ -1,4 +1,4 @@
-using System.AppPageManager;
+using static System.AppPageManager;
 using TALTENEX.Fodbold.BLL.DAL.AppService;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.RequestModels;

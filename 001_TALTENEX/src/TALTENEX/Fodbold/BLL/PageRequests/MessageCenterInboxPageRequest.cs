@@ -1,5 +1,4 @@
-using System.AppPageManager;
-using TALTENEX.Fodbold.BLL.Communications;
+using static System.AppPageManager;
 
 namespace TALTENEX.Fodbold.BLL.PageRequests
 {

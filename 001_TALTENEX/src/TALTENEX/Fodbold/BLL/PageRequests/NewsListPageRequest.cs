@@ -1,6 +1,5 @@
-using System.AppPageManager;
+using static System.AppPageManager;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.Services;
 
 namespace TALTENEX.Fodbold.BLL.PageRequests
 {

@@ -1,5 +1,14 @@
 namespace TALTENEX.Fodbold.BLL.Utils;
 
+using System.Linq;
+using AlreTor.BLL;
+using AlreTor.BLL.DAL.Remote.Service.DTO;
+using TALTENEX.Fodbold.BLL.Auth;
+using TALTENEX.Fodbold.BLL.DAL.AppService.API;
+using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
+using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities;
+using TALTENEX.Fodbold.BLL.Model;
+
 public static class AccessUtils
 {
     #region MatchFacts

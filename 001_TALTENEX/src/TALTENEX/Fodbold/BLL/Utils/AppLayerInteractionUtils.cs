@@ -1,5 +1,7 @@
 namespace TALTENEX.Fodbold.BLL.Utils;
 
+using AlreTor.BLL;
+
 /// <summary>
 /// <para>The purpose of this utility class is to map views and view models when interaction between the android and ios project becomes necessary when accessing assets issued by the app layer.</para>
 /// </summary>

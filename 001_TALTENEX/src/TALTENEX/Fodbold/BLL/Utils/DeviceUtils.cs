@@ -8,7 +8,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using ReactiveUI;
 using AlreTor.BLL;
-using AlreTor.BLL.CurrentPlatform.Utilities.SystemUtils;
+using AlreTor.BLL.CurrentPlatform.Utilities;
 
 namespace TALTENEX.Fodbold.BLL.Utils
 {

@@ -2,7 +2,6 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.API.FDK;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
 using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities;
 using TALTENEX.Fodbold.BLL.Model;
-using AlreTor.BLL.CurrentPlatform.Core;
 using System;
 using System.Threading.Tasks;
 

@@ -1,7 +1,6 @@
 using TALTENEX.Fodbold.BLL.DAL.AppService.API.FDK;
 using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities;
 using TALTENEX.Fodbold.BLL.Model;
-using AlreTor.BLL.CurrentPlatform.Core;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,3 +1,6 @@
+using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
+using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
+using AlreTor.BLL.Text;
 namespace TALTENEX.Fodbold.BLL.ViewInteraction;
 
 /// <summary>

@@ -1,3 +1,4 @@
+using AlreTor.BLL.RxUI;
 namespace TALTENEX.Fodbold.BLL.ViewInteraction;
 
 public abstract class FootballDialogViewInteraction : RxViewInteractionConfiguration

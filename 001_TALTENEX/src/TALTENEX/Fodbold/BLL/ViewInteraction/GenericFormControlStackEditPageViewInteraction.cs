@@ -1,3 +1,4 @@
+using AlreTor.BLL.ControlConfiguration;
 namespace TALTENEX.Fodbold.BLL.ViewInteraction;
 
 /// <summary>

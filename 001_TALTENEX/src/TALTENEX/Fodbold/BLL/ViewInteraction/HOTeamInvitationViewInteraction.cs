@@ -1,3 +1,4 @@
+using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
 namespace TALTENEX.Fodbold.BLL.ViewInteraction;
 
 public class HOTeamInvitationViewInteraction : FootballDialogViewInteraction

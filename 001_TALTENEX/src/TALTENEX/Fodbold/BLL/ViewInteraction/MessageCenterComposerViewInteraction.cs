@@ -1,3 +1,5 @@
+using AlreTor.BLL.RxUI;
+using TALTENEX.Fodbold.BLL.Messaging.MessageCenter;
 namespace TALTENEX.Fodbold.BLL.ViewInteraction;
 
 public class MessageCenterComposerViewInteraction : RxViewInteractionConfiguration

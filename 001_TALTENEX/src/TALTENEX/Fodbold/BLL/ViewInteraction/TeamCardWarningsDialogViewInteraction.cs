@@ -1,3 +1,4 @@
+using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 namespace TALTENEX.Fodbold.BLL.ViewInteraction;
 
 public class TeamCardWarningsDialogViewInteraction : FootballDialogViewInteraction

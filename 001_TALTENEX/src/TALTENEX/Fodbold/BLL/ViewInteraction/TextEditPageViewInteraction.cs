@@ -1,3 +1,5 @@
+using AlreTor.BLL.RxUI;
+using TALTENEX.Fodbold.BLL.ControlConfiguration;
 namespace TALTENEX.Fodbold.BLL.ViewInteraction;
 
 public class TextEditPageViewInteraction : RxViewInteractionConfiguration
