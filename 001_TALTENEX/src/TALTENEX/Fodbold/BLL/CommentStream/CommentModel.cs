@@ -5,15 +5,11 @@ using ReactiveUI.Fody.Helpers;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.DAL;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.DAL.Services;
 using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities;
-using TALTENEX.Fodbold.BLL.Logging;
 using AlreTor.BLL.Media;
 using AlreTor.BLL;
 using AlreTor.BLL.Drawing;
 using TALTENEX.Fodbold.BLL.Styling;
-using Action = AlreTor.BLL.Action;
-using TALTENEX.Fodbold.BLL.Api;
 
 namespace TALTENEX.Fodbold.BLL.CommentStream
 {

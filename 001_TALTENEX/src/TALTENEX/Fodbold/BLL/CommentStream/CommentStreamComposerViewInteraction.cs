@@ -3,7 +3,6 @@ using AlreTor.BLL.RxUI;
 using System;
 using AlreTor.BLL.Text;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
-using TALTENEX.Fodbold.BLL.UserInterface;
 using TALTENEX.Fodbold.BLL.ViewModels;
 using System.Reactive.Subjects;
 using TALTENEX.Fodbold.BLL;

@@ -4,10 +4,8 @@ using System.Linq;
 using System.Text;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamActivity;
-using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.PersonSignUpCount;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.SignUp;
-using TALTENEX.Fodbold.BLL.Login;
-using TALTENEX.Fodbold.BLL.ViewModels.StatusButtonConfigurations;
+using static TALTENEX.Fodbold.BLL.ViewModels.StatusButtonConfigurations;
 using AlreTor.BLL;
 
 namespace TALTENEX.Fodbold.BLL.HO;

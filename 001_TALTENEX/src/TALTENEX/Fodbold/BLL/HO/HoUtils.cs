@@ -3,7 +3,6 @@ using TALTENEX.Fodbold.BLL.Auth;
 using TALTENEX.Fodbold.BLL.DAL.AppService.API;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamActivity;
-using TALTENEX.Fodbold.BLL.Login;
 using AlreTor.BLL;
 
 namespace TALTENEX.Fodbold.BLL.HO;

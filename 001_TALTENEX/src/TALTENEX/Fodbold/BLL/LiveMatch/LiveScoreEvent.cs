@@ -1,11 +1,7 @@
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities;
 using TALTENEX.Fodbold.BLL.Localization;
-using TALTENEX.Fodbold.BLL.Util;
-using TALTENEX.Fodbold.Droid;
-using TALTENEX.Fodbold.UI.Control.ListView;
 using AlreTor.BLL;
-using AlreTor.UI;
 using System;
 using System.Text;
 using System.Xml.Linq;

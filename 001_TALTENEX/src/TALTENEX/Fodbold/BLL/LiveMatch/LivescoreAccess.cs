@@ -1,7 +1,5 @@
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities;
-using TALTENEX.Fodbold.Droid;
-using AlreTor.UI;
 
 namespace TALTENEX.Fodbold.BLL.LiveMatch
 {

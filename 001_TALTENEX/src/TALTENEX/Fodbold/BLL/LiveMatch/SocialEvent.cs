@@ -1,6 +1,5 @@
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using AlreTor.BLL;
-using AlreTor.UI;
 using System.Text;
 using System.Xml.Linq;
 

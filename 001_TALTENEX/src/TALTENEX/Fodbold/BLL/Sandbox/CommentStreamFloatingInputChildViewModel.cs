@@ -4,18 +4,13 @@ using Newtonsoft.Json;
 using ReactiveUI;
 using AlreTor.BLL.ControlConfiguration;
 using AlreTor.BLL.DataSet;
-using AlreTor.BLL.Extensions;
-using AlreTor.BLL.Navigation.Popover;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.Extensions;
 using TALTENEX.Fodbold.BLL.Model;
-using TALTENEX.Fodbold.BLL.UserSettings;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels;
-using TALTENEX.Fodbold.BLL.ViewModels.Dialogs;
 using AlreTor.BLL.Media;
 using AlreTor.BLL.Text;
-using AlreTor.BLL.IO.FileSystem;
 
 namespace TALTENEX.Fodbold.BLL.Sandbox
 {
