@@ -1,7 +1,6 @@
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities;
 using TALTENEX.Fodbold.BLL.Localization;
-using TALTENEX.Fodbold.BLL.Media;
 using AlreTor.BLL;
 using System;
 using System.Collections.Generic;
