@@ -1,12 +1,12 @@
+using System;
 using AlreTor.BLL.Drawing;
 using AlreTor.BLL.MenuControl;
-using System;
 
 namespace AlreTor.BLL.ControlConfiguration
 {
     /// <summary>
-    /// Tab bar items for a menu control. ItemClicked receives the tapped item; the expansion heights
-    /// extend the bar's background above and below it.
+    /// Items and look of a menu control shown as a tab bar. ItemClicked receives the tapped item;
+    /// the expansion heights extend the bar's background above and below it.
     /// </summary>
     public class SSMenuControlTabBarConfiguration
     {
@@ -16,9 +16,9 @@ namespace AlreTor.BLL.ControlConfiguration
 
         public ColorInfo BarBackgroundColor { get; set; }
 
-        public float TopExpansionHeight { get; set; }
+        public int TopExpansionHeight { get; set; }
 
-        public float BottomExpansionHeight { get; set; }
+        public int BottomExpansionHeight { get; set; }
 
         public SSMenuControlTabBarConfiguration(params SSMenuControlItemModel[] itemModels)
         {
