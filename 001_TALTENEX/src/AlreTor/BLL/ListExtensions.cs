@@ -27,6 +27,12 @@ namespace AlreTor.BLL
             return source != null && source.Any(predicate);
         }
 
+        /// <summary>True when the sequence is not null and holds the item.</summary>
+        public static bool NotNullAndContains<T>(this IEnumerable<T> source, T item)
+        {
+            return source != null && source.Contains(item);
+        }
+
         /// <summary>Runs the action on each element in order.</summary>
         public static void ForEach<T>(this IEnumerable<T> source, Action<T> action)
         {

@@ -40,5 +40,18 @@ namespace AlreTor.BLL.DataSet
             CollapsibleState = state;
             return this;
         }
+
+        /// <summary>
+        /// A collapsible section goes from expanded to collapsed and back; others stay as they are.
+        /// </summary>
+        public void ToggleVisibleState()
+        {
+            if (Collapsible)
+            {
+                CollapsibleState = CollapsibleState == ListSectionCollapsibleState.Expanded
+                    ? ListSectionCollapsibleState.Collapsed
+                    : ListSectionCollapsibleState.Expanded;
+            }
+        }
     }
 }

@@ -8,7 +8,6 @@ using AlreTor.BLL.Media;
 using AlreTor.BLL.RxUI;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.Model;
-using AlreTor.BLL.Model.Record;
 using System;
 using System.Collections.Generic;
 using System.Linq;

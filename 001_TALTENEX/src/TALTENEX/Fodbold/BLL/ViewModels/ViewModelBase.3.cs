@@ -27,6 +27,7 @@ using System.Reactive.Linq;
 using System.Threading.Tasks;
 using MediaPickerImage = AlreTor.BLL.Media.MediaPickerImage;
 using Path = System.IO.Path;
+using Orientation = AlreTor.BLL.Orientation;
 
 #nullable enable
 
@@ -164,7 +165,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                     return;
                 }
 
-                _floatingCommentComposerViewInteraction = new Comments.CommentStreamViewModel.AddCommentViewInteraction
+                _floatingCommentComposerViewInteraction = new CommentStreamViewModel.AddCommentViewInteraction
                 {
                     Comment = comment,
                     CommentFeatures = CommentStream.CommentFeatureFlags.PostText | CommentStream.CommentFeatureFlags.PostImage,
@@ -263,7 +264,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
         /// By default, submitting only closes the composer. Overrides are expected to save the
         /// comment.
         /// </summary>
-        protected virtual void HandleFloatingCommentComposerSubmit(Comments.CommentStreamViewModel.AddCommentViewInteraction viewInteraction)
+        protected virtual void HandleFloatingCommentComposerSubmit(CommentStreamViewModel.AddCommentViewInteraction viewInteraction)
         {
             viewInteraction.Exit?.Invoke();
         }
@@ -321,7 +322,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             // A navigation id that does not map to a known identifier parses to NONE and is
             // reported as an unexpected error.
             NavigationIdentifier navigationIdentifier = navId.ToEnum<NavigationIdentifier>(true);
-            if (navigationIdentifier == NavigationIdentifier.NONE)
+            if (navigationIdentifier == NavigationIdentifier.Undefined)
             {
                 ShowAlertUnexpectedError();
                 return;

@@ -9,6 +9,7 @@ using AlreTor.BLL.Text;
 using AlreTor.BLL.UI;
 using AlreTor.BLL.ViewModels;
 using AlreTor.BLL.DataSet;
+using AlreTor.BLL.CurrentPlatform;
 using static TALTENEX.Fodbold.BLL.ControlConfiguration.DropdownRangeButtonsConfiguration;
 using static TALTENEX.Fodbold.BLL.ControlConfiguration.TextInputConfiguration;
 
@@ -58,7 +59,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                     // whose title is null. The null check below tells that case apart from a real
                     // match. If titles repeat, every section with that title gets the first cached
                     // entry.
-                    var (sectionTitle, collapsible, collapsibleState) = _cachedSectionCollapsibleStates!.FirstOrDefault(y => y.sectionTitle == section.Title);
+                    var (sectionTitle, collapsible, collapsibleState) = _cachedSectionCollapsibleStates!.FirstOrDefault(y => y.title == section.Title);
                     if (sectionTitle is not null)
                     {
                         section.Collapsible = collapsible;
@@ -598,7 +599,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
         protected static FormTextConfiguration CreateFieldFootnoteTileConfiguration(string identifier, string text, bool initiallyHidden)
         {
             // A single light, small, dark-gray text row used as a footnote under a field.
-            var textRows = new List<DataSet.TextRow>
+            var textRows = new List<TextRow>
             {
                 new (text, StyleManager.AppFont.BodySmall.Size, AlreTor.BLL.SystemFontWeight.Light, StyleManager.AppColor.DarkGray.ColorInfo)
             };

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reactive.Linq;
 using System.Threading.Tasks;
 using AlreTor.BLL;
 using AlreTor.BLL.DataSet;
@@ -12,6 +13,7 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.API;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.ListRefresh;
 using TALTENEX.Fodbold.BLL.Model;
+using TALTENEX.Fodbold.BLL.Questionnaire;
 using Orientation = AlreTor.BLL.Orientation;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels;
@@ -182,6 +184,12 @@ public partial class ViewModelBase
     }
 
     /// <summary>
+    /// The tile the obsolete search form helpers (InitSearchFormConfiguration, UpdateSearchForm*)
+    /// act on.
+    /// </summary>
+    protected SearchFormListItemTileConfiguration SearchFormConfiguration { get; set; }
+
+    /// <summary>
     /// Pages set PageFooterItems here.
     /// </summary>
     protected virtual void InitPageFooterItems() { }
@@ -294,6 +302,41 @@ public partial class ViewModelBase
             }
         }
         return output;
+    }
+
+    #endregion
+
+    #region Questionnaire
+
+    /// <summary>
+    /// The questionnaire this page has open; null when none is.
+    /// </summary>
+    public QuestionnaireViewInteraction ActiveQuestionnaireViewInteraction { get; set; }
+
+    /// <summary>
+    /// Opens the questionnaire page. The interaction is made active at once (callers set its
+    /// callbacks right after this call); the questionnaire itself is fetched first, and when
+    /// it cannot be had the user is told and nothing opens.
+    /// </summary>
+    protected async void BeginOpenQuestionnarie(int questionnaireId, string title = null, QuestionnaireSource source = null)
+    {
+        var viewInteraction = new QuestionnaireViewInteraction { Source = source ?? new QuestionnaireSource() };
+        ActiveQuestionnaireViewInteraction = viewInteraction;
+
+        ShowHudSpinner();
+        var questionnaire = await ServiceAPI.Questionnaire.GetQuestionnaire(questionnaireId);
+        DismissHud();
+
+        if (questionnaire == null)
+        {
+            ShowAlertUnexpectedError();
+            return;
+        }
+        RequestPage(new QuestionnairePageRequest(questionnaire)
+        {
+            PageTitle = title,
+            ViewInteraction = viewInteraction
+        });
     }
 
     #endregion

@@ -111,7 +111,21 @@ public partial class ViewModelBase
     /// </summary>
     public virtual string AnalyticsTrackingScreenName => null;
 
-    public virtual AnalyticsScreenTrackingModes AnalyticsScreenTrackingMode => AnalyticsScreenTrackingModes.Auto;
+    /// <summary>
+    /// Auto tracks the screen when the view starts; Manual pages call TrackAnalyticsScreen
+    /// themselves (e.g. on each tab change).
+    /// </summary>
+    public AnalyticsScreenTrackingModes AnalyticsScreenTrackingMode { get; set; } = AnalyticsScreenTrackingModes.Auto;
+
+    /// <summary>
+    /// The app segment the screen is tracked under (its name prefixes the screen name).
+    /// </summary>
+    public TrackingAppSegment AnalyticsTrackingSegment { get; set; }
+
+    /// <summary>
+    /// Appended to the screen name (e.g. the selected tab); empty for none.
+    /// </summary>
+    public string AnalyticsTrackingSubPath { get; set; }
 
     public List<AnalyticsTrackingParameter> AnalyticsTrackingParameters { get; } = new List<AnalyticsTrackingParameter>();
 
@@ -139,7 +153,12 @@ public partial class ViewModelBase
     {
         if (AnalyticsTrackingScreenName.HasVisibleCharacters())
         {
-            TrackAnalyticsScreen(new TrackingInfo(AnalyticsTrackingScreenName, AnalyticsTrackingParameters.ToArray()));
+            string screenName = AnalyticsTrackingSubPath.HasVisibleCharacters()
+                ? $"{AnalyticsTrackingScreenName}{TrackingConfig.PathSeparator}{AnalyticsTrackingSubPath}"
+                : AnalyticsTrackingScreenName;
+            TrackAnalyticsScreen(AnalyticsTrackingSegment == TrackingAppSegment.None
+                ? new TrackingInfo(screenName, AnalyticsTrackingParameters.ToArray())
+                : new TrackingInfo(AnalyticsTrackingSegment, screenName, AnalyticsTrackingParameters.ToArray()));
         }
     }
 
