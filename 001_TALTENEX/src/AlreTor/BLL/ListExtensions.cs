@@ -27,6 +27,12 @@ namespace AlreTor.BLL
             return source != null && source.Any(predicate);
         }
 
+        /// <summary>True when the sequence has no element.</summary>
+        public static bool Empty<T>(this IEnumerable<T> source)
+        {
+            return !source.Any();
+        }
+
         /// <summary>True when the sequence is not null and holds the item.</summary>
         public static bool NotNullAndContains<T>(this IEnumerable<T> source, T item)
         {

@@ -314,13 +314,14 @@ public partial class ViewModelBase
     public QuestionnaireViewInteraction ActiveQuestionnaireViewInteraction { get; set; }
 
     /// <summary>
-    /// Opens the questionnaire page. The interaction is made active at once (callers set its
-    /// callbacks right after this call); the questionnaire itself is fetched first, and when
-    /// it cannot be had the user is told and nothing opens.
+    /// Opens the questionnaire page, with the page's extra form pages after the questions. The
+    /// interaction is made active at once (callers set its callbacks right after this call); the
+    /// questionnaire itself is fetched first, and when it cannot be had the user is told and
+    /// nothing opens.
     /// </summary>
     protected async void BeginOpenQuestionnarie(int questionnaireId, string title = null, QuestionnaireSource source = null)
     {
-        var viewInteraction = new QuestionnaireViewInteraction { Source = source ?? new QuestionnaireSource() };
+        var viewInteraction = new QuestionnaireViewInteraction { Source = source };
         ActiveQuestionnaireViewInteraction = viewInteraction;
 
         ShowHudSpinner();
@@ -335,7 +336,8 @@ public partial class ViewModelBase
         RequestPage(new QuestionnairePageRequest(questionnaire)
         {
             PageTitle = title,
-            ViewInteraction = viewInteraction
+            ViewInteraction = viewInteraction,
+            AdditionalFormControlCobfigurations = GetQuestionnaireAdditionalPageControlConfigurations()
         });
     }
 
