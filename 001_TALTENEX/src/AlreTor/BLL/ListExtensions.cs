@@ -9,6 +9,14 @@ namespace AlreTor.BLL
     /// </summary>
     public static class ListExtensions
     {
+        /// <summary>A random element of the list; throws when the list is empty.</summary>
+        public static T PickRandom<T>(this IList<T> source)
+        {
+            if (source == null || source.Count == 0)
+                throw new InvalidOperationException("There is no element to pick");
+            return source[Random.Shared.Next(source.Count)];
+        }
+
         /// <summary>True when the sequence is null or has no element.</summary>
         public static bool NullOrEmpty<T>(this IEnumerable<T> source)
         {

@@ -9,6 +9,9 @@ namespace AlreTor.BLL
     /// </summary>
     public static class NumberExtensions
     {
+        /// <summary>Null for 0, else the value (an id of 0 stands for none).</summary>
+        public static int? NullIfZero(this int value) => value == 0 ? null : value;
+
         /// <summary>Rounded to the nearest whole number, halves away from zero (2.5 gives 3).</summary>
         public static int RoundedInt(this float value) => (int)Math.Round(value, MidpointRounding.AwayFromZero);
 

@@ -1,0 +1,8 @@
+namespace AlreTor.BLL
+{
+    public enum SortOrder
+    {
+        Ascending,
+        Descending
+    }
+}
