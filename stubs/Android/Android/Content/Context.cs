@@ -26,6 +26,40 @@ namespace Android.Content
 
         public string GetString(int resId) => Resources.GetString(resId);
 
+        public const string ActivityService = "activity";
+        public const string InputMethodService = "input_method";
+        public const string LayoutInflaterService = "layout_inflater";
+        public const string WifiService = "wifi";
+        public const string VibratorService = "vibrator";
+        public const string ConnectivityService = "connectivity";
+        public const string ClipboardService = "clipboard";
+        public const string NotificationService = "notification";
+
+        static readonly System.Collections.Generic.Dictionary<string, Java.Lang.Object> services = new System.Collections.Generic.Dictionary<string, Java.Lang.Object>();
+
+        /// <summary>The stand-in device's services: the keyboard, the layout inflater, the activity manager and wifi (null for others).</summary>
+        public virtual Java.Lang.Object GetSystemService(string name)
+        {
+            if (name == LayoutInflaterService)
+                return Android.Views.LayoutInflater.From(this);
+            lock (services)
+            {
+                if (!services.TryGetValue(name, out var service))
+                {
+                    service = name switch
+                    {
+                        InputMethodService => new Android.Views.InputMethods.InputMethodManager(),
+                        ActivityService => new Android.App.ActivityManager(),
+                        WifiService => new Android.Net.Wifi.WifiManager(),
+                        _ => null,
+                    };
+                    if (service != null)
+                        services[name] = service;
+                }
+                return service;
+            }
+        }
+
         Android.Content.PM.PackageManager packageManager;
 
         public virtual Android.Content.PM.PackageManager PackageManager => packageManager ??= new Android.Content.PM.PackageManager.Device(this);

@@ -46,6 +46,8 @@ namespace Android.Graphics
 
         public bool IsRecycled { get; private set; }
 
+        public Bitmap Copy(Config config, bool isMutable) => CreateBitmap(this, 0, 0, Width, Height);
+
         public void Recycle() => IsRecycled = true;
 
         public int GetPixel(int x, int y) => pixels[y * Width + x];

@@ -33,5 +33,15 @@ namespace Android.Graphics
         public Canvas(Bitmap bitmap) { Bitmap = bitmap; }
 
         public Bitmap Bitmap { get; }
+
+        /// <summary>Fills the canvas's bitmap with the colour.</summary>
+        public void DrawColor(Color color)
+        {
+            if (Bitmap == null)
+                return;
+            for (int y = 0; y < Bitmap.Height; y++)
+                for (int x = 0; x < Bitmap.Width; x++)
+                    Bitmap.SetPixel(x, y, color.ToArgb());
+        }
     }
 }

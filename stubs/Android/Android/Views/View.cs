@@ -247,6 +247,16 @@ namespace Android.Views
 
         public void ForceLayout() { }
 
+        public void GetHitRect(Android.Graphics.Rect outRect) => outRect.Set(Left, Top, Right, Bottom);
+
+        public TouchDelegate TouchDelegate { get; set; }
+
+        public void BuildDrawingCache(bool autoScale) { }
+
+        /// <summary>Nothing draws: the cache is a blank bitmap of the view's size.</summary>
+        public Android.Graphics.Bitmap GetDrawingCache(bool autoScale)
+            => Width > 0 && Height > 0 ? Android.Graphics.Bitmap.CreateBitmap(Width, Height, Android.Graphics.Bitmap.Config.Argb8888) : null;
+
         public void GetDrawingRect(Android.Graphics.Rect outRect) => outRect.Set(ScrollX, ScrollY, ScrollX + Width, ScrollY + Height);
 
         public void GetLocationOnScreen(int[] outLocation) => GetLocationInWindow(outLocation);
@@ -583,6 +593,20 @@ namespace Android.Views
         {
             void OnGlobalLayout();
         }
+    }
+
+    /// <summary>Gives a bigger touch area (in its parent's coordinates) to a view.</summary>
+    public partial class TouchDelegate : Java.Lang.Object
+    {
+        public TouchDelegate(Android.Graphics.Rect bounds, View delegateView)
+        {
+            Bounds = bounds;
+            DelegateView = delegateView;
+        }
+
+        public Android.Graphics.Rect Bounds { get; }
+
+        public View DelegateView { get; }
     }
 
     public sealed partial class WindowInsets : Java.Lang.Object

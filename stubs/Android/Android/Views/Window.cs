@@ -46,6 +46,10 @@ namespace Android.Views
 
         public Android.Graphics.Color NavigationBarColor { get; private set; }
 
+        public bool DecorFitsSystemWindows { get; set; } = true;
+
+        public bool LightStatusBars { get; set; }
+
         public void SetNavigationBarColor(Android.Graphics.Color color) => NavigationBarColor = color;
     }
 }

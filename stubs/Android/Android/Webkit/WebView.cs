@@ -70,6 +70,15 @@ namespace Android.Webkit
             public WebResourceRequest(Android.Net.Uri url) { Url = url; }
 
             public Android.Net.Uri Url { get; }
+
+            /// <summary>A navigation from the page is a tap on a link, not a redirect.</summary>
+            public bool IsRedirect => false;
+
+            public bool IsForMainFrame => true;
+
+            public string Method => "GET";
+
+            public bool HasGesture => true;
         }
     }
 }

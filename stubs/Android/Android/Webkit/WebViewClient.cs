@@ -9,5 +9,14 @@ namespace Android.Webkit
         public virtual void OnPageFinished(WebView view, string url) { }
 
         public virtual bool ShouldOverrideUrlLoading(WebView view, IWebResourceRequest request) => false;
+
+        /// <summary>By default an authentication request is cancelled, as Android does.</summary>
+        public virtual void OnReceivedHttpAuthRequest(WebView view, HttpAuthHandler handler, string host, string realm) => handler?.Cancel();
+
+        public virtual void OnReceivedHttpError(WebView view, IWebResourceRequest request, WebResourceResponse errorResponse) { }
+
+        public virtual void OnReceivedError(WebView view, IWebResourceRequest request, WebResourceError error) { }
+
+        public virtual WebResourceResponse ShouldInterceptRequest(WebView view, IWebResourceRequest request) => null;
     }
 }

@@ -7,6 +7,12 @@ namespace Android.Widget
     {
         public RelativeLayout(Android.Content.Context context) : base(context) { }
 
+        public RelativeLayout(System.IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer) { }
+
+        public RelativeLayout(Android.Content.Context context, Android.Util.IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
+
+        public RelativeLayout(Android.Content.Context context, Android.Util.IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr, defStyleRes) { }
+
         public RelativeLayout(Android.Content.Context context, Android.Util.IAttributeSet attrs) : base(context, attrs) { }
 
         public new partial class LayoutParams : MarginLayoutParams

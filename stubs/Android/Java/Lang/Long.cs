@@ -9,6 +9,8 @@ namespace Java.Lang
 
         public long LongValue() => value;
 
+        public static Long ValueOf(long l) => new Long(l);
+
         public override bool Equals(object obj) => obj is Long other && other.value == value;
 
         public override int GetHashCode() => value.GetHashCode();

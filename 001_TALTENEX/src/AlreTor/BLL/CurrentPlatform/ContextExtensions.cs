@@ -1,5 +1,4 @@
 using Android.Content;
-using Java.Nio;
 using AlreTor.BLL.CurrentPlatform.Utilities;
 using Application = Android.App.Application;
 using Toast = Android.Widget.Toast;

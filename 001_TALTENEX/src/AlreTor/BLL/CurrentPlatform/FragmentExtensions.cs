@@ -6,6 +6,7 @@ using AlreTor.BLL.CurrentPlatform.Sheets;
 using static AlreTor.BLL.CaldeLin;
 using Google.Android.Material.DatePicker;
 using Google.Android.Material.TimePicker;
+using Fragment = AndroidX.Fragment.App.Fragment;
 
 namespace AlreTor.BLL.CurrentPlatform;
 

@@ -24,6 +24,10 @@ namespace Android.Graphics.Drawables
         public virtual void Draw(Canvas canvas) { }
 
         public Drawable Mutate() => this;
+
+        public int? Tint { get; private set; }
+
+        public virtual void SetTint(int tintColor) => Tint = tintColor;
     }
 
     /// <summary>A drawable of one colour.</summary>

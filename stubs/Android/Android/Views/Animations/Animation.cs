@@ -17,6 +17,10 @@ namespace Android.Views.Animations
 
         public bool FillAfter { get; set; }
 
+        public bool FillEnabled { get; set; }
+
+        public bool FillBefore { get; set; } = true;
+
         public IInterpolator Interpolator { get; set; }
 
         public bool HasStarted { get; private set; }
@@ -104,6 +108,28 @@ namespace Android.Views.Animations
         public float FromDegrees { get; }
 
         public float ToDegrees { get; }
+    }
+
+    public partial class TranslateAnimation : Animation
+    {
+        public TranslateAnimation(float fromXDelta, float toXDelta, float fromYDelta, float toYDelta)
+            : this(Dimension.Absolute, fromXDelta, Dimension.Absolute, toXDelta, Dimension.Absolute, fromYDelta, Dimension.Absolute, toYDelta) { }
+
+        public TranslateAnimation(Dimension fromXType, float fromXValue, Dimension toXType, float toXValue, Dimension fromYType, float fromYValue, Dimension toYType, float toYValue)
+        {
+            FromX = fromXValue;
+            ToX = toXValue;
+            FromY = fromYValue;
+            ToY = toYValue;
+        }
+
+        public float FromX { get; }
+
+        public float ToX { get; }
+
+        public float FromY { get; }
+
+        public float ToY { get; }
     }
 
     public partial class AlphaAnimation : Animation

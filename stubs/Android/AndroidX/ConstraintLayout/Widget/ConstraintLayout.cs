@@ -8,9 +8,9 @@ namespace AndroidX.ConstraintLayout.Widget
 
         public ConstraintLayout(Android.Content.Context context, Android.Util.IAttributeSet attrs) : base(context, attrs) { }
 
-        public ConstraintLayout(Android.Content.Context context, Android.Util.IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
+        public ConstraintLayout(Android.Content.Context context, Android.Util.IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
 
-        protected ConstraintLayout(System.IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(null) { }
+        protected ConstraintLayout(System.IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public new partial class LayoutParams : MarginLayoutParams
         {

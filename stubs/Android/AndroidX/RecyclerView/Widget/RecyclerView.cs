@@ -27,7 +27,7 @@ namespace AndroidX.RecyclerView.Widget
 
         public RecyclerView(Android.Content.Context context, Android.Util.IAttributeSet attrs, int defStyle) : base(context, attrs) { }
 
-        protected RecyclerView(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(null) { }
+        protected RecyclerView(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public int ScrollState { get; private set; }
 

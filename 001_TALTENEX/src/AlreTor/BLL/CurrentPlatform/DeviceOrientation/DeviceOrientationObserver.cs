@@ -1,6 +1,5 @@
 using System;
 using Android.Content;
-using Android.Hardware;
 using Android.OS;
 using Android.Runtime;
 

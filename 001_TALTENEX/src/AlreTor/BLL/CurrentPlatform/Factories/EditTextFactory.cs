@@ -6,8 +6,6 @@ using Android.Views.InputMethods;
 using Android.Widget;
 using Android.Graphics.Drawables;
 using System.Reactive.Concurrency;
-using AndroidX.Core.Widget;
-using Com.Google.Android.Material.AppBar;
 using Android.OS;
 using Android.Views;
 using AndroidX.AppCompat.App;

@@ -2,6 +2,7 @@ using Android.OS;
 using AndroidX.Fragment.App;
 using Android.Views;
 using Android.Widget;
+using Fragment = AndroidX.Fragment.App.Fragment;
 
 namespace AlreTor.BLL.CurrentPlatform.FlexibleScroll
 {

@@ -1,5 +1,6 @@
 using System;
 using AndroidX.Fragment.App;
+using Fragment = AndroidX.Fragment.App.Fragment;
 
 namespace AlreTor.BLL.CurrentPlatform.FlexibleScroll
 {

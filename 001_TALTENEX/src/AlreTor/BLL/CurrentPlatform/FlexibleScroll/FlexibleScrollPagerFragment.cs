@@ -15,9 +15,9 @@ using AndroidX.Core.Content;
 using AndroidX.Lifecycle;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.CurrentPlatform.Utilities;
-using Com.Google.Android.Material.Tabs;
 using System.Runtime.CompilerServices;
 using DynamicData;
+using Fragment = AndroidX.Fragment.App.Fragment;
 
 namespace AlreTor.BLL.CurrentPlatform.FlexibleScroll
 {

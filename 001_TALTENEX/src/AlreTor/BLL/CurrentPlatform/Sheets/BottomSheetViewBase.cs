@@ -1,7 +1,6 @@
 using Android.Content;
 using Android.Graphics;
 using Android.Graphics.Drawables;
-using Android.Graphics.Drawables.Shapes;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
@@ -17,7 +16,6 @@ using AlreTor.BLL.Sheets;
 using AlreTor.BLL.UI;
 using Color = Android.Graphics.Color;
 using Orientation = AlreTor.BLL.Geometry.Orientation;
-using Size = Android.Util.Size;
 
 namespace AlreTor.BLL.CurrentPlatform.Sheets;
 

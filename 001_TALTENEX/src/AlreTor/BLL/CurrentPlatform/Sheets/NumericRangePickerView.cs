@@ -8,7 +8,6 @@ using static AlreTor.BLL.CaldeLin;
 
 using AndroidX.Fragment.App;
 using AlreTor.BLL.CurrentPlatform.Views;
-using Java.Util.Streams;
 
 namespace AlreTor.BLL.CurrentPlatform.Sheets
 {

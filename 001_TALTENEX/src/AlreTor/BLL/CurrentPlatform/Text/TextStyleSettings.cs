@@ -1,5 +1,4 @@
 using Android.Graphics;
-using Android.Text.Format;
 using Android.Text.Style;
 using Android.Util;
 using Android.Views;

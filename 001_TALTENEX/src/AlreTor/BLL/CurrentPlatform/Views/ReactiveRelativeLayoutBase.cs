@@ -7,7 +7,6 @@ using Android.Runtime;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
-using TALTENEX.Fodbold.Droid;
 using AlreTor.BLL.Drawing;
 using AlreTor.BLL.UI.ActivityIndicator;
 using static AlreTor.BLL.SSLib;

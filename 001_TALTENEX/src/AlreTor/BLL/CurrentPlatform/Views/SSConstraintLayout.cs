@@ -157,7 +157,8 @@ namespace AlreTor.BLL.CurrentPlatform.Views
         public int GetYGuideAtPercent(int percent, string constraintSetName = null)
             => GetGuideAtPercent(Axis.Y, percent, constraintSetName);
 
-        int GetGuideAtPercent(Axis axis, int percent, string constraintSetName)
+        /// <summary>The guide at that percent of the axis in the given set, added when the set has none there yet.</summary>
+        public int GetGuideAtPercent(Axis axis, int percent, string constraintSetName = null)
         {
             var name = $"{(axis == Axis.X ? "x" : "y")}{percent}@{constraintSetName ?? DefaultConstraintSetName}";
             return guidelineIds.TryGetValue(name, out var id) ? id : AddGuideAtPercent(axis, percent, name, constraintSetName);
@@ -217,7 +218,7 @@ namespace AlreTor.BLL.CurrentPlatform.Views
 
         public void AddSubview(View child) => AddView(child);
 
-        public void AddSubviews(params View[] childViews) => this.AddViews(childViews);
+        public void AddSubviews(params View[] childViews) => ViewGroupExtensions.AddViews(this, childViews);
 
         public void InsertSubview(View child, int atIndex) => AddView(child, atIndex);
 

@@ -10,6 +10,7 @@ using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.Geometry;
 using static Android.Widget.RelativeLayout;
+using Orientation = Android.Widget.Orientation;
 
 /// <summary>
 /// Plus/minus counter. The value is kept in the view model, and clicks stay within MinValue and

@@ -16,12 +16,10 @@ using ReactiveUI;
 using System.Reactive.Linq;
 using System.Reactive;
 using Android.Graphics;
-using Android.Provider;
 using AndroidX.Core.Content;
 using Android.Content;
 using Android.Content.PM;
 using System.Linq;
-using AndroidX.ExifInterface.Media;
 
 using static AlreTor.BLL.SSLib;
 using AlreTor.BLL.DAL.Remote.Service;

@@ -1,0 +1,28 @@
+// Plain stand-in (stubs/) for AndroidX Core: permission requests. The stand-in device grants
+// nothing by itself: a request is answered at once, denied, through the activity's result method.
+using System.Linq;
+
+namespace AndroidX.Core.App
+{
+    public partial class ActivityCompat : Content.ContextCompat
+    {
+        public static void RequestPermissions(Android.App.Activity activity, string[] permissions, int requestCode)
+            => activity.OnRequestPermissionsResult(requestCode, permissions, permissions.Select(p => Content.ContextCompat.CheckSelfPermission(activity, p)).ToArray());
+
+        public static bool ShouldShowRequestPermissionRationale(Android.App.Activity activity, string permission) => false;
+    }
+}
+
+namespace AndroidX.Core.Content
+{
+    public partial class ContextCompat : Java.Lang.Object
+    {
+        /// <summary>Only what the app was granted is granted; the stand-in device grants nothing.</summary>
+        public static Android.Content.PM.Permission CheckSelfPermission(Android.Content.Context context, string permission)
+            => Android.Content.PM.Permission.Denied;
+
+        public static Android.Graphics.Color GetColor(Android.Content.Context context, int id) => Android.Graphics.Color.Black;
+
+        public static Android.Graphics.Drawables.Drawable GetDrawable(Android.Content.Context context, int id) => new Android.Graphics.Drawables.ColorDrawable();
+    }
+}

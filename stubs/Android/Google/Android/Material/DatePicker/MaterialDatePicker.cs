@@ -1,0 +1,224 @@
+// Plain stand-in (stubs/) for Google's Material components: date and time picker sheets. Each is a
+// dialog fragment that keeps its selection; choosing (PerformPositive/PerformNegative) tells the
+// button listeners and closes the sheet, which tells the dismiss listeners.
+using System.Collections.Generic;
+
+namespace Google.Android.Material.DatePicker
+{
+    public partial class MaterialDatePicker : AndroidX.Fragment.App.DialogFragment
+    {
+        readonly List<IMaterialPickerOnPositiveButtonClickListener> positive = new List<IMaterialPickerOnPositiveButtonClickListener>();
+        readonly List<global::Android.Views.View.IOnClickListener> negative = new List<global::Android.Views.View.IOnClickListener>();
+        readonly List<global::Android.Content.IDialogInterfaceOnCancelListener> cancel = new List<global::Android.Content.IDialogInterfaceOnCancelListener>();
+        readonly List<global::Android.Content.IDialogInterfaceOnDismissListener> dismiss = new List<global::Android.Content.IDialogInterfaceOnDismissListener>();
+
+        public string TitleText { get; private set; }
+
+        /// <summary>The selection: a Long of UTC milliseconds, or a Pair of two for a range.</summary>
+        public Java.Lang.Object Selection { get; set; }
+
+        public bool IsRange { get; private set; }
+
+        public bool AddOnPositiveButtonClickListener(IMaterialPickerOnPositiveButtonClickListener listener) { positive.Add(listener); return true; }
+
+        public bool AddOnNegativeButtonClickListener(global::Android.Views.View.IOnClickListener listener) { negative.Add(listener); return true; }
+
+        public bool AddOnCancelListener(global::Android.Content.IDialogInterfaceOnCancelListener listener) { cancel.Add(listener); return true; }
+
+        public bool AddOnDismissListener(global::Android.Content.IDialogInterfaceOnDismissListener listener) { dismiss.Add(listener); return true; }
+
+        public void PerformPositive()
+        {
+            foreach (var l in positive.ToArray())
+                l.OnPositiveButtonClick(Selection);
+            Dismiss();
+        }
+
+        public void PerformNegative()
+        {
+            foreach (var l in negative.ToArray())
+                l.OnClick(View);
+            Dismiss();
+        }
+
+        public override void OnCancel(global::Android.Content.IDialogInterface dialog)
+        {
+            base.OnCancel(dialog);
+            foreach (var l in cancel.ToArray())
+                l.OnCancel(dialog);
+        }
+
+        bool dismissNotified;
+
+        void NotifyDismiss(global::Android.Content.IDialogInterface dialog)
+        {
+            if (dismissNotified)
+                return;
+            dismissNotified = true;
+            foreach (var l in dismiss.ToArray())
+                l.OnDismiss(dialog);
+        }
+
+        public override void OnDismiss(global::Android.Content.IDialogInterface dialog)
+        {
+            base.OnDismiss(dialog);
+            NotifyDismiss(dialog);
+        }
+
+        public override void Dismiss()
+        {
+            base.Dismiss();
+            NotifyDismiss(Dialog);
+        }
+
+        public partial class Builder : Java.Lang.Object
+        {
+            readonly bool range;
+            string title;
+            Java.Lang.Object selection;
+
+            Builder(bool range) { this.range = range; }
+
+            public static Builder DatePicker() => new Builder(false);
+
+            public static Builder DateRangePicker() => new Builder(true);
+
+            public Builder SetTheme(int themeResId) => this;
+
+            public Builder SetTitleText(string titleText)
+            {
+                title = titleText;
+                return this;
+            }
+
+            public Builder SetSelection(Java.Lang.Object selection)
+            {
+                this.selection = selection;
+                return this;
+            }
+
+            public Builder SetSelection(long selection) => SetSelection(new Java.Lang.Long(selection));
+
+            public Builder SetCalendarConstraints(CalendarConstraints bounds) => this;
+
+            public MaterialDatePicker Build() => new MaterialDatePicker { TitleText = title, Selection = selection, IsRange = range };
+        }
+    }
+
+    public partial interface IMaterialPickerOnPositiveButtonClickListener : global::Android.Runtime.IJavaObject
+    {
+        void OnPositiveButtonClick(Java.Lang.Object selection);
+    }
+
+    public partial class CalendarConstraints : Java.Lang.Object
+    {
+    }
+}
+
+namespace Google.Android.Material.TimePicker
+{
+    public partial class MaterialTimePicker : AndroidX.Fragment.App.DialogFragment
+    {
+        readonly List<global::Android.Views.View.IOnClickListener> positive = new List<global::Android.Views.View.IOnClickListener>();
+        readonly List<global::Android.Views.View.IOnClickListener> negative = new List<global::Android.Views.View.IOnClickListener>();
+        readonly List<global::Android.Content.IDialogInterfaceOnCancelListener> cancel = new List<global::Android.Content.IDialogInterfaceOnCancelListener>();
+        readonly List<global::Android.Content.IDialogInterfaceOnDismissListener> dismiss = new List<global::Android.Content.IDialogInterfaceOnDismissListener>();
+
+        public int Hour { get; set; }
+
+        public int Minute { get; set; }
+
+        public string TitleText { get; private set; }
+
+        public int TimeFormat { get; private set; }
+
+        public bool AddOnPositiveButtonClickListener(global::Android.Views.View.IOnClickListener listener) { positive.Add(listener); return true; }
+
+        public bool AddOnNegativeButtonClickListener(global::Android.Views.View.IOnClickListener listener) { negative.Add(listener); return true; }
+
+        public bool AddOnCancelListener(global::Android.Content.IDialogInterfaceOnCancelListener listener) { cancel.Add(listener); return true; }
+
+        public bool AddOnDismissListener(global::Android.Content.IDialogInterfaceOnDismissListener listener) { dismiss.Add(listener); return true; }
+
+        public void PerformPositive()
+        {
+            foreach (var l in positive.ToArray())
+                l.OnClick(View);
+            Dismiss();
+        }
+
+        public void PerformNegative()
+        {
+            foreach (var l in negative.ToArray())
+                l.OnClick(View);
+            Dismiss();
+        }
+
+        public override void OnCancel(global::Android.Content.IDialogInterface dialog)
+        {
+            base.OnCancel(dialog);
+            foreach (var l in cancel.ToArray())
+                l.OnCancel(dialog);
+        }
+
+        bool dismissNotified;
+
+        void NotifyDismiss(global::Android.Content.IDialogInterface dialog)
+        {
+            if (dismissNotified)
+                return;
+            dismissNotified = true;
+            foreach (var l in dismiss.ToArray())
+                l.OnDismiss(dialog);
+        }
+
+        public override void OnDismiss(global::Android.Content.IDialogInterface dialog)
+        {
+            base.OnDismiss(dialog);
+            NotifyDismiss(dialog);
+        }
+
+        public override void Dismiss()
+        {
+            base.Dismiss();
+            NotifyDismiss(Dialog);
+        }
+
+        public partial class Builder : Java.Lang.Object
+        {
+            readonly MaterialTimePicker picker = new MaterialTimePicker();
+
+            public Builder SetTitleText(string titleText)
+            {
+                picker.TitleText = titleText;
+                return this;
+            }
+
+            public Builder SetTimeFormat(int format)
+            {
+                picker.TimeFormat = format;
+                return this;
+            }
+
+            public Builder SetHour(int hour)
+            {
+                picker.Hour = hour;
+                return this;
+            }
+
+            public Builder SetMinute(int minute)
+            {
+                picker.Minute = minute;
+                return this;
+            }
+
+            public MaterialTimePicker Build() => picker;
+        }
+    }
+
+    public static partial class TimeFormat
+    {
+        public const int Clock12h = 0;
+        public const int Clock24h = 1;
+    }
+}
