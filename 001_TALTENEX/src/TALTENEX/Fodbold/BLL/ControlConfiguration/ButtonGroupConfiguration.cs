@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TALTENEX.Fodbold.BLL.Extensions;
-using TALTENEX.Fodbold.BLL.Media;
-using TALTENEX.Fodbold.BLL.Media.Images;
 using TALTENEX.Fodbold.BLL.Styling;
 using AlreTor.BLL;
 using AlreTor.BLL.Accessibility;
@@ -15,6 +12,7 @@ using AlreTor.BLL.DataSet;
 using AlreTor.BLL.UI;
 using AlreTor.BLL.Media;
 using Size = AlreTor.BLL.Geometry.Size;
+using Orientation = AlreTor.BLL.Orientation;
 
 namespace TALTENEX.Fodbold.BLL.ControlConfiguration
 {
