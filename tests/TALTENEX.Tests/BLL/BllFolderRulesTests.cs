@@ -1,0 +1,49 @@
+using System.Collections.Generic;
+using TALTENEX.Fodbold.BLL;
+using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Message;
+using TALTENEX.Fodbold.BLL.Extensions;
+using TALTENEX.Fodbold.BLL.Payment;
+using Xunit;
+
+namespace TALTENEX.Tests.BLL
+{
+    public class BllFolderRulesTests
+    {
+        [Fact]
+        public void Payment_registers_one_session_per_url_and_finds_only_pending_ones()
+        {
+            var manager = PaymentManager.Instance;
+            var url = "https://pay.example/" + System.Guid.NewGuid();
+
+            Assert.True(manager.RegisterPayment(new PaymentRequestInfo { PaymentUrl = url }, out var session));
+            Assert.False(manager.RegisterPayment(new PaymentRequestInfo { PaymentUrl = url }, out var again));
+            Assert.Same(session, again);
+            Assert.Same(session, manager.GetSession(session.Identifier));
+
+            session.Cancel();
+            Assert.Null(manager.GetSession(session.Identifier));
+            Assert.Same(session, manager.GetSession(session.Identifier, requirePending: false));
+            Assert.True(manager.RemoveSession(session.Identifier));
+            Assert.False(manager.RemoveSession(session.Identifier));
+        }
+
+        [Fact]
+        public void Notification_setting_names_the_channels_that_are_on()
+        {
+            var setting = new NotificationSetting
+            {
+                TypeList = new List<NotificationSettingCommunicationType>
+                {
+                    new() { CommunicationName = "Push", IsSignOff = true, UserSettingId = 0 },
+                    new() { CommunicationName = "Mail", IsSignOff = true, UserSettingId = 4 },
+                    new() { CommunicationName = "SMS", IsSignOff = false, UserSettingId = 7 },
+                }
+            };
+            Assert.Equal("Push, SMS", setting.TypeCommunicationNames());
+
+            setting.TypeList.RemoveAt(2);
+            setting.TypeList.RemoveAt(0);
+            Assert.Equal(TXT.Get("messagesettings_off"), setting.TypeCommunicationNames());
+        }
+    }
+}
