@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Message;
 using TALTENEX.Fodbold.BLL.Extensions;
+using TALTENEX.Fodbold.BLL.PageRequests;
 using TALTENEX.Fodbold.BLL.Payment;
 using Xunit;
 
@@ -25,6 +26,18 @@ namespace TALTENEX.Tests.BLL
             Assert.Same(session, manager.GetSession(session.Identifier, requirePending: false));
             Assert.True(manager.RemoveSession(session.Identifier));
             Assert.False(manager.RemoveSession(session.Identifier));
+        }
+
+        [Fact]
+        public void Match_page_request_addresses_the_match_page_with_its_ids_and_own_identifier()
+        {
+            var first = new MatchPageRequest(matchId: 812, poolId: 33, teamId: 7);
+            var second = new MatchPageRequest(812, 33);
+
+            Assert.Equal(("MatchPage", global::AlreTor.BLL.PagePresentationMode.Push), (first.PageName, first.PresentationMode));
+            Assert.Equal((812, 33, (int?)7), (first.MatchId, first.PoolId, first.TeamId));
+            Assert.Null(second.TeamId);
+            Assert.NotEqual(first.Identifier, second.Identifier);
         }
 
         [Fact]
