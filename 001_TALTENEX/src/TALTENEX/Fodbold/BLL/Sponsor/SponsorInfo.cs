@@ -1,5 +1,4 @@
 using TALTENEX.Fodbold.BLL.DAL.AppService.API;
-using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Collections;
 using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities;
 using TALTENEX.Fodbold.BLL.Utils;
 using TALTENEX.Fodbold.BLL.ViewModels.Legacy;
