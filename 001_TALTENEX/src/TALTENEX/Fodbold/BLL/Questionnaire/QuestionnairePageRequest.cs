@@ -2,7 +2,7 @@ using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Questionnaire;
 using AlreTor.BLL;
 using AlreTor.BLL.RxUI;
-using System.AppPageManager;
+using static System.AppPageManager;
 using System.Collections.Generic;
 
 namespace TALTENEX.Fodbold.BLL.Questionnaire
