@@ -5,7 +5,6 @@ using ReactiveUI.Fody.Helpers;
 using AlreTor.BLL;
 using AlreTor.BLL.DAL.Remote.Service;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
-using AlreTor.BLL.DAL.SQLite.Core;
 using AlreTor.BLL.RxUI;
 using System;
 using System.Collections.Generic;

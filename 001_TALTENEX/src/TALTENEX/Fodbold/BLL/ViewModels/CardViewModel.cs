@@ -1,4 +1,4 @@
-using TALTENEX.Fodbold.BLL.DAL.AppService.API.ServiceAPI;
+using static TALTENEX.Fodbold.BLL.DAL.AppService.API.ServiceAPI;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
 using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities;

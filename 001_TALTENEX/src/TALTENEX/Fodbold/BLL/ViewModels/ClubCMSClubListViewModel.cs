@@ -13,7 +13,6 @@ using AlreTor.BLL;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
 using AlreTor.BLL.Geometry;
 using AlreTor.BLL.Media;
-using AlreTor.BLL.Styling.TileStyling;
 using ReactiveUI;
 using DynamicData;
 

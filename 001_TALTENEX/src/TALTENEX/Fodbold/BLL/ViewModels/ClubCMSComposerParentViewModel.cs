@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities;
-using TALTENEX.Fodbold.BLL.Service;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.Extensions;
 using TALTENEX.Fodbold.BLL.Model;
@@ -8,7 +7,6 @@ using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.Auth;
 using AlreTor.BLL;
 using AlreTor.BLL.Media;
-using AlreTor.BLL.Styling.TileStyling;
 using ReactiveUI;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels

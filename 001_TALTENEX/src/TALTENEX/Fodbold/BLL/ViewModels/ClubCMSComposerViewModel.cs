@@ -3,7 +3,6 @@ using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.Auth;
 using TALTENEX.Fodbold.BLL.DAL.AppService.API;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.DAL.FileIO;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.ViewModels;
 using Newtonsoft.Json;

@@ -9,11 +9,9 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
-using AlreTor.BLL.Styling.TileStyling;
 using ReactiveUI;
 using AlreTor.BLL.MenuControl;
 using TALTENEX.Fodbold.BLL.DAL.AppService.API;
-using TALTENEX.Fodbold.BLL.DataModelMapping;
 using TALTENEX.Fodbold.BLL.Auth;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels

@@ -8,11 +8,8 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.API;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.Extensions;
 using TALTENEX.Fodbold.BLL.Media;
-using TALTENEX.Fodbold.BLL.Repo;
-using TALTENEX.Fodbold.BLL.Service;
 using TALTENEX.Fodbold.BLL.Styling;
 using AlreTor.BLL;
-using AlreTor.BLL.Styling.TileStyling;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

@@ -16,7 +16,6 @@ using TALTENEX.Fodbold.BLL.Auth;
 using AlreTor.BLL;
 using AlreTor.BLL.RxUI;
 using AlreTor.BLL.DAL.Remote.Service;
-using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Configuration;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

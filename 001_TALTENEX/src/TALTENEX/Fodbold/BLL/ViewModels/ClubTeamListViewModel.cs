@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using AlreTor.BLL;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.ErrorHandling;
-using AlreTor.BLL.FileSystem;
 using AlreTor.BLL.RxUI;
 using AlreTor.BLL.DAL.Remote;
 using AlreTor.BLL.DAL.Remote.Service;
@@ -16,15 +15,10 @@ using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Utilities;
 using AlreTor.BLL.Drawing;
 using AlreTor.BLL.Media;
-using AlreTor.BLL.Extensions;
-using AlreTor.BLL.DataFieldValidation;
-using AlreTor.BLL.RxUtils;
 
-using Lib;
 
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.Utils;
-using TALTENEX.Fodbold.BLL.Session;
 using TALTENEX.Fodbold.BLL.DAL.AppService.API;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.Model;

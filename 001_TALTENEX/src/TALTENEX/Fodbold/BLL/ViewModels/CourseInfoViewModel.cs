@@ -7,7 +7,6 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.API;
 using AlreTor.BLL;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using System.Linq;
-using AlreTor.DAL.Service.QR.Dependency;
 using ReactiveUI;
 using System.Reactive;
 using TALTENEX.Fodbold.BLL.Helper;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using AlreTor.BLL;
-using AlreTor.DAL.Service.QR.Dependency;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.API;
 using System.Threading.Tasks;

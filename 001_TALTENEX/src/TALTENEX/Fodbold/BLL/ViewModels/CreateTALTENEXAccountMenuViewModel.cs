@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
-using TALTENEX.Fodbold.BLL.Enums;
 using TALTENEX.Fodbold.BLL.Model;
-using TALTENEX.Fodbold.BLL.Presentation;
 using TALTENEX.Fodbold.BLL.Styling;
 using AlreTor.BLL.Media;
 

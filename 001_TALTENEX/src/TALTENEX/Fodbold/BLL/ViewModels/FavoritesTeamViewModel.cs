@@ -11,7 +11,7 @@ using AlreTor.BLL.DAL.Remote.Service.DTO;
 using AlreTor.BLL.Media;
 using ReactiveUI;
 using System;
-using System.AppPageManager;
+using static System.AppPageManager;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reactive;

@@ -8,7 +8,7 @@ using AlreTor.BLL.ControlConfiguration;
 using AlreTor.BLL.MenuControl;
 using AlreTor.BLL.Media;
 using ReactiveUI;
-using System.AppPageManager;
+using static System.AppPageManager;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 

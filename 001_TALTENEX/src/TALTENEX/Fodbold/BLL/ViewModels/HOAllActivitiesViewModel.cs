@@ -10,7 +10,6 @@ using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities;
 using TALTENEX.Fodbold.BLL.PageRequests;
 using TALTENEX.Fodbold.BLL.Auth;
 using AlreTor.BLL;
-using AskiaAPI.Services;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;

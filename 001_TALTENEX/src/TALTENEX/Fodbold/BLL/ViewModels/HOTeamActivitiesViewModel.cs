@@ -6,7 +6,6 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamActivity;
 using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities;
 using TALTENEX.Fodbold.BLL.ListRefresh;
 using TALTENEX.Fodbold.BLL.Model;
-using TALTENEX.Fodbold.BLL.URI;
 using DynamicData;
 using AlreTor.BLL;
 using System.Runtime.InteropServices;

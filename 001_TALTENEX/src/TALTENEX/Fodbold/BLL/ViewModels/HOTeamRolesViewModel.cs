@@ -9,7 +9,6 @@ using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Sponsor;
-using Lib;
 using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.DAL.Remote.Service;

@@ -2,7 +2,6 @@ using TALTENEX.Fodbold.BLL.Auth;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Sponsor;
-using Lib;
 using Plugin.Connectivity;
 using ReactiveUI.Fody.Helpers;
 using AlreTor.BLL;
@@ -18,8 +17,6 @@ using AlreTor.LocalDB.SQLite;
 
 using ListItem = TALTENEX.Fodbold.BLL.Model.ListItemModel;
 using System.Reactive.Concurrency;
-using AlreTor.UserInterfaceExtensions;
-using TALTENEX.Fodbold.BLL.DAL.Remote.Service;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

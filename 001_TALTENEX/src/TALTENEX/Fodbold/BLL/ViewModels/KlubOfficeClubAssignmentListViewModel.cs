@@ -7,7 +7,6 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.API;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.KlubOffice;
 using ReactiveUI;
 using TALTENEX.Fodbold.BLL.Model;
-using TALTENEX.Fodbold.BLL.ViewController.Office.Klub;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.Styling;
 using AlreTor.BLL;

@@ -5,12 +5,11 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.API;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.KlubOffice;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Person;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.TeamMember;
-using TALTENEX.Fodbold.BLL.Helpers;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels;
 using AlreTor.BLL;
-using AlreTor.BLL.RxUI.RxInteraction;
+using static AlreTor.BLL.RxUI.RxInteraction;
 using AlreTor.BLL.Text;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels

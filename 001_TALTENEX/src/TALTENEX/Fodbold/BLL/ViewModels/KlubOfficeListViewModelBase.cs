@@ -1,15 +1,9 @@
 using TALTENEX.Fodbold.BLL.DAL.AppService.API;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.KlubOffice;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Person;
-using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Team;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.TeamMember;
-using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.TrainingSchedule;
-using TALTENEX.Fodbold.BLL.Helpers;
 using TALTENEX.Fodbold.BLL.Model;
-using TALTENEX.Fodbold.BLL.Model.Effects;
-using TALTENEX.Fodbold.BLL.RxUI;
 using TALTENEX.Fodbold.BLL.Styling;
-using TALTENEX.Fodbold.BLL.Text;
 using TALTENEX.Fodbold.BLL.ViewModels;
 using AlreTor.BLL;
 

@@ -11,7 +11,6 @@ using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
 using AlreTor.BLL;
 using AlreTor.BLL.ControlConfiguration;
-using AlreTor.BLL.Modules.SimpleNavigation;
 using AlreTor.BLL.Sheets;
 using WebViewConfiguration = AlreTor.BLL.ControlConfiguration.WebViewConfiguration;
 

@@ -8,7 +8,7 @@ using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.PageRequests;
 using TALTENEX.Fodbold.BLL.Styling;
 using ReactiveUI;
-using System.AppPageManager;
+using static System.AppPageManager;
 using AlreTor.BLL;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.Text;

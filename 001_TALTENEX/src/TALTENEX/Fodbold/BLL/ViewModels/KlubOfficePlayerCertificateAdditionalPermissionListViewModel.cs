@@ -1,7 +1,6 @@
 using TALTENEX.Fodbold.BLL.Auth;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.API;
-using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.KIF;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.KlubOffice;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.PageRequests;

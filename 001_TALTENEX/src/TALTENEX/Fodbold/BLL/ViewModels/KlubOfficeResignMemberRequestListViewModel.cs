@@ -1,12 +1,10 @@
 using AlreTor.BLL.Auth;
 using AlreTor.BLL.Media;
 using System.Collections.Generic;
-using AlreTor.BLL.Protocols;
 using TALTENEX.Fodbold.BLL.Model;
-using AlreTor.BLL.Shape2D;
+using static AlreTor.BLL.Shape2D;
 using AlreTor.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
-using TALTENEX.Fodbold.BLL.Persistence;
 using TALTENEX.Fodbold.BLL.DAL.AppService.API;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.KlubOffice;
 using System.Threading.Tasks;

@@ -1,4 +1,3 @@
-using TALTENEX.Fodbold.BLL.Constants;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,7 +11,6 @@ using ReactiveUI;
 using TALTENEX.Fodbold.BLL.Model;
 using StyleManager = TALTENEX.Fodbold.BLL.Styling.StyleManager;
 using LocationContext = AlreTor.BLL.Model.LocationContext;
-using TALTENEX.Fodbold.BLL.Constants.Enums;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Reactive;
 using System.Reactive.Linq;
 
-using TALTENEX.Fodbold.BLL.Base;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.API;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
@@ -22,7 +21,6 @@ using System.Threading.Tasks;
 using ReactiveUI;
 using TALTENEX.Fodbold.BLL.Auth;
 using AlreTor.BLL.Timing;
-using TALTENEX.Fodbold.BLL.Model.Club;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

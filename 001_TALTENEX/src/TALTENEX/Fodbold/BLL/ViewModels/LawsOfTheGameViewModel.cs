@@ -1,10 +1,7 @@
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.API;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.DAL.GenericDataService.DTO;
 using TALTENEX.Fodbold.BLL.Model;
-using TALTENEX.Fodbold.BLL.Properties;
-using TALTENEX.Fodbold.BLL.Services;
 using TALTENEX.Fodbold.BLL.Sponsor;
 using TALTENEX.Fodbold.BLL.Styling;
 using System;

@@ -1,26 +1,16 @@
-using TALTENEX.Fodbold.BLL.Control;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL;
 using TALTENEX.Fodbold.BLL.DAL.AppService.API;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Subscriptions;
-using TALTENEX.Fodbold.BLL.DAL.GenericDataService.API;
-using TALTENEX.Fodbold.BLL.DAL.GenericDataService.DTO;
-using TALTENEX.Fodbold.BLL.DAL.Payload;
-using TALTENEX.Fodbold.BLL.Common;
-using TALTENEX.Fodbold.BLL.Converters;
 using TALTENEX.Fodbold.BLL.Model;
-using TALTENEX.Fodbold.BLL.Services;
 using TALTENEX.Fodbold.BLL.Sponsor;
 using TALTENEX.Fodbold.BLL.Styling;
-using TALTENEX.Fodbold.BLL.ServiceAPI;
 using TALTENEX.Fodbold.BLL.DAL.GenericDataService;
 using AlreTor.BLL;
 using AlreTor.BLL.Drawing;
 using ReactiveUI.Fody.Helpers;
 using ReactiveUI;
 using System.Reactive;
-using AlreTor.BLL.UrlShortening;
 using AlreTor.Analytics.Core;
 using System.Diagnostics.CodeAnalysis;
 

@@ -1,8 +1,6 @@
 using TALTENEX.Fodbold.BLL.Auth;
 using TALTENEX.Fodbold.BLL.DAL.AppService.API;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.DAL.AppService.Authenticate;
-using TALTENEX.Fodbold.BLL.DAL.AppService.Utility;
 using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities;
 using TALTENEX.Fodbold.BLL.ViewInteraction;
 using ReactiveUI;

@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.Auth;
 using TALTENEX.Fodbold.BLL.PageRequests;
-using TALTENEX.Fodbold.BLL.Control.ListItems.TileModels;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.API;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
@@ -18,7 +17,6 @@ using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.Utils;
-using TALTENEX.Fodbold.BLL.ViewModels.Routing;
 using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
@@ -28,11 +26,9 @@ using AlreTor.BLL.DataSet;
 using AlreTor.BLL.Drawing;
 using AlreTor.BLL.Media;
 using AlreTor.BLL.Notification;
-using AlreTor.BLL.SSLib;
 using AlreTor.BLL.Text;
 using AlreTor.BLL.Utilities;
 using Task = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Feed.Task;
-using TXT = TALTENEX.Fodbold.BLL.LanguageManager.TXT;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

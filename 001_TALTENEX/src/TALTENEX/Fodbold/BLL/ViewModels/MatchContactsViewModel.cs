@@ -1,4 +1,3 @@
-using TALTENEX.Fodbold.BLL.ContentFactory;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using ReactiveUI.Fody.Helpers;
@@ -12,7 +11,6 @@ using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using AlreTor.BLL;
 using AlreTor.BLL.DataSet;
-using TALTENEX.Fodbold.BLL.Translations;
 using AlreTor.BLL.ErrorHandling;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels

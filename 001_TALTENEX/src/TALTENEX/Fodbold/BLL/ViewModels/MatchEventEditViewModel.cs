@@ -21,7 +21,6 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using DTO = TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using static TALTENEX.Fodbold.BLL.LiveMatch.LiveMatchInfo;
 using System.DarkLaunch;
-using AlreTor.Core.Logging;
 using TALTENEX.Fodbold.BLL.DAL.AppService.API.FDK;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK.Booking;
 

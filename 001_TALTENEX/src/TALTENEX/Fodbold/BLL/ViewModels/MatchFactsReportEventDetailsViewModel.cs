@@ -3,7 +3,6 @@ using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities;
 using TALTENEX.Fodbold.BLL.LiveMatch;
 using AlreTor.Analytics;
 using AlreTor.BLL;
-using AlreTor.BLL.DAL.LocalDatabase;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

@@ -5,18 +5,12 @@ using System.Threading.Tasks;
 using TALTENEX.Fodbold.BLL.DAL.AppService.API;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities;
-using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities.RegistrationRequest;
-using TALTENEX.Fodbold.BLL.Environment;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.ViewModels;
-using TALTENEX.Fodbold.BLL.VisualElements;
-using TALTENEX.Fodbold.BLL.VisualElements.Widgets;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using AlreTor.BLL;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
-using AlreTor.BLL.DAL.SQLite.Entities;
-using AlreTor.BLL.Database.Column;
 using AlreTor.BLL.RxUI;
 using AlreTor.BLL.Timing;
 

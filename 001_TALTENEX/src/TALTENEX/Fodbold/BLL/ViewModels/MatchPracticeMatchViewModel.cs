@@ -1,7 +1,6 @@
 using TALTENEX.Fodbold.BLL.DAL.AppService.API;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities;
-using TALTENEX.Fodbold.BLL.ViewModels.Base;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using AlreTor.BLL;

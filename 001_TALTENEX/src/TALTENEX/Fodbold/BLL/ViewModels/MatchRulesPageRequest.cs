@@ -1,4 +1,4 @@
-using System.AppPageManager;
+using static System.AppPageManager;
 using System.Collections.Generic;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 

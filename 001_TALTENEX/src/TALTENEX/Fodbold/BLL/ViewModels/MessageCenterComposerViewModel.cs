@@ -9,7 +9,6 @@ using TALTENEX.Fodbold.BLL.Messaging.MessageCenter;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using AlreTor.BLL;
-using AlreTor.Resources;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

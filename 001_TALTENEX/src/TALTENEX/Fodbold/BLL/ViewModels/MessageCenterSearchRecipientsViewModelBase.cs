@@ -13,7 +13,6 @@ using ReactiveUI.Fody.Helpers;
 using AlreTor.BLL;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
 using AlreTor.BLL.RxUI;
-using AlreTor.BLL.Tracking;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

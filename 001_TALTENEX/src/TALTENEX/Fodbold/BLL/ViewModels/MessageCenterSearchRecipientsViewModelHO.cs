@@ -1,4 +1,3 @@
-using AlreTor.BLL.ControlConfiguration.Form;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -14,7 +14,7 @@ using TALTENEX.Fodbold.BLL.ViewModels.Toolbox;
 using AlreTor.BLL.Drawing;
 using AlreTor.BLL.MenuControl;
 using AlreTor.BLL.Timing;
-using TileIdentifier = TALTENEX.Fodbold.BLL.ControlConfiguration.TileIdentifier;
+using TileIdentifier = TALTENEX.Fodbold.BLL.TileIdentifier;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels;
 

@@ -1,5 +1,4 @@
 using TALTENEX.Fodbold.BLL;
-using TALTENEX.Fodbold.BLL.Analytics;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL;
 using TALTENEX.Fodbold.BLL.DAL.AppService.API;

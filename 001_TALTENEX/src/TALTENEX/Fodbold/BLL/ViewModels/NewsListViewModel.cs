@@ -13,17 +13,13 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities;
 using AlreTor.BLL.Media;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
-using AlreTor.BLL.RxUI.RxInteraction;
+using static AlreTor.BLL.RxUI.RxInteraction;
 using AlreTor.BLL;
 using AlreTor.BLL.DAL.Remote;
 using static TALTENEX.Fodbold.BLL.DAL.AppService.DTO.News;
 using AlreTor.BLL.Analytics;
 using TALTENEX.Fodbold.BLL.Sponsor;
-using AlreTor.BLL.DAL.Local.OfflineSync;
 using static TALTENEX.Fodbold.BLL.Messaging.Messages;
-using AlreTor.BLL.AppPageManager;
-using AlreTor.BLL.DeviceInteraction;
-using AlreTor.BLL.DAL.Local.Payload;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

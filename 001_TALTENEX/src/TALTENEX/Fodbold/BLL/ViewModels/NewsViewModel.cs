@@ -1,5 +1,4 @@
 using TALTENEX.Fodbold.BLL;
-using TALTENEX.Fodbold.BLL.Analytics;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL;
 using TALTENEX.Fodbold.BLL.DAL.AppService.API;
@@ -13,8 +12,6 @@ using AlreTor.Analytics.Core;
 using AlreTor.BLL;
 using AlreTor.BLL.DAL.Remote.Service;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
-using AlreTor.BLL.Model.PageNavigation;
-using AlreTor.BLL.PropertyChangedImplementation;
 using AlreTor.BLL.RxUI;
 using AlreTor.BLL.Utilities;
 using System;

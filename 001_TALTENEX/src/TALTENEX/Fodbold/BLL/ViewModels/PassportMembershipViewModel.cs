@@ -12,8 +12,6 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels.Selectable;
-using Lib;
-using Lib.Delegates;
 using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.DataSet;

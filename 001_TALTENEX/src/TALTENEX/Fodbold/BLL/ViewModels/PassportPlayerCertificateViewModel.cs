@@ -13,8 +13,6 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
-using TALTENEX.Fodbold.Droid.Controls.Social;
-using FlexibleSectionViews;
 using AlreTor.BLL.RxUI;
 
 using static AlreTor.BLL.DictionaryExtensions;

@@ -1,5 +1,5 @@
 using System;
-using System.AppPageManager;
+using static System.AppPageManager;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reactive;
@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.Media;
-using AlreTor.BLL.Menu;
 using AlreTor.BLL.MenuControl;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels

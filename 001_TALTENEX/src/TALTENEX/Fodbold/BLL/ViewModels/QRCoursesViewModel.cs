@@ -6,8 +6,6 @@ using System.Threading.Tasks;
 using TALTENEX.Fodbold.BLL.DAL.AppService;
 using TALTENEX.Fodbold.BLL.DAL.AppService.API;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.Enums;
-using TALTENEX.Fodbold.BLL.Presentation;
 using ReactiveUI.Fody.Helpers;
 using AlreTor.BLL;
 using AlreTor.BLL.DAL.Remote.Service.DTO;

@@ -1,14 +1,11 @@
-using TALTENEX.Fodbold.BLL.Constants;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.API.FDK;
-using TALTENEX.Fodbold.BLL.Global;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
 using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.ErrorHandling;
-using AlreTor.BLL.Styling;
 using System;
 using System.Collections.Generic;
 using System.Linq;

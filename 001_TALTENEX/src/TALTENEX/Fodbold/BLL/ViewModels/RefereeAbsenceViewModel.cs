@@ -1,6 +1,4 @@
 using TALTENEX.Fodbold.BLL.Auth;
-using TALTENEX.Fodbold.BLL.Carrier;
-using TALTENEX.Fodbold.BLL.Controller;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.API;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;

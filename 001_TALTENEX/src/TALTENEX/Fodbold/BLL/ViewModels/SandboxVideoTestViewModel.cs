@@ -1,7 +1,5 @@
-using TALTENEX.Fodbold.BLL.Services;
 using TALTENEX.Fodbold.BLL.Extensions;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
-using TALTENEX.Fodbold.BLL.ControlConfiguration.Init;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
 using AlreTor.BLL;

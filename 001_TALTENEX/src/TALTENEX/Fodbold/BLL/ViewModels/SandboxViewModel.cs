@@ -28,7 +28,6 @@ using static TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamDTO;
 using TALTENEX.Fodbold.BLL.CommentStream;
 using TALTENEX.Fodbold.BLL.Messaging.MessageCenter;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.KlubOffice;
-using TALTENEX.Fodbold.BLL.Activities;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels;
 

@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Reactive;
 using System.Threading.Tasks;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.DAL.Remote.Data;
 using ReactiveUI;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.DAL.Remote.Service;
-using AlreTor.BLL.Services;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

@@ -1,9 +1,7 @@
-using TALTENEX.Fodbold.BLL.Constants;
 using TALTENEX.Fodbold.BLL.DAL.AppService.API;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.Extensions;
 using TALTENEX.Fodbold.BLL.Model;
-using TALTENEX.Fodbold.BLL.Properties;
 using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.DataSet;

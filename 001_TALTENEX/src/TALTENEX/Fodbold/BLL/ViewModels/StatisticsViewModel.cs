@@ -1,15 +1,11 @@
 using TALTENEX.Fodbold.BLL.Model;
-using TALTENEX.Fodbold.BLL.Services;
 using ReactiveUI;
 using AlreTor.BLL.ViewModels;
 using Splat;
 using SQLite;
 using System.Reactive.Linq;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using AlreTor.BLL.Helpers;
-using AlreTor.BLL.Extensions;
 using System.Reactive;
-using TALTENEX.Fodbold.BLL.DAL.Remote.Data;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

@@ -18,7 +18,6 @@ using AlreTor.BLL.ControlConfiguration;
 using AlreTor.BLL.DAL.Remote.Service;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.RxUI;
-using AlreTor.BLL.ValueTup;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

@@ -25,10 +25,8 @@ using AlreTor.BLL.DataSet;
 using AlreTor.BLL.Drawing;
 using AlreTor.BLL.ErrorHandling;
 using AlreTor.BLL.Media;
-using AlreTor.BLL.ReactiveUI;
 using AlreTor.BLL.RxUI;
 using AlreTor.BLL.ViewModels;
-using AlreTor.BLL.ViewModels.FlexibleViewController;
 using TALTENEX.Fodbold.BLL.Styling;
 
 using ReactiveUI;

@@ -26,7 +26,6 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.API;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities;
 using TALTENEX.Fodbold.BLL.Styling;
-using TALTENEX.Fodbold.BLL.ControlConfiguration.Plugins;
 using TALTENEX.Fodbold.BLL.TeamFormation;
 using TALTENEX.Fodbold.BLL.TeamCard;
 using TALTENEX.Fodbold.BLL.PageRequests;

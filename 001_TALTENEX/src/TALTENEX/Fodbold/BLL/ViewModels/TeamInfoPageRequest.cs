@@ -1,4 +1,4 @@
-using System.AppPageManager;
+using static System.AppPageManager;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.Model;
-using TALTENEX.Fodbold.BLL.Model.FIT;
-using TALTENEX.Fodbold.BLL.PersistedModel;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.Media;
 using ReactiveUI.Fody.Helpers;

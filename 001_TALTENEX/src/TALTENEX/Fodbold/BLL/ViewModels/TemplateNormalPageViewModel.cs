@@ -1,7 +1,5 @@
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.Model;
-using TALTENEX.Fodbold.BLL.Model.FIT;
-using TALTENEX.Fodbold.BLL.PersistedModel;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.Media;
 using ReactiveUI.Fody.Helpers;

@@ -5,7 +5,6 @@ using System.Reactive;
 using System.Threading.Tasks;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.Model;
-using TALTENEX.Fodbold.BLL.PersistedModel;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using AlreTor.BLL;

@@ -3,7 +3,6 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.ViewInteraction;
 using ReactiveUI;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
-using AlreTor.BLL.Logger;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reactive;

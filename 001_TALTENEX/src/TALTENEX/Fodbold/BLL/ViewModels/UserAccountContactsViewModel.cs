@@ -1,6 +1,5 @@
 using TALTENEX.Fodbold.BLL.Auth;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
-using TALTENEX.Fodbold.BLL.ControlConfiguration.UserControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.API;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Person;
 using TALTENEX.Fodbold.BLL.Model;
@@ -10,9 +9,7 @@ using TALTENEX.Fodbold.BLL.ViewInteraction;
 using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.ControlConfiguration;
-using AlreTor.BLL.ControlConfiguration.UserControlConfiguration;
 using AlreTor.BLL.DataSet;
-using AlreTor.BLL.Logger;
 using AlreTor.BLL.Media;
 using AlreTor.BLL.Text;
 using System;

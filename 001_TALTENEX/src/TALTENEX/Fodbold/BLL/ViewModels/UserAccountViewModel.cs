@@ -12,11 +12,6 @@ using System.Reactive;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 using TALTENEX.Fodbold.BLL.Model;
-using TALTENEX.Fodbold.BLL.Views.Static;
-using TALTENEX.Fodbold.BLL.Views.SequentialPageView;
-using TALTENEX.Fodbold.BLL.Views.Tab;
-using AlreTor.BLL.Styling;
-using TALTENEX.Fodbold.BLL.Views.ContentView;
 using AlreTor.BLL;
 using AlreTor.BLL.MenuControl;
 

@@ -10,7 +10,7 @@ using TALTENEX.Fodbold.BLL.Helper;
 using AlreTor.BLL;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.RxUI;
-using AlreTor.BLL.RxUI.RxInteraction;
+using static AlreTor.BLL.RxUI.RxInteraction;
 using AlreTor.BLL.DAL.Remote.Service;
 using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;

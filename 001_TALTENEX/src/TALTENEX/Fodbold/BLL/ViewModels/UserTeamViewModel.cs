@@ -5,8 +5,7 @@ using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities;
 using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.DAL.Remote.Service;
-using AlreTor.BLL.Rx;
-using AlreTor.BLL.RxUI.RxInteraction;
+using static AlreTor.BLL.RxUI.RxInteraction;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

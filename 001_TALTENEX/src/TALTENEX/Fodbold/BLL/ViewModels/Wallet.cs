@@ -1,4 +1,3 @@
-using EWSoftware.PDI.Objects;
 using System;
 using System.Collections.Generic;
 
@@ -6,7 +5,6 @@ using System.Collections.Generic;
 using TALTENEX.Fodbold.BLL.ViewModels.Legacy;
 using AlreTor.BLL.DAL;
 using TALTENEX.Fodbold.BLL.DAL.AppService;
-using TALTENEX.Fodbold.BLL.Webservice;
 
 
 namespace TALTENEX.Fodbold.BLL.ViewModels

@@ -1,13 +1,7 @@
 using System.ComponentModel.Design;
 using System.Reactive.Linq;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.DAL.AppService.Repository;
-using TALTENEX.Fodbold.BLL.Services;
-using TALTENEX.Fodbold.BLL.Services.TALTENEX;
 using ReactiveUI;
-using AlreTor.BLL.Commands;
-using AlreTor.BLL.Helpers;
-using AlreTor.BLL.Services;
 using AlreTor.BLL.ViewModels;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels

@@ -1,13 +1,9 @@
-using TALTENEX.Fodbold.BLL.Analytics;
 using TALTENEX.Fodbold.BLL.Auth;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.API;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.PersonActivity;
 using TALTENEX.Fodbold.BLL.Messaging;
-using TALTENEX.Fodbold.BLL.Messaging.AlertMessages;
-using TALTENEX.Fodbold.BLL.Messaging.AppSegmentMessages;
-using TALTENEX.Fodbold.BLL.Messaging.SelectionMessages;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.Utils;

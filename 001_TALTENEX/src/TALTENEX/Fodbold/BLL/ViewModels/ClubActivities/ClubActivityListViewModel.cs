@@ -1,5 +1,5 @@
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
-using TALTENEX.Fodbold.BLL.DAL.AppService.API.ServiceAPI;
+using static TALTENEX.Fodbold.BLL.DAL.AppService.API.ServiceAPI;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Sponsor;

@@ -1,16 +1,12 @@
 using TALTENEX.Fodbold.BLL.DAL.AppService.API;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.DAL.AppService.Service;
 using TALTENEX.Fodbold.BLL.Extensions;
 using TALTENEX.Fodbold.BLL.Model;
-using TALTENEX.Fodbold.BLL.Selection;
 using TALTENEX.Fodbold.BLL.Sponsor;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
-using Lib;
 using ReactiveUI;
 using AlreTor.BLL.DataSet;
-using AlreTor.BLL.Extensions;
 using AlreTor.BLL.Maps;
 using AlreTor.BLL.Media;
 using AlreTor.BLL.MenuControl;

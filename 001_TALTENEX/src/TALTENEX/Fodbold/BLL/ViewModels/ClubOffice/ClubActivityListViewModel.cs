@@ -1,7 +1,6 @@
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
-using TALTENEX.Fodbold.BLL.DAL.AppService.API.ServiceAPI;
+using static TALTENEX.Fodbold.BLL.DAL.AppService.API.ServiceAPI;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.IO;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Sponsor;
 using TALTENEX.Fodbold.BLL.Styling;
@@ -9,7 +8,6 @@ using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using AlreTor.BLL;
 using AlreTor.BLL.DataSet;
-using AlreTor.BLL.Delegates;
 using AlreTor.BLL.Utilities;
 using System;
 using System.Collections.Generic;

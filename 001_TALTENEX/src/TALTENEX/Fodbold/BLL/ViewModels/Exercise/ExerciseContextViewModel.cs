@@ -11,13 +11,11 @@ using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities;
 using TALTENEX.Fodbold.BLL.Extensions;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
-using Lib;
 using Newtonsoft.Json;
 using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.RxUI;
-using AlreTor.BLL.RxUI.ObjectModel;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.Exercise
 {

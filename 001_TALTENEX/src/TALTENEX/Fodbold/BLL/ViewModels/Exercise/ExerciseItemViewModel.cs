@@ -12,7 +12,6 @@ using AlreTor.BLL.DAL.Remote.Service;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.Drawing;
 using AlreTor.BLL.Net;
-using AlreTor.BLL.Rx;
 using AlreTor.BLL.RxUI;
 using System;
 using System.Collections.Generic;
@@ -20,7 +19,6 @@ using System.Linq;
 using System.Reactive;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
-using AlreTor.BLL.Linq;
 
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.Exercise

@@ -3,7 +3,6 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
-using AlreTor.Extensions;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.Net;
 using AlreTor.BLL.RxUI;
@@ -17,7 +16,6 @@ using System.Threading.Tasks;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.Auth;
 using TALTENEX.Fodbold.BLL.Sponsor;
-using Lib;
 using AlreTor.BLL;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.Exercise

@@ -7,7 +7,6 @@ using TALTENEX.Fodbold.BLL.ViewModels.Selectable;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using AlreTor.BLL;
-using AlreTor.BLL.DAL.Local.Repository.Live;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.Drawing;

@@ -4,7 +4,7 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.API;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.TeamMember;
-using AlreTor.BLL.RxUI.RxInteraction.Command;
+using static AlreTor.BLL.RxUI.RxInteraction.Command;
 using ReactiveUI.Fody.Helpers;
 using ReactiveUI;
 using AlreTor.BLL.RxUI;

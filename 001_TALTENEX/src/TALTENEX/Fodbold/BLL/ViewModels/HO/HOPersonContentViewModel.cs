@@ -1,5 +1,4 @@
 using TALTENEX.Fodbold.BLL.Auth;
-using TALTENEX.Fodbold.BLL.Auth.Model;
 using TALTENEX.Fodbold.BLL.DAL.AppService.API;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.Helper;
@@ -8,7 +7,7 @@ using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using AlreTor.BLL;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
-using AlreTor.BLL.RxUI.RxInteraction.Command;
+using static AlreTor.BLL.RxUI.RxInteraction.Command;
 using System;
 using System.Reactive;
 using System.Reactive.Linq;

@@ -16,8 +16,6 @@ using TALTENEX.Fodbold.BLL.PageRequests;
 using TALTENEX.Fodbold.BLL.Styling;
 using ReactiveUI;
 using AlreTor.BLL;
-using AlreTor.BLL.Diagnostics;
-using AlreTor.BLL.Extensions;
 
 #endregion
 

@@ -22,7 +22,6 @@ using TALTENEX.Fodbold.BLL.HO;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
 using Newtonsoft.Json;
 using Android.Telecom;
-using AlreTor.SQLite;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.Legacy
 {

@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.API;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.EventMessaging;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.TeamCard;
 using ReactiveUI;

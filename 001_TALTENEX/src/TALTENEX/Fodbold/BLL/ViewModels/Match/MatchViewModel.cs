@@ -8,8 +8,6 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.API.FDK;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
 using TALTENEX.Fodbold.BLL.DAL.AppService.API;
-using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Site;
-using TALTENEX.Fodbold.BLL.DAL.AppService.API.Site;
 using TALTENEX.Fodbold.BLL.ViewModels.Referee;
 using TALTENEX.Fodbold.BLL.Sponsor;
 
@@ -26,14 +24,10 @@ using FDKTextCat = TALTENEX.Fodbold.BLL.FDKTypes.FDKTextCat;
 
 using AlreTor.BLL;
 using AlreTor.BLL.RxUI;
-using TALTENEX.Fodbold.BLL.ControlConfiguration.MatchTeamCard;
-using TALTENEX.Fodbold.BLL.Lib.AppManager;
 
 using static AlreTor.BLL.RxUI.ReactiveCommandExtensions;
 using TALTENEX.Fodbold.BLL.Styling;
-using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Settings;
 using Microsoft.Maui.Graphics.Text;
-using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Site.ContentPage;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.Match
 {

@@ -13,7 +13,6 @@ using TALTENEX.Fodbold.BLL.ListRefresh;
 using TALTENEX.Fodbold.BLL.Model;
 using ReactiveUI;
 using AlreTor.BLL;
-using AlreTor.BLL.Extensions;
 using AlreTor.BLL.Timing;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.MessageCenter

@@ -14,10 +14,8 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Message;
 using TALTENEX.Fodbold.BLL.ListRefresh;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
-using TALTENEX.Fodbold.BLL.Views.MessageCenter;
 using ReactiveUI.Fody.Helpers;
 using AlreTor.BLL;
-using AlreTor.BLL.ListRefresh;
 using AlreTor.BLL.Timing;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.MessageCenter;

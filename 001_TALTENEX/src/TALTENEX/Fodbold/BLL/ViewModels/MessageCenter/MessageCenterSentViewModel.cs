@@ -10,7 +10,6 @@ using TALTENEX.Fodbold.BLL.ListRefresh;
 using TALTENEX.Fodbold.BLL.Model;
 using ReactiveUI.Fody.Helpers;
 using AlreTor.BLL;
-using AlreTor.BLL.ListRefresh;
 using AlreTor.BLL.Timing;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.MessageCenter;

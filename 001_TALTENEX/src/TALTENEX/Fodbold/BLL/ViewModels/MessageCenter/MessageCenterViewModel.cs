@@ -1,22 +1,14 @@
-using AlreTor.BLL.Interfaces;
 using AlreTor.BLL.MenuControl;
 using System.Collections.Generic;
 using static AlreTor.BLL.Interfaces.IContentLoader;
-using TALTENEX.Fodbold.BLL.Interface;
-using TALTENEX.Fodbold.BLL.Settings;
 using AlreTor.BLL.Media;
 using TALTENEX.Fodbold.BLL.Model;
 using static TALTENEX.Fodbold.BLL.ServiceUtils;
-using TALTENEX.Fodbold.BLL.Service.Model;
-using TALTENEX.Fodbold.BLL.ViewModels.EventDetails;
-using TALTENEX.Fodbold.BLL.Model.Event;
 using static TALTENEX.Fodbold.BLL.Model.NotificationRelatedType;
 using System.Linq;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
-using TALTENEX.Fodbold.BLL.Other;
 using TALTENEX.Fodbold.BLL.Sponsor;
-using AlreTor.BLL.Service;
 using static TALTENEX.Fodbold.BLL.Settings.AppConstants;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.MessageCenter

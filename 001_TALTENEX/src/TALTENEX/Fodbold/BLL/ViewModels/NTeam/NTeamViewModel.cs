@@ -5,20 +5,15 @@ using System.Reactive;
 using System.Reactive.Disposables;
 using System.Threading.Tasks;
 using TALTENEX.Fodbold.BLL.Auth;
-using TALTENEX.Fodbold.BLL.Calendar.Message;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.API;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
-using TALTENEX.Fodbold.BLL.DAL.AppService.Route;
-using TALTENEX.Fodbold.BLL.FileSystem;
 using TALTENEX.Fodbold.BLL.Model;
-using TALTENEX.Fodbold.BLL.Navigation;
 using TALTENEX.Fodbold.BLL.Sponsor;
 using TALTENEX.Fodbold.BLL.Styling;
 using ReactiveUI;
 using AlreTor.BLL;
-using AlreTor.BLL.Extensions;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.NTeam
 {

@@ -4,7 +4,7 @@ using System.Linq;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
 using TALTENEX.Fodbold.BLL.ListRefresh;
-using TALTENEX.Fodbold.BLL.ListRefresh.ListRefreshState;
+using static TALTENEX.Fodbold.BLL.ListRefresh.ListRefreshState;
 using TALTENEX.Fodbold.BLL.Model;
 using ReactiveUI;
 using AlreTor.BLL;

@@ -14,7 +14,7 @@ using AlreTor.BLL.DataSet;
 using AlreTor.BLL.Drawing;
 using AlreTor.BLL.Text;
 using AlreTor.BLL.Timing;
-using System.AppPageManager;
+using static System.AppPageManager;
 using System.Reactive.Linq;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.PracticeMatch;

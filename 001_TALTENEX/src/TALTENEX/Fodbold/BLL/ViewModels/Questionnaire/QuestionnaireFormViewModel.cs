@@ -1,8 +1,6 @@
 #nullable enable
 using System.Collections.Generic;
 using System.Linq;
-using TALTENEX.Fodbold.BLL.Content;
-using TALTENEX.Fodbold.BLL.Content.ContentFormats;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Questionnaire;
 using TALTENEX.Fodbold.BLL.Model;

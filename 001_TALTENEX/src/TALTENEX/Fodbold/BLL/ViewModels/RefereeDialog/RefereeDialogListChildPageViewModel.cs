@@ -1,4 +1,4 @@
-using System.AppPageManager;
+using static System.AppPageManager;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reactive.Linq;

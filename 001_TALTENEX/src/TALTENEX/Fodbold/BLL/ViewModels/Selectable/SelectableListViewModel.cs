@@ -9,7 +9,6 @@ using AlreTor.BLL.DAL.Remote.Service.DTO;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.Media;
 using AlreTor.BLL.RxUI;
-using Lib;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.Selectable

@@ -1,11 +1,9 @@
 using TALTENEX.Fodbold.BLL;
-using TALTENEX.Fodbold.BLL.Analytics;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.API;
 using TALTENEX.Fodbold.BLL.DAL.AppService.API.FDK;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Message;
-using TALTENEX.Fodbold.BLL.Helpers;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
 using AlreTor.BLL;

@@ -17,7 +17,6 @@ using AlreTor.BLL.DAL.Remote.Service;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
 using AlreTor.BLL.Media;
 using AlreTor.BLL.MenuControl;
-using Lib;
 
 
 

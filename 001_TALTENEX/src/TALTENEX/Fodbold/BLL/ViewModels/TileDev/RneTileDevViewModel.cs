@@ -4,7 +4,6 @@ using TALTENEX.Fodbold.BLL.Auth;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
-using TALTENEX.Fodbold.BLL.ViewControl;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.TileDev
 {

@@ -1,5 +1,4 @@
-using System.ViewModel.MobileClient;
-using System.AppPageManager;
+using static System.AppPageManager;
 
 using Newtonsoft.Json;
 
@@ -8,7 +7,6 @@ using ReactiveUI;
 using Splat;
 
 using TALTENEX.Fodbold.BLL.DAL.AppService.API.FDK;
-using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Culture;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.ViewModels.Sortable;
@@ -24,11 +22,7 @@ using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.Styling;
 
 using AlreTor.BLL;
-using AlreTor.BLL.Images;
-using TALTENEX.Fodbold.BLL.ViewModels.Additional;
 using AlreTor;
-using AlreTor.BLL.Behavior;
-using AlreTor.BLL.Application;
 using AlreTor.BLL.ControlConfiguration;
 using AlreTor.BLL.Media;
 

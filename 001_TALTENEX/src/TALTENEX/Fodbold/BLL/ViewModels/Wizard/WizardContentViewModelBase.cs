@@ -1,8 +1,5 @@
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
-using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK.Wizard;
 using TALTENEX.Fodbold.BLL.ViewModels.Legacy;
-using AlreTor.BLL.Model.Input;
-using AlreTor.BLL.Model.Input.Text;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.Wizard
 {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using TALTENEX.Fodbold.BLL.Model;
 using ReactiveUI.Fody.Helpers;
-using AlreTor.BLL.RxUI.RxInteraction;
+using static AlreTor.BLL.RxUI.RxInteraction;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.Wizard
 {

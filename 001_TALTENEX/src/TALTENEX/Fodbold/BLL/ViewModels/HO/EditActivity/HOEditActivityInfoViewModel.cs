@@ -18,7 +18,6 @@ using AlreTor.BLL.ControlConfiguration;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.Timing;
 using TALTENEX.Fodbold.BLL.Styling;
-using TALTENEX.Fodbold.BLL.ViewModels.HO.EditActivity.Enums;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.HO.EditActivity
 {

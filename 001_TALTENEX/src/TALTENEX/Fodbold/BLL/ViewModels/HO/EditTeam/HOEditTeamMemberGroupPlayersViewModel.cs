@@ -4,7 +4,6 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.API;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.TeamMember;
 using TALTENEX.Fodbold.BLL.Model;
-using TALTENEX.Fodbold.BLL.Signal;
 using TALTENEX.Fodbold.BLL.Styling;
 using ReactiveUI;
 using AlreTor.BLL;

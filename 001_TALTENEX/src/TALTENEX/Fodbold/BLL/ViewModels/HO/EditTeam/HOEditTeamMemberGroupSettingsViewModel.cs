@@ -8,13 +8,12 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.API;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.TeamMember;
 using TALTENEX.Fodbold.BLL.Model;
-using TALTENEX.Fodbold.BLL.ViewModels.Common;
 using DynamicData.Binding;
 using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.Drawing;
 using AlreTor.BLL.Media;
-using AlreTor.BLL.RxUI.RxInteraction.Command;
+using static AlreTor.BLL.RxUI.RxInteraction.Command;
 using AlreTor.BLL.Timing;
 using TextInputType = TALTENEX.Fodbold.BLL.ControlConfiguration.TextInputType;
 

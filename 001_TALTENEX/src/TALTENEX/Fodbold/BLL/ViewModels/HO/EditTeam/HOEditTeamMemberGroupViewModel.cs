@@ -8,7 +8,7 @@ using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.MenuControl;
-using System.AppPageManager;
+using static System.AppPageManager;
 using System.Reactive;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.HO.EditTeam;

@@ -5,7 +5,7 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.TeamMember;
 using TALTENEX.Fodbold.BLL.Model;
 using ReactiveUI;
 using AlreTor.BLL;
-using System.AppPageManager;
+using static System.AppPageManager;
 using System.Reactive;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.HO.EditTeam;

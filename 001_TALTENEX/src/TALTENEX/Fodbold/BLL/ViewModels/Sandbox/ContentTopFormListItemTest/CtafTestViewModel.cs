@@ -4,7 +4,6 @@ using TALTENEX.Fodbold.BLL.Styling;
 using AlreTor.BLL;
 using AlreTor.BLL.Media;
 using AlreTor.BLL.MenuControl;
-using Lib;
 using System.Collections.Generic;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.Sandbox.ContentTopFormListItemTest
