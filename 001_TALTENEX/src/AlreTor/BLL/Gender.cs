@@ -1,7 +1,7 @@
 namespace AlreTor.BLL
 {
     /// <summary>
-    /// Undefined is 0, Male 1 and Female 2; the number is what the services are sent.
+    /// A person's or a team's gender; Male is 1 and Female 2 as the stored accounts map them.
     /// </summary>
     public enum Gender
     {

@@ -1,7 +1,7 @@
 namespace AlreTor.BLL
 {
     /// <summary>
-    /// Which side of a match a team, event or result belongs to; None is neither.
+    /// The side of a match a team, player or event belongs to.
     /// </summary>
     public enum TeamSide
     {

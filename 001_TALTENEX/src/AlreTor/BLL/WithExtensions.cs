@@ -5,8 +5,8 @@ namespace AlreTor.BLL
     public static class WithExtensions
     {
         /// <summary>
-        /// Runs action on obj where obj is not null, and gives obj back, so that an object can be
-        /// set up inside an expression (<c>new X().With(x => ...)</c>, <c>(y as X).With(...)</c>).
+        /// Runs the action on the object (when it is not null) and returns the same object, so a
+        /// new or cast object can be set up inline.
         /// </summary>
         public static T With<T>(this T obj, Action<T> action)
         {
