@@ -1,12 +1,7 @@
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities;
 using TALTENEX.Fodbold.BLL.Localization;
-using TALTENEX.Fodbold.BLL.Media;
-using TALTENEX.Fodbold.BLL.UI;
-using TALTENEX.Fodbold.Droid;
 using AlreTor.BLL;
-using AlreTor.UI;
-using AlreTor.UI.Control;
 using System;
 using System.Collections.Generic;
 using System.Linq;
