@@ -1,0 +1,52 @@
+using System;
+using System.Collections.Generic;
+using AlreTor.BLL;
+using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.KlubOffice;
+using Xunit;
+
+namespace TALTENEX.Tests.AlreTor
+{
+    public class MakerExtensionsTests
+    {
+        [Fact]
+        public void Json_round_trip_gives_a_new_object_and_a_null_object_throws()
+        {
+            int[] typeOnly = new int[0];
+            int[] back = typeOnly.FromJson(new[] { 3, 5 }.ToJson());
+
+            Assert.Equal(new[] { 3, 5 }, back);
+            Assert.Empty(typeOnly);
+            Assert.Throws<ArgumentNullException>(() => ((int[])null).ToJson());
+        }
+
+        [Fact]
+        public void Member_request_copies_onto_the_new_member_by_name_where_the_types_agree()
+        {
+            var request = new NewMemberRequestModel { FirstName = "Anna", CountryId = 45, BirthDate = new DateTime(2010, 1, 2) };
+            var member = new KONewMemberModel { BirthDate = 7 };
+
+            request.CopyPropertiesTo(member);
+
+            Assert.Equal("Anna", member.FirstName);
+            Assert.Equal(45, member.CountryId);
+            Assert.Equal(7, member.BirthDate);
+        }
+
+        [Fact]
+        public void Danish_amounts_group_with_dots_and_show_ore_only_when_there_are_any()
+        {
+            Assert.Equal("1.234,50 kr.", 1234.5m.ToDanishCurrency());
+            Assert.Equal("150 kr.", 150m.ToDanishCurrency());
+            Assert.Equal("150,00 kr.", 150m.ToDanishCurrency(true));
+        }
+
+        [Fact]
+        public void PickFirst_takes_the_queued_pages_in_turn()
+        {
+            var pages = new List<string> { "first", "second" };
+
+            Assert.Equal("first", pages.PickFirst());
+            Assert.Equal(new[] { "second" }, pages);
+        }
+    }
+}
