@@ -61,5 +61,19 @@ namespace AlreTor.BLL
 
         /// <summary>Empties the collection where it is not null.</summary>
         public static void ClearIfNotNull<T>(this ICollection<T> collection) => collection?.Clear();
+
+        /// <summary>Adds item where the collection does not hold it yet.</summary>
+        public static void AddUnique<T>(this ICollection<T> collection, T item)
+        {
+            if (!collection.Contains(item))
+                collection.Add(item);
+        }
+
+        /// <summary>Runs action on each item from the last to the first, so the action may remove the item.</summary>
+        public static void ForEachReverse<T>(this IList<T> list, Action<T> action)
+        {
+            for (int i = list.Count - 1; i >= 0; i--)
+                action(list[i]);
+        }
     }
 }

@@ -51,5 +51,11 @@ namespace AlreTor.BLL
 
         /// <summary>The value rounded up to a whole number.</summary>
         public static float Ceilinged(this float value) => MathF.Ceiling(value);
+
+        /// <summary>True where the value is not 0 (a stored 0/1 flag read as a bool).</summary>
+        public static bool ToBoolean(this int value) => value != 0;
+
+        /// <summary>True where min &lt;= value &lt;= max.</summary>
+        public static bool IsBetween<T>(this T value, T min, T max) where T : INumber<T> => value >= min && value <= max;
     }
 }

@@ -39,5 +39,8 @@ namespace AlreTor.BLL
 
         /// <summary>The object as JSON on one line, with no whitespace.</summary>
         public static string ToJsonMinified(this object obj) => JsonConvert.SerializeObject(obj, Formatting.None);
+
+        /// <summary>True where obj is not null.</summary>
+        public static bool IsNotNull(this object obj) => obj != null;
     }
 }
