@@ -244,7 +244,7 @@ namespace TALTENEX.Fodbold.BLL.LiveMatch
 		{
             MatchID = record.MatchId;
 			GUID = record.GUID;
-			Type = (BaseMatchEvent.MatchEventType)record.EventType;
+			Type = (MatchEventType)record.EventType;
 			EventName = record.EventName;
 			Minute = record.Minute;
 			ExtraMinute = record.ExtraMinute;
@@ -267,7 +267,7 @@ namespace TALTENEX.Fodbold.BLL.LiveMatch
         {
             // Name fields are read as given; Type is taken from EventID cast to the enum, and
             // unknown numbers are kept without a check.
-            Category = BaseMatchEvent.MatchEventCategory.LiveScore;
+            Category = MatchEventCategory.LiveScore;
             Created = xe.Element("Created").GetDateTime();
             EventName = xe.Element("EventName").GetString();
             GUID = xe.Element("GUID").GetString();

@@ -32,7 +32,7 @@ namespace TALTENEX.Fodbold.BLL.LiveMatch
         /// </summary>
         public SocialEvent(XElement xe)
         {
-            Category = BaseMatchEvent.MatchEventCategory.Social;
+            Category = MatchEventCategory.Social;
             Comment = xe.Element("Comment").GetString();
             DeviceID = xe.Element("Device").GetInt();
             ImagePath = xe.Element("ImagePath").GetString();
