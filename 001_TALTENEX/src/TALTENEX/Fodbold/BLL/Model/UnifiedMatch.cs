@@ -1077,7 +1077,7 @@ namespace TALTENEX.Fodbold.BLL.Model
         /// homeTeamName is not used here. The home side comes from model.TeamName. The source model
         /// is kept in Attachment so callers can get it back.
         /// </summary>
-        public static UnifiedMatch From(KlubOffice.PracticeMatchRequestModel model, string homeTeamName)
+        public static UnifiedMatch From(DAL.AppService.DTO.KlubOffice.PracticeMatchRequestModel model, string homeTeamName)
         {
             UnifiedMatch um = new UnifiedMatch()
             {
@@ -1095,7 +1095,7 @@ namespace TALTENEX.Fodbold.BLL.Model
             return um;
         }
 
-        public static List<UnifiedMatch> From(List<KlubOffice.PracticeMatchRequestModel> input, string homeTeamName)
+        public static List<UnifiedMatch> From(List<DAL.AppService.DTO.KlubOffice.PracticeMatchRequestModel> input, string homeTeamName)
         {
             List<UnifiedMatch> matches = new List<UnifiedMatch>();
             input.ForEach(x =>
@@ -1107,7 +1107,7 @@ namespace TALTENEX.Fodbold.BLL.Model
         }
 
 
-        public static UnifiedMatch From(KlubOffice.MatchMovementRequestModel model)
+        public static UnifiedMatch From(DAL.AppService.DTO.KlubOffice.MatchMovementRequestModel model)
         {
             UnifiedMatch um = new UnifiedMatch()
             {
@@ -1129,7 +1129,7 @@ namespace TALTENEX.Fodbold.BLL.Model
             return um;
         }
 
-        public static List<UnifiedMatch> From(List<KlubOffice.MatchMovementRequestModel> input)
+        public static List<UnifiedMatch> From(List<DAL.AppService.DTO.KlubOffice.MatchMovementRequestModel> input)
         {
             List<UnifiedMatch> matches = new List<UnifiedMatch>();
             input.ForEach(x =>
