@@ -8,7 +8,6 @@ using AndroidX.ConstraintLayout.Widget;
 using AndroidX.Core.Content;
 using static AlreTor.BLL.SSLib;
 using AlreTor.BLL.CurrentPlatform.Drawing;
-using AlreTor.BLL.CurrentPlatform.Media;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.Geometry;
 using AlreTor.BLL.Media;
