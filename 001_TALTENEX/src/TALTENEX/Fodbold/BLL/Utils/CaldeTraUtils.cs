@@ -225,7 +225,7 @@ namespace TALTENEX.Fodbold.BLL.Utils
         /// Name gets the configured path prefix and separators, which are added only when they are
         /// not already there.
         /// </summary>
-        public string PublishName => $"{StringExtensions.EnsurePrefix(
+        public string PublishName => $"{AlreTor.BLL.StringExtensions.EnsurePrefix(
             Name, $"{TrackingConfig.PathPrefix1}{TrackingConfig.PathSeparator}{TrackingConfig.PathPrefix2}{TrackingConfig.PathSeparator}")}";
         public Dictionary<string, object> Properties => _properties;
         public object Attachment { get; set; }

@@ -1,5 +1,7 @@
 using Microsoft.Maui.Networking;
 using System.Net;
+using AlreTor.BLL;
+using AlreTor.BLL.DAL.Remote.Service;
 
 namespace TALTENEX.Fodbold.BLL.Utils;
 

@@ -1,4 +1,5 @@
 using TALTENEX.Fodbold.BLL.Extensions;
+using AlreTor.BLL;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 
 namespace TALTENEX.Fodbold.BLL.Utils;
