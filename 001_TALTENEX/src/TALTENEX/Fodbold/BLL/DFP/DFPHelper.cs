@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using AlreTor.BLL;
-using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
 
 namespace TALTENEX.Fodbold.BLL.DFP
