@@ -1,9 +1,11 @@
 using System.Collections.Generic;
 using TALTENEX.Fodbold.BLL;
+using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Message;
 using TALTENEX.Fodbold.BLL.DFP;
 using TALTENEX.Fodbold.BLL.Extensions;
 using TALTENEX.Fodbold.BLL.PageRequests;
+using TALTENEX.Fodbold.BLL.Utils;
 using TALTENEX.Fodbold.BLL.Payment;
 using Xunit;
 
@@ -51,6 +53,18 @@ namespace TALTENEX.Tests.BLL
             dfp.AddPublisher("Other", "/9999");
             Assert.Equal("/1234/banner_top", dfp.BuildAdUnitId("/banner_top"));
             Assert.Equal("/1234/banner_top", dfp.BuildAdUnitId("/1234/banner_top"));
+        }
+
+        [Fact]
+        public void Match_contact_is_texted_or_mailed_only_with_consent_but_can_be_called()
+        {
+            var contact = new MatchContactDTO { Person = new PersonDTO { Mobile = "20304050", Email = "a@b.dk", RecieveEmailAndSMS = false } };
+            Assert.Equal((false, false, true, true),
+                (ContactUtils.HasSMS(contact), ContactUtils.HasEmail(contact), ContactUtils.HasPhoneNumber(contact), ContactUtils.IsReachable(contact)));
+
+            contact.Person.RecieveEmailAndSMS = true;
+            Assert.True(ContactUtils.HasSMS(contact) && ContactUtils.HasEmail(contact));
+            Assert.False(ContactUtils.IsReachable("no contact"));
         }
 
         [Fact]
