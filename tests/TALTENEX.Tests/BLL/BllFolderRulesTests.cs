@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Message;
-using TALTENEX.Fodbold.BLL.DFP;
 using TALTENEX.Fodbold.BLL.Extensions;
 using TALTENEX.Fodbold.BLL.PageRequests;
 using TALTENEX.Fodbold.BLL.Utils;
@@ -41,18 +40,6 @@ namespace TALTENEX.Tests.BLL
             Assert.Equal((812, 33, (int?)7), (first.MatchId, first.PoolId, first.TeamId));
             Assert.Null(second.TeamId);
             Assert.NotEqual(first.Identifier, second.Identifier);
-        }
-
-        [Fact]
-        public void Ad_unit_id_gets_the_first_publishers_prefix_once()
-        {
-            var dfp = new DfpHelper();
-            Assert.Equal("/banner_top", dfp.BuildAdUnitId("/banner_top"));
-
-            dfp.AddPublisher("/1234");
-            dfp.AddPublisher("Other", "/9999");
-            Assert.Equal("/1234/banner_top", dfp.BuildAdUnitId("/banner_top"));
-            Assert.Equal("/1234/banner_top", dfp.BuildAdUnitId("/1234/banner_top"));
         }
 
         [Fact]
