@@ -1,8 +1,10 @@
 using System.Collections.Generic;
 using TALTENEX.Fodbold.BLL;
+using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Message;
 using TALTENEX.Fodbold.BLL.Extensions;
 using TALTENEX.Fodbold.BLL.PageRequests;
+using TALTENEX.Fodbold.BLL.Utils;
 using TALTENEX.Fodbold.BLL.Payment;
 using Xunit;
 
@@ -38,6 +40,18 @@ namespace TALTENEX.Tests.BLL
             Assert.Equal((812, 33, (int?)7), (first.MatchId, first.PoolId, first.TeamId));
             Assert.Null(second.TeamId);
             Assert.NotEqual(first.Identifier, second.Identifier);
+        }
+
+        [Fact]
+        public void Match_contact_is_texted_or_mailed_only_with_consent_but_can_be_called()
+        {
+            var contact = new MatchContactDTO { Person = new PersonDTO { Mobile = "20304050", Email = "a@b.dk", RecieveEmailAndSMS = false } };
+            Assert.Equal((false, false, true, true),
+                (ContactUtils.HasSMS(contact), ContactUtils.HasEmail(contact), ContactUtils.HasPhoneNumber(contact), ContactUtils.IsReachable(contact)));
+
+            contact.Person.RecieveEmailAndSMS = true;
+            Assert.True(ContactUtils.HasSMS(contact) && ContactUtils.HasEmail(contact));
+            Assert.False(ContactUtils.IsReachable("no contact"));
         }
 
         [Fact]
