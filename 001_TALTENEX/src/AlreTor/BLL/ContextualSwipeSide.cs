@@ -1,7 +1,7 @@
 namespace AlreTor.BLL
 {
     /// <summary>
-    /// The edge of a list row a swipe reveals its actions from.
+    /// The edge of a list row a swipe starts from: Leading shows the leading actions, Trailing the trailing ones.
     /// </summary>
     public enum ContextualSwipeSide
     {

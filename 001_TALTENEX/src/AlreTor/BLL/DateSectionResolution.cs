@@ -1,7 +1,8 @@
 namespace AlreTor.BLL
 {
     /// <summary>
-    /// The span a dated list is grouped (sectioned) or stepped by; None is no grouping.
+    /// The unit a dated list is split into sections by (or stepped by); None is 0, so an unset
+    /// value gives no sections.
     /// </summary>
     public enum DateSectionResolution
     {

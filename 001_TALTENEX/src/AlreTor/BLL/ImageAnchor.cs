@@ -1,7 +1,7 @@
 namespace AlreTor.BLL
 {
     /// <summary>
-    /// Which part of an image stays in view when it is cropped to its frame.
+    /// The part of an image that stays in view when it is cropped to its frame.
     /// </summary>
     public enum ImageAnchor
     {

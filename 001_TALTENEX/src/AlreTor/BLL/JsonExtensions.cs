@@ -1,17 +1,21 @@
+using System;
 using Newtonsoft.Json;
 
 namespace AlreTor.BLL
 {
     public static class JsonExtensions
     {
-        /// <summary>The object as JSON text.</summary>
-        public static string ToJson(this object obj)
+        /// <summary>
+        /// The object as JSON text (indented when prettyPrint is set). A null object throws.
+        /// </summary>
+        public static string ToJson<T>(this T obj, bool prettyPrint = false)
         {
-            return JsonConvert.SerializeObject(obj);
+            ArgumentNullException.ThrowIfNull(obj);
+            return JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None);
         }
 
         /// <summary>
-        /// A T read from the JSON text (called on an instance of T: <c>new T().FromJson&lt;T&gt;(json)</c>).
+        /// A new T read from the JSON text; the instance it is called on only names the type.
         /// </summary>
         public static T FromJson<T>(this T obj, string json)
         {
