@@ -1,3 +1,15 @@
+using ReactiveUI;
+using ReactiveUI.Fody.Helpers;
+using System.Reactive;
+using System.Reactive.Linq;
+using AlreTor.BLL;
+using TALTENEX.Fodbold.BLL.Auth;
+using TALTENEX.Fodbold.BLL.ControlConfiguration;
+using TALTENEX.Fodbold.BLL.DAL.AppService.API;
+using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
+using TALTENEX.Fodbold.BLL.Model;
+using TALTENEX.Fodbold.BLL.Styling;
+
 namespace TALTENEX.Fodbold.BLL.ViewModels;
 
 /// <summary>

@@ -1,3 +1,12 @@
+using ReactiveUI;
+using System.Reactive;
+using AlreTor.BLL;
+using TALTENEX.Fodbold.BLL.ControlConfiguration;
+using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
+using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Message;
+using TALTENEX.Fodbold.BLL.Model;
+using TALTENEX.Fodbold.BLL.Styling;
+
 namespace TALTENEX.Fodbold.BLL.ViewModels.Settings;
 
 /// <summary>
