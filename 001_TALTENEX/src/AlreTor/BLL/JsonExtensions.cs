@@ -1,0 +1,23 @@
+using Newtonsoft.Json;
+
+namespace AlreTor.BLL
+{
+    public static class JsonExtensions
+    {
+        /// <summary>
+        /// The object as JSON text (indented when prettyPrint is set).
+        /// </summary>
+        public static string ToJson<T>(this T obj, bool prettyPrint = false)
+        {
+            return JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None);
+        }
+
+        /// <summary>
+        /// A new T read from the JSON text; the instance it is called on only names the type.
+        /// </summary>
+        public static T FromJson<T>(this T obj, string json)
+        {
+            return JsonConvert.DeserializeObject<T>(json);
+        }
+    }
+}
