@@ -1,7 +1,6 @@
 #nullable enable
 using SQLite;
 using AlreTor.LocalDB.SQLite;
-using TALTENEX.Fodbold.BLL.Auth;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using AlreTor.BLL;
 using System;
