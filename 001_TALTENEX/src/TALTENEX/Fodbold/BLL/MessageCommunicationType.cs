@@ -1,15 +1,14 @@
-namespace TALTENEX.Fodbold.BLL
+namespace TALTENEX.Fodbold.BLL;
+
+/// <summary>
+/// The channels a notification setting is sent through, by the service's communication id.
+/// </summary>
+public static class MessageCommunicationType
 {
-    /// <summary>
-    /// The ways a notification setting can reach the user, by the service's CommunicationId.
-    /// </summary>
-    public static class MessageCommunicationType
+    public enum Enum
     {
-        public enum Enum
-        {
-            SMS = 1,
-            Mail = 2,
-            SecondaryEmail = 4
-        }
+        SMS = 1,
+        Mail = 2,
+        SecondaryEmail = 4
     }
 }
