@@ -3,6 +3,7 @@ using System.Linq;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using AlreTor.BLL;
 using ButtonConfiguration = TALTENEX.Fodbold.BLL.ControlConfiguration.ButtonConfiguration;
+using Orientation = AlreTor.BLL.Orientation;
 
 namespace TALTENEX.Fodbold.BLL
 {

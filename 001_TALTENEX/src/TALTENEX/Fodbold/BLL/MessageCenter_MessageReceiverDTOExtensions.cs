@@ -1,5 +1,4 @@
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.I18N;
 using System;
 using TALTENEX.Fodbold.BLL.Logging;
 using AlreTor.BLL;

@@ -1,5 +1,4 @@
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.I18N;
 
 namespace TALTENEX.Fodbold.BLL
 {

@@ -1,6 +1,5 @@
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.I18N;
-using Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 
 namespace TALTENEX.Fodbold.BLL
 {

@@ -13,7 +13,7 @@ using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Utils;
 using TALTENEX.Fodbold.BLL.ViewModels;
-using Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.Auth;
