@@ -1,6 +1,5 @@
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using System;
-using TALTENEX.Fodbold.BLL.Logging;
 using AlreTor.BLL;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Person;
 using TALTENEX.Fodbold.BLL.Styling;

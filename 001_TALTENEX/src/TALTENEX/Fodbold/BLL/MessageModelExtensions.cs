@@ -1,5 +1,4 @@
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Message;
-using TALTENEX.Fodbold.BLL.Logging;
 using AlreTor.BLL;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Person;
 using TALTENEX.Fodbold.BLL.Styling;
