@@ -1,3 +1,4 @@
+using AlreTor.BLL;
 using TALTENEX.Fodbold.BLL.ViewModels;
 using AlreTor.BLL.Drawing;
 using SystemUnit = System.SystemUnit;

@@ -1,3 +1,4 @@
+using AlreTor.BLL;
 using TALTENEX.Fodbold.BLL.Model;
 
 namespace TALTENEX.Fodbold.BLL;
