@@ -1,3 +1,4 @@
+using System;
 using Newtonsoft.Json;
 
 namespace AlreTor.BLL
@@ -5,10 +6,11 @@ namespace AlreTor.BLL
     public static class JsonExtensions
     {
         /// <summary>
-        /// The object as JSON text (indented when prettyPrint is set).
+        /// The object as JSON text (indented when prettyPrint is set). A null object throws.
         /// </summary>
         public static string ToJson<T>(this T obj, bool prettyPrint = false)
         {
+            ArgumentNullException.ThrowIfNull(obj);
             return JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None);
         }
 
