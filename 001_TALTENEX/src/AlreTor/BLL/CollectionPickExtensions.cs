@@ -75,5 +75,14 @@ namespace AlreTor.BLL
             for (int i = list.Count - 1; i >= 0; i--)
                 action(list[i]);
         }
+
+        /// <summary>Replaces the list's items with items, in order.</summary>
+        public static void ReplaceAll<T>(this IList<T> list, IEnumerable<T> items)
+        {
+            var copy = new List<T>(items);
+            list.Clear();
+            foreach (var item in copy)
+                list.Add(item);
+        }
     }
 }

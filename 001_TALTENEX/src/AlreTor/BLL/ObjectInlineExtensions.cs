@@ -42,5 +42,8 @@ namespace AlreTor.BLL
 
         /// <summary>True where obj is not null.</summary>
         public static bool IsNotNull(this object obj) => obj != null;
+
+        /// <summary>obj as a T, or default where it is not one (a cast that does not throw).</summary>
+        public static T As<T>(this object obj) => obj is T value ? value : default;
     }
 }
