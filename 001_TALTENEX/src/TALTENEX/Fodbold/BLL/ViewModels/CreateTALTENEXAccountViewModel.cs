@@ -29,7 +29,6 @@ using TALTENEX.Fodbold.BLL.Media;
 using Android.Graphics;
 using System.Net.Http;
 using System.Reactive.Disposables;
-using static TALTENEX.Fodbold.BLL.Interfaces.Services.ISearchService;
 
 
 

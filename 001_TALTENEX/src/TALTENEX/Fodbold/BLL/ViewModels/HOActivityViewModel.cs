@@ -14,8 +14,6 @@ using AlreTor.BLL.DataSet;
 using AlreTor.BLL.Media;
 using AlreTor.BLL.MenuControl;
 using static AlreTor.BLL.SystemFontWeight;
-using static TALTENEX.Fodbold.BLL.ControlConfiguration.DynamicButtonConfiguration;
-using static TALTENEX.Fodbold.BLL.ControlConfiguration.DynamicButtonConfiguration.GeneratePolyline;
 using TALTENEX.Fodbold.BLL.ViewModels.HO.EditActivity;
 using TALTENEX.Fodbold.BLL.Styling;
 

@@ -9,8 +9,6 @@ using TALTENEX.Fodbold.BLL.Model;
 using DynamicData;
 using AlreTor.BLL;
 using System.Runtime.InteropServices;
-using static AlreTor.BLL.ICollectionExtensions;
-using static AlreTor.BLL.IEnumerableExtensions;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

@@ -13,7 +13,6 @@ using static AlreTor.BLL.StringExtensions;
 using AlreTor.BLL;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
 using AlreTor.BLL.RxUI;
-using static AlreTor.BLL.ActivityIndicatorExtensions;
 using AlreTor.BLL.Timing;
 using static System.Threading.Tasks.Task;
 using AlreTor.BLL.ControlConfiguration;

@@ -23,7 +23,6 @@ using AlreTor.BLL.RxUI;
 using AlreTor.BLL.Text;
 using AlreTor.BLL.Timing;
 using static TALTENEX.Fodbold.BLL.ControlConfiguration.ButtonGroupConfiguration;
-using static AlreTor.BLL.SocialSignal;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

@@ -18,7 +18,6 @@ using TALTENEX.Fodbold.BLL.PageRequests;
 using TALTENEX.Fodbold.BLL.Styling;
 using Microsoft.Maui.Graphics;
 using System.Runtime.InteropServices;
-using TXT = TALTENEX.Fodbold.BLL.ConstantsExtensions.Localization;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

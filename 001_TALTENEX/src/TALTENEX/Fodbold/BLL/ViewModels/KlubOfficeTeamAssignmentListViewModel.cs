@@ -4,13 +4,10 @@ using System.Linq;
 using System.Reactive;
 using System.Threading.Tasks;
 using TALTENEX.Fodbold.BLL.DAL.AppService.API;
-using Link = TALTENEX.Fodbold.BLL.Model.Link;
-using Utility = AlreTor.BLL.Utility;
 using ReactiveUI.Fody.Helpers;
 using ReactiveUI;
 using TALTENEX.Fodbold.BLL.Model;
 using StyleManager = TALTENEX.Fodbold.BLL.Styling.StyleManager;
-using LocationContext = AlreTor.BLL.Model.LocationContext;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

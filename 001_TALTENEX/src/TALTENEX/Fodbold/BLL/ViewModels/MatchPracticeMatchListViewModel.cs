@@ -14,7 +14,6 @@ using Splat;
 using AlreTor.BLL;
 using AlreTor.BLL.Media;
 using AlreTor.BLL.MenuControl;
-using ContentPage = TALTENEX.Fodbold.BLL.ControlConfiguration.ContentPage;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

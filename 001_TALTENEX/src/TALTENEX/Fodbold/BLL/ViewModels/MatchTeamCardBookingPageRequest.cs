@@ -11,7 +11,6 @@ using ReactiveUI.Fody.Helpers;
 using AlreTor.BLL.RxUI;
 using AlreTor.BLL.MenuControl;
 using AlreTor.BLL.DataSet;
-using Executor = AlreTor.BLL.Executor;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

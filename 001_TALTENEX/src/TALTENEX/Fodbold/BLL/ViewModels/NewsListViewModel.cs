@@ -19,7 +19,6 @@ using AlreTor.BLL.DAL.Remote;
 using static TALTENEX.Fodbold.BLL.DAL.AppService.DTO.News;
 using AlreTor.BLL.Analytics;
 using TALTENEX.Fodbold.BLL.Sponsor;
-using static TALTENEX.Fodbold.BLL.Messaging.Messages;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

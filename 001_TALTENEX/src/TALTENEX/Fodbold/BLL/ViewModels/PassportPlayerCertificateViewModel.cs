@@ -15,9 +15,6 @@ using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
 using AlreTor.BLL.RxUI;
 
-using static AlreTor.BLL.DictionaryExtensions;
-using static AlreTor.BLL.IEnumerableExtensions;
-using static AlreTor.BLL.ICollectionExtensions;
 using static AlreTor.BLL.NumberExtensions;
 using static AlreTor.BLL.RxUI.RxInteraction.Command;
 using static TALTENEX.Fodbold.BLL.DAL.AppService.DTO.RequestModels.PlayerCertificateRequestModel;

@@ -26,7 +26,6 @@ using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
 
-using static TALTENEX.Fodbold.BLL.ControlConfiguration.ListSectionConfiguration;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.HO
 {

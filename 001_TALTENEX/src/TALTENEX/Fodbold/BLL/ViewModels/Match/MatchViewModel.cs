@@ -18,9 +18,7 @@ using ReactiveUI.Fody.Helpers;
 using System.Reactive;
 using Splat;
 
-using Lib = TALTENEX.Fodbold.BLL.Utilities.Util.Lib.AppLib;
 using System.Diagnostics;
-using FDKTextCat = TALTENEX.Fodbold.BLL.FDKTypes.FDKTextCat;
 
 using AlreTor.BLL;
 using AlreTor.BLL.RxUI;

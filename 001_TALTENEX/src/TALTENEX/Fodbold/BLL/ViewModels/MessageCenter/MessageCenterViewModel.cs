@@ -1,15 +1,11 @@
 using AlreTor.BLL.MenuControl;
 using System.Collections.Generic;
-using static AlreTor.BLL.Interfaces.IContentLoader;
 using AlreTor.BLL.Media;
 using TALTENEX.Fodbold.BLL.Model;
-using static TALTENEX.Fodbold.BLL.ServiceUtils;
-using static TALTENEX.Fodbold.BLL.Model.NotificationRelatedType;
 using System.Linq;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.Sponsor;
-using static TALTENEX.Fodbold.BLL.Settings.AppConstants;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.MessageCenter
 {

@@ -15,7 +15,6 @@ using AlreTor.BLL.Drawing;
 using AlreTor.BLL.Media;
 using static AlreTor.BLL.RxUI.RxInteraction.Command;
 using AlreTor.BLL.Timing;
-using TextInputType = TALTENEX.Fodbold.BLL.ControlConfiguration.TextInputType;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.HO.EditTeam
 {
