@@ -6,6 +6,15 @@ namespace Android.App
 {
     public partial class Dialog : Java.Lang.Object, Android.Content.IDialogInterface
     {
+        public Dialog(Android.Content.Context context, bool cancelable, EventHandler cancelHandler) : this(context)
+        {
+            Cancelable = cancelable;
+            if (cancelHandler != null)
+                CancelEvent += cancelHandler;
+        }
+
+        protected Dialog(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) { }
+
         bool created;
 
         public Dialog(Android.Content.Context context) { Context = context; }

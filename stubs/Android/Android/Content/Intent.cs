@@ -3,6 +3,31 @@ namespace Android.Content
 {
     public partial class Intent : Java.Lang.Object
     {
+        public Intent(Intent original)
+        {
+            Action = original.Action;
+            Data = original.Data;
+            Type = original.Type;
+            Flags = original.Flags;
+            Component = original.Component;
+            Package = original.Package;
+            if (original.Extras != null)
+                foreach (var key in original.Extras.KeySet())
+                    EnsureExtras().Put(key, original.Extras.Get(key));
+        }
+
+        Android.OS.Bundle EnsureExtras() => Extras ??= new Android.OS.Bundle();
+
+        public bool HasExtra(string name) => Extras?.ContainsKey(name) ?? false;
+
+        public void RemoveExtra(string name) => Extras?.Remove(name);
+
+        public Intent PutExtra(string name, string[] value)
+        {
+            EnsureExtras().PutStringArray(name, value);
+            return this;
+        }
+
         public const string ActionView = "android.intent.action.VIEW";
         public const string ActionMain = "android.intent.action.MAIN";
         public const string ActionSend = "android.intent.action.SEND";

@@ -4,6 +4,22 @@ namespace Android.Graphics
 {
     public partial class Paint : Java.Lang.Object
     {
+        public Cap StrokeCap { get; set; }
+
+        /// <summary>The font's ascent above the baseline (negative), as its metrics give it.</summary>
+        public float Ascent() => GetFontMetricsInt().Ascent;
+
+        public float MeasureText(Java.Lang.ICharSequence text, int start, int end) => MeasureText(text?.ToString().Substring(start, end - start));
+
+        public sealed partial class Cap : Java.Lang.Enum
+        {
+            Cap() : base(System.IntPtr.Zero, Android.Runtime.JniHandleOwnership.DoNotTransfer) { }
+
+            public static Cap Butt { get; } = new Cap();
+            public static Cap Round { get; } = new Cap();
+            public static Cap Square { get; } = new Cap();
+        }
+
         public Paint() { }
 
         public Paint(PaintFlags flags) { Flags = flags; AntiAlias = flags.HasFlag(PaintFlags.AntiAlias); }

@@ -33,6 +33,32 @@ namespace Android.Graphics
 
     public partial class Path : Java.Lang.Object
     {
+        /// <summary>The box around the points the path was given.</summary>
+        public void ComputeBounds(RectF bounds, bool exact)
+        {
+            var xs = new System.Collections.Generic.List<float>();
+            var ys = new System.Collections.Generic.List<float>();
+            foreach (var op in Operations)
+            {
+                var n = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(System.Linq.Enumerable.Skip(op.Split(' '), 1), v => float.Parse(v, System.Globalization.CultureInfo.InvariantCulture)));
+                var count = op.StartsWith("R") ? 4 : n.Length;
+                for (int i = 0; i + 1 < count; i += 2)
+                {
+                    xs.Add(n[i]);
+                    ys.Add(n[i + 1]);
+                }
+            }
+            if (xs.Count == 0)
+            {
+                bounds.Left = bounds.Top = bounds.Right = bounds.Bottom = 0;
+                return;
+            }
+            bounds.Left = System.Linq.Enumerable.Min(xs);
+            bounds.Top = System.Linq.Enumerable.Min(ys);
+            bounds.Right = System.Linq.Enumerable.Max(xs);
+            bounds.Bottom = System.Linq.Enumerable.Max(ys);
+        }
+
         public System.Collections.Generic.List<string> Operations { get; } = new System.Collections.Generic.List<string>();
 
         public void MoveTo(float x, float y) => Operations.Add($"M {x} {y}");

@@ -28,6 +28,23 @@ namespace Android.Graphics
 
     public partial class Canvas : Java.Lang.Object
     {
+        int saveCount;
+
+        /// <summary>Nothing draws: the canvas keeps only its save depth.</summary>
+        public int Save() => ++saveCount;
+
+        public void Restore() { if (saveCount > 0) saveCount--; }
+
+        public void Translate(float dx, float dy) { }
+
+        public void DrawPath(Path path, Paint paint) { }
+
+        public void DrawText(Java.Lang.ICharSequence text, int start, int end, float x, float y, Paint paint) { }
+
+        public void DrawRect(float left, float top, float right, float bottom, Paint paint) { }
+
+        public void DrawCircle(float cx, float cy, float radius, Paint paint) { }
+
         public Canvas() { }
 
         public Canvas(Bitmap bitmap) { Bitmap = bitmap; }

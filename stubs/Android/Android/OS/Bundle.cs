@@ -14,5 +14,26 @@ namespace Android.OS
         public void PutString(string key, string value) => values[key] = value;
 
         public string GetString(string key) => values.TryGetValue(key, out var value) ? value as string : null;
+
+        public object Get(string key) => values.TryGetValue(key, out var value) ? value : null;
+
+        public void Remove(string key) => values.Remove(key);
+
+        internal void Put(string key, object value) => values[key] = value;
+
+        T GetValue<T>(string key, T defaultValue) => values.TryGetValue(key, out var value) && value is T t ? t : defaultValue;
+
+        public void PutBoolean(string key, bool value) => values[key] = value;
+        public bool GetBoolean(string key) => GetValue(key, false);
+        public void PutInt(string key, int value) => values[key] = value;
+        public int GetInt(string key) => GetValue(key, 0);
+        public void PutLong(string key, long value) => values[key] = value;
+        public long GetLong(string key) => GetValue(key, 0L);
+        public void PutFloat(string key, float value) => values[key] = value;
+        public float GetFloat(string key) => GetValue(key, 0f);
+        public void PutDouble(string key, double value) => values[key] = value;
+        public double GetDouble(string key) => GetValue(key, 0d);
+        public void PutStringArray(string key, string[] value) => values[key] = value;
+        public string[] GetStringArray(string key) => GetValue<string[]>(key, null);
     }
 }

@@ -1,5 +1,6 @@
 // Plain Android stand-in (stubs/): a handler posts work to the main looper's queue.
 using System;
+using System.Linq;
 
 namespace Android.OS
 {
@@ -11,7 +12,7 @@ namespace Android.OS
 
         public Looper Looper { get; }
 
-        readonly System.Collections.Generic.List<Action> posted = new System.Collections.Generic.List<Action>();
+        readonly System.Collections.Generic.List<(Action Action, Action Work)> posted = new System.Collections.Generic.List<(Action, Action)>();
 
         public bool Post(Action action) => PostDelayed(action, 0);
 
@@ -21,13 +22,26 @@ namespace Android.OS
             work = () =>
             {
                 lock (posted)
-                    posted.Remove(work);
+                    posted.RemoveAll(x => x.Work == work);
                 action();
             };
             lock (posted)
-                posted.Add(work);
+                posted.Add((action, work));
             Looper.Enqueue(work, delayMillis);
             return true;
+        }
+
+        /// <summary>Takes this handler's waiting runs of the given work off the queue.</summary>
+        public void RemoveCallbacks(Action action)
+        {
+            lock (posted)
+            {
+                foreach (var item in posted.Where(x => x.Action == action).ToList())
+                {
+                    Looper.Remove(item.Work);
+                    posted.Remove(item);
+                }
+            }
         }
 
         /// <summary>Takes this handler's waiting work off the queue (a null token: all of it).</summary>
@@ -35,8 +49,8 @@ namespace Android.OS
         {
             lock (posted)
             {
-                foreach (var work in posted)
-                    Looper.Remove(work);
+                foreach (var item in posted)
+                    Looper.Remove(item.Work);
                 posted.Clear();
             }
         }

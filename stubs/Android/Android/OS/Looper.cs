@@ -8,6 +8,9 @@ namespace Android.OS
 {
     public sealed partial class Looper : Java.Lang.Object
     {
+        /// <summary>The one thread here is the main one.</summary>
+        public static Looper MyLooper() => MainLooper;
+
         readonly List<(long Due, Action Work)> queue = new List<(long, Action)>();
 
         public static Looper MainLooper { get; } = new Looper();
@@ -15,7 +18,7 @@ namespace Android.OS
         internal void Enqueue(Action work, long delayMillis)
         {
             lock (queue)
-                queue.Add((Environment.TickCount64 + Math.Max(0, delayMillis), work));
+                queue.Add((System.Environment.TickCount64 + Math.Max(0, delayMillis), work));
         }
 
         /// <summary>
@@ -33,7 +36,7 @@ namespace Android.OS
             List<(long Due, Action Work)> due;
             lock (queue)
             {
-                var now = Environment.TickCount64;
+                var now = System.Environment.TickCount64;
                 due = queue.Where(x => x.Due <= now).OrderBy(x => x.Due).ToList();
                 foreach (var item in due)
                     queue.Remove(item);

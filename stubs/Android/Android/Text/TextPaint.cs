@@ -4,6 +4,8 @@ namespace Android.Text
 {
     public partial class TextPaint : Android.Graphics.Paint
     {
+        public float Density { get; set; } = 1f;
+
         public TextPaint() { }
 
         public TextPaint(Android.Graphics.PaintFlags flags) : base(flags) { }

@@ -5,6 +5,14 @@ namespace Android.Views
 {
     public partial class View : Java.Lang.Object
     {
+        public bool HasFocus => IsFocused;
+
+        public void ClearFocus() => IsFocused = false;
+
+        public Android.Content.Res.Resources Resources => Context?.Resources ?? Android.Content.Res.Resources.System;
+
+        public OverScrollMode OverScrollMode { get; set; } = OverScrollMode.IfContentScrolls;
+
         public View(Android.Content.Context context) { Context = context; }
 
         public View(Android.Content.Context context, Android.Util.IAttributeSet attrs) : this(context) { }
@@ -559,6 +567,12 @@ namespace Android.Views
         ClockTick = 4,
         Confirm = 16,
         Reject = 17,
+        TextHandleMove = 9,
+        VirtualKeyRelease = 8,
+        KeyboardPress = 3,
+        KeyboardRelease = 7,
+        GestureStart = 12,
+        GestureEnd = 13,
     }
 
     [System.Flags]
@@ -611,5 +625,15 @@ namespace Android.Views
 
     public sealed partial class WindowInsets : Java.Lang.Object
     {
+    }
+}
+
+namespace Android.Views
+{
+    public enum OverScrollMode
+    {
+        Always = 0,
+        IfContentScrolls = 1,
+        Never = 2
     }
 }

@@ -3,6 +3,10 @@ namespace Android.Webkit
 {
     public partial class WebSettings : Java.Lang.Object
     {
+        public string DefaultTextEncodingName { get; set; }
+
+        public bool AllowFileAccess { get; set; }
+
         public bool JavaScriptEnabled { get; set; }
     }
 }

@@ -8,6 +8,11 @@ namespace Android.Webkit
 {
     public partial class WebView : Android.Widget.AbsoluteLayout
     {
+        /// <summary>The objects the page's scripts may call, by the name they see.</summary>
+        public System.Collections.Generic.Dictionary<string, Java.Lang.Object> JavascriptInterfaces { get; } = new System.Collections.Generic.Dictionary<string, Java.Lang.Object>();
+
+        public virtual void AddJavascriptInterface(Java.Lang.Object obj, string interfaceName) => JavascriptInterfaces[interfaceName] = obj;
+
         public WebView(Android.Content.Context context) : this(context, null) { }
 
         public WebView(Android.Content.Context context, Android.Util.IAttributeSet attrs) : base(context, attrs) { }

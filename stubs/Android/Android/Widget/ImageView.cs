@@ -4,6 +4,12 @@ namespace Android.Widget
 {
     public partial class ImageView : Android.Views.View
     {
+        public bool AdjustViewBounds { get; private set; }
+
+        public void SetAdjustViewBounds(bool adjustViewBounds) => AdjustViewBounds = adjustViewBounds;
+
+        public void SetColorFilter(Android.Graphics.Color color) => ColorFilter = new Android.Graphics.PorterDuffColorFilter(color, Android.Graphics.PorterDuff.Mode.SrcAtop);
+
         public ImageView(Android.Content.Context context) : base(context) { }
 
         public ImageView(Android.Content.Context context, Android.Util.IAttributeSet attrs) : base(context, attrs) { }

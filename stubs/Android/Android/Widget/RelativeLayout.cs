@@ -17,6 +17,8 @@ namespace Android.Widget
 
         public new partial class LayoutParams : MarginLayoutParams
         {
+            public void RemoveRule(LayoutRules verb) => Rules.Remove(verb);
+
             public LayoutParams(int width, int height) : base(width, height) { }
 
             /// <summary>Each rule with its anchor view id (-1, "true", for rules without one).</summary>

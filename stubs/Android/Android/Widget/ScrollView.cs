@@ -3,6 +3,8 @@ namespace Android.Widget
 {
     public partial class ScrollView : FrameLayout
     {
+        public bool FillViewport { get; set; }
+
         public ScrollView(Android.Content.Context context) : base(context) { }
 
         public ScrollView(Android.Content.Context context, Android.Util.IAttributeSet attrs) : base(context, attrs) { }

@@ -8,6 +8,8 @@ namespace Android.Widget
 {
     public partial class TextView : Android.Views.View
     {
+        public TextView(Android.Content.Context context, Android.Util.IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs) { }
+
         public TextView(Android.Content.Context context) : base(context) { }
 
         public TextView(Android.Content.Context context, Android.Util.IAttributeSet attrs) : base(context, attrs) { }

@@ -3,6 +3,34 @@ namespace Java.IO
 {
     public partial class File : Java.Lang.Object
     {
+        public bool IsDirectory => System.IO.Directory.Exists(path);
+
+        /// <summary>The folder's entries; null when this is no folder.</summary>
+        public File[] ListFiles() => IsDirectory ? System.Array.ConvertAll(System.IO.Directory.GetFileSystemEntries(path), p => new File(p)) : null;
+
+        public bool Delete()
+        {
+            if (System.IO.Directory.Exists(path))
+            {
+                if (System.IO.Directory.GetFileSystemEntries(path).Length > 0)
+                    return false;
+                System.IO.Directory.Delete(path);
+                return true;
+            }
+            if (!System.IO.File.Exists(path))
+                return false;
+            System.IO.File.Delete(path);
+            return true;
+        }
+
+        public bool Mkdirs()
+        {
+            if (Exists())
+                return false;
+            System.IO.Directory.CreateDirectory(path);
+            return true;
+        }
+
         readonly string path;
 
         public File(string pathname) { path = pathname; }

@@ -6,6 +6,8 @@ namespace Java.Lang
 {
     public partial class Exception : Throwable
     {
+        public Exception(string message, Throwable cause) : base(message, cause) { }
+
         public Exception() { }
 
         public Exception(string message) : base(message) { }

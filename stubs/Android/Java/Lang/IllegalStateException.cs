@@ -3,6 +3,8 @@ namespace Java.Lang
 {
     public partial class IllegalStateException : RuntimeException
     {
+        public IllegalStateException(string message, Throwable cause) : base(message, cause) { }
+
         public IllegalStateException() { }
 
         public IllegalStateException(string message) : base(message) { }

@@ -6,6 +6,8 @@ namespace Java.Lang
 {
     public partial class RuntimeException : Exception
     {
+        public RuntimeException(string message, Throwable cause) : base(message, cause) { }
+
         public RuntimeException() { }
 
         public RuntimeException(string message) : base(message) { }

@@ -8,6 +8,8 @@ namespace Java.Lang
 {
     public partial class Throwable : System.Exception, IJavaObject, IJavaPeerable
     {
+        public Throwable(string message, Throwable cause) : base(message, cause) { }
+
         static readonly JniPeerMembers _members = new XAPeerMembers("java/lang/Throwable", typeof(Throwable));
 
         public Throwable() { }

@@ -18,13 +18,18 @@ namespace Java.Util
 
     public partial class Calendar : Java.Lang.Object
     {
+        TimeZone zone;
+
+        public static Calendar GetInstance(TimeZone zone) => new Calendar { Time = new Date(), zone = zone };
+
         public static Calendar Instance => new Calendar { Time = new Date() };
 
         public Date Time { get; set; }
 
         public int Get(CalendarField field)
         {
-            var local = DateTimeOffset.FromUnixTimeMilliseconds(Time.Time).ToLocalTime();
+            var utc = DateTimeOffset.FromUnixTimeMilliseconds(Time.Time);
+            var local = zone == null ? utc.ToLocalTime() : utc.ToOffset(zone.Info.GetUtcOffset(utc));
             return field switch
             {
                 CalendarField.Year => local.Year,
@@ -37,6 +42,21 @@ namespace Java.Util
                 CalendarField.Millisecond => local.Millisecond,
                 _ => 0
             };
+        }
+    }
+}
+
+namespace Java.Util
+{
+    public partial class TimeZone : Java.Lang.Object
+    {
+        internal TimeZoneInfo Info { get; private set; }
+
+        /// <summary>The zone with the given id; an unknown id gives UTC, as in Java.</summary>
+        public static TimeZone GetTimeZone(string id)
+        {
+            try { return new TimeZone { Info = TimeZoneInfo.FindSystemTimeZoneById(id) }; }
+            catch (TimeZoneNotFoundException) { return new TimeZone { Info = TimeZoneInfo.Utc }; }
         }
     }
 }

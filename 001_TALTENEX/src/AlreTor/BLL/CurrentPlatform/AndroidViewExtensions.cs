@@ -1071,6 +1071,12 @@ public static class AndroidViewExtensions {
         return lp;
     }
 
+    public static LinearLayout.LayoutParams SetLinearLayoutParameters(this View v, int width, int height, float weight) {
+        var lp = new LinearLayout.LayoutParams(width, height, weight);
+        v.LayoutParameters = lp;
+        return lp;
+    }
+
     public static LinearLayout.LayoutParams SetLinearLayoutParameters(this View v, int width, int height, float weight, Margins margins) {
         var lp = new LinearLayout.LayoutParams(width, height, weight);
         lp.SetMargins(margins.Left, margins.Top, margins.Right, margins.Bottom);

@@ -31,19 +31,6 @@ namespace AlreTor.BLL.CurrentPlatform
         public void OnCancel(IDialogInterface dialog) => cancelled?.Invoke();
     }
 
-    /// <summary>A dialog dismiss listener that runs an action.</summary>
-    public class DialogDismissListener : Java.Lang.Object, IDialogInterfaceOnDismissListener
-    {
-        readonly Action dismissed;
-
-        public DialogDismissListener(Action dismissed)
-        {
-            this.dismissed = dismissed;
-        }
-
-        public void OnDismiss(IDialogInterface dialog) => dismissed?.Invoke();
-    }
-
     /// <summary>
     /// Hands a date picker's selection (UTC milliseconds of the chosen day's midnight) on as that
     /// calendar date.
@@ -90,5 +77,21 @@ namespace AlreTor.BLL.CurrentPlatform
                 MaterialDatePickerOnPositiveButtonClickListener.ToDate(end),
                 start == null && end == null));
         }
+    }
+}
+
+namespace AlreTor.BLL.CurrentPlatform.Dialogs
+{
+    /// <summary>A dialog dismiss listener that runs an action.</summary>
+    public class DialogDismissListener : Java.Lang.Object, IDialogInterfaceOnDismissListener
+    {
+        readonly Action dismissed;
+
+        public DialogDismissListener(Action dismissed)
+        {
+            this.dismissed = dismissed;
+        }
+
+        public void OnDismiss(IDialogInterface dialog) => dismissed?.Invoke();
     }
 }

@@ -137,6 +137,8 @@ namespace Android.Text.Style
 
     public partial class ImageSpan : DynamicDrawableSpan
     {
+        public ImageSpan(Android.Graphics.Drawables.Drawable drawable, SpanAlign verticalAlignment) : this(drawable, (int)verticalAlignment) { }
+
         readonly Android.Graphics.Drawables.Drawable drawable;
 
         public ImageSpan(Android.Graphics.Drawables.Drawable drawable) { this.drawable = drawable; }
@@ -213,5 +215,15 @@ namespace Android.Text.Style
         public AlignmentSpanStandard(Layout.Alignment align) { Alignment = align; }
 
         public Layout.Alignment Alignment { get; }
+    }
+}
+
+namespace Android.Text.Style
+{
+    public enum SpanAlign
+    {
+        Bottom = 0,
+        Baseline = 1,
+        Center = 2
     }
 }

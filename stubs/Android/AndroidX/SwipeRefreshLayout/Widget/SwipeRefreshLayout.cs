@@ -6,6 +6,10 @@ namespace AndroidX.SwipeRefreshLayout.Widget
 {
     public partial class SwipeRefreshLayout : Android.Views.ViewGroup
     {
+        public int DistanceToTriggerSync { get; private set; } = 64;
+
+        public void SetDistanceToTriggerSync(int distance) => DistanceToTriggerSync = distance;
+
         public SwipeRefreshLayout(Android.Content.Context context) : base(context) { }
 
         public SwipeRefreshLayout(Android.Content.Context context, Android.Util.IAttributeSet attrs) : base(context, attrs) { }

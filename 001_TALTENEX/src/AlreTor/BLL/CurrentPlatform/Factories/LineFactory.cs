@@ -9,11 +9,11 @@ namespace AlreTor.BLL.CurrentPlatform.Factories
 		/// <summary>
 		/// The line is a plain coloured view; x and y go to GetLayoutParams along with the size.
 		/// </summary>
-		public RelativeLayout Create(Context context, int x, int y, int width, int height, Android.Graphics.Color color)
+		public RelativeLayout Create(Context context, int x, int y, int w, int h, Android.Graphics.Color color)
 		{
 			RelativeLayout line = new RelativeLayout(context)
 			{
-				LayoutParameters = GetLayoutParams(x, y, width, height)
+				LayoutParameters = GetLayoutParams(x, y, w, h)
 			};
 
 			line.SetBackgroundColor(color);

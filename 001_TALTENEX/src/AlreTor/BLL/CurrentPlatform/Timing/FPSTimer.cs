@@ -52,7 +52,7 @@ namespace AlreTor.BLL.CurrentPlatform.Timing
             {
                 // 5 ms elapsed gives -0.015, so it sleeps 15 ms. An interrupted sleep still
                 // returns true.
-                Thread.Sleep((long)(-mSecTiming * 1000.0));
+                Thread.Sleep((int)(-mSecTiming * 1000.0));
             }
             catch (InterruptedException)
             {

@@ -763,7 +763,7 @@ public static class DialogUtils
         {
             // Turns the two-character sequence backslash-n into a real line break; a null message
             // stays null.
-            return message?.Replace("\\n", Environment.NewLine);
+            return message?.Replace("\\n", System.Environment.NewLine);
         }
 
     }

@@ -59,7 +59,7 @@ public static class FileUtils
     try
     {
       // Always writes the same file name, so each call overwrites the previous share image.
-      string path = Path.Combine(Android.OS.Environment.ExternalStorageDirectory.AbsolutePath, "share.png");
+      string path = System.IO.Path.Combine(Android.OS.Environment.ExternalStorageDirectory.AbsolutePath, "share.png");
       FileStream fileStream = new FileStream(path, FileMode.Create);
       // Quality 100 is ignored for PNG, which is lossless.
       bmp.Compress(Bitmap.CompressFormat.Png, 100, (Stream) fileStream);

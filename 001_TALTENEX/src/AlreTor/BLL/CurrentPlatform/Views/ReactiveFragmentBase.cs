@@ -111,9 +111,9 @@ namespace AlreTor.BLL.CurrentPlatform.Views
         protected bool IsFromSavedInstanceState { get; private set; }
 
         public string RequestedMediaPickerImageData { get; set; }
-        public Media.MediaPickerImage RequestedMediaPickerImage { get; set; }
+        public AlreTor.BLL.Media.MediaPickerImage RequestedMediaPickerImage { get; set; }
         public RxInteraction.Command.RecoveryOption RequestedMediaPickerRecoveryOption { get; set; }
-        public Action<Media.MediaPickerImage> OnRequestedMediaPickerImage { get; set; }
+        public Action<AlreTor.BLL.Media.MediaPickerImage> OnRequestedMediaPickerImage { get; set; }
         public Action OnRequestMediaPickerImageDeletion { get; set; }
         public bool? AbortAwaitedRxInteraction { get; set; }
 
@@ -464,7 +464,7 @@ namespace AlreTor.BLL.CurrentPlatform.Views
         {
         }
 
-        public virtual bool UpdateFromDeepLink(Notification.SSDeepLink deepLink)
+        public virtual bool UpdateFromDeepLink(AlreTor.BLL.Notification.SSDeepLink deepLink)
         {
             return false;
         }

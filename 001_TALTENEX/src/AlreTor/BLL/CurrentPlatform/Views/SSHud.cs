@@ -1,6 +1,9 @@
 using Android.Content;
 using Android.Graphics.Drawables;
 using Android.Graphics;
+using Android.OS;
+using Android.Util;
+using Android.Views;
 using AlreTor.BLL.Drawing;
 using AlertDialog = AndroidX.AppCompat.App.AlertDialog;
 using Color = Android.Graphics.Color;

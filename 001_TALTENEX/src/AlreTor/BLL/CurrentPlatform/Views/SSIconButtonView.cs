@@ -1,5 +1,7 @@
 using Android.Content;
 using Android.Graphics;
+using Android.Views;
+using AlreTor.BLL.CurrentPlatform.Factories;
 using AlreTor.BLL.DataSet;
 
 namespace AlreTor.BLL.CurrentPlatform.Views
@@ -116,7 +118,7 @@ namespace AlreTor.BLL.CurrentPlatform.Views
 
         public SSIconButtonView Build() {
             _stackView = new LinearLayout(Context);
-            _stackView.Orientation = _layoutAxis;
+            _stackView.Orientation = (Android.Widget.Orientation)_layoutAxis;
             _stackView.SetSpacing(_spacing);
             _stackView.SetGravity(GravityFlags.Center);
             AddViewWithId(_stackView);

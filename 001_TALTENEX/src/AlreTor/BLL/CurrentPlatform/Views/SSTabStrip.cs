@@ -97,7 +97,7 @@ namespace AlreTor.BLL.CurrentPlatform.Views
 			this.SetBackgroundColor(backgroundColor);
 
 			itemsContainer = new LinearLayout(Context);
-			itemsContainer.Orientation = Orientation.Horizontal;
+			itemsContainer.Orientation = Android.Widget.Orientation.Horizontal;
 			// One weight unit per item, and each item view takes weight 1, so every tab gets an
 			// equal share. Build requires a non-null item array, since Length is read here.
 			itemsContainer.WeightSum = itemModels.Length;
@@ -116,7 +116,7 @@ namespace AlreTor.BLL.CurrentPlatform.Views
 				itemView.Model = x;
 				// The bottom margin of MarkerHeight keeps the item content clear of the marker
 				// strip.
-				itemView.SetLinearLayoutParameters(0, LP.MatchParent, 1f, new(0, 0, 0, MarkerHeight));
+				itemView.SetLinearLayoutParameters(0, LP.MatchParent, 1f, new AlreTor.BLL.Geometry.Margins(0, 0, 0, MarkerHeight));
 				itemsContainer.AddView(itemView);
 				itemViews.Add(itemView);
 				index++;

@@ -454,15 +454,15 @@ namespace AlreTor.BLL.CurrentPlatform.Views
 		{
 			var v = Android.Text.Layout.Alignment.AlignNormal;
 
-			if (alignment == TextAlignment.Center)
+			if (alignment == AlreTor.BLL.TextAlignment.Center)
 			{
 				v = Android.Text.Layout.Alignment.AlignCenter;
 			}
-			else if (Gravity.HasFlag(GravityFlags.Left) && alignment == TextAlignment.Right)
+			else if (Gravity.HasFlag(GravityFlags.Left) && alignment == AlreTor.BLL.TextAlignment.Right)
 			{
 				v = Android.Text.Layout.Alignment.AlignOpposite;
 			}
-			else if (Gravity.HasFlag(GravityFlags.Right) && alignment == TextAlignment.Left)
+			else if (Gravity.HasFlag(GravityFlags.Right) && alignment == AlreTor.BLL.TextAlignment.Left)
 			{
 				v = Android.Text.Layout.Alignment.AlignOpposite;
 			}

@@ -262,7 +262,7 @@ namespace AlreTor.BLL.CurrentPlatform.Views
             // Stack settings are read only here, so changing them after the first stacked view has
             // no effect.
             StackView.SetClipChildren(ClipChildren);
-            StackView.Orientation = StackViewAxis;
+            StackView.Orientation = (Android.Widget.Orientation)StackViewAxis;
             StackView.SetRelativeLayoutParameters(LP.MatchParent, LP.WrapContent);
 
             AddView(StackView);
