@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Android.Transitions;
 using Android.Views;
 
 namespace AlreTor.BLL.CurrentPlatform
@@ -20,5 +21,33 @@ namespace AlreTor.BLL.CurrentPlatform
         }
 
         public static void AddViews(this ViewGroup group, List<View> children) => group.AddViews(children.ToArray());
+
+        /// <summary>
+        /// Animates the layout changes made right after the call over the given time, slowing
+        /// down towards the end; ended runs when the transition is over.
+        /// </summary>
+        public static void BeginDelayedDeceleratedTransition(this ViewGroup group, long durationMillis, System.Action<Transition> ended = null)
+        {
+            var transition = new AutoTransition();
+            transition.SetDuration(durationMillis);
+            transition.SetInterpolator(new Android.Views.Animations.DecelerateInterpolator());
+            if (ended != null)
+                transition.AddListener(new TransitionEndListener(ended));
+            TransitionManager.BeginDelayedTransition(group, transition);
+        }
+    }
+
+    /// <summary>A transition listener that runs an action when the transition ends.</summary>
+    public class TransitionEndListener : Java.Lang.Object, Transition.ITransitionListener
+    {
+        readonly System.Action<Transition> ended;
+
+        public TransitionEndListener(System.Action<Transition> ended) { this.ended = ended; }
+
+        public void OnTransitionEnd(Transition transition) => ended?.Invoke(transition);
+        public void OnTransitionStart(Transition transition) { }
+        public void OnTransitionCancel(Transition transition) { }
+        public void OnTransitionPause(Transition transition) { }
+        public void OnTransitionResume(Transition transition) { }
     }
 }

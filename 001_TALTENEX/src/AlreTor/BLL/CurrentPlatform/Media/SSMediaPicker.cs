@@ -8,7 +8,6 @@ using Android.Database;
 using Android.Graphics;
 using Android.OS;
 using Android.Provider;
-using TALTENEX.Fodbold.Droid.Activities;
 using AndroidX.Core.Content;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Helpers;
