@@ -6,17 +6,6 @@ namespace AlreTor.BLL
     public static class ObjectExtensions
     {
         /// <summary>
-        /// Runs the action on the object when it is not null and returns the object, so that it
-        /// can be set up inline (e.g. <c>new LayoutParams(w, h).With(x => x.AddRule(...))</c>).
-        /// </summary>
-        public static T With<T>(this T obj, Action<T> action)
-        {
-            if (obj != null)
-                action(obj);
-            return obj;
-        }
-
-        /// <summary>
         /// The value of the named public property, converted to T where it is of another type
         /// (a number read as string gives its invariant text). A missing property or a null value
         /// gives default(T).

@@ -4,19 +4,11 @@ using Android.Widget;
 namespace AlreTor.BLL.CurrentPlatform
 {
     /// <summary>
-    /// Extensions of any class: With runs the work on the object (when there is one) and hands the
-    /// object back; and the resource delegate's image loading: the picture at the url goes into
-    /// the view through Picasso, with the placeholder shown until it comes.
+    /// The resource delegate's image loading: the picture at the url goes into the view through
+    /// Picasso, with the placeholder shown until it comes.
     /// </summary>
     public static class ClassExtensions
     {
-        public static T With<T>(this T obj, System.Action<T> action) where T : class
-        {
-            if (obj != null)
-                action?.Invoke(obj);
-            return obj;
-        }
-
         public static void SetImage(this ImageView imageView, Android.Net.Uri url, Drawable placeholder = null)
         {
             var request = Square.Picasso.Picasso.Get().Load(url);
