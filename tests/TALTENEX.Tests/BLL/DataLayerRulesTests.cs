@@ -27,12 +27,21 @@ namespace TALTENEX.Tests.BLL
 
             Assert.True(LiveScoreLocalStore.Insert(MatchEventType.LiveScore_Goal, "Mål", 12, 0, DateTime.Now, 900, 5, out var goal));
             Assert.True(LiveScoreLocalStore.Insert(MatchEventType.LiveScore_Penalty, "Straffe", 30, 0, DateTime.Now, 900, 5, out _));
-            Assert.Equal(2, LiveScoreLocalStore.GetNotSynced(900, false).Count);
+            // Insert starts the save without waiting for it, as the live report does.
+            await Until(() => LiveScoreLocalStore.GetNotSynced(900, false).Count == 2);
 
             Assert.True(LiveScoreLocalStore.UpdateSynced(new List<string> { goal.GUID }));
             var left = LiveScoreLocalStore.GetNotSynced(900, false);
             Assert.Single(left);
             Assert.Equal("Straffe", left[0].EventName);
+        }
+
+        static async Task Until(Func<bool> condition)
+        {
+            var deadline = DateTime.UtcNow.AddSeconds(10);
+            while (!condition() && DateTime.UtcNow < deadline)
+                await Task.Delay(20);
+            Assert.True(condition());
         }
 
         [Fact]
