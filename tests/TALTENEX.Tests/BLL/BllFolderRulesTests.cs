@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Message;
+using TALTENEX.Fodbold.BLL.DFP;
 using TALTENEX.Fodbold.BLL.Extensions;
 using TALTENEX.Fodbold.BLL.PageRequests;
 using TALTENEX.Fodbold.BLL.Utils;
@@ -52,6 +53,18 @@ namespace TALTENEX.Tests.BLL
             contact.Person.RecieveEmailAndSMS = true;
             Assert.True(ContactUtils.HasSMS(contact) && ContactUtils.HasEmail(contact));
             Assert.False(ContactUtils.IsReachable("no contact"));
+        }
+
+        [Fact]
+        public void Ad_unit_id_gets_the_first_publishers_prefix_once()
+        {
+            var dfp = new DfpHelper();
+            Assert.Equal("/banner_top", dfp.BuildAdUnitId("/banner_top"));
+
+            dfp.AddPublisher("/1234");
+            dfp.AddPublisher("Other", "/9999");
+            Assert.Equal("/1234/banner_top", dfp.BuildAdUnitId("/banner_top"));
+            Assert.Equal("/1234/banner_top", dfp.BuildAdUnitId("/1234/banner_top"));
         }
 
         [Fact]
