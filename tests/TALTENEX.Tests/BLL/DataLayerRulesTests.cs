@@ -25,11 +25,11 @@ namespace TALTENEX.Tests.BLL
             await initialized.Task.WaitAsync(TimeSpan.FromSeconds(20));
             new LiveScoreLocalStore().ClearTable();
 
-            Assert.True(LiveScoreLocalStore.Insert(MatchEventType.LiveScore_Goal, "Mål", 12, 0, DateTime.Now, 900, 5, out var goal));
-            Assert.True(LiveScoreLocalStore.Insert(MatchEventType.LiveScore_Penalty, "Straffe", 30, 0, DateTime.Now, 900, 5, out _));
+            var goal = await LiveScoreLocalStore.Insert(MatchEventType.LiveScore_Goal, "Mål", 12, 0, DateTime.Now, 900, 5);
+            Assert.True((await LiveScoreLocalStore.Insert(MatchEventType.LiveScore_Penalty, "Straffe", 30, 0, DateTime.Now, 900, 5)).Success);
             Assert.Equal(2, LiveScoreLocalStore.GetNotSynced(900, false).Count);
 
-            Assert.True(LiveScoreLocalStore.UpdateSynced(new List<string> { goal.GUID }));
+            Assert.True(LiveScoreLocalStore.UpdateSynced(new List<string> { goal.record.GUID }));
             var left = LiveScoreLocalStore.GetNotSynced(900, false);
             Assert.Single(left);
             Assert.Equal("Straffe", left[0].EventName);
