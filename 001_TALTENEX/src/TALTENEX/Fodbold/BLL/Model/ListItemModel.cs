@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using AlreTor.BLL;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.Drawing;
+using TALTENEX.Fodbold.BLL.ControlConfiguration;
 
 namespace TALTENEX.Fodbold.BLL.Model;
 
@@ -73,6 +74,19 @@ public partial class ListItemModel : TileModel
     /// Null unless the list offers selection of its rows.
     /// </summary>
     public SelectorModel ListSelector { get; set; }
+
+    /// <summary>
+    /// Controls drawn before the title and after the detail lines; null draws none.
+    /// </summary>
+    public ListItemAccessoryConfiguration[] LeftAccessories { get; set; }
+
+    public ListItemAccessoryConfiguration[] RightAccessories { get; set; }
+
+    /// <summary>
+    /// Shared with the row's view to expand and collapse its extra content; null when the row
+    /// has none.
+    /// </summary>
+    public ExpandableContentConfiguration.Broker ExpandableContentBroker { get; set; }
 
     /// <summary>
     /// Numbers the rows of a flat list: Index and IndexPath row are the position, section 0.
