@@ -2,20 +2,15 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.API;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
 using TALTENEX.Fodbold.BLL.Utils;
-using System.AppPageManager;
-using System.AppPageManager.Utils;
+using static System.AppPageManager;
 using System.Reactive.Linq;
 using AlreTor.BLL;
-using AlreTor.BLL.Navigation;
 using ReactiveUI;
-using AlreTor.BLL.DataBinding;
-using TALTENEX.Fodbold.BLL.Structures;
 using System.Reactive.Disposables;
 using ReactiveUI.Fody.Helpers;
 using AlreTor.BLL.RxUI;
 using AlreTor.BLL.MenuControl;
 using AlreTor.BLL.DataSet;
-using Executor = AlreTor.BLL.Executor;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {
