@@ -69,6 +69,9 @@ namespace Android.OS
 {
     public sealed partial class Debug
     {
+        /// <summary>The native heap in use: this process's unmanaged memory is not counted here.</summary>
+        public static long NativeHeapAllocatedSize => 0;
+
         public partial class MemoryInfo : Java.Lang.Object
         {
             public int DalvikPss { get; set; }

@@ -5,6 +5,10 @@ namespace Android.Net
     {
         public static Uri Parse(string uriString) => new StringUri(uriString);
 
+        public string Scheme => System.Uri.TryCreate(ToString(), System.UriKind.Absolute, out var uri) ? uri.Scheme : null;
+
+        public string Host => System.Uri.TryCreate(ToString(), System.UriKind.Absolute, out var uri) ? uri.Host : null;
+
         /// <summary>The decoded path part.</summary>
         public string Path => System.Uri.TryCreate(ToString(), System.UriKind.Absolute, out var uri) ? System.Uri.UnescapeDataString(uri.AbsolutePath) : null;
 

@@ -3,6 +3,8 @@ namespace Android.OS
 {
     public partial class Build : Java.Lang.Object
     {
+        public partial class VERSION_CODES : Java.Lang.Object { }
+
         public static string Manufacturer => "stand-in";
 
         public static string Model => "stand-in device";

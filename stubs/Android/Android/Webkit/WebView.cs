@@ -50,8 +50,34 @@ namespace Android.Webkit
             Load(string.IsNullOrEmpty(historyUrl) ? baseUrl ?? "about:blank" : historyUrl);
         }
 
+        readonly List<string> history = new List<string>();
+
+        /// <summary>The headers sent with the last page loaded by URL.</summary>
+        public IDictionary<string, string> RequestHeaders { get; private set; }
+
+        public virtual void LoadUrl(string url, IDictionary<string, string> additionalHttpHeaders)
+        {
+            LoadUrl(url);
+            RequestHeaders = additionalHttpHeaders;
+        }
+
+        public bool CanGoBack() => history.Count > 1;
+
+        /// <summary>Back to the page before in this view's history.</summary>
+        public void GoBack()
+        {
+            if (!CanGoBack())
+                return;
+            history.RemoveAt(history.Count - 1);
+            var previous = history[history.Count - 1];
+            history.RemoveAt(history.Count - 1);
+            Load(previous);
+        }
+
         void Load(string url)
         {
+            RequestHeaders = null;
+            history.Add(url);
             Url = url;
             WebViewClient.OnPageStarted(this, url, null);
             WebViewClient.OnPageFinished(this, url);

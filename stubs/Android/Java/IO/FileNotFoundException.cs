@@ -1,7 +1,7 @@
 // Plain Android stand-in (stubs/): java.io.FileNotFoundException.
 namespace Java.IO
 {
-    public partial class FileNotFoundException : Java.Lang.Exception
+    public partial class FileNotFoundException : IOException
     {
         public FileNotFoundException(string message) : base(message) { }
     }

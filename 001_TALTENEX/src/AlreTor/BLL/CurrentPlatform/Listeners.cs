@@ -31,6 +31,19 @@ namespace AlreTor.BLL.CurrentPlatform
         public void OnCancel(IDialogInterface dialog) => cancelled?.Invoke();
     }
 
+    /// <summary>An activity result callback that hands the result on to an action.</summary>
+    public class SSActivityResultCallback : Java.Lang.Object, AndroidX.Activity.Result.IActivityResultCallback
+    {
+        readonly Action<AndroidX.Activity.Result.ActivityResult> received;
+
+        public SSActivityResultCallback(Action<AndroidX.Activity.Result.ActivityResult> received)
+        {
+            this.received = received;
+        }
+
+        public void OnActivityResult(Java.Lang.Object result) => received?.Invoke(result as AndroidX.Activity.Result.ActivityResult);
+    }
+
     /// <summary>
     /// Hands a date picker's selection (UTC milliseconds of the chosen day's midnight) on as that
     /// calendar date.

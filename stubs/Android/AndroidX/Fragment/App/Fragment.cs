@@ -100,6 +100,8 @@ namespace AndroidX.Fragment.App
 
         public void StartActivityForResult(Android.Content.Intent intent, int requestCode) => RequireActivity().StartActivityForResult(intent, requestCode);
 
+        public void StartActivityForResult(Android.Content.Intent intent, int requestCode, Android.OS.Bundle options) => RequireActivity().StartActivityForResult(intent, requestCode);
+
         public void RequestPermissions(string[] permissions, int requestCode) { }
 
         public bool ShouldShowRequestPermissionRationale(string permission) => false;

@@ -6,6 +6,7 @@ using Android.Graphics;
 using Android.Views;
 using Android.Widget;
 using AlreTor.BLL;
+using AlreTor.BLL.Charts;
 using AlreTor.BLL.CurrentPlatform.Factories;
 using AlreTor.BLL.Geometry;
 using static Android.Widget.RelativeLayout;
