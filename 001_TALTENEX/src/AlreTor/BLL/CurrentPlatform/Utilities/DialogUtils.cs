@@ -59,6 +59,10 @@ public static class DialogUtils
                             .Show();
     }
 
+    /// <summary>An alert with one button; onOkAction runs when the alert goes away.</summary>
+    public static AlertDialog ShowAlert(Context context, string message, string caption, string buttonTitle, bool? cancelable = null, Action onOkAction = null)
+        => ShowAlert(context, message, caption, buttonTitle, null, cancelable ?? CancelableDefault, onOkAction);
+
     public static AlertDialog ShowAlert(Context context, string message, string caption, string cancelButtonTitle,
         string[] otherButtonTitles, Action dismissedAction)
         => ShowAlert(context, message, caption, cancelButtonTitle, otherButtonTitles, CancelableDefault, dismissedAction);

@@ -53,6 +53,8 @@ public class MailSender
     }
   }
 
+  public static void Compose(string recipient) => Compose(recipient, null, null);
+
   public static void Compose(string recipient, string subject, string bodyText)
   {
     MailSender.Compose(new string[1]{ recipient }, subject, bodyText, false, (Action<bool, string>) null);

@@ -452,7 +452,7 @@ namespace AlreTor.BLL.CurrentPlatform.Views
         {
         }
 
-        protected virtual async Task<RxInteraction.Command.RecoveryOption> OnAwaitRxInteraction(ReactiveUI.InteractionContext<RxInteraction.Command, RxInteraction.Command.RecoveryOption> interaction)
+        protected virtual async Task<RxInteraction.Command.RecoveryOption> OnAwaitRxInteraction(ReactiveUI.IInteractionContext<RxInteraction.Command, RxInteraction.Command.RecoveryOption> interaction)
         {
             // The base implementation completes at once with None; subclasses override it to
             // return a real choice.
@@ -460,7 +460,7 @@ namespace AlreTor.BLL.CurrentPlatform.Views
             return RxInteraction.Command.RecoveryOption.None;
         }
 
-        protected virtual void OnStartRxInteraction(ReactiveUI.InteractionContext<RxInteraction.Command, RxInteraction.Command.RecoveryOption> interaction)
+        protected virtual void OnStartRxInteraction(ReactiveUI.IInteractionContext<RxInteraction.Command, RxInteraction.Command.RecoveryOption> interaction)
         {
         }
 
@@ -692,16 +692,16 @@ namespace AlreTor.BLL.CurrentPlatform.Views
                                         {
                                             alertDialog = DialogUtils.ShowConfirmation(Activity, command.Caption, command.Message,
                                                 command.AlertIsCancelable, command.RecoveryCommand1.CommandName, command.RecoveryCommand2.CommandName,
-                                                onOkAction: (dialog) =>
+                                                button1Action: (dialog) =>
                                                 {
                                                     recoveryOption = command.RecoveryCommand1.CommandRecoveryOption;
                                                     waiting = false;
                                                 },
-                                                onCancelAction: (dialog) =>
+                                                button2Action: (dialog) =>
                                                 {
                                                     recoveryOption = command.RecoveryCommand2.CommandRecoveryOption;
                                                     waiting = false;
-                                                }, onDismissAction: () =>
+                                                }, dismissedAction: () =>
                                                 {
                                                     waiting = false;
                                                 });
@@ -849,7 +849,7 @@ namespace AlreTor.BLL.CurrentPlatform.Views
                 reactiveInteractionEnabled = false;
         }
 
-        void HandleLegacyUserMessages(ReactiveUI.InteractionContext<RxInteraction.Command, RxInteraction.Command.RecoveryOption> interaction)
+        void HandleLegacyUserMessages(ReactiveUI.IInteractionContext<RxInteraction.Command, RxInteraction.Command.RecoveryOption> interaction)
         {
             var command = interaction.Input;
 
