@@ -52,3 +52,16 @@ namespace Android.Graphics.Drawables
         public override int IntrinsicHeight => Bitmap?.Height ?? -1;
     }
 }
+
+namespace Android.Graphics.Drawables
+{
+    /// <summary>An animated image (GIF/WebP); nothing animates here: it only keeps whether it runs.</summary>
+    public partial class AnimatedImageDrawable : Drawable
+    {
+        public bool IsRunning { get; private set; }
+
+        public void Start() => IsRunning = true;
+
+        public void Stop() => IsRunning = false;
+    }
+}
