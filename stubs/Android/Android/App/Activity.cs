@@ -4,6 +4,9 @@ namespace Android.App
 {
     public partial class Activity : Android.Content.Context
     {
+        /// <summary>Finishes this activity and those below it in its task: here, this one.</summary>
+        public void FinishAffinity() => Finish();
+
         public Activity() { }
 
         protected Activity(System.IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer) { }

@@ -6,6 +6,8 @@ namespace Android.OS
 {
     public partial class Handler : Java.Lang.Object
     {
+        public bool Post(Java.Lang.IRunnable r) => Post(r.Run);
+
         public Handler() : this(Looper.MainLooper) { }
 
         public Handler(Looper looper) { Looper = looper; }

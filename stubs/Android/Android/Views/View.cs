@@ -5,6 +5,8 @@ namespace Android.Views
 {
     public partial class View : Java.Lang.Object
     {
+        public StatusBarVisibility SystemUiVisibility { get; set; }
+
         public bool HasFocus => IsFocused;
 
         public void ClearFocus() => IsFocused = false;
@@ -635,5 +637,14 @@ namespace Android.Views
         Always = 0,
         IfContentScrolls = 1,
         Never = 2
+    }
+}
+
+namespace Android.Views
+{
+    public enum StatusBarVisibility
+    {
+        Visible = 0,
+        Hidden = 1
     }
 }

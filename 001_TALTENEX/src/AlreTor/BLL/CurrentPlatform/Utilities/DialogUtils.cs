@@ -60,8 +60,11 @@ public static class DialogUtils
     }
 
     /// <summary>An alert with one button; onOkAction runs when the alert goes away.</summary>
-    public static AlertDialog ShowAlert(Context context, string message, string caption, string buttonTitle, bool? cancelable = null, Action onOkAction = null)
-        => ShowAlert(context, message, caption, buttonTitle, null, cancelable ?? CancelableDefault, onOkAction);
+    public static AlertDialog ShowAlert(Context context, string message, string caption, string buttonTitle)
+        => ShowAlert(context, message, caption, buttonTitle, null, CancelableDefault, null);
+
+    public static AlertDialog ShowAlert(Context context, string message, string caption, string buttonTitle, bool cancelable, Action onOkAction)
+        => ShowAlert(context, message, caption, buttonTitle, null, cancelable, onOkAction);
 
     public static AlertDialog ShowAlert(Context context, string message, string caption, string cancelButtonTitle,
         string[] otherButtonTitles, Action dismissedAction)

@@ -126,7 +126,7 @@ namespace AlreTor.BLL.CurrentPlatform.Views
 
             if (SSLib.Settings.InitXamarinEssentialsInBase)
             {
-                Platform.Init(this, savedInstanceState);
+                Microsoft.Maui.ApplicationModel.Platform.Init(this, savedInstanceState);
             }
 
             if (SavedInstanceStateEnabled)
@@ -559,7 +559,7 @@ namespace AlreTor.BLL.CurrentPlatform.Views
             }
         }
 
-        void HandleLegacyUserMessages(InteractionContext<Command, Command.RecoveryOption> interaction)
+        void HandleLegacyUserMessages(IInteractionContext<Command, Command.RecoveryOption> interaction)
         {
             var cmd = interaction.Input;
             switch (cmd.InteractionType)
@@ -795,7 +795,7 @@ namespace AlreTor.BLL.CurrentPlatform.Views
             SetupRXValueObservables();
         }
 
-        protected virtual async Task<Command.RecoveryOption> HandleRxInteraction(InteractionContext<Command, Command.RecoveryOption> interaction)
+        protected virtual async Task<Command.RecoveryOption> HandleRxInteraction(IInteractionContext<Command, Command.RecoveryOption> interaction)
         {
             await Task.Delay(0);
             return Command.RecoveryOption.None;
