@@ -11,16 +11,9 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.KlubOffice;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.TeamMember;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
-using TALTENEX.Fodbold.BLL.Controls;
-using TALTENEX.Fodbold.BLL.DataBundle;
 using TALTENEX.Fodbold.BLL.Model;
-using TALTENEX.Fodbold.BLL.Model.DAL;
 using TALTENEX.Fodbold.BLL.PageRequests;
-using TALTENEX.Fodbold.BLL.Screens.FormCertificateApplication;
-using TALTENEX.Fodbold.BLL.Screens.MatchOverview;
-using TALTENEX.Fodbold.BLL.Screens.SocialPlayerSelector;
 using TALTENEX.Fodbold.BLL.Styling;
-using TALTENEX.Fodbold.BLL.Utilities;
 using Newtonsoft.Json;
 using ReactiveUI;
 using AlreTor.BLL;
@@ -30,7 +23,6 @@ using AlreTor.BLL.RxUI;
 using AlreTor.BLL.Text;
 using AlreTor.BLL.Timing;
 using static TALTENEX.Fodbold.BLL.ControlConfiguration.ButtonGroupConfiguration;
-using static AlreTor.BLL.SocialSignal;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {
