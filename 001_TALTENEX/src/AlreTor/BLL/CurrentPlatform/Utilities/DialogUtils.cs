@@ -59,6 +59,13 @@ public static class DialogUtils
                             .Show();
     }
 
+    /// <summary>An alert with one button; onOkAction runs when the alert goes away.</summary>
+    public static AlertDialog ShowAlert(Context context, string message, string caption, string buttonTitle)
+        => ShowAlert(context, message, caption, buttonTitle, null, CancelableDefault, null);
+
+    public static AlertDialog ShowAlert(Context context, string message, string caption, string buttonTitle, bool cancelable, Action onOkAction)
+        => ShowAlert(context, message, caption, buttonTitle, null, cancelable, onOkAction);
+
     public static AlertDialog ShowAlert(Context context, string message, string caption, string cancelButtonTitle,
         string[] otherButtonTitles, Action dismissedAction)
         => ShowAlert(context, message, caption, cancelButtonTitle, otherButtonTitles, CancelableDefault, dismissedAction);
