@@ -5,16 +5,6 @@ namespace AlreTor.BLL
     public static class ExceptionExtensions
     {
         /// <summary>
-        /// Writes a one-line warning naming where the exception was caught (e.g. the class).
-        /// </summary>
-        public static void WriteWarningToConsole(this Exception ex, string source)
-        {
-            if (ex == null)
-                return;
-            Console.WriteLine($"Warning ({source}): {ex.GetType().FullName}: {ex.Message}");
-        }
-
-        /// <summary>
         /// Writes the exception's type and message, with each inner exception's, to the console;
         /// the stack trace follows unless withStackTrace is false.
         /// </summary>
