@@ -3,6 +3,9 @@ namespace Android.Content
 {
     public abstract partial class Context : Java.Lang.Object
     {
+        /// <summary>The app's private files folder (Essentials' app data folder here).</summary>
+        public virtual Java.IO.File FilesDir => new Java.IO.File(Microsoft.Maui.Storage.FileSystem.AppDataDirectory);
+
         /// <summary>No theme or layout attributes here: the array holds none of the asked values.</summary>
         public Android.Content.Res.TypedArray ObtainStyledAttributes(Android.Util.IAttributeSet set, int[] attrs)
             => new Android.Content.Res.TypedArray(attrs);

@@ -3,6 +3,18 @@ namespace Android.Content
 {
     public partial class Intent : Java.Lang.Object
     {
+        public Intent PutExtra(string name, Android.OS.IParcelable value)
+        {
+            EnsureExtras().Put(name, value);
+            return this;
+        }
+
+        public Intent PutExtra(string name, Android.Net.Uri value)
+        {
+            EnsureExtras().Put(name, value);
+            return this;
+        }
+
         public Intent(Intent original)
         {
             Action = original.Action;
