@@ -1,3 +1,4 @@
+using AlreTor.BLL;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 
 namespace TALTENEX.Fodbold.BLL.Model;
@@ -17,7 +18,20 @@ public partial class RowPoolModel
         PoolId = poolId;
     }
 
+    /// <summary>
+    /// A pool picked in search: ids from the row and the pool (both kept as strings there).
+    /// </summary>
+    public RowPoolModel(Row row, Pool pool)
+    {
+        Row = row;
+        Pool = pool;
+        RowId = row.Id.ToInt();
+        PoolId = pool.Id.ToInt();
+    }
+
     public Row Row { get; set; }
+
+    public Pool Pool { get; set; }
 
     public int RowId { get; set; }
 

@@ -20,6 +20,8 @@ public partial class RowPoolTeamModel
 
     public Row Row { get; set; }
 
+    public Pool Pool { get; set; }
+
     public int RowId { get; set; }
 
     public int PoolId { get; set; }
@@ -31,6 +33,6 @@ public partial class RowPoolTeamModel
     /// </summary>
     public static RowPoolTeamModel FromRowPoolModel(RowPoolModel rowPool)
     {
-        return new RowPoolTeamModel(rowPool.RowId, rowPool.PoolId, 0) { Row = rowPool.Row };
+        return new RowPoolTeamModel(rowPool.RowId, rowPool.PoolId, 0) { Row = rowPool.Row, Pool = rowPool.Pool };
     }
 }

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.Xml.Linq;
-using TALTENEX.Fodbold.BLL.ViewModels.Legacy;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
 using AlreTor.BLL.DAL.Remote.Service;
 using AlreTor.BLL;
