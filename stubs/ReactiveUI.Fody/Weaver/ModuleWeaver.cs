@@ -2,7 +2,8 @@
 // [ReactiveUI.Fody.Helpers.Reactive] gets the setter
 //     this.RaiseAndSetIfChanged(ref <backing field>, value, "<Name>");
 // so that it raises ReactiveObject's PropertyChanging/PropertyChanged (and WhenAnyValue sees it)
-// exactly when the value changes. Other properties are left as they are.
+// exactly when the value changes. Other properties, and [Reactive] on a class that is no
+// IReactiveObject (as ReactiveUI.Fody does), are left as they are.
 using System.Collections.Generic;
 using System.Linq;
 using Fody;
@@ -27,7 +28,7 @@ public class ModuleWeaver : BaseModuleWeaver
         var raiseAndSet = ModuleDefinition.ImportReference(
             extensions.Methods.Single(m => m.Name == "RaiseAndSetIfChanged" && m.Parameters.Count == 4));
 
-        foreach (var type in ModuleDefinition.GetTypes())
+        foreach (var type in ModuleDefinition.GetTypes().Where(IsReactiveObject))
         {
             foreach (var property in type.Properties.Where(p => p.CustomAttributes.Any(a => a.AttributeType.FullName == ReactiveAttributeName)))
             {
@@ -63,6 +64,16 @@ public class ModuleWeaver : BaseModuleWeaver
                 il.Emit(OpCodes.Ret);
             }
         }
+    }
+
+    static bool IsReactiveObject(TypeDefinition type)
+    {
+        for (var t = type; t != null; t = t.BaseType?.Resolve())
+        {
+            if (t.Interfaces.Any(i => i.InterfaceType.FullName == "ReactiveUI.IReactiveObject"))
+                return true;
+        }
+        return false;
     }
 
     public override bool ShouldCleanReference => false;
