@@ -1,5 +1,8 @@
 using System;
+using System.Net;
 using Newtonsoft.Json;
+using AlreTor.BLL.CurrentPlatform;
+using AlreTor.BLL.DAL.Remote.Service;
 using Version = AlreTor.BLL.Sys.Version;
 
 namespace AlreTor.BLL
@@ -53,6 +56,33 @@ namespace AlreTor.BLL
             AppPlatform = platform;
             AppVersion = new Version(appVersion, appVersionBuild, appBundleIdentifier, runmode);
             OSVersion = new Version(osVersion, 0, "", false);
+        }
+
+        /// <summary>
+        /// For a process the system recreated: Init from the app's package (when not done yet) with
+        /// the given run mode, and the production and test services from the saved settings
+        /// (those not set yet; a service without a URL stays unset).
+        /// </summary>
+        public static void InitIfNeeded(Android.Content.Context context, Version.ApplicationRunmode runmode,
+                                        string prodUrl, string prodUserName, string prodPassword, bool prodIsWebApi,
+                                        string testUrl, string testUserName, string testPassword, bool testIsWebApi)
+        {
+            if (AppVersion == null)
+            {
+                var packageInfo = context.PackageManager.GetPackageInfo(context.PackageName, 0);
+                Init(packageInfo.PackageName, packageInfo.GetAndroidVersionName(), packageInfo.GetAndroidVersionCode(), context.PackageName, Android.OS.Build.VERSION.Release, Platform.Android, runmode);
+            }
+
+            ServiceInfo.DefaultService ??= NewService(prodUrl, prodUserName, prodPassword, prodIsWebApi);
+            ServiceInfo.DefaultTestService ??= NewService(testUrl, testUserName, testPassword, testIsWebApi);
+        }
+
+        static ServiceInfo NewService(string url, string userName, string password, bool isWebApi)
+        {
+            if (string.IsNullOrEmpty(url))
+                return null;
+            var credentials = userName != null ? new NetworkCredential(userName, password) : null;
+            return new ServiceInfo(url, credentials) { IsWebApi = isWebApi };
         }
 
         class State

@@ -27,6 +27,8 @@ namespace AlreTor.BLL
 
         public static int ToInt(this double value) => (int)value;
 
+        public static int ToInt(this long value) => (int)value;
+
         /// <summary>The smallest whole number not below the value (1.2 gives 2).</summary>
         public static int CeilingedInt(this float value) => (int)Math.Ceiling(value);
 

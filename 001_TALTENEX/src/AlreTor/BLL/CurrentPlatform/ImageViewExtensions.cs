@@ -152,7 +152,7 @@ namespace AlreTor.BLL.CurrentPlatform
             }
             catch (Exception ex)
             {
-                AlreTor.BLL.SSLogger.Log("Exception in ImageViewExtensions.Tint: " + ex.Message);
+                SSLogger.Log("Exception in ImageViewExtensions.Tint: " + ex.Message);
             }
         }
 
@@ -168,7 +168,7 @@ namespace AlreTor.BLL.CurrentPlatform
             }
             catch (Exception ex)
             {
-                AlreTor.BLL.SSLogger.Log("Exception in ImageViewExtensions.RemoveTint: " + ex.Message);
+                SSLogger.Log("Exception in ImageViewExtensions.RemoveTint: " + ex.Message);
             }
         }
 
@@ -1657,14 +1657,14 @@ namespace AlreTor.BLL.CurrentPlatform
 
             switch (reference.Type)
             {
-                case Media.ImageReference.ReferenceType.NativeImage:
+                case ImageReference.ReferenceType.NativeImage:
                     var nativeBitmap = reference.Reference as Android.Graphics.Bitmap;
                     if (nativeBitmap != null)
                     {
                         iv.SetImageBitmap(nativeBitmap);
                     }
                     break;
-                case Media.ImageReference.ReferenceType.RemoteUrl:
+                case ImageReference.ReferenceType.RemoteUrl:
                     if(reference.PlaceholderImageResource.HasVisibleCharacters())
                     {
                         var placeholderDrawable = SSLib.AppResources.GetImageDrawable(reference.PlaceholderImageResource);
@@ -1675,7 +1675,7 @@ namespace AlreTor.BLL.CurrentPlatform
                         SSLib.AppResources.SetImage(iv, (string)reference.Reference);
                     }                    
                     break;
-                case Media.ImageReference.ReferenceType.EmbeddedResource:
+                case ImageReference.ReferenceType.EmbeddedResource:
                     if (reference.TintColor != null)
                     {
                         SSLib.AppResources.SetImageFromResource(iv, reference.Reference, reference.TintColor.NativeColor());
@@ -1685,7 +1685,7 @@ namespace AlreTor.BLL.CurrentPlatform
                         SSLib.AppResources.SetImageFromResource(iv, reference.Reference);
                     }
                     break;
-                case Media.ImageReference.ReferenceType.DrawableReference:
+                case ImageReference.ReferenceType.DrawableReference:
                     break;
             }
         }
@@ -1706,14 +1706,14 @@ namespace AlreTor.BLL.CurrentPlatform
 
             switch (reference.Type)
             {
-                case Media.ImageReference.ReferenceType.NativeImage:
+                case ImageReference.ReferenceType.NativeImage:
                     var nativeBitmap = reference.Reference as Android.Graphics.Bitmap;
                     if (nativeBitmap != null)
                     {
                         iv.SetImageBitmap(nativeBitmap);
                     }
                     break;
-                case Media.ImageReference.ReferenceType.RemoteUrl:
+                case ImageReference.ReferenceType.RemoteUrl:
                     if (reference.PlaceholderImageResource.HasVisibleCharacters())
                     {
                         var placeholderDrawable = SSLib.AppResources.GetImageDrawable(reference.PlaceholderImageResource);
@@ -1724,7 +1724,7 @@ namespace AlreTor.BLL.CurrentPlatform
                         SSLib.AppResources.SetImage(iv, (string)reference.Reference, null, size);
                     }
                     break;
-                case Media.ImageReference.ReferenceType.EmbeddedResource:
+                case ImageReference.ReferenceType.EmbeddedResource:
                     if (reference.TintColor != null)
                     {
                         SSLib.AppResources.SetImageFromResource(iv, reference.Reference, reference.TintColor.NativeColor());
@@ -1734,7 +1734,7 @@ namespace AlreTor.BLL.CurrentPlatform
                         SSLib.AppResources.SetImageFromResource(iv, reference.Reference);
                     }
                     break;
-                case Media.ImageReference.ReferenceType.DrawableReference:
+                case ImageReference.ReferenceType.DrawableReference:
                     break;
             }
         }

@@ -100,5 +100,13 @@ namespace AlreTor.BLL.CurrentPlatform
                 );
             }
         }
+
+        /// <summary>
+        /// The share of total that part of count parts makes, in whole units (100, 1, 4 gives 25).
+        /// </summary>
+        public static int Fractions(int total, int part, int count)
+        {
+            return count == 0 ? 0 : total * part / count;
+        }
     }
 }

@@ -347,7 +347,7 @@ public class SSMediaPicker
 
         // The index maps back into items, so the order of the list must match the sheet. "cancel"
         // has no case and just closes the sheet.
-        BottomSheet.ShowPickerList(context, DialogTitle, items.ToArray(), selectedIndex: -1, showPickedText: false, index =>
+        BottomSheet.ShowPickerList(context, DialogTitle, items.ToArray(), -1, false, index =>
         {
             var recyclerViewHolderItem = items[index];
             if (recyclerViewHolderItem.Payload is string payload)

@@ -19,7 +19,7 @@ namespace AlreTor.BLL.CurrentPlatform.Sheets
     /// </summary>
     public class SSBottomSheetRecyclerView : BottomSheetViewBase
     {
-        public Action<(RecyclerViewHolderModel item, int index)> ItemSelected { get; set; }
+        public Action<(RecyclerViewHolderModel Item, int Index)> ItemSelected { get; set; }
 
         /// <summary>
         /// 0 when no list was given; this is the unfiltered count.

@@ -25,5 +25,12 @@ namespace AlreTor.BLL.CurrentPlatform.Utilities
             return Level >= level;
          }
       }
+
+      /// <summary>SDK levels by release name.</summary>
+      public static class Api
+      {
+         public const int PIE = 28;
+         public const int S = 31;
+      }
    }
 }

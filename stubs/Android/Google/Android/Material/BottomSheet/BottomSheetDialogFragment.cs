@@ -38,6 +38,10 @@ namespace Google.Android.Material.BottomSheet
         public bool Draggable { get; set; } = true;
 
         public bool FitToContents { get; set; } = true;
+
+        public bool ShouldRemoveExpandedCorners { get; set; } = true;
+
+        public void DisableShapeAnimations() { }
     }
 }
 

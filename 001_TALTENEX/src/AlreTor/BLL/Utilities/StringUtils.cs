@@ -1,0 +1,18 @@
+using System.Globalization;
+
+namespace AlreTor.BLL.Utilities
+{
+    public static class StringUtils
+    {
+        /// <summary>
+        /// The html inside a content-editable div with the given id and font size (px), after a
+        /// viewport meta tag fixed at the given scale.
+        /// </summary>
+        public static string GetEditableHtmlWithViewport(string html, string divId, int fontSize, float scale)
+        {
+            var s = scale.ToString(CultureInfo.InvariantCulture);
+            return $"<meta name='viewport' content='width=device-width, initial-scale={s},maximum-scale={s}'/>"
+                 + $"<div id='{divId}' contenteditable='true' style='font-size:{fontSize}px;'>{html ?? ""}</div>";
+        }
+    }
+}
