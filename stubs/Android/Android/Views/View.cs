@@ -160,7 +160,7 @@ namespace Android.Views
 
         public bool FocusableInTouchMode { get; set; }
 
-        public bool Selected { get; set; }
+        public virtual bool Selected { get; set; }
 
         public bool Activated { get; set; }
 
