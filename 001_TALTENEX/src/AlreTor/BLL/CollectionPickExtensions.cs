@@ -25,9 +25,6 @@ namespace AlreTor.BLL
         public static T FirstIfSingleElementOrDefault<T>(this IEnumerable<T> source) =>
             source != null && source.Count() == 1 ? source.First() : default;
 
-        /// <summary>A random item of the list, or default where it is empty.</summary>
-        public static T PickRandom<T>(this IList<T> list) => list == null || list.Count == 0 ? default : list[_random.Next(list.Count)];
-
         /// <summary>Takes the first item off the list and gives it (a queue's dequeue); default where it is empty.</summary>
         public static T PickFirst<T>(this IList<T> list)
         {

@@ -37,6 +37,8 @@ namespace AlreTor.BLL
 
         public static double ToDouble(this int value) => value;
 
+        public static long ToLong(this int value) => value;
+
         public static bool IsOdd(this int value) => value % 2 != 0;
 
         /// <summary>The value, moved into [min, max] when it lies outside.</summary>

@@ -1,3 +1,5 @@
+using AlreTor.BLL;
+using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.ViewModels.Legacy;
 
 namespace TALTENEX.Fodbold.BLL;

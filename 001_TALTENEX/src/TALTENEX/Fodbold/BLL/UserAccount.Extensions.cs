@@ -1,3 +1,4 @@
+using AlreTor.BLL;
 using System.Text;
 using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities;
 

@@ -392,6 +392,22 @@ namespace TALTENEX.Fodbold.BLL.ControlConfiguration
 			};
 		}
 
+		/// <summary>
+		/// A bordered circular image (radius is the border's width) whose tap passes on the row's index path.
+		/// </summary>
+		public static ListItemAccessoryConfiguration CircularImageAccessory(ImageReference imageReference, int radius, ColorInfo borderColor, Action<IndexPath> onClickAction)
+		{
+			var accessory = new ListItemAccessoryConfiguration()
+			{
+				AccessoryType=ListItemAccessoryType.CircularImage,
+				Image=imageReference,
+				CircularImageBordeColor=borderColor,
+				CircularImageBorderWidth=radius
+			};
+			accessory.ButtonConfiguration = new ButtonConfiguration("", () => onClickAction?.Invoke(accessory.ListItemIndexPath));
+			return accessory;
+		}
+
 		public static ListItemAccessoryConfiguration CircularImageAccessory(ImageReference image, int borderWidth, ColorInfo bordeColor, IndexPath indexPath)
 		{
 			return new ListItemAccessoryConfiguration()

@@ -1,3 +1,4 @@
+using CurrentPlatform = AlreTor.BLL.CurrentPlatform;
 using System;
 using System.Collections.Generic;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;

@@ -1,3 +1,4 @@
+using AlreTor.BLL;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;

@@ -1,3 +1,4 @@
+using ReactiveUI;
 using AlreTor.BLL.DataSet;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels

@@ -25,6 +25,7 @@ using AlreTor.BLL;
 using AlreTor;
 using AlreTor.BLL.ControlConfiguration;
 using AlreTor.BLL.Media;
+using Orientation = AlreTor.BLL.Orientation;
 
 
 using System.Threading.Tasks;
