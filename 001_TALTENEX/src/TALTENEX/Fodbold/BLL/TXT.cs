@@ -85,6 +85,7 @@ namespace TALTENEX.Fodbold.BLL
 		public static string NotChosen { get { return Get("not_chosen"); } }
 		public static string Pick { get { return Get("pick"); } }
 		public static string PickGender { get { return Get("pick", "gender"); } }
+		public static string PickCategory { get { return Get("pick", "category"); } }
 		public static string PickCountry { get { return Get("pick", "country"); } }
 		public static string PickSeason { get { return Get("pick", "season"); } }
 		public static string PickDate { get { return Get("pick", "date"); } }

@@ -7,5 +7,6 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK
     {
         public bool Selected;
         public int? UserPriority;
+        public int? NumSelectedItems;
     }
 }
