@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Xml.Linq;
 using AlreTor.BLL;
@@ -7,18 +6,19 @@ using AlreTor.BLL.DAL.Remote.Service.DTO;
 namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
 {
     /// <summary>
-    /// A pool (group) of a row/series, as listed by GetPools.
+    /// One pool (group) of a row/series, as fetched from the server.
     /// </summary>
     public class Pool : BaseDTO
     {
         /// <summary>
-        /// Read from the "ID" element and kept as a string, as Row does.
+        /// Read from the "ID" element and kept as a string, like Row.Id.
         /// </summary>
         public string Id { get; set; }
+
         public string Name { get; set; }
 
         /// <summary>
-        /// A missing element reads as an empty string.
+        /// Null where an element is missing.
         /// </summary>
         public static Pool GetSingle(XContainer xc)
         {
@@ -34,20 +34,22 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
         }
 
         /// <summary>
-        /// Null when the reply is not XML; pools that fail to read are skipped.
+        /// Every "Pool" element at any depth; pools that fail to read are skipped. Malformed XML gives null.
         /// </summary>
         public static List<Pool> ParseList(string xml)
         {
             try
             {
-                var list = new List<Pool>();
-                foreach (XElement xe in XDocument.Parse(xml).Root.StripNameSpaces().Descendants("Pool"))
+                var pools = new List<Pool>();
+                foreach (var xe in XDocument.Parse(xml).Root.StripNameSpaces().Descendants("Pool"))
                 {
                     var pool = GetSingle(xe);
                     if (pool != null)
-                        list.Add(pool);
+                    {
+                        pools.Add(pool);
+                    }
                 }
-                return list;
+                return pools;
             }
             catch { return null; }
         }

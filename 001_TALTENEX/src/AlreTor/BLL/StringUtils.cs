@@ -1,8 +1,11 @@
 using System.Globalization;
 
-namespace AlreTor.BLL.Utilities
+namespace AlreTor.BLL
 {
-    public static class StringUtils
+    /// <summary>
+    /// Text helpers shared by the app's messages and web views.
+    /// </summary>
+    public static partial class StringUtils
     {
         /// <summary>
         /// The html inside a content-editable div with the given id and font size (px), after a
@@ -14,5 +17,10 @@ namespace AlreTor.BLL.Utilities
             return $"<meta name='viewport' content='width=device-width, initial-scale={s},maximum-scale={s}'/>"
                  + $"<div id='{divId}' contenteditable='true' style='font-size:{fontSize}px;'>{html ?? ""}</div>";
         }
+
+        /// <summary>
+        /// The line break the app's messages use.
+        /// </summary>
+        public static string NewLine => Environment.NewLine;
     }
 }
