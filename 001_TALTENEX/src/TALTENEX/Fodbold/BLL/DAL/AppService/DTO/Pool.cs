@@ -18,7 +18,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
         public string Name { get; set; }
 
         /// <summary>
-        /// Null where an element is missing.
+        /// A missing element reads as an empty string (GetString).
         /// </summary>
         public static Pool GetSingle(XContainer xc)
         {
