@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using TALTENEX.Fodbold.BLL.Model;
+using AlreTor.BLL;
 
 namespace TALTENEX.Fodbold.BLL.Utils
 {

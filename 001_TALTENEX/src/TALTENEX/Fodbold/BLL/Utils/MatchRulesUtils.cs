@@ -2,6 +2,7 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.API;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.ViewModels;
 using AlreTor.BLL.RxUI;
+using AlreTor.BLL;
 
 namespace TALTENEX.Fodbold.BLL.Utils
 {

@@ -16,6 +16,7 @@ using AlreTor.BLL.ControlConfiguration;
 using AlreTor.BLL.DAL.Remote.Service;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
 using AlreTor.BLL.RxUI;
+using Orientation = AlreTor.BLL.Orientation;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

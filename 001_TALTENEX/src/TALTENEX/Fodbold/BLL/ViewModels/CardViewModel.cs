@@ -10,6 +10,7 @@ using System.Reactive;
 using System.Threading.Tasks;
 using WalletLib.BLL;
 using WalletLib.BLL.Models;
+using TALTENEX.Fodbold.BLL.DAL.AppService.API;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

@@ -29,6 +29,7 @@ using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.Media;
 
 using WalletLib.BLL;
+using ReactiveUI;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

@@ -28,6 +28,7 @@ using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.Sponsor;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.Media;
+using ReactiveUI;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

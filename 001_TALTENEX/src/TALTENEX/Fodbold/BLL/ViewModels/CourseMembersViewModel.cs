@@ -15,6 +15,7 @@ using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
+using System.Reactive.Linq;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

@@ -11,6 +11,7 @@ using ReactiveUI;
 using static System.AppPageManager;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
+using Orientation = AlreTor.BLL.Orientation;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

@@ -31,6 +31,8 @@ using AlreTor.BLL.ErrorHandling;
 using AlreTor.BLL.Maps;
 using AlreTor.BLL.Media;
 using AlreTor.BLL.Text;
+using System.Reactive.Linq;
+using Orientation = AlreTor.BLL.Orientation;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

@@ -16,6 +16,7 @@ using AlreTor.BLL.MenuControl;
 using static AlreTor.BLL.SystemFontWeight;
 using TALTENEX.Fodbold.BLL.ViewModels.HO.EditActivity;
 using TALTENEX.Fodbold.BLL.Styling;
+using AlreTor.BLL;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

@@ -9,6 +9,8 @@ using TALTENEX.Fodbold.BLL.Model;
 using DynamicData;
 using AlreTor.BLL;
 using System.Runtime.InteropServices;
+using ReactiveUI;
+using System.Reactive;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

@@ -19,6 +19,7 @@ using AlreTor.BLL.Media;
 using AlreTor.BLL.RxUI;
 using AlreTor.BLL.Timing;
 using Buffer = System.Buffer;
+using Orientation = AlreTor.BLL.Orientation;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

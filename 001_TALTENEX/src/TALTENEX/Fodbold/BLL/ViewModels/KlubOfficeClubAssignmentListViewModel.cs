@@ -12,6 +12,7 @@ using TALTENEX.Fodbold.BLL.Styling;
 using AlreTor.BLL;
 using AlreTor.BLL.Timing;
 using IControlConfiguration = AlreTor.BLL.ControlConfiguration.IControlConfiguration;
+using System.Reactive.Linq;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

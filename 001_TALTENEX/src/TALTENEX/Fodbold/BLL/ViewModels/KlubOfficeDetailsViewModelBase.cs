@@ -11,6 +11,8 @@ using TALTENEX.Fodbold.BLL.ViewModels;
 using AlreTor.BLL;
 using static AlreTor.BLL.RxUI.RxInteraction;
 using AlreTor.BLL.Text;
+using AlreTor.BLL.RxUI;
+using PersonModel = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Person.PersonModel;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

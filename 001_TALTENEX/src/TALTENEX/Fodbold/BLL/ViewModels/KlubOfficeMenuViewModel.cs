@@ -18,6 +18,8 @@ using AlreTor.BLL.ControlConfiguration;
 using AlreTor.BLL.Media;
 using AlreTor.BLL.MenuControl;
 using AlreTor.BLL.Timing;
+using System.Reactive.Linq;
+using Orientation = AlreTor.BLL.Orientation;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

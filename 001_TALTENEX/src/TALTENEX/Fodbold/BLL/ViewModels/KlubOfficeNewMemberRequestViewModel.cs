@@ -20,6 +20,7 @@ using TALTENEX.Fodbold.BLL.Auth;
 using static TALTENEX.Fodbold.BLL.DAL.AppService.API.ServiceAPI;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.KlubOffice;
 using TALTENEX.Fodbold.BLL.KlubOffice;
+using Country = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK.Country;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

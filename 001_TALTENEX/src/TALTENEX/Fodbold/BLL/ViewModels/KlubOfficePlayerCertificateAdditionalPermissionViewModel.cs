@@ -15,6 +15,7 @@ using AlreTor.BLL.ControlConfiguration;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.Text;
 using AlreTor.BLL.Timing;
+using Orientation = AlreTor.BLL.Orientation;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

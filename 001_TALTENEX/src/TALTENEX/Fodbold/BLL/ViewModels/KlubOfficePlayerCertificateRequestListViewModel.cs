@@ -19,6 +19,7 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.TeamMember;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Person;
 using TALTENEX.Fodbold.BLL.Questionnaire;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
+using PersonModel = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Person.PersonModel;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

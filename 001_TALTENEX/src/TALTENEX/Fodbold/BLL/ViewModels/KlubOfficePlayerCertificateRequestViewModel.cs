@@ -23,6 +23,7 @@ using AlreTor.BLL.RxUI;
 using AlreTor.BLL.Text;
 using AlreTor.BLL.Timing;
 using static TALTENEX.Fodbold.BLL.ControlConfiguration.ButtonGroupConfiguration;
+using Orientation = AlreTor.BLL.Orientation;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

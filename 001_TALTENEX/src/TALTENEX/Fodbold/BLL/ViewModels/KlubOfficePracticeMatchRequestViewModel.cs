@@ -17,6 +17,7 @@ using AlreTor.BLL.DataSet;
 using AlreTor.BLL.Text;
 using AlreTor.BLL.Timing;
 using AlreTor.BLL.Utilities;
+using Orientation = AlreTor.BLL.Orientation;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels;
 

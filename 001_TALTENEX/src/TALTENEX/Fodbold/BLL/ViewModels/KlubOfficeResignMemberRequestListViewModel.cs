@@ -14,6 +14,7 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
 using TALTENEX.Fodbold.BLL.Auth;
 using System;
 using AlreTor.BLL.Timing;
+using ReactiveUI;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

@@ -18,6 +18,8 @@ using TALTENEX.Fodbold.BLL.PageRequests;
 using TALTENEX.Fodbold.BLL.Styling;
 using Microsoft.Maui.Graphics;
 using System.Runtime.InteropServices;
+using Orientation = AlreTor.BLL.Orientation;
+using PersonModel = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Person.PersonModel;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

@@ -8,6 +8,7 @@ using ReactiveUI.Fody.Helpers;
 using ReactiveUI;
 using TALTENEX.Fodbold.BLL.Model;
 using StyleManager = TALTENEX.Fodbold.BLL.Styling.StyleManager;
+using AlreTor.BLL;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

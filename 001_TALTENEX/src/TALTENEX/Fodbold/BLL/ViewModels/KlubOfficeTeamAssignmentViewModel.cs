@@ -21,6 +21,7 @@ using System.Threading.Tasks;
 using ReactiveUI;
 using TALTENEX.Fodbold.BLL.Auth;
 using AlreTor.BLL.Timing;
+using Orientation = AlreTor.BLL.Orientation;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

@@ -23,6 +23,7 @@ using static TALTENEX.Fodbold.BLL.LiveMatch.LiveMatchInfo;
 using System.DarkLaunch;
 using TALTENEX.Fodbold.BLL.DAL.AppService.API.FDK;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK.Booking;
+using ReactiveUI;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

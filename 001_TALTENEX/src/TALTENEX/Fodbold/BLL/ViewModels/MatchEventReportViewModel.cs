@@ -36,6 +36,8 @@ using AlreTor.BLL.DataSet;
 using static AlreTor.BLL.RxUI.RxInteraction;
 using AlreTor.BLL.Timing;
 using ButtonConfiguration = TALTENEX.Fodbold.BLL.ControlConfiguration.ButtonConfiguration;
+using Splat;
+using Orientation = AlreTor.BLL.Orientation;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels; 
 

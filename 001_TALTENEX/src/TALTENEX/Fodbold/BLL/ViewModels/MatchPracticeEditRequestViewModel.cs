@@ -12,6 +12,7 @@ using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities;
 using TALTENEX.Fodbold.BLL.DAL.AppService.API;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
+using Splat;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels;
 

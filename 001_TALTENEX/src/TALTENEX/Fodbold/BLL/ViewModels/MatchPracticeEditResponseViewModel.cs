@@ -13,6 +13,7 @@ using System.Threading.Tasks;
 using System.Reactive.Linq;
 using AlreTor.BLL;
 using AlreTor.BLL.RxUI;
+using Splat;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels //Name space from folder
 {

@@ -14,6 +14,7 @@ using Splat;
 using AlreTor.BLL;
 using AlreTor.BLL.Media;
 using AlreTor.BLL.MenuControl;
+using Orientation = AlreTor.BLL.Orientation;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

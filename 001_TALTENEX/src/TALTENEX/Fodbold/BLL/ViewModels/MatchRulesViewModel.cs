@@ -1,3 +1,11 @@
+using ReactiveUI;
+using AlreTor.BLL;
+using AlreTor.BLL.Drawing;
+using TALTENEX.Fodbold.BLL.ControlConfiguration;
+using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
+using TALTENEX.Fodbold.BLL.Model;
+using TALTENEX.Fodbold.BLL.Styling;
+
 namespace TALTENEX.Fodbold.BLL.ViewModels;
 
 /// <summary>

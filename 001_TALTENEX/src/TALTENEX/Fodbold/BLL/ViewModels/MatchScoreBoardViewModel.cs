@@ -1,3 +1,5 @@
+using ReactiveUI;
+
 namespace TALTENEX.Fodbold.BLL.ViewModels;
 
 /// <summary>

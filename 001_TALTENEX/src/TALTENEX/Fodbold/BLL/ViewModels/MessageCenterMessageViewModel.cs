@@ -22,6 +22,7 @@ using System.Reactive.Concurrency;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using Command = AlreTor.BLL.RxUI.RxInteraction.Command;
+using Splat;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels;
 

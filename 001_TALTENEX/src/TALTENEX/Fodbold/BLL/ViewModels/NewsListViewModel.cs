@@ -19,6 +19,7 @@ using AlreTor.BLL.DAL.Remote;
 using static TALTENEX.Fodbold.BLL.DAL.AppService.DTO.News;
 using AlreTor.BLL.Analytics;
 using TALTENEX.Fodbold.BLL.Sponsor;
+using Orientation = AlreTor.BLL.Orientation;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

@@ -13,6 +13,7 @@ using System.Xml.Linq;
 using System.Xml.Serialization;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities;
+using AlreTor.BLL.RxUI;
 
 
 namespace TALTENEX.Fodbold.BLL.ViewModels

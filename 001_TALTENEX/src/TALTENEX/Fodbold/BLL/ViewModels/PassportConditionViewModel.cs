@@ -14,6 +14,8 @@ using System.Collections.Generic;
 using System.Reactive;
 using System.Threading.Tasks;
 using static TALTENEX.Fodbold.BLL.ControlConfiguration.ButtonConfiguration;
+using AlreTor.BLL.RxUI;
+using Orientation = AlreTor.BLL.Orientation;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

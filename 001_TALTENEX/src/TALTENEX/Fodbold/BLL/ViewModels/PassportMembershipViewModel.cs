@@ -17,6 +17,8 @@ using AlreTor.BLL;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.Geometry;
 using AlreTor.BLL.Media;
+using Orientation = AlreTor.BLL.Orientation;
+using Assignment = TALTENEX.Fodbold.BLL.Model.Assignment;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

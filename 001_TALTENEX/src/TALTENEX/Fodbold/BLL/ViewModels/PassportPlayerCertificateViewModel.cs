@@ -18,6 +18,8 @@ using AlreTor.BLL.RxUI;
 using static AlreTor.BLL.NumberExtensions;
 using static AlreTor.BLL.RxUI.RxInteraction.Command;
 using static TALTENEX.Fodbold.BLL.DAL.AppService.DTO.RequestModels.PlayerCertificateRequestModel;
+using AlreTor.BLL;
+using ReactiveUI;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

@@ -8,6 +8,7 @@ using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using AlreTor.BLL.Media;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
+using Orientation = AlreTor.BLL.Orientation;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

@@ -5,6 +5,7 @@ using System.Reactive.Subjects;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.Styling;
 using ReactiveUI;
+using AlreTor.BLL;
 
 
 namespace TALTENEX.Fodbold.BLL.ViewModels

@@ -13,6 +13,7 @@ using ReactiveUI;
 using System.Threading.Tasks;
 using static TALTENEX.Fodbold.BLL.ControlConfiguration.ListItemAccessoryConfiguration;
 using Command = AlreTor.BLL.RxUI.RxInteraction.Command;
+using Orientation = AlreTor.BLL.Orientation;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels {
     public class SandboxMixedTilesViewModel : ViewModelBase

@@ -28,6 +28,8 @@ using static TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamDTO;
 using TALTENEX.Fodbold.BLL.CommentStream;
 using TALTENEX.Fodbold.BLL.Messaging.MessageCenter;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.KlubOffice;
+using System.Reactive.Linq;
+using Assignment = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK.Assignment;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels;
 

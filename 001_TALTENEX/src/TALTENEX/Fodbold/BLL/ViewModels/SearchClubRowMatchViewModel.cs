@@ -6,6 +6,7 @@ using AlreTor.BLL.MenuControl;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using TALTENEX.Fodbold.BLL.Model;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

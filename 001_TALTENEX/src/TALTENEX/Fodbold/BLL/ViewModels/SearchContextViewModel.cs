@@ -21,6 +21,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using AlreTor.BLL.DAL.Remote.Service;
+using Splat;
+using Stadium = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Stadium;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

@@ -16,6 +16,7 @@ using AlreTor.BLL.Maps;
 using TALTENEX.Fodbold.BLL.Styling;
 using ReactiveUI;
 using Media = AlreTor.BLL.Media;
+using Orientation = AlreTor.BLL.Orientation;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

@@ -20,6 +20,7 @@ using AlreTor.BLL.Media;
 using PositionStatisticsDTO = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.PositionStatisticsDTO;
 using FormationStatisticsDTO = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FormationStatisticsDTO;
 using GoalStatisticsDTO = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.GoalStatisticsDTO;
+using Orientation = AlreTor.BLL.Orientation;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.Styling;
 using ReactiveUI.Fody.Helpers;
+using TALTENEX.Fodbold.BLL.Model;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

@@ -18,6 +18,8 @@ using System.Reactive;
 using System.Reactive.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using Orientation = AlreTor.BLL.Orientation;
+using PersonModel = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Person.PersonModel;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

@@ -1,3 +1,17 @@
+using ReactiveUI;
+using AlreTor.BLL;
+using AlreTor.BLL.Drawing;
+using AlreTor.BLL.Media;
+using AlreTor.BLL.RxUI;
+using TALTENEX.Fodbold.BLL.Auth;
+using TALTENEX.Fodbold.BLL.ControlConfiguration;
+using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities;
+using TALTENEX.Fodbold.BLL.Model;
+using TALTENEX.Fodbold.BLL.Styling;
+using static AlreTor.BLL.RxUI.RxInteraction;
+using static TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Styling.StyleManager;
+
 namespace TALTENEX.Fodbold.BLL.ViewModels.About;
 
 /// <summary>
@@ -111,7 +125,7 @@ public class FeedbackViewModel : ViewModelBase
                     TitleFontSize = AppFont.H5.Size,
                     LeftSideImage = new ImageReference(icon, ImageReference.ReferenceType.EmbeddedResource, AppColor.White.ColorInfo),
                     LeftSideImageSize = Dimension.Images.MenuIcon,
-                    LeftSideImageLeftMargin = 20f
+                    LeftSideImageLeftMargin = 20
                 }
             };
         }

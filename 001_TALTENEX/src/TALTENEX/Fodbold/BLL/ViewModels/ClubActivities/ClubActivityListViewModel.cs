@@ -13,6 +13,7 @@ using System.Collections.Generic;
 using System.Reactive;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
+using TALTENEX.Fodbold.BLL.DAL.AppService.API;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.ClubActivities {
     public class ClubActivityListViewModel : ViewModelBase {

@@ -14,6 +14,7 @@ using System.Collections.Generic;
 using System.Reactive;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
+using TALTENEX.Fodbold.BLL.DAL.AppService.API;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.ClubOffice
 {

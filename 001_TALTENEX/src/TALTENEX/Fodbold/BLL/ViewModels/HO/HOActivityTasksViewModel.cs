@@ -25,6 +25,7 @@ using System.Threading.Tasks;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
+using Orientation = AlreTor.BLL.Orientation;
 
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.HO

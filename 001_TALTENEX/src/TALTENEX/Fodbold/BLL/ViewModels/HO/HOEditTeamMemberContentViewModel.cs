@@ -8,6 +8,7 @@ using static AlreTor.BLL.RxUI.RxInteraction.Command;
 using ReactiveUI.Fody.Helpers;
 using ReactiveUI;
 using AlreTor.BLL.RxUI;
+using System.Reactive.Linq;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.HO
 {

@@ -23,6 +23,8 @@ using TALTENEX.Fodbold.BLL.PageRequests;
 using TALTENEX.Fodbold.BLL.Styling;
 using AlreTor.BLL.Media;
 using AlreTor.BLL.Maps;
+using Orientation = AlreTor.BLL.Orientation;
+using PersonModel = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Person.PersonModel;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.HO
 {

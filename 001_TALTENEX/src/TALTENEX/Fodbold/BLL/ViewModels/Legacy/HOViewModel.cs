@@ -22,6 +22,7 @@ using TALTENEX.Fodbold.BLL.HO;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
 using Newtonsoft.Json;
 using Android.Telecom;
+using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamActivity;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.Legacy
 {

@@ -14,6 +14,7 @@ using TALTENEX.Fodbold.BLL.Model;
 using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.Timing;
+using System.Reactive.Linq;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.MessageCenter
 {

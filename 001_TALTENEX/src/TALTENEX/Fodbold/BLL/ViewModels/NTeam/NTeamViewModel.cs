@@ -14,6 +14,8 @@ using TALTENEX.Fodbold.BLL.Sponsor;
 using TALTENEX.Fodbold.BLL.Styling;
 using ReactiveUI;
 using AlreTor.BLL;
+using System.Reactive.Linq;
+using Orientation = AlreTor.BLL.Orientation;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.NTeam
 {

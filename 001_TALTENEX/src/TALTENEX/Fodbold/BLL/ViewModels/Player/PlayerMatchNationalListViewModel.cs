@@ -12,6 +12,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reactive;
 using System.Threading.Tasks;
+using System.Reactive.Linq;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.Player
 {

@@ -16,6 +16,8 @@ using AlreTor.BLL.Text;
 using AlreTor.BLL.Timing;
 using static System.AppPageManager;
 using System.Reactive.Linq;
+using PersonModel = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Person.PersonModel;
+using Assignment = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK.Assignment;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.PracticeMatch;
 

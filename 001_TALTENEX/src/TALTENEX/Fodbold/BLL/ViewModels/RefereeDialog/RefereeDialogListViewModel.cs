@@ -17,6 +17,7 @@ using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.Media;
 using AlreTor.BLL.MenuControl;
+using Orientation = AlreTor.BLL.Orientation;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.RefereeDialog
 {

@@ -6,6 +6,9 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Message;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
+using AlreTor.BLL.DataSet;
+using System.Reactive.Linq;
+using TALTENEX.Fodbold.BLL.DAL.AppService.API.FDK;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.Settings;
 

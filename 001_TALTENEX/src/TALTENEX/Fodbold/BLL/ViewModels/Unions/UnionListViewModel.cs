@@ -13,6 +13,8 @@ using AlreTor.BLL;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.ErrorHandling;
 using AlreTor.BLL.Maps;
+using TALTENEX.Fodbold.BLL.DAL.AppService.API;
+using Orientation = AlreTor.BLL.Orientation;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.Unions
 {

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Xml.Linq;
+using AlreTor.BLL;
 
 namespace TALTENEX.Fodbold.BLL.DAL.AppService.API
 {
