@@ -148,6 +148,7 @@ namespace TALTENEX.Fodbold.BLL{
 		TeamStatisticsTeamProfilesListItem=123,
 		UnionListItem=124,
 		VersionListItem					=125,
+		StadiumListItem					=126,
 	}
 
 }

@@ -2,6 +2,7 @@ using System;
 using AlreTor.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.ViewModels;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
+using HOTeamActivity = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamActivity;
 
 namespace TALTENEX.Fodbold.BLL.ControlConfiguration
 {

@@ -268,7 +268,7 @@ namespace TALTENEX.Fodbold.BLL.Model
             };
         }
 
-        public static UnifiedPerson FromPersonModel(PersonModel x)
+        public static UnifiedPerson FromPersonModel(DAL.AppService.DTO.Person.PersonModel x)
         {
             UnifiedPerson person = new UnifiedPerson();
             person.ID = x.Id;

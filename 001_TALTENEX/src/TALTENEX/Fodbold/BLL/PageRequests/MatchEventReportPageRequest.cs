@@ -8,6 +8,7 @@ namespace TALTENEX.Fodbold.BLL.PageRequests
         public UnifiedMatch Match { get; set; }
         public MatchEventReportType ReportType { get; set; }
         public bool ViewOnly { get; set; }
+        public bool IsCoachReport { get; set; }
 
         /// <summary>
         /// This form leaves Match null and ViewOnly false. The public setters allow filling them in
@@ -20,11 +21,12 @@ namespace TALTENEX.Fodbold.BLL.PageRequests
         /// <summary>
         /// Chains to this() so the page key is set in one place.
         /// </summary>
-        public MatchEventReportPageRequest(UnifiedMatch match, MatchEventReportType reportType, bool viewOnly) : this()
+        public MatchEventReportPageRequest(UnifiedMatch match, MatchEventReportType reportType, bool viewOnly = false, bool isCoachReport = false) : this()
         {
             Match = match;
             ReportType = reportType;
             ViewOnly = viewOnly;
+            IsCoachReport = isCoachReport;
         }
     }
 }

@@ -29,6 +29,7 @@ using TALTENEX.Fodbold.BLL.Sponsor;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.Media;
 using ReactiveUI;
+using static TALTENEX.Fodbold.BLL.Lib;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

@@ -215,7 +215,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             }
         }
 
-        public override async void OnAssociatedListRefresh((DateTime StartDate, DateTime EndDate) dateTimes, ListRefreshState.RefreshDirection direction, Action endRefresh)
+        public override async void OnAssociatedListRefresh((DateTime, DateTime) dateTimes, ListRefreshState.RefreshDirection direction, Action endRefresh)
         {
             await GetActivities.Execute();
 

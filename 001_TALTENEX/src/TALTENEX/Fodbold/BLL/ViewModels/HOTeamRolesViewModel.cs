@@ -15,6 +15,7 @@ using AlreTor.BLL.DAL.Remote.Service;
 using AlreTor.BLL.MenuControl;
 using AlreTor.BLL.Media;
 using AlreTor.LocalDB.SQLite;
+using static TALTENEX.Fodbold.BLL.Lib;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

@@ -17,6 +17,7 @@ using AlreTor.LocalDB.SQLite;
 
 using ListItem = TALTENEX.Fodbold.BLL.Model.ListItemModel;
 using System.Reactive.Concurrency;
+using static TALTENEX.Fodbold.BLL.Lib;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

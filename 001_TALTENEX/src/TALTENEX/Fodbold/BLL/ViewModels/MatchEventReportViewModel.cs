@@ -1125,7 +1125,7 @@ public class MatchEventReportViewModel : ViewModelBase
         });
     }
 
-    public override void OnAssociatedListRefresh((DateTime start, DateTime end) dateTimes, ListRefreshState.RefreshDirection direction, Action endRefresh)
+    public override void OnAssociatedListRefresh((DateTime, DateTime) dateTimes, ListRefreshState.RefreshDirection direction, Action endRefresh)
     {
         // Only a backward pull triggers a refresh, and it is a full one. The refresh indicator
         // ends at once rather than after loading.

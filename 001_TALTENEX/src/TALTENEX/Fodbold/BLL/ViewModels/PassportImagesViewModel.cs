@@ -20,6 +20,7 @@ using AlreTor.BLL.RxUI;
 using TALTENEX.Fodbold.BLL.Auth;
 using static AlreTor.BLL.RxUI.RxInteraction.Command;
 using static TALTENEX.Fodbold.BLL.Auth.AuthorizationUtils;
+using static TALTENEX.Fodbold.BLL.Lib;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

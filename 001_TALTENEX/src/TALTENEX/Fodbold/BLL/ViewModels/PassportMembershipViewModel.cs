@@ -19,6 +19,7 @@ using AlreTor.BLL.Geometry;
 using AlreTor.BLL.Media;
 using Orientation = AlreTor.BLL.Orientation;
 using Assignment = TALTENEX.Fodbold.BLL.Model.Assignment;
+using static TALTENEX.Fodbold.BLL.Lib;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

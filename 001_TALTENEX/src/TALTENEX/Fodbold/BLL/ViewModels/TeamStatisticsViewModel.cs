@@ -21,6 +21,7 @@ using PositionStatisticsDTO = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.PositionSt
 using FormationStatisticsDTO = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FormationStatisticsDTO;
 using GoalStatisticsDTO = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.GoalStatisticsDTO;
 using Orientation = AlreTor.BLL.Orientation;
+using static TALTENEX.Fodbold.BLL.Lib;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

@@ -496,13 +496,13 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
         protected FormListItemTileConfiguration? ListFilterConfiguration { get; set; }
 
-        protected FormListItemTileConfiguration CreateListFilterControlConfiguration(IControlConfiguration[] controls)
+        protected FormListItemTileConfiguration CreateListFilterControlConfiguration(params IControlConfiguration[] controls)
         {
             // By default the filter is collapsible and starts expanded.
             return CreateListFilterControlConfiguration(true, true, controls);
         }
 
-        protected FormListItemTileConfiguration CreateListFilterControlConfiguration(bool collapsible, bool initiallyExpanded, IControlConfiguration[] controls)
+        protected FormListItemTileConfiguration CreateListFilterControlConfiguration(bool collapsible, bool initiallyExpanded, params IControlConfiguration[] controls)
         {
             // Stored in ListFilterConfiguration so later filter updates can find it. Each call
             // replaces the previous filter tile. The header is always the localized filter title.

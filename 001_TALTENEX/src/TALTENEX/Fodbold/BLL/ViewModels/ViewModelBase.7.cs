@@ -255,6 +255,21 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 			GetSponsorBannerModels = ReactiveUI.ReactiveCommand.CreateFromTask((TALTENEX.Fodbold.BLL.Sponsor.SponsorInfo x) => GetSponsorBannerModelsImpl(x));
 		}
 
+		public ViewModelBase(object viewContext) : this()
+		{
+			ViewContext = viewContext;
+		}
+
+		/// <summary>
+		/// fetchUserContent tells whether the page loads the user's own content (teams, favourites).
+		/// </summary>
+		public ViewModelBase(bool fetchUserContent) : this()
+		{
+			FetchUserContent = fetchUserContent;
+		}
+
+		public bool FetchUserContent { get; }
+
 		protected async Task<TALTENEX.Fodbold.BLL.DAL.AppService.DTO.SharedInformation> GetSharedInformationImpl()
 		{
 			return SharedInformation = await TALTENEX.Fodbold.BLL.DAL.AppService.DTO.SharedInformation.Get();

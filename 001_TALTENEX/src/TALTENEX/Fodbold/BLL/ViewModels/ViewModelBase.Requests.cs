@@ -12,7 +12,9 @@ using AlreTor.BLL.Maps;
 using AlreTor.BLL.Media;
 using AlreTor.BLL.RxUI;
 using AlreTor.BLL.Sheets;
+using TALTENEX.Fodbold.BLL.Auth;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
+using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.ListRefresh;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.PageRequests;
@@ -361,10 +363,30 @@ public partial class ViewModelBase
         NavigationIdentifierRequest = null;
     }
 
-    public void RequestScrollPageToTop()
+    public void RequestScrollPageToTop(bool animated = true)
     {
-        ScrollPageToTopRequest = true;
+        ScrollPageToTopRequest = animated;
         ScrollPageToTopRequest = null;
+    }
+
+    /// <summary>
+    /// Logs the user out on the server and here; on success the app goes back to its root page.
+    /// </summary>
+    public async void RequestLogOut()
+    {
+        if (await AuthorizationUtils.LogOutUser())
+        {
+            RequestNavigateToRoot();
+        }
+    }
+
+    /// <summary>
+    /// Checks the stored login against the server; a login the server no longer knows logs the
+    /// user out and offers the login page.
+    /// </summary>
+    protected void PrepareCheckUser()
+    {
+        AuthorizationUtils.CheckUser(null, () => RequestLoginPage(), RequestNavigateToRoot);
     }
 
     public void RequestScrollContentToTop()
@@ -640,6 +662,36 @@ public partial class ViewModelBase
     {
         NumericRangePickerSheetRequest = new AlreTor.BLL.CurrentPlatform.Sheets.NumericRangePickerView.RequestConfiguration(rangeStartTitle, rangeEndTitle, rangeStartItems, rangeEndItems, initialStart, initialEnd, closeButtonTitle, addNotChosenItem);
         NumericRangePickerSheetRequest = null;
+    }
+
+    #endregion
+
+    #region The screen, page ads and analytics session
+
+    /// <summary>
+    /// The type of the screen that shows this view model; the screen sets it.
+    /// </summary>
+    public Type AssociatedViewType { get; set; }
+
+    public string AssociatedViewTypeName => AssociatedViewType?.Name ?? string.Empty;
+
+    /// <summary>
+    /// The ad slots the service lists for this page.
+    /// </summary>
+    public List<PageAdsModel> PageGoogleAds { get; set; }
+
+    /// <summary>
+    /// The analytics session event of the page while it is shown; null when none runs.
+    /// </summary>
+    public TALTENEX.Fodbold.BLL.Utils.CaldeTraEvent CaldeTraPageSessionEvent { get; set; }
+
+    /// <summary>
+    /// Asks the screen to call a UI method given by its class and method name.
+    /// </summary>
+    public void InvokeUIMethod(string uiClassName, string methodName, params object[] arguments)
+    {
+        InvokeUIMethodRequest = (uiClassName, methodName, arguments);
+        InvokeUIMethodRequest = null;
     }
 
     #endregion

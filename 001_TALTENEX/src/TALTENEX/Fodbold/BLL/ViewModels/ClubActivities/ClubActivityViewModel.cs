@@ -15,6 +15,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reactive.Linq;
+using static TALTENEX.Fodbold.BLL.Lib;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.ClubActivities
 {

@@ -16,6 +16,7 @@ using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.RxUI;
+using static TALTENEX.Fodbold.BLL.Lib;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.Exercise
 {

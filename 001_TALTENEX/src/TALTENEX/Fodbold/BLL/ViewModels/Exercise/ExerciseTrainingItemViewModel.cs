@@ -18,6 +18,7 @@ using TALTENEX.Fodbold.BLL.Auth;
 using TALTENEX.Fodbold.BLL.Sponsor;
 using AlreTor.BLL;
 using Orientation = AlreTor.BLL.Orientation;
+using static TALTENEX.Fodbold.BLL.Lib;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.Exercise
 {

@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Reactive;
 using System.Threading.Tasks;
+using HOTeamActivity = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamActivity;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.HO;
 

@@ -12,6 +12,7 @@ using System;
 using System.Reactive;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
+using HOTeamActivity = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamActivity;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.HO;
 

@@ -188,7 +188,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.MessageCenter
 
         }
 
-        public override void OnAssociatedListRefresh((DateTime From, DateTime to) dateTimes, ListRefreshState.RefreshDirection direction, Action endRefresh)
+        public override void OnAssociatedListRefresh((DateTime, DateTime) dateTimes, ListRefreshState.RefreshDirection direction, Action endRefresh)
         {
             if (direction == ListRefreshState.RefreshDirection.Forward)
             {

@@ -255,7 +255,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Questionnaire
             return ViewInteraction?.Source?.GetCancelQuestionnaireConfirmationMessage() ?? "Du er ved at lukke siden, og derved afbryde spørgeskemaet. Er du sikker på at du vil lukke?";
         }
 
-        public override (string? PositiveButtonText, string? NegativeButtonText) GetCancelPageConfirmationDialogButtonTexts()
+        public override (string?, string?) GetCancelPageConfirmationDialogButtonTexts()
         {
             return (TXT.Close, TXT.Cancel);
         }

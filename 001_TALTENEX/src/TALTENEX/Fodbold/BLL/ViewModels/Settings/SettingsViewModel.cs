@@ -17,6 +17,7 @@ using AlreTor.BLL.DAL.Remote.Service;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
 using AlreTor.BLL.Media;
 using AlreTor.BLL.MenuControl;
+using static TALTENEX.Fodbold.BLL.Lib;
 
 
 

@@ -13,6 +13,7 @@ using AlreTor.BLL.Media;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.Text;
 using ReactiveUI;
+using static TALTENEX.Fodbold.BLL.Lib;
 
 /// <summary>
 /// Developer screen that loads the manager's course list and then shows one version tile.

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.NationalTeam;
 using AlreTor.BLL.DAL.Remote.Service;
+using static TALTENEX.Fodbold.BLL.Lib;
 
 namespace TALTENEX.Fodbold.BLL.DAL.AppService.API
 {

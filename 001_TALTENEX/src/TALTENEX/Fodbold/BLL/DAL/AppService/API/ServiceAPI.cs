@@ -554,5 +554,42 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.API
             }
         }
         #endregion
+
+        /// <summary>
+        /// The category list the category picker (ViewModelBase.RequestCategories) asks for.
+        /// </summary>
+        public static class Misc
+        {
+            public class CategoriesResponse
+            {
+                public KOField[] Result { get; set; }
+            }
+
+            /// <summary>
+            /// The distinct categories of the given source; null when the call fails. editedByAdmin
+            /// is sent only when it is true.
+            /// </summary>
+            public static async Task<CategoriesResponse> GetUniqueCategoriesBySource(int id, AlreTor.BLL.Constants.Source source, int typeId, bool editedByAdmin = false)
+            {
+                try
+                {
+                    var service = new ServiceProxy<string>(ApiMethod("Misc", nameof(GetUniqueCategoriesBySource)), Lib.TaltenexWebApi);
+                    service.AddQueryStringParameter("id", id);
+                    service.AddQueryStringParameter("source", (int)source);
+                    service.AddQueryStringParameter("typeId", typeId);
+                    if (editedByAdmin)
+                    {
+                        service.AddQueryStringParameter("editedByAdmin", true);
+                    }
+
+                    var json = await service.Get();
+                    return new CategoriesResponse { Result = service.ParseResponse<KOField[]>(json) };
+                }
+                catch
+                {
+                    return null;
+                }
+            }
+        }
     }
 }

@@ -18,6 +18,7 @@ using AlreTor.BLL.Drawing;
 using AlreTor.BLL.MenuControl;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using AlreTor.BLL;
+using static TALTENEX.Fodbold.BLL.Lib;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.HO.EditActivity
 {

@@ -5,6 +5,7 @@ using AlreTor.BLL;
 using AlreTor.BLL.Media;
 using AlreTor.BLL.MenuControl;
 using System.Collections.Generic;
+using static TALTENEX.Fodbold.BLL.Lib;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.Sandbox.ContentTopFormListItemTest
 {
