@@ -26,6 +26,7 @@ namespace Android.App
         public virtual void Finish()
         {
             IsFinishing = true;
+            ActivityStack.Finished(this);
         }
 
         protected virtual void OnCreate(Android.OS.Bundle savedInstanceState)
@@ -88,9 +89,13 @@ namespace Android.App
 
         public void SetResult(Result resultCode) => ResultCode = resultCode;
 
-        public void SetResult(Result resultCode, Android.Content.Intent data) => ResultCode = resultCode;
+        public void SetResult(Result resultCode, Android.Content.Intent data)
+        {
+            ResultCode = resultCode;
+            ResultData = data;
+        }
 
-        public virtual void StartActivityForResult(Android.Content.Intent intent, int requestCode) => StartActivity(intent);
+        public virtual void StartActivityForResult(Android.Content.Intent intent, int requestCode) => ActivityStack.Start(intent, requestCode);
     }
 
     public enum Result

@@ -24,8 +24,8 @@ namespace Android.Content
 
         public virtual Context ApplicationContext => Android.App.Application.Context;
 
-        /// <summary>Nothing on the stand-in device opens another app or screen by itself.</summary>
-        public virtual void StartActivity(Intent intent) { }
+        /// <summary>Starts the intent's activity on the stand-in device's activity stack.</summary>
+        public virtual void StartActivity(Intent intent) => Android.App.ActivityStack.Start(intent, -1);
 
         public string GetString(int resId) => Resources.GetString(resId);
 

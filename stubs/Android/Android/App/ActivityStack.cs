@@ -1,0 +1,100 @@
+// Plain Android stand-in (stubs/): the device's stack of activities. StartActivity queues the start
+// of the intent's activity on the main looper (as Android does); its lifecycle then runs, the one
+// below is paused; Finish takes an activity off, hands its result down and resumes the one below.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Android.App
+{
+    public static partial class ActivityStack
+    {
+        static readonly List<(Activity Activity, int RequestCode)> stack = new List<(Activity, int)>();
+
+        /// <summary>The activities from the bottom to the top.</summary>
+        public static IReadOnlyList<Activity> Activities => stack.Select(x => x.Activity).ToList();
+
+        public static Activity Top => stack.Count == 0 ? null : stack[^1].Activity;
+
+        /// <summary>Intents that name no activity of the app (a browser, a share sheet, ...), newest last.</summary>
+        public static List<Android.Content.Intent> OtherApps { get; } = new List<Android.Content.Intent>();
+
+        internal static void Start(Android.Content.Intent intent, int requestCode)
+        {
+            var type = Find(intent.Component?.ClassName);
+            if (type == null || !typeof(Activity).IsAssignableFrom(type))
+            {
+                OtherApps.Add(intent);
+                return;
+            }
+            Android.OS.Looper.MainLooper.Enqueue(() =>
+            {
+                var activity = (Activity)Activator.CreateInstance(type);
+                activity.Intent = intent;
+                var below = Top;
+                stack.Add((activity, requestCode));
+                below?.PerformPause();
+                activity.PerformCreate();
+                below?.PerformStop();
+            }, 0);
+        }
+
+        internal static void Finished(Activity activity)
+        {
+            var index = stack.FindIndex(x => x.Activity == activity);
+            if (index < 0)
+                return;
+            var requestCode = stack[index].RequestCode;
+            stack.RemoveAt(index);
+            Android.OS.Looper.MainLooper.Enqueue(() =>
+            {
+                var wasTop = index == stack.Count;
+                activity.PerformPause();
+                if (wasTop && Top != null)
+                {
+                    if (requestCode >= 0)
+                        Top.PerformResult(requestCode, activity.ResultCode, activity.ResultData);
+                    Top.PerformRestart();
+                }
+                activity.PerformStop();
+                activity.PerformDestroy();
+            }, 0);
+        }
+
+        static Type Find(string className)
+        {
+            if (string.IsNullOrEmpty(className))
+                return null;
+            return AppDomain.CurrentDomain.GetAssemblies()
+                .Select(a => a.GetType(className, false))
+                .FirstOrDefault(t => t != null);
+        }
+    }
+
+    public partial class Activity
+    {
+        internal Android.Content.Intent ResultData { get; private set; }
+
+        internal void PerformCreate()
+        {
+            OnCreate(null);
+            OnStart();
+            OnResume();
+        }
+
+        internal void PerformPause() => OnPause();
+
+        internal void PerformStop() => OnStop();
+
+        internal void PerformRestart()
+        {
+            OnStart();
+            OnResume();
+        }
+
+        internal void PerformDestroy() => OnDestroy();
+
+        internal void PerformResult(int requestCode, Result resultCode, Android.Content.Intent data)
+            => OnActivityResult(requestCode, resultCode, data);
+    }
+}
