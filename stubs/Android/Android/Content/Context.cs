@@ -40,7 +40,7 @@ namespace Android.Content
 
         static readonly System.Collections.Generic.Dictionary<string, Java.Lang.Object> services = new System.Collections.Generic.Dictionary<string, Java.Lang.Object>();
 
-        /// <summary>The stand-in device's services: the keyboard, the layout inflater, the activity manager and wifi (null for others).</summary>
+        /// <summary>The stand-in device's services: the keyboard, the layout inflater, the activity manager, wifi and notifications (null for others).</summary>
         public virtual Java.Lang.Object GetSystemService(string name)
         {
             if (name == LayoutInflaterService)
@@ -54,6 +54,7 @@ namespace Android.Content
                         InputMethodService => new Android.Views.InputMethods.InputMethodManager(),
                         ActivityService => new Android.App.ActivityManager(),
                         WifiService => new Android.Net.Wifi.WifiManager(),
+                        NotificationService => new Android.App.NotificationManager(),
                         _ => null,
                     };
                     if (service != null)

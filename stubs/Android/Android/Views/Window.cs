@@ -14,25 +14,28 @@ namespace Android.Views
 
         public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable drawable) => BackgroundDrawable = drawable;
 
-        public float DimAmount { get; private set; }
+        /// <summary>The window's layout attributes; the dim, gravity, size and flags below are theirs.</summary>
+        public WindowManagerLayoutParams Attributes { get; set; } = new WindowManagerLayoutParams();
+
+        public float DimAmount { get => Attributes.DimAmount; private set => Attributes.DimAmount = value; }
 
         public void SetDimAmount(float amount) => DimAmount = amount;
 
-        public GravityFlags Gravity { get; private set; }
+        public GravityFlags Gravity { get => Attributes.Gravity; private set => Attributes.Gravity = value; }
 
         public void SetGravity(GravityFlags gravity) => Gravity = gravity;
 
-        public int LayoutWidth { get; private set; } = -1;
+        public int LayoutWidth => Attributes.Width;
 
-        public int LayoutHeight { get; private set; } = -1;
+        public int LayoutHeight => Attributes.Height;
 
         public void SetLayout(int width, int height)
         {
-            LayoutWidth = width;
-            LayoutHeight = height;
+            Attributes.Width = width;
+            Attributes.Height = height;
         }
 
-        public WindowManagerFlags Flags { get; private set; }
+        public WindowManagerFlags Flags { get => Attributes.Flags; private set => Attributes.Flags = value; }
 
         public void AddFlags(WindowManagerFlags flags) => Flags |= flags;
 
@@ -51,5 +54,24 @@ namespace Android.Views
         public bool LightStatusBars { get; set; }
 
         public void SetNavigationBarColor(Android.Graphics.Color color) => NavigationBarColor = color;
+    }
+
+    public partial class WindowManagerLayoutParams : ViewGroup.LayoutParams
+    {
+        public WindowManagerLayoutParams() : base(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent) { }
+
+        public WindowManagerFlags Flags { get; set; }
+
+        public float DimAmount { get; set; }
+
+        public GravityFlags Gravity { get; set; }
+
+        public int WindowAnimations { get; set; }
+
+        public int X { get; set; }
+
+        public int Y { get; set; }
+
+        public SoftInput SoftInputMode { get; set; }
     }
 }

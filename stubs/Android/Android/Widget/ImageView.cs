@@ -14,6 +14,10 @@ namespace Android.Widget
 
         public ImageView(Android.Content.Context context, Android.Util.IAttributeSet attrs) : base(context, attrs) { }
 
+        public ImageView(Android.Content.Context context, Android.Util.IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
+
+        protected ImageView(System.IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer) { }
+
         public int ImageResource { get; private set; }
 
         public Android.Graphics.Drawables.Drawable Drawable { get; private set; }

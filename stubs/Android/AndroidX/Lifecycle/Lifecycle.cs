@@ -51,3 +51,28 @@ namespace AndroidX.Fragment.App
         public AndroidX.Lifecycle.Lifecycle Lifecycle => lifecycle ??= new FragmentLifecycle(this);
     }
 }
+
+namespace AndroidX.Fragment.App
+{
+    public partial class FragmentActivity : AndroidX.Lifecycle.ILifecycleOwner
+    {
+        sealed class ActivityLifecycle : AndroidX.Lifecycle.Lifecycle
+        {
+            readonly FragmentActivity activity;
+
+            public ActivityLifecycle(FragmentActivity activity) { this.activity = activity; }
+
+            public override State CurrentState => activity.FragmentState switch
+            {
+                FragmentManager.State.Resumed => State.Resumed,
+                FragmentManager.State.Started => State.Started,
+                FragmentManager.State.ViewCreated or FragmentManager.State.Created => State.Created,
+                _ => activity.IsDestroyed ? State.Destroyed : State.Initialized,
+            };
+        }
+
+        AndroidX.Lifecycle.Lifecycle lifecycle;
+
+        public AndroidX.Lifecycle.Lifecycle Lifecycle => lifecycle ??= new ActivityLifecycle(this);
+    }
+}

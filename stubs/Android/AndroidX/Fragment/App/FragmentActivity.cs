@@ -57,12 +57,20 @@ namespace AndroidX.Fragment.App
             base.OnDestroy();
         }
 
+        AndroidX.Activity.OnBackPressedDispatcher onBackPressedDispatcher;
+
+        /// <summary>Back goes to the latest enabled callback; with none, the default below.</summary>
+        public AndroidX.Activity.OnBackPressedDispatcher OnBackPressedDispatcher
+            => onBackPressedDispatcher ??= new AndroidX.Activity.OnBackPressedDispatcher(DefaultBack);
+
         /// <summary>Back pops the fragment back stack first; with nothing to pop the activity finishes.</summary>
-        public override void OnBackPressed()
+        void DefaultBack()
         {
             if (!SupportFragmentManager.PopBackStackImmediate())
                 base.OnBackPressed();
         }
+
+        public override void OnBackPressed() => OnBackPressedDispatcher.OnBackPressed();
 
         public AndroidX.Activity.Result.ActivityResultLauncher RegisterForActivityResult(AndroidX.Activity.Result.Contract.ActivityResultContract contract, AndroidX.Activity.Result.IActivityResultCallback callback)
             => new AndroidX.Activity.Result.ActivityResultLauncher.Registered(contract, callback);

@@ -287,6 +287,11 @@ namespace AndroidX.RecyclerView.Widget
         {
         }
 
+        public abstract partial class OnFlingListener : Java.Lang.Object
+        {
+            public abstract bool OnFling(int velocityX, int velocityY);
+        }
+
         public abstract partial class OnScrollListener : Java.Lang.Object
         {
             public virtual void OnScrollStateChanged(RecyclerView recyclerView, int newState) { }

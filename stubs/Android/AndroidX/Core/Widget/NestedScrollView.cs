@@ -1,0 +1,18 @@
+// Plain stand-in (stubs/) for AndroidX's nested scroll view: a frame that keeps its scroll position and tells its scroll listener of each change.
+namespace AndroidX.Core.Widget
+{
+    public partial class NestedScrollView : global::Android.Widget.FrameLayout
+    {
+        public NestedScrollView(global::Android.Content.Context context) : base(context) { }
+
+        public NestedScrollView(global::Android.Content.Context context, global::Android.Util.IAttributeSet attrs) : base(context, attrs) { }
+
+        public NestedScrollView(global::Android.Content.Context context, global::Android.Util.IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
+
+        public bool FillViewport { get; set; }
+
+        public bool SmoothScrollingEnabled { get; set; } = true;
+
+        public bool NestedScrollingEnabled { get; set; } = true;
+    }
+}

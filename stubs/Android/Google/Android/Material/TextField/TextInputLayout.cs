@@ -1,0 +1,62 @@
+// Plain stand-in (stubs/) for Material's text field: a layout around an edit text that keeps its hint, error and end icon.
+namespace Google.Android.Material.TextField
+{
+    public partial class TextInputLayout : global::Android.Widget.LinearLayout
+    {
+        public const int EndIconNone = 0;
+        public const int EndIconPasswordToggle = 1;
+        public const int EndIconClearText = 2;
+        public const int EndIconDropdownMenu = 3;
+        public const int EndIconCustom = -1;
+        public const int BoxBackgroundNone = 0;
+        public const int BoxBackgroundFilled = 1;
+        public const int BoxBackgroundOutline = 2;
+
+        public TextInputLayout(global::Android.Content.Context context) : base(context) { }
+
+        public TextInputLayout(global::Android.Content.Context context, global::Android.Util.IAttributeSet attrs) : base(context, attrs) { }
+
+        public TextInputLayout(global::Android.Content.Context context, global::Android.Util.IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
+
+        public int EndIconMode { get; set; }
+
+        public string Hint { get; set; }
+
+        public string Error { get; set; }
+
+        public bool ErrorEnabled { get; set; }
+
+        public bool HintEnabled { get; set; } = true;
+
+        public global::Android.Widget.EditText EditText
+        {
+            get
+            {
+                for (int i = 0; i < ChildCount; i++)
+                    if (FindEditText(GetChildAt(i)) is global::Android.Widget.EditText e)
+                        return e;
+                return null;
+            }
+        }
+
+        static global::Android.Widget.EditText FindEditText(global::Android.Views.View v)
+        {
+            if (v is global::Android.Widget.EditText e)
+                return e;
+            if (v is global::Android.Views.ViewGroup g)
+                for (int i = 0; i < g.ChildCount; i++)
+                    if (FindEditText(g.GetChildAt(i)) is global::Android.Widget.EditText f)
+                        return f;
+            return null;
+        }
+    }
+
+    public partial class TextInputEditText : global::Android.Widget.EditText
+    {
+        public TextInputEditText(global::Android.Content.Context context) : base(context) { }
+
+        public TextInputEditText(global::Android.Content.Context context, global::Android.Util.IAttributeSet attrs) : base(context, attrs) { }
+
+        public TextInputEditText(global::Android.Content.Context context, global::Android.Util.IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
+    }
+}
