@@ -6,6 +6,7 @@ namespace Android
         public sealed partial class Attribute
         {
             public const int Gravity = 16842927;
+            public const int SelectableItemBackground = 16843534;
         }
 
         public sealed partial class Id

@@ -4,6 +4,23 @@ namespace Android.App
 {
     public partial class Activity : Android.Content.Context
     {
+        /// <summary>The enter and exit animations asked for the last screen change (nothing animates).</summary>
+        public (int Enter, int Exit) PendingTransition { get; private set; }
+
+        public void OverridePendingTransition(int enterAnim, int exitAnim) => PendingTransition = (enterAnim, exitAnim);
+
+        /// <summary>A touch goes to the content views first; if none takes it, to the activity.</summary>
+        public virtual bool DispatchTouchEvent(Android.Views.MotionEvent ev)
+            => ContentParent.DispatchTouchEvent(ev) || OnTouchEvent(ev);
+
+        public virtual bool OnTouchEvent(Android.Views.MotionEvent e) => false;
+
+        public virtual void OnConfigurationChanged(Android.Content.Res.Configuration newConfig) { }
+
+        public virtual void OnAttachedToWindow() { }
+
+        public virtual void OnDetachedFromWindow() { }
+
         /// <summary>Finishes this activity and those below it in its task: here, this one.</summary>
         public void FinishAffinity() => Finish();
 
@@ -70,7 +87,10 @@ namespace Android.App
             ContentParent.RemoveAllViews();
             ContentParent.AddView(view);
             if (!ContentParent.IsAttachedToWindow)
+            {
                 ContentParent.DispatchAttachedToWindow();
+                OnAttachedToWindow();
+            }
         }
 
         /// <summary>No layout files are read here: the layout is a plain frame layout.</summary>

@@ -6,6 +6,19 @@ namespace Android.App
 {
     public partial class Dialog : Java.Lang.Object, Android.Content.IDialogInterface
     {
+        /// <summary>A touch goes to the content view first; if it does not take it, to the dialog.</summary>
+        public virtual bool DispatchTouchEvent(Android.Views.MotionEvent ev)
+            => (ContentView?.DispatchTouchEvent(ev) ?? false) || OnTouchEvent(ev);
+
+        public virtual bool OnTouchEvent(Android.Views.MotionEvent e) => false;
+
+        /// <summary>Back cancels a cancelable dialog.</summary>
+        public virtual void OnBackPressed()
+        {
+            if (Cancelable)
+                Cancel();
+        }
+
         public Dialog(Android.Content.Context context, bool cancelable, EventHandler cancelHandler) : this(context)
         {
             Cancelable = cancelable;

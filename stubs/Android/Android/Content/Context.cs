@@ -3,6 +3,22 @@ namespace Android.Content
 {
     public abstract partial class Context : Java.Lang.Object
     {
+        /// <summary>The app's cache folder (Essentials' cache folder here).</summary>
+        public virtual Java.IO.File CacheDir => new Java.IO.File(Microsoft.Maui.Storage.FileSystem.CacheDirectory);
+
+        /// <summary>The app's folder on shared storage: here a folder beside the app data folder, made when asked for.</summary>
+        public virtual Java.IO.File GetExternalFilesDir(string type)
+        {
+            var dir = new Java.IO.File(System.IO.Path.Combine(Microsoft.Maui.Storage.FileSystem.AppDataDirectory, "external", type ?? ""));
+            dir.Mkdirs();
+            return dir;
+        }
+
+        static readonly Android.Content.Res.AssetManager assets = new Android.Content.Res.AssetManager();
+
+        /// <summary>The app's assets: the app ships none here.</summary>
+        public virtual Android.Content.Res.AssetManager Assets => assets;
+
         /// <summary>The app's private files folder (Essentials' app data folder here).</summary>
         public virtual Java.IO.File FilesDir => new Java.IO.File(Microsoft.Maui.Storage.FileSystem.AppDataDirectory);
 

@@ -3,6 +3,40 @@ namespace Android.Content
 {
     public partial class Intent : Java.Lang.Object
     {
+        public const string ExtraText = "android.intent.extra.TEXT";
+        public const string ExtraStream = "android.intent.extra.STREAM";
+        public const string CategoryDefault = "android.intent.category.DEFAULT";
+        public const string CategoryBrowsable = "android.intent.category.BROWSABLE";
+        public const string CategoryLauncher = "android.intent.category.LAUNCHER";
+
+        readonly System.Collections.Generic.HashSet<string> categories = new System.Collections.Generic.HashSet<string>();
+
+        public System.Collections.Generic.ICollection<string> Categories => categories;
+
+        public Intent AddCategory(string category)
+        {
+            categories.Add(category);
+            return this;
+        }
+
+        public bool HasCategory(string category) => categories.Contains(category);
+
+        public Intent SetAction(string action)
+        {
+            Action = action;
+            return this;
+        }
+
+        /// <summary>This intent's extras become a copy of the other intent's.</summary>
+        public Intent ReplaceExtras(Intent src)
+        {
+            Extras = null;
+            if (src?.Extras != null)
+                foreach (var key in src.Extras.KeySet())
+                    EnsureExtras().Put(key, src.Extras.Get(key));
+            return this;
+        }
+
         public Intent PutExtra(string name, Android.OS.IParcelable value)
         {
             EnsureExtras().Put(name, value);

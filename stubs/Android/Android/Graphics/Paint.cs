@@ -4,6 +4,19 @@ namespace Android.Graphics
 {
     public partial class Paint : Java.Lang.Object
     {
+        public Align TextAlign { get; set; } = Align.Left;
+
+        public void SetColor(Color color) => Color = color;
+
+        public sealed partial class Align : Java.Lang.Enum
+        {
+            Align() : base(System.IntPtr.Zero, Android.Runtime.JniHandleOwnership.DoNotTransfer) { }
+
+            public static Align Left { get; } = new Align();
+            public static Align Center { get; } = new Align();
+            public static Align Right { get; } = new Align();
+        }
+
         public Cap StrokeCap { get; set; }
 
         /// <summary>The font's ascent above the baseline (negative), as its metrics give it.</summary>

@@ -28,6 +28,13 @@ namespace Android.Graphics
 
     public partial class Canvas : Java.Lang.Object
     {
+        /// <summary>The size of the bitmap drawn into (0 without one).</summary>
+        public int Width => Bitmap?.Width ?? 0;
+
+        public int Height => Bitmap?.Height ?? 0;
+
+        public void DrawRoundRect(RectF rect, float rx, float ry, Paint paint) { }
+
         int saveCount;
 
         /// <summary>Nothing draws: the canvas keeps only its save depth.</summary>

@@ -12,6 +12,10 @@ namespace Android.Net
         /// <summary>The decoded path part.</summary>
         public string Path => System.Uri.TryCreate(ToString(), System.UriKind.Absolute, out var uri) ? System.Uri.UnescapeDataString(uri.AbsolutePath) : null;
 
+        /// <summary>A uri of a scheme, an opaque part (escaped) and a fragment.</summary>
+        public static Uri FromParts(string scheme, string ssp, string fragment)
+            => new StringUri(scheme + ":" + System.Uri.EscapeDataString(ssp ?? "") + (fragment == null ? "" : "#" + System.Uri.EscapeDataString(fragment)));
+
         public static Uri FromFile(Java.IO.File file) => new StringUri("file://" + file.AbsolutePath);
 
         sealed partial class StringUri : Uri

@@ -11,6 +11,12 @@ namespace Android.OS
 
         public bool ContainsKey(string key) => values.ContainsKey(key);
 
+        public static Bundle Empty { get; } = new Bundle();
+
+        public void PutParcelable(string key, IParcelable value) => values[key] = value;
+
+        public Java.Lang.Object GetParcelable(string key) => values.TryGetValue(key, out var value) ? value as Java.Lang.Object : null;
+
         public void PutString(string key, string value) => values[key] = value;
 
         public string GetString(string key) => values.TryGetValue(key, out var value) ? value as string : null;

@@ -5,6 +5,8 @@ namespace Android.Views
     public enum SoftInput
     {
         StateUnspecified = 0,
+        StateHidden = 2,
+        StateAlwaysHidden = 3,
         StateVisible = 4,
         AdjustResize = 16,
         AdjustPan = 32,
@@ -21,6 +23,10 @@ namespace Android.Views
     [System.Flags]
     public enum WindowManagerFlags
     {
+        DimBehind = 2,
+        Fullscreen = 1024,
+        LayoutNoLimits = 512,
+        TranslucentNavigation = 134217728,
         AltFocusableIm = 131072,
         NotFocusable = 8,
         TranslucentStatus = 67108864,

@@ -5,6 +5,37 @@ namespace Android.Views
 {
     public partial class View : Java.Lang.Object
     {
+        /// <summary>The focused view in this view's tree (this one or a child), or null.</summary>
+        public virtual View FindFocus() => IsFocused ? this : null;
+
+        public event EventHandler<KeyEventArgs> KeyPress;
+
+        /// <summary>A key goes to the view's key listeners: true if one took it.</summary>
+        public virtual bool DispatchKeyEvent(KeyEvent e)
+        {
+            if (KeyPress == null)
+                return false;
+            var args = new KeyEventArgs(true, e.KeyCode, e);
+            KeyPress(this, args);
+            return args.Handled;
+        }
+
+        public partial class KeyEventArgs : EventArgs
+        {
+            public KeyEventArgs(bool handled, Keycode keyCode, KeyEvent e)
+            {
+                Handled = handled;
+                KeyCode = keyCode;
+                Event = e;
+            }
+
+            public bool Handled { get; set; }
+
+            public Keycode KeyCode { get; }
+
+            public KeyEvent Event { get; }
+        }
+
         public StatusBarVisibility SystemUiVisibility { get; set; }
 
         public bool HasFocus => IsFocused;
@@ -341,7 +372,19 @@ namespace Android.Views
 
         public ViewPropertyAnimator Animate() => animator ??= new ViewPropertyAnimator(this);
 
-        public Android.Views.Animations.Animation Animation { get; private set; }
+        Android.Views.Animations.Animation animation;
+
+        /// <summary>The view's animation; one set here runs when started (Animation.Start).</summary>
+        public Android.Views.Animations.Animation Animation
+        {
+            get => animation;
+            set
+            {
+                animation = value;
+                if (value != null)
+                    value.Target = this;
+            }
+        }
 
         public void StartAnimation(Android.Views.Animations.Animation animation)
         {
@@ -627,6 +670,14 @@ namespace Android.Views
 
     public sealed partial class WindowInsets : Java.Lang.Object
     {
+        /// <summary>The inset types, with Android's bits (as WindowInsetsCompat.Type).</summary>
+        public static partial class Type
+        {
+            public static int Ime() => AndroidX.Core.View.WindowInsetsCompat.Type.Ime();
+            public static int SystemBars() => AndroidX.Core.View.WindowInsetsCompat.Type.SystemBars();
+            public static int StatusBars() => AndroidX.Core.View.WindowInsetsCompat.Type.StatusBars();
+            public static int NavigationBars() => AndroidX.Core.View.WindowInsetsCompat.Type.NavigationBars();
+        }
     }
 }
 

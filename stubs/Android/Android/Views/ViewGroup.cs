@@ -7,6 +7,16 @@ namespace Android.Views
 {
     public abstract partial class ViewGroup : View, IViewParent
     {
+        public override View FindFocus()
+        {
+            if (IsFocused)
+                return this;
+            foreach (var child in children)
+                if (child.FindFocus() is View focused)
+                    return focused;
+            return null;
+        }
+
         readonly List<View> children = new List<View>();
 
         protected ViewGroup(Android.Content.Context context) : base(context) { }

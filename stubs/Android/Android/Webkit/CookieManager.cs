@@ -5,6 +5,12 @@ namespace Android.Webkit
 {
     public partial class CookieManager : Java.Lang.Object
     {
+        bool acceptCookie = true;
+
+        public bool AcceptCookie() => acceptCookie;
+
+        public void SetAcceptCookie(bool accept) => acceptCookie = accept;
+
         readonly Dictionary<string, Dictionary<string, string>> cookies = new Dictionary<string, Dictionary<string, string>>();
 
         public static CookieManager Instance { get; } = new CookieManager();

@@ -4,6 +4,10 @@ namespace Android.Widget
 {
     public partial class EditText : TextView
     {
+        public Android.Graphics.Drawables.Drawable TextCursorDrawable { get; set; }
+
+        public int Length() => Text?.Length ?? 0;
+
         public EditText(Android.Content.Context context) : base(context) { }
 
         public EditText(Android.Content.Context context, Android.Util.IAttributeSet attrs) : base(context, attrs) { }

@@ -4,6 +4,8 @@ namespace Android.Widget
 {
     public partial class ImageView : Android.Views.View
     {
+        public int ImageAlpha { get; set; } = 255;
+
         public bool AdjustViewBounds { get; private set; }
 
         public void SetAdjustViewBounds(bool adjustViewBounds) => AdjustViewBounds = adjustViewBounds;

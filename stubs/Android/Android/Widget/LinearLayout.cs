@@ -19,6 +19,11 @@ namespace Android.Widget
 
         public void SetGravity(Android.Views.GravityFlags gravity) => Gravity = gravity;
 
+        const Android.Views.GravityFlags HorizontalGravityMask = (Android.Views.GravityFlags)0x800007;
+
+        public void SetHorizontalGravity(Android.Views.GravityFlags horizontalGravity)
+            => Gravity = (Gravity & ~HorizontalGravityMask) | (horizontalGravity & HorizontalGravityMask);
+
         public ShowDividers ShowDividers { get; set; }
 
         public Android.Graphics.Drawables.Drawable DividerDrawable { get; private set; }

@@ -5,6 +5,10 @@ namespace Android.Widget
 {
     public partial class RelativeLayout : Android.Views.ViewGroup
     {
+        public Android.Views.GravityFlags Gravity { get; private set; } = Android.Views.GravityFlags.Start | Android.Views.GravityFlags.Top;
+
+        public void SetGravity(Android.Views.GravityFlags gravity) => Gravity = gravity;
+
         public RelativeLayout(Android.Content.Context context) : base(context) { }
 
         public RelativeLayout(System.IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer) { }

@@ -5,6 +5,11 @@ namespace Java.IO
     {
         public bool IsDirectory => System.IO.Directory.Exists(path);
 
+        public bool IsFile => System.IO.File.Exists(path);
+
+        /// <summary>The names of a folder's entries (null if this is no folder).</summary>
+        public string[] List() => IsDirectory ? System.Array.ConvertAll(System.IO.Directory.GetFileSystemEntries(path), p => System.IO.Path.GetFileName(p)) : null;
+
         /// <summary>The folder's entries; null when this is no folder.</summary>
         public File[] ListFiles() => IsDirectory ? System.Array.ConvertAll(System.IO.Directory.GetFileSystemEntries(path), p => new File(p)) : null;
 

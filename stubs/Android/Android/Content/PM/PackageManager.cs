@@ -119,6 +119,7 @@ namespace Android.Content.PM
         Behind = 3,
         Sensor = 4,
         Nosensor = 5,
+        SensorLandscape = 6,
         FullSensor = 10,
     }
 }
@@ -137,7 +138,9 @@ namespace Android.Content.PM
     public enum ConfigChanges
     {
         Orientation = 128,
+        Keyboard = 16,
         KeyboardHidden = 32,
+        Touchscreen = 8,
         ScreenSize = 1024,
         UiMode = 512,
         Locale = 4,

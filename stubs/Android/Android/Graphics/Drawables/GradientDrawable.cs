@@ -3,6 +3,20 @@ namespace Android.Graphics.Drawables
 {
     public partial class GradientDrawable : Drawable
     {
+        public GradientType GradientType { get; private set; } = GradientType.LinearGradient;
+
+        public void SetGradientType(GradientType gradientType) => GradientType = gradientType;
+
+        public float GradientCenterX { get; private set; } = 0.5f;
+
+        public float GradientCenterY { get; private set; } = 0.5f;
+
+        public void SetGradientCenter(float x, float y)
+        {
+            GradientCenterX = x;
+            GradientCenterY = y;
+        }
+
         public GradientDrawable() { }
 
         public GradientDrawable(Orientation orientation, int[] colors)
@@ -79,4 +93,9 @@ namespace Android.Graphics.Drawables
         Line = 2,
         Ring = 3,
     }
+}
+
+namespace Android.Graphics.Drawables
+{
+    public enum GradientType { LinearGradient = 0, RadialGradient = 1, SweepGradient = 2 }
 }

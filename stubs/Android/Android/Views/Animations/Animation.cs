@@ -44,8 +44,20 @@ namespace Android.Views.Animations
 
         public virtual void Cancel() => HasEnded = true;
 
+        internal View Target { get; set; }
+
+        /// <summary>Starts the animation on the view it is set on (View.Animation).</summary>
+        public void Start()
+        {
+            if (Target != null)
+                StartOn(Target);
+            else
+                HasStarted = true;
+        }
+
         internal void StartOn(View view)
         {
+            Target = view;
             HasStarted = true;
             HasEnded = false;
             listener?.OnAnimationStart(this);

@@ -15,6 +15,7 @@ namespace AndroidX.ConstraintLayout.Widget
         public new partial class LayoutParams : MarginLayoutParams
         {
             public const int Parent = 0;
+            public const int ParentId = 0;
             public const int Unset = -1;
             public const int MatchConstraint = 0;
 

@@ -81,6 +81,10 @@ namespace AndroidX.Core.View
 
     public static partial class ViewCompat
     {
+        public const int ScrollAxisNone = 0;
+        public const int ScrollAxisHorizontal = 1;
+        public const int ScrollAxisVertical = 2;
+
         public static int GenerateViewId() => Android.Views.View.GenerateViewId();
 
         public static void SetElevation(Android.Views.View view, float elevation) => view.Elevation = elevation;

@@ -122,6 +122,7 @@ namespace AndroidX.RecyclerView.Widget
             {
                 holder.Position = NoPosition;
                 RemoveView(holder.ItemView);
+                adapter?.OnViewDetachedFromWindow(holder);
             }
             holders.Clear();
             if (adapter == null)
@@ -134,9 +135,16 @@ namespace AndroidX.RecyclerView.Widget
                 holder.Position = position;
                 adapter.OnBindViewHolder(holder, position);
                 holders.Add(holder);
+                if (!(holder.ItemView.LayoutParameters is LayoutParams lp))
+                    holder.ItemView.LayoutParameters = lp = holder.ItemView.LayoutParameters == null
+                        ? new LayoutParams(LayoutParams.WrapContent, LayoutParams.WrapContent)
+                        : new LayoutParams(holder.ItemView.LayoutParameters);
+                lp.Holder = holder;
                 if (holder.ItemView.Parent is Android.Views.ViewGroup oldParent)
                     oldParent.RemoveView(holder.ItemView);
                 AddView(holder.ItemView);
+                if (IsAttachedToWindow)
+                    adapter.OnViewAttachedToWindow(holder);
             }
         }
 
@@ -163,6 +171,12 @@ namespace AndroidX.RecyclerView.Widget
 
         public abstract partial class Adapter : Java.Lang.Object
         {
+            public virtual bool OnFailedToRecycleView(Java.Lang.Object holder) => false;
+
+            public virtual void OnViewAttachedToWindow(Java.Lang.Object holder) { }
+
+            public virtual void OnViewDetachedFromWindow(Java.Lang.Object holder) { }
+
             internal readonly List<RecyclerView> Attached = new List<RecyclerView>();
 
             protected Adapter() { }
@@ -242,6 +256,13 @@ namespace AndroidX.RecyclerView.Widget
 
         public abstract partial class LayoutManager : Java.Lang.Object
         {
+            public int GetPosition(Android.Views.View view) => RecyclerView?.GetChildLayoutPosition(view) ?? NoPosition;
+
+            /// <summary>Nothing scrolls here, so there is no scroll position to keep.</summary>
+            public virtual Android.OS.IParcelable OnSaveInstanceState() => null;
+
+            public virtual void OnRestoreInstanceState(Android.OS.IParcelable state) { }
+
             public RecyclerView RecyclerView { get; internal set; }
 
             public int ChildCount => RecyclerView?.ChildCount ?? 0;
@@ -264,6 +285,12 @@ namespace AndroidX.RecyclerView.Widget
 
         public partial class LayoutParams : MarginLayoutParams
         {
+            internal ViewHolder Holder { get; set; }
+
+            public int ViewAdapterPosition => Holder?.AdapterPosition ?? NoPosition;
+
+            public int ViewLayoutPosition => Holder?.LayoutPosition ?? NoPosition;
+
             public LayoutParams(int width, int height) : base(width, height) { }
 
             public LayoutParams(Android.Views.ViewGroup.LayoutParams source) : base(source) { }

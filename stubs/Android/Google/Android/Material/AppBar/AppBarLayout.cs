@@ -79,6 +79,12 @@ namespace Google.Android.Material.AppBar
 
     public partial class CollapsingToolbarLayout : global::Android.Widget.FrameLayout
     {
+        public int ScrimVisibleHeightTrigger { get; set; }
+
+        public global::Android.Graphics.Color ContentScrimColor { get; private set; }
+
+        public void SetContentScrimColor(global::Android.Graphics.Color color) => ContentScrimColor = color;
+
         public CollapsingToolbarLayout(global::Android.Content.Context context) : base(context) { }
 
         public CollapsingToolbarLayout(global::Android.Content.Context context, global::Android.Util.IAttributeSet attrs) : base(context, attrs) { }

@@ -3,6 +3,25 @@ namespace Google.Android.Material.TextField
 {
     public partial class TextInputLayout : global::Android.Widget.LinearLayout
     {
+        public int BoxStrokeWidth { get; set; }
+
+        public int BoxStrokeWidthFocused { get; set; }
+
+        public int BoxBackgroundColor { get; set; }
+
+        public float[] BoxCornerRadii { get; private set; } = new float[4];
+
+        public void SetBoxCornerRadii(float boxCornerRadiusTopStart, float boxCornerRadiusTopEnd, float boxCornerRadiusBottomStart, float boxCornerRadiusBottomEnd)
+            => BoxCornerRadii = new[] { boxCornerRadiusTopStart, boxCornerRadiusTopEnd, boxCornerRadiusBottomStart, boxCornerRadiusBottomEnd };
+
+        public global::Android.Graphics.Drawables.Drawable EndIconDrawable { get; set; }
+
+        public bool EndIconVisible { get; set; } = true;
+
+        public global::Android.Graphics.Typeface Typeface { get; set; }
+
+        public global::Android.Content.Res.ColorStateList DefaultHintTextColor { get; set; }
+
         public const int EndIconNone = 0;
         public const int EndIconPasswordToggle = 1;
         public const int EndIconClearText = 2;
