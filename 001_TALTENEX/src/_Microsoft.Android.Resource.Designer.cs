@@ -287,7 +287,7 @@ namespace _Microsoft.Android.Resource.Designer
             public const int layout_pool_quarantine_nondbu = 0x7f0d0017;
             public const int layout_quarantine = 0x7f0d0018;
             public const int numeric_stepper_form_element = 0x7f0d0019;
-            public const int prompt_dialog = 0x7f0d0033;
+            public const int prompt_dialog = 0x7f0d0133;
             public const int SheetActivityBaseLayout = 0x7f0d001a;
             public const int taltenex_ui_page_flexible_template = 0x7f0d001b;
             public const int team_clothes = 0x7f0d001c;

@@ -1,6 +1,5 @@
-// Plain Android stand-in (stubs/): the app's resources. Identifiers are looked up by name in the
-// designer constants (Android.Resource for the "android" package); the system's dimensions are
-// the stand-in device's.
+// Plain Android stand-in (stubs/): the app's resources. Identifiers and strings come from the app's
+// resource table (ResourceTable); the system's dimensions are the stand-in device's.
 using System.Collections.Generic;
 
 namespace Android.Content.Res
@@ -24,7 +23,7 @@ namespace Android.Content.Res
 
         /// <summary>
         /// The "android" package's dimensions get ids of their own here; other names are looked
-        /// up in the designer constants by type and name (0 when there is none).
+        /// up in the app's resource table by type and name (0 when there is none).
         /// </summary>
         public int GetIdentifier(string name, string defType, string defPackage)
         {
@@ -36,14 +35,7 @@ namespace Android.Content.Res
                     systemNames.Add(name);
                 return 0x01050000 + systemNames.IndexOf(name) + 1;
             }
-            var typeName = "_Microsoft.Android.Resource.Designer.ResourceConstant+" + char.ToUpper(defType[0]) + defType.Substring(1);
-            foreach (var assembly in global::System.AppDomain.CurrentDomain.GetAssemblies())
-            {
-                var field = assembly.GetType(typeName)?.GetField(name);
-                if (field != null)
-                    return (int)field.GetValue(null);
-            }
-            return 0;
+            return ResourceTable.GetId(defType, name);
         }
 
         public int GetDimensionPixelSize(int id)
@@ -62,9 +54,10 @@ namespace Android.Content.Res
             [Android.Resource.String.No] = "No",
         };
 
-        /// <summary>The platform's own strings; the app has no string resources here.</summary>
+        /// <summary>The platform's own strings, then the app's values/strings.xml.</summary>
         public string GetString(int id)
-            => systemStrings.TryGetValue(id, out var text) ? text : throw new NotFoundException("String resource ID #0x" + id.ToString("x"));
+            => systemStrings.TryGetValue(id, out var text) ? text
+            : ResourceTable.GetString(ResourceTable.GetName("string", id)) ?? throw new NotFoundException("String resource ID #0x" + id.ToString("x"));
 
         public partial class NotFoundException : Java.Lang.RuntimeException
         {
