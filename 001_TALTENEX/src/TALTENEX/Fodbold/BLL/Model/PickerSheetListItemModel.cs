@@ -7,8 +7,6 @@ namespace TALTENEX.Fodbold.BLL.Model;
 /// </summary>
 public partial class PickerSheetListItemModel : ListItemModel
 {
-    public new System.Action<PickerSheetListItemModel> ItemSelected { get; set; }
-
     public bool IsEnabled { get; set; } = true;
 
     public ImageReference LeftSideImage { get; set; }

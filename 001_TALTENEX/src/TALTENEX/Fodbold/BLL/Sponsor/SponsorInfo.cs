@@ -165,3 +165,14 @@ namespace TALTENEX.Fodbold.BLL.Sponsor
         }
     }
 }
+
+namespace TALTENEX.Fodbold.BLL.Model
+{
+    public partial class TileModel
+    {
+        /// <summary>
+        /// The sponsor a content header shows; null when the tile has none.
+        /// </summary>
+        public TALTENEX.Fodbold.BLL.Sponsor.SponsorInfo Sponsor { get; set; }
+    }
+}

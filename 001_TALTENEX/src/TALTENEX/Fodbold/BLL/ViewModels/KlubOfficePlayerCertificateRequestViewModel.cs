@@ -343,13 +343,13 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                   CreateCheckboxConfiguration("checkbox1", "Udmeld spiller", false, (x) =>
                   {
                       // Ticking this box marks the member to be resigned as part of the approval.
-                      _certificateRequest.ResignMember = x.state;
+                      _certificateRequest.ResignMember = x.isChecked;
                   }),
                   CreateCheckboxConfiguration("checkbox2", "Fjern medlemmet fra afdeling og stamhold", true, (x) =>
                   {
                       // This box starts checked, so removal from team and department is part of
                       // the approval unless staff untick it.
-                      _certificateRequest.RemoveFromTeamAndDepartment = x.state;
+                      _certificateRequest.RemoveFromTeamAndDepartment = x.isChecked;
                   })
 
              );
@@ -453,7 +453,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                ),
                CreateCheckboxConfiguration("checkbox", "Har ikke spillet kampe",false,(x) =>
                {
-                   _certificateRequest.NoMatches = x.state;
+                   _certificateRequest.NoMatches = x.isChecked;
                })
                
 

@@ -382,7 +382,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
                 if (IsTeam)
                 {
-                    pageHeaderItem.Sponsor = new Sponsor.SponsorInfo(Sponsor.SponsorBannerType.TeamMatchProgram)
+                    pageHeaderItem.Sponsor = new Sponsor.SponsorInfo(SponsorBannerType.TeamMatchProgram)
                     {
                         RowID = RowPoolTeam.RowId,
                         ClubID = _clubId
@@ -390,7 +390,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 }
                 else
                 {
-                    pageHeaderItem.Sponsor = new Sponsor.SponsorInfo(Sponsor.SponsorBannerType.PoolMatchProgram)
+                    pageHeaderItem.Sponsor = new Sponsor.SponsorInfo(SponsorBannerType.PoolMatchProgram)
                     {
                         RowID = RowPoolTeam.RowId,
                         ClubID = 0
@@ -628,7 +628,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             {
                 case PageNodeFlag.MatchProgramPool:
                     {
-                        info = new Sponsor.SponsorInfo(Sponsor.SponsorBannerType.PoolMatchProgram)
+                        info = new Sponsor.SponsorInfo(SponsorBannerType.PoolMatchProgram)
                         {
                             RowID = RowPoolTeam.RowId,
                             ClubID = 0
@@ -637,7 +637,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                     break;
                 case PageNodeFlag.MatchProgramTeam:
                     {
-                        info = new Sponsor.SponsorInfo(Sponsor.SponsorBannerType.TeamMatchProgram)
+                        info = new Sponsor.SponsorInfo(SponsorBannerType.TeamMatchProgram)
                         {
                             RowID = RowPoolTeam.RowId,
                             ClubID = _clubId
@@ -646,7 +646,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                     break;
                 case PageNodeFlag.Position:
                     {
-                        info = new Sponsor.SponsorInfo(!IsTeam ? Sponsor.SponsorBannerType.PoolPosition : Sponsor.SponsorBannerType.TeamPosition)
+                        info = new Sponsor.SponsorInfo(!IsTeam ? SponsorBannerType.PoolPosition : SponsorBannerType.TeamPosition)
                         {
                             RowID = RowPoolTeam.RowId,
                             ClubID = !IsTeam ? 0 : _clubId
@@ -655,7 +655,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                     break;
                 case PageNodeFlag.TeamInfo:
                     {
-                        info = new Sponsor.SponsorInfo(Sponsor.SponsorBannerType.TeamInfo)
+                        info = new Sponsor.SponsorInfo(SponsorBannerType.TeamInfo)
                         {
                             RowID = RowPoolTeam.RowId,
                             ClubID = _clubId

@@ -194,7 +194,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             headerItems.Add(new TileModel
             {
                 CellIdentifier = TileIdentifier.ContentViewHeader.ToString(),
-                Sponsor = new Sponsor.SponsorInfo(Model.SponsorBannerType.Referee)
+                Sponsor = new Sponsor.SponsorInfo(SponsorBannerType.Referee)
             });
 
             PageHeaderItems = headerItems;
@@ -214,7 +214,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             #region Sponsor logo adder
             // The sponsor banner models are loaded only on the first fetch; later refreshes and
             // range changes reuse them.
-            if (fetchCount == 1) await GetSponsorBannerModels.Execute(new Sponsor.SponsorInfo(Model.SponsorBannerType.Referee));
+            if (fetchCount == 1) await GetSponsorBannerModels.Execute(new Sponsor.SponsorInfo(SponsorBannerType.Referee));
             #endregion
 
             DateTimeSpan dts = new DateTimeSpan(_startDate, _endDate);

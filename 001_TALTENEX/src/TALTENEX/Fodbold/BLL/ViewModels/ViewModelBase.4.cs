@@ -489,13 +489,13 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             };
         }
 
-        protected FormCheckboxConfiguration CreateCheckboxConfiguration(string identifier, string description, Action<(bool, string)> checkedChanged)
+        protected FormCheckboxConfiguration CreateCheckboxConfiguration(string identifier, string description, Action<(bool IsChecked, string Identifier)> checkedChanged)
         {
             // Defaults to unchecked.
             return CreateCheckboxConfiguration(identifier, description, false, checkedChanged);
         }
 
-        protected FormCheckboxConfiguration CreateCheckboxConfiguration(string identifier, string description, bool initialValue, Action<(bool, string)> checkedChanged)
+        protected FormCheckboxConfiguration CreateCheckboxConfiguration(string identifier, string description, bool initialValue, Action<(bool isChecked, string identifier)> checkedChanged)
         {
             // A 1 px spacer above and below gives checkboxes the same vertical rhythm as radio
             // buttons.
@@ -510,7 +510,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
         /// Radio buttons that share radioButtonGroupId form one group. Spacing matches the
         /// checkboxes.
         /// </summary>
-        protected FormRadioButtonConfiguration CreateRadioButtonConfiguration(string identifier, string description, int radioButtonGroupId, bool initialValue, Action<(bool, string)> checkedChanged)
+        protected FormRadioButtonConfiguration CreateRadioButtonConfiguration(string identifier, string description, int radioButtonGroupId, bool initialValue, Action<(bool state, string identifier)> checkedChanged)
         {
             return new FormRadioButtonConfiguration(identifier, description, radioButtonGroupId, initialValue, checkedChanged)
             {

@@ -104,7 +104,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 				{
 					Title = x.Name,
 					Payload = x,
-					ItemSelected = y => onPicked?.Invoke((FDK.PersonGender)y.Payload)
+					ItemSelected = y => onPicked?.Invoke((FDK.PersonGender)((PickerSheetListItemModel)y).Payload)
 				}));
 
 				// The preselected index is found by reference equality, so initialValue must be an
@@ -154,7 +154,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 					{
 						Title = x.Name,
 						Payload = x,
-						ItemSelected = y => onPicked?.Invoke((FDK.KOField)y.Payload)
+						ItemSelected = y => onPicked?.Invoke((FDK.KOField)((PickerSheetListItemModel)y).Payload)
 					}));
 
 					// As with genders, the initial selection relies on reference equality, and the
@@ -254,21 +254,6 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 			GetSharedInformation = ReactiveUI.ReactiveCommand.CreateFromTask((_) => GetSharedInformationImpl());
 			GetSponsorBannerModels = ReactiveUI.ReactiveCommand.CreateFromTask((TALTENEX.Fodbold.BLL.Sponsor.SponsorInfo x) => GetSponsorBannerModelsImpl(x));
 		}
-
-		public ViewModelBase(object viewContext) : this()
-		{
-			ViewContext = viewContext;
-		}
-
-		/// <summary>
-		/// fetchUserContent tells whether the page loads the user's own content (teams, favourites).
-		/// </summary>
-		public ViewModelBase(bool fetchUserContent) : this()
-		{
-			FetchUserContent = fetchUserContent;
-		}
-
-		public bool FetchUserContent { get; }
 
 		protected async Task<TALTENEX.Fodbold.BLL.DAL.AppService.DTO.SharedInformation> GetSharedInformationImpl()
 		{

@@ -666,6 +666,28 @@ public partial class ViewModelBase
 
     #endregion
 
+    #region Constructors
+
+    public ViewModelBase()
+    {
+    }
+
+    public ViewModelBase(object viewContext) : base(viewContext)
+    {
+    }
+
+    /// <summary>
+    /// fetchUserContent tells whether the page loads the user's own content (teams, favourites).
+    /// </summary>
+    public ViewModelBase(bool fetchUserContent)
+    {
+        FetchUserContent = fetchUserContent;
+    }
+
+    public bool FetchUserContent { get; }
+
+    #endregion
+
     #region The screen, page ads and analytics session
 
     /// <summary>

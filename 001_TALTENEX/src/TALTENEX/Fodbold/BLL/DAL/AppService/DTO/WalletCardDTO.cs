@@ -14,7 +14,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
 	[JsonObject]
 	public class WalletCardDTO : CardModel
 	{
-		public object Card { get; set; }
+		public XElement Card { get; set; }
 		public int Priority { get; set; }
 
 		public int Type { get; set; }
