@@ -466,7 +466,7 @@ namespace AlreTor.BLL
         }
 
 
-        public static string FormatDayMonthYearVerbose(this DateTime dt, bool includeDayName)
+        public static string FormatDayMonthYearVerbose(this DateTime dt, bool includeDayName = true)
         {
             var year = dt.ToString("yyyy");
             if (!includeDayName)
@@ -480,7 +480,7 @@ namespace AlreTor.BLL
         /// <param name="dt"></param>
         /// <param name="includeDayName"></param>
         /// <returns></returns>
-        public static string FormatDayMonthYearVerboseShort(this DateTime dt, bool includeDayName, bool includeDatePrefix = true)
+        public static string FormatDayMonthYearVerboseShort(this DateTime dt, bool includeDayName = true, bool includeDatePrefix = true)
         {
             var year = dt.ToString("yyyy");
             return dt.FormatDayMonthVerboseShort(includeDayName, includeDatePrefix) + " " + year;

@@ -40,6 +40,13 @@ namespace AlreTor.BLL.Media
         {
         }
 
+        /// <summary>
+        /// An image of the app's own bundle, named by its resource name.
+        /// </summary>
+        public ImageReference(string reference) : this(reference, ReferenceType.EmbeddedResource)
+        {
+        }
+
         public ImageReference(string reference, ReferenceType type)
         {
             Reference = reference;

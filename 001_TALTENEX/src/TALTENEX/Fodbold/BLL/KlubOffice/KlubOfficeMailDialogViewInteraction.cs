@@ -23,8 +23,8 @@ public class KlubOfficeMailDialogViewInteraction : RxViewInteractionConfiguratio
     /// The tuple passes the interaction itself back to the action, so the handler can read the
     /// subject and body text entered at the time of the click.
     /// </summary>
-    public Action<(KlubOfficeMailDialogViewInteraction, ListItemModel)> LeftSubmitButtonAction { get; set; }
-    public Action<(KlubOfficeMailDialogViewInteraction, ListItemModel)> RightSubmitButtonAction { get; set; }
+    public Action<(KlubOfficeMailDialogViewInteraction mailDialog, ListItemModel listItem)> LeftSubmitButtonAction { get; set; }
+    public Action<(KlubOfficeMailDialogViewInteraction mailDialog, ListItemModel listItem)> RightSubmitButtonAction { get; set; }
     public Action SubmissionWillBegin { get; set; }
     public Action SubmissionDidEnd { get; set; }
     public Action CloseRequest { get; set; }

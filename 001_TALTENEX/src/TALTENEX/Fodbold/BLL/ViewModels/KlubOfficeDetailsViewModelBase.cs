@@ -119,7 +119,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
         /// <summary>
         /// Left text is the dark-gray label, right text the black value.
         /// </summary>
-        protected (AttributedTextItem, AttributedTextItem) GetTwoColumnInformationRow(string textLeft, string textRight)
+        protected (AttributedTextItem atLabel, AttributedTextItem atValue) GetTwoColumnInformationRow(string textLeft, string textRight)
         {
             return (new AttributedTextItem()
             {

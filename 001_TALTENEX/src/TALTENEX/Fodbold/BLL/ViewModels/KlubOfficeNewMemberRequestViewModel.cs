@@ -440,13 +440,13 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 				{
 					// HTML bodies are read asynchronously from the view: EndReadHtml is set before
 					// BeginReadHtml is invoked, so the callback exists when the read finishes.
-					if(x.interaction.MailBodyIsHtml)
+					if(x.mailDialog.MailBodyIsHtml)
 					{
-						x.interaction.EndReadHtml = (result) => ProcessMail(x.interaction.MailSubjectInputText, result, x.interaction);
-						x.interaction.BeginReadHtml?.Invoke();
+						x.mailDialog.EndReadHtml = (result) => ProcessMail(x.mailDialog.MailSubjectInputText, result, x.mailDialog);
+						x.mailDialog.BeginReadHtml?.Invoke();
 						return;
 					}
-					ProcessMail(x.interaction.MailSubjectInputText, x.interaction.MailBodyInputText, x.interaction);
+					ProcessMail(x.mailDialog.MailSubjectInputText, x.mailDialog.MailBodyInputText, x.mailDialog);
 				},
 				LeftSubmitButtonAction = (x) =>
 				{

@@ -110,8 +110,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 // reference also names the placeholder, which suggests it serves as a fallback for
                 // that image.
                 var imgReference = (teamInfoDTO.Logo.HasVisibleCharacters() && teamInfoDTO.LogoExt.HasVisibleCharacters()) ?
-                    new Media.ImageReference($"{teamInfoDTO.Logo}.{teamInfoDTO.LogoExt}", Media.ImageReference.ReferenceType.RemoteUrl, "ClubLogoDummy") :
-                    new Media.ImageReference("ClubLogoDummy", Media.ImageReference.ReferenceType.EmbeddedResource);
+                    new AlreTor.BLL.Media.ImageReference($"{teamInfoDTO.Logo}.{teamInfoDTO.LogoExt}", AlreTor.BLL.Media.ImageReference.ReferenceType.RemoteUrl, "ClubLogoDummy") :
+                    new AlreTor.BLL.Media.ImageReference("ClubLogoDummy", AlreTor.BLL.Media.ImageReference.ReferenceType.EmbeddedResource);
 
                 var buttonConfig = ButtonGroupConfiguration.Create(
                     ButtonGroupConfiguration.ButtonTypes.SSIconButton,

@@ -136,7 +136,7 @@ public partial class ViewModelBase : AlreTor.BLL.ViewModels.ReactiveViewModelBas
                     } });
             });
             // selectedIndex is -1 when initialValue is null or not among the active clubs.
-            RequestPickerSheet(TXT.PickClub, items.ToArray(), selectedIndex: Array.FindIndex(array, x => x.Id == initialValue?.Id));
+            RequestPickerSheet(TXT.PickClub, items.ToArray(), initiallySelectedIndex: Array.FindIndex(array, x => x.Id == initialValue?.Id));
         }
     }
 
@@ -178,7 +178,7 @@ public partial class ViewModelBase : AlreTor.BLL.ViewModels.ReactiveViewModelBas
                     } });
             });
             // Countries are matched on ID, while the other pickers match on Id.
-            RequestPickerSheet(TXT.PickCountry, items.ToArray(), selectedIndex: Array.FindIndex(array, x => x.ID == initialValue?.ID));
+            RequestPickerSheet(TXT.PickCountry, items.ToArray(), initiallySelectedIndex: Array.FindIndex(array, x => x.ID == initialValue?.ID));
         }
     }
 
@@ -218,7 +218,7 @@ public partial class ViewModelBase : AlreTor.BLL.ViewModels.ReactiveViewModelBas
                     } });
             });
             // selectedIndex is -1 when initialValue is null or not among the genders.
-            RequestPickerSheet(TXT.PickGender, items.ToArray(), selectedIndex: Array.FindIndex(array, x => x.Id == initialValue?.Id));
+            RequestPickerSheet(TXT.PickGender, items.ToArray(), initiallySelectedIndex: Array.FindIndex(array, x => x.Id == initialValue?.Id));
         }
     }
 

@@ -598,9 +598,9 @@ public partial class ViewModelBase
         PickerSheetRequest = null;
     }
 
-    public void RequestPickerSheet(string title, PickerSheetListItemModel[] items, int selectedIndex = -1)
+    public void RequestPickerSheet(string title, PickerSheetListItemModel[] items, int initiallySelectedIndex = -1)
     {
-        RequestPickerSheet(new SheetCaptionInfo { Title = title }, items, selectedIndex);
+        RequestPickerSheet(new SheetCaptionInfo { Title = title }, items, initiallySelectedIndex);
     }
 
     /// <summary>
@@ -685,6 +685,21 @@ public partial class ViewModelBase
     }
 
     public bool FetchUserContent { get; }
+
+    #endregion
+
+    #region List selectors
+
+    /// <summary>
+    /// Whether the list rows show their selectors (check marks for picking several rows).
+    /// </summary>
+    [Reactive]
+    public bool IsSelectorVisible { get; set; }
+
+    /// <summary>
+    /// The ids of the rows picked with the selectors.
+    /// </summary>
+    public List<int> SelectedSelectorItemIdList { get; set; } = new List<int>();
 
     #endregion
 
