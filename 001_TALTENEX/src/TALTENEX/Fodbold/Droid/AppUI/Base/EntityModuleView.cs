@@ -7,11 +7,10 @@ using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using Android.Views;
 using Android.Widget;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Views;
-using AlreTor.BLL.CurrentPlatform.Picasso;
 using Square.Picasso;
 using View = Android.Views.View;
 

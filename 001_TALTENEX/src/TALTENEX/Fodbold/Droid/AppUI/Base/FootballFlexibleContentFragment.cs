@@ -18,7 +18,6 @@ using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.DataSet;
-using AlreTor.BLL.Event;
 using AlreTor.BLL.Geometry;
 using AlreTor.BLL.UI;
 

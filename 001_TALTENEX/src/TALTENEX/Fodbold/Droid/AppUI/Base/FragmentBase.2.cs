@@ -16,14 +16,10 @@ using AndroidX.Fragment.App;
 using AndroidX.RecyclerView.Widget;
 using AndroidX.SwipeRefreshLayout.Widget;
 using TALTENEX.Fodbold.BLL;
-using TALTENEX.Fodbold.BLL.Caches;
-using TALTENEX.Fodbold.BLL.DB;
 using TALTENEX.Fodbold.Droid.AppLogic.Utils;
 using TALTENEX.Fodbold.Droid.AppUI.Controls;
 using TALTENEX.Fodbold.Droid.AppUI.Menu;
 using TALTENEX.Fodbold.Droid.AppUI.Root;
-using TALTENEX.Fodbold.Droid.DLL;
-using TALTENEX.Fodbold.Droid.Properties;
 using Google.Android.Material.AppBar;
 using Newtonsoft.Json;
 using ReactiveUI;
@@ -34,11 +30,8 @@ using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.FlexibleScroll;
 using AlreTor.BLL.CurrentPlatform.Media;
 using AlreTor.BLL.CurrentPlatform.Views;
-using AlreTor.BLL.DB.Embedded;
-using AlreTor.BLL.Logics;
 using AlreTor.BLL.Media;
 using AlreTor.BLL.UI;
-using AlreTor.TALTENEX.Contents.BLL;
 using static TALTENEX.Fodbold.Droid.AppUI.Root.FlexibleControllerFragment;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Base

@@ -1,6 +1,6 @@
 #nullable enable
 using System;
-using System.AppPageManager;
+using static System.AppPageManager;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reactive.Linq;
@@ -19,7 +19,7 @@ using TALTENEX.Fodbold.BLL.Auth;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.PageRequests;
 using TALTENEX.Fodbold.BLL.Payment;
@@ -29,9 +29,8 @@ using TALTENEX.Fodbold.BLL.ViewInteraction;
 using TALTENEX.Fodbold.BLL.ViewModels;
 using TALTENEX.Fodbold.Droid.AppLogic.UI;
 using TALTENEX.Fodbold.Droid.AppLogic.Utils;
-using TALTENEX.Fodbold.Droid.AppPageManaging.Transitions;
 using TALTENEX.Fodbold.Droid.AppUI.Controls;
-using TALTENEX.Fodbold.Droid.AppUI.Controls.FilterView;
+using static TALTENEX.Fodbold.Droid.AppUI.Controls.FilterView;
 using TALTENEX.Fodbold.Droid.AppUI.FullScreenOverlayView;
 using TALTENEX.Fodbold.Droid.AppUI.Map;
 using TALTENEX.Fodbold.Droid.AppUI.MatchProgram;
@@ -39,10 +38,8 @@ using TALTENEX.Fodbold.Droid.AppUI.PageHeaders;
 using TALTENEX.Fodbold.Droid.AppUI.Scheduling;
 using TALTENEX.Fodbold.Droid.AppUI.Scheduling.Recurrence;
 using TALTENEX.Fodbold.Droid.AppUI.SelectableList;
-using TALTENEX.Fodbold.Droid.AppUI.Tutorial;
 using TALTENEX.Fodbold.Droid.AppUI.UserAccount;
 using TALTENEX.Fodbold.Droid.AppUI.WebPage;
-using TALTENEX.Fodbold.Droid.AppUI.XtraOperations;
 
 using ReactiveUI;
 

@@ -13,7 +13,6 @@ using AndroidX.Fragment.App;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.Model;
-using TALTENEX.Fodbold.BLL.PageHeaders;
 using TALTENEX.Fodbold.BLL.Sponsor;
 using TALTENEX.Fodbold.BLL.ViewModels;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
@@ -32,13 +31,9 @@ using AlreTor.BLL.CurrentPlatform.Helpers;
 using AlreTor.BLL.CurrentPlatform.Sheets;
 using AlreTor.BLL.CurrentPlatform.Utilities;
 using AlreTor.BLL.CurrentPlatform.Views;
-using AlreTor.BLL.Extensions;
 using AlreTor.BLL.Geometry;
-using AlreTor.BLL.Interface;
 using AlreTor.BLL.Media;
 using AlreTor.BLL.MenuControl;
-using AlreTor.BLL.Navigation;
-using AlreTor.BLL.Navigation.Interfaces;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Base;
 

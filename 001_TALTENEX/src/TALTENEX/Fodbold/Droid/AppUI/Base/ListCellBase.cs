@@ -16,7 +16,6 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Base
     using AlreTor.BLL.CurrentPlatform.Views;
 	using CommonTiles;
 	using Newtonsoft.Json;
-    using TALTENEX.Fodbold.Droid.AppUI.Games;
 
     public interface ICellBase
     {

@@ -10,7 +10,7 @@ using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using AlreTor.BLL;
 using AlreTor.BLL.ControlConfiguration;
 using AlreTor.BLL.CurrentPlatform;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppUI.Controls;

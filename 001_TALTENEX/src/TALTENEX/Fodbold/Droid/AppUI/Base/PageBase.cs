@@ -8,15 +8,9 @@ using Com.Facebook;
 using Com.Facebook.Share.Model;
 using Com.Facebook.Share.Widget;
 using TALTENEX.Fodbold.BLL;
-using TALTENEX.Fodbold.BLL.Lib;
-using TALTENEX.Fodbold.BLL.MVX.MVVM;
-using TALTENEX.Fodbold.BLL.MVX.MVVM.Actions;
-using TALTENEX.Fodbold.BLL.MVX.MVVM.Components;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Styling;
-using TALTENEX.Fodbold.Droid.AppHelpers;
-using TALTENEX.Fodbold.Droid.AppUI.Components.Tabbing;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
-using TALTENEX.Fodbold.Droid.AppUI.Modal;
 using AlreTor.BLL.CurrentPlatform;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Base

@@ -3,7 +3,7 @@ using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using AlreTor.BLL.CurrentPlatform;
-using AlreTor.BLL.CurrentPlatform.Factories.ShapeFactory;
+using static AlreTor.BLL.CurrentPlatform.Factories.ShapeFactory;
 using AlreTor.BLL.Geometry;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.CommonTiles;

@@ -6,7 +6,6 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.PersonActivity;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.Media;
-using AlreTor.BLL.Styling;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.CommonTiles
 {

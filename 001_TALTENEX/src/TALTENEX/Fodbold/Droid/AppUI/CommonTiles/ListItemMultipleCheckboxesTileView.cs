@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Android.Widget;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;

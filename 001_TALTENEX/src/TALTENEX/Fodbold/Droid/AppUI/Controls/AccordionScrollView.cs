@@ -8,7 +8,6 @@ using AndroidX.RecyclerView.Widget;
 using TALTENEX.Fodbold.Droid.AppUI.ViewHeaders;
 using ReactiveUI;
 using AlreTor.BLL;
-using AlreTor.BLL.Controllers;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.DataSet;

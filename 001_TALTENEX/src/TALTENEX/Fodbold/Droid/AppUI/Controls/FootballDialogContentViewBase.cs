@@ -1,6 +1,6 @@
 #nullable enable
 using System;
-using System.AppPageManager;
+using static System.AppPageManager;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reactive.Disposables;
@@ -14,10 +14,6 @@ using Android.Widget;
 using AndroidX.Fragment.App;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.Model;
-using TALTENEX.Fodbold.BLL.Repository.APIRepository;
-using TALTENEX.Fodbold.BLL.RestAPI;
-using TALTENEX.Fodbold.BLL.RestAPI.Controller;
-using TALTENEX.Fodbold.BLL.RestAPI.Controller.Response;
 using TALTENEX.Fodbold.BLL.Utils;
 using TALTENEX.Fodbold.BLL.ViewInteraction;
 using TALTENEX.Fodbold.BLL.ViewModels;

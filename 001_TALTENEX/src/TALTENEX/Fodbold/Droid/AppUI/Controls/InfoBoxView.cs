@@ -7,8 +7,6 @@ using Android.Views;
 using Android.Widget;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.Styling;
-using TALTENEX.Fodbold.DAL;
-using TALTENEX.Fodbold.DAL.Model;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 

@@ -6,7 +6,6 @@ using AlreTor.BLL.CurrentPlatform.Utilities;
 using AlreTor.BLL.CurrentPlatform.Views;
 using Android.Graphics;
 using Android.Widget;
-using TALTENEX.Fodbold.BLL.Browser;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Controls
 {

@@ -11,12 +11,10 @@ using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppLogic.UI;
 using TALTENEX.Fodbold.Droid.AppLogic.Utils;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
-using TALTENEX.Fodbold.Droid.AppUI.Controls.ListItemViews;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.DataSet;
-using AlreTor.BLL.LegacySupport;
 using AlreTor.BLL.Media;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Controls

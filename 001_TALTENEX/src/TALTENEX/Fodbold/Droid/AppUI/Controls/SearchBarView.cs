@@ -11,7 +11,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls
     using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
     using TALTENEX.Fodbold.BLL;
     using TALTENEX.Fodbold.Droid.AppLogic.Factory;
-    using TALTENEX.Fodbold.BLL.Lib;
+    using static TALTENEX.Fodbold.BLL.Lib;
     using AlreTor.BLL.CurrentPlatform;
     using AlreTor.BLL.CurrentPlatform.Views;
     using AlreTor.BLL.CurrentPlatform.Factories;

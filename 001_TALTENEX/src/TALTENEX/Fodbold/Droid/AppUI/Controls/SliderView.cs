@@ -5,7 +5,7 @@ using Android.Content;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Styling;
 using AlreTor.BLL.CurrentPlatform;
 using System;

@@ -4,7 +4,7 @@ using Android.Widget;
 using static AlreTor.BLL.CurrentPlatform.NumberExtensions;
 using AlreTor.BLL.CurrentPlatform.Chip;
 using TALTENEX.Fodbold.BLL;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using AlreTor.BLL.Geometry;

@@ -17,14 +17,10 @@ using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.Styling;
 using static AlreTor.BLL.CurrentPlatform.ColorInfoExtensions;
 using static AlreTor.BLL.CurrentPlatform.TextViewExtensions;
-using TALTENEX.Fodbold.BLL.DAL.Service;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using Android.Graphics;
 using TALTENEX.Fodbold.BLL.ViewInteraction;
-using TALTENEX.Fodbold.Droid.AppLogic.Adapter;
-using TALTENEX.Fodbold.Droid.AppLogic.Factory.ListItem;
 using AlreTor.BLL.CurrentPlatform;
-using AlreTor.BLL.TouchVisualizer;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Controls

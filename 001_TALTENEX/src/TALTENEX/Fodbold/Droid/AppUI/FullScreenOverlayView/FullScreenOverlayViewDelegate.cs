@@ -5,7 +5,6 @@ using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using TALTENEX.Fodbold.Droid.AppUI.FullScreenOverlayView;
-using TALTENEX.Fodbold.Droid.AppUI.Home;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Utilities;
 

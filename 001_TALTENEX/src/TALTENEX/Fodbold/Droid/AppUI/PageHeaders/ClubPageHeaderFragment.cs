@@ -1,5 +1,4 @@
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
-using TALTENEX.Fodbold.Droid.AppUI.Controls.Image;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.PageHeaders;
 

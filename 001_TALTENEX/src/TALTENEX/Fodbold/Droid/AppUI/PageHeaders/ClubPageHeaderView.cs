@@ -1,8 +1,7 @@
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Styling;
-using TALTENEX.Fodbold.Droid.AppUI.Controls.Image;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.PageHeaders;

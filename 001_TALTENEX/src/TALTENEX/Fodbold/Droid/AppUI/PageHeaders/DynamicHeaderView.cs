@@ -4,7 +4,6 @@ using Android.Content;
 using Android.Views;
 using Android.Widget;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
-using TALTENEX.Fodbold.BLL.Observables;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
@@ -14,7 +13,6 @@ using AlreTor.BLL;
 using AlreTor.BLL.ControlConfiguration;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.DataSet;
-using AlreTor.BLL.Observables;
 using static AlreTor.BLL.Observables.ObservableEvent;
 using Activity = Android.App.Activity;
 

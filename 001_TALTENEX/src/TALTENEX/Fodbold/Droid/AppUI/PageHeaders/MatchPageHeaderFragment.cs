@@ -4,8 +4,6 @@ using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.Styling;
-using TALTENEX.Fodbold.Droid.Extensions;
-using AlreTor.Droid.Ui.Views.Text;
 using ReactiveUI;
 using System.Reactive.Linq;
 using TALTENEX.Fodbold.BLL.ViewModels;

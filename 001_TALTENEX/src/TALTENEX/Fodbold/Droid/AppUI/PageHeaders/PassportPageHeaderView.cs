@@ -7,14 +7,13 @@ using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using Android.Content;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
-using AlreTor.BLL.CurrentPlatform.DynamicText;
 using AlreTor.BLL.Media;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ViewModels;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using ReactiveUI;
 using Splat;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Auth;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.PageHeaders

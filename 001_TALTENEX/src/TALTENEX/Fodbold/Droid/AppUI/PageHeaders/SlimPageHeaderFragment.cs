@@ -1,6 +1,5 @@
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
-using TALTENEX.Fodbold.Sources.BLL.Lib;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 

@@ -7,7 +7,7 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.ConstraintLayout.Widget;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using AlreTor.BLL;
@@ -20,7 +20,6 @@ using static AlreTor.BLL.CurrentPlatform.StringExtensions;
 using join = TALTENEX.Fodbold.Droid.AppUtils.UIJoinUtils;
 using static AlreTor.BLL.CurrentPlatform.AndroidViewExtensions;
 using static AlreTor.BLL.CurrentPlatform.LinearLayoutExtensions;
-using TALTENEX.Fodbold.Droid.AppUtils;
 using AlreTor.BLL.CurrentPlatform.Views;
 using static AlreTor.BLL.CurrentPlatform.ImageViewExtensions;
 

@@ -5,7 +5,7 @@ using Android.Runtime;
 using Android.Text;
 using Android.Util;
 using TALTENEX.Fodbold.BLL;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using AlreTor.BLL.CurrentPlatform.Views;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Controls.FDK

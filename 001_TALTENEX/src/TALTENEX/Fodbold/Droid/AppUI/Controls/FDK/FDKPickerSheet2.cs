@@ -9,7 +9,6 @@ using AndroidX.RecyclerView.Widget;
 
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
-using AlreTor.BLL.CurrentPlatform.Data;
 using AlreTor.BLL.CurrentPlatform.Factories;
 using AlreTor.BLL.CurrentPlatform.Sheets;
 using AlreTor.BLL.CurrentPlatform.Views;

@@ -6,7 +6,7 @@ using Android.Widget;
 using AndroidX.Core.Content;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Styling;
 using Google.Android.Material.Chip;
 using Google.Android.Material.TextField;

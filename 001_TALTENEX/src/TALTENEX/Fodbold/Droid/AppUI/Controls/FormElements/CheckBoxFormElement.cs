@@ -8,7 +8,6 @@ using Android.Widget;
 using MaterialButtonToggleGroup = Google.Android.Material.Button.MaterialButtonToggleGroup;
 using TALTENEX.Fodbold.BLL.Extensions;
 using TALTENEX.Fodbold.BLL.Styling;
-using TALTENEX.Fodbold.Droid.CommonFormElements;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using Google.Android.Material.TextField;

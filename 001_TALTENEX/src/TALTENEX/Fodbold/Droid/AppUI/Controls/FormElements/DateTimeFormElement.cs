@@ -7,7 +7,6 @@ using Android.Views;
 using Android.Widget;
 using TALTENEX.Fodbold.BLL.Extensions;
 using TALTENEX.Fodbold.BLL.Styling;
-using TALTENEX.Fodbold.Droid.CommonFormElements;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using Google.Android.Material.TextField;

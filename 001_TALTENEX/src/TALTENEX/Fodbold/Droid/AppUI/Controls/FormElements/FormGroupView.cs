@@ -6,7 +6,6 @@ using Android.Widget;
 using TALTENEX.Fodbold.BLL.Extensions;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
-using TALTENEX.Fodbold.Droid.AppUI.Main;
 using AlreTor.BLL.Geometry;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
