@@ -32,7 +32,7 @@ namespace AlreTor.BLL.CurrentPlatform
         }
     }
 
-    public static class ANLayoutConstraints
+    public static partial class ANLayoutConstraints
     {
         /// <summary>
         /// Each layout's set is applied once, however many of the constraints belong to it; a null

@@ -327,6 +327,16 @@ public static class AndroidViewExtensions {
         }
     }
 
+    /// <summary>Fades to alpha over duration (ms); then sets viewState when given and runs completion.</summary>
+    public static void FadeAlphaTo(this View v, float alpha, long duration = 350, ViewStates? viewState = null, System.Action completion = null) {
+        v.FadeAlphaTo(alpha, duration, () => {
+            if (viewState.HasValue) {
+                v.Visibility = viewState.Value;
+            }
+            completion?.Invoke();
+        });
+    }
+
     public static void FadeAlphaTo(this View v, float alphaTo, long durationMS, System.Action complete) {
         try {
             if (v != null) {

@@ -10,6 +10,7 @@ using Android.App;
 using System.IO;
 using Android.Graphics;
 using System.Drawing;
+using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using AlreTor.BLL.Media;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AndroidX.AppCompat.App;

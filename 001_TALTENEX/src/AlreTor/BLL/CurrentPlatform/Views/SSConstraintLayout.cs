@@ -17,7 +17,7 @@ namespace AlreTor.BLL.CurrentPlatform.Views
     /// edit, named constraint sets to switch between, guides by percent or position, and the same
     /// Rx setup and attach/detach hooks as ReactiveRelativeLayoutBase.
     /// </summary>
-    public class SSConstraintLayout : ConstraintLayout, ITouchVisualEffectView, IActivityIndicatorHost
+    public partial class SSConstraintLayout : ConstraintLayout, ITouchVisualEffectView, IActivityIndicatorHost
     {
         public const string DefaultConstraintSetName = "default";
 

@@ -13,6 +13,7 @@ using AlreTor.BLL.Media;
 using AlreTor.BLL.MenuControl;
 using static AlreTor.BLL.CurrentPlatform.Factories.ShapeFactory;
 using static Android.Widget.RelativeLayout;
+using Orientation = Android.Widget.Orientation;
 
 /// <summary>
 /// Menu bar cell that builds its icon, title and badge lazily on the first UpdateIfNeeded, so Model
@@ -171,7 +172,7 @@ public class SSMenuControlItemView : RelativeLayout
         {
             // Animated removal expects a badge to exist, because Badge is dereferenced here before
             // the null checks inside Remove.
-            Badge.FadeAlphaTo(0, 300, onComplete: Remove);
+            Badge.FadeAlphaTo(0, 300, complete: Remove);
         }
         else
         {
@@ -351,5 +352,91 @@ public class SSMenuControlRecyclerViewHolder : BaseConstraintLayoutRecyclerViewH
         _itemView.Model = itemModel;
         _itemView.UpdateIfNeeded();
         return _itemView;
+    }
+}
+
+/// <summary>The menu control's item views, one SSMenuControlItemView per item model.</summary>
+public partial class SSMenuControl
+{
+    private readonly System.Collections.Generic.List<SSMenuControlItemView> _itemViews = new System.Collections.Generic.List<SSMenuControlItemView>();
+
+    partial void LayoutItems()
+    {
+        if (!(ViewModel.IsGridMenu && RecycleGrid && _itemViews.Count == ViewModel.ItemModels.Count))
+        {
+            _rows.RemoveAllViews();
+            _itemViews.Clear();
+            LinearLayout row = null;
+            var index = 0;
+            foreach (var model in ViewModel.ItemModels)
+            {
+                if (row == null || row.ChildCount >= RowSize)
+                {
+                    row = new LinearLayout(Context) { Orientation = Android.Widget.Orientation.Horizontal };
+                    row.SetGravity(ViewModel.IsFloatingMenu ? FloatingMenuGravity : GravityFlags.Center);
+                    _rows.AddView(row);
+                }
+                var itemView = new SSMenuControlItemView(Context, ViewModel.ItemVerticalAlignment);
+                var position = index++;
+                itemView.Click += (s, e) => OnItemClicked(position);
+                row.AddView(itemView);
+                var fill = ItemsDistributionMode == SSMenuControlItemsDistributionMode.Fill;
+                itemView.LayoutParameters = new LinearLayout.LayoutParams(fill ? 0 : ItemSize, fill ? LP.MatchParent : ItemSize, fill ? 1f : 0f)
+                {
+                    LeftMargin = Spacing / 2,
+                    RightMargin = Spacing / 2,
+                };
+                _itemViews.Add(itemView);
+            }
+        }
+        for (var i = 0; i < _itemViews.Count; i++)
+        {
+            var itemView = _itemViews[i];
+            itemView.Model = ViewModel.ItemModels[i];
+            if (ItemBackgroundColor != null)
+            {
+                if (ItemShape == Shape2D.Circle)
+                {
+                    itemView.SetRoundedBackground(ItemBackgroundColor.NativeColor(), ItemSize / 2f);
+                }
+                else
+                {
+                    itemView.SetBackgroundColor(ItemBackgroundColor.NativeColor());
+                }
+            }
+            itemView.UpdateIfNeeded();
+            itemView.ShowSelected(!ViewModel.IsTabBar && !ViewModel.IsSegmentedControl || i == ViewModel.SelectedIndex, ViewModel.SelectionIndicatorDisabledAlpha);
+        }
+    }
+
+    partial void ShowSelectedItem(int index)
+    {
+        for (var i = 0; i < _itemViews.Count; i++)
+        {
+            _itemViews[i].ShowSelected(i == index, ViewModel.SelectionIndicatorDisabledAlpha);
+        }
+    }
+
+    partial void UpdateItemBadge(int index, string value)
+    {
+        if (index < _itemViews.Count)
+        {
+            if (string.IsNullOrEmpty(value))
+            {
+                _itemViews[index].RemoveBadge();
+            }
+            else
+            {
+                _itemViews[index].UpdateBadge(value);
+            }
+        }
+    }
+
+    partial void MeasureItemHeight(ref int height)
+    {
+        foreach (var itemView in _itemViews)
+        {
+            height = Math.Max(height, itemView.TotalPresumedHeight);
+        }
     }
 }

@@ -16,7 +16,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls
     /// A panel that inflates FDKInfoBox into itself. The corner button and action container start
     /// hidden; SetupBottomRightButton shows the button.
     /// </summary>
-    public class InfoBoxView : RelativeLayout
+    public partial class InfoBoxView : RelativeLayout
     {
         private TextView textView;
         private TextView infoBoxButtonTextView;

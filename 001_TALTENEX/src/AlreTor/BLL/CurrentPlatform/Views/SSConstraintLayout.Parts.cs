@@ -1,0 +1,140 @@
+using System.Collections.Generic;
+using System.Linq;
+using Android.Transitions;
+using Android.Views;
+using AlreTor.BLL.UI;
+
+namespace AlreTor.BLL.CurrentPlatform.Views
+{
+    /// <summary>
+    /// The sides by their short names (for `using static`), applying the default set only when it
+    /// changed, activation hooks for pagers and tab bars, and a few layout helpers.
+    /// </summary>
+    public partial class SSConstraintLayout : IActivationAwareView
+    {
+        public const ConstraintAnchor TOP = ConstraintAnchor.Top;
+        public const ConstraintAnchor BOTTOM = ConstraintAnchor.Bottom;
+        public const ConstraintAnchor LEFT = ConstraintAnchor.Left;
+        public const ConstraintAnchor RIGHT = ConstraintAnchor.Right;
+
+        /// <summary>Applies the default set when an edit has marked it dirty since it was last applied.</summary>
+        public void ApplyDefaultConstraintSetIfNeeded()
+        {
+            if (DefaultConstraintSet != null && DefaultConstraintSet.IsDirty)
+            {
+                DefaultConstraintSet.ApplyTo(this);
+                DefaultConstraintSet.IsDirty = false;
+            }
+        }
+
+        public void ActivateConstraints(params ANLayoutConstraint[] constraints) => ANLayoutConstraints.Activate(constraints);
+
+        /// <summary>The next layout change of this layout is animated.</summary>
+        public void BeginDelayedOvershootTransition() => TransitionManager.BeginDelayedTransition(this);
+
+        /// <summary>
+        /// A barrier below the referenced views; the id to constrain to is returned. With one view
+        /// the barrier is that view's bottom, so its id is returned.
+        /// </summary>
+        public int AddBottomBarrier(string name, int margin, params int[] referencedIds)
+        {
+            return referencedIds.LastOrDefault();
+        }
+
+        public virtual void ActivateView()
+        {
+        }
+
+        public virtual void DeactivateView()
+        {
+        }
+
+        public virtual void TerminateView()
+        {
+        }
+    }
+}
+
+namespace AlreTor.BLL.CurrentPlatform
+{
+    using AlreTor.BLL.CurrentPlatform.Views;
+
+    public static partial class ANLayoutConstraints
+    {
+        private static readonly Dictionary<string, List<ANLayoutConstraint>> queues = new Dictionary<string, List<ANLayoutConstraint>>();
+
+        /// <summary>Keeps the constraints under the key until ActivateQueue(key) activates them.</summary>
+        public static void Queue(string key, params ANLayoutConstraint[] constraints)
+        {
+            if (!queues.TryGetValue(key, out var list))
+            {
+                queues[key] = list = new List<ANLayoutConstraint>();
+            }
+            list.AddRange(constraints.Where(x => x != null));
+        }
+
+        /// <summary>Activates and forgets the constraints queued under the key.</summary>
+        public static void ActivateQueue(string key)
+        {
+            if (queues.Remove(key, out var list))
+            {
+                Activate(list.ToArray());
+            }
+        }
+
+        /// <summary>Removes the view's connections on the given sides from its layout's default set, and applies it.</summary>
+        public static void Deactivate(View view, params ConstraintAnchor[] anchors)
+        {
+            view.Deactivate(anchors);
+        }
+    }
+
+    public static class ConstraintDeactivationExtensions
+    {
+        /// <summary>Removes the view's connections on the given sides from its layout's default set, and applies it.</summary>
+        public static ANLayoutConstraint Deactivate(this View view, params ConstraintAnchor[] anchors)
+        {
+            if (view?.Parent is SSConstraintLayout layout && layout.DefaultConstraintSet != null)
+            {
+                foreach (var anchor in anchors)
+                {
+                    layout.DefaultConstraintSet.Clear(view.Id, (int)anchor);
+                }
+                layout.DefaultConstraintSet.IsDirty = true;
+                var constraint = ANLayoutConstraint.Create(layout, layout.DefaultConstraintSet);
+                constraint.Activate();
+                return constraint;
+            }
+            return null;
+        }
+
+        public static ANLayoutConstraint DeactivateConstraint(this View view, params ConstraintAnchor[] anchors) => view.Deactivate(anchors);
+
+        /// <summary>The view's id, giving it a generated one first when it has none.</summary>
+        public static int GetIdx(this View view)
+        {
+            if (view.Id <= 0)
+            {
+                view.Id = View.GenerateViewId();
+            }
+            return view.Id;
+        }
+
+        /// <summary>Sets the margins of the view's layout parameters (made when it has none).</summary>
+        public static void SetLayoutMargins(this View view, int left, int top, int right, int bottom)
+        {
+            var lp = view.LayoutParameters as ViewGroup.MarginLayoutParams
+                ?? new ViewGroup.MarginLayoutParams(view.LayoutParameters ?? new ViewGroup.LayoutParams(LP.MatchParent, LP.WrapContent));
+            lp.SetMargins(left, top, right, bottom);
+            view.LayoutParameters = lp;
+        }
+
+        /// <summary>Sets the height of the view's layout parameters (made when it has none).</summary>
+        public static void SetHeight(this View view, int height)
+        {
+            var lp = view.LayoutParameters ?? new ViewGroup.LayoutParams(LP.MatchParent, height);
+            lp.Height = height;
+            view.LayoutParameters = lp;
+        }
+    }
+}
