@@ -53,6 +53,7 @@ using AlreTor.BLL.Messaging;
 using AlreTor.BLL.Notification;
 using AlreTor.BLL.Payment;
 using AlreTor.BLL.Utilities;
+using Environment = System.Environment;
 
 namespace TALTENEX.Fodbold.Droid
 {

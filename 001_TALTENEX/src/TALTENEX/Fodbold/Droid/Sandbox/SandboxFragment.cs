@@ -62,6 +62,7 @@ using System.Threading.Tasks;
 using static System.ControlChars;
 using Feed = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Feed;
 using TextAlignment = AlreTor.BLL.TextAlignment;
+using Orientation = Android.Widget.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.Sandbox;
 

@@ -9,8 +9,6 @@ using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.CurrentPlatform.Utilities;
-using AlreTor.BLL.IoC;
-using AlreTor.BLL.Styling;
 using System;
 using System.Reactive.Linq;
 using System.Threading;

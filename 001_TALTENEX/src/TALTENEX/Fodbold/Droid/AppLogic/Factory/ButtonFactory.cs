@@ -13,6 +13,8 @@ using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Factories;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.Geometry;
+using NumberExtensions = AlreTor.BLL.CurrentPlatform.NumberExtensions;
+using Orientation = Android.Widget.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppLogic.Factory;
 

@@ -5,7 +5,6 @@ using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.Views;
 using AndroidX.RecyclerView.Widget;
-using TALTENEX.Fodbold.BLL.Models;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.Droid.AppLogic.UI;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
@@ -18,7 +17,7 @@ using AlreTor.BLL.CurrentPlatform.Data.XamarinItemTouchHelper;
 using AlreTor.BLL.CurrentPlatform.Helpers;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.DataSet;
-using AlreTor.BLL.SSLib;
+using static AlreTor.BLL.SSLib;
 
 namespace TALTENEX.Fodbold.Droid.AppLogic.Factory
 {

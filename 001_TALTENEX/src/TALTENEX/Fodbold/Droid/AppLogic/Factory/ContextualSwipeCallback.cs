@@ -7,7 +7,7 @@ using AndroidX.RecyclerView.Widget;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Data.XamarinItemTouchHelper;
-using AlreTor.BLL.SSLib;
+using static AlreTor.BLL.SSLib;
 
 namespace TALTENEX.Fodbold.Droid.AppLogic.Factory
 {

@@ -3,7 +3,6 @@ using System.Linq;
 using Android.Content;
 using Android.Graphics;
 using AndroidX.RecyclerView.Widget;
-using TALTENEX.Fodbold.BLL.Models;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.Droid.AppLogic.UI;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
@@ -14,7 +13,7 @@ using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Data.XamarinItemTouchHelper;
 using AlreTor.BLL.DataSet;
-using AlreTor.BLL.SSLib;
+using static AlreTor.BLL.SSLib;
 
 namespace TALTENEX.Fodbold.Droid.AppLogic.Factory
 {

@@ -9,7 +9,7 @@ using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Helpers;
 using AlreTor.BLL.CurrentPlatform.Views;
-using AlreTor.BLL.SSLib;
+using static AlreTor.BLL.SSLib;
 
 namespace TALTENEX.Fodbold.Droid.AppLogic.Factory
 {

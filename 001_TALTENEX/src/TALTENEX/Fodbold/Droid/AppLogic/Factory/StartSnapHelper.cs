@@ -1,7 +1,7 @@
 using Android.Views;
 using AndroidX.RecyclerView.Widget;
 using AlreTor.BLL.CurrentPlatform.Data.XamarinRecyclerView;
-using AlreTor.BLL.SSLib;
+using static AlreTor.BLL.SSLib;
 
 namespace TALTENEX.Fodbold.Droid.AppLogic.Factory
 {

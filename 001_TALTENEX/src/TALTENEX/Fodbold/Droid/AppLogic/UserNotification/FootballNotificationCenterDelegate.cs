@@ -15,7 +15,6 @@ using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.AppService.API;
 using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities;
-using TALTENEX.Fodbold.BLL.Profile;
 using TALTENEX.Fodbold.Droid.AppUI.Root;
 using TALTENEX.Fodbold.Droid.AppLogic.Utils;
 using TALTENEX.Fodbold.Droid.AppUI.Controls;

@@ -4,7 +4,6 @@ using System.Linq;
 using Android.Content;
 using Android.OS;
 using Firebase.Messaging;
-using TALTENEX.Fodbold.BLL.Profile;
 using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities;
 using TALTENEX.Fodbold.Droid.AppUI.Root;
 using TALTENEX.Fodbold.Droid.AppLogic.Utils;

@@ -2,7 +2,6 @@ using DidomiBinding.Event;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
-using TALTENEX.Fodbold.Droid.AppUI.Main;
 using Java.Lang;
 using DidomiBinding;
 using AlreTor.BLL.CurrentPlatform;

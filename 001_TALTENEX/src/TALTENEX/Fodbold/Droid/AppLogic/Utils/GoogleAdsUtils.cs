@@ -5,7 +5,6 @@ using Com.Google.Android.Gms.Ads;
 using Com.Google.Android.Gms.Ads.Admanager;
 using Com.Google.Android.Gms.Ads.Initialization;
 using TALTENEX.Fodbold.BLL.Media;
-using TALTENEX.Fodbold.Droid.AppUI.Medie.Base.Cards;
 using AlreTor.BLL;
 using AlreTor.BLL.Media;
 

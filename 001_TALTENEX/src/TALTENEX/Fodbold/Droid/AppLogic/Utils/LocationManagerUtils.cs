@@ -6,7 +6,6 @@ using AlreTor.BLL.CurrentPlatform;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.Extensions;
 using TALTENEX.Fodbold.BLL.Model;
-using TALTENEX.Fodbold.BLL.Session;
 using AlreTor.BLL.CurrentPlatform.Location;
 using AlreTor.BLL.CurrentPlatform.Helpers;
 

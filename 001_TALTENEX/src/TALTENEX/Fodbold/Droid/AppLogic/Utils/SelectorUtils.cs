@@ -5,7 +5,6 @@ using TALTENEX.Fodbold.Droid.AppUI.Base;
 using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform.Utilities;
-using AlreTor.BLL.Logging;
 
 namespace TALTENEX.Fodbold.Droid.AppLogic.Utils;
 

@@ -2,7 +2,6 @@ using Android.Content;
 using AndroidX.Preference;
 using Java.IO;
 using Newtonsoft.Json.Linq;
-using AlreTor.BLL.CurrentPlatform.SSNetworking;
 using AlreTor.BLL.CurrentPlatform.Utilities;
 using System.IO;
 using System.Threading.Tasks;

@@ -4,7 +4,7 @@ using Android.Graphics;
 using Android.Text.Style;
 using Android.Widget;
 using TALTENEX.Fodbold.BLL;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform.Utilities;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using Android.Util;
 using Android.Views;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
-using TALTENEX.Fodbold.Droid.AppUI.Other;
 using Microsoft.Maui.Devices;
 using AlreTor.BLL.CurrentPlatform.Utilities;
 using ZXing;

@@ -6,17 +6,13 @@ using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels;
 using ReactiveUI;
 using System.Reactive.Linq;
-using TALTENEX.Fodbold.Droid.AppUI.Scripts;
-using TALTENEX.Fodbold.BLL.Data.Manager;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using TALTENEX.Fodbold.Droid.AppUI.UserAccount;
 using TALTENEX.Fodbold.BLL;
-using TALTENEX.Fodbold.BLL.Lib;
-using TALTENEX.Fodbold.BLL.Media.Carousel;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Utils;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
-using TALTENEX.Fodbold.Droid.AppUI.Constants;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using AlreTor.BLL.CurrentPlatform.Views;
 

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Android.Content;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.Utils;
@@ -12,8 +12,6 @@ using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.Drawing;
 using AlreTor.BLL.MenuControl;
-using AlreTor.BLL.TilePicker;
-using static TALTENEX.Fodbold.Droid.AppUI.Constants.ViewIDs;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Menu
 {

@@ -17,7 +17,6 @@ using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.MenuControl;
-using AlreTor.BLL.TilePicker;
 using FDKLabel = TALTENEX.Fodbold.Droid.AppUI.Controls.FDK.FDKLabel;
 using ListItemTileView = TALTENEX.Fodbold.Droid.AppUI.CommonTiles.ListItemTileView;
 

@@ -19,7 +19,6 @@ using TALTENEX.Fodbold.BLL.Auth;
 using TALTENEX.Fodbold.BLL.DAL.AppService.API;
 using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities;
 using TALTENEX.Fodbold.BLL.Notification;
-using TALTENEX.Fodbold.BLL.Static;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.Utils;
 using TALTENEX.Fodbold.BLL.ViewModels;
@@ -42,6 +41,7 @@ using AlreTor.BLL.CurrentPlatform.Utilities;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.Notification;
 using LP = AlreTor.BLL.CurrentPlatform.LP;
+using Platform = Microsoft.Maui.ApplicationModel.Platform;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Root
 {

@@ -12,9 +12,7 @@ using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Animation;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.Geometry;
-using AlreTor.Droid.Controls;
 using AndroidX.ConstraintLayout.Widget;
-using AlreTor.Droid;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Splash
 {

@@ -5,7 +5,6 @@ using Android.Views;
 using Android.Widget;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.Styling;
-using TALTENEX.Fodbold.BLL.ViewModels.Blog;
 using TALTENEX.Fodbold.BLL.ViewModels.Sandbox.ContentTopFormListItemTest;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppUI.Base;

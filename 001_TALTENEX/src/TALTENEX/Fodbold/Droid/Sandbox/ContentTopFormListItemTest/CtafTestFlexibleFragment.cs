@@ -12,11 +12,12 @@ using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.Drawing;
-using System.AppPageManager;
+using static System.AppPageManager;
 using System.Reactive.Linq;
 using static TALTENEX.Fodbold.BLL.Styling.StyleManager;
 using AlreTor.BLL.CurrentPlatform.FlexibleScroll;
 using static AlreTor.BLL.CurrentPlatform.NumberExtensions;
+using Direction = AlreTor.BLL.Direction;
 
 
 namespace TALTENEX.Fodbold.Droid.Sandbox.ContentTopFormListItemTest;

@@ -3,20 +3,15 @@ using Android.Graphics;
 using Android.Views;
 using Android.Widget;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
-using TALTENEX.Fodbold.Droid.AppUI.Elements.FDK;
-using TALTENEX.Fodbold.Droid.AppUI.Elements;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.Droid.AppUI.Controls;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using static AlreTor.BLL.CurrentPlatform.NumberExtensions;
-using static AlreTor.BLL.CurrentPlatform.ViewExtensions;
 using static AlreTor.BLL.CurrentPlatform.ConstraintExtensions;
-using static TALTENEX.Fodbold.Droid.AppUI.Extensions.ConstraintExtensions;
 using static TALTENEX.Fodbold.BLL.Styling.StyleManager;
 
-using TALTENEX.Fodbold.BLL.Sandbox.UIElements;
 using ReactiveUI;
 
 namespace TALTENEX.Fodbold.iOS.Sandbox.Wizardtest

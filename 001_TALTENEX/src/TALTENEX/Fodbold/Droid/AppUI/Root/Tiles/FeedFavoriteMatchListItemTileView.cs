@@ -2,7 +2,7 @@ using Android.Content;
 using Android.Graphics;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
@@ -11,8 +11,6 @@ using TALTENEX.Fodbold.Droid.AppUI.Team;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Views;
-using AlreTor.BLL.CurrentPlatform.Views.Loaders;
-using AlreTor.BLL.MVC;
 using System;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Root.Tiles

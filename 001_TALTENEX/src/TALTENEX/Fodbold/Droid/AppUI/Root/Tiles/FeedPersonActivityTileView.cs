@@ -7,11 +7,10 @@ using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.PersonActivity;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Styling;
-using TALTENEX.Fodbold.Droid.App;
+using static TALTENEX.Fodbold.Droid.App;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
-using TALTENEX.Fodbold.Droid.AppLogic.IoC;
 using TALTENEX.Fodbold.Droid.AppUI.CommonTiles;
 using TALTENEX.Fodbold.Droid.AppUI.Controls;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
@@ -26,6 +25,7 @@ using AndroidX.Core.Content;
 using TextAlignment = AlreTor.BLL.TextAlignment;
 using Axis = AlreTor.BLL.Axis;
 using static TALTENEX.Fodbold.BLL.Auth.AuthorizationUtils;
+using Orientation = Android.Widget.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Root.Tiles
 {

@@ -4,7 +4,6 @@ using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Feed;
 using TALTENEX.Fodbold.BLL.ViewModels;
-using TALTENEX.Fodbold.Droid.AppUI.AssignMatchPlayers;
 using TALTENEX.Fodbold.Droid.AppUI.CommonTiles;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using TALTENEX.Fodbold.Droid.AppUI.MatchSelect;
@@ -21,6 +20,8 @@ using TALTENEX.Fodbold.Droid.AppUI.Controls;
 using ReactiveUI;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Views;
+using Task = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Feed.Task;
+using TextAlignment = Android.Views.TextAlignment;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Root.Tiles
 {
