@@ -477,7 +477,7 @@ public class MainFeedFragment : FragmentBase, IViewFor<MainFeedViewModel> {
         if (items.NotNullAndAny()) _newsView.UpdateData(items, ViewModel.ResetFeedListPositionsOnReload);
     }
 
-    private static void HandleNewsClicked(News news) {
+    private static void HandleNewsClicked(BLL.DAL.AppService.DTO.News news) {
         FragmentBase.OpenNewsItemPage(news);
     }
 

@@ -142,7 +142,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root.Tiles
 			base.UpdateTile (data);
 
 			// Throws InvalidCastException if the data is not a News item.
-			News item = (News)data;
+			BLL.DAL.AppService.DTO.News item = (BLL.DAL.AppService.DTO.News)data;
 
 			// With no image URL the image is left unchanged, so a recycled tile can still show the
 			// previous item's picture.
