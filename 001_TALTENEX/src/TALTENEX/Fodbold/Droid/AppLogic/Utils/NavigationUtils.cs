@@ -420,6 +420,11 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.Utils
       PendingPopInfo = (levels, animated);
     }
 
+    public static bool HasPendingPop()
+    {
+      return PendingPopInfo is not null;
+    }
+
     public static void PopPending()
     {
        PopPending(delayed: false);

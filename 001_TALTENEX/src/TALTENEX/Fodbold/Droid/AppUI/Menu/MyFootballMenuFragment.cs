@@ -110,7 +110,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Menu
         private void InitView()
         {
             FillHeaderItems(ViewModel.PageHeaderItems);
-            RecyclerView = RecyclerViewFactory.Add(SafeView, PageHeaderElementsContainer, 0, null, UIFeatures);
+            RecyclerView = RecyclerViewFactory.Add(SafeView, PageHeaderElementsContainer, 0, (System.Action<AlreTor.BLL.DataSet.IndexPath>)null, UIFeatures);
             RecyclerView.SetBackgroundColor(BottomContentBackgroundColor);
             ViewModel.FillContent();
         }

@@ -116,7 +116,7 @@ public class CtafTestFlexibleFragment : FragmentBase, IViewFor<CtafTestViewModel
         {
             // Only an item whose Extras is a PageHeaderConfiguration can build a custom header;
             // otherwise the default header from the base class is used.
-            var pageHeaderModel = _controller.ViewModel.PageHeaderItems.FirstOrDefault(x => x.Extras is ControlConfiguration.PageHeaderConfiguration);
+            var pageHeaderModel = _controller.ViewModel.PageHeaderItems.FirstOrDefault(x => x.Extras is BLL.ControlConfiguration.PageHeaderConfiguration);
             if(pageHeaderModel != null)
             {
                 // The base header is the fallback when the factory returns null, and the remaining

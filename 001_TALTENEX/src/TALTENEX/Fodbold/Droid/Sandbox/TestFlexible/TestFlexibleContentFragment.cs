@@ -59,7 +59,7 @@ namespace TALTENEX.Fodbold.Droid.Sandbox.TestFlexible
 		private void InitView()
 		{
 			// Taps are not forwarded and header collapse is disabled; the list is display only.
-			RecyclerView = RecyclerViewFactory.Add(SafeView, onHeaderCollapseToggled: null, UIFeatures);
+			RecyclerView = RecyclerViewFactory.Add(SafeView, UIFeatures);
 			RecyclerView.SetBackgroundColor(PageBackgroundColor);
 		} // End of method
 	}

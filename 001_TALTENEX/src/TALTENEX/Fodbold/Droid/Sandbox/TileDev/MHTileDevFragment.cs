@@ -125,8 +125,8 @@ namespace TALTENEX.Fodbold.Droid.Sandbox.TileDev
 
 			RecyclerView = RecyclerViewFactory.Add(
 				SafeView,
-				onItemTapped: ip => ViewModel.SelectedListIndexPath = ip,
-				onHeaderCollapseToggled: index => ViewModel.SectionHeaderCollapseToggled = index,
+				ip => ViewModel.SelectedListIndexPath = ip,
+				index => ViewModel.SectionHeaderCollapseToggled = index,
 				UIFeatures);
 
 			RecyclerView.SetBackgroundColor(PageBackgroundColor);

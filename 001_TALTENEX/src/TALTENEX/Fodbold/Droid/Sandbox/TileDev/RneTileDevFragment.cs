@@ -89,7 +89,7 @@ namespace TALTENEX.Fodbold.Droid.Sandbox.TileDev
 			// the view model.
 			RecyclerView = RecyclerViewFactory.Add(
 				SafeView,
-				onItemTapped: ip => ViewModel.SelectedListIndexPath = ip,
+				ip => ViewModel.SelectedListIndexPath = ip,
 				UIFeatures);
 
 			RecyclerView.SetBackgroundColor(PageBackgroundColor);
