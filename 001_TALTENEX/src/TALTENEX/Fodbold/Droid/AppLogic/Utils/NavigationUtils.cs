@@ -344,6 +344,11 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.Utils
       }
     }
 
+    public static void Navigate(NavigationIdentifier identifier, Dictionary<string, object> p = null)
+    {
+      Navigate(identifier, fromMainMenu: false, p);
+    }
+
     public static void NavigateOrLogIn(NavigationIdentifier identifier, Dictionary<string, object> p = null)
     {
       NavigateOrLogIn(identifier, fromMainMenu: false, p);
