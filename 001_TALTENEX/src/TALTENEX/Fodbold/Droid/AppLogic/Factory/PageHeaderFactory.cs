@@ -8,6 +8,7 @@ using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using TALTENEX.Fodbold.Droid.AppUI.PageHeaders;
+using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.Geometry;

@@ -2,7 +2,6 @@ using Android.Content;
 using Android.Views;
 using Android.Widget;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
-using TALTENEX.Fodbold.BLL.Lib.Models;
 using TALTENEX.Fodbold.BLL.Styling;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;

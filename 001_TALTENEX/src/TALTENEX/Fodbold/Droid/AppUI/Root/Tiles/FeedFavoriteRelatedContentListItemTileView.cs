@@ -14,6 +14,7 @@ using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.Geometry;
 using AlreTor.BLL.Text;
 using System;
+using static TALTENEX.Fodbold.Droid.AppLogic.Utils.ResourceExtensions;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Root.Tiles
 {

@@ -23,7 +23,7 @@ using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.Media;
 using AndroidX.Core.Content;
 using TextAlignment = AlreTor.BLL.TextAlignment;
-using Axis = AlreTor.BLL.Axis;
+using Axis = AlreTor.BLL.Charts.Axis;
 using static TALTENEX.Fodbold.BLL.Auth.AuthorizationUtils;
 using Orientation = Android.Widget.Orientation;
 

@@ -10,7 +10,6 @@ using TALTENEX.Fodbold.Droid.AppUI.MatchSelect;
 using AlreTor.BLL;
 using AlreTor.BLL.Geometry;
 using AlreTor.BLL.Media;
-using CrossPlatformExtensions = TALTENEX.Fodbold.BLL.CrossPlatformExtensions;
 using Context = Android.Content.Context;
 using Android.Text;
 using Android.Views;
