@@ -379,7 +379,7 @@ public class SandboxFragment : Fodbold.Droid.AppUI.Base.FragmentBase, IViewFor<S
         // Web API
         if (Global.AppVersion.IsDevelopment)
         {
-            sandbox[0].Insert(0, AddListItemDevWithSubtitle("Web API", "Her kan vælges om app'en skal hente data fra gammelt eller nyt Web API", ViewModel.PickTestWebAPIVersion));
+            sandbox[0].Insert(0, AddListItemDevWithSubtitle("Web API", "Her kan vælges om app'en skal hente data fra gammelt eller nyt Web API", () => _ = ViewModel.PickTestWebAPIVersion()));
         }
 
         // Pages
