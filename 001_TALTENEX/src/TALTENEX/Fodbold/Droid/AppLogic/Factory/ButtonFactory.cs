@@ -160,7 +160,7 @@ public static class ButtonFactory
         return CreateButton(context, configuration);
     }
 
-    public static FDKButton CreateLargeButton(Context context, string buttonLabel, ButtonConfiguration.ColorStyle style, Action clickAction)
+    public static FDKButton CreateLargeButton(Context context, string buttonLabel, ButtonConfiguration.ColorStyle style = ButtonConfiguration.ColorStyle.Primary, Action clickAction = null)
     {
         var configuration = new ButtonConfiguration()
              .SetText(buttonLabel)

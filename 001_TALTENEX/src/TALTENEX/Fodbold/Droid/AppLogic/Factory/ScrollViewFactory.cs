@@ -164,6 +164,11 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.Factory
             return scrollView;
         }
 
+        public static ScrollViewExtended AddBelow(ViewGroup to, ViewGroup below, params UIFeature[] uiFeatures)
+        {
+			return AddBelow(to, below, 0, null, uiFeatures);
+		}
+
         public static ScrollViewExtended AddBelow(ViewGroup to, ViewGroup below, Action<int> onScrolled, params UIFeature[] uiFeatures)
         {
 			return AddBelow(to, below, 0, onScrolled, uiFeatures);

@@ -67,7 +67,7 @@ public class ICalHelper
     /// <summary>
     /// Sender med email med link til iCal for en bruger
     /// </summary>
-    public void SubscribeWithUser(string subscriptionUrl, ICalContentType content, Action completeAction, Action failureAction)
+    public void SubscribeWithUser(string subscriptionUrl, ICalContentType content, Action completeAction = null, Action failureAction = null)
     {
         _completeAction = completeAction;
         _failureAction = failureAction;
