@@ -15,8 +15,6 @@ using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Factories;
 using AlreTor.BLL.Geometry;
-using AlreTor.BLL.CurrentPlatform.ViewAdapter;
-using FlexboxLayout;
 using TALTENEX.Fodbold.Droid.AppUI.ViewHeaders;
 using ValvaVex.ViewModel.About;
 using TALTENEX.Fodbold.BLL.Auth;

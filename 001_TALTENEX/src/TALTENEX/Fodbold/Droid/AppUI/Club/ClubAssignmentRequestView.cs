@@ -9,7 +9,7 @@ using ReactiveUI;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewInteraction;
@@ -24,6 +24,7 @@ using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Utilities;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.Text;
+using Assignment = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK.Assignment;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Club;
 

@@ -7,35 +7,21 @@ using Base;
 using BLL;
 using BLL.DAL.AppService.DTO;
 using BLL.DAL.AppService.DTO.FDK;
-using BLL.DataSet;
-using BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using BLL.Media;
 using BLL.Model;
 using BLL.Styling;
-using BLL.Styling.Template;
-using BLL.Utility;
-using BLL.Utility.Json;
-using BLL.ViewIndexer;
 using BLL.ViewModels;
-using CurrentPlatform;
-using Geometry;
 using AndroidX.AppCompat.Widget;
 using Controls;
 using Controls.FDK;
-using Controls.ModernRefreshableRecyclerView.Adapter;
 using Newtonsoft.Json;
 using Pool;
-using Schedule;
 using ReactiveUI;
 using BLL.Localization;
-using BLL.ViewModelHelpers;
 using Button = Android.Widget.Button;
 using View = Android.Views.View;
-using TALTENEX.Fodbold.BLL.ViewModelHelpers.ListItemConfig;
 using AndroidX.RecyclerView.Widget;
-using BLL.Model.AdministrativeColorModel;
-using Controls.ModernRefreshableRecyclerView.ItemDecoration;
-using TALTENEX.Fodbold.Droid.AppUI.Controls.ListItems;
 
 /// <summary>
 /// Lists a club's teams; choosing a team opens that team's pool.

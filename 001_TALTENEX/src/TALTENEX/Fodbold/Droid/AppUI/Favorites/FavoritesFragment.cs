@@ -10,6 +10,7 @@ using TALTENEX.Fodbold.Droid.AppUI.PageHeaders;
 using ReactiveUI;
 using AlreTor.BLL.CurrentPlatform.FlexibleScroll;
 using System.Linq;
+using Fragment = AndroidX.Fragment.App.Fragment;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Favorites
 {

@@ -1,4 +1,3 @@
-using Com.Google.Android.Gms.Ads.Admanager;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.Droid.AppLogic.Utils;

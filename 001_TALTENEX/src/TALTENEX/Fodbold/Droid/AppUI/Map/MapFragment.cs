@@ -2,9 +2,7 @@ using System;
 using AndroidX.Fragment.App;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
-using TALTENEX.Fodbold.BLL.Hints;
 using TALTENEX.Fodbold.BLL.Styling;
-using TALTENEX.Fodbold.BLL.Translations;
 using TALTENEX.Fodbold.BLL.ViewModels;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
@@ -13,13 +11,10 @@ using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using System.Threading;
 using System.Reactive.Linq;
-using TALTENEX.Fodbold.BLL.Errors;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Helpers;
-using AlreTor.BLL.CurrentPlatform.Maps;
 using AlreTor.BLL.CurrentPlatform.Utilities;
-using AlreTor.BLL.Extensions.Bindings;
 using AlreTor.BLL.Maps;
 using System.IO;
 using System.Collections.Generic;
@@ -28,7 +23,6 @@ using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.OS;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.RequestResult;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Map
 {

@@ -10,22 +10,18 @@ using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.Model;
-using TALTENEX.Fodbold.BLL.CommonGUI;
-using TALTENEX.Fodbold.BLL.Controller;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Match;
-using TALTENEX.Fodbold.BLL.Delegates;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Drawing;
-using AlreTor.BLL.CurrentPlatform.ExtendedControlDelegates;
 using AlreTor.BLL.CurrentPlatform.Views;
-using AlreTor.BLL.SSViews;
 using System;
 using System.Collections.Generic;
 using System.Runtime;
 using System.Globalization;
+using Orientation = Android.Widget.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Match
 {

@@ -15,12 +15,12 @@ using TALTENEX.Fodbold.Droid.AppUI.Controls;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using TALTENEX.Fodbold.Droid.AppUI.Team;
 using AlreTor.BLL.Media;
-using TALTENEX.Fodbold.BLL.Text;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.Text;
 using AlreTor.BLL.Drawing;
 using static AlreTor.BLL.CurrentPlatform.NumberExtensions;
+using Orientation = Android.Widget.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.MatchProgram;
 

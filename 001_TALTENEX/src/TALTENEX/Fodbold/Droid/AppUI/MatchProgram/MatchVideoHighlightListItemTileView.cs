@@ -3,7 +3,6 @@ using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppUI.Team;
-using TALTENEX.Fodbold.Droid.AppUI.Video;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Views;
@@ -15,6 +14,7 @@ using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.LiveMatch;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
+using Orientation = AlreTor.BLL.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.MatchProgram
 {

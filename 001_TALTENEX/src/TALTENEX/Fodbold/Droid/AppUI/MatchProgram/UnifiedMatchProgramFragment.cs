@@ -6,9 +6,7 @@ using TALTENEX.Fodbold.Droid.AppUI.Base;
 using TALTENEX.Fodbold.Droid.AppUI.ViewHeaders;
 using ReactiveUI;
 using AlreTor.BLL;
-using AlreTor.BLL.AppCommands;
 using AlreTor.BLL.CurrentPlatform;
-using AlreTor.BLL.AppLogic.Navigation;
 using TALTENEX.Fodbold.BLL.ViewModels;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.Model;
@@ -18,21 +16,16 @@ using AlreTor.BLL.DataSet;
 using AlreTor.BLL.Drawing;
 using TALTENEX.Fodbold.BLL.Media;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
-using TALTENEX.Fodbold.BLL.AppCommands;
 using System;
 using System.Threading;
 using System.Reactive.Linq;
-using TALTENEX.Fodbold.BLL.API.Backend;
 using TALTENEX.Fodbold.Droid.AppUI.Match;
-using AlreTor.BLL.CurrentPlatform.DataSet;
 using AlreTor.Analytics.Core;
-using AlreTor.BLL.LocalDb.Core.Tables;
-using AlreTor.BLL.ExtensionMethods;
 using System.Linq;
 using Android.Views;
 using View = Android.Views.View;
 using AlreTor.BLL.Media;
-using Square.PicassoTransformations;
+using Fragment = AndroidX.Fragment.App.Fragment;
 
 
 namespace TALTENEX.Fodbold.Droid.AppUI.MatchProgram

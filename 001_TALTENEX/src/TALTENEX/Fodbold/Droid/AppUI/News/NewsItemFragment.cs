@@ -13,7 +13,6 @@ using AlreTor.BLL;
 using AlreTor.BLL.Drawing;
 using TALTENEX.Fodbold.BLL.Utils;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
-using TALTENEX.Fodbold.BLL.Events;
 using ReactiveUI;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using System.Reactive.Linq;
@@ -24,6 +23,7 @@ using AlreTor.BLL.CurrentPlatform;
 using AndroidX.Fragment.App;
 using System;
 using System.Threading;
+using Fragment = AndroidX.Fragment.App.Fragment;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.News
 {

@@ -26,6 +26,7 @@ using AndroidX.Fragment.App;
 using TALTENEX.Fodbold.BLL.PageRequests;
 using AlreTor.BLL.CurrentPlatform.Views;
 using TALTENEX.Fodbold.Droid.AppUI.PageHeaders;
+using Fragment = AndroidX.Fragment.App.Fragment;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.News
 {

@@ -8,14 +8,10 @@ using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppUI.CommonTiles;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
-using TALTENEX.Fodbold.Droid.AppUI.BottomSheets;
-using TALTENEX.Fodbold.Droid.AppUI.LeaderboardList.ParentLBL.Club;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.Media;
-using AlreTor.BLL.Streaming;
-using AlreTor.BLL.StreamingUsage;
 using ConstraintAnchor = AlreTor.BLL.CurrentPlatform.ConstraintAnchor;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.News

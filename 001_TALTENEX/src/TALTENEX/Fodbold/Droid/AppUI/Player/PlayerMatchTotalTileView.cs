@@ -13,8 +13,8 @@ using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.Media;
 using AlreTor.BLL.Geometry;
-using AlreTor.BLL.Interfaces;
 using static AlreTor.BLL.Base.UIBaseExtensions;
+using Orientation = Android.Widget.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Player;
 

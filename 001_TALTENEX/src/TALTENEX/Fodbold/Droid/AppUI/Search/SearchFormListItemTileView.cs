@@ -12,9 +12,7 @@ using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using System;
 using Android.Content;
 using TALTENEX.Fodbold.BLL.ViewModels;
-using AlreTor.BLL.ExtListener;
 using AlreTor.BLL.UI;
-using AlreTor.BLL.Animation;
 using ReactiveUI;
 
 

@@ -5,9 +5,7 @@ using Android.Widget;
 using AndroidX.RecyclerView.Widget;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
-using TALTENEX.Fodbold.BLL.DataAccess.Keys.Local;
 using TALTENEX.Fodbold.BLL.Styling;
-using TALTENEX.Fodbold.BLL.ViewModels.States;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using TALTENEX.Fodbold.Droid.AppUI.CommonTiles;
@@ -15,20 +13,16 @@ using TALTENEX.Fodbold.Droid.AppUI.Controls;
 using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
-using AlreTor.BLL.CurrentPlatform.Data;
 using AlreTor.BLL.CurrentPlatform.Factories;
 using AlreTor.BLL.CurrentPlatform.Helpers;
 using AlreTor.BLL.CurrentPlatform.Sheets;
 using AlreTor.BLL.CurrentPlatform.Views;
-using AlreTor.BLL.Memory.Storage;
-using AlreTor.BLL.NET;
-using AlreTor.BLL.Preferences;
 using AlreTor.BLL.Sheets;
-using AlreTor.Localization;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using Orientation = Android.Widget.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.SelectableList
 {

@@ -2,12 +2,8 @@ using Android.Content;
 using AndroidX.RecyclerView.Widget;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
-using TALTENEX.Fodbold.BLL.DataAccess.DTO.User;
-using TALTENEX.Fodbold.BLL.DataAccess.Keys.Local;
-using TALTENEX.Fodbold.BLL.DataManager;
 using TALTENEX.Fodbold.BLL.Extensions;
 using TALTENEX.Fodbold.BLL.Styling;
-using TALTENEX.Fodbold.BLL.TrainingRules.Data;
 using TALTENEX.Fodbold.BLL.ViewModels;
 using TALTENEX.Fodbold.BLL.ViewModels.Selectable;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
@@ -19,15 +15,10 @@ using Newtonsoft.Json;
 using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
-using AlreTor.BLL.CurrentPlatform.Data;
 using AlreTor.BLL.CurrentPlatform.Helpers;
 using AlreTor.BLL.CurrentPlatform.Sheets;
 using AlreTor.BLL.DataSet;
-using AlreTor.BLL.Memory.Storage;
-using AlreTor.BLL.NET;
-using AlreTor.BLL.Preferences;
 using AlreTor.BLL.Sheets;
-using AlreTor.Localization;
 using System.Linq;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.SelectableList

@@ -9,7 +9,6 @@ using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.Geometry;
-using AlreTor.Droid.Controls;
 using Rect = Android.Graphics.Rect;
 using Android.Widget;
 

@@ -4,7 +4,6 @@ using TALTENEX.Fodbold.BLL.ViewModels.Legacy;
 using TALTENEX.Fodbold.Droid.AppUI.CommonTiles;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
-using AlreTor.BLL.CurrentPlatform.Util;
 using Android.Content;
 using Android.Views;
 using Android.Widget;

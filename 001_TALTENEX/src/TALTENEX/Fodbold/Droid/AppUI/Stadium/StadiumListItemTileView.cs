@@ -5,19 +5,14 @@ using Android.Graphics;
 using Android.Views;
 using Android.Widget;
 using AlreTor.BLL;
-using AlreTor.BLL.Helpers;
 using AlreTor.BLL.Media;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.Extensions;
 using TALTENEX.Fodbold.Droid.AppUI.CommonTiles;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.DataSet;
-using AlreTor.BLL.Preferences;
-using AlreTor.BLL.Types;
-using AlreTor.BLL.Web;
 using TALTENEX.Fodbold.BLL.ViewModels;
 using System.Reactive.Linq;
-using AlreTor.BLL.CurrentPlatform.Preferences;
 using AlreTor.BLL.Maps;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Stadium

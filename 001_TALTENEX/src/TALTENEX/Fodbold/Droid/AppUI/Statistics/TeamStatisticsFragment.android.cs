@@ -1,5 +1,5 @@
 using System;
-using System.AppPageManager;
+using static System.AppPageManager;
 using System.Linq;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
@@ -13,7 +13,6 @@ using AndroidX.RecyclerView.Widget;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.Localisation;
 using TALTENEX.Fodbold.BLL.Media;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
@@ -21,9 +20,7 @@ using TALTENEX.Fodbold.BLL.ViewModels;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using TALTENEX.Fodbold.Droid.AppUI.PageHeaders;
-using TALTENEX.Fodbold.Droid.AppUI.RowViews;
 using TALTENEX.Fodbold.Droid.AppUI.ViewHeaders;
-using TALTENEX.Fodbold.Droid.AppUI.ViewModels;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.FlexibleScroll;
@@ -32,7 +29,6 @@ using AlreTor.BLL.CurrentPlatform.Utilities;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.Drawing;
-using AlreTor.BLL.ExtendedViews;
 using AlreTor.BLL.UI;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Statistics

@@ -14,14 +14,10 @@ using TALTENEX.Fodbold.Droid.AppUI.Base;
 using AlreTor.BLL.CurrentPlatform.Extensions;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.Model;
-using TALTENEX.Fodbold.BLL.AppLogic;
-using TALTENEX.Fodbold.BLL.Handlers;
 using TALTENEX.Fodbold.BLL.Media;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.Droid.AppUI.ViewHeaders;
-using TALTENEX.Fodbold.Droid.AppLogic.Mappers;
 using TALTENEX.Fodbold.BLL.ViewModels;
-using TALTENEX.Fodbold.BLL.ApiIntegration.Controller;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using FragmentExtensions = TALTENEX.Fodbold.Droid.AppLogic.Extensions.FragmentExtensions;
 using TXT = TALTENEX.Fodbold.BLL.TXT;
@@ -31,6 +27,7 @@ using AlreTor.BLL.CurrentPlatform.FlexibleScroll;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.Drawing;
+using Fragment = AndroidX.Fragment.App.Fragment;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Statistics
 {

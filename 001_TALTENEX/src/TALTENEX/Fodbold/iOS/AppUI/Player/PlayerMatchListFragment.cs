@@ -9,7 +9,6 @@ using TALTENEX.Fodbold.Droid.AppUI.CommonTiles;
 using ReactiveUI;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.Geometry;
-using AlreTor.BLL.Shared.Extensions;
 
 
 namespace TALTENEX.Fodbold.iOS.AppUI.Player

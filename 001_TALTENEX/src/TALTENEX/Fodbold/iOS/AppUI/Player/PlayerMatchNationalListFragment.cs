@@ -8,7 +8,6 @@ using TALTENEX.Fodbold.Droid.AppUI.CommonTiles;
 using ReactiveUI;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.Geometry;
-using AlreTor.BLL.Shared.Extensions;
 using TALTENEX.Fodbold.BLL.Styling;
 
 namespace TALTENEX.Fodbold.iOS.AppUI.Player

@@ -8,7 +8,6 @@ using Android.Widget;
 
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
-using AlreTor.Core.BLL.Extensions;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Pool.SharePool
 {

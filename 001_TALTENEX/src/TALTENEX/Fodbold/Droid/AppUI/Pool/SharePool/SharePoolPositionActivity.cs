@@ -10,8 +10,6 @@ using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels;
-using TALTENEX.Fodbold.Droid.AppUI.BottomUpPages.MatchPlan;
-using TALTENEX.Fodbold.Droid.AppUI.TeamList;
 using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;

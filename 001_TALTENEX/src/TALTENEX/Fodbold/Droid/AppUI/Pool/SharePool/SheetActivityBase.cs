@@ -7,17 +7,11 @@ using Android.Text;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
-using AndroidX.DrawerLayout.Widget;
-using Google.Android.Material.AppBar;
 using TALTENEX.Fodbold.BLL;
 using AlreTor.BLL.CurrentPlatform;
-using AlreTor.BLL.CurrentPlatform.Bootstrapping;
 using AlreTor.BLL.CurrentPlatform.Drawing;
-using AlreTor.BLL.CurrentPlatform.Preferences;
 using TALTENEX.Fodbold.BLL.Styling;
-using AlreTor.BLL.CurrentPlatform.Services;
 using AlreTor.BLL.Drawing;
-using AlreTor.BLL.Forms;
 using AlreTor.BLL.CurrentPlatform.Utilities;
 using AlreTor.BLL.CurrentPlatform.Views;
 

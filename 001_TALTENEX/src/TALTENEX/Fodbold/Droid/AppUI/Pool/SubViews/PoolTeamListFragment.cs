@@ -4,11 +4,9 @@ using AndroidX.Fragment.App;
 using AndroidX.RecyclerView.Widget;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
-using TALTENEX.Fodbold.BLL.Factory;
 using TALTENEX.Fodbold.BLL.Media;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
-using TALTENEX.Fodbold.BLL.Utility;
 using TALTENEX.Fodbold.BLL.ViewModels;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
@@ -25,6 +23,7 @@ using AlreTor.BLL.DataSet;
 using RxObs = System.Reactive.Linq.Observable;
 using RxSch = System.Reactive.Concurrency.Scheduler;
 using Subj = System.Reactive.Subjects.Subject;
+using Fragment = AndroidX.Fragment.App.Fragment;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Pool.SubViews;
 

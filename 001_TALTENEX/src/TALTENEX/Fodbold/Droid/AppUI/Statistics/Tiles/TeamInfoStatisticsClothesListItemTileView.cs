@@ -15,7 +15,6 @@ using AlreTor.BLL.Constants;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.Drawing;
-using AlreTor.BLL.LayoutModels;
 using Color = Android.Graphics.Color;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Statistics.Tiles

@@ -1,7 +1,6 @@
 using Android.Content;
 using TALTENEX.Fodbold.Droid.AppUI.CommonTiles;
 using Android.Runtime;
-using AlreTor.AndroidPlatform;
 using AlreTor.BLL.CurrentPlatform.Views;
 using System.Drawing;
 using Microsoft.Maui.Graphics;
@@ -9,7 +8,6 @@ using Android.Content.Res;
 using Color = Android.Graphics.Color;
 using AlreTor.BLL.CurrentPlatform;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
-using TALTENEX.Fodbold.Droid.Extensions;
 using AndroidX.Core.Content;
 using Android.Views;
 using AndroidX.ConstraintLayout.Widget;
@@ -18,27 +16,16 @@ using Object = Java.Lang.Object;
 using Android.Util;
 using AlreTor.BLL;
 using AndroidX.RecyclerView.Widget;
-using TALTENEX.Fodbold.Droid.AppUI.Common.Views;
 using AndroidX.Core.Graphics;
 using AndroidX.Core.Graphics.Drawable;
 using MDrawable = AndroidX.Core.Graphics.Drawable.DrawableCompat;
-using Mono.Android;
-using SkiaSharp;
-using TALTENEX.Fodbold.Droid.AppUI.CommonActivities;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.Droid.AppUI.CommonDialogs;
 using Android.Widget;
 using TextAlignment = Android.Views.TextAlignment;
-using AlreTor.BLL.Sharing;
-using Google.Android.Material.FloatingActionButton;
-using TALTENEX.Fodbold.Droid.AppUI.CommonWidgets;
-using AndroidX.ConstraintLayout.Helper.Widget;
 using AndroidX.ConstraintLayout.Widget;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.Styling;
-using Google.Android.Material.TextField;
 using JetBrains.Annotations;
-using Google.Android.Material.TextField;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Statistics.Tiles
 {
