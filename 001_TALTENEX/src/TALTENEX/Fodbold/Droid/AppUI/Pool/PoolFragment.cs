@@ -15,6 +15,7 @@ using TALTENEX.Fodbold.Droid.AppUI.Base;
 using TALTENEX.Fodbold.Droid.AppUI.CommonTiles;
 using TALTENEX.Fodbold.Droid.AppLogic;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
+using TALTENEX.Fodbold.Droid.AppUI.TeamInfo;
 using TALTENEX.Fodbold.Droid.AppUI.Pool.SubViews;
 using ReactiveUI;
 using AlreTor.BLL;

@@ -15,6 +15,8 @@ using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Utilities;
 using static TALTENEX.Fodbold.BLL.ViewModels.SharePoolPositionViewModel;
+using TALTENEX.Fodbold.Droid.AppUI.TeamList;
+using TALTENEX.Fodbold.Droid.AppUI.Controls;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Pool.SharePool
 {

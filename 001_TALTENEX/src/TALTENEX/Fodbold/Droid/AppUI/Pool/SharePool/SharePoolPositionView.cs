@@ -36,6 +36,7 @@ using AlreTor.BLL.Drawing;
 using AlreTor.BLL.Geometry;
 using AlreTor.BLL.Utilities;
 using ViewGroup = Android.Views.ViewGroup;
+using TALTENEX.Fodbold.Droid.AppUI.TeamList;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Pool.SharePool
 {

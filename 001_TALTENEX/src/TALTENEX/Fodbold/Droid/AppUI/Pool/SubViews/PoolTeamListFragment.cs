@@ -1,4 +1,5 @@
 using System.Reactive.Linq;
+using Android.Views;
 using AndroidX.ConstraintLayout.Widget;
 using AndroidX.Fragment.App;
 using AndroidX.RecyclerView.Widget;

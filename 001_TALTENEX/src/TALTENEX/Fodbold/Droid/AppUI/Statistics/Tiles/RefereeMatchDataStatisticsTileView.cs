@@ -10,6 +10,7 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.Styling;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
+using AlreTor.BLL.Charts;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Statistics.Tiles
 {

@@ -11,6 +11,8 @@ using TALTENEX.Fodbold.Droid.AppUI.Statistics.Views;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Views;
+using AlreTor.BLL.Charts;
+using ConstraintSide = AlreTor.BLL.CurrentPlatform.ConstraintAnchor;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Statistics.Tiles
 {

@@ -26,6 +26,7 @@ using AndroidX.ConstraintLayout.Widget;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.Styling;
 using JetBrains.Annotations;
+using Styling = TALTENEX.Fodbold.BLL.Styling;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Statistics.Tiles
 {
