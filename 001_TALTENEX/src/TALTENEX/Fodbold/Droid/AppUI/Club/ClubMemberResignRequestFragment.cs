@@ -31,7 +31,10 @@ using Object = Java.Lang.Object;
 using AlreTor.Analytics;
 using AlreTor.Analytics.Core;
 using static System.Net.Mime.MediaTypeNames;
-using FlexboxLayout = AndroidXFlexBox.FlexboxLayout;
+using static AlreTor.BLL.SSLib;
+using CurrentPlatform = AlreTor.BLL.CurrentPlatform;
+using AlreTor.BLL.CurrentPlatform;
+using AlreTor.BLL.Geometry;
 
 /// <summary>
 /// Screen where a member picks one or more sports from the view model and adds a comment to ask to

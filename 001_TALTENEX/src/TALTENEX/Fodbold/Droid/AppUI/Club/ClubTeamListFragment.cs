@@ -22,6 +22,7 @@ using BLL.Localization;
 using Button = Android.Widget.Button;
 using View = Android.Views.View;
 using AndroidX.RecyclerView.Widget;
+using AlreTor.BLL;
 
 /// <summary>
 /// Lists a club's teams; choosing a team opens that team's pool.

@@ -15,7 +15,6 @@ using TALTENEX.Fodbold.Droid.AppUI.Base;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.Geometry;
-using StringExtensions = TALTENEX.Fodbold.BLL.StringExtensions;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Contact;
 

@@ -174,9 +174,9 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Map
       ViewModel.LocationPinImages.ForEach(x =>
       {
         // Resize the pin images to a fixed size
-        Bitmap bitmap = ImageUtils.Base64ToBitmap(x.imageBase64);
+        Bitmap bitmap = ImageUtils.Base64ToBitmap(x.ImageData);
         bitmap = ImageUtils.ResizeBitmap(bitmap, 28.Px(), 28.Px());
-        replacements.Add((x.key, x.imageBase64, bitmap));
+        replacements.Add((x.Key, x.ImageData, bitmap));
       });
       ViewModel.LocationPinImages.ReplaceAll(replacements);
 
@@ -187,7 +187,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Map
         string key = System.IO.Path.GetFileNameWithoutExtension(x.LocationPinImageUrl);
         // With no matching key the default tuple gives a null image, so the pin is drawn with
         // whatever the map view uses when no native image is set.
-        object nativeImage = ViewModel.LocationPinImages.FirstOrDefault(y => y.key == key).nativeImage;
+        object nativeImage = ViewModel.LocationPinImages.FirstOrDefault(y => y.Key == key).ReferenceObject;
 
         pins.Add(new MapPinModel(x.Latitude, x.Longitude, x.Name, x)
         {

@@ -21,7 +21,6 @@ using System.Linq;
 using System.Reactive;
 using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
-using Page = AlreTor.BLL.UI.Page;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Match
 {

@@ -26,6 +26,7 @@ using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.UI;
 using static AlreTor.BLL.CurrentPlatform.ConstraintExtensions;
 using static AlreTor.BLL.CurrentPlatform.NumberExtensions;
+using DTO = TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.News
 {

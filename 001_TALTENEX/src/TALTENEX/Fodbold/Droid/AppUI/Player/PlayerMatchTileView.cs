@@ -16,6 +16,7 @@ using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.Media;
 using AndroidColor = Android.Graphics.Color;
 using Orientation = Android.Widget.Orientation;
+using AlreTor.BLL.CurrentPlatform.Views;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Player
 {

@@ -10,6 +10,7 @@ using TALTENEX.Fodbold.Droid.AppUI.Pool.Tiles;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Views;
+using TALTENEX.Fodbold.BLL;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Pool
 {

@@ -11,6 +11,7 @@ using System;
 using System.Linq;
 using System.Reactive.Linq;
 using System.Threading;
+using Media = TALTENEX.Fodbold.BLL.Media;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Search
 {

@@ -49,7 +49,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Team
 		/// The image view is created here at ImageSize, so the size and padding cannot change after
 		/// construction.
 		/// </summary>
-		public TeamLogoView(Context context, int size, bool circularImage, int imagePadding) : base(context)
+		public TeamLogoView(Context context, int size, bool circularImage, int imagePadding = 0) : base(context)
 		{
 			Size = size;
 			_circularImage = circularImage;

@@ -508,16 +508,16 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Team
                 var penaltyResultInfo = match.GetPenaltyResultInfo();
                 // The score-label check holds only after a vertical build, which also guarantees
                 // the penalty views exist.
-                if (penaltyResultInfo.hadPenaltyMatch && _homeScoreLabel != null && _awayScoreLabel != null)
+                if (penaltyResultInfo.IsValid && _homeScoreLabel != null && _awayScoreLabel != null)
                 {
-                    if (penaltyResultInfo.teamSide == TeamSide.Home)
+                    if (penaltyResultInfo.Winner == TeamSide.Home)
                     {
                         ANLayoutConstraints.Activate(
                             _homePenaltyResultView.ConstrainVisibility(ViewStates.Visible),
                             _awayPenaltyResultView.ConstrainVisibility(ViewStates.Gone)
                         );
                     }
-                    else if (penaltyResultInfo.teamSide == TeamSide.Away)
+                    else if (penaltyResultInfo.Winner == TeamSide.Away)
                     {
                         ANLayoutConstraints.Activate(
                             _homePenaltyResultView.ConstrainVisibility(ViewStates.Gone),
