@@ -7,17 +7,16 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Player;
 using TALTENEX.Fodbold.BLL.Helper;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
-using TALTENEX.Fodbold.Droid.AppLogic.View.Protocols;
 using TALTENEX.Fodbold.Droid.AppUI.CommonTiles;
 using TALTENEX.Fodbold.Droid.AppUI.Controls;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using TALTENEX.Fodbold.Droid.AppUI.Team;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
-using AlreTor.BLL.CurrentPlatform.Controls;
 using AlreTor.BLL.Media;
 using AndroidColor = Android.Graphics.Color;
 using Orientation = Android.Widget.Orientation;
+using AlreTor.BLL.CurrentPlatform.Views;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Player
 {
