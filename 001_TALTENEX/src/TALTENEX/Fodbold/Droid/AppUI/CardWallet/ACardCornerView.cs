@@ -3,7 +3,7 @@ using Android.Content;
 using Android.Views;
 using Android.Widget;
 using TALTENEX.Fodbold.BLL;
-using Util;
+using Android.Util;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet {
     /// <summary>

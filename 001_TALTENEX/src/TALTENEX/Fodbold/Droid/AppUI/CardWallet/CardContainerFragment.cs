@@ -25,11 +25,11 @@ using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.Auth;
 using Android.Transitions;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.Droid.AppUI.Controllers;
 using ReactiveUI;
 using System.Runtime.CompilerServices;
 using AlreTor.BLL.Media;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
+using Orientation = Android.Widget.Orientation;
 namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet;
 
 public class CardContainerFragment : FragmentBase, IViewFor<CardContainerViewModel>
@@ -183,7 +183,7 @@ public class CardContainerFragment : FragmentBase, IViewFor<CardContainerViewMod
 
         // The bottom guideline starts at screen height. SetStackDimensions moves it later, and the
         // stack is pinned to it.
-        _cardStackBottomGuideId = RootLayout.AddGuideAtPosition(AlreTor.BLL.Axis.Y, Screen.Height, BottomGuidelineName);
+        _cardStackBottomGuideId = RootLayout.AddGuideAtPosition(AlreTor.BLL.Charts.Axis.Y, Screen.Height, BottomGuidelineName);
     }
 
     void FillView()

@@ -6,18 +6,12 @@ using Android.Text.Method;
 using Android.Text.Style;
 using Android.Views;
 using Android.Widget;
-using TALTENEX.Fodbold.BLL.Core;
 using TALTENEX.Fodbold.BLL.Styling;
-using TALTENEX.Fodbold.Droid.AppUI.CurrentPlatform.Core;
-using TALTENEX.Fodbold.Droid.AppUI.CurrentPlatform.Views;
 using AlreTor.LocalDB.SQLite.Droid;
 using AlreTor.BLL.CurrentPlatform;
-using AlreTor.BLL.CurrentPlatform.Colors;
-using AlreTor.BLL.CurrentPlatform.Images;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL;
 using WalletLib.BLL;
-using WalletLib.BLL.Interfaces;
 using WalletLib.BLL.Models;
 
 using AndroidDrawable = Android.Graphics.Drawables.Drawable;

@@ -17,7 +17,6 @@ using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Factories;
 using AlreTor.BLL.CurrentPlatform.Helpers;
 using AlreTor.BLL.CurrentPlatform.Views;
-using AlreTor.BLL.Extensions;
 using WalletLib.BLL;
 using WalletLib.BLL.Models;
 using TALTENEX.Fodbold.Droid.AppUI.CardWallet.AccessCard;
@@ -33,6 +32,7 @@ using TALTENEX.Fodbold.Droid.AppUI.CardWallet.CoachLicense;
 using TALTENEX.Fodbold.Droid.AppUI.CardWallet.RefereeIDCard;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using ReactiveUI;
+using Direction = AlreTor.BLL.CurrentPlatform.Views.Direction;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet
 {

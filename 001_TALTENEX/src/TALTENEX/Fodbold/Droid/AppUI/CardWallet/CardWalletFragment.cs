@@ -28,6 +28,7 @@ using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
 using AlreTor.BLL.Geometry;
 using AlreTor.BLL.Utilities;
+using Orientation = Android.Widget.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet
 {

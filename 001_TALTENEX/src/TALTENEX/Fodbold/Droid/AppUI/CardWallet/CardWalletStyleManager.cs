@@ -2,7 +2,6 @@ using Android.Content;
 using Android.Views;
 
 using Square.Picasso;
-using TALTENEX.Fodbold.Droid.Common;
 using AlreTor.BLL.CurrentPlatform.Text;
 using TALTENEX.Fodbold.BLL.Styling;
 using Android.Widget;

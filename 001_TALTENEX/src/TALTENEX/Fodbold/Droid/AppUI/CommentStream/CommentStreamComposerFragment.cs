@@ -1,17 +1,12 @@
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Factories;
 using AlreTor.BLL.CurrentPlatform.Utilities;
-using AlreTor.BLL.CurrentPlatform.Tracking;
 
 using TALTENEX.Fodbold.BLL;
-using TALTENEX.Fodbold.BLL.Analytics;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.CommentStream;
-using TALTENEX.Fodbold.BLL.Logging;
 using TALTENEX.Fodbold.BLL.Styling;
-using TALTENEX.Fodbold.BLL.ContextMenu.Items;
 using Android.Content;
-using TALTENEX.Fodbold.Droid.AppUI.Calendar.Sections;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using Android.Animation;
 using Android.Views.Animations;
@@ -19,14 +14,13 @@ using TALTENEX.Fodbold.Droid.AppUI.Controls;
 using Android.Graphics;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using Android.Util;
-using TALTENEX.Fodbold.BLL.Tracking;
-using TALTENEX.Fodbold.Droid.AppLogic.Util;
-using TALTENEX.Fodbold.Droid.AppUI.Anchored;
 using Android.Icu.Text;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using ReactiveUI.Fody.Helpers;
 using AlreTor.BLL.CurrentPlatform.Views;
+using AlreTor.BLL;
+using Orientation = AlreTor.BLL.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.CommentStream
 {

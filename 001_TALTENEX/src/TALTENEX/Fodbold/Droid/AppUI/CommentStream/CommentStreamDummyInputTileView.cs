@@ -15,27 +15,16 @@ using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.AppService;
 using TALTENEX.Fodbold.BLL.Styling;
-using TALTENEX.Fodbold.BLL.GM;
-using TALTENEX.Fodbold.BLL.Tracking;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using AlreTor.BLL.CurrentPlatform.Factories;
 using AlreTor.BLL.CurrentPlatform.Views;
-using TALTENEX.Fodbold.BLL.Proxy;
-using TALTENEX.Fodbold.BLL.CommentStream.TileItems;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
-using TALTENEX.Fodbold.Droid.Proxy;
 using TALTENEX.Fodbold.Droid.AppUI.CommonTiles;
 using TALTENEX.Fodbold.Droid.AppUI.Controls;
-using TALTENEX.Fodbold.BLL.Styling.Components;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
-using TALTENEX.Fodbold.Droid.ResourceManagement;
-using TALTENEX.Fodbold.Droid.AppLogic.Proxy;
 using ReactiveUI.Fody.Helpers;
 using TALTENEX.Fodbold.BLL.CommentStream;
-using TALTENEX.Fodbold.Droid.AppLogic.Util;
-using AlreTor.BLL.CurrentPlatform.Interfaces;
 using AlreTor.BLL.CurrentPlatform.Utilities;
-using AlreTor.Geometry;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.CommentStream
 {

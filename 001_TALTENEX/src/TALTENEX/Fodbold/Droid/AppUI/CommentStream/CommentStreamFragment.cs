@@ -7,33 +7,22 @@ using ReactiveUI;
 
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Factories;
-using AlreTor.BLL.CurrentPlatform.Tracking;
 using AlreTor.BLL.CurrentPlatform.Utilities;
 
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.CommentStream;
-using TALTENEX.Fodbold.BLL.Logging;
-using TALTENEX.Fodbold.BLL.Proxy;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
-using TALTENEX.Fodbold.Droid.AppUI.Calendar.Sections;
-using TALTENEX.Fodbold.Droid.AppUI.Calendar.Views;
-using TALTENEX.Fodbold.BLL.ViewModels.UI.Calendar.Sections;
-using TALTENEX.Fodbold.BLL.CommentStream.TileItems.CalendarPersonmeetings;
 using AlreTor.BLL.CurrentPlatform.Views;
-using TALTENEX.Fodbold.BLL.CommentStream.TileItems;
-using TALTENEX.Fodbold.BLL.ViewModels.CommentStream;
-using TALTENEX.Fodbold.BLL.RxUI;
 using TALTENEX.Fodbold.BLL.DAL.AppService;
-using AlreTor.BLL.Payload;
 using AlreTor.BLL.DataSet;
-using TALTENEX.Fodbold.BLL.UI.AnchoredControl.Selector;
 using Square.Picasso;
-using AlreTor.BLL.CurrentPlatform.Interfaces;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamActivity;
+using AlreTor.BLL.RxUI;
+using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.CommentStream
 {

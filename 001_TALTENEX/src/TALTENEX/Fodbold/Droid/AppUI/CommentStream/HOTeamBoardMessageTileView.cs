@@ -11,7 +11,7 @@ using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.Auth;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels;
@@ -28,9 +28,9 @@ using AlreTor.BLL.CurrentPlatform.Utilities;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.Drawing;
 using AlreTor.BLL.Media;
-using AlreTor.BLL.ViewModel;
 
 using NativeLayoutConstraint = AlreTor.BLL.CurrentPlatform.ANLayoutConstraints;
+using Orientation = Android.Widget.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.CommentStream
 {

@@ -3,7 +3,6 @@ using System;
 using Color = Android.Graphics.Color;
 using Android.Views;
 using AlreTor.BLL;
-using AlreTor.BLL.Views.View;
 using Android.App;
 using Android.Content;
 using Android.OS;
@@ -18,18 +17,16 @@ using TALTENEX.Fodbold.BLL.Styling;
 
 using TALTENEX.Fodbold.Droid.AppUI.CommonTiles;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
-using TALTENEX.Fodbold.Droid.AppUI.Helpers;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using AlreTor.BLL.Media;
 using TALTENEX.Fodbold.Droid.AppLogic;
-using AlreTor.BLL.Logic.BLL;
-using AlreTor.BLL.CommonUI.Media;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Media;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.Geometry;
 using LinearLayout = Android.Widget.LinearLayout;
 using Task = System.Threading.Tasks.Task;
+using Orientation = Android.Widget.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Communication
 {

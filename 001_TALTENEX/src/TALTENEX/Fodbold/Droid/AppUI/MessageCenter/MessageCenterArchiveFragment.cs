@@ -8,7 +8,6 @@ using AndroidX.RecyclerView.Widget;
 
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Message;
-using TALTENEX.Fodbold.BLL.FloatingMenu;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels.MessageCenter;

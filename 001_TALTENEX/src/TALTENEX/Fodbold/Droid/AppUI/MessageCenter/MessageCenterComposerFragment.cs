@@ -1,3 +1,4 @@
+using AlreTor.RichTextEditor;
 #nullable disable
 namespace TALTENEX.Fodbold.Droid.AppUI.MessageCenter
 {
@@ -17,11 +18,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.MessageCenter
 	using AlreTor.BLL.CurrentPlatform.Sheets;
 	using AlreTor.BLL.CurrentPlatform.Utilities;
 	using AlreTor.BLL.CurrentPlatform.Views;
-	using AlreTor.BLL.DAL.AppService.DTO;
 	using AlreTor.BLL.DataSet;
-	using AlreTor.BLL.Extensions;
 	using AlreTor.BLL.Media;
-	using AlreTor.RichTextEditor;
 	using ReactiveUI;
 	using System;
 	using System.Collections.Generic;
@@ -33,7 +31,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.MessageCenter
 	using TALTENEX.Fodbold.BLL;
 	using TALTENEX.Fodbold.BLL.ControlConfiguration;
 	using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-	using TALTENEX.Fodbold.BLL.Lib;
+	using static TALTENEX.Fodbold.BLL.Lib;
 	using TALTENEX.Fodbold.BLL.Messaging.MessageCenter;
 	using TALTENEX.Fodbold.BLL.Model;
 	using TALTENEX.Fodbold.BLL.Styling;
@@ -44,6 +42,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.MessageCenter
 	using TALTENEX.Fodbold.Droid.AppUI.Base;
 	using TALTENEX.Fodbold.Droid.AppUI.Controls;
 	using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
+	using Orientation = Android.Widget.Orientation;
 
     public class MessageCenterComposerFragment : EditPageFragmentBase, IViewFor<MessageCenterComposerViewModel>
     {

@@ -7,7 +7,6 @@ using Android.Widget;
 
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
-using TALTENEX.Fodbold.BLL.FloatingMenu;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels.MessageCenter;
@@ -30,6 +29,7 @@ using AlreTor.BLL.UI;
 using AndroidX.Fragment.App;
 
 using static System.Reactive.Linq.Observable;
+using Fragment = AndroidX.Fragment.App.Fragment;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.MessageCenter;
 

@@ -9,9 +9,7 @@ using TALTENEX.Fodbold.Droid.AppUI.CommonTiles;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Views;
-using AlreTor.BLL.Layout;
 using AlreTor.BLL.Media;
-using AlreTor.Foundation.Swift;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.MessageCenter
 {

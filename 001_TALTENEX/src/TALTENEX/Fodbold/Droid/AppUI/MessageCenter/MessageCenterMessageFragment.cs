@@ -9,20 +9,13 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Message;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewInteraction;
 using TALTENEX.Fodbold.BLL.ViewModels;
-using TALTENEX.Fodbold.BLL.ViewModels.MyTeam;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppLogic.Utils;
-using TALTENEX.Fodbold.Droid.AppUI.AppLogic;
-using TALTENEX.Fodbold.Droid.AppUI.ApplicationWide;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
-using TALTENEX.Fodbold.Droid.AppUI.Information;
-using TALTENEX.Fodbold.Droid.AppUI.MyTeam;
 using TALTENEX.Fodbold.Droid.AppUI.Settings;
-using TALTENEX.Fodbold.Droid.AppUI.Utils;
 using TALTENEX.Fodbold.Droid.AppUI.ViewHeaders;
 using ReactiveUI;
-using AlreTor.Apiz.Monitoring;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Utilities;
@@ -33,6 +26,7 @@ using System.Linq;
 using System.Reactive.Linq;
 using System.Threading;
 using Media = TALTENEX.Fodbold.BLL.Media;
+using Fragment = AndroidX.Fragment.App.Fragment;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.MessageCenter;
 

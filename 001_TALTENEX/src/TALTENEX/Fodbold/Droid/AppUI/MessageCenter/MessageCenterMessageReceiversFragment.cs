@@ -5,7 +5,6 @@ using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels;
 using TALTENEX.Fodbold.BLL.ViewModels.MessageCenter;
 using TALTENEX.Fodbold.Droid.AppLogic.Utils;
-using TALTENEX.Fodbold.Droid.AppUI.ApplicationWide;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using ReactiveUI;
@@ -17,14 +16,11 @@ using AndroidX.Fragment.App;
 using AndroidX.RecyclerView.Widget;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.ViewModels.Teams;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppUI.Club;
 using TALTENEX.Fodbold.Droid.AppUI.CommonTiles;
-using AlreTor.Apiz.Monitoring;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.DataSet;
-using AlreTor.BLL.TileConfiguration;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.MessageCenter;
 

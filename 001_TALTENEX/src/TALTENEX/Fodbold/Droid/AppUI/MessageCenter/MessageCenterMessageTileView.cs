@@ -14,7 +14,6 @@ using TALTENEX.Fodbold.Droid.AppUI.PageHeaders;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Views;
-using AlreTor.BLL.TileConfiguration;
 using System;
 using System.Text.RegularExpressions;
 

@@ -12,8 +12,7 @@ using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.Extensions;
-using TALTENEX.Fodbold.BLL.Layout;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Messaging.MessageCenter;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
@@ -28,9 +27,7 @@ using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Chip;
 using AlreTor.BLL.CurrentPlatform.Sheets;
 using AlreTor.BLL.CurrentPlatform.Views;
-using AlreTor.BLL.Extensions;
 using AlreTor.BLL.Geometry;
-using AlreTor.Logger;
 // ReSharper disable InconsistentNaming
 // ReSharper disable SuggestBaseTypeForParameterInConstructor
 

@@ -13,6 +13,8 @@ using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.Geometry;
 using AlreTor.BLL.Media;
 using System;
+using AlreTor.BLL.Charts;
+using Direction = AlreTor.BLL.Direction;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.MessageCenter
 {

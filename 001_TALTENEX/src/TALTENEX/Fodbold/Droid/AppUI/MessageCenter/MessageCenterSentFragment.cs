@@ -1,21 +1,15 @@
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Message;
-using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Opgaver;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels;
-using TALTENEX.Fodbold.BLL.ViewModels.Arrangement;
 using TALTENEX.Fodbold.BLL.ViewModels.MessageCenter;
-using TALTENEX.Fodbold.BLL.ViewModels.MyTeam;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
-using TALTENEX.Fodbold.Droid.AppUI.ApplicationWide;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using ReactiveUI;
-using AlreTor.Apiz.Events;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using System.Reactive.Linq;
-using AlreTor.Apiz.Monitoring;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.MessageCenter;
 

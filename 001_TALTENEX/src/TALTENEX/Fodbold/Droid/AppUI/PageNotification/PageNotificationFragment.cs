@@ -1,6 +1,12 @@
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.Styling;
 using LP = AlreTor.BLL.CurrentPlatform.LP;
+using AlreTor.BLL;
+using AlreTor.BLL.Geometry;
+using AlreTor.BLL.UI;
+using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.PageNotification;
+using TALTENEX.Fodbold.Droid.AppUI.Base;
+using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.PageNotification;
 

@@ -1,4 +1,10 @@
 using TALTENEX.Fodbold.BLL;
+using AlreTor.BLL.Media;
+using Android.Content;
+using TALTENEX.Fodbold.BLL.ControlConfiguration;
+using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.PageNotification;
+using TALTENEX.Fodbold.BLL.Styling;
+using TALTENEX.Fodbold.Droid.AppUI.CommonTiles;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.PageNotification;
 

@@ -14,11 +14,8 @@ using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels;
 using ReactiveUI;
 using AlreTor.BLL;
-using AlreTor.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Media;
 using TALTENEX.Fodbold.BLL.Model;
-using TALTENEX.Fodbold.BLL.Session;
-using TALTENEX.Fodbold.BLL.Utilities;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppLogic.Utils;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
@@ -26,10 +23,10 @@ using TALTENEX.Fodbold.Droid.AppUI.PageHeaders;
 using TALTENEX.Fodbold.Droid.AppUI.ViewHeaders;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.FlexibleScroll;
-using AlreTor.BLL.CurrentPlatform.UI.Controls.DeepLinking;
 using AlreTor.BLL.Drawing;
 using AlreTor.BLL.UI;
 using AlreTor.BLL.Utilities;
+using Fragment = AndroidX.Fragment.App.Fragment;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Passport
 {

@@ -11,15 +11,11 @@ using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels;
 using TALTENEX.Fodbold.Droid.AppLogic;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
-using TALTENEX.Fodbold.Droid.AppLogic.ControlConfiguration;
-using TALTENEX.Fodbold.Droid.AppLogic.PlatformViewMapping;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using ReactiveUI;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.DataSet;
-using AlreTor.BLL.DataSet.PlatformAction;
 using AlreTor.BLL.Geometry;
-using AlreTor.BLL.CustomActivityAnimation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Passport;
 

@@ -17,11 +17,8 @@ using Android.OS;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
-using TALTENEX.Fodbold.Droid.AppLogic.ControlConfiguration.Tiles.Club;
-using TALTENEX.Fodbold.Droid.AppLogic.PlatformViewMapping;
 using TALTENEX.Fodbold.Droid.AppUI.Club;
 using ReactiveUI;
-using AlreTor.BLL.CustomActivityAnimation;
 using AlreTor.BLL.Geometry;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Passport;

@@ -18,15 +18,10 @@ using Android.OS;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
-using TALTENEX.Fodbold.Droid.AppLogic.ControlConfiguration.Tiles.Club;
-using TALTENEX.Fodbold.Droid.AppLogic.PlatformViewMapping;
-using TALTENEX.Fodbold.Droid.AppLogic.Stepper;
-using TALTENEX.Fodbold.Droid.AppLogic.TileRenderer;
 using TALTENEX.Fodbold.Droid.AppUI.Club;
 using TALTENEX.Fodbold.Droid.AppUI.UserAccount;
 using ReactiveUI;
 using AlreTor.BLL.CurrentPlatform.Utilities;
-using AlreTor.BLL.CustomActivityAnimation;
 using AlreTor.BLL.Geometry;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Passport;

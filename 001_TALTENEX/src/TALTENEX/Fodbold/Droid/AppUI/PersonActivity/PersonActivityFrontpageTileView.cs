@@ -9,20 +9,16 @@ using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.Auth;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamDTO;
+using static TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamDTO;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.PersonActivity;
-using TALTENEX.Fodbold.BLL.DAL.DTO.LayoutPage;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
-using TALTENEX.Fodbold.Droid.AppLogic.Listener;
 using TALTENEX.Fodbold.Droid.AppUI.CommonTiles;
 using TALTENEX.Fodbold.Droid.AppUI.Controls;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using TALTENEX.Fodbold.Droid.AppUI.Team;
 using AlreTor.BLL;
-using AlreTor.BLL.Commands;
-using AlreTor.BLL.Controls;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.Media;
 using L = AlreTor.BLL.CurrentPlatform.LP;
@@ -31,6 +27,9 @@ using AndroidX.Core.Content;
 using Android.Net;
 using AndroidVector = Android.Graphics.Drawables.VectorDrawable;
 using TextAlignment = AlreTor.BLL.TextAlignment;
+using AlreTor.BLL.Charts;
+using Orientation = Android.Widget.Orientation;
+using TeamRole = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamDTO.TeamRole;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.PersonActivity
 {

@@ -5,20 +5,16 @@ using AndroidX.Core.Content;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.Auth;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
-using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOPersonActivity;
-using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamActivitySignUpStatusDTO;
+using static TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamActivitySignUpStatusDTO;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.PersonActivity;
 using TALTENEX.Fodbold.BLL.Helper;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppUI.CommonTiles;
-using TALTENEX.Fodbold.Droid.AppUI.ControlConfiguration;
 using TALTENEX.Fodbold.Droid.AppUI.Controls;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
-using TALTENEX.Fodbold.Droid.AppUI.layouts;
 using TALTENEX.Fodbold.Droid.AppUI.Team;
-using TALTENEX.Fodbold.Droid.AppUI.TeamSelection;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Views;
@@ -163,7 +159,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PersonActivity
             _statusLabel.Build();
             _bottomView.Add(_statusLabel);
             
-            dateInfoView.AddGuideAtPercent(AlreTor.BLL.Axis.X, 70, "title_dateGuide");
+            dateInfoView.AddGuideAtPercent(AlreTor.BLL.Charts.Axis.X, 70, "title_dateGuide");
 
             var rightSidePadView = new FrameLayout(Context);
             ContentView.AddViewWithId(rightSidePadView);

@@ -3,7 +3,6 @@ using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Message;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels.Settings;
-using TALTENEX.Fodbold.BLL.ViewModels.Tournament;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using AlreTor.BLL.CurrentPlatform;

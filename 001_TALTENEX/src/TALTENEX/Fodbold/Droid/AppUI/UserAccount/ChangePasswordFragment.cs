@@ -13,12 +13,11 @@ using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Styling;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Utilities;
 using AlreTor.BLL;
-using TALTENEX.Fodbold.BLL.DAL.AppService.API.UserAccount;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.UserAccount
 {

@@ -7,19 +7,15 @@ using ReactiveUI;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using TALTENEX.Fodbold.Droid.AppUI.Person;
 
-using TALTENEX.Fodbold.Droid.AppLogic.Extensions;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.UI;
-using AlreTor.Droid.UI.Bindings.Utilities;
 
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.Localization;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
-using TALTENEX.Fodbold.BLL.UI;
-using TALTENEX.Fodbold.BLL.UI.Page;
 using TALTENEX.Fodbold.BLL.ViewModels;
 using AlreTor.BLL.Utilities;
 using AlreTor.BLL.CurrentPlatform.Utilities;

@@ -11,31 +11,22 @@ using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using TALTENEX.Fodbold.Droid.AppUI.CommonTiles;
 using TALTENEX.Fodbold.Droid.AppUI.ViewHeaders;
 using TALTENEX.Fodbold.Droid.AppUI.Passport;
-using TALTENEX.Fodbold.Droid.AppUI.Passport.CreateAccountView;
 
 using AlreTor.BLL.CurrentPlatform;
-using System.AppPageManager;
+using static System.AppPageManager;
 using AlreTor.BLL.UI;
 
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.Auth;
-using TALTENEX.Fodbold.BLL.TabBar;
 using TALTENEX.Fodbold.BLL.ViewModels;
-using TALTENEX.Fodbold.BLL.VerificationCode;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
-using TALTENEX.Fodbold.BLL.Controller;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.DAL.Helpers;
 using TALTENEX.Fodbold.BLL.DAL.SQLite;
 using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities;
-using TALTENEX.Fodbold.BLL.ViewModels.Memento;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
 using TALTENEX.Fodbold.BLL.Media;
-using TALTENEX.Fodbold.BLL.ErrorHandling;
 using TALTENEX.Fodbold.BLL.Styling;
-using TALTENEX.Fodbold.BLL.Types;
 using AlreTor.BLL;
-using AlreTor.BLL.Bindings;
 using AlreTor.BLL.Drawing;
 using AlreTor.BLL.Geometry;
 using AlreTor.BLL.CurrentPlatform.FlexibleScroll;
@@ -46,7 +37,8 @@ using CheckBox = TALTENEX.Fodbold.Droid.AppUI.Controls.FDK.CheckBox;
 using static AlreTor.BLL.CurrentPlatform.LanguageUtils;
 using TALTENEX.Fodbold.Droid.AppUI.Controls;
 using FDKLayout = TALTENEX.Fodbold.Droid.AppUI.Controls.FDK.FDKLayout;
-using AlreTor.BLL.CurrentPlatform.Utilities.KeyboardUtils;
+using static AlreTor.BLL.CurrentPlatform.Utilities.KeyboardUtils;
+using Orientation = AlreTor.BLL.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.UserAccount
 {

@@ -14,10 +14,9 @@ using Square.Picasso;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using TALTENEX.Fodbold.iOS.AppUI.Wizard;
 using TALTENEX.Fodbold.Droid.AppUI.CommonTiles;
-using TALTENEX.Fodbold.Droid.AppUI.Controls.Form;
 
 using TALTENEX.Fodbold.BLL;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Questionnaire;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels.Questionnaire;

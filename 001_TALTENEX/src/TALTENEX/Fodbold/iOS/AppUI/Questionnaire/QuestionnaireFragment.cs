@@ -21,8 +21,6 @@ namespace TALTENEX.Fodbold.iOS.AppUI.Questionnaire
     using Droid.AppUI.Controls;
     using BLL.Lib.Unwrapping;
     using AlreTor.BLL.CurrentPlatform;
-    using AlreTor.BLL.Shared.Extensions;
-    using TALTENEX.Fodbold.Droid.Other.Events;
 
     /// <summary>
     /// The page key lets navigation requests resolve to this fragment by name.

@@ -8,35 +8,26 @@ using AndroidX.Core.View;
 using Android.Views;
 using Android.Widget;
 using TALTENEX.Fodbold.BLL;
-using TALTENEX.Fodbold.BLL.Enum;
-using TALTENEX.Fodbold.BLL.Settings;
-using TALTENEX.Fodbold.BLL.UserAreas.Club;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
-using TALTENEX.Fodbold.Droid.AppUI.Fragments;
-using TALTENEX.Fodbold.Droid.AppUI.Shared.Profil;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using static AlreTor.BLL.LocalizationManager;
-using AlreTor.BLL.Extensions.Collections.Generic;
 using AlreTor.BLL;
 using static AlreTor.BLL.CurrentPlatform.LP;
 using static AlreTor.BLL.CurrentPlatform.NumberExtensions;
 using static AlreTor.BLL.CurrentPlatform.ViewExtensions;
 using AlreTor.BLL.CurrentPlatform.FlexibleScroll;
 using AlreTor.BLL.CurrentPlatform.Helpers;
-using AlreTor.BLL.ViewModels.Collections;
 using AlreTor.BLL.CurrentPlatform;
-using TALTENEX.Fodbold.BLL.Exceptions;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.Geometry;
-using TALTENEX.Fodbold.BLL.API.Gateway.Request;
 using TALTENEX.Fodbold.BLL.Extensions;
-using TALTENEX.Fodbold.Droid.AppUI.Elements;
 using ReactiveUI;
 using TALTENEX.Fodbold.BLL.ViewModels.Wizard;
 using TALTENEX.Fodbold.Droid.AppUI.Controls;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using TALTENEX.Fodbold.BLL.Styling;
+using Fragment = AndroidX.Fragment.App.Fragment;
 
 namespace TALTENEX.Fodbold.iOS.AppUI.Wizard
 {

@@ -4,30 +4,26 @@ using AndroidX.ConstraintLayout.Widget;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.Extensions;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Styling;
-using TALTENEX.Fodbold.BLL.TXT;
+using static TALTENEX.Fodbold.BLL.TXT;
 using TALTENEX.Fodbold.BLL.ViewModels;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
-using TALTENEX.Fodbold.Droid.AppUtils.Extensions;
-using TALTENEX.Fodbold.Droid.AppUtils.Utilities;
 using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
-using AlreTor.BLL.CurrentPlatform.Abstractions;
 using AlreTor.BLL.CurrentPlatform.Factories;
 using AlreTor.BLL.CurrentPlatform.Utilities;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
 using AlreTor.BLL.Drawing;
-using AlreTor.BLL.Extensions;
-using AlreTor.LocalDB.BLL;
 using System;
 using System.Reactive.Linq;
 using System.Threading;
 using WalletLib.BLL;
 using static TALTENEX.Fodbold.Droid.AppUI.Controls.FDK.FDKButton;
+using Orientation = Android.Widget.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.AccessCard
 {

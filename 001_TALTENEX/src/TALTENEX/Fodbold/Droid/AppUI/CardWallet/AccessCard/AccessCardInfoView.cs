@@ -12,13 +12,11 @@ using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
-using TALTENEX.Fodbold.Droid.AppLogic.Styling;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
-using TALTENEX.Fodbold.Droid.AppUI.CardWallet.TravelCard;
 using TALTENEX.Fodbold.Droid.AppUI.Controls;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using static TALTENEX.Fodbold.Droid.AppUI.Controls.FootballDialog;
@@ -28,7 +26,6 @@ using LayoutDirection = Android.Views.LayoutDirection;
 using ScaleType = Android.Widget.ImageView.ScaleType;
 using Square.Picasso;
 using Android.Runtime;
-using TALTENEX.Fodbold.Droid.AppUI.CardWallet.MemberMailCard;
 using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
@@ -40,6 +37,7 @@ using AlreTor.BLL.DAL.Remote.Service.DTO;
 using AlreTor.BLL.Drawing;
 using WalletLib.BLL;
 using View = Android.Views.View;
+using Orientation = Android.Widget.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.AccessCard
 {

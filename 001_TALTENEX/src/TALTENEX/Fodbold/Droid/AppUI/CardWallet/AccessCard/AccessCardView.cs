@@ -8,24 +8,16 @@ using AndroidX.Core.View;
 using AndroidX.RecyclerView.Widget;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.Droid.AppUI.Controls;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
-using TALTENEX.Fodbold.Droid.AppUI.Controls.Views;
-using TALTENEX.Fodbold.Droid.AppUI.Controls.WC.ProfileImageUpload;
-using TALTENEX.Fodbold.Droid.AppUI.Controls.WC.WalletScreen;
 using TALTENEX.Fodbold.Droid.AppLogic.Utils;
-using TALTENEX.Fodbold.Extensions.WalletLib.BLL;
-using TALTENEX.Fodbold.Extensions.WalletLib.BLL.Animation;
-using TALTENEX.Fodbold.Extensions.WalletLib.BLL.Models;
-using TALTENEX.Fodbold.Extensions.WalletLib.UI;
 using ImageViews.Rounded;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Animation;
 using AlreTor.BLL.CurrentPlatform.Factories;
-using AlreTor.BLL.CurrentPlatform.Geometry;
 using AlreTor.BLL.CurrentPlatform.Text;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.Drawing;
@@ -37,9 +29,11 @@ using System.Linq;
 using System.Threading;
 using ReactiveUI;
 using System.Reactive.Linq;
-using AlreTor.BLL.CurrentPlatform.Text.TextStyle.Provider;
 using Android.Text.Style;
 using Android.Text;
+using WalletLib.BLL;
+using WalletLib.BLL.Models;
+using Orientation = Android.Widget.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.AccessCard
 {

@@ -9,13 +9,11 @@ using Android.Widget;
 using AndroidX.ConstraintLayout.Widget;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.Droid.AppLogic.Utils;
-using TALTENEX.Fodbold.Droid.AppResources;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using FDK.App.Logic.Utils;
-using AlreTor.Scanner;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Factories;
@@ -32,6 +30,8 @@ using Color = Android.Graphics.Color;
 using ComplexUnitType = Android.Util.ComplexUnitType;
 using GravityFlags = Android.Views.GravityFlags;
 using ScaleType = Android.Widget.ImageView.ScaleType;
+using Orientation = Android.Widget.Orientation;
+using Size = System.Drawing.Size;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.ClubAccessCard;
 

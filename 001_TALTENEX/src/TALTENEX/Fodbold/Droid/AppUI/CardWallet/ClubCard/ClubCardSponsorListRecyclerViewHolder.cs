@@ -19,7 +19,7 @@ using Android.Media;
 using AlreTor.BLL.CurrentPlatform.Factories;
 using AlreTor.BLL.CurrentPlatform.Text;
 using TALTENEX.Fodbold.BLL;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
@@ -221,8 +221,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.ClubCard
 
             // These guides mark a point 40px in from the right edge and 40px down from the top.
             // The discount band is centred on that point in both axes.
-            var discountX = mainView.AddGuideAtPosition(AlreTor.BLL.Axis.X, Screen.Width - 40.Px(), "discountX");
-			var discountY = mainView.AddGuideAtPosition(AlreTor.BLL.Axis.Y, 40.Px(), "discountY");
+            var discountX = mainView.AddGuideAtPosition(AlreTor.BLL.Charts.Axis.X, Screen.Width - 40.Px(), "discountX");
+			var discountY = mainView.AddGuideAtPosition(AlreTor.BLL.Charts.Axis.Y, 40.Px(), "discountY");
 
 			mainView.DefaultConstraintSet.With(x =>
 			{

@@ -6,7 +6,6 @@ using AndroidX.ConstraintLayout.Widget;
 using AndroidX.RecyclerView.Widget;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.Resources;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels;
 using TALTENEX.Fodbold.Droid.AppUI.Controls;
@@ -14,7 +13,6 @@ using Newtonsoft.Json;
 using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
-using AlreTor.BLL.CurrentPlatform.Data;
 using AlreTor.BLL.CurrentPlatform.Views;
 using System;
 using System.Collections.Generic;
@@ -23,6 +21,7 @@ using System.Reactive.Linq;
 using System.Threading;
 using View = Android.Views.View;
 using Color = Android.Graphics.Color;
+using NumberExtensions = AlreTor.BLL.CurrentPlatform.NumberExtensions;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.ClubCard
 {

@@ -3,9 +3,7 @@ using Android.Views;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.Factories;
-using TALTENEX.Fodbold.BLL.Lib;
-using TALTENEX.Fodbold.BLL.Rules;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.Droid.AppLogic.Utils;
 using TALTENEX.Fodbold.Droid.AppUI.CommonTiles;
@@ -22,6 +20,8 @@ using Android.Widget;
 using AlreTor.BLL.CurrentPlatform.Views;
 using Android.Graphics.Drawables;
 using Android.Text.Style;
+using AlreTor.BLL.Charts;
+using Orientation = Android.Widget.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.ClubCard
 {

@@ -7,7 +7,7 @@ using Android.Widget;
 using AndroidX.ConstraintLayout.Widget;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.Droid.AppLogic.Utils;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
@@ -17,10 +17,11 @@ using AlreTor.BLL.CurrentPlatform.Factories;
 using AlreTor.BLL.CurrentPlatform.Text;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.Drawing;
-using AlreTor.Scanner;
 using WalletLib.BLL;
 using WalletLib.BLL.Models;
 using StringExtensions = AlreTor.BLL.StringExtensions;
+using AlreTor.BLL.Charts;
+using AlreTor.Scanner;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.ClubCard;
 

@@ -4,11 +4,9 @@ using Android.Derived.Base.Binding;
 using Android.Widget;
 using AndroidX.ConstraintLayout.Widget;
 using AndroidX.ViewPager2.Widget;
-using TALTENEX.Fodbold.BLL.CardViewUtils;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.ViewModels;
 using TALTENEX.Fodbold.Droid.AppLogic.Utils;
-using TALTENEX.Fodbold.Droid.AppUI.CardWallet._Base;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
@@ -22,7 +20,6 @@ using static Android.Widget.LinearLayout;
 using static TALTENEX.Fodbold.Droid.AppLogic.Utils.TypefaceHelper;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.Styling;
-using TALTENEX.Fodbold.Droid.AppUI.ImageViews.Rounded;
 using AlreTor.BLL.CurrentPlatform.Utilities;
 using AlreTor.BLL.DAL.Remote.Service;
 using System.Collections.Generic;
@@ -31,7 +28,8 @@ using System.Reactive.Linq;
 using Plugin.Connectivity;
 using ReactiveUI;
 using System.Xml.Linq;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
+using Orientation = Android.Widget.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.CoachLicense
 {

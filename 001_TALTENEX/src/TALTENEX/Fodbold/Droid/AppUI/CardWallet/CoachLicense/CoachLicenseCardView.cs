@@ -7,7 +7,7 @@ using Android.Text.Style;
 using Android.Views;
 using Android.Widget;
 using TALTENEX.Fodbold.BLL;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.Droid.AppLogic.Utils;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
@@ -25,6 +25,7 @@ using ConstraintLayout = AndroidX.ConstraintLayout.Widget.ConstraintLayout;
 
 using ConstraintSet = AndroidX.ConstraintLayout.Widget.ConstraintSet;
 using constraint = AndroidX.ConstraintLayout.Widget.ConstraintSet;
+using Orientation = Android.Widget.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.CoachLicense
 {

@@ -24,8 +24,6 @@ using AlreTor.BLL.CurrentPlatform.Views;
 using Android.Views;
 using AlreTor.BLL.CurrentPlatform.Factories;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
-using TALTENEX.Fodbold.BLL.CRM;
-using TALTENEX.Fodbold.Droid.AppUI.CRM.CompanyActivity.RelatedOrders.Details;
 using TALTENEX.Fodbold.BLL.ViewModels;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.Droid.AppUI.Controls;
@@ -35,9 +33,9 @@ using System.Reactive.Linq;
 using Android.Util;
 using AlreTor.BLL.CurrentPlatform.Views;
 using Color = Android.Graphics.Color;
-using AlreTor.BLL.CurrentPlatform.ViewModels;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using Button = AlreTor.BLL.CurrentPlatform.Views.Button;
+using Orientation = Android.Widget.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.CoachLicense
 {

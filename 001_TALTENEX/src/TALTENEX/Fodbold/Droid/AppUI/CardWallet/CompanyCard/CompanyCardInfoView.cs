@@ -9,12 +9,12 @@ using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels;
 using TALTENEX.Fodbold.Droid.AppUI.Controls;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
-using TALTENEX.Fodbold.Droid.AppUI.Controls.FootballDialog;
+using static TALTENEX.Fodbold.Droid.AppUI.Controls.FootballDialog;
 using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
@@ -26,6 +26,7 @@ using WalletLib.BLL;
 using Android;
 using Android.Widget;
 using Square.Picasso;
+using Orientation = Android.Widget.Orientation;
 namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.CompanyCard
 {
     public class CompanyCardInfoView : CardInfoViewBase

@@ -7,7 +7,7 @@ using AndroidX.ConstraintLayout.Widget;
 using TALTENEX.Fodbold.Droid.AppLogic.Utils;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Styling;
 using Java.Lang;
 using AlreTor.BLL;

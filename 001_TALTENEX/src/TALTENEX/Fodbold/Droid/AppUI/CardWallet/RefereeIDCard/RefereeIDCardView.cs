@@ -12,7 +12,7 @@ using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.Drawing;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.Droid.AppLogic.Utils;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;

@@ -18,7 +18,6 @@ using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Utilities;
 using AlreTor.BLL.Geometry;
 using AlreTor.BLL.Media;
-using TALTENEX.Fodbold.Droid.AppUI.PlayerCertificate;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Passport.Tiles;
 

@@ -17,6 +17,7 @@ using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.Geometry;
 using AlreTor.BLL.Media;
+using Orientation = Android.Widget.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Passport.Tiles;
 

@@ -1,23 +1,20 @@
 using System.Collections.Generic;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
-using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.ZALRAVIK;
 using TALTENEX.Fodbold.Droid.AppUI.CommonTiles;
-using TALTENEX.Fodbold.Droid.AppUI.Passport.Dialogs;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.Geometry;
 using Android.Content;
 using Android.Widget;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using AlreTor.BLL.Media;
-using TALTENEX.Fodbold.BLL.ResourceFiles;
 using TALTENEX.Fodbold.BLL.Styling;
-using TALTENEX.Fodbold.Droid.AppUI.Controls.ZALRAVIK;
 using AlreTor.BLL.CurrentPlatform.Factories;
 using Android.Views;
-using TALTENEX.Fodbold.BLL.Any;
 using System;
+using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
+using TALTENEX.Fodbold.Droid.AppUI.Club;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Passport.Tiles
 {

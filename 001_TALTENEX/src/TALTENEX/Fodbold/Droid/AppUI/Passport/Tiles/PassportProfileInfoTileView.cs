@@ -5,6 +5,8 @@ using TALTENEX.Fodbold.Droid.AppUI.CommonTiles;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using AlreTor.BLL.CurrentPlatform.Views;
 using PassportDto = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK.Passport;
+using AlreTor.BLL.CurrentPlatform;
+using Android.Content;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Passport.Tiles;
 
