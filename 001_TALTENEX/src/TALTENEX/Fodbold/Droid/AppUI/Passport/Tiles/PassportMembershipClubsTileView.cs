@@ -65,7 +65,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Passport.Tiles
 					// spacer, so the clubs are separated by a gap and never share a panel.
 					StackView.AddView(childLayout);
 
-					var label = new ZALRAVIKLabel(Context, true);
+					var label = new FDKLabel(Context, true);
 					childLayout.Add(label);
 
 					label.ResetAll();
@@ -79,17 +79,17 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Passport.Tiles
 					label.AddAttributedText(x.StartDate.ToString("dd-MM-yyyy"), AppResources.GetFont(MontserratFontWeight.Light), 12, StyleManager.AppColor.FootballBlack.Color);
 					label.RenderAttributedText();
 
-					var logoImageView = new ZALRAVIKCircularImageView(Context, StyleManager.Dimension.Images.ClubOrTeamListLogo, false, imageLoaded: true, x.Name, false);
+					var logoImageView = new FDKCircularImageView(Context, StyleManager.Dimension.Images.ClubOrTeamListLogo, false, imageLoaded: true, x.Name, false);
 					childLayout.Add(logoImageView);
 					logoImageView.SetImageReference(new ImageReference(x.LogoUrl, ImageReference.ReferenceType.RemoteUrl));
 
-					var sendBtn = ZALRAVIKButton.CreateColored(Context, ZALRAVIKButton.ZALRAVIKButtonHeight.Medium, TXT.Get("request"), StyleManager.AppColor.CtaRed.Color, StyleManager.AppColor.White.Color);
+					var sendBtn = FDKButton.CreateColored(Context, FDKButton.FDKButtonHeight.Medium, TXT.Get("request"), StyleManager.AppColor.CtaRed.Color, StyleManager.AppColor.White.Color);
 				
 					// The reason label and the button are added and constrained only when
 					// CanResign is true. Without that, neither view is in the layout.
 					if (canResign)
 					{
-						var reasonLabel = new ZALRAVIKLabel(Context, MontserratFontWeight.Bold, 12)
+						var reasonLabel = new FDKLabel(Context, MontserratFontWeight.Bold, 12)
 						{
 							Text = reason.ToUpper()
 						};
