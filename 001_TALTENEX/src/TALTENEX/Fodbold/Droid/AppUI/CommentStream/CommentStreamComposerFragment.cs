@@ -14,13 +14,14 @@ using TALTENEX.Fodbold.Droid.AppUI.Controls;
 using Android.Graphics;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using Android.Util;
-using Android.Icu.Text;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using ReactiveUI.Fody.Helpers;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL;
 using Orientation = AlreTor.BLL.Orientation;
+using Geometry = AlreTor.BLL.Geometry;
+using Media = AlreTor.BLL.Media;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.CommentStream
 {

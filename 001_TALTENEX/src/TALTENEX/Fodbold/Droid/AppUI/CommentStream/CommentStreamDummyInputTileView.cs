@@ -1,7 +1,6 @@
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
-using Android.Icu.Text;
 using Android.Graphics;
 using Android.Content;
 using Android.Text;

@@ -18,15 +18,15 @@ using AndroidX.Core.View;
 using AlreTor.BLL.CurrentPlatform.Helpers;
 using TALTENEX.Fodbold.BLL.ViewModels;
 using AlreTor.BLL.CurrentPlatform.Utilities;
-using static Android.Icu.Text.Measure;
 using AndroidX.Fragment.App;
 using AndroidX.Core.App;
 using Square.Picasso;
 using AlreTor.BLL.CurrentPlatform.Delegates;
 using Android.App;
 using DynamicData;
-using AndroidX.Core.View.Accessibility;
 using AlreTor.BLL.CurrentPlatform.Views;
+using Geometry = AlreTor.BLL.Geometry;
+using Utilities = AlreTor.BLL.CurrentPlatform.Utilities;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.CommentStream
 {

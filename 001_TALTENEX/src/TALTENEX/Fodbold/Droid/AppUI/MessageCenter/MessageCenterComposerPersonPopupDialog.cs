@@ -12,7 +12,6 @@ using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.Media;
 using static AlreTor.BLL.CurrentPlatform.ConstraintExtensions;
-using static AlreTor.BLL.CurrentPlatform.ViewExtensions;
 using static AlreTor.BLL.StringExtensions;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.MessageCenter;

@@ -9,7 +9,6 @@ using AlreTor.BLL.CurrentPlatform;
 using System;
 using System.Collections.Generic;
 using static AlreTor.BLL.CurrentPlatform.ConstraintExtensions;
-using static AlreTor.BLL.CurrentPlatform.ViewExtensions;
 using static AlreTor.BLL.CurrentPlatform.ViewGroupExtensions;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.MessageCenter;

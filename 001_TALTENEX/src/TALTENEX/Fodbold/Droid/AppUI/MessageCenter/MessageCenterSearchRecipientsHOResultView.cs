@@ -15,6 +15,7 @@ using System;
 using System.Collections.Generic;
 using System.Reactive.Linq;
 using System.Threading;
+using AContext = Android.Content.Context;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.MessageCenter
 {

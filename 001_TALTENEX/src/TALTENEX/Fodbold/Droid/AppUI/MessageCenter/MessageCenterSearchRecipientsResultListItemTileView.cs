@@ -9,6 +9,7 @@ using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.Media;
+using AContext = Android.Content.Context;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.MessageCenter
 {

@@ -15,6 +15,7 @@ using AlreTor.BLL.Media;
 using System;
 using AlreTor.BLL.Charts;
 using Direction = AlreTor.BLL.Direction;
+using AContext = Android.Content.Context;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.MessageCenter
 {

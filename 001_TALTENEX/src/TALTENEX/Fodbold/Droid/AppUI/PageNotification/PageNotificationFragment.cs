@@ -7,6 +7,10 @@ using AlreTor.BLL.UI;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.PageNotification;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
+using static System.AppPageManager;
+using TALTENEX.Fodbold.BLL.ControlConfiguration;
+using TALTENEX.Fodbold.Droid.AppLogic.Factory;
+using AlreTor.BLL.CurrentPlatform.Utilities;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.PageNotification;
 

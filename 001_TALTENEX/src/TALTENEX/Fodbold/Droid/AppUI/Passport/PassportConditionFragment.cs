@@ -33,7 +33,6 @@ using AlreTor.BLL.CurrentPlatform.FlexibleScroll;
 using AlreTor.BLL.Drawing;
 using AlreTor.BLL.UI;
 using AlreTor.BLL.Utilities;
-using Configuration = TALTENEX.Fodbold.BLL.Configuration;
 using Fragment = AndroidX.Fragment.App.Fragment;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Passport

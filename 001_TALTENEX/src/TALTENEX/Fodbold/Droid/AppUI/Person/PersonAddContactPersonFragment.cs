@@ -16,7 +16,6 @@ using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.Geometry;
-using static AlreTor.BLL.Base.UIBaseExtensions;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Person;
 

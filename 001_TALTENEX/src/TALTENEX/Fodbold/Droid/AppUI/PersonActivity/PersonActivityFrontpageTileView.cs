@@ -25,7 +25,6 @@ using L = AlreTor.BLL.CurrentPlatform.LP;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AndroidX.Core.Content;
 using Android.Net;
-using AndroidVector = Android.Graphics.Drawables.VectorDrawable;
 using TextAlignment = AlreTor.BLL.TextAlignment;
 using AlreTor.BLL.Charts;
 using Orientation = Android.Widget.Orientation;

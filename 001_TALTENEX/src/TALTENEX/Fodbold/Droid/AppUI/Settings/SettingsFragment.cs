@@ -19,7 +19,6 @@ using AlreTor.BLL.Drawing;
 using AlreTor.BLL.UI;
 using System.Linq;
 using Square.Picasso;
-using OkHttp3;
 using Bitmap = Android.Graphics.Bitmap;
 using TALTENEX.Fodbold.BLL.Media;
 using TALTENEX.Fodbold.BLL.Model;

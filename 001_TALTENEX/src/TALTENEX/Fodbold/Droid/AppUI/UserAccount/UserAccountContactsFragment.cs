@@ -22,7 +22,7 @@ using AlreTor.BLL.CurrentPlatform.Utilities;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.UserAccount
 {
-    [Page(nameof(AppPage.UserAccountContacts))]
+    [Page("UserAccountContacts")]
 	public class UserAccountContactsFragment : FragmentBase, IViewFor<UserAccountContactsViewModel>
 	{
         private PersonAddContactPersonFragment _sendEmailFragment;

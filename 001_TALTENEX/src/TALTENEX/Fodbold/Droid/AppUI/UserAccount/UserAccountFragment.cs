@@ -1,8 +1,6 @@
 using Android.Graphics;
 using Android.Views;
 using Android.Widget;
-using AndroidX.ViewPager.Widget;
-using Com.Google.Android.Material.Tabs;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.Auth;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;

@@ -30,13 +30,8 @@ using AlreTor.BLL;
 using AlreTor.BLL.Drawing;
 using AlreTor.BLL.Geometry;
 using AlreTor.BLL.CurrentPlatform.FlexibleScroll;
-using static AlreTor.BLL.Type.Types;
-using Platform = AlreTor.BLL.CurrentPlatform.Platform;
 using LP = AlreTor.BLL.CurrentPlatform.LP;
-using CheckBox = TALTENEX.Fodbold.Droid.AppUI.Controls.FDK.CheckBox;
-using static AlreTor.BLL.CurrentPlatform.LanguageUtils;
 using TALTENEX.Fodbold.Droid.AppUI.Controls;
-using FDKLayout = TALTENEX.Fodbold.Droid.AppUI.Controls.FDK.FDKLayout;
 using static AlreTor.BLL.CurrentPlatform.Utilities.KeyboardUtils;
 using Orientation = AlreTor.BLL.Orientation;
 

@@ -3,9 +3,6 @@ using Android.Widget;
 using Android.Graphics;
 using Android.Views;
 
-using Google.Android.Material.Button;
-using Google.Android.Material.AppBar;
-using Google.Android.Material.TextField;
 
 using AlreTor.BLL.CurrentPlatform;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Android.Graphics;
-using AndroidX.Core.View.Accessibility;
 using AndroidX.RecyclerView.Widget;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ViewModels.Wizard;
@@ -11,7 +10,6 @@ using AlreTor.BLL.CurrentPlatform.Helpers;
 using AlreTor.BLL.ViewModels;
 using static AlreTor.BLL.CurrentPlatform.LP;
 using static AlreTor.BLL.CurrentPlatform.NumberExtensions;
-using static AlreTor.BLL.CurrentPlatform.ViewExtensions;
 using static TALTENEX.Fodbold.BLL.Styling.StyleManager;
 
 namespace TALTENEX.Fodbold.iOS.AppUI.Wizard

@@ -11,11 +11,9 @@ using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
-using static AlreTor.BLL.LocalizationManager;
 using AlreTor.BLL;
 using static AlreTor.BLL.CurrentPlatform.LP;
 using static AlreTor.BLL.CurrentPlatform.NumberExtensions;
-using static AlreTor.BLL.CurrentPlatform.ViewExtensions;
 using AlreTor.BLL.CurrentPlatform.FlexibleScroll;
 using AlreTor.BLL.CurrentPlatform.Helpers;
 using AlreTor.BLL.CurrentPlatform;
@@ -28,6 +26,7 @@ using TALTENEX.Fodbold.Droid.AppUI.Controls;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using TALTENEX.Fodbold.BLL.Styling;
 using Fragment = AndroidX.Fragment.App.Fragment;
+using static TALTENEX.Fodbold.BLL.Styling.StyleManager;
 
 namespace TALTENEX.Fodbold.iOS.AppUI.Wizard
 {

@@ -8,6 +8,8 @@ using TALTENEX.Fodbold.Droid.AppUI.Controls;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Factories;
+using CurrentPlatform = AlreTor.BLL.CurrentPlatform;
+using Styling = TALTENEX.Fodbold.BLL.Styling;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.AccessCard
 {

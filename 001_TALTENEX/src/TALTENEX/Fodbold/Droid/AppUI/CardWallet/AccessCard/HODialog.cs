@@ -11,6 +11,8 @@ using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.Geometry;
+using CurrentPlatform = AlreTor.BLL.CurrentPlatform;
+using Styling = TALTENEX.Fodbold.BLL.Styling;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.AccessCard
 {

@@ -1,6 +1,5 @@
 using System;
 using Android.Content;
-using Android.Derived.Base.Binding;
 using Android.Widget;
 using AndroidX.ConstraintLayout.Widget;
 using AndroidX.ViewPager2.Widget;

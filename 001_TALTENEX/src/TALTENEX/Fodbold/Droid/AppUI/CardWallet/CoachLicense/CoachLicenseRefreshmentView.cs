@@ -34,7 +34,6 @@ using Android.Util;
 using AlreTor.BLL.CurrentPlatform.Views;
 using Color = Android.Graphics.Color;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using Button = AlreTor.BLL.CurrentPlatform.Views.Button;
 using Orientation = Android.Widget.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.CoachLicense

@@ -250,7 +250,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.CompanyCard
                 }
 
                 //Sharing view
-                if (_parentView.CardModel.IsOwnerOfSharedCard() && _parentView.ViewMode == CardInfoOnlyViewMode.Normal)
+                if (_parentView.CardModel.IsOwnerOfSharedCard() && _parentView.ViewMode == CardViewMode.Display)
                 {
                     _shareCardButton = FDKButton.CreateColored(Context,
                                                                FDKButton.FDKButtonHeight.Medium,
@@ -285,7 +285,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.CompanyCard
                     // With the share button anchored to the right, read more moves to the left
                     // edge. Each button is 42% of the card width, so together they take 84% and
                     // leave room for the paddings. Without the share button, read more is centred.
-                    if (_parentView.CardModel.IsOwnerOfSharedCard() && _parentView.ViewMode == CardInfoOnlyViewMode.Normal)
+                    if (_parentView.CardModel.IsOwnerOfSharedCard() && _parentView.ViewMode == CardViewMode.Display)
                     {
                         LP.Activate(_readMoreLinkButton.ConstrainLeft(StyleManager.Dimension.TileOuterPadding));
                     }

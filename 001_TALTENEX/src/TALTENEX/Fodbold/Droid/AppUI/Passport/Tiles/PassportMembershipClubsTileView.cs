@@ -15,6 +15,7 @@ using Android.Views;
 using System;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
 using TALTENEX.Fodbold.Droid.AppUI.Club;
+using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Passport.Tiles
 {
