@@ -18,7 +18,7 @@ using TALTENEX.Fodbold.BLL.Questionnaire;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels.Questionnaire;
 
-using static AlreTor.BLL.CurrentPlatform.Utilities;
+using AlreTor.BLL.CurrentPlatform.Utilities;
 
 namespace TALTENEX.Fodbold.iOS.AppUI.Questionnaire
 {

@@ -9,7 +9,7 @@ using TALTENEX.Fodbold.Droid.AppUI.Base;
 using TALTENEX.Fodbold.iOS.AppUI.Wizard;
 using TALTENEX.Fodbold.BLL.Extensions;
 using ReactiveUI;
-using static AlreTor.BLL.CurrentPlatform.Utilities;
+using AlreTor.BLL.CurrentPlatform.Utilities;
 using System.Reactive.Linq;
 using System.Reactive;
 
@@ -19,7 +19,6 @@ namespace TALTENEX.Fodbold.iOS.AppUI.Questionnaire
     using BLL.ControlConfiguration;
     using BLL.DAL.AppService.DTO.Questionnaire;
     using Droid.AppUI.Controls;
-    using BLL.Lib.Unwrapping;
     using AlreTor.BLL.CurrentPlatform;
 
     /// <summary>
