@@ -10,7 +10,6 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Feed;
 using TALTENEX.Fodbold.BLL.Media;
 using TALTENEX.Fodbold.BLL.Model;
-using TALTENEX.Fodbold.BLL.PublicProperties;
 using TALTENEX.Fodbold.BLL.Sponsor;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.Utils;
@@ -33,7 +32,6 @@ using TALTENEX.Fodbold.Droid.AppUI.Sponsor;
 using TALTENEX.Fodbold.Droid.AppUI.Statistics;
 using TALTENEX.Fodbold.Droid.AppUI.UserAccount;
 using TALTENEX.Fodbold.Droid.AppUI.ViewHeaders;
-using TALTENEX.Fodbold.Droid.AppUI.Web;
 using Microsoft.Maui.ApplicationModel;
 using ReactiveUI;
 using AlreTor.BLL;
@@ -46,11 +44,12 @@ using AlreTor.BLL.Drawing;
 using AlreTor.BLL.Geometry;
 using AlreTor.BLL.Notification;
 using AlreTor.BLL.Utilities;
-using AlreTor.BLL.Web;
 using System.Reactive.Linq;
 using System;
 using AndroidX.Fragment.App;
 using Task = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Feed.Task;
+using Orientation = Android.Widget.Orientation;
+using Direction = AlreTor.BLL.Direction;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Root;
 public class MainFeedFragment : FragmentBase, IViewFor<MainFeedViewModel> {
@@ -478,7 +477,7 @@ public class MainFeedFragment : FragmentBase, IViewFor<MainFeedViewModel> {
         if (items.NotNullAndAny()) _newsView.UpdateData(items, ViewModel.ResetFeedListPositionsOnReload);
     }
 
-    private static void HandleNewsClicked(News news) {
+    private static void HandleNewsClicked(BLL.DAL.AppService.DTO.News news) {
         FragmentBase.OpenNewsItemPage(news);
     }
 
