@@ -327,11 +327,11 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PersonActivity
                     rightTopText = (activityList.ActivityDateTime.FormatDayMonthTimeVerboseShort(indoorActivity.TimeFrom.ToDateTime().FormatTimeHHMM(), false) + " - " + indoorActivity.TimeTo.ToDateTime().FormatTimeHHMM());
 
                     _typeLabel.ResetAll();
-                    _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, TextAlignment.VerticalCenter);
+                    _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                     _typeLabel.RenderAttributedText();
 
                     _timeLabel.ResetAll();
-                    _timeLabel.AddAttributedText((string.Format("{0} ({1} kampe)", rightTopText, indoorActivity.MatchCount)), DetailRegularFont, DetailRegularFontSize, TextColor, TextAlignment.Right);
+                    _timeLabel.AddAttributedText((string.Format("{0} ({1} kampe)", rightTopText, indoorActivity.MatchCount)), DetailRegularFont, DetailRegularFontSize, TextColor, AlreTor.BLL.TextAlignment.Right);
                     _timeLabel.RenderAttributedText();
 
                     _titleLabel.ResetAll();
@@ -381,11 +381,11 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PersonActivity
                     rightTopText = (refereeActivity.Match.MatchDate.FormatDayMonthTimeVerboseShort(refereeActivity.Match.MatchTime.ToDateTime().FormatTimeHHMM(), false));
 
                     _typeLabel.ResetAll();
-                    _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, TextAlignment.VerticalCenter);
+                    _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                     _typeLabel.RenderAttributedText();
 
                     _timeLabel.ResetAll();
-                    _timeLabel.AddAttributedText(rightTopText, DetailRegularFont, DetailRegularFontSize, TextColor, TextAlignment.VerticalCenter);
+                    _timeLabel.AddAttributedText(rightTopText, DetailRegularFont, DetailRegularFontSize, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                     _timeLabel.RenderAttributedText();
 
                     ShowSubtitleAndImages();
@@ -450,11 +450,11 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PersonActivity
                     rightTopText = (matchActivity.MatchDate.FormatDayMonthTimeVerboseShort(matchActivity.MatchTime.ToDateTime().FormatTimeHHMM(), false));
 
                     _typeLabel.ResetAll();
-                    _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, TextAlignment.VerticalCenter);
+                    _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                     _typeLabel.RenderAttributedText();
 
                     _timeLabel.ResetAll();
-                    _timeLabel.AddAttributedText(rightTopText, DetailRegularFont, DetailRegularFontSize, TextColor, TextAlignment.VerticalCenter);
+                    _timeLabel.AddAttributedText(rightTopText, DetailRegularFont, DetailRegularFontSize, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                     _timeLabel.RenderAttributedText();
 
                     ShowSubtitleAndImages();
@@ -514,7 +514,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PersonActivity
                             }
 
                             _typeLabel.ResetAll();
-                            _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, TextAlignment.VerticalCenter);
+                            _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                             _typeLabel.RenderAttributedText();
 
                             _timeLabel.ResetAll();
@@ -530,7 +530,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PersonActivity
                                 _timeLabel.AddAttributedText(" ", DetailRegularFont, DetailRegularFontSize, TextColor);
                             }
                             
-                            _timeLabel.AddAttributedText(rightTopText, DetailRegularFont, DetailRegularFontSize, TextColor, TextAlignment.VerticalCenter);
+                            _timeLabel.AddAttributedText(rightTopText, DetailRegularFont, DetailRegularFontSize, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                             _timeLabel.RenderAttributedText();
 
                             ShowSubtitleAndImages();
@@ -599,7 +599,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PersonActivity
                     void RenderDefaultCase()
                     {
                         _typeLabel.ResetAll();
-                        _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, TextAlignment.VerticalCenter);
+                        _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                         _typeLabel.RenderAttributedText();
 
                         _timeLabel.ResetAll();
@@ -612,7 +612,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PersonActivity
                             _timeLabel.AddInlineImage(icon, StyleManager.AppColor.FootballBlack.ColorInfo);
                             _timeLabel.AddAttributedText(" ", DetailRegularFont, DetailRegularFontSize, TextColor);
                         }
-                        _timeLabel.AddAttributedText(rightTopText, DetailRegularFont, DetailRegularFontSize, TextColor, TextAlignment.VerticalCenter);
+                        _timeLabel.AddAttributedText(rightTopText, DetailRegularFont, DetailRegularFontSize, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                         _timeLabel.RenderAttributedText();
 
                         _titleLabel.ResetAll();
@@ -794,11 +794,11 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PersonActivity
                     }
 
                     _typeLabel.ResetAll();
-                    _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, TextAlignment.VerticalCenter);
+                    _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                     _typeLabel.RenderAttributedText();
                                                  
                     _timeLabel.ResetAll();
-                    _timeLabel.AddAttributedText(rightTopText, DetailRegularFont, DetailRegularFontSize, TextColor, TextAlignment.VerticalCenter);
+                    _timeLabel.AddAttributedText(rightTopText, DetailRegularFont, DetailRegularFontSize, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                     _timeLabel.RenderAttributedText();
 
                     _titleLabel.ResetAll();

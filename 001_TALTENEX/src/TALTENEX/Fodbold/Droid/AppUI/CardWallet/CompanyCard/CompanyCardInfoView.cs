@@ -27,6 +27,7 @@ using Android;
 using Android.Widget;
 using Square.Picasso;
 using Orientation = Android.Widget.Orientation;
+using TextAlignment = Android.Views.TextAlignment;
 namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.CompanyCard
 {
     public class CompanyCardInfoView : CardInfoViewBase

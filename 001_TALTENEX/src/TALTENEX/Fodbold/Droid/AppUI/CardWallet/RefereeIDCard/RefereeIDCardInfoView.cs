@@ -27,7 +27,6 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.RefereeIDCard
 {
     public class RefereeIDCardInfoView : CardInfoViewBase
     {
-        const int LEFT = ConstraintSet.Left, RIGHT = ConstraintSet.Right, TOP = ConstraintSet.Top, BOTTOM = ConstraintSet.Bottom;
         ImageView _watermarkImage;
         RefereeGroupView? _topView;
         FrameLayout? _bottomBackgroundView;

@@ -13,7 +13,7 @@ using TALTENEX.Fodbold.BLL.Styling;
 using AlreTor.BLL.CurrentPlatform.Factories;
 using Android.Views;
 using System;
-using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
+using ClubMember = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.ClubMemberModel;
 using TALTENEX.Fodbold.Droid.AppUI.Club;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 
