@@ -13,6 +13,9 @@ using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.Geometry;
 using AlreTor.BLL.Media;
 using System;
+using AlreTor.BLL.Charts;
+using Direction = AlreTor.BLL.Direction;
+using AContext = Android.Content.Context;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.MessageCenter
 {

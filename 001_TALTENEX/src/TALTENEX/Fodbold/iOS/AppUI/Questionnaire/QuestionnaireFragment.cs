@@ -9,7 +9,7 @@ using TALTENEX.Fodbold.Droid.AppUI.Base;
 using TALTENEX.Fodbold.iOS.AppUI.Wizard;
 using TALTENEX.Fodbold.BLL.Extensions;
 using ReactiveUI;
-using static AlreTor.BLL.CurrentPlatform.Utilities;
+using AlreTor.BLL.CurrentPlatform.Utilities;
 using System.Reactive.Linq;
 using System.Reactive;
 
@@ -19,10 +19,7 @@ namespace TALTENEX.Fodbold.iOS.AppUI.Questionnaire
     using BLL.ControlConfiguration;
     using BLL.DAL.AppService.DTO.Questionnaire;
     using Droid.AppUI.Controls;
-    using BLL.Lib.Unwrapping;
     using AlreTor.BLL.CurrentPlatform;
-    using AlreTor.BLL.Shared.Extensions;
-    using TALTENEX.Fodbold.Droid.Other.Events;
 
     /// <summary>
     /// The page key lets navigation requests resolve to this fragment by name.

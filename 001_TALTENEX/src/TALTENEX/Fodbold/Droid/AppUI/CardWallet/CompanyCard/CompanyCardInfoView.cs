@@ -9,12 +9,12 @@ using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels;
 using TALTENEX.Fodbold.Droid.AppUI.Controls;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
-using TALTENEX.Fodbold.Droid.AppUI.Controls.FootballDialog;
+using static TALTENEX.Fodbold.Droid.AppUI.Controls.FootballDialog;
 using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
@@ -26,6 +26,8 @@ using WalletLib.BLL;
 using Android;
 using Android.Widget;
 using Square.Picasso;
+using Orientation = Android.Widget.Orientation;
+using TextAlignment = Android.Views.TextAlignment;
 namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.CompanyCard
 {
     public class CompanyCardInfoView : CardInfoViewBase
@@ -249,7 +251,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.CompanyCard
                 }
 
                 //Sharing view
-                if (_parentView.CardModel.IsOwnerOfSharedCard() && _parentView.ViewMode == CardInfoOnlyViewMode.Normal)
+                if (_parentView.CardModel.IsOwnerOfSharedCard() && _parentView.ViewMode == CardViewMode.Display)
                 {
                     _shareCardButton = FDKButton.CreateColored(Context,
                                                                FDKButton.FDKButtonHeight.Medium,
@@ -284,7 +286,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.CompanyCard
                     // With the share button anchored to the right, read more moves to the left
                     // edge. Each button is 42% of the card width, so together they take 84% and
                     // leave room for the paddings. Without the share button, read more is centred.
-                    if (_parentView.CardModel.IsOwnerOfSharedCard() && _parentView.ViewMode == CardInfoOnlyViewMode.Normal)
+                    if (_parentView.CardModel.IsOwnerOfSharedCard() && _parentView.ViewMode == CardViewMode.Display)
                     {
                         LP.Activate(_readMoreLinkButton.ConstrainLeft(StyleManager.Dimension.TileOuterPadding));
                     }
