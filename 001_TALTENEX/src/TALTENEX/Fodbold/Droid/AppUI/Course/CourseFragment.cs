@@ -1,15 +1,12 @@
 using TALTENEX.Fodbold.BLL;
-using TALTENEX.Fodbold.BLL.Common;
 using TALTENEX.Fodbold.BLL.DAL;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.Media;
 using TALTENEX.Fodbold.BLL.Model;
-using TALTENEX.Fodbold.Common;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
-using TALTENEX.Fodbold.Droid.AppUI.Controls.MainMenu;
 using TALTENEX.Fodbold.Droid.AppUI.ViewHeaders;
 using ReactiveUI;
 using AlreTor.BLL;

@@ -8,14 +8,10 @@ using Google.Android.Flexbox;
 using Microsoft.Maui.Devices;
 using Microsoft.Maui.Graphics;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
-using TALTENEX.Fodbold.BLL.DAL.AppService.Functions.ExerciseFilterList;
-using TALTENEX.Fodbold.BLL.DAL.AppService.Functions.FootballMethodology;
 using TALTENEX.Fodbold.BLL.Styling;
-using TALTENEX.Fodbold.Droid.AppUI.Base.ListView;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
-using Ext = AlreTor.BLL.CurrentPlatform.Ext;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Exercise;
 

@@ -16,8 +16,6 @@ using TALTENEX.Fodbold.BLL.Media;
 using TALTENEX.Fodbold.BLL.Messaging.MessageCenter;
 using TALTENEX.Fodbold.Droid.AppLogic;
 using TALTENEX.Fodbold.Droid.AppUI.MessageCenter;
-using TALTENEX.Fodbold.Droid.AppService;
-using TALTENEX.Fodbold.Droid.Controls;
 using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;

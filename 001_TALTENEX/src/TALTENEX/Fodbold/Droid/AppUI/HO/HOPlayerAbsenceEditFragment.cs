@@ -10,25 +10,19 @@ using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.ViewModels.HO;
 using TALTENEX.Fodbold.BLL.PageRequests;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
-using TALTENEX.Fodbold.Droid.AppLogic.RX;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.Styling;
 using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
-using AlreTor.BLL.CurrentPlatform.UI.Controls;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.Drawing;
-using AlreTor.BLL.Styling;
 using AlreTor.BLL.UI;
 using AlreTor.BLL.Utilities;
 using TALTENEX.Fodbold.Droid.AppUI.Controls;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
-using AlreTor.BLL.Styling.Border;
-using AlreTor.BLL.Styling.Shadow;
 using TALTENEX.Fodbold.Droid.AppLogic.Utils;
-using TALTENEX.Fodbold.Droid.AppUI.CompactCalendar;
 using static TALTENEX.Fodbold.BLL.ViewModels.HO.HOPlayerAbsenceEditViewModel;
 namespace TALTENEX.Fodbold.Droid.AppUI.HO
 {

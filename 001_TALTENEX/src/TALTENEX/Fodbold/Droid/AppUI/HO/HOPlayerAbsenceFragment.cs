@@ -7,27 +7,21 @@ using TALTENEX.Fodbold.Droid.AppUI.Base;
 using TALTENEX.Fodbold.BLL.ViewModels.HO;
 using TALTENEX.Fodbold.BLL.PageRequests;
 using ReactiveUI;
-using TALTENEX.Fodbold.Droid.AppLogic.RX;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.BLL.Styling;
 using Java.Lang;
 using Android.Runtime;
-using Android.Appwidget;
 using Android.Views;
-using Android.Views.ContentCaptures;
 using AndroidX.Lifecycle;
 using TALTENEX.Fodbold.BLL.Model;
 using Java.Interop;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.FlexibleScroll;
-using AlreTor.BLL.CurrentPlatform.UI.Fragments;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.Drawing;
 using AlreTor.BLL.UI;
-using TALTENEX.Fodbold.Droid.AppLogic.UI.Footballcontent.States;
 using TALTENEX.Fodbold.Droid.AppUI.Controls;
-using AlreTor.BLL.Styling;
 using static Android.Views.ViewGroup;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.HO {

@@ -3,27 +3,17 @@ using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using Android.Views;
-using TALTENEX.Fodbold.Droid.Interfaces;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.Content;
-using TALTENEX.Fodbold.Droid.AppLogic.Extensions;
 using AndroidX.RecyclerView.Widget;
 using Square.Picasso;
-using TALTENEX.Fodbold.BLL.UI;
-using TALTENEX.Fodbold.BLL.Immutables;
-using TALTENEX.Fodbold.BLL.DAL.AppService.Model.EventTypes;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using AlreTor.BLL.CurrentPlatform;
 using Android.Content.Res;
 using AlreTor.BLL.Drawing;
 using Android.Content;
 using AndroidX.ConstraintLayout.Widget;
-using TALTENEX.Fodbold.BLL.UI.MessageDialog;
-using AlreTor.BLL.Extensions;
 using TALTENEX.Fodbold.BLL.ViewModels.HO;
 using TALTENEX.Fodbold.BLL.ViewInteraction;
-using static TALTENEX.Fodbold.Droid.AppUI.UIExtensions;
-using TALTENEX.Fodbold.BLL.UI.LegacyPageHeaders;
 using ReactiveUI;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.HO

@@ -13,7 +13,7 @@ using AlreTor.BLL.DataSet;
 using AlreTor.BLL.UI;
 using ReactiveUI;
 using System.Linq;
-using System.AppPageManager;
+using static System.AppPageManager;
 using TALTENEX.Fodbold.BLL.Styling;
 using AlreTor.BLL.Drawing;
 

@@ -13,7 +13,7 @@ using AlreTor.BLL.DataSet;
 using AlreTor.BLL.UI;
 using ReactiveUI;
 using System.Linq;
-using System.AppPageManager;
+using static System.AppPageManager;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.Media;
 using TALTENEX.Fodbold.BLL.Styling;

@@ -1,4 +1,4 @@
-using System.AppPageManager;
+using static System.AppPageManager;
 using System.Linq;
 using AndroidX.Fragment.App;
 using TALTENEX.Fodbold.BLL;

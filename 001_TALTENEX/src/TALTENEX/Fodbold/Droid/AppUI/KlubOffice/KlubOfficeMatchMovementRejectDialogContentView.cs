@@ -1,10 +1,9 @@
-using System.AppPageManager;
+using static System.AppPageManager;
 using Android.Content;
 using AndroidX.ConstraintLayout.Widget;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.KlubOffice;
-using TALTENEX.Fodbold.BLL.PageContext;
 using TALTENEX.Fodbold.BLL.PageRequests;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels;
@@ -12,12 +11,9 @@ using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppUI.Controls;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using AlreTor.BLL;
-using AlreTor.BLL.BusinessModel;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Utilities;
 using AlreTor.BLL.CurrentPlatform.Views;
-using AlreTor.BLL.Extensions;
-using AlreTor.BLL.GlobalEnums;
 using AlreTor.BLL.RxUI;
 namespace TALTENEX.Fodbold.Droid.AppUI.KlubOffice;
 

@@ -1,5 +1,5 @@
 using System;
-using System.AppPageManager;
+using static System.AppPageManager;
 using System.Linq;
 using System.Reactive.Linq;
 using System.Threading;

@@ -1,4 +1,4 @@
-using System.AppPageManager;
+using static System.AppPageManager;
 using System.Linq;
 using Android.Graphics;
 using Android.Views;
@@ -9,17 +9,13 @@ using TALTENEX.Fodbold.BLL.KlubOffice;
 using TALTENEX.Fodbold.BLL.Media;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.PageRequests;
-using TALTENEX.Fodbold.BLL.TileModels.KlubOffice;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels;
-using TALTENEX.Fodbold.BLL.ViewModels.Base;
 using TALTENEX.Fodbold.Droid.AppLogic;
-using TALTENEX.Fodbold.Droid.AppLogic.Extensions;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using TALTENEX.Fodbold.Droid.AppUI.PageHeaders;
 using TALTENEX.Fodbold.Droid.AppUI.ViewHeaders;
-using TALTENEX.Fodbold.Droid.Droid.AppUI.Base;
 using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
@@ -28,7 +24,6 @@ using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.Drawing;
 using AlreTor.BLL.RxUI;
 using AlreTor.BLL.UI;
-using AlreTor.BLL.UI.Media;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.KlubOffice;
 

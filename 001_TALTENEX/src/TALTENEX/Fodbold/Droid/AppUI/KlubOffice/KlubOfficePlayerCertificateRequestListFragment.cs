@@ -1,4 +1,4 @@
-using System.AppPageManager;
+using static System.AppPageManager;
 using System.Linq;
 using Android.Graphics;
 using Android.Views;
@@ -6,20 +6,15 @@ using AndroidX.Fragment.App;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.KlubOffice;
-using TALTENEX.Fodbold.BLL.DataPresentation.Base;
 using TALTENEX.Fodbold.BLL.Media;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels;
-using TALTENEX.Fodbold.BLL.ViewModels.Base;
 using TALTENEX.Fodbold.Droid.AppLogic;
-using TALTENEX.Fodbold.Droid.AppLogic.Extensions;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using TALTENEX.Fodbold.Droid.AppUI.PageHeaders;
 using TALTENEX.Fodbold.Droid.AppUI.ViewHeaders;
-using TALTENEX.Fodbold.Droid.Droid.AppUI.Cards.KlubOffice;
-using TALTENEX.Fodbold.Droid.Droid.AppUI.Dialogs;
 using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
@@ -27,8 +22,6 @@ using AlreTor.BLL.CurrentPlatform.FlexibleScroll;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.Drawing;
 using AlreTor.BLL.UI;
-using AlreTor.BLL.UI.DataPresentation;
-using AlreTor.BLL.UI.Media;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.KlubOffice;
 

@@ -1,18 +1,6 @@
-using System.AppAssetsManager;
-using System.AppPageManager;
-using System.AppShell;
-using System.AppUx;
+using static System.AppPageManager;
 using System.Drawing;
 using System.Linq;
-using System.MessageDialogManager;
-using System.MyDispatcher;
-using System.MyEmailCompose;
-using System.MyHardware;
-using System.MyScreen;
-using System.MyTimer;
-using System.PageFeatureAccessManager;
-using System.ReactiveGraph;
-using System.ReactiveHandler;
 using ReactiveUI;
 using AlreTor;
 using AlreTor.BLL;
@@ -24,27 +12,19 @@ using Android.Runtime;
 using Android.Views;
 using AndroidX.Core.Content;
 using AndroidX.RecyclerView.Widget;
-using AndroidX.Transitions;
 using Java.Interop;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.DAL.AppService.EntityFrameworkCore;
 using TALTENEX.Fodbold.BLL.KlubOffice;
 using TALTENEX.Fodbold.BLL.Media;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.PageRequests;
 using TALTENEX.Fodbold.BLL.Styling;
-using TALTENEX.Fodbold.BLL.UserAction;
 using TALTENEX.Fodbold.BLL.ViewModels;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
-using TALTENEX.Fodbold.Droid.AppUI.Abstractions;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using TALTENEX.Fodbold.Droid.AppUI.PageHeaders;
-using TALTENEX.Fodbold.Droid.AppUI.Views;
-using TALTENEX.Fodbold.Droid.Infrastructure.Conversion;
-using TALTENEX.Fodbold.Droid.Infrastructure.Enums;
-using TALTENEX.Fodbold.Droid.Infrastructure.Factory;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.KlubOffice
 {

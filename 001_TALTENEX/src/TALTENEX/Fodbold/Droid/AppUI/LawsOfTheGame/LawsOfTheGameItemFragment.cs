@@ -6,7 +6,7 @@ using ReactiveUI;
 using System;
 using System.Reactive.Linq;
 using System.Threading;
-using System.AppPageManager;
+using static System.AppPageManager;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.Styling;

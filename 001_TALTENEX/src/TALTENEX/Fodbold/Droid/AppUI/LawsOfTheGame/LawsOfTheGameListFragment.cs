@@ -7,7 +7,7 @@ using System;
 using System.Linq;
 using System.Reactive.Linq;
 using System.Threading;
-using System.AppPageManager;
+using static System.AppPageManager;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.Media;

@@ -1,7 +1,6 @@
 using ReactiveUI;
 using System.Reactive.Disposables;
 using Android.Views;
-using AlreTor.BLL.Reactive;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.CurrentPlatform.Utilities;

@@ -8,7 +8,6 @@ using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Views;
-using AlreTor.BLL.Lib;
 using AlreTor.BLL.UI;
 using System.Reactive.Linq;
 

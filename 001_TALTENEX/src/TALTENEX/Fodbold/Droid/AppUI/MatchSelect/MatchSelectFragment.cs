@@ -4,7 +4,7 @@ using Android.Widget;
 using AndroidX.Fragment.App;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.PageRequests;
 using TALTENEX.Fodbold.BLL.Sponsor;
 using TALTENEX.Fodbold.BLL.Styling;

@@ -3,7 +3,7 @@ using Android.Views;
 using Android.Widget;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
@@ -13,13 +13,6 @@ using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.Drawing;
-using AlreTor.BLL.Gestures;
-using AlreTor.BLL.ValueObservables;
-using static TALTENEX.Fodbold.Droid.AppUI.Constants.ViewIDs;
-using TALTENEX.Fodbold.BLL.Caching;
-using TALTENEX.Fodbold.BLL.Data.Manager;
-using TALTENEX.Fodbold.Droid.AppLogic.Scripts;
-using TALTENEX.Fodbold.BLL.Interfaces;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.MatchTeamCard
 {

@@ -2,21 +2,15 @@ using Android.OS;
 using Android.Runtime;
 using Android.Views;
 using AndroidX.RecyclerView.Widget;
-using TALTENEX.Fodbold.BLL.Events.Message.LeagueSeason;
 using TALTENEX.Fodbold.BLL.Media;
-using TALTENEX.Fodbold.BLL.Messages.Base;
 using TALTENEX.Fodbold.BLL.TeamCard;
-using TALTENEX.Fodbold.BLL.UserEvents;
 using TALTENEX.Fodbold.BLL.ViewModels;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using TALTENEX.Fodbold.Droid.AppUI.CommonTiles;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
-using TALTENEX.Fodbold.Droid.AppUI.MatchPlayersPage;
 using ReactiveUI;
 using AlreTor.BLL.DataSet;
-using AlreTor.BLL.Events;
-using AlreTor.BLL.Events.Message.Analytics;
 using AlreTor.BLL.RxUI;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.MatchTeamCard

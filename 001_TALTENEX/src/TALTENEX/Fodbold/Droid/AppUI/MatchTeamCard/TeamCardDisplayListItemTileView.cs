@@ -1,10 +1,9 @@
 using Android.Content;
 using Android.Views;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
-using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.MatchTeamCardDTO;
+using static TALTENEX.Fodbold.BLL.DAL.AppService.DTO.MatchTeamCardDTO;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.TeamCard;
-using TALTENEX.Fodbold.Droid.AppLogic.Events;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppUI.CommonTiles;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;

@@ -2,7 +2,6 @@ using Android.OS;
 using TALTENEX.Fodbold.BLL.Model;
 using AndroidX.Fragment.App;
 using AndroidX.ViewPager2.Widget;
-using Com.Google.Android.Material.Tabs;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.Media;

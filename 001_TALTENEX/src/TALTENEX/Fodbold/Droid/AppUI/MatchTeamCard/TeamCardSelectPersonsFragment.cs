@@ -1,5 +1,4 @@
 using AlreTor.BLL;
-using AlreTor.BLL.Files;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewInteraction;
@@ -15,7 +14,6 @@ using TALTENEX.Fodbold.BLL.Utils;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using AlreTor.BLL.Media;
 using TALTENEX.Fodbold.BLL.TeamCard;
-using TALTENEX.Fodbold.BLL.DAL.AppService.Query;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.MatchTeamCard;
 

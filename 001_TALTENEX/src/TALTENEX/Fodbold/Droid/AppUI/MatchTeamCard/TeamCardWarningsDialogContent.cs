@@ -11,7 +11,6 @@ using Square.Picasso;
 using AlreTor.BLL.Media;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Views;
-using AlreTor.BLL.Files;
 using Android.Graphics;
 using TALTENEX.Fodbold.Droid.AppUI.CommonTiles;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;

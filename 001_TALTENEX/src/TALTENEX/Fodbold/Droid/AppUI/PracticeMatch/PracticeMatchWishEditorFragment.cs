@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using System.AppPageManager;
+using static System.AppPageManager;
 using System.Reactive.Linq;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.Model;

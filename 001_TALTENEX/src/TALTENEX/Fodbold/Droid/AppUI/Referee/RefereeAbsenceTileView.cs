@@ -9,12 +9,11 @@ using AlreTor.BLL.Drawing;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
 
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
-using TALTENEX.Fodbold.Droid.AppLogic.Support;
 using TALTENEX.Fodbold.Droid.AppUI.Controls;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using TALTENEX.Fodbold.Droid.AppUI.CommonTiles;

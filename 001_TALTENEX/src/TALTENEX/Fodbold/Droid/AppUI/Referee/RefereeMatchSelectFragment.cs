@@ -1,9 +1,7 @@
 using System.Linq;
 using TALTENEX.Fodbold.BLL;
-using TALTENEX.Fodbold.BLL.Analytics;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.Model;
-using TALTENEX.Fodbold.BLL.Static;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels.Referee;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
@@ -18,7 +16,6 @@ using AlreTor.BLL.DataSet;
 using AlreTor.BLL.UI;
 using ReactiveUI;
 using AlreTor.BLL.RxUI;
-using AlreTor.BLL.VisualResource;
 
 using Context = Android.Content.Context;
 using View = Android.Views.View;
@@ -26,7 +23,6 @@ using AlreTor.BLL.ControlConfiguration;
 
 using System.Reactive.Subjects;
 using System.Reactive.Disposables;
-using Anjo.Core;
 using System.Reactive.Linq;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Referee

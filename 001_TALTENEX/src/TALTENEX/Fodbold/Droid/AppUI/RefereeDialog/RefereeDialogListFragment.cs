@@ -1,6 +1,6 @@
 using Android.Views;
 using System;
-using System.AppPageManager;
+using static System.AppPageManager;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using ReactiveUI;
@@ -9,20 +9,12 @@ using AlreTor.BLL.CurrentPlatform;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Communication;
-using TALTENEX.Fodbold.BLL.Environs;
-using TALTENEX.Fodbold.BLL.Factory;
-using TALTENEX.Fodbold.BLL.LanguageManagement;
 using TALTENEX.Fodbold.BLL.Media;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels.RefereeDialog;
-using TALTENEX.Fodbold.Droid.AppCode.UIPackages;
 using TALTENEX.Fodbold.Droid.AppLogic;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
-using TALTENEX.Fodbold.Droid.AppUI.AppBarButtonViews;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
-using TALTENEX.Fodbold.Droid.AppUI.Controllers;
-using TALTENEX.Fodbold.Droid.AppUI.FloatingControllers.Menu;
-using TALTENEX.Fodbold.Droid.AppUI.FloatingControllers.Menu.MenuActions;
 using TALTENEX.Fodbold.Droid.AppUI.RefereeDialog;
 using TALTENEX.Fodbold.Droid.AppUI.ViewHeaders;
 

@@ -1,7 +1,7 @@
 using System.Reactive.Linq;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels.Match;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
@@ -9,8 +9,7 @@ using TALTENEX.Fodbold.Droid.AppUI.Base;
 using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
-using AlreTor.BLL.Events;
-using static AlreTor.BLL.CurrentPlatform.Utilities;
+using AlreTor.BLL.CurrentPlatform.Utilities;
 using AlreTor.BLL.UI;
 using System;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK.Booking;

@@ -10,38 +10,28 @@ using AndroidX.Fragment.App;
 
 using AlreTor.BLL.Application;
 using AlreTor.BLL.CurrentPlatform;
-using AlreTor.BLL.CurrentPlatform.FatRecycler;
-using AlreTor.BLL.Model;
-using AlreTor.BLL.ViewModel;
 using AlreTor.BLL.ViewModels;
 
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
-using TALTENEX.Fodbold.BLL.Datatype;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.Media;
 using TALTENEX.Fodbold.BLL.Styling;
-using TALTENEX.Fodbold.BLL.UI.Details;
-using TALTENEX.Fodbold.BLL.Lib;
-using TALTENEX.Fodbold.mobileapp8.Resources.Resx;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Auth;
 using TALTENEX.Fodbold.BLL.ViewModels;
-using TALTENEX.Fodbold.BLL.DataSets.FS;
 using TALTENEX.Fodbold.BLL.ViewModels.ClubActivities;
 
-using TALTENEX.Fodbold.Droid.AppLogic.Establish;
 using TALTENEX.Fodbold.Droid.AppLogic.Utils;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
-using TALTENEX.Fodbold.Droid.AppUI.Controls.RB;
 using TALTENEX.Fodbold.Droid.AppUI.Controls;
 
 using Android.Text;
 
 using ReactiveUI;
 using TALTENEX.Fodbold.Droid.AppUI.ClubActivities.Tiles;
-using TALTENEX.Fodbold.BLL.UI;
 using TALTENEX.Fodbold.Droid.AppUI.WebPage;
 using System.Reactive.Subjects;
 

@@ -1,8 +1,6 @@
 using TALTENEX.Fodbold.BLL;
-using TALTENEX.Fodbold.BLL.DataSets.FS;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.Styling;
-using static TALTENEX.Fodbold.BLL.DAL.AppService.DTO.OrderLineDTO;
 
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppLogic.Utils;
@@ -10,14 +8,9 @@ using TALTENEX.Fodbold.Droid.AppUI.PageHeaders;
 using TALTENEX.Fodbold.Droid.AppUI.CommonTiles;
 
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
-using TALTENEX.Fodbold.BLL.UI.Details;
-using TALTENEX.Fodbold.mobileapp8.Resources.Resx;
 
-using AlreTor.BLL.Model;
-using AlreTor.BLL.ViewModel;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.FlexibleScroll;
-using AlreTor.Common;
 using AlreTor.BLL.ViewModels;
 using AlreTor.BLL.DataSet;
 
@@ -32,10 +25,6 @@ using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Reactive.Threading.Tasks;
 
-using System.SS.Util;
-using static Android.Provider.ContactsContract.Data;
-using static Android.Icu.Text.CaseMap;
-using TALTENEX.Fodbold.BLL.UI;
 using TALTENEX.Fodbold.Droid.AppUI.ClubActivities.Tiles;
 using TALTENEX.Fodbold.BLL.ViewModels.ClubActivities;
 using TALTENEX.Fodbold.Droid.AppUI.Base;

@@ -16,7 +16,6 @@ using TALTENEX.Fodbold.BLL.ViewModels;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using System.Linq;
 using AndroidX.Fragment.App;
-using static AlreTor.BLL.SS;
 using Android.Views.InputMethods;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.ClubActivities.Tiles

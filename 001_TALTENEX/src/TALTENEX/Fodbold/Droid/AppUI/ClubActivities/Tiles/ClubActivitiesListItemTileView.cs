@@ -8,15 +8,13 @@ using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.Styling;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Helper;
 using TALTENEX.Fodbold.BLL.Auth;
-using TALTENEX.Fodbold.mobileapp8.Resources.Resx;
 
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppUI.CommonTiles;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
-using TALTENEX.Fodbold.Droid.AppUI.Controls.RB;
 using TALTENEX.Fodbold.Droid.AppUI.Controls;
 
 using ReactiveUI;
@@ -29,17 +27,12 @@ using System.Reactive.Linq;
 using Android.Content;
 using Android.Graphics;
 using Android.Graphics.Drawables;
-using Android.Graphics.Text;
 using Android.OS;
 using Android.Text;
 using Android.Views;
 using Android.Widget;
 
 using Android.Runtime;
-using Split.Android;
-using System.SS.Extensions;
-using static Android.Provider.ContactsContract.CommonDataKinds;
-using static AndroidX.CoordinatorLayout.Widget.CoordinatorLayout;
 
 
 namespace TALTENEX.Fodbold.Droid.AppUI.ClubActivities.Tiles

@@ -24,7 +24,6 @@ using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
-using TALTENEX.Fodbold.Droid.AppLogic.Providers;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using TALTENEX.Fodbold.Droid.AppUI.Controls;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
@@ -32,8 +31,6 @@ using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using Size = System.Drawing.Size;
 using Rect = Android.Graphics.Rect;
 
-using TALTENEX.Fodbold.Droid.AppUI.List;
-using TALTENEX.Fodbold.Droid.NativeExtensions;
 using AndroidX.RecyclerView.Widget;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.ClubCMS.Composer

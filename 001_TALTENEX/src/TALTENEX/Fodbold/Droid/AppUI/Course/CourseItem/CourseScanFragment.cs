@@ -1,21 +1,14 @@
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.DAL.DataModels;
-using TALTENEX.Fodbold.BLL.Effects;
 using TALTENEX.Fodbold.BLL.Media;
-using TALTENEX.Fodbold.BLL.Strings;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using TALTENEX.Fodbold.Droid.AppUI.Club;
-using TALTENEX.Fodbold.Droid.AppUI.Course.CourseItemTiles;
-using TALTENEX.Fodbold.Droid.Utils.Commands;
-using EWSoftware.PDI.Utils;
 using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.DataSet;
-using AlreTor.Droid.AppLogic.Effects;
 using System;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Course.CourseItem

@@ -4,7 +4,6 @@ using Android.Widget;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.FormItem;
 using TALTENEX.Fodbold.BLL.ViewModels.Exercise;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppLogic.Utils;
@@ -13,10 +12,7 @@ using TALTENEX.Fodbold.Droid.AppUI.PageHeaders;
 using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
-using AlreTor.BLL.CurrentPlatform.Layouts;
 using AlreTor.BLL.CurrentPlatform.Views;
-using AlreTor.BLL.FormItem;
-using AlreTor.BLL.Repositories;
 using TALTENEX.Fodbold.BLL.Styling;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Exercise.ExerciseCreateEdit

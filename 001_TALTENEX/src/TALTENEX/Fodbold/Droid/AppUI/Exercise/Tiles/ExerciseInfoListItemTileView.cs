@@ -6,7 +6,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Exercise.Tiles
     using Android.Views;
     using Android.Widget;
     using TALTENEX.Fodbold.BLL.ControlConfiguration;
-    using TALTENEX.Fodbold.BLL.Lib;
+    using static TALTENEX.Fodbold.BLL.Lib;
     using TALTENEX.Fodbold.BLL.Styling;
     using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
     using AlreTor.BLL.CurrentPlatform;

@@ -1,6 +1,5 @@
 using System.Linq;
 using Android.Views;
-using AndroidX.ConstraintLayout.Core.Motion;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.Media;

@@ -8,7 +8,6 @@ using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.Media;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels;
-using TALTENEX.Fodbold.BLL.Web;
 using TALTENEX.Fodbold.Droid.AppLogic.Utils;
 using TALTENEX.Fodbold.Droid.AppUI.CommonTiles;
 using AlreTor.BLL;
@@ -20,15 +19,9 @@ using WebView = Android.Webkit.WebView;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ViewModels.Exercise;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
-using TALTENEX.Fodbold.Droid.AppLogic.Presenters;
-using TALTENEX.Fodbold.Droid.AppUI.Home;
 
-using ElementLocation = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.ElementPlacementDTO.ElementLocation;
 using Android.Views;
-using AndroidX.CoordinatorLayout.Widget;
 using TALTENEX.Fodbold.BLL.Model;
-using TALTENEX.Fodbold.BLL.Styling.Font;
-using TALTENEX.Fodbold.BLL.Styling.Forms;
 using TALTENEX.Fodbold.Droid.AppUI.Controls;
 using TALTENEX.Fodbold.Droid.AppUI.PageHeaders;
 using TALTENEX.Fodbold.Droid.AppUI.ViewHeaders;
@@ -36,8 +29,6 @@ using Java.Interop;
 using AlreTor.BLL.Drawing;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
-using PointF=AlreTor.BLL.Drawing.PointF;
-using RectangleF=AlreTor.BLL.Drawing.RectangleF;
 using RecyclerView = AndroidX.RecyclerView.Widget.RecyclerView;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Exercise.Tiles

@@ -1,6 +1,6 @@
 using Android.Content;
 using Android.Widget;
-using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamActivityDTO;
+using static TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamActivityDTO;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppUI.Controls;

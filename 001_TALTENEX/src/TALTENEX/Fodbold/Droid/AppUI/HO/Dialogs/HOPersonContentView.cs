@@ -13,20 +13,15 @@ using System.Threading.Tasks;
 using System.Linq;
 
 using TALTENEX.Fodbold.BLL;
-using TALTENEX.Fodbold.BLL.Appearance;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamActivity;
-using TALTENEX.Fodbold.BLL.DataModels;
 using TALTENEX.Fodbold.BLL.HO;
-using TALTENEX.Fodbold.BLL.Lib;
-using TALTENEX.Fodbold.BLL.Logic;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Model;
-using AlreTor.BLL.DataModels.SwitchBar;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels.HO;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using AlreTor.BLL.CurrentPlatform.Views;
-using AlreTor.LocalDB.SQLite.Interfaces;
 using TALTENEX.Fodbold.Droid.AppUI.Controls;
 using AlreTor.BLL.CurrentPlatform.Factories;
 using TALTENEX.Fodbold.Droid.AppUI.Person;
@@ -36,9 +31,6 @@ using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.Geometry;
 using AlreTor.BLL.Media;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
-using TALTENEX.Fodbold.Droid.AppUI.Controls.ButtonAndTitleHeaderView;
-using FlexboxLayout;
-using TALTENEX.Fodbold.BLL.Model.Serialization;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.HO.Dialogs
 {

@@ -14,7 +14,7 @@ using TALTENEX.Fodbold.Droid.AppUI.Controls;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
-using AlreTor.BLL.CurrentPlatform.Utilities.KeyboardUtils;
+using static AlreTor.BLL.CurrentPlatform.Utilities.KeyboardUtils;
 using AlreTor.BLL.CurrentPlatform.Views;
 using static TALTENEX.Fodbold.BLL.Styling.StyleManager;
 using DTO = TALTENEX.Fodbold.BLL.DAL.AppService.DTO;

@@ -1,6 +1,5 @@
 using Android.Runtime;
 using TALTENEX.Fodbold.BLL;
-using TALTENEX.Fodbold.BLL.EventModel.Page.HO;
 using TALTENEX.Fodbold.BLL.ViewModels.HO.EditActivity;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppUI.Base;

@@ -8,18 +8,15 @@ using Android.Views;
 using Android.Widget;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamActivity;
-using TALTENEX.Fodbold.BLL.Interface.Page;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels.HO;
 using TALTENEX.Fodbold.BLL.ViewModels.HO.EditActivity;
-using TALTENEX.Fodbold.BLL.ViewModels.HO.HOParticipantOverview;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using TALTENEX.Fodbold.Droid.AppUI.Controls;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using TALTENEX.Fodbold.Droid.AppUI.HO;
 using TALTENEX.Fodbold.Droid.AppLogic.Utils;
-using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Event;
 using ReactiveUI;
 
 #pragma warning disable 109

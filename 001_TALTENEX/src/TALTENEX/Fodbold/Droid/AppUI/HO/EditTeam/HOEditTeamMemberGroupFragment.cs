@@ -1,6 +1,6 @@
 #region Using
 using System;
-using System.AppPageManager;
+using static System.AppPageManager;
 using System.Linq;
 using System.Reactive.Linq;
 using System.Threading;
@@ -22,7 +22,6 @@ using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.FlexibleScroll;
 using AlreTor.BLL.UI;
-using AlreTor.BLL.UI.AppStorage;
 #endregion
 namespace TALTENEX.Fodbold.Droid.AppUI.HO.EditTeam
 {

@@ -6,7 +6,6 @@ using Android.Runtime;
 using Android.Views;
 using AndroidX.AppCompat.App;
 using AndroidX.Lifecycle;
-using Google.Android.Material.TextField;
 using TALTENEX.Fodbold.Droid.AppLogic;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
@@ -17,7 +16,6 @@ using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels.HO.EditTeam;
 using ReactiveUI;
 using AlreTor.BLL;
-using AlreTor.BLL.UI.AppStorage;
 #endregion
 namespace TALTENEX.Fodbold.Droid.AppUI.HO.EditTeam
 {

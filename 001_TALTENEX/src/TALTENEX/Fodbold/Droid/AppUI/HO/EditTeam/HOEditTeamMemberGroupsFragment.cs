@@ -12,8 +12,6 @@ using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels.HO.EditTeam;
 using ReactiveUI;
 using AlreTor.BLL;
-using AlreTor.BLL.UI.AppStorage;
-using AlreTor.Droid.Controls;
 #endregion
 namespace TALTENEX.Fodbold.Droid.AppUI.HO.EditTeam
 {

@@ -5,7 +5,6 @@ using Android.Runtime;
 using Android.Views;
 using AndroidX.AppCompat.Widget;
 using AndroidX.RecyclerView.Widget;
-using Google.Android.Material.FloatingActionButton;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using TALTENEX.Fodbold.Droid.AppUI.Controls;
@@ -13,15 +12,11 @@ using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.TeamMember;
 using TALTENEX.Fodbold.BLL.Model;
-using TALTENEX.Fodbold.BLL.PropertyBag.Internals;
-using TALTENEX.Fodbold.BLL.Style.AppManager;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels.HO.EditTeam;
 using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.DataSet;
-using AlreTor.BLL.UI.AppStorage;
-using AlreTor.Droid.Controls;
 #endregion
 namespace TALTENEX.Fodbold.Droid.AppUI.HO.EditTeam
 {

@@ -1,10 +1,9 @@
 using Android.Graphics;
 using Android.OS;
-using Android.SSUIKit;
 using Android.Views;
 using Android.Widget;
 using TALTENEX.Fodbold.BLL;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
