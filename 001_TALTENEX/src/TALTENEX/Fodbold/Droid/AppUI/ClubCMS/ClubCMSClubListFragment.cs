@@ -21,6 +21,7 @@ using AlreTor.BLL.DataSet;
 using AlreTor.BLL.Drawing;
 using static AlreTor.BLL.RxUI.RxInteraction;
 using AndroidColor = Android.Graphics.Color;
+using Fragment = AndroidX.Fragment.App.Fragment;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.ClubCMS;
 

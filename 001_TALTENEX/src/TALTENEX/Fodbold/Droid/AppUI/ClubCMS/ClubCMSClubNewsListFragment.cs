@@ -25,6 +25,7 @@ using AndroidColor = Android.Graphics.Color;
 using TALTENEX.Fodbold.BLL.Model;
 using System.Reactive;
 using Microsoft.Maui.ApplicationModel;
+using Fragment = AndroidX.Fragment.App.Fragment;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.ClubCMS;
 

@@ -26,6 +26,7 @@ using AlreTor.BLL.Drawing;
 using AlreTor.BLL.MenuControl;
 using static Android.OS.Bundle;
 using Color = Android.Graphics.Color;
+using Fragment = AndroidX.Fragment.App.Fragment;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Exercise;
 

@@ -28,6 +28,8 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using AlreTor.BLL.DataSet;
 using static TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamActivityDTO;
+using Orientation = Android.Widget.Orientation;
+using Environment = System.Environment;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.HO;
 

@@ -25,6 +25,7 @@ using static Android.Views.ViewGroup;
 using AndroidX.Fragment.App;
 using static TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamMemberDTO;
 using static TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamDTO;
+using TeamRole = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamDTO.TeamRole;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.HO {
 

@@ -16,6 +16,7 @@ using static TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamDTO;
 using TALTENEX.Fodbold.Droid.AppUI.Person;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using AlreTor.BLL.CurrentPlatform.Utilities;
+using TeamRole = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamDTO.TeamRole;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.HO {
         /// <summary>

@@ -23,6 +23,7 @@ using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.Styling;
 using AlreTor.BLL.Media;
 using AlreTor.BLL.CurrentPlatform.Utilities;
+using Orientation = Android.Widget.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.HO
 {

@@ -29,6 +29,7 @@ using TALTENEX.Fodbold.Droid.AppUI.CommentStream;
 using TALTENEX.Fodbold.Droid.AppUI.HO.Dialogs;
 using AlreTor.BLL.RxUI;
 using AlreTor.Analytics.Core;
+using Fragment = AndroidX.Fragment.App.Fragment;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.HO
 {

@@ -38,6 +38,7 @@ using AlreTor.BLL.CurrentPlatform.FlexibleScroll;
 using TALTENEX.Fodbold.Droid.AppUI.TemplateViews;
 using AndroidX.Core.App;
 using TALTENEX.Fodbold.Droid.AppUI.ClubActivities;
+using Fragment = AndroidX.Fragment.App.Fragment;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.HO
 {

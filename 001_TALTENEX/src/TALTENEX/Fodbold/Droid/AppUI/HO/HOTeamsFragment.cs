@@ -35,6 +35,7 @@ using AndroidX.Fragment.App;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using AlreTor.BLL.CurrentPlatform.FlexibleScroll;
 using TALTENEX.Fodbold.Droid.AppUI.TemplateViews;
+using Fragment = AndroidX.Fragment.App.Fragment;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.HO
 {

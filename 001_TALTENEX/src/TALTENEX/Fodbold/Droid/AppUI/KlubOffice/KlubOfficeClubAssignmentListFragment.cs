@@ -17,6 +17,7 @@ using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.FlexibleScroll;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.UI;
+using Fragment = AndroidX.Fragment.App.Fragment;
 namespace TALTENEX.Fodbold.Droid.AppUI.KlubOffice;
 
 /// <summary>

@@ -24,6 +24,7 @@ using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.Drawing;
 using AlreTor.BLL.RxUI;
 using AlreTor.BLL.UI;
+using Fragment = AndroidX.Fragment.App.Fragment;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.KlubOffice;
 

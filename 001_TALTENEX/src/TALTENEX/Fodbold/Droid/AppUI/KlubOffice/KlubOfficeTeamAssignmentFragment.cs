@@ -24,6 +24,7 @@ using static System.AppPageManager;
 using System.Linq;
 using System.Net.NetworkInformation;
 using System.Reactive;
+using Fragment = AndroidX.Fragment.App.Fragment;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.KlubOffice
 {

@@ -15,6 +15,7 @@ using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.Drawing;
 using static TALTENEX.Fodbold.BLL.ControlConfiguration.ButtonConfiguration;
+using Orientation = Android.Widget.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.MatchEvent;
 

@@ -25,6 +25,7 @@ using AlreTor.BLL.DataSet;
 using AlreTor.BLL.Drawing;
 using AlreTor.BLL.MenuControl;
 using AlreTor.BLL.UI;
+using Fragment = AndroidX.Fragment.App.Fragment;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.MatchSelect
 {

@@ -14,6 +14,7 @@ using AlreTor.BLL.CurrentPlatform.Views;
 using Android.Graphics;
 using TALTENEX.Fodbold.Droid.AppUI.CommonTiles;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
+using Orientation = Android.Widget.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.MatchTeamCard;
 

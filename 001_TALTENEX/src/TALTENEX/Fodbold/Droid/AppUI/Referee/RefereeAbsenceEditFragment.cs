@@ -26,6 +26,7 @@ using AlreTor.BLL.Media;
 using CA = AlreTor.BLL.CurrentPlatform.ConstraintAnchor;
 using LP = AlreTor.BLL.CurrentPlatform.LP;
 using N = AlreTor.BLL.CurrentPlatform.NumberExtensions;
+using Orientation = AlreTor.BLL.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Referee
 {

@@ -17,6 +17,7 @@ using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using System.Linq;
 using AndroidX.Fragment.App;
 using Android.Views.InputMethods;
+using NumberExtensions = AlreTor.BLL.CurrentPlatform.NumberExtensions;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.ClubActivities.Tiles
 {

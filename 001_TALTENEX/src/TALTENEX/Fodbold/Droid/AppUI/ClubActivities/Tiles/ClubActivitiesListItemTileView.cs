@@ -33,6 +33,8 @@ using Android.Views;
 using Android.Widget;
 
 using Android.Runtime;
+using Orientation = Android.Widget.Orientation;
+using StringExtensions = AlreTor.BLL.StringExtensions;
 
 
 namespace TALTENEX.Fodbold.Droid.AppUI.ClubActivities.Tiles

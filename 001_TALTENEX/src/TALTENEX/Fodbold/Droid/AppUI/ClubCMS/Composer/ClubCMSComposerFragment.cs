@@ -45,6 +45,7 @@ using ReactiveUI;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
+using Orientation = Android.Widget.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.ClubCMS.Composer
 {

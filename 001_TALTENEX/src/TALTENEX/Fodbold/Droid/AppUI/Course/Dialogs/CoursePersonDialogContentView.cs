@@ -19,6 +19,7 @@ using AlreTor.BLL.DAL.Remote.Service.DTO;
 using AlreTor.BLL.Geometry;
 using AlreTor.BLL.Media;
 using static TALTENEX.Fodbold.BLL.Styling.StyleManager;
+using Orientation = Android.Widget.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Course.Dialogs
 {

@@ -29,6 +29,7 @@ using AlreTor.BLL.Drawing;
 using AlreTor.BLL.Media;
 using ColorInfo = AlreTor.BLL.Drawing.ColorInfo;
 using FloatingPageHeaderView = TALTENEX.Fodbold.Droid.AppUI.PageHeaders.BaseFloatingHeaderView;
+using Fragment = AndroidX.Fragment.App.Fragment;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Exercise.ExerciseCreateEdit
 {

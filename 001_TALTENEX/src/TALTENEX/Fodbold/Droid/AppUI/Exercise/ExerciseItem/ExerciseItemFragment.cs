@@ -32,6 +32,7 @@ using AlreTor.BLL.UI;
 using View = Android.Views.View;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
+using Fragment = AndroidX.Fragment.App.Fragment;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Exercise.ExerciseItem
 {

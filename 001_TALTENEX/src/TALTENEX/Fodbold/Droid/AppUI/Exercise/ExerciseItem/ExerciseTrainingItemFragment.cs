@@ -31,6 +31,7 @@ using Splat;
 using System.Reactive;
 using AlreTor.BLL.DataSet;
 using TALTENEX.Fodbold.Droid.AppUI.ViewHeaders;
+using Fragment = AndroidX.Fragment.App.Fragment;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Exercise.ExerciseItem
 {

@@ -18,6 +18,7 @@ using Android.Views.InputMethods;
 using Android.Views.Animations;
 using Android.Animation;
 using TALTENEX.Fodbold.Droid.AppUI.Exercise.ExerciseItem;
+using Orientation = Android.Widget.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Exercise.Tiles
 {

@@ -21,6 +21,8 @@ using AlreTor.BLL.Geometry;
 using AlreTor.BLL.Media;
 using System;
 using System.IO;
+using Orientation = Android.Widget.Orientation;
+using Path = System.IO.Path;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.HO.Dialogs
 {

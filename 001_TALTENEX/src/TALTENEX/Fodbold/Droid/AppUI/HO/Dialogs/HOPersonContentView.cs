@@ -31,6 +31,7 @@ using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.Geometry;
 using AlreTor.BLL.Media;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
+using Orientation = Android.Widget.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.HO.Dialogs
 {

@@ -19,6 +19,7 @@ using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.FlexibleScroll;
 using AlreTor.BLL.CurrentPlatform.Utilities;
 using AlreTor.BLL.UI;
+using Fragment = AndroidX.Fragment.App.Fragment;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.HO.EditActivity;
 

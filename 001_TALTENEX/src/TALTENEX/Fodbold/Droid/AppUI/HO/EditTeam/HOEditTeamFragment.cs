@@ -36,6 +36,7 @@ using TALTENEX.Fodbold.Droid.AppUI.CommonTiles;
 using TALTENEX.Fodbold.Droid.AppUI.Controls;
 using TALTENEX.Fodbold.Droid.AppUI.HO.Tiles;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamActivity;
+using Fragment = AndroidX.Fragment.App.Fragment;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.HO.EditTeam;
 

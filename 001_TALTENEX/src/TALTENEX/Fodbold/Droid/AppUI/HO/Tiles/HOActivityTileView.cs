@@ -23,6 +23,7 @@ using static Android.Widget.ImageView;
 using static AlreTor.BLL.CurrentPlatform.AndroidViewExtensions;
 using static AlreTor.BLL.CurrentPlatform.ViewGroupExtensions;
 using LP = AlreTor.BLL.CurrentPlatform.LP;
+using Orientation = Android.Widget.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.HO.Tiles {
 	/// <summary>
