@@ -29,6 +29,7 @@ using TALTENEX.Fodbold.Droid.AppUI.Exercise.ExerciseItem;
 using static TALTENEX.Fodbold.BLL.ViewModels.Exercise.ExerciseContextViewModel;
 using TALTENEX.Fodbold.BLL.ViewModels.Exercise;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
+using TALTENEX.Fodbold.BLL.Model;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Exercise;
 

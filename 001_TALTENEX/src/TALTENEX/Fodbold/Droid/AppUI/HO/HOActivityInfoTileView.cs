@@ -6,7 +6,7 @@ using Android.Widget;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.Styling;
-using static TALTENEX.Fodbold.BLL.TXT;
+using TXT = TALTENEX.Fodbold.BLL.TXT;
 using TALTENEX.Fodbold.BLL.ViewModels.HO;
 using TALTENEX.Fodbold.BLL.ViewModels.Legacy;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;

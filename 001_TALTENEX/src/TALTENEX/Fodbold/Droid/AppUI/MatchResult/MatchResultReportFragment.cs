@@ -28,6 +28,7 @@ using AlreTor.BLL.Drawing;
 using AlreTor.BLL.ErrorHandling;
 using AlreTor.BLL.Geometry;
 using Fragment = AndroidX.Fragment.App.Fragment;
+using AlreTor.BLL;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.MatchResult
 {

@@ -14,6 +14,7 @@ using AlreTor.BLL.Media;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.MatchTeamCard
 {
+    using Player = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.MatchTeamCardDTO.Player;
     /// <summary>
     /// Row tile for the team sheet. It shows either a round shirt number badge for players or a
     /// circular photo for officials, both at the same left slot.

@@ -16,8 +16,10 @@ using AlreTor.BLL.CurrentPlatform.Sheets;
 using AlreTor.BLL.CurrentPlatform.Utilities;
 using AlreTor.BLL.CurrentPlatform.Views;
 using Orientation = AlreTor.BLL.Orientation;
+using Factories = AlreTor.BLL.CurrentPlatform.Factories;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.MatchTeamCard;
+using Player = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.MatchTeamCardDTO.Player;
 
 public class TeamCardEditPlayerAttributesFragment : EditPageFragmentBase
 {

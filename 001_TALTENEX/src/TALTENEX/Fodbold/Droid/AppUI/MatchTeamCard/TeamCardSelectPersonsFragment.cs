@@ -14,6 +14,7 @@ using TALTENEX.Fodbold.BLL.Utils;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using AlreTor.BLL.Media;
 using TALTENEX.Fodbold.BLL.TeamCard;
+using TALTENEX.Fodbold.BLL.Media;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.MatchTeamCard;
 

@@ -22,6 +22,8 @@ using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.Drawing;
 using AlreTor.BLL.UI;
 using Fragment = AndroidX.Fragment.App.Fragment;
+using ControlConfiguration = TALTENEX.Fodbold.BLL.ControlConfiguration;
+using FlexibleScroll = AlreTor.BLL.CurrentPlatform.FlexibleScroll;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.PracticeMatch
 {

@@ -19,6 +19,7 @@ using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.Utilities;
 using Orientation = Android.Widget.Orientation;
+using ControlConfiguration = TALTENEX.Fodbold.BLL.ControlConfiguration;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.PracticeMatch
 {
