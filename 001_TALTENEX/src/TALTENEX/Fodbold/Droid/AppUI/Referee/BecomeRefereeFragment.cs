@@ -14,6 +14,7 @@ using ReactiveUI;
 using TALTENEX.Fodbold.BLL.Helper;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using Object = Java.Lang.Object;
+using AlreTor.BLL;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Referee
 {
