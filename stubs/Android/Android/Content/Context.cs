@@ -3,6 +3,22 @@ namespace Android.Content
 {
     public abstract partial class Context : Java.Lang.Object
     {
+        /// <summary>The app's cache folder (Essentials' cache folder here).</summary>
+        public virtual Java.IO.File CacheDir => new Java.IO.File(Microsoft.Maui.Storage.FileSystem.CacheDirectory);
+
+        /// <summary>The app's folder on shared storage: here a folder beside the app data folder, made when asked for.</summary>
+        public virtual Java.IO.File GetExternalFilesDir(string type)
+        {
+            var dir = new Java.IO.File(System.IO.Path.Combine(Microsoft.Maui.Storage.FileSystem.AppDataDirectory, "external", type ?? ""));
+            dir.Mkdirs();
+            return dir;
+        }
+
+        static readonly Android.Content.Res.AssetManager assets = new Android.Content.Res.AssetManager();
+
+        /// <summary>The app's assets: the app ships none here.</summary>
+        public virtual Android.Content.Res.AssetManager Assets => assets;
+
         /// <summary>The app's private files folder (Essentials' app data folder here).</summary>
         public virtual Java.IO.File FilesDir => new Java.IO.File(Microsoft.Maui.Storage.FileSystem.AppDataDirectory);
 
@@ -40,7 +56,7 @@ namespace Android.Content
 
         static readonly System.Collections.Generic.Dictionary<string, Java.Lang.Object> services = new System.Collections.Generic.Dictionary<string, Java.Lang.Object>();
 
-        /// <summary>The stand-in device's services: the keyboard, the layout inflater, the activity manager and wifi (null for others).</summary>
+        /// <summary>The stand-in device's services: the keyboard, the layout inflater, the activity manager, wifi and notifications (null for others).</summary>
         public virtual Java.Lang.Object GetSystemService(string name)
         {
             if (name == LayoutInflaterService)
@@ -54,6 +70,7 @@ namespace Android.Content
                         InputMethodService => new Android.Views.InputMethods.InputMethodManager(),
                         ActivityService => new Android.App.ActivityManager(),
                         WifiService => new Android.Net.Wifi.WifiManager(),
+                        NotificationService => new Android.App.NotificationManager(),
                         _ => null,
                     };
                     if (service != null)
