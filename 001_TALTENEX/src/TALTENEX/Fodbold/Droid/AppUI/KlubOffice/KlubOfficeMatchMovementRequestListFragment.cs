@@ -28,6 +28,7 @@ using AlreTor.BLL.Drawing;
 using AlreTor.BLL.RxUI;
 using AlreTor.BLL.UI;
 using Fragment = AndroidX.Fragment.App.Fragment;
+using Direction = AlreTor.BLL.Direction;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.KlubOffice;
 

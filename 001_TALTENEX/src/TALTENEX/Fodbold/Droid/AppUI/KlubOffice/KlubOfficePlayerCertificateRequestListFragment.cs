@@ -23,6 +23,7 @@ using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.Drawing;
 using AlreTor.BLL.UI;
 using Fragment = AndroidX.Fragment.App.Fragment;
+using Direction = AlreTor.BLL.Direction;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.KlubOffice;
 

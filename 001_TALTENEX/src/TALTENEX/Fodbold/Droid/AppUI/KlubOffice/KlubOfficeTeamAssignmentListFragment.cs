@@ -25,6 +25,7 @@ using System.Linq;
 using System.Net.NetworkInformation;
 using System.Reactive;
 using Fragment = AndroidX.Fragment.App.Fragment;
+using Direction = AlreTor.BLL.Direction;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.KlubOffice
 {
