@@ -16,8 +16,6 @@ using TALTENEX.Fodbold.BLL.Media;
 using TALTENEX.Fodbold.BLL.Messaging.MessageCenter;
 using TALTENEX.Fodbold.Droid.AppLogic;
 using TALTENEX.Fodbold.Droid.AppUI.MessageCenter;
-using TALTENEX.Fodbold.Droid.AppService;
-using TALTENEX.Fodbold.Droid.Controls;
 using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
@@ -32,6 +30,7 @@ using System.Net.NetworkInformation;
 using System.Reactive;
 using System.Reactive.Linq;
 using System.Threading;
+using Fragment = AndroidX.Fragment.App.Fragment;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.HO
 {

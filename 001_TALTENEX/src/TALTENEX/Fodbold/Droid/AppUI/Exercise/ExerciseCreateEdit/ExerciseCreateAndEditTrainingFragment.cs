@@ -17,7 +17,6 @@ using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppLogic.Utils;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using TALTENEX.Fodbold.Droid.AppUI.PageHeaders;
-using TALTENEX.Fodbold.Droid.AppUI.SortableList;
 using TALTENEX.Fodbold.Droid.AppUI.ViewHeaders;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
@@ -30,6 +29,7 @@ using AlreTor.BLL.Drawing;
 using AlreTor.BLL.Media;
 using ColorInfo = AlreTor.BLL.Drawing.ColorInfo;
 using FloatingPageHeaderView = TALTENEX.Fodbold.Droid.AppUI.PageHeaders.BaseFloatingHeaderView;
+using Fragment = AndroidX.Fragment.App.Fragment;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Exercise.ExerciseCreateEdit
 {
