@@ -9,7 +9,6 @@ using Square.Picasso;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.Auth;
 using TALTENEX.Fodbold.BLL.Model;
-using TALTENEX.Fodbold.BLL.Notifications;
 using TALTENEX.Fodbold.BLL.Utils;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities;
@@ -17,12 +16,10 @@ using TALTENEX.Fodbold.BLL.ViewModels;
 using TALTENEX.Fodbold.BLL.ViewModels.Exercise;
 using TALTENEX.Fodbold.BLL.ViewModels.Legacy;
 using TALTENEX.Fodbold.Droid.AppLogic;
-using TALTENEX.Fodbold.Droid.AppLogic.Activities;
 using TALTENEX.Fodbold.Droid.AppUI.About;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using TALTENEX.Fodbold.Droid.AppUI.Exercise;
 using TALTENEX.Fodbold.Droid.AppUI.KlubOffice;
-using TALTENEX.Fodbold.Droid.AppUI.KlubOffice.Model;
 using TALTENEX.Fodbold.Droid.AppUI.UserAccount;
 using TALTENEX.Fodbold.Droid.AppUI.Passport;
 using Microsoft.Maui.ApplicationModel;
@@ -32,10 +29,8 @@ using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Utilities;
 using AlreTor.BLL.Net;
 using AlreTor.BLL.RxUI;
-using AlreTor.BLL.RxUI.RxInteraction;
-using AlreTor.LocalDB.SQLite.Droid.Files;
+using static AlreTor.BLL.RxUI.RxInteraction;
 using TALTENEX.Fodbold.BLL.ViewModels.Match;
-using TALTENEX.Fodbold.BLL.ViewModels.MatchEvents;
 using TALTENEX.Fodbold.Droid.AppUI.CardWallet;
 using TALTENEX.Fodbold.Droid.AppUI.ClubActivities;
 using TALTENEX.Fodbold.Droid.AppUI.ClubCMS;
@@ -349,6 +344,11 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.Utils
       }
     }
 
+    public static void Navigate(NavigationIdentifier identifier, Dictionary<string, object> p = null)
+    {
+      Navigate(identifier, fromMainMenu: false, p);
+    }
+
     public static void NavigateOrLogIn(NavigationIdentifier identifier, Dictionary<string, object> p = null)
     {
       NavigateOrLogIn(identifier, fromMainMenu: false, p);
@@ -423,6 +423,11 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.Utils
     public static void QueuePendingPop(int levels, bool animated)
     {
       PendingPopInfo = (levels, animated);
+    }
+
+    public static bool HasPendingPop()
+    {
+      return PendingPopInfo is not null;
     }
 
     public static void PopPending()

@@ -1,5 +1,5 @@
 using System;
-using System.AppPageManager;
+using static System.AppPageManager;
 using System.Linq;
 using System.Reactive.Linq;
 using System.Threading;
@@ -27,6 +27,8 @@ using AlreTor.BLL.DataSet;
 using AlreTor.BLL.Drawing;
 using AlreTor.BLL.RxUI;
 using AlreTor.BLL.UI;
+using Fragment = AndroidX.Fragment.App.Fragment;
+using Direction = AlreTor.BLL.Direction;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.KlubOffice;
 

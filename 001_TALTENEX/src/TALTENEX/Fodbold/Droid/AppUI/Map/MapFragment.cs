@@ -2,9 +2,7 @@ using System;
 using AndroidX.Fragment.App;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
-using TALTENEX.Fodbold.BLL.Hints;
 using TALTENEX.Fodbold.BLL.Styling;
-using TALTENEX.Fodbold.BLL.Translations;
 using TALTENEX.Fodbold.BLL.ViewModels;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
@@ -13,13 +11,10 @@ using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using System.Threading;
 using System.Reactive.Linq;
-using TALTENEX.Fodbold.BLL.Errors;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Helpers;
-using AlreTor.BLL.CurrentPlatform.Maps;
 using AlreTor.BLL.CurrentPlatform.Utilities;
-using AlreTor.BLL.Extensions.Bindings;
 using AlreTor.BLL.Maps;
 using System.IO;
 using System.Collections.Generic;
@@ -28,7 +23,6 @@ using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.OS;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.RequestResult;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Map
 {
@@ -180,9 +174,9 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Map
       ViewModel.LocationPinImages.ForEach(x =>
       {
         // Resize the pin images to a fixed size
-        Bitmap bitmap = ImageUtils.Base64ToBitmap(x.imageBase64);
+        Bitmap bitmap = ImageUtils.Base64ToBitmap(x.ImageData);
         bitmap = ImageUtils.ResizeBitmap(bitmap, 28.Px(), 28.Px());
-        replacements.Add((x.key, x.imageBase64, bitmap));
+        replacements.Add((x.Key, x.ImageData, bitmap));
       });
       ViewModel.LocationPinImages.ReplaceAll(replacements);
 
@@ -193,7 +187,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Map
         string key = System.IO.Path.GetFileNameWithoutExtension(x.LocationPinImageUrl);
         // With no matching key the default tuple gives a null image, so the pin is drawn with
         // whatever the map view uses when no native image is set.
-        object nativeImage = ViewModel.LocationPinImages.FirstOrDefault(y => y.key == key).nativeImage;
+        object nativeImage = ViewModel.LocationPinImages.FirstOrDefault(y => y.Key == key).ReferenceObject;
 
         pins.Add(new MapPinModel(x.Latitude, x.Longitude, x.Name, x)
         {

@@ -6,12 +6,13 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.AppCompat.App;
 using TALTENEX.Fodbold.BLL;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
-using TALTENEX.Fodbold.Droid.AppUI.Views.FootballView;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.Geometry;
+using CurrentPlatform = AlreTor.BLL.CurrentPlatform;
+using Styling = TALTENEX.Fodbold.BLL.Styling;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.AccessCard
 {

@@ -10,13 +10,13 @@ using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels;
-using TALTENEX.Fodbold.Droid.AppUI.BottomUpPages.MatchPlan;
-using TALTENEX.Fodbold.Droid.AppUI.TeamList;
 using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Utilities;
 using static TALTENEX.Fodbold.BLL.ViewModels.SharePoolPositionViewModel;
+using TALTENEX.Fodbold.Droid.AppUI.TeamList;
+using TALTENEX.Fodbold.Droid.AppUI.Controls;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Pool.SharePool
 {
