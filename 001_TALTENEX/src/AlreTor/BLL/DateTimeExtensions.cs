@@ -456,7 +456,7 @@ namespace AlreTor.BLL
         /// <param name="dt"></param>
         /// <param name="includeDayName"></param>
         /// <returns></returns>
-        public static string FormatDayMonthVerboseShort(this DateTime dt, bool includeDayName, bool includeDatePrefix = true)
+        public static string FormatDayMonthVerboseShort(this DateTime dt, bool includeDayName = true, bool includeDatePrefix = true)
         {
             var datePrefix = includeDatePrefix ? "d. " : "";
             if (!includeDayName)

@@ -211,7 +211,8 @@ namespace TALTENEX.Fodbold.BLL.ControlConfiguration
         public enum EditModes : int
         {
             TextEditDialog,
-            Inline
+            Inline,
+            OverlayInput
         }
         #endregion
     }

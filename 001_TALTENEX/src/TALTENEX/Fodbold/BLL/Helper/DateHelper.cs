@@ -22,6 +22,11 @@ namespace TALTENEX.Fodbold.BLL.Helper
         public static string[] DanishMonthNames = new string[] { "Januar", "Februar", "Marts", "April", "Maj", "Juni", "Juli", "August", "September", "Oktober", "November", "December" };
         public static string[] DanishMonthNamesShort = new string[] { "Jan", "Feb", "Mar", "Apr", "Maj", "Jun", "Jul", "Aug", "Sep", "Okt", "Nov", "Dec" };
 
+        /// <summary>
+        /// The format of a plain date shown in lists (day-month-year).
+        /// </summary>
+        public const string DATE_FORMATTER = "dd-MM-yyyy";
+
         #endregion
 
 

@@ -17,5 +17,18 @@ namespace TALTENEX.Fodbold.BLL.Styling
 
             public static string ClubDummy => "ClubLogoDummy";
         }
+
+        /// <summary>
+        /// Resource names by kind, for the callers that name them as StyleManager.String.Image.
+        /// </summary>
+        public static class String
+        {
+            public static class Image
+            {
+                public static string ClubLogoDummy => ImageResource.ClubDummy;
+
+                public static string ProfileImageDummy => ImageResource.ProfileDummy;
+            }
+        }
     }
 }

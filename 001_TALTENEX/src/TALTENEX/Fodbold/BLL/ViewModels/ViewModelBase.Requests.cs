@@ -53,7 +53,7 @@ public partial class ViewModelBase
     /// <summary>
     /// The screen features this page asks for (e.g. the floating comment composer).
     /// </summary>
-    public List<UIFeature> AssociatedUIFeatures { get; set; }
+    public UIFeature[] AssociatedUIFeatures { get; set; }
 
     public ViewModelBase ParentViewModel { get; set; }
 
@@ -303,7 +303,7 @@ public partial class ViewModelBase
     /// <summary>
     /// Header items are made once: only while PageHeaderItems is still null.
     /// </summary>
-    protected void InitPageHeadersIfNeeded()
+    public void InitPageHeadersIfNeeded()
     {
         if (PageHeaderItems == null)
         {
