@@ -8,5 +8,7 @@ public enum CardViewMode
     Stacked,
     Preview,
     Display,
-    Hidden
+    Hidden,
+    Tile,
+    Expanded
 }

@@ -23,6 +23,9 @@ namespace AlreTor.BLL.GeoCoding
 
         public double Latitude { get; set; }
 
+        /// <summary>When the position was measured; default when it is not a measured fix.</summary>
+        public System.DateTime Obtained { get; set; }
+
         public double Longitude { get; set; }
 
         public override string ToString() => string.Create(System.Globalization.CultureInfo.InvariantCulture, $"{Latitude},{Longitude}");

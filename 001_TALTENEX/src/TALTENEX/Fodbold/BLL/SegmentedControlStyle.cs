@@ -6,7 +6,8 @@ namespace TALTENEX.Fodbold.BLL{
 	    /// Red is value 0 and is the default style.
 	    /// </summary>
 	    Red,
-	    Black
+	    Black,
+	    Dark
 
     }
 

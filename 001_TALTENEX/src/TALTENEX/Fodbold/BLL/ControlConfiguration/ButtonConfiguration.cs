@@ -54,6 +54,7 @@ namespace TALTENEX.Fodbold.BLL.ControlConfiguration
             Undefined = 0,
             Submit = 1,
             Cancel = 2,
+            Normal = 3,
         }
 
         /// <summary>

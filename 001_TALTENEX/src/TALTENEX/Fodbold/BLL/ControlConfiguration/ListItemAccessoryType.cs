@@ -9,7 +9,8 @@ namespace TALTENEX.Fodbold.BLL.ControlConfiguration{
 		Text, 
 		Image, 
 		CircularImage, 
-		StatusTag 
+		StatusTag,
+		RawButton
 		
 	}
 

@@ -14,7 +14,7 @@ namespace TALTENEX.Fodbold.BLL.ControlConfiguration
 	{
 		public enum LayoutStyle
 		{
-			Default, CenteredTitle
+			Default, CenteredTitle, CenteredLabel
 		}
 
 		public bool IsMyFootBallMenu { get; set; } = false;
