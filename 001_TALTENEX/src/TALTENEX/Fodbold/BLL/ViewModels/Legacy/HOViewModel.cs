@@ -15,13 +15,10 @@ using System.Threading.Tasks;
 using System.Xml.Linq;
 using TALTENEX.Fodbold.BLL;
 using static TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamDTO;
-using static TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamActivity;
 using TALTENEX.Fodbold.BLL.Auth;
-using TeamType = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.PersonTeamAssignmentDTO.TeamType;
 using TALTENEX.Fodbold.BLL.HO;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
 using Newtonsoft.Json;
-using Android.Telecom;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamActivity;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.Legacy
@@ -219,7 +216,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Legacy
                 TeamPersonId = HoUtils.GetTeamPersonId(Team),
                 Comment = comment,
                 IsPrivateComment = isPrivateComment,
-                CreatedByTeamPerson = this.TeamRole == HOTeamDTO.TeamRole.Coach
+                CreatedByTeamPerson = this.TeamRole == TeamRole.Coach
             };
 
             if (AlreTor.BLL.Global.IsDevDebug)
@@ -280,7 +277,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Legacy
                 TeamPersonId = teamPersonID,
                 Comment = comment,
                 IsPrivateComment = isPrivateComment,
-                CreatedByTeamPerson = this.TeamRole == HOTeamDTO.TeamRole.Coach
+                CreatedByTeamPerson = this.TeamRole == TeamRole.Coach
             };
 
             SSLogger.Log("HO ## Payload json");
@@ -344,7 +341,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Legacy
                 PersonId = targetPersonID,
                 SignUpStatusId = (int)status, 
                 TeamPersonId = teamPersonID,
-                CreatedByTeamPerson = this.TeamRole == HOTeamDTO.TeamRole.Coach
+                CreatedByTeamPerson = this.TeamRole == TeamRole.Coach
             };
 
             // Inserts when the member has no record yet or its id is unset; otherwise the existing
@@ -375,7 +372,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Legacy
             PersonDTO person = null;
             try
             {
-                if(TeamRole == HOTeamDTO.TeamRole.ContactPerson)
+                if(TeamRole == TeamRole.ContactPerson)
                 {
                     return Team.ContactPerson;
                 }
