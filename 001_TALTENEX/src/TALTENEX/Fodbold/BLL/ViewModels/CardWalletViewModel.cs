@@ -14,6 +14,7 @@ using System.Threading.Tasks;
 using WalletLib.BLL;
 using WalletLib.BLL.Models;
 using TALTENEX.Fodbold.BLL.DAL.AppService.API;
+using CardType = WalletLib.BLL.CardType;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

@@ -64,10 +64,10 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
                 // Registering under RuntimeID lets tiles find this instance through
                 // UnderlyingViewModelProviderId.
-                TALTENEX.Fodbold.BLL.Utils.ViewModelProvider.Instance.Set(RuntimeID, this);
+                ViewModelProvider.Instance.Set(RuntimeID, this);
             }
 
-            AnalyticsTrackingSegment = TALTENEX.Fodbold.BLL.Analytics.TrackingAppSegment.KU;
+            AnalyticsTrackingSegment = TALTENEX.Fodbold.BLL.TrackingAppSegment.KU;
         }
 
         public void InitForm()
@@ -119,7 +119,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             UpdateInfoBoxText();
             // Re-registers on every resume so the provider again points at this instance after
             // another view model has used the same id.
-            TALTENEX.Fodbold.BLL.Utils.ViewModelProvider.Instance.Set(RuntimeID, this);
+            ViewModelProvider.Instance.Set(RuntimeID, this);
         }
 
         public void UpdateInfoBoxText()

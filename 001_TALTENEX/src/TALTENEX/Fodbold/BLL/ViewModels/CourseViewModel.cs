@@ -39,9 +39,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             
             Course = course;
 
-            TALTENEX.Fodbold.BLL.Utils.ViewModelProvider.Instance.Set(RuntimeID, this);
+            ViewModelProvider.Instance.Set(RuntimeID, this);
 
-            AnalyticsTrackingSegment = TALTENEX.Fodbold.BLL.Analytics.TrackingAppSegment.KU;
+            AnalyticsTrackingSegment = TALTENEX.Fodbold.BLL.TrackingAppSegment.KU;
         }
 
         protected override void InitPageHeaderItems()

@@ -34,7 +34,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
         public KlubOfficePracticeMatchRequestListViewModel(ClubAccessModel clubAccess)
         {
             _clubAccess = clubAccess;
-            AnalyticsTrackingSegment = TALTENEX.Fodbold.BLL.Auth.TrackingAppSegment.KO;
+            AnalyticsTrackingSegment = TALTENEX.Fodbold.BLL.TrackingAppSegment.KO;
         }
         #endregion
 

@@ -48,8 +48,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
         [Reactive] public LawsOfTheGameItemDTO SelectedLawsOfTheGame { get; set; }
         [Reactive] public bool? CloseKeyboard { get; set; }
-        public ReactiveCommand<Unit, List<DataDTO>> GetFoldboldLaw { get; private set; }
-        public ReactiveCommand<Unit, List<DataDTO>> GetFutsalLaw { get; private set; }
+        public ReactiveCommand<Unit, List<LawsOfTheGameItemDTO>> GetFoldboldLaw { get; private set; }
+        public ReactiveCommand<Unit, List<LawsOfTheGameItemDTO>> GetFutsalLaw { get; private set; }
 
         string searchString = "";
 
@@ -97,7 +97,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
         /// Fetches football laws that match the current search string and shows them. The command
         /// result is always null, because the list is pushed through FlatListItems instead.
         /// </summary>
-        async Task<List<DataDTO>> GetFootballLawImpl()
+        async Task<List<LawsOfTheGameItemDTO>> GetFootballLawImpl()
         {
             IsBusy = true;
             List<LawsOfTheGameItemDTO> listResult = await ServiceAPI.LawsOfTheGame_Football.GetFoldboldLaw(searchString);
@@ -112,7 +112,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             return null;
         }
 
-        async Task<List<DataDTO>> GetFutsalLawImpl()
+        async Task<List<LawsOfTheGameItemDTO>> GetFutsalLawImpl()
         {
             IsBusy = true;
             List<LawsOfTheGameItemDTO> listResult = await ServiceAPI.LawsOfTheGame_Futsal.GetFutsalLaw(searchString);

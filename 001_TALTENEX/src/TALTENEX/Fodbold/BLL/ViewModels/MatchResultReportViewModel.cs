@@ -158,7 +158,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             // Registering under RuntimeID lets other code look this instance up.
             ViewModelProvider.Instance.Set(this.RuntimeID, this);
 
-            this.AnalyticsTrackingSegment = TALTENEX.Fodbold.BLL.Model.TrackingAppSegment.IN;
+            this.AnalyticsTrackingSegment = TALTENEX.Fodbold.BLL.TrackingAppSegment.IN;
             this.AddAnalyticsTrackingParameter("MatchId", match.MatchId);
             this.AddAnalyticsTrackingParameter("DeviceId", Lib.AppResources.GetDeviceID());
 		}

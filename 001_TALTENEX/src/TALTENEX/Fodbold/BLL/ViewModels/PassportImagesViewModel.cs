@@ -68,7 +68,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             this.AnalyticsTrackingSegment = TrackingAppSegment.FP;
             // Registers this instance under RuntimeID so tiles can find it again through
             // UnderlyingViewModelProviderId.
-            Lib.ViewModelProvider.Instance.Set(RuntimeID, this);
+            ViewModelProvider.Instance.Set(RuntimeID, this);
         }
         private async Task<string> GetProfileImageImpl()
         {

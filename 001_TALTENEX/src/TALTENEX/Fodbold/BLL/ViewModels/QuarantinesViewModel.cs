@@ -11,7 +11,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reactive;
 using System.Threading.Tasks;
-using TXT = TALTENEX.Fodbold.BLL.Constants.TXT;
+using TXT = TALTENEX.Fodbold.BLL.TXT;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels;
 

@@ -197,7 +197,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 CellIdentifier = TileIdentifier.DetailsListItem.ToString(),
                 CellBackgroundColor = StyleManager.AppColor.BackgroundGray.ColorInfo,
                 Payload = persons,
-                TileConfiguration = new(TileIdentifier.DetailsListItem)
+                TileConfiguration = new ListItemTileConfiguration(TileIdentifier.DetailsListItem)
                 {
                     AlignBaseStackViewUnderLabel = true,
                     ShowVisualClickEffect = false,
