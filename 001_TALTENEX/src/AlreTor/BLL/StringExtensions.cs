@@ -389,12 +389,18 @@ namespace AlreTor.BLL
             return Regex.IsMatch(input, pattern);
         }
 
-        public static bool IsHttp(this string str, bool acceptSSL = true)
+        /// <summary>
+        /// allowRelative also accepts a scheme-relative address ("//host/path"), which opens over
+        /// the page's own http or https.
+        /// </summary>
+        public static bool IsHttp(this string str, bool acceptSSL = true, bool allowRelative = false)
         {
             if (IsNullEmptyOrWhiteSpace(str))
                 return false;
 
             var tmp = str.Trim().ToLower();
+            if (allowRelative && tmp.StartsWith("//", StringComparison.InvariantCulture))
+                return true;
             if (tmp.StartsWith("http://", StringComparison.InvariantCulture))
                 return true;
 

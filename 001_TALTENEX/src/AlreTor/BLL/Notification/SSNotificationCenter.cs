@@ -24,6 +24,11 @@ public class SSNotificationCenter
 
     public SSNotificationCenterDelegate Delegate { get; set; } = new SSNotificationCenterDelegate();
 
+    /// <summary>
+    /// On in developer (sandbox) runs: deep links the app cannot open are reported in a dialog.
+    /// </summary>
+    public bool SandboxMode { get; set; }
+
     public List<SSNotificationCategory> Categories { get; } = new List<SSNotificationCategory>();
 
     /// <summary>

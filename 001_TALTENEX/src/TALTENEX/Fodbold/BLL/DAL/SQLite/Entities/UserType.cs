@@ -34,6 +34,20 @@ namespace TALTENEX.Fodbold.BLL.DAL.SQLite.Entities
 			Club_IsPlayer = 10
 		}
 
+		/// <summary>
+		/// The type that gives the match-ready (team activities) part of the app.
+		/// </summary>
+		public const int HOUserTypeID = (int)TypeName.ClubOffice_MatchReadyApp;
+
+		/// <summary>
+		/// The match-ready types that choose which access help page a user is shown.
+		/// </summary>
+		public enum KampKlarSupportedTypes
+		{
+			KOHOUserType = (int)TypeName.Club_HasAssignment,
+			PlayerUserType = (int)TypeName.Club_IsPlayer
+		}
+
 		public UserType() { }
 		public UserType(int id) : base(id) { }
 

@@ -30,7 +30,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.API.FDK
         {
             try
             {
-                var service = new ServiceProxy<string>(ApiMethod("GetCurrentCondition"), TALTENEX.Fodbold.Lib.TaltenexWebApi);
+                var service = new ServiceProxy<string>(ApiMethod("GetCurrentCondition"), TALTENEX.Fodbold.BLL.Lib.TaltenexWebApi);
                 service.AddQueryStringParameter("UserID", userId);
                 service.AddQueryStringParameter("DeviceID", Lib.AppResources.GetDevice().ID);
                 string result = await service.Get();
@@ -57,7 +57,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.API.FDK
         {
             try
             {
-                var service = new ServiceProxy<string>(ApiMethod("GetCurrentEnglishCondition"), TALTENEX.Fodbold.Lib.TaltenexWebApi);
+                var service = new ServiceProxy<string>(ApiMethod("GetCurrentEnglishCondition"), TALTENEX.Fodbold.BLL.Lib.TaltenexWebApi);
                 service.AddQueryStringParameter("UserID", userId);
                 service.AddQueryStringParameter("DeviceID", Lib.AppResources.GetDevice().ID);
                 string result = await service.Get();
@@ -82,7 +82,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.API.FDK
         {
             try
             {
-                var service = new ServiceProxy<string>(ApiMethod("SaveUserConditionRead"), TALTENEX.Fodbold.Lib.TaltenexWebApi);
+                var service = new ServiceProxy<string>(ApiMethod("SaveUserConditionRead"), TALTENEX.Fodbold.BLL.Lib.TaltenexWebApi);
                 service.AddQueryStringParameter("UserID", userId);
                 service.AddQueryStringParameter("ConditionID", conditionId);
                 service.AddQueryStringParameter("DeviceID", Lib.AppResources.GetDevice().ID);
@@ -105,7 +105,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.API.FDK
         {
             try
             {
-                var service = new ServiceProxy<string>(ApiMethod("SendConditionToPerson"), TALTENEX.Fodbold.Lib.TaltenexWebApi);
+                var service = new ServiceProxy<string>(ApiMethod("SendConditionToPerson"), TALTENEX.Fodbold.BLL.Lib.TaltenexWebApi);
                 service.AddQueryStringParameter("PersonID", personId);
                 service.AddQueryStringParameter("DeviceID", Lib.AppResources.GetDevice().ID);
                 string result = await service.Post(PostPayload.Empty);

@@ -29,7 +29,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.API.FDK
         {
             try
             {
-                var service = new ServiceProxy<string>(ApiMethod("GetPersonClubImages"), TALTENEX.Fodbold.Lib.TaltenexWebApi);
+                var service = new ServiceProxy<string>(ApiMethod("GetPersonClubImages"), TALTENEX.Fodbold.BLL.Lib.TaltenexWebApi);
                 service.AddQueryStringParameter("DeviceID", Lib.AppResources.GetDevice().ID);
                 service.AddQueryStringParameter("PersonID", personId);
                 string result = await service.Get();
@@ -48,7 +48,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.API.FDK
         {
             try
             {
-                var service = new ServiceProxy<string>(ApiMethod("GetDisplayPersonClubImageAcceptClubType"), TALTENEX.Fodbold.Lib.TaltenexWebApi);
+                var service = new ServiceProxy<string>(ApiMethod("GetDisplayPersonClubImageAcceptClubType"), TALTENEX.Fodbold.BLL.Lib.TaltenexWebApi);
                 service.AddQueryStringParameter("DeviceID", Lib.AppResources.GetDevice().ID);
                 service.AddQueryStringParameter("PersonID", personId);
                 // A null or non-boolean body makes bool.Parse throw, which lands in the catch
@@ -67,7 +67,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.API.FDK
         {
             try
             {
-                var service = new ServiceProxy<string>(ApiMethod("GetPersonClubImageAccept"), TALTENEX.Fodbold.Lib.TaltenexWebApi);
+                var service = new ServiceProxy<string>(ApiMethod("GetPersonClubImageAccept"), TALTENEX.Fodbold.BLL.Lib.TaltenexWebApi);
                 service.AddQueryStringParameter("DeviceID", Lib.AppResources.GetDevice().ID);
                 service.AddQueryStringParameter("PersonID", personId);
                 string result = await service.Get();
@@ -87,7 +87,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.API.FDK
         {
             try
             {
-                var service = new ServiceProxy<string>(ApiMethod("SavePersonClubImageAccept"), TALTENEX.Fodbold.Lib.TaltenexWebApi);
+                var service = new ServiceProxy<string>(ApiMethod("SavePersonClubImageAccept"), TALTENEX.Fodbold.BLL.Lib.TaltenexWebApi);
                 service.AddQueryStringParameter("DeviceID", Lib.AppResources.GetDevice().ID);
                 service.AddQueryStringParameter("PersonID", personId);
                 service.AddQueryStringParameter("HasAccepted", hasAccepted);
