@@ -29,6 +29,7 @@ namespace _Microsoft.Android.Resource.Designer
             public const int ACardSharedOverlay_Owner = 0x7f080062;
             public const int Assist_80 = 0x7f080063;
             public const int Audio_Close_58pt = 0x7f080000;
+            public const int Ball_50 = 0x7f0800d8;
             public const int Ball_80 = 0x7f080064;
             public const int Camera_80 = 0x7f080065;
             public const int Certificate_80 = 0x7f080066;
@@ -114,6 +115,8 @@ namespace _Microsoft.Android.Resource.Designer
             public const int RecycleBin_80 = 0x7f0800ad;
             public const int Reply_80 = 0x7f0800ae;
             public const int Result_80 = 0x7f0800af;
+            public const int SSHud_Error = 0x7f0800d9;
+            public const int SSHud_Success = 0x7f0800da;
             public const int SSHud_Warning = 0x7f0800b0;
             public const int Send_80 = 0x7f0800b1;
             public const int Settings_80 = 0x7f0800b2;
@@ -127,6 +130,8 @@ namespace _Microsoft.Android.Resource.Designer
             public const int Teamcard_PlayerAttrib_RM = 0x7f0800ba;
             public const int Telephone_80 = 0x7f0800bb;
             public const int VeoTileImage = 0x7f0800bc;
+            public const int VideoPause_80 = 0x7f0800db;
+            public const int VideoPlay_80 = 0x7f0800dc;
             public const int _fdk_taltenex_logo = 0x7f08000b;
             public const int b_vend_small = 0x7f08000c;
             public const int baseline_lock_black_18dp = 0x7f08000d;
