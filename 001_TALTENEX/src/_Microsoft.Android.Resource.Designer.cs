@@ -445,6 +445,7 @@ namespace _Microsoft.Android.Resource.Designer
         {
             public const int AlreTor_ThemeOverlay_MaterialDatePicker = 0x7f14000a;
             public const int AlreTor_ThemeOverlay_MaterialDateRangePicker = 0x7f14000b;
+            public const int AlreTor_ThemeOverlay_TopRounded_BottomSheetDialog = 0x7f14000c;
             public const int AppTheme = 0x7f140000;
             public const int AppTheme_NoActionBar = 0x7f140001;
             public const int DialogStyle = 0x7f140006;
