@@ -6,22 +6,22 @@ namespace _Microsoft.Android.Resource.Designer
     {
         public partial class Animation
         {
-            public const int backward_enter = 0x7f020000;
-            public const int backward_exit = 0x7f020001;
-            public const int dialog_slide_down = 0x7f020002;
-            public const int dialog_slide_up = 0x7f020003;
-            public const int efv_animation_horizontal_flip_in = 0x7f020004;
-            public const int efv_animation_horizontal_flip_out = 0x7f020005;
-            public const int efv_animation_horizontal_right_in = 0x7f020006;
-            public const int efv_animation_horizontal_right_out = 0x7f020007;
-            public const int efv_animation_vertical_flip_front_in = 0x7f020008;
-            public const int efv_animation_vertical_flip_in = 0x7f020009;
-            public const int efv_animation_vertical_flip_out = 0x7f02000a;
-            public const int efv_animation_vertical_front_out = 0x7f02000b;
-            public const int forward_enter = 0x7f02000c;
-            public const int forward_exit = 0x7f02000d;
-            public const int SSProgressWheelDark = 0x7f02000e;
-            public const int SSProgressWheelLight = 0x7f02000f;
+            public const int backward_enter = 0x7f030000;
+            public const int backward_exit = 0x7f030001;
+            public const int dialog_slide_down = 0x7f030002;
+            public const int dialog_slide_up = 0x7f030003;
+            public const int efv_animation_horizontal_flip_in = 0x7f030004;
+            public const int efv_animation_horizontal_flip_out = 0x7f030005;
+            public const int efv_animation_horizontal_right_in = 0x7f030006;
+            public const int efv_animation_horizontal_right_out = 0x7f030007;
+            public const int efv_animation_vertical_flip_front_in = 0x7f030008;
+            public const int efv_animation_vertical_flip_in = 0x7f030009;
+            public const int efv_animation_vertical_flip_out = 0x7f03000a;
+            public const int efv_animation_vertical_front_out = 0x7f03000b;
+            public const int forward_enter = 0x7f03000c;
+            public const int forward_exit = 0x7f03000d;
+            public const int SSProgressWheelDark = 0x7f03000e;
+            public const int SSProgressWheelLight = 0x7f03000f;
         }
 
         public partial class Drawable
@@ -430,10 +430,10 @@ namespace _Microsoft.Android.Resource.Designer
 
         public partial class Mipmap
         {
-            public const int addPerson = 0x7f030000;
-            public const int close = 0x7f030001;
-            public const int dbuicon = 0x7f030002;
-            public const int icon = 0x7f030003;
+            public const int addPerson = 0x7f020001;
+            public const int close = 0x7f020002;
+            public const int dbuicon = 0x7f020003;
+            public const int icon = 0x7f020000;
         }
 
         public partial class String
