@@ -29,9 +29,28 @@ namespace Android.Content.Res
             {
                 if (designer == null)
                     designer = AppDomain.CurrentDomain.GetAssemblies()
+                        .Concat(ReferencedByEntry())
                         .Select(a => a.GetType("_Microsoft.Android.Resource.Designer.ResourceConstant"))
                         .FirstOrDefault(t => t != null);
                 return designer;
+            }
+        }
+
+        /// <summary>The assemblies the program references (the app's may not be loaded yet).</summary>
+        static IEnumerable<Assembly> ReferencedByEntry()
+        {
+            foreach (var name in Assembly.GetEntryAssembly()?.GetReferencedAssemblies() ?? new AssemblyName[0])
+            {
+                Assembly assembly = null;
+                try
+                {
+                    assembly = Assembly.Load(name);
+                }
+                catch (System.IO.IOException)
+                {
+                }
+                if (assembly != null)
+                    yield return assembly;
             }
         }
 
