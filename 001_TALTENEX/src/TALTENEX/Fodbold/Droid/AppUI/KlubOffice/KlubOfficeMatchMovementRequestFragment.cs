@@ -1,4 +1,4 @@
-using System.AppPageManager;
+using static System.AppPageManager;
 using System.Linq;
 using AndroidX.Fragment.App;
 using TALTENEX.Fodbold.BLL;
@@ -7,9 +7,7 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.KlubOffice;
 using TALTENEX.Fodbold.BLL.KlubOffice;
 using TALTENEX.Fodbold.BLL.Media;
 using TALTENEX.Fodbold.BLL.Model;
-using TALTENEX.Fodbold.BLL.PageContext;
 using TALTENEX.Fodbold.BLL.PageRequests;
-using TALTENEX.Fodbold.BLL.RxUI.LiveStates;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels;
 using TALTENEX.Fodbold.Droid.AppLogic;
@@ -17,16 +15,15 @@ using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using TALTENEX.Fodbold.Droid.AppUI.Controls;
 using TALTENEX.Fodbold.Droid.AppUI.PageHeaders;
-using TALTENEX.Fodbold.Droid.AppUI.TableView;
 using TALTENEX.Fodbold.Droid.AppUI.ViewHeaders;
 using ReactiveUI;
 using AlreTor.BLL;
-using AlreTor.BLL.BusinessModel;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.FlexibleScroll;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.RxUI;
 using AlreTor.BLL.UI;
+using Fragment = AndroidX.Fragment.App.Fragment;
 namespace TALTENEX.Fodbold.Droid.AppUI.KlubOffice;
 
 /// <summary>

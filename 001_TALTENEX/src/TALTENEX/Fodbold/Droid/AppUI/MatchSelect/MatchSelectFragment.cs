@@ -4,7 +4,7 @@ using Android.Widget;
 using AndroidX.Fragment.App;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.PageRequests;
 using TALTENEX.Fodbold.BLL.Sponsor;
 using TALTENEX.Fodbold.BLL.Styling;
@@ -25,6 +25,7 @@ using AlreTor.BLL.DataSet;
 using AlreTor.BLL.Drawing;
 using AlreTor.BLL.MenuControl;
 using AlreTor.BLL.UI;
+using Fragment = AndroidX.Fragment.App.Fragment;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.MatchSelect
 {

@@ -11,10 +11,10 @@ using Square.Picasso;
 using AlreTor.BLL.Media;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Views;
-using AlreTor.BLL.Files;
 using Android.Graphics;
 using TALTENEX.Fodbold.Droid.AppUI.CommonTiles;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
+using Orientation = Android.Widget.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.MatchTeamCard;
 

@@ -3,7 +3,6 @@ using Android.Content;
 using Android.Graphics;
 using Android.Views;
 using Android.Widget;
-using Anjo.SDK.Common.Extensions;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.Media;
 using TALTENEX.Fodbold.BLL.Model;
@@ -13,7 +12,6 @@ using TALTENEX.Fodbold.Droid.AppUI.Controls;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
-using AlreTor.BLL.CurrentPlatform.Render;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.Media;
 using Orientation = AlreTor.BLL.Orientation;
@@ -510,16 +508,16 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Team
                 var penaltyResultInfo = match.GetPenaltyResultInfo();
                 // The score-label check holds only after a vertical build, which also guarantees
                 // the penalty views exist.
-                if (penaltyResultInfo.hadPenaltyMatch && _homeScoreLabel != null && _awayScoreLabel != null)
+                if (penaltyResultInfo.IsValid && _homeScoreLabel != null && _awayScoreLabel != null)
                 {
-                    if (penaltyResultInfo.teamSide == TeamSide.Home)
+                    if (penaltyResultInfo.Winner == TeamSide.Home)
                     {
                         ANLayoutConstraints.Activate(
                             _homePenaltyResultView.ConstrainVisibility(ViewStates.Visible),
                             _awayPenaltyResultView.ConstrainVisibility(ViewStates.Gone)
                         );
                     }
-                    else if (penaltyResultInfo.teamSide == TeamSide.Away)
+                    else if (penaltyResultInfo.Winner == TeamSide.Away)
                     {
                         ANLayoutConstraints.Activate(
                             _homePenaltyResultView.ConstrainVisibility(ViewStates.Gone),

@@ -16,8 +16,8 @@ using TALTENEX.Fodbold.BLL.ViewModels;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using System.Linq;
 using AndroidX.Fragment.App;
-using static AlreTor.BLL.SS;
 using Android.Views.InputMethods;
+using NumberExtensions = AlreTor.BLL.CurrentPlatform.NumberExtensions;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.ClubActivities.Tiles
 {

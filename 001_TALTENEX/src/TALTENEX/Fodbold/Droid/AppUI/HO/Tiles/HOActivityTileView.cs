@@ -7,27 +7,23 @@ using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamActivity;
 using TALTENEX.Fodbold.BLL.Helper;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppUI.CommonTiles;
 using TALTENEX.Fodbold.Droid.AppUI.Controls;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
-using TALTENEX.Fodbold.Droid.AppUI.HO.ListViews;
-using TALTENEX.Fodbold.Droid.AppUI.ListViews.Cells;
 using TALTENEX.Fodbold.Droid.AppUI.Team;
-using TALTENEX.Fodbold.Droid.AppUI.Viewcontrollers;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Factories;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.Geometry;
 using AlreTor.BLL.Media;
 using static Android.Widget.ImageView;
-using static AlreTor.BLL.CurrentPlatform.AndroidContentXmlExtensions;
 using static AlreTor.BLL.CurrentPlatform.AndroidViewExtensions;
-using static AlreTor.BLL.CurrentPlatform.CGPointExtensions;
 using static AlreTor.BLL.CurrentPlatform.ViewGroupExtensions;
 using LP = AlreTor.BLL.CurrentPlatform.LP;
+using Orientation = Android.Widget.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.HO.Tiles {
 	/// <summary>

@@ -8,8 +8,6 @@ using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.Styling;
-using TALTENEX.Fodbold.Droid.AppLogic.Base.Extensions;
-using TALTENEX.Fodbold.Droid.AppLogic.Controls;
 using TALTENEX.Fodbold.Droid.AppUI.CommonTiles;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 
@@ -144,7 +142,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root.Tiles
 			base.UpdateTile (data);
 
 			// Throws InvalidCastException if the data is not a News item.
-			News item = (News)data;
+			BLL.DAL.AppService.DTO.News item = (BLL.DAL.AppService.DTO.News)data;
 
 			// With no image URL the image is left unchanged, so a recycled tile can still show the
 			// previous item's picture.
