@@ -25,6 +25,8 @@ namespace Android.Content
         /// <summary>No theme or layout attributes here: the array holds none of the asked values.</summary>
         public Android.Content.Res.TypedArray ObtainStyledAttributes(Android.Util.IAttributeSet set, int[] attrs)
             => new Android.Content.Res.TypedArray(attrs);
+
+        public Android.Content.Res.TypedArray ObtainStyledAttributes(int[] attrs) => new Android.Content.Res.TypedArray(attrs);
         protected Context() { }
 
         static readonly Android.Content.Res.Resources appResources = new Android.Content.Res.Resources();

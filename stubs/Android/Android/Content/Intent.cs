@@ -146,6 +146,18 @@ namespace Android.Content
             return this;
         }
 
+        public Intent PutExtra(string name, bool value)
+        {
+            EnsureExtras().PutBoolean(name, value);
+            return this;
+        }
+
+        public Intent PutExtra(string name, int value)
+        {
+            EnsureExtras().PutInt(name, value);
+            return this;
+        }
+
         public Intent PutExtra(string name, string value)
         {
             (Extras ??= new Android.OS.Bundle()).PutString(name, value);

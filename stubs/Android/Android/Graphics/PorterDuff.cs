@@ -48,6 +48,8 @@ namespace Android.Graphics
 
         public void DrawText(Java.Lang.ICharSequence text, int start, int end, float x, float y, Paint paint) { }
 
+        public void DrawText(string text, float x, float y, Paint paint) { }
+
         public void DrawRect(float left, float top, float right, float bottom, Paint paint) { }
 
         public void DrawCircle(float cx, float cy, float radius, Paint paint) { }

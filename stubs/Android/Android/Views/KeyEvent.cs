@@ -25,5 +25,6 @@ namespace Android.Views
     {
         Back = 4,
         Enter = 66,
+        Del = 67,
     }
 }

@@ -89,7 +89,7 @@ namespace Android.Views
 
         public void SetClipChildren(bool clipChildren) => ClipChildren = clipChildren;
 
-        public bool ClipToPadding { get; private set; } = true;
+        public bool ClipToPadding { get; set; } = true;
 
         public void SetClipToPadding(bool clipToPadding) => ClipToPadding = clipToPadding;
 

@@ -108,6 +108,8 @@ namespace Android.Widget
 
         public void SetLinkTextColor(Android.Graphics.Color color) => LinkTextColor = color;
 
+        public void SetLinkTextColor(Android.Content.Res.ColorStateList colors) => LinkTextColor = new Android.Graphics.Color(colors?.DefaultColor ?? 0);
+
         public Android.Graphics.Color LinkTextColor { get; private set; }
 
         public Android.Graphics.Typeface Typeface

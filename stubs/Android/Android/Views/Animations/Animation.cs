@@ -111,6 +111,12 @@ namespace Android.Views.Animations
 
     public partial class RotateAnimation : Animation
     {
+        public RotateAnimation(float fromDegrees, float toDegrees, float pivotX, float pivotY)
+        {
+            FromDegrees = fromDegrees;
+            ToDegrees = toDegrees;
+        }
+
         public RotateAnimation(float fromDegrees, float toDegrees, Dimension pivotXType, float pivotXValue, Dimension pivotYType, float pivotYValue)
         {
             FromDegrees = fromDegrees;
