@@ -4,6 +4,27 @@ namespace Android.App
 {
     public partial class Activity : Android.Content.Context
     {
+        /// <summary>Whether this activity is the first of its task (the bottom of the activity stack, or started by the host outside it).</summary>
+        public bool IsTaskRoot
+        {
+            get
+            {
+                var activities = ActivityStack.Activities;
+                return activities.Count == 0 || activities[0] == this || !System.Linq.Enumerable.Contains(activities, this);
+            }
+        }
+
+        /// <summary>The task goes behind other apps: on the stand-in device nothing else shows, so it stays as it is.</summary>
+        public bool MoveTaskToBack(bool nonRoot) => nonRoot || IsTaskRoot;
+
+        public bool HasWindowFocus => !IsFinishing && ActivityStack.Top is var top && (top == null || top == this);
+
+        public int ThemeResId { get; private set; }
+
+        public virtual void SetTheme(int resid) => ThemeResId = resid;
+
+        public Android.Content.PM.ScreenOrientation RequestedOrientation { get; set; } = Android.Content.PM.ScreenOrientation.Unspecified;
+
         /// <summary>The enter and exit animations asked for the last screen change (nothing animates).</summary>
         public (int Enter, int Exit) PendingTransition { get; private set; }
 

@@ -6,6 +6,14 @@ namespace Android.App
 {
     public partial class Dialog : Java.Lang.Object, Android.Content.IDialogInterface
     {
+        public System.Collections.Generic.HashSet<int> RequestedWindowFeatures { get; } = new System.Collections.Generic.HashSet<int>();
+
+        public bool RequestWindowFeature(int featureId)
+        {
+            RequestedWindowFeatures.Add(featureId);
+            return true;
+        }
+
         /// <summary>A touch goes to the content view first; if it does not take it, to the dialog.</summary>
         public virtual bool DispatchTouchEvent(Android.Views.MotionEvent ev)
             => (ContentView?.DispatchTouchEvent(ev) ?? false) || OnTouchEvent(ev);
