@@ -4,6 +4,8 @@ namespace Android.App
 {
     public partial class Activity : Android.Content.Context
     {
+        public string Title { get; set; }
+
         /// <summary>Whether this activity is the first of its task (the bottom of the activity stack, or started by the host outside it).</summary>
         public bool IsTaskRoot
         {

@@ -87,6 +87,24 @@ namespace Android.App
 
         public virtual void SetContentView(Android.Views.View view) => ContentView = view;
 
+        readonly System.Collections.Generic.List<Android.Views.View> addedContentViews = new System.Collections.Generic.List<Android.Views.View>();
+
+        /// <summary>Views added to the window beside the content view, in order.</summary>
+        public System.Collections.Generic.IReadOnlyList<Android.Views.View> AddedContentViews => addedContentViews;
+
+        public virtual void AddContentView(Android.Views.View view, Android.Views.ViewGroup.LayoutParams @params)
+        {
+            view.LayoutParameters = @params;
+            if (ContentView == null)
+            {
+                SetContentView(view);
+                return;
+            }
+            addedContentViews.Add(view);
+            if (IsShowing)
+                view.DispatchAttachedToWindow();
+        }
+
         public virtual void SetCancelable(bool flag) => Cancelable = flag;
 
         public virtual void Show()
@@ -101,6 +119,8 @@ namespace Android.App
             IsShowing = true;
             OnStart();
             ContentView?.DispatchAttachedToWindow();
+            foreach (var view in addedContentViews)
+                view.DispatchAttachedToWindow();
             ShowEvent?.Invoke(this, EventArgs.Empty);
         }
 
