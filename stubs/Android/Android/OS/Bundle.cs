@@ -21,6 +21,8 @@ namespace Android.OS
 
         public string GetString(string key) => values.TryGetValue(key, out var value) ? value as string : null;
 
+        public string GetString(string key, string defaultValue) => values.TryGetValue(key, out var value) && value is string s ? s : defaultValue;
+
         public object Get(string key) => values.TryGetValue(key, out var value) ? value : null;
 
         public void Remove(string key) => values.Remove(key);
