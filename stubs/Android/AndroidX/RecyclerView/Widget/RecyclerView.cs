@@ -90,6 +90,9 @@ namespace AndroidX.RecyclerView.Widget
 
         public virtual void SmoothScrollToPosition(int position) => ScrollToPosition(position);
 
+        /// <summary>Nothing animates: the scroll happens at once.</summary>
+        public void SmoothScrollBy(int dx, int dy) => ScrollBy(dx, dy);
+
         public override void ScrollBy(int x, int y)
         {
             base.ScrollBy(x, y);
