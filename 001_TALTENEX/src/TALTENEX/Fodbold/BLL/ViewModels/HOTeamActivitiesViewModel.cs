@@ -9,6 +9,8 @@ using TALTENEX.Fodbold.BLL.Model;
 using DynamicData;
 using AlreTor.BLL;
 using System.Runtime.InteropServices;
+using ReactiveUI;
+using System.Reactive;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {
@@ -213,7 +215,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             }
         }
 
-        public override async void OnAssociatedListRefresh((DateTime StartDate, DateTime EndDate) dateTimes, ListRefreshState.RefreshDirection direction, Action endRefresh)
+        public override async void OnAssociatedListRefresh((DateTime, DateTime) dateTimes, ListRefreshState.RefreshDirection direction, Action endRefresh)
         {
             await GetActivities.Execute();
 

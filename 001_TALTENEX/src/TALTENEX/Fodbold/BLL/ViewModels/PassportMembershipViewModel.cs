@@ -17,6 +17,9 @@ using AlreTor.BLL;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.Geometry;
 using AlreTor.BLL.Media;
+using Orientation = AlreTor.BLL.Orientation;
+using Assignment = TALTENEX.Fodbold.BLL.Model.Assignment;
+using static TALTENEX.Fodbold.BLL.Lib;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

@@ -14,6 +14,7 @@ using TALTENEX.Fodbold.BLL.Model;
 using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.Timing;
+using System.Reactive.Linq;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.MessageCenter
 {
@@ -187,7 +188,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.MessageCenter
 
         }
 
-        public override void OnAssociatedListRefresh((DateTime From, DateTime to) dateTimes, ListRefreshState.RefreshDirection direction, Action endRefresh)
+        public override void OnAssociatedListRefresh((DateTime, DateTime) dateTimes, ListRefreshState.RefreshDirection direction, Action endRefresh)
         {
             if (direction == ListRefreshState.RefreshDirection.Forward)
             {

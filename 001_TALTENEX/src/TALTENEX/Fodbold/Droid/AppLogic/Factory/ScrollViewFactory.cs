@@ -9,7 +9,7 @@ using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Helpers;
 using AlreTor.BLL.CurrentPlatform.Views;
-using AlreTor.BLL.SSLib;
+using static AlreTor.BLL.SSLib;
 
 namespace TALTENEX.Fodbold.Droid.AppLogic.Factory
 {
@@ -163,6 +163,11 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.Factory
 
             return scrollView;
         }
+
+        public static ScrollViewExtended AddBelow(ViewGroup to, ViewGroup below, params UIFeature[] uiFeatures)
+        {
+			return AddBelow(to, below, 0, null, uiFeatures);
+		}
 
         public static ScrollViewExtended AddBelow(ViewGroup to, ViewGroup below, Action<int> onScrolled, params UIFeature[] uiFeatures)
         {

@@ -4,7 +4,7 @@ using Android.Views;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
@@ -12,7 +12,6 @@ using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.Media;
 using static AlreTor.BLL.CurrentPlatform.ConstraintExtensions;
-using static AlreTor.BLL.CurrentPlatform.ViewExtensions;
 using static AlreTor.BLL.StringExtensions;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.MessageCenter;

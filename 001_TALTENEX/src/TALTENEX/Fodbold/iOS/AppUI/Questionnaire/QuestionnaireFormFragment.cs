@@ -3,9 +3,6 @@ using Android.Widget;
 using Android.Graphics;
 using Android.Views;
 
-using Google.Android.Material.Button;
-using Google.Android.Material.AppBar;
-using Google.Android.Material.TextField;
 
 using AlreTor.BLL.CurrentPlatform;
 
@@ -14,15 +11,14 @@ using Square.Picasso;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using TALTENEX.Fodbold.iOS.AppUI.Wizard;
 using TALTENEX.Fodbold.Droid.AppUI.CommonTiles;
-using TALTENEX.Fodbold.Droid.AppUI.Controls.Form;
 
 using TALTENEX.Fodbold.BLL;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Questionnaire;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels.Questionnaire;
 
-using static AlreTor.BLL.CurrentPlatform.Utilities;
+using AlreTor.BLL.CurrentPlatform.Utilities;
 
 namespace TALTENEX.Fodbold.iOS.AppUI.Questionnaire
 {

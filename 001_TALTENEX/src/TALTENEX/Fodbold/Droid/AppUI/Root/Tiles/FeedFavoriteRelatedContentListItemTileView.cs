@@ -3,21 +3,18 @@ using Android.Graphics;
 using Android.Widget;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using TALTENEX.Fodbold.Droid.AppUI.CommonTiles;
-using TALTENEX.Fodbold.Droid.AppUI.Events;
-using TALTENEX.Fodbold.Droid.AppUI.Lists;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Views;
-using AlreTor.BLL.CurrentPlatform.Views.Loaders;
 using AlreTor.BLL.Geometry;
-using AlreTor.BLL.MVC;
 using AlreTor.BLL.Text;
 using System;
+using static TALTENEX.Fodbold.Droid.AppLogic.Utils.ResourceExtensions;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Root.Tiles
 {
