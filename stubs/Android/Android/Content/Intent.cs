@@ -166,6 +166,8 @@ namespace Android.Content
 
         public string GetStringExtra(string name) => Extras?.GetString(name);
 
+        public int GetIntExtra(string name, int defaultValue) => Extras != null && Extras.ContainsKey(name) && Extras.Get(name) is int value ? value : defaultValue;
+
         /// <summary>A chooser intent carrying the target intent and the title.</summary>
         public static Intent CreateChooser(Intent target, string title)
         {

@@ -248,13 +248,15 @@ namespace Android.Views
 
         public virtual void ScrollBy(int x, int y) => ScrollTo(ScrollX + x, ScrollY + y);
 
-        public int MinimumWidth { get; private set; }
+        int minimumWidth, minimumHeight;
 
-        public int MinimumHeight { get; private set; }
+        public int MinimumWidth { get => minimumWidth; set => SetMinimumWidth(value); }
 
-        public virtual void SetMinimumWidth(int minWidth) => MinimumWidth = minWidth;
+        public int MinimumHeight { get => minimumHeight; set => SetMinimumHeight(value); }
 
-        public virtual void SetMinimumHeight(int minHeight) => MinimumHeight = minHeight;
+        public virtual void SetMinimumWidth(int minWidth) => minimumWidth = minWidth;
+
+        public virtual void SetMinimumHeight(int minHeight) => minimumHeight = minHeight;
 
         /// <summary>Nothing measures: the measured size is the size the layout params ask in pixels, at least the minimum.</summary>
         public int MeasuredWidth => System.Math.Max(MinimumWidth, Width);

@@ -31,7 +31,7 @@ namespace AndroidX.RecyclerView.Widget
 
         public int ScrollState { get; private set; }
 
-        public bool HasFixedSize { get; private set; }
+        public bool HasFixedSize { get; set; }
 
         public void SetHasFixedSize(bool hasFixedSize) => HasFixedSize = hasFixedSize;
 
