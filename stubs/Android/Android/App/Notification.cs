@@ -50,12 +50,6 @@ namespace Android.App
                 channels[channel.Id] = channel;
         }
 
-        public NotificationChannel GetNotificationChannel(string channelId)
-        {
-            lock (channels)
-                return channels.TryGetValue(channelId, out var c) ? c : null;
-        }
-
         public void Notify(int id, Notification notification)
         {
             lock (Posted)
@@ -70,12 +64,6 @@ namespace Android.App
             lock (Posted)
                 Posted.Remove(id);
         }
-
-        public void CancelAll()
-        {
-            lock (Posted)
-                Posted.Clear();
-        }
     }
 
     [System.Flags]
@@ -83,7 +71,7 @@ namespace Android.App
 
     public sealed partial class PendingIntent : Java.Lang.Object
     {
-        enum Kind { Activity, Broadcast, Service }
+        enum Kind { Activity, Broadcast }
 
         readonly Kind kind;
 
@@ -104,9 +92,6 @@ namespace Android.App
 
         public static PendingIntent GetBroadcast(Android.Content.Context context, int requestCode, Android.Content.Intent intent, PendingIntentFlags flags)
             => new PendingIntent(context, Kind.Broadcast, intent, flags);
-
-        public static PendingIntent GetService(Android.Content.Context context, int requestCode, Android.Content.Intent intent, PendingIntentFlags flags)
-            => new PendingIntent(context, Kind.Service, intent, flags);
 
         /// <summary>What the system does with the intent: an activity is started, a broadcast goes to a new receiver of the named class.</summary>
         public void Send()

@@ -33,8 +33,6 @@ namespace AndroidX.Activity
 
         internal void Remove(OnBackPressedCallback callback) => callbacks.Remove(callback);
 
-        public bool HasEnabledCallbacks => callbacks.Exists(c => c.Enabled);
-
         public void OnBackPressed()
         {
             for (int i = callbacks.Count - 1; i >= 0; i--)

@@ -16,11 +16,5 @@ namespace Felipecsl.GifImageViewLibrary
         public void StartAnimation() => IsAnimating = Bytes != null;
 
         public void StopAnimation() => IsAnimating = false;
-
-        public void Clear()
-        {
-            StopAnimation();
-            Bytes = null;
-        }
     }
 }

@@ -8,8 +8,6 @@ namespace Firebase.Messaging
         public virtual void OnMessageReceived(RemoteMessage p0) { }
 
         public virtual void OnNewToken(string p0) { }
-
-        public virtual void OnDeletedMessages() { }
     }
 
     public partial class RemoteMessage : Java.Lang.Object
@@ -23,10 +21,6 @@ namespace Firebase.Messaging
         }
 
         public IDictionary<string, string> Data { get; }
-
-        public string From { get; set; }
-
-        public string MessageId { get; set; }
 
         public Notification GetNotification() => notification;
 

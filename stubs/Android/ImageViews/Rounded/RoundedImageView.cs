@@ -28,8 +28,6 @@ namespace ImageViews.Rounded
             radii[3] = bottomRight;
         }
 
-        public float GetCornerRadius(int corner) => corner >= 0 && corner < 4 ? radii[corner] : 0;
-
         public int BorderColor { get; set; }
 
         public float BorderWidth { get; set; }

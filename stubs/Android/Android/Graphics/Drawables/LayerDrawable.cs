@@ -12,9 +12,5 @@ namespace Android.Graphics.Drawables
         readonly Drawable[] layers;
 
         public LayerDrawable(Drawable[] layers) { this.layers = layers ?? new Drawable[0]; }
-
-        public int NumberOfLayers => layers.Length;
-
-        public Drawable GetDrawable(int index) => index >= 0 && index < layers.Length ? layers[index] : null;
     }
 }

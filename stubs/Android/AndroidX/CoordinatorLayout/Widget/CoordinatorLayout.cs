@@ -18,8 +18,6 @@ namespace AndroidX.CoordinatorLayout.Widget
             public Behavior Behavior { get; set; }
 
             public global::Android.Views.GravityFlags Gravity { get; set; }
-
-            public int AnchorId { get; set; } = -1;
         }
 
         /// <summary>A child's behavior: nothing scrolls here, so its hooks are called by no one but the app.</summary>
@@ -30,16 +28,6 @@ namespace AndroidX.CoordinatorLayout.Widget
             protected Behavior(global::Android.Content.Context context, global::Android.Util.IAttributeSet attrs) { }
 
             public virtual bool OnStartNestedScroll(CoordinatorLayout coordinatorLayout, Java.Lang.Object child, global::Android.Views.View directTargetChild, global::Android.Views.View target, int axes, int type) => false;
-
-            public virtual void OnNestedPreScroll(CoordinatorLayout coordinatorLayout, Java.Lang.Object child, global::Android.Views.View target, int dx, int dy, int[] consumed, int type) { }
-
-            public virtual void OnNestedScroll(CoordinatorLayout coordinatorLayout, Java.Lang.Object child, global::Android.Views.View target, int dxConsumed, int dyConsumed, int dxUnconsumed, int dyUnconsumed, int type, int[] consumed) { }
-
-            public virtual void OnStopNestedScroll(CoordinatorLayout coordinatorLayout, Java.Lang.Object child, global::Android.Views.View target, int type) { }
-
-            public virtual bool LayoutDependsOn(CoordinatorLayout parent, Java.Lang.Object child, global::Android.Views.View dependency) => false;
-
-            public virtual bool OnDependentViewChanged(CoordinatorLayout parent, Java.Lang.Object child, global::Android.Views.View dependency) => false;
         }
     }
 }

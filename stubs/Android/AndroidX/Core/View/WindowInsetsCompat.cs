@@ -3,17 +3,11 @@ namespace AndroidX.Core.View
 {
     public partial class WindowInsetsCompat : Java.Lang.Object
     {
-        public static WindowInsetsCompat Consumed { get; } = new WindowInsetsCompat();
-
         public static WindowInsetsCompat ToWindowInsetsCompat(global::Android.Views.WindowInsets insets) => new WindowInsetsCompat();
-
-        public static WindowInsetsCompat ToWindowInsetsCompat(global::Android.Views.WindowInsets insets, global::Android.Views.View view) => new WindowInsetsCompat();
 
         public bool IsVisible(int typeMask) => false;
 
         public AndroidX.Core.Graphics.Insets GetInsets(int typeMask) => AndroidX.Core.Graphics.Insets.None;
-
-        public AndroidX.Core.Graphics.Insets GetInsetsIgnoringVisibility(int typeMask) => AndroidX.Core.Graphics.Insets.None;
 
         public int SystemWindowInsetLeft => 0;
         public int SystemWindowInsetTop => 0;

@@ -11,8 +11,6 @@ namespace AndroidX.Core.Widget
 
         public bool FillViewport { get; set; }
 
-        public bool SmoothScrollingEnabled { get; set; } = true;
-
         public bool NestedScrollingEnabled { get; set; } = true;
     }
 }

@@ -1,4 +1,4 @@
-// Plain stand-in (stubs/) for AndroidX's drawer layout: it keeps which drawer is open and raises its opened and closed events.
+// Plain stand-in (stubs/) for AndroidX's drawer layout: it keeps which drawer is open and raises its closed event.
 using System;
 
 namespace AndroidX.DrawerLayout.Widget
@@ -7,8 +7,6 @@ namespace AndroidX.DrawerLayout.Widget
     {
         public const int LockModeUnlocked = 0;
         public const int LockModeLockedClosed = 1;
-        public const int LockModeLockedOpen = 2;
-        public const int LockModeUndefined = 3;
 
         readonly System.Collections.Generic.HashSet<int> openDrawers = new System.Collections.Generic.HashSet<int>();
 
@@ -17,8 +15,6 @@ namespace AndroidX.DrawerLayout.Widget
         public DrawerLayout(global::Android.Content.Context context, global::Android.Util.IAttributeSet attrs) : base(context, attrs) { }
 
         public int DrawerLockMode { get; private set; }
-
-        public event EventHandler<DrawerOpenedEventArgs> DrawerOpened;
 
         public event EventHandler<DrawerClosedEventArgs> DrawerClosed;
 
@@ -30,8 +26,7 @@ namespace AndroidX.DrawerLayout.Widget
 
         public void OpenDrawer(int gravity, bool animate)
         {
-            if (openDrawers.Add(gravity))
-                DrawerOpened?.Invoke(this, new DrawerOpenedEventArgs(this));
+            openDrawers.Add(gravity);
         }
 
         public void CloseDrawer(int gravity) => CloseDrawer(gravity, true);
@@ -40,19 +35,6 @@ namespace AndroidX.DrawerLayout.Widget
         {
             if (openDrawers.Remove(gravity))
                 DrawerClosed?.Invoke(this, new DrawerClosedEventArgs(this));
-        }
-
-        public void CloseDrawers()
-        {
-            foreach (var g in new System.Collections.Generic.List<int>(openDrawers))
-                CloseDrawer(g);
-        }
-
-        public partial class DrawerOpenedEventArgs : EventArgs
-        {
-            public DrawerOpenedEventArgs(global::Android.Views.View drawerView) { DrawerView = drawerView; }
-
-            public global::Android.Views.View DrawerView { get; }
         }
 
         public partial class DrawerClosedEventArgs : EventArgs

@@ -50,35 +50,9 @@ namespace AndroidX.RecyclerView.Widget
 
             public abstract void OnSwiped(RecyclerView.ViewHolder viewHolder, int direction);
 
-            public virtual bool IsLongPressDragEnabled => true;
-
-            public virtual bool IsItemViewSwipeEnabled => true;
-
-            public virtual float GetSwipeThreshold(RecyclerView.ViewHolder viewHolder) => 0.5f;
-
-            public virtual void OnSelectedChanged(RecyclerView.ViewHolder viewHolder, int actionState) { }
-
             public virtual void ClearView(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder) { }
 
             public virtual void OnChildDraw(global::Android.Graphics.Canvas c, RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder, float dX, float dY, int actionState, bool isCurrentlyActive) { }
-
-            public virtual void OnChildDrawOver(global::Android.Graphics.Canvas c, RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder, float dX, float dY, int actionState, bool isCurrentlyActive) { }
-        }
-
-        public abstract partial class SimpleCallback : Callback
-        {
-            protected SimpleCallback(int dragDirs, int swipeDirs) { DefaultDragDirs = dragDirs; DefaultSwipeDirs = swipeDirs; }
-
-            public int DefaultDragDirs { get; set; }
-
-            public int DefaultSwipeDirs { get; set; }
-
-            public virtual int GetDragDirs(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder) => DefaultDragDirs;
-
-            public virtual int GetSwipeDirs(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder) => DefaultSwipeDirs;
-
-            public override int GetMovementFlags(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder)
-                => MakeMovementFlags(GetDragDirs(recyclerView, viewHolder), GetSwipeDirs(recyclerView, viewHolder));
         }
     }
 
@@ -95,16 +69,6 @@ namespace AndroidX.RecyclerView.Widget
         public abstract int FindTargetSnapPosition(RecyclerView.LayoutManager layoutManager, int velocityX, int velocityY);
 
         public override bool OnFling(int velocityX, int velocityY) => false;
-    }
-
-    public partial class LinearSnapHelper : SnapHelper
-    {
-        public override int[] CalculateDistanceToFinalSnap(RecyclerView.LayoutManager layoutManager, global::Android.Views.View targetView) => new int[2];
-
-        public override global::Android.Views.View FindSnapView(RecyclerView.LayoutManager layoutManager)
-            => layoutManager is LinearLayoutManager l ? layoutManager.FindViewByPosition(l.FindFirstVisibleItemPosition()) : null;
-
-        public override int FindTargetSnapPosition(RecyclerView.LayoutManager layoutManager, int velocityX, int velocityY) => RecyclerView.NoPosition;
     }
 
     public partial class PagerSnapHelper : SnapHelper
@@ -139,11 +103,7 @@ namespace AndroidX.RecyclerView.Widget
 
         public static OrientationHelper CreateVerticalHelper(RecyclerView.LayoutManager layoutManager) => new Helper(layoutManager, false);
 
-        public static OrientationHelper CreateOrientationHelper(RecyclerView.LayoutManager layoutManager, int orientation) => new Helper(layoutManager, orientation == Horizontal);
-
         public int StartAfterPadding => 0;
-
-        public int EndAfterPadding => TotalSpace;
 
         public int TotalSpace => LayoutManager?.RecyclerView is RecyclerView r ? (horizontal ? r.Width : r.Height) : 0;
 

@@ -292,8 +292,6 @@ namespace AndroidX.RecyclerView.Widget
 
             public int ViewAdapterPosition => Holder?.AdapterPosition ?? NoPosition;
 
-            public int ViewLayoutPosition => Holder?.LayoutPosition ?? NoPosition;
-
             public LayoutParams(int width, int height) : base(width, height) { }
 
             public LayoutParams(Android.Views.ViewGroup.LayoutParams source) : base(source) { }

@@ -35,33 +35,11 @@ namespace Google.Android.Material.AppBar
             void OnOffsetChanged(AppBarLayout appBarLayout, int verticalOffset);
         }
 
-        public new partial class LayoutParams : global::Android.Widget.LinearLayout.LayoutParams
-        {
-            public const int ScrollFlagNoScroll = 0;
-            public const int ScrollFlagScroll = 1;
-            public const int ScrollFlagExitUntilCollapsed = 2;
-            public const int ScrollFlagEnterAlways = 4;
-            public const int ScrollFlagEnterAlwaysCollapsed = 8;
-            public const int ScrollFlagSnap = 16;
-
-            public LayoutParams(int width, int height) : base(width, height) { }
-
-            public LayoutParams(global::Android.Views.ViewGroup.LayoutParams source) : base(source) { }
-
-            public int ScrollFlags { get; set; }
-        }
-
         public partial class Behavior : CoordinatorLayout.Behavior
         {
             public Behavior() { }
 
             public Behavior(global::Android.Content.Context context, global::Android.Util.IAttributeSet attrs) : base(context, attrs) { }
-
-            DragCallback dragCallback;
-
-            public void SetDragCallback(DragCallback callback) => dragCallback = callback;
-
-            public int TopAndBottomOffset { get; set; }
 
             public abstract partial class DragCallback : Java.Lang.Object
             {
@@ -89,22 +67,6 @@ namespace Google.Android.Material.AppBar
 
         public CollapsingToolbarLayout(global::Android.Content.Context context, global::Android.Util.IAttributeSet attrs) : base(context, attrs) { }
 
-        public string Title { get; set; }
-
-        public bool TitleEnabled { get; set; } = true;
-
-        public new partial class LayoutParams : global::Android.Widget.FrameLayout.LayoutParams
-        {
-            public const int CollapseModeOff = 0;
-            public const int CollapseModePin = 1;
-            public const int CollapseModeParallax = 2;
-
-            public LayoutParams(int width, int height) : base(width, height) { }
-
-            public LayoutParams(global::Android.Views.ViewGroup.LayoutParams source) : base(source) { }
-
-            public int CollapseMode { get; set; }
-        }
     }
 
     public partial class MaterialToolbar : global::AndroidX.AppCompat.Widget.Toolbar

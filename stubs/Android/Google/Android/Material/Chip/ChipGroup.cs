@@ -11,10 +11,6 @@ namespace Google.Android.Material.Chip
 
         public int ChipSpacingVertical { get; set; }
 
-        public bool SingleLine { get; set; }
-
-        public bool SingleSelection { get; set; }
-
         public int GetRowIndex(global::Android.Views.View child) => 0;
     }
 }

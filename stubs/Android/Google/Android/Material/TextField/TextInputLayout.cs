@@ -25,11 +25,6 @@ namespace Google.Android.Material.TextField
         public const int EndIconNone = 0;
         public const int EndIconPasswordToggle = 1;
         public const int EndIconClearText = 2;
-        public const int EndIconDropdownMenu = 3;
-        public const int EndIconCustom = -1;
-        public const int BoxBackgroundNone = 0;
-        public const int BoxBackgroundFilled = 1;
-        public const int BoxBackgroundOutline = 2;
 
         public TextInputLayout(global::Android.Content.Context context) : base(context) { }
 
@@ -42,8 +37,6 @@ namespace Google.Android.Material.TextField
         public string Hint { get; set; }
 
         public string Error { get; set; }
-
-        public bool ErrorEnabled { get; set; }
 
         public bool HintEnabled { get; set; } = true;
 

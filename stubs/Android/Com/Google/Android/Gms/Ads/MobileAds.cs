@@ -15,10 +15,6 @@ namespace Com.Google.Android.Gms.Ads
         public int Width { get; }
 
         public int Height { get; }
-
-        public static AdSize Banner { get; } = new AdSize(320, 50);
-
-        public static AdSize MediumRectangle { get; } = new AdSize(300, 250);
     }
 
     public partial class AdError : Java.Lang.Object
@@ -42,14 +38,6 @@ namespace Com.Google.Android.Gms.Ads
         public virtual void OnAdLoaded() { }
 
         public virtual void OnAdFailedToLoad(LoadAdError p0) { }
-
-        public virtual void OnAdOpened() { }
-
-        public virtual void OnAdClosed() { }
-
-        public virtual void OnAdClicked() { }
-
-        public virtual void OnAdImpression() { }
     }
 
     public partial class AdRequest : Java.Lang.Object
