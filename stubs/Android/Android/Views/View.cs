@@ -5,9 +5,6 @@ namespace Android.Views
 {
     public partial class View : Java.Lang.Object
     {
-        public static View Inflate(Android.Content.Context context, int resource, ViewGroup root)
-            => LayoutInflater.From(context).Inflate(resource, root);
-
         /// <summary>The focused view in this view's tree (this one or a child), or null.</summary>
         public virtual View FindFocus() => IsFocused ? this : null;
 
