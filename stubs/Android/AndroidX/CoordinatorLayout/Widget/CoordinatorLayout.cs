@@ -17,7 +17,7 @@ namespace AndroidX.CoordinatorLayout.Widget
 
             public Behavior Behavior { get; set; }
 
-            public global::Android.Views.GravityFlags Gravity { get; set; }
+            public int Gravity { get; set; }
         }
 
         /// <summary>A child's behavior: nothing scrolls here, so its hooks are called by no one but the app.</summary>
