@@ -31,7 +31,7 @@ namespace AndroidX.RecyclerView.Widget
 
         public int ScrollState { get; private set; }
 
-        public bool HasFixedSize { get; private set; }
+        public bool HasFixedSize { get; set; }
 
         public void SetHasFixedSize(bool hasFixedSize) => HasFixedSize = hasFixedSize;
 
@@ -89,6 +89,9 @@ namespace AndroidX.RecyclerView.Widget
         }
 
         public virtual void SmoothScrollToPosition(int position) => ScrollToPosition(position);
+
+        /// <summary>Nothing animates: the scroll happens at once.</summary>
+        public void SmoothScrollBy(int dx, int dy) => ScrollBy(dx, dy);
 
         public override void ScrollBy(int x, int y)
         {
@@ -288,8 +291,6 @@ namespace AndroidX.RecyclerView.Widget
             internal ViewHolder Holder { get; set; }
 
             public int ViewAdapterPosition => Holder?.AdapterPosition ?? NoPosition;
-
-            public int ViewLayoutPosition => Holder?.LayoutPosition ?? NoPosition;
 
             public LayoutParams(int width, int height) : base(width, height) { }
 
