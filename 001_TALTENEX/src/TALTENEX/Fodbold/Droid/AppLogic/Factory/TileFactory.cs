@@ -51,6 +51,7 @@ using AlreTor.BLL.DataSet;
 using TALTENEX.Fodbold.Droid.AppUI.HO;
 using AlreTor.BLL.Drawing;
 using AlreTor.BLL.CurrentPlatform;
+using AlreTor.BLL.Net;
 using StringExtensions = AlreTor.BLL.StringExtensions;
 
 namespace TALTENEX.Fodbold.Droid.AppLogic.Factory;

@@ -23,6 +23,7 @@ using TALTENEX.Fodbold.BLL.DAL;
 using TALTENEX.Fodbold.BLL.ViewModels;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
+using TALTENEX.Fodbold.Droid.AppUI.Contact;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using TALTENEX.Fodbold.BLL.Utils;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
