@@ -292,14 +292,14 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root.Tiles
                     string rightTopText = feedActivity.ActivityDateTime.FormatDayMonthTimeVerboseShort(refereeIndoorActivity.TimeFrom.ToDateTime().FormatTimeHHMM(), false) + " - " + refereeIndoorActivity.TimeTo.ToDateTime().FormatTimeHHMM(false);
 
                     _typeLabel.ResetAll();
-                    _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, TextAlignment.VerticalCenter);
+                    _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                     _typeLabel.RenderAttributedText();
 
                     titleDateLabel.ResetAll();
 
                     // The match count is appended in parentheses; with MatchCount 3 the line ends
                     // in "(3 kampe)".
-                    titleDateLabel.AddAttributedText($"{rightTopText} ({refereeIndoorActivity.MatchCount} kampe)", DetailRegularFont, DetailRegularFontSize, TextColor, TextAlignment.Right);
+                    titleDateLabel.AddAttributedText($"{rightTopText} ({refereeIndoorActivity.MatchCount} kampe)", DetailRegularFont, DetailRegularFontSize, TextColor, AlreTor.BLL.TextAlignment.Right);
                     titleDateLabel.RenderAttributedText();
 
                     _titleLabel.Text = refereeIndoorActivity.StadiumName;
@@ -335,11 +335,11 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root.Tiles
                     string rightTopText = refereeMatchActivity.Match.MatchDate.FormatDayMonthTimeVerboseShort(refereeMatchActivity.Match.MatchTime.ToDateTime().FormatTimeHHMM(), false);
 
                     _typeLabel.ResetAll();
-                    _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, TextAlignment.VerticalCenter);
+                    _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                     _typeLabel.RenderAttributedText();
 
                     titleDateLabel.ResetAll();
-                    titleDateLabel.AddAttributedText(rightTopText, DetailRegularFont, DetailRegularFontSize, TextColor, TextAlignment.VerticalCenter);
+                    titleDateLabel.AddAttributedText(rightTopText, DetailRegularFont, DetailRegularFontSize, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                     titleDateLabel.RenderAttributedText();
 
                     ShowSubtitleAndImages();
@@ -382,11 +382,11 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root.Tiles
                     string rightTopText = matchActivity.MatchDate.FormatDayMonthTimeVerboseShort(matchActivity.MatchTime.ToDateTime().FormatTimeHHMM(), false);
 
                     _typeLabel.ResetAll();
-                    _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, TextAlignment.VerticalCenter);
+                    _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                     _typeLabel.RenderAttributedText();
 
                     titleDateLabel.ResetAll();
-                    titleDateLabel.AddAttributedText(rightTopText, DetailRegularFont, DetailRegularFontSize, TextColor, TextAlignment.VerticalCenter);
+                    titleDateLabel.AddAttributedText(rightTopText, DetailRegularFont, DetailRegularFontSize, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                     titleDateLabel.RenderAttributedText();
 
                     ShowSubtitleAndImages();
@@ -422,7 +422,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root.Tiles
                     void RenderDefaultCase()
                     {
                         _typeLabel.ResetAll();
-                        _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, TextAlignment.VerticalCenter);
+                        _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                         _typeLabel.RenderAttributedText();
 
                         titleDateLabel.ResetAll();
@@ -437,7 +437,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root.Tiles
                             titleDateLabel.AddInlineImage(lockDrawable, StyleManager.AppColor.FootballBlack.ColorInfo);
                             titleDateLabel.AddAttributedText(" ", DetailRegularFont, DetailRegularFontSize, TextColor);
                         }
-                        titleDateLabel.AddAttributedText(rightTopText, DetailRegularFont, DetailRegularFontSize, TextColor, TextAlignment.VerticalCenter);
+                        titleDateLabel.AddAttributedText(rightTopText, DetailRegularFont, DetailRegularFontSize, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                         titleDateLabel.RenderAttributedText();
 
                         _titleLabel.Text = teamActivity.Name;
@@ -484,7 +484,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root.Tiles
                         }
                         else {
                             _typeLabel.ResetAll();
-                            _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, TextAlignment.VerticalCenter);
+                            _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                             _typeLabel.RenderAttributedText();
 
                             titleDateLabel.ResetAll();
@@ -497,7 +497,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root.Tiles
                                 titleDateLabel.AddInlineImage(iconDrawable, StyleManager.AppColor.FootballBlack.ColorInfo);
                                 titleDateLabel.AddAttributedText(" ", DetailRegularFont, DetailRegularFontSize, TextColor);
                             }
-                            titleDateLabel.AddAttributedText(rightTopText, DetailRegularFont, DetailRegularFontSize, TextColor, TextAlignment.VerticalCenter);
+                            titleDateLabel.AddAttributedText(rightTopText, DetailRegularFont, DetailRegularFontSize, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                             titleDateLabel.RenderAttributedText();
 
                             ShowSubtitleAndImages();
@@ -628,11 +628,11 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root.Tiles
                         rightTopText += " - " + clubActivity.EndDate.Value.FormatTimeHHMM(false);
 
                     _typeLabel.ResetAll();
-                    _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, TextAlignment.VerticalCenter);
+                    _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                     _typeLabel.RenderAttributedText();
 
                     titleDateLabel.ResetAll();
-                    titleDateLabel.AddAttributedText(rightTopText, DetailRegularFont, DetailRegularFontSize, TextColor, TextAlignment.VerticalCenter);
+                    titleDateLabel.AddAttributedText(rightTopText, DetailRegularFont, DetailRegularFontSize, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                     titleDateLabel.RenderAttributedText();
 
                     _titleLabel.Text = clubActivity.Name;
