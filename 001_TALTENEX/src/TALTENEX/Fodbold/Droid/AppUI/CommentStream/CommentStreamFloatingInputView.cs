@@ -14,21 +14,19 @@ using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppUI.Controls;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
-using TALTENEX.Fodbold.Droid.Util;
 using AndroidX.Core.View;
 using AlreTor.BLL.CurrentPlatform.Helpers;
 using TALTENEX.Fodbold.BLL.ViewModels;
-using TALTENEX.Fodbold.BLL.Proxy;
 using AlreTor.BLL.CurrentPlatform.Utilities;
-using static Android.Icu.Text.Measure;
 using AndroidX.Fragment.App;
 using AndroidX.Core.App;
 using Square.Picasso;
 using AlreTor.BLL.CurrentPlatform.Delegates;
 using Android.App;
 using DynamicData;
-using AndroidX.Core.View.Accessibility;
 using AlreTor.BLL.CurrentPlatform.Views;
+using Geometry = AlreTor.BLL.Geometry;
+using Utilities = AlreTor.BLL.CurrentPlatform.Utilities;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.CommentStream
 {
