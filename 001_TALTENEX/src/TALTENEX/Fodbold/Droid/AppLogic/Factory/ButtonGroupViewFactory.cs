@@ -16,7 +16,7 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.Factory
         {
             var buttonGroupView = new ButtonGroupView(context, configuration);
 
-            buttonGroupView.SetBackgroundColor(configuration.BackgroundColor.NativeColor);
+            buttonGroupView.SetBackgroundColor(configuration.BackgroundColor.NativeColor());
 
             return buttonGroupView;
         }

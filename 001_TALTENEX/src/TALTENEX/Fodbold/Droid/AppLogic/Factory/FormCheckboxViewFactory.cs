@@ -103,7 +103,7 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.Factory
                 checkbox.Build();
             }
             // These settings are applied after building, so they override whatever Build set up.
-            checkbox.SetBackgroundColor(configuration.BackgroundColor.NativeColor);
+            checkbox.SetBackgroundColor(configuration.BackgroundColor.NativeColor());
             checkbox.Checkbox.CustomImageResources = configuration.CustomImageResources;
             // Checked is set again after build from InitiallyChecked, which is assigned here and
             // was also set before Build.
@@ -151,7 +151,7 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.Factory
                 to.AddSpacerView(configuration.StackSpacerAfter);
             }
             checkbox.Build();
-            checkbox.SetBackgroundColor(configuration.BackgroundColor.NativeColor);
+            checkbox.SetBackgroundColor(configuration.BackgroundColor.NativeColor());
             checkbox.CheckedChanged = (x,obj) => configuration.InvokeCheckedChangedAction(x);
             configuration.SetChecked = x => checkbox.Checked = x;            
             configuration.SetEnabled = x => checkbox.SetEnabled(x);
