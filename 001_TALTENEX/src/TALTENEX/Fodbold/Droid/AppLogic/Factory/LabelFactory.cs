@@ -72,7 +72,7 @@ public static class LabelFactory
     /// SetTextSize itself.
     /// </summary>
     public static FDKLabel Create (global::Android.Content.Context context, BLL::MontserratFontWeight weight, float ofSize) {
-        var label = new FDKLabel(context:context, weight: weight, ofSize: ofSize);
+        var label = new FDKLabel(context:context, weight: weight, size: ofSize);
         label.Gravity        = GravityFlags.CenterVertical | GravityFlags.Start;
         label.SetTextColor(color:BLL::Styling.StyleManager.AppColor.FootballBlack.Color);
         return label;
@@ -135,7 +135,7 @@ public static class LabelFactory
     }
     
     public static FDKLabel Create (Context context, BLL::MontserratFontWeight weight, float ofSize, bool multiline) {
-        var label = new FDKLabel(context:context, weight: weight, ofSize: ofSize, multiline:multiline);
+        var label = new FDKLabel(context:context, weight: weight, size: ofSize, multiline:multiline);
         label.Gravity        = GravityFlags.CenterVertical | GravityFlags.Start;
         label.SetTextColor(color:BLL::Styling.StyleManager.AppColor.FootballBlack.Color);
         return label;

@@ -115,7 +115,7 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.Utils
           break;
 
         case NavigationIdentifier.RefereeStats:
-          new TeamStatisticsFragment(userType: UserType.HasTypeID(5)).Push(fromMainMenu, animated: true);
+          new TeamStatisticsFragment(isRef: UserType.HasTypeID(5)).Push(fromMainMenu, animated: true);
           break;
 
         case NavigationIdentifier.TournamentSearch:
@@ -144,7 +144,7 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.Utils
           break;
 
         case NavigationIdentifier.PassportPage:
-          new PassportFragment().Push(fromMainMenu, animated: true);
+          new PassportFragment(null).Push(fromMainMenu, animated: true);
           break;
 
         case NavigationIdentifier.ProfilePage:
@@ -230,10 +230,7 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.Utils
         case NavigationIdentifier.MatchTeamCard:
           // Needs p with a "match" entry; a null or missing dictionary throws. Nothing opens when
           // there is no current page fragment.
-          App.CurrentPageFragment?.BeginOpenTeamCard(((UnifiedMatch)p["match"]),
-            shouldUseController: false,
-            shouldHideNavBar: false,
-            requestCode: 0);
+          App.CurrentPageFragment?.BeginOpenTeamCard(((UnifiedMatch)p["match"]));
           break;
 
         case NavigationIdentifier.MatchEventReport:
@@ -244,7 +241,7 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.Utils
             var reportAccess = (MatchEventReportType)p["reportType"];
             new MatchEventReportFragment(match, (int)p["playerAccessTeamId"], reportAccess).Push(fromMainMenu, animated: true);
           } else {
-            new MatchEventReportFragment((UnifiedMatch)p["match"], (MatchEventReportType)p["reportType"]).Push(fromMainMenu, animated: true);
+            new MatchEventReportFragment((UnifiedMatch)p["match"], (MatchEventReportType)p["reportType"], false).Push(fromMainMenu, animated: true);
           }
           break;
 
@@ -277,7 +274,7 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.Utils
             var (home, away, homePenalties, awayPenalties) = ((int, int, int, int))p["score"];
             new MatchResultReportFragment((UnifiedMatch)p["match"], new MatchScore(home, away).SetPenaltyShootout(homePenalties, awayPenalties)).Push(fromMainMenu);
           } else {
-            new MatchResultReportFragment((UnifiedMatch)p["match"]).Push(fromMainMenu, animated: true);
+            new MatchResultReportFragment((UnifiedMatch)p["match"], null).Push(fromMainMenu, animated: true);
           }
           break;
 
@@ -297,7 +294,7 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.Utils
           break;
 
         case NavigationIdentifier.DeveloperTools:
-          Command.ShowAlertDialog(messageText: "No droid, sorry");
+          Command.ShowAlertDialog("No droid, sorry");
           break;
 
         case NavigationIdentifier.CookiePage:
@@ -542,7 +539,7 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.Utils
 
       // Callbacks may arrive off the main thread, so both outcomes hop to it before touching the
       // HUD or pushing pages. forceUpdate skips any cached team list.
-      viewModel.GetTeams(successAction: () => {
+      viewModel.GetTeams(completeAction: () => {
         MainThread.BeginInvokeOnMainThread(() => {
           DialogUtils.Hud.Dismiss(CurrentPlatform.SSApplication.CurrentActivity);
           // No teams means no access, so the access help page is shown instead of an empty list.
@@ -557,14 +554,14 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.Utils
             new HOTeamsFragment().Push(fromMainMenu, animated: true);
           }
         });
-      }, failCallback: (ex, description) => {
+      }, failureAction: (ex, description) => {
         MainThread.BeginInvokeOnMainThread(() => {
           DialogUtils.Hud.Dismiss(CurrentPlatform.SSApplication.CurrentActivity);
           DialogUtils.ShowAlert(CurrentPlatform.SSApplication.CurrentActivity,
             "Data kunne ikke hentes",
             "Info");
         });
-      }, forceUpdate: true);
+      });
     }
 
     /// <summary>
@@ -589,8 +586,8 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.Utils
           DialogUtils.Hud.Dismiss(CurrentPlatform.SSApplication.CurrentActivity);
           DialogUtils.ShowConfirmation(CurrentPlatform.SSApplication.CurrentActivity, "",
             matchCheck.message, TXT.Get("report_matchfacts"), TXT.Cancel,
-            positiveAction: dialog => OpenMatchFactsEventReport((matchWithPerson, MatchFactsEventReportContext.MatchList)),
-            negativeAction: dialog => {});
+            dialog => OpenMatchFactsEventReport((matchWithPerson, MatchFactsEventReportContext.MatchList)),
+            dialog => {});
           break;
 
         case MatchCheckResult.ProceedWithConfirmation:

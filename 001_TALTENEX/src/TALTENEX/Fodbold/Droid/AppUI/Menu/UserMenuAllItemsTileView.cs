@@ -104,7 +104,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Menu
             _menu.ViewModel.LockUpdates();
             // Tapping an item asks the current page's view model to navigate, with the item's
             // identifier converted to a NavigationIdentifier.
-            MenuUtils.BuildToolBox(_menu, items, nav => AppResources.GetCurrentPageViewModel()?.RequestNavigationIdentifier(nav.ToEnum<NavigationIdentifier>()));
+            MenuUtils.BuildToolBox(_menu, items, nav => AppResources.GetCurrentPageViewModel()?.RequestNavigationIdentifier(nav.ToEnum<NavigationIdentifier>()), null);
             _menu.ViewModel.UnlockUpdates();
         }
         #endregion

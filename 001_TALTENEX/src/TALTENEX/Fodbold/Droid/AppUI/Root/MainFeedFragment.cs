@@ -389,7 +389,7 @@ public class MainFeedFragment : FragmentBase, IViewFor<MainFeedViewModel> {
                 dto.OnComplete += (sender, e) => {
                     ViewModel.IsBusy = false;
                     MainThread.BeginInvokeOnMainThread(() => {
-                        new MatchResultReportFragment(UnifiedMatch.From(dto)).Push();
+                        new MatchResultReportFragment(UnifiedMatch.From(dto), null).Push();
                     });
                 };
                 dto.OnFailure += (sender, e) => {
@@ -591,7 +591,7 @@ public class MainFeedFragment : FragmentBase, IViewFor<MainFeedViewModel> {
             var bannerContainer = new LinearLayout(Context);
             bannerContainer.SetBackgroundColor(StyleManager.AppColor.BackgroundGray.Color);
             bannerContainer.SetLinearLayoutParameters(Screen.Width, LP.MatchParent,
-                new Margins(top: 10.Px(), bottom: 10.Px()));
+                new Margins(0, 10.Px(), 0, 10.Px()));
 
             var bannerConfig = new SponsorInfo(SponsorBannerType.App2FeedSponsor);
             var banner = BannerView<RelativeLayout>.Create(Context!, bannerConfig);
@@ -656,9 +656,9 @@ public class MainFeedFragment : FragmentBase, IViewFor<MainFeedViewModel> {
             };
             // Ad width is the screen width less 25 px padding on each side, and the height equals
             // the width, so the ad slot is square; on a 1080 px screen that is 1030 x 1030.
-            adsContanier.AddSpacerView(padding: 10.Px());
+            adsContanier.AddSpacerView(10.Px());
             adsContanier.Add(_googleAdsView);
-            adsContanier.AddSpacerView(padding: 10.Px());
+            adsContanier.AddSpacerView(10.Px());
             adsContanier.SetBackgroundColor(StyleManager.AppColor.BackgroundGray.Color);
             adsContanier.SetLinearLayoutParameters(Screen.Width, LP.WrapContent);
             _googleAdsView.SetLinearLayoutParameters(LP.MatchParent, adsViewHeight, new Margins(padding, 0, padding, 0));

@@ -501,8 +501,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root
 
 
             //Animate views to visible
-            image.FadeTo(1f, duration: 500, delay: 900);
-            _loadingLabel.FadeTo(.95f, duration: 500, delay: 900);
+            image.FadeTo(1f, durationMS: 500, delayMS: 900);
+            _loadingLabel.FadeTo(.95f, durationMS: 500, delayMS: 900);
 
             _rootLayout.DefaultConstraintSet.With(cs =>
             {

@@ -116,10 +116,10 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root.Tiles
 
                 _matchupView.UpdateTeams(
                     homeTeamName: match.HomeTeamName,
-                    homeTeamLogoUrl: match.HomeTeamLogoUrl,
+                    homeTeamLogo: match.HomeTeamLogoUrl,
                     homeTeamScore: match.HomeScore.ToString(),
                     awayTeamName: match.AwayTeamName,
-                    awayTeamLogoUrl: match.AwayTeamLogoUrl,
+                    awayTeamLogo: match.AwayTeamLogoUrl,
                     awayTeamScore: match.AwayScore.ToString());
 
                 _rowAndPoolName.Text = match.RowPool();

@@ -157,8 +157,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root.Tiles
                     _contentDescription.AddAttributedText(
                         text: UpperCasedTitle ? _model.Title.ToUpper() : Title,
                         font: Configuration.TitleFontWeight.GetFont(),
-                        fontSize: Configuration.TitleFontSize,
-                        fontColor: Configuration.TitleTextColor.ToColor());
+                        size: Configuration.TitleFontSize,
+                        color: Configuration.TitleTextColor.ToColor());
 
                     // The line break is added only when a description follows, so a title alone
                     // has no trailing blank line.
