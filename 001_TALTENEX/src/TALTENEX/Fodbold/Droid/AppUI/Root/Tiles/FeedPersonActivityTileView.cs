@@ -107,7 +107,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root.Tiles
             _titleView = new SSConstraintLayout(Context);
             _innerContentView.AddViewWithId(_titleView);
 
-            _titleImageView = new TeamLogoView(Context, 20.Px());
+            _titleImageView = new TeamLogoView(Context, 20.Px(), false);
             _titleImageView.ImageView.SetImageReference(new ImageReference(StyleManager.String.Image.ClubLogoDummy, ImageReference.ReferenceType.EmbeddedResource));
             _titleView.AddViewWithId(_titleImageView);
 
@@ -118,14 +118,14 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root.Tiles
 
             // The referee icon belongs to ContentView, not the inner block. The inner content's
             // right edge is constrained to it, so its 30px slot narrows the titles.
-            _refereeIconView = new TeamLogoView(Context, 30.Px())
+            _refereeIconView = new TeamLogoView(Context, 30.Px(), false)
             { Visibility = ViewStates.Visible };
             ContentView.Add(_refereeIconView);
 
             _subtitleView = new SSConstraintLayout(Context);
             _innerContentView.AddViewWithId(_subtitleView);
 
-            _subtitleImageView = new TeamLogoView(Context, 20.Px());
+            _subtitleImageView = new TeamLogoView(Context, 20.Px(), false);
             _subtitleImageView.ImageView.SetImageReference(new ImageReference(StyleManager.String.Image.ClubLogoDummy, ImageReference.ReferenceType.EmbeddedResource));
             _subtitleView.AddViewWithId(_subtitleImageView);
 
