@@ -955,7 +955,7 @@ public class SandboxFragment : Fodbold.Droid.AppUI.Base.FragmentBase, IViewFor<S
             _versionFragment = new Fodbold.Droid.AppUI.About.VersionViewFragment();
             // The push runs without animation because the non-animated transition is what is being
             // tested.
-            _versionFragment.Push(pushWithAnimation: false /* this is what we are testing */);
+            _versionFragment.Push(animated: false /* this is what we are testing */);
         }
         else
         {
@@ -1037,7 +1037,7 @@ public class SandboxFragment : Fodbold.Droid.AppUI.Base.FragmentBase, IViewFor<S
         if (_textSwitcher == null)
         {
             _textSwitcher = new SSTextSwitcher(Context);
-            _textSwitcher.SetStyle(StyleManager.AppFont.SemiBold(), StyleManager.AppColor.FootballBlack.Color, 18, GravityFlags.Center);
+            _textSwitcher.SetStyle(StyleManager.AppFont.SemiBold(), StyleManager.AppColor.FootballBlack.Color, 18, GravityFlags.Center, false);
             _textSwitcher.SetRoundedBackground(StyleManager.AppColor.White.Color, StyleManager.AppColor.Gray.Color, 2.Px(), 10.Px());
             SafeView.Add(_textSwitcher);
             new[]
@@ -1674,7 +1674,7 @@ public class SandboxFragment : Fodbold.Droid.AppUI.Base.FragmentBase, IViewFor<S
         inflated.FindViewById<TextInputEditText>(Resource.Id.input1).SetTextColor(StyleManager.AppColor.DangerYellow.Color);
         SafeView.Add(inflated);
 
-        var floating = Fodbold.Droid.AppUI.Controls.FDK.FDKTextField.CreateOutlinedBox(Context);
+        var floating = Fodbold.Droid.AppUI.Controls.FDK.FDKTextField.CreateOutlinedBox(Context, null);
         floating.SetBackgroundColor(StyleManager.AppColor.DangerYellow.Color);
         floating.TextField.SetBackgroundColor(StyleManager.AppColor.DangerYellow.Color);
         floating.ClearOutline();
@@ -1744,7 +1744,7 @@ public class SandboxFragment : Fodbold.Droid.AppUI.Base.FragmentBase, IViewFor<S
         button.Label.AddAttributedText($" {TXT.Filters}", StyleManager.AppFont.SemiBold(), StyleManager.AppFont.Body.Size, StyleManager.AppColor.White.Color);
         button.Label.AddAttributedText($": {TXT.LoremIpsumShort}", StyleManager.AppFont.Light(), StyleManager.AppFont.Body.Size, StyleManager.AppColor.White.Color);
         button.Label.RenderAttributedText();
-        button.Label.SetMultilineTailTruncated(false);
+        button.Label.SetMultilineTailTruncated(false, 1);
 
         SafeView.Add(button);
         new[]
