@@ -6,7 +6,7 @@ using Android.Widget;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.Styling;
-using TALTENEX.Fodbold.BLL.TXT;
+using TXT = TALTENEX.Fodbold.BLL.TXT;
 using TALTENEX.Fodbold.BLL.ViewModels.HO;
 using TALTENEX.Fodbold.BLL.ViewModels.Legacy;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
@@ -28,6 +28,8 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using AlreTor.BLL.DataSet;
 using static TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamActivityDTO;
+using Orientation = Android.Widget.Orientation;
+using Environment = System.Environment;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.HO;
 

@@ -11,7 +11,6 @@ using ReactiveUI;
 using TALTENEX.Fodbold.BLL.Model;
 using System.Linq;
 using System.Threading;
-using TALTENEX.Fodbold.Droid.AppLogic.RX;
 using TALTENEX.Fodbold.Droid.AppUI.PageHeaders;
 using System.Reactive.Linq;
 using Android.Content;
@@ -20,13 +19,13 @@ using Android.Views;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.FlexibleScroll;
-using AlreTor.BLL.CurrentPlatform.UI.Fragments;
 using AlreTor.BLL.Drawing;
 using AlreTor.BLL.UI;
 using static Android.Views.ViewGroup;
 using AndroidX.Fragment.App;
 using static TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamMemberDTO;
 using static TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamDTO;
+using TeamRole = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamDTO.TeamRole;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.HO {
 

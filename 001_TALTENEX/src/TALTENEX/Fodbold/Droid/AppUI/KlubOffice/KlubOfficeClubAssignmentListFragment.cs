@@ -1,4 +1,4 @@
-using System.AppPageManager;
+using static System.AppPageManager;
 using System.Linq;
 using AndroidX.Fragment.App;
 using TALTENEX.Fodbold.BLL;
@@ -17,6 +17,7 @@ using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.FlexibleScroll;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.UI;
+using Fragment = AndroidX.Fragment.App.Fragment;
 namespace TALTENEX.Fodbold.Droid.AppUI.KlubOffice;
 
 /// <summary>

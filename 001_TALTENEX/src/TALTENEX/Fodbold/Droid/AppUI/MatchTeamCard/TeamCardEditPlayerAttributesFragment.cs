@@ -3,24 +3,23 @@ using Android.Views;
 using Android.Widget;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
-using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.MatchTeamCardDTO;
-using TALTENEX.Fodbold.BLL.Helpers;
+using static TALTENEX.Fodbold.BLL.DAL.AppService.DTO.MatchTeamCardDTO;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.TeamCard;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using TALTENEX.Fodbold.Droid.AppUI.Controls;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
-using TALTENEX.Fodbold.Droid.AppUI.DataSources;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
-using AlreTor.BLL.CurrentPlatform.Controls;
 using AlreTor.BLL.CurrentPlatform.Sheets;
 using AlreTor.BLL.CurrentPlatform.Utilities;
 using AlreTor.BLL.CurrentPlatform.Views;
 using Orientation = AlreTor.BLL.Orientation;
+using Factories = AlreTor.BLL.CurrentPlatform.Factories;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.MatchTeamCard;
+using Player = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.MatchTeamCardDTO.Player;
 
 public class TeamCardEditPlayerAttributesFragment : EditPageFragmentBase
 {
