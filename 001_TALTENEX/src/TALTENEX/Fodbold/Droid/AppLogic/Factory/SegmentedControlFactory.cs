@@ -31,7 +31,7 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.Factory
             
             // Only the Dark style changes the selected segment colour; other styles keep the
             // control's default.
-            if (configuration.Style == SegmentedControlStyle.Dark)
+            if (configuration.Style == SegmentedControlStyle.Black)
             {
                 control.SelectedSegmentColor = StyleManager.AppColor.CtaRed.ColorInfo;
             }

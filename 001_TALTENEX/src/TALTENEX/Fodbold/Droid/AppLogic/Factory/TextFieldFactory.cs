@@ -35,7 +35,7 @@ public class TextFieldFactory
             field.SetTextSilent(configuration.InitialText, configuration.EditMode == TextInputConfiguration.EditModes.Inline);
         }
 
-        if (configuration.EditMode == TextInputConfiguration.EditModes.OverlayInput)
+        if (configuration.EditMode == TextInputConfiguration.EditModes.TextEditDialog)
         {
             field.ActivateOverlayButton(() =>
             {
@@ -141,7 +141,7 @@ public class TextFieldFactory
         // triggered by this, but the field's own listeners may be.
         if (!string.IsNullOrEmpty(configuration.InitialText)) field.TextField.Text = configuration.InitialText;
 
-        if (configuration.EditMode == TextInputConfiguration.EditModes.OverlayInput)
+        if (configuration.EditMode == TextInputConfiguration.EditModes.TextEditDialog)
         {
             field.ActivateOverlayButton(() =>
             {
@@ -203,7 +203,7 @@ public class TextFieldFactory
         to.AddStackedSubview(field);
         Layout(field, configuration);
 
-        if (configuration.EditMode == TextInputConfiguration.EditModes.OverlayInput)
+        if (configuration.EditMode == TextInputConfiguration.EditModes.TextEditDialog)
         {
             field.ActivateOverlayButton(() =>
             {
@@ -263,7 +263,7 @@ public class TextFieldFactory
         to.Add(field);
         Layout(field, configuration);
 
-        if (configuration.EditMode == TextInputConfiguration.EditModes.OverlayInput)
+        if (configuration.EditMode == TextInputConfiguration.EditModes.TextEditDialog)
         {
             field.ActivateOverlayButton(() =>
             {
@@ -318,7 +318,7 @@ public class TextFieldFactory
         to.AddStackedSubview(field);
         Layout(field, configuration);
 
-        if (configuration.EditMode == TextInputConfiguration.EditModes.OverlayInput)
+        if (configuration.EditMode == TextInputConfiguration.EditModes.TextEditDialog)
         {
             field.ActivateOverlayButton(() =>
             {
@@ -376,7 +376,7 @@ public class TextFieldFactory
         to.AddView(field);
         Layout(field, configuration);
 
-        if (configuration.EditMode == TextInputConfiguration.EditModes.OverlayInput)
+        if (configuration.EditMode == TextInputConfiguration.EditModes.TextEditDialog)
         {
             field.ActivateOverlayButton(() =>
             {

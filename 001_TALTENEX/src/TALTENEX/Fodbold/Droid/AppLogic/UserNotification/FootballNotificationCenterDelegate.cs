@@ -555,7 +555,7 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.UserNotification
 							await Task.Delay(1000);
 							FootballDialog.ShowAlert(SSApplication.CurrentActivity, (FootballDialogConfiguration)notification.Data);
 						}
-						else if (notification.Type == PushNotificationType.Default)
+						else if (notification.Type == PushNotificationType.AlertMessage)
 						{
 							//Generic message
 							//Small delay to make sure a transition is not going on

@@ -548,7 +548,7 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.Utils
           } else if (viewModel.Teams.Count == 1) {
             viewModel.Team = viewModel.Teams.First();
             viewModel.TeamId = viewModel.Teams.First().Id;
-            viewModel.TeamRole = viewModel.Teams.First().Role;
+            viewModel.TeamRole = (BLL.TeamRole)viewModel.Teams.First().Role;
             new HOTeamFragment(viewModel.Team).Push(fromMainMenu, animated: true);
           } else {
             new HOTeamsFragment().Push(fromMainMenu, animated: true);

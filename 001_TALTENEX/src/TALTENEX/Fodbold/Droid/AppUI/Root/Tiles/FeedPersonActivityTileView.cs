@@ -664,7 +664,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root.Tiles
 
                     // A signed-up member shows as Confirmed; everyone else shows Undefined. There
                     // is no confirmation step here, hence false and null.
-                    _statusLabel.SetActivityPersonStatus(clubActivity.HasSignedUp ? HOTeamActivitySignUpStatusDTO.StatusKind.Confirmed : HOTeamActivitySignUpStatusDTO.StatusKind.Undefined, false, null);
+                    _statusLabel.SetActivityPersonStatus(clubActivity.HasSignedUp ? HOTeamActivitySignUpStatusDTO.StatusKind.Subscribed : HOTeamActivitySignUpStatusDTO.StatusKind.Undefined, false, null);
 
 
                     ANLayoutConstraints.Activate(_statusLabel.ConstrainVisibility(ViewStates.Visible));
