@@ -27,6 +27,7 @@ using StringExtensions = AlreTor.BLL.StringExtensions;
 using Console = System.Console;
 using Exception = System.Exception;
 using AlreTor.BLL.CurrentPlatform;
+using TALTENEX.Fodbold.Droid.AppUI.SortableList;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Favorites;
 
