@@ -4,6 +4,8 @@ namespace Android.Widget
 {
     public partial class ImageView : Android.Views.View
     {
+        public int ImageAlpha { get; set; } = 255;
+
         public bool AdjustViewBounds { get; private set; }
 
         public void SetAdjustViewBounds(bool adjustViewBounds) => AdjustViewBounds = adjustViewBounds;
@@ -13,6 +15,10 @@ namespace Android.Widget
         public ImageView(Android.Content.Context context) : base(context) { }
 
         public ImageView(Android.Content.Context context, Android.Util.IAttributeSet attrs) : base(context, attrs) { }
+
+        public ImageView(Android.Content.Context context, Android.Util.IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
+
+        protected ImageView(System.IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         public int ImageResource { get; private set; }
 
