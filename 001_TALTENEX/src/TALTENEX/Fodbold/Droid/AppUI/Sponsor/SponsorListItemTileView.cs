@@ -8,6 +8,7 @@ using Android.Content;
 using Android.Views;
 using Android.Widget;
 using Color = Android.Graphics.Color;
+using BackgroundColorStyle = AlreTor.BLL.VisualAppearance;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Sponsor
 {
