@@ -33,6 +33,8 @@ using AlreTor.Analytics.Core;
 using static System.Net.Mime.MediaTypeNames;
 using static AlreTor.BLL.SSLib;
 using CurrentPlatform = AlreTor.BLL.CurrentPlatform;
+using AlreTor.BLL;
+using TextAlignment = AlreTor.BLL.TextAlignment;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.Geometry;
 

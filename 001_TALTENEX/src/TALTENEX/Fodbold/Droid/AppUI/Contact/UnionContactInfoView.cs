@@ -58,7 +58,7 @@ public class UnionContactInfoView : TileViewBase<UnionDTO>
         // The button's default label is cleared and redrawn as underlined left-aligned text so it
         // reads as a link.
         _conditionButton.Label.ResetAll();
-        _conditionButton.Label.AddAttributedUnderlineText(TXT.Get("terms_and_conditions"), AppResources.GetFont(MontserratFontWeight.Regular), 14, StyleManager.AppColor.FootballBlack.Color, TextAlignment.Left);
+        _conditionButton.Label.AddAttributedUnderlineText(TXT.Get("terms_and_conditions"), AppResources.GetFont(MontserratFontWeight.Regular), 14, StyleManager.AppColor.FootballBlack.Color, AlreTor.BLL.TextAlignment.Left);
         _conditionButton.Label.RenderAttributedText();
 
         Add(_conditionButton);

@@ -1,4 +1,5 @@
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
+using TALTENEX.Fodbold.BLL.Extensions;
 using TALTENEX.Fodbold.BLL.Utils;
 using TALTENEX.Fodbold.Droid.AppUI.CommonTiles;
 using AlreTor.BLL;
