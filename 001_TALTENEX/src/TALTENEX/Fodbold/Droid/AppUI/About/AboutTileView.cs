@@ -26,6 +26,7 @@ using AlreTor.BLL.DataSet;
 using AlreTor.BLL.Geometry;
 using Bitmap = Android.Graphics.Bitmap;
 using View = Android.Views.View;
+using AlreTor.BLL.CurrentPlatform.Social;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.About;
 

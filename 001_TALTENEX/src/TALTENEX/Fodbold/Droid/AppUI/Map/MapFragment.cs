@@ -23,6 +23,7 @@ using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.OS;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
+using AlreTor.BLL.CurrentPlatform.Maps;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Map
 {
