@@ -12,8 +12,6 @@ using AndroidX.ViewPager2.Widget;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.Media;
 using TALTENEX.Fodbold.Droid.AppLogic;
-using TALTENEX.Fodbold.Droid.AppService;
-using TALTENEX.Fodbold.Droid.Controls;
 using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
@@ -22,10 +20,11 @@ using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.Drawing;
 using AlreTor.BLL.UI;
-using System.AppPageManager;
+using static System.AppPageManager;
 using System.Linq;
 using System.Net.NetworkInformation;
 using System.Reactive;
+using Fragment = AndroidX.Fragment.App.Fragment;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.KlubOffice
 {

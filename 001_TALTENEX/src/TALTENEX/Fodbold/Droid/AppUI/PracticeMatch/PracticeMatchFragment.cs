@@ -21,6 +21,9 @@ using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.Drawing;
 using AlreTor.BLL.UI;
+using Fragment = AndroidX.Fragment.App.Fragment;
+using ControlConfiguration = TALTENEX.Fodbold.BLL.ControlConfiguration;
+using FlexibleScroll = AlreTor.BLL.CurrentPlatform.FlexibleScroll;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.PracticeMatch
 {
