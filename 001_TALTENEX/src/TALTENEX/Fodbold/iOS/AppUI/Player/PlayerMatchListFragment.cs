@@ -87,7 +87,7 @@ namespace TALTENEX.Fodbold.iOS.AppUI.Player
             // Row taps do nothing here. When there is no filter configuration, TopAlignedForm
             // keeps whatever value it already had, possibly null, and the list is laid out against
             // that.
-            RecyclerView = RecyclerViewFactory.Add(SafeView, TopAlignedForm, 5.Px(), indexPath =>
+            RecyclerView = RecyclerViewFactory.Add(SafeView, TopAlignedForm, 5.Px(), (AlreTor.BLL.DataSet.IndexPath indexPath) =>
             {
 
             }, UIFeatures);
