@@ -25,7 +25,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Club;
 /// Club page with a flexible header and a five-tab pager: teams, info, stadiums, contacts and
 /// suspensions.
 /// </summary>
-[Page(nameof(ClubPage))]
+[Page("ClubPage")]
 public class ClubFragment : FragmentBase, IViewFor<ClubViewModel>
 {
     #region Properties
@@ -52,7 +52,7 @@ public class ClubFragment : FragmentBase, IViewFor<ClubViewModel>
         PageBackgroundColor = StyleManager.AppColor.BackgroundRed.Color;
         BottomContentBackgroundColor = StyleManager.AppColor.BackgroundGray.Color;
         StatusBarStyle = VisualAppearance.Light;
-        PageTopBackgroundImageReference = new PageHeaderImageReference(nameof(ClubPage))
+        PageTopBackgroundImageReference = new PageHeaderImageReference("ClubPage")
                                           {
                                               ClubId = clubId
                                           };

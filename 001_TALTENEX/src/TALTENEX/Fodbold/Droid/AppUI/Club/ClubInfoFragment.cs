@@ -44,7 +44,7 @@ public class ClubInfoFragment : FragmentBase, IViewFor<ClubInfoViewModel>
             case PageMode.Normal:
                 PageBackgroundColor = StyleManager.AppColor.BackgroundRed.Color;
                 StatusBarStyle = VisualAppearance.Light;
-                PageTopBackgroundImageReference = new PageHeaderImageReference(nameof(ClubPage));
+                PageTopBackgroundImageReference = new PageHeaderImageReference("ClubPage");
                 AdjustUIOnListViewScrolledSensitivity = 1.16f;
                 break;
             case PageMode.PagerChild:
@@ -86,7 +86,7 @@ public class ClubInfoFragment : FragmentBase, IViewFor<ClubInfoViewModel>
 
     void InitView()
     {
-        RecyclerView = RecyclerViewFactory.Add(SafeView, null, UIFeatures);
+        RecyclerView = RecyclerViewFactory.Add(SafeView, (Action<int>)null, UIFeatures);
     }
 
     #endregion Methods

@@ -89,7 +89,7 @@ public class PoolInfoFragment : FragmentBase, IViewFor<PoolInfoViewModel>
             RecyclerView = RecyclerViewFactory.Add(SafeView,
                                                    SegmentedControl,
                                                    10.Px(),
-                                                   (ip => ViewModel.SelectedListIndexPath = ip),
+                                                   ((IndexPath ip) => ViewModel.SelectedListIndexPath = ip),
                                                    UIFeatures);
         }
 
