@@ -53,7 +53,7 @@ public partial class ViewModelBase
     /// <summary>
     /// The screen features this page asks for (e.g. the floating comment composer).
     /// </summary>
-    public List<UIFeature> AssociatedUIFeatures { get; set; }
+    public UIFeature[] AssociatedUIFeatures { get; set; }
 
     public ViewModelBase ParentViewModel { get; set; }
 
@@ -303,7 +303,7 @@ public partial class ViewModelBase
     /// <summary>
     /// Header items are made once: only while PageHeaderItems is still null.
     /// </summary>
-    protected void InitPageHeadersIfNeeded()
+    public void InitPageHeadersIfNeeded()
     {
         if (PageHeaderItems == null)
         {
@@ -598,9 +598,9 @@ public partial class ViewModelBase
         PickerSheetRequest = null;
     }
 
-    public void RequestPickerSheet(string title, PickerSheetListItemModel[] items, int selectedIndex = -1)
+    public void RequestPickerSheet(string title, PickerSheetListItemModel[] items, int initiallySelectedIndex = -1)
     {
-        RequestPickerSheet(new SheetCaptionInfo { Title = title }, items, selectedIndex);
+        RequestPickerSheet(new SheetCaptionInfo { Title = title }, items, initiallySelectedIndex);
     }
 
     /// <summary>
@@ -663,6 +663,43 @@ public partial class ViewModelBase
         NumericRangePickerSheetRequest = new AlreTor.BLL.CurrentPlatform.Sheets.NumericRangePickerView.RequestConfiguration(rangeStartTitle, rangeEndTitle, rangeStartItems, rangeEndItems, initialStart, initialEnd, closeButtonTitle, addNotChosenItem);
         NumericRangePickerSheetRequest = null;
     }
+
+    #endregion
+
+    #region Constructors
+
+    public ViewModelBase()
+    {
+    }
+
+    public ViewModelBase(object viewContext) : base(viewContext)
+    {
+    }
+
+    /// <summary>
+    /// fetchUserContent tells whether the page loads the user's own content (teams, favourites).
+    /// </summary>
+    public ViewModelBase(bool fetchUserContent)
+    {
+        FetchUserContent = fetchUserContent;
+    }
+
+    public bool FetchUserContent { get; }
+
+    #endregion
+
+    #region List selectors
+
+    /// <summary>
+    /// Whether the list rows show their selectors (check marks for picking several rows).
+    /// </summary>
+    [Reactive]
+    public bool IsSelectorVisible { get; set; }
+
+    /// <summary>
+    /// The ids of the rows picked with the selectors.
+    /// </summary>
+    public List<int> SelectedSelectorItemIdList { get; set; } = new List<int>();
 
     #endregion
 
