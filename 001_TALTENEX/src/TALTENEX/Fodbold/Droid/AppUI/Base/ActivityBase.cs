@@ -38,7 +38,6 @@ using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.Media;
 using AlreTor.BLL.MenuControl;
 using AlreTor.BLL.RxUI;
-using Android.Text.Format;
 using AlreTor.BLL.Drawing;
 using CurrentPlatform = AlreTor.BLL.CurrentPlatform;
 

@@ -20,6 +20,7 @@ using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.Geometry;
 using AlreTor.BLL.UI;
+using Fragment = AndroidX.Fragment.App.Fragment;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Base
 {

@@ -32,7 +32,6 @@ using AlreTor.BLL.CurrentPlatform.Media;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.Media;
 using AlreTor.BLL.UI;
-using static TALTENEX.Fodbold.Droid.AppUI.Root.FlexibleControllerFragment;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Base
 {

@@ -58,8 +58,6 @@ using AlreTor.BLL.Media;
 using AlreTor.BLL.Sheets;
 
 using Color = Android.Graphics.Color;
-using FragmentTransaction = Android.App.FragmentTransaction;
-using NumberExtensions = System.NumberExtensions;
 using Object = Java.Lang.Object;
 using SheetCaptionInfo = AlreTor.BLL.Sheets.SheetCaptionInfo;
 using Typeface = Android.Graphics.Typeface;

@@ -22,7 +22,6 @@ using TALTENEX.Fodbold.Droid.AppUI.SelectableList;
 using TALTENEX.Fodbold.Droid.AppLogic;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppLogic.Utils;
-using EWSoftware.PDI.Objects;
 using Microsoft.Maui.Storage;
 using Newtonsoft.Json;
 using ReactiveUI;
@@ -38,8 +37,6 @@ using AlreTor.BLL.MenuControl;
 using AlreTor.BLL.Media;
 using AlreTor.BLL.RxUI;
 using static AlreTor.BLL.SSLib;
-using AlreTor.BLL.SSLib.PushNotification;
-using Anjo.Android.Media3.Common;
 using Com.Facebook;
 using Com.Facebook.Login;
 using System;
@@ -52,58 +49,34 @@ using Application = Android.App.Application;
 using Color = Android.Graphics.Color;
 using Exception = System.Exception;
 using Object = Java.Lang.Object;
-using static TALTENEX.Fodbold.BLL.SmallLocal.AppPreference;
 using AlreTor.BLL.CurrentPlatform.Factories;
 using _Microsoft.Android.Resource.Designer;
 using AndroidX.Fragment.App;
 using AndroidX.CoordinatorLayout.Widget;
-using static Android.Provider.ContactsContract.CommonDataKinds;
 using AlreTor.BLL.CurrentPlatform;
-using OkHttp3;
 using Android.Graphics;
 using Android.Graphics.Drawables;
-using Force.DeepCloner;
 using Android.Views.InputMethods;
 using AlreTor.BLL.UI;
-using static AlreTor.BLL.CurrentPlatform.Factories.DesignFactory;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using AndroidX.SwipeRefreshLayout.Widget;
-using static TALTENEX.Fodbold.BLL.ViewInteraction.QuickCommunicationViewInteraction.Command;
 using TALTENEX.Fodbold.Droid.AppLogic;
-using AndroidX.DynamicAnimation;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Player;
-using Com.Bumptech.Glide.Request;
-using Com.Bumptech.Glide;
-using static AlreTor.BLL.CurrentPlatform.Constants.NumberFormat;
 using AlreTor.BLL.DAL.Remote;
-using Xamarin.Google.Crypto.Tink.Shaded.Protobuf;
-using static TALTENEX.Fodbold.BLL.Styling.Controls.Controller.ViewController;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using LayoutDirection = Android.Views.LayoutDirection;
 using AndroidX.ViewPager2.Widget;
-using Com.Facebook.Shimmer;
-using static AlreTor.BLL.CurrentPlatform.ViewTools;
-using PUtil = AlreTor.BLL.CurrentPlatform.PendingValueUtils;
 using System.Collections.Immutable;
-using static TALTENEX.Fodbold.BLL.Attributes.GenericFormControlStackPropertyMappingAttribute;
 using System.Reactive.Disposables;
 using System.Drawing;
 using Android.Transitions;
 using AndroidX.Core.View;
-using OrbitComparer = TALTENEX.Fodbold.BLL.Orbit.OrbitComparer;
 using AndroidX.Lifecycle;
 using Android.Views.Animations;
-using Android.Graphics.Drawables.Shapes;
 using Java.Util;
 using LP = AlreTor.BLL.CurrentPlatform.LP;
-using Anjo.Android.Media3.ExoPlayer.AudioSink;
-using static AlreTor.BLL.CurrentPlatform.Services.ClassExtensions;
 using SSRecoveryOption = AlreTor.BLL.RxUI.RxInteraction.Command.RecoveryOption;
 using AndroidX.ViewPager2.Adapter;
-using Microsoft.Extensions.Primitives;
-using Android.Graphics.Text;
-using Mono.Cecil;
-using Android.Icu.Text;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Base;
 
@@ -119,7 +92,7 @@ public abstract partial class FragmentBase : ReactiveFragmentBase<FrameLayout>
         }
     }
 
-    protected override async Task<SSRecoveryOption> OnAwaitRxInteraction(InteractionContext<RxInteraction.Command, SSRecoveryOption> interaction)
+    protected override async Task<SSRecoveryOption> OnAwaitRxInteraction(IInteractionContext<RxInteraction.Command, SSRecoveryOption> interaction)
     {
         // Reset before dispatching so a result left by an earlier interaction cannot end this wait
         // at once.
@@ -294,7 +267,7 @@ public abstract partial class FragmentBase : ReactiveFragmentBase<FrameLayout>
     /// <summary>
     /// Fire-and-forget form of the interaction: same dispatch, but nothing waits for a result.
     /// </summary>
-    protected override void OnStartRxInteraction(InteractionContext<RxInteraction.Command, SSRecoveryOption> interaction)
+    protected override void OnStartRxInteraction(IInteractionContext<RxInteraction.Command, SSRecoveryOption> interaction)
     {
         BeginRxViewInteraction(interaction.Input.Descriptor);
         BeginRxViewInteraction(interaction.Input.Descriptor, RxInteraction.Command.InputPayload);

@@ -34,6 +34,7 @@ using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.Geometry;
 using AlreTor.BLL.Media;
 using AlreTor.BLL.MenuControl;
+using Fragment = AndroidX.Fragment.App.Fragment;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Base;
 

@@ -36,6 +36,7 @@ using Helpers = AlreTor.BLL.CurrentPlatform.Helpers;
 using AlreTor.BLL.Media;
 using TALTENEX.Fodbold.BLL.ListRefresh;
 using Plugin.Connectivity;
+using Orientation = Android.Widget.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Base
 {

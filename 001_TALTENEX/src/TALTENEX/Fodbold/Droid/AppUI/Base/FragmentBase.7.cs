@@ -13,7 +13,6 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.Fragment.App;
 using AndroidX.RecyclerView.Widget;
-using AndroidX.ViewPager.Widget;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.Media;
 using TALTENEX.Fodbold.BLL.Model;
@@ -29,7 +28,6 @@ using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.Drawing;
 using AlreTor.BLL.Media;
 using static AlreTor.BLL.RxUI.RxInteraction;
-using Color = AlreTor.BLL.Drawing.Color;
 using Drawing = System.Drawing;
 using FeatureControlConfiguration = TALTENEX.Fodbold.BLL.ControlConfiguration;
 using AppService = TALTENEX.Fodbold.BLL.DAL.AppService;
@@ -46,13 +44,11 @@ using AndroidX.Activity;
 using Google.Android.Material.BottomSheet;
 using AndroidX.Core.Widget;
 using TALTENEX.Fodbold.Droid.AppUI.PageHeaders;
-using Base = AlreTor.BLL.CurrentPlatform.Base;
 using TALTENEX.Fodbold.BLL.Utils;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using AndroidX.SwipeRefreshLayout.Widget;
 using TALTENEX.Fodbold.BLL.PageRequests;
 using TALTENEX.Fodbold.Droid.AppUI.UserAccount;
-using SignalR = TALTENEX.Fodbold.BLL.SignalRHub;
 
 #nullable disable
 

@@ -16,6 +16,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Base
     using AlreTor.BLL.CurrentPlatform.Views;
 	using CommonTiles;
 	using Newtonsoft.Json;
+	using NumberExtensions = AlreTor.BLL.CurrentPlatform.NumberExtensions;
 
     public interface ICellBase
     {

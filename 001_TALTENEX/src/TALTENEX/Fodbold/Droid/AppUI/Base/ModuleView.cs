@@ -17,6 +17,7 @@ using TALTENEX.Fodbold.Droid.AppUI.Controls;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using Android.Graphics;
 using AlreTor.BLL.CurrentPlatform.Views;
+using Orientation = Android.Widget.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Base
 {

@@ -6,7 +6,6 @@ using Android.Views;
 using Android.Widget;
 using Com.Facebook;
 using Com.Facebook.Share.Model;
-using Com.Facebook.Share.Widget;
 using TALTENEX.Fodbold.BLL;
 using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Styling;

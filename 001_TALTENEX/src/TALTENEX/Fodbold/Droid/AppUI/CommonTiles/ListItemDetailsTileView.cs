@@ -11,6 +11,7 @@ using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using System.Collections.Generic;
 using System.Linq;
+using Orientation = Android.Widget.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.CommonTiles
 {

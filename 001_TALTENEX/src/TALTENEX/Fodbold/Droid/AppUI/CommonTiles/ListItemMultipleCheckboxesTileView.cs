@@ -11,6 +11,7 @@ using Microsoft.Maui.Graphics;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.Geometry;
+using Orientation = Android.Widget.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.CommonTiles
 {

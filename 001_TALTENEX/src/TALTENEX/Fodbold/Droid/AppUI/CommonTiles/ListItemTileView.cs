@@ -38,6 +38,7 @@ using ImageReference = AlreTor.BLL.Media.ImageReference;
 using TextRow = AlreTor.BLL.DataSet.TextRow;
 using IndexPath = AlreTor.BLL.DataSet.IndexPath;
 using IControlConfiguration = AlreTor.BLL.ControlConfiguration.IControlConfiguration;
+using Orientation = Android.Widget.Orientation;
 using static AlreTor.BLL.CurrentPlatform.LP;
 using static AlreTor.BLL.CurrentPlatform.Views.SSConstraintLayout;
 using static AlreTor.BLL.CurrentPlatform.ConstraintAnchor;

@@ -4,7 +4,6 @@ using Android.Animation;
 using Android.Content;
 using Android.Content.Res;
 using Android.Graphics.Drawables;
-using Android.Graphics.Drawables.Shapes;
 using Android.Text;
 using Android.Views;
 using Android.Views.Animations;

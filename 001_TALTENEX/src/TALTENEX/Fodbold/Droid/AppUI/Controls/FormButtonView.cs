@@ -6,7 +6,6 @@ using Android.Widget;
 using Android.Views;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Views;
-using FlexboxLayout;
 using AlreTor.BLL.DataSet;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;

@@ -9,6 +9,7 @@ using Android.Views;
 using Android.Widget;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
+using Orientation = Android.Widget.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Controls
 {

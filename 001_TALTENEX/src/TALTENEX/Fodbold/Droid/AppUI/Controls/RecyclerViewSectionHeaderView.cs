@@ -16,6 +16,7 @@ using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.Media;
+using Orientation = Android.Widget.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Controls
 {

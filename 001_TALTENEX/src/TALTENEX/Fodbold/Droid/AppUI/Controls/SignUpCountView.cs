@@ -14,6 +14,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls
     using AlreTor.BLL;
     using AlreTor.BLL.CurrentPlatform;
     using AlreTor.BLL.CurrentPlatform.Views;
+    using Orientation = Android.Widget.Orientation;
 
     /// <summary>
     /// Horizontal row of sign-up counters, one 55px column per model pair. Each column shows a

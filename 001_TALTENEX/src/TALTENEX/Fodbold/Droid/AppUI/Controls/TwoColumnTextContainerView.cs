@@ -15,6 +15,7 @@ using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.Text;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
+using Orientation = Android.Widget.Orientation;
 using static TALTENEX.Fodbold.BLL.Lib;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Controls

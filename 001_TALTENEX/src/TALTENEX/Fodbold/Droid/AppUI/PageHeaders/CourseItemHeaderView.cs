@@ -1,6 +1,5 @@
 using Android.Content;
 using Android.Gms.Maps;
-using Android.Gms.Maps.Model;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using static TALTENEX.Fodbold.BLL.Lib;
@@ -10,7 +9,6 @@ using TALTENEX.Fodbold.Droid.AppUI.Base;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
-using static AlreTor.BLL.Observables.ObservableEvent;
 using Activity = Android.App.Activity;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 

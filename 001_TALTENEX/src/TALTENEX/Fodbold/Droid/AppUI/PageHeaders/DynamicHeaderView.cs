@@ -13,7 +13,6 @@ using AlreTor.BLL;
 using AlreTor.BLL.ControlConfiguration;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.DataSet;
-using static AlreTor.BLL.Observables.ObservableEvent;
 using Activity = Android.App.Activity;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.PageHeaders;

@@ -26,6 +26,7 @@ using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.Geometry;
 using AlreTor.BLL.Text;
 using Application = Android.App.Application;
+using Orientation = Android.Widget.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.PageHeaders
 {

@@ -13,7 +13,6 @@ using System.Linq;
 using System.Collections.Generic;
 using System;
 using Android.Views;
-using Anjo.Android.GoogleServices.Ads.Base;
 using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using TALTENEX.Fodbold.BLL.Auth;

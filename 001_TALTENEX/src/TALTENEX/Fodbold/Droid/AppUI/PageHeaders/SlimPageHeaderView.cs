@@ -24,6 +24,7 @@ using AlreTor.BLL.Media;
 using Context = Android.Content.Context;
 using Alignment = AlreTor.BLL.Alignment;
 using TextAlignment = AlreTor.BLL.TextAlignment;
+using Orientation = Android.Widget.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.PageHeaders
 {

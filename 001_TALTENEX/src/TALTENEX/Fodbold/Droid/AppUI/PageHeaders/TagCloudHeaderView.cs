@@ -19,7 +19,6 @@ using static AlreTor.BLL.CurrentPlatform.LinearLayoutExtensions;
 using static AlreTor.BLL.CurrentPlatform.ConstraintExtensions;
 using static AlreTor.BLL.CurrentPlatform.NumberExtensions;
 using static AlreTor.BLL.CurrentPlatform.StringExtensions;
-using join = TALTENEX.Fodbold.Droid.AppUtils.UIJoinUtils;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.PageHeaders
 {

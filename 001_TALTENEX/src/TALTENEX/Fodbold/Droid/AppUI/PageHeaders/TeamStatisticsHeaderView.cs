@@ -17,7 +17,6 @@ using AlreTor.BLL.CurrentPlatform.Utilities;
 using static AlreTor.BLL.CurrentPlatform.ConstraintExtensions;
 using static AlreTor.BLL.CurrentPlatform.NumberExtensions;
 using static AlreTor.BLL.CurrentPlatform.StringExtensions;
-using join = TALTENEX.Fodbold.Droid.AppUtils.UIJoinUtils;
 using static AlreTor.BLL.CurrentPlatform.AndroidViewExtensions;
 using static AlreTor.BLL.CurrentPlatform.LinearLayoutExtensions;
 using AlreTor.BLL.CurrentPlatform.Views;

@@ -1,7 +1,6 @@
 using Android.OS;
 using Android.Views;
 using AndroidX.Fragment.App;
-using Google.Android.Material.BottomNavigation;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.FlexibleScroll;
@@ -19,6 +18,7 @@ using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using TALTENEX.Fodbold.Droid.AppUI.ViewHeaders;
 using ReactiveUI;
+using Fragment = AndroidX.Fragment.App.Fragment;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.TemplateViews
 {

@@ -15,6 +15,7 @@ using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Chip;
 using AlreTor.BLL.CurrentPlatform.Utilities;
 using AlreTor.BLL.Geometry;
+using Orientation = Android.Widget.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 

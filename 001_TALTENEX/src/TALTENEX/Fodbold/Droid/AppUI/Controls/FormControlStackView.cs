@@ -1,0 +1,65 @@
+using System.Collections.Generic;
+using System.Linq;
+using Android.Content;
+using Android.Widget;
+using TALTENEX.Fodbold.BLL.ControlConfiguration;
+using TALTENEX.Fodbold.BLL.Styling;
+using TALTENEX.Fodbold.Droid.AppLogic.Factory;
+using AlreTor.BLL.ControlConfiguration;
+using AlreTor.BLL.CurrentPlatform;
+
+namespace TALTENEX.Fodbold.Droid.AppUI.Controls;
+
+/// <summary>
+/// A vertical stack of form controls made from their configurations (text fields, check boxes,
+/// buttons, button groups, segmented controls, dropdowns), with the form spacing between them.
+/// </summary>
+public class FormControlStackView : LinearLayout
+{
+	public FormControlStackView(Context context) : base(context)
+	{
+		Orientation = Orientation.Vertical;
+	}
+
+	public void AddInputs(IEnumerable<IControlConfiguration> configurations)
+	{
+		var list = configurations?.Where(x => x != null).ToList();
+		if (list == null || list.Count == 0)
+		{
+			return;
+		}
+		foreach (var x in list)
+		{
+			switch (x)
+			{
+				case ButtonGroupConfiguration configuration:
+					ButtonGroupViewFactory.Add(this, configuration);
+					break;
+				case SegmentedControlConfiguration configuration:
+					SegmentedControlFactory.Add(this, configuration);
+					break;
+				case DropdownButtonConfiguration configuration:
+					ButtonFactory.AddDropdownButton(this, configuration);
+					break;
+				case DropdownRangeButtonsConfiguration configuration:
+					ButtonFactory.AddDropdownRangeButtons(this, configuration);
+					break;
+				case FormCheckboxConfiguration configuration:
+					FormCheckboxViewFactory.AddToForm(this, configuration, false);
+					break;
+				case TextInputConfiguration configuration:
+					var field = configuration.IsMultiline ? TextFieldFactory.AddMultiline(this, configuration) : TextFieldFactory.AddSingleLine(this, configuration);
+					configuration.SetTextAction = text => field.SetTextSilent(text, configuration.EditMode == TextInputConfiguration.EditModes.Inline);
+					break;
+				case ButtonConfiguration configuration:
+					ButtonFactory.AddButton(this, configuration);
+					break;
+			}
+			if (x != list.Last())
+			{
+				this.AddSpacerView(StyleManager.Dimension.FormControlStackViewSpacing);
+			}
+			x.IsUIControlRenderedInForm = true;
+		}
+	}
+}
