@@ -9,7 +9,7 @@ namespace AlreTor.BLL.CurrentPlatform.Factories
     /// Background shapes: rounded rectangles (a fill, an optional border, equal or per-corner radii,
     /// or a gradient fill) and the transparent spacer that linear layouts use as divider.
     /// </summary>
-    public static class ShapeFactory
+    public static partial class ShapeFactory
     {
         public static class RoundedRect
         {
