@@ -129,12 +129,30 @@ namespace AlreTor.BLL.CurrentPlatform
             view.LayoutParameters = lp;
         }
 
-        /// <summary>Sets the height of the view's layout parameters (made when it has none).</summary>
-        public static void SetHeight(this View view, int height)
+        /// <summary>Sets the height of the view's layout parameters (made when it has none); then lays it out again when asked.</summary>
+        public static void SetHeight(this View view, int height, bool requestLayout = false)
         {
             var lp = view.LayoutParameters ?? new ViewGroup.LayoutParams(LP.MatchParent, height);
             lp.Height = height;
             view.LayoutParameters = lp;
+            if (requestLayout)
+            {
+                view.RequestLayout();
+            }
         }
+    }
+
+    /// <summary>The set's constrain calls written view first: view.ConstrainCenter(set) is set.ConstrainCenter(view).</summary>
+    public static class ViewFirstConstraintExtensions
+    {
+        public static void ConstrainCenter(this View view, AndroidX.ConstraintLayout.Widget.ConstraintSet set) => set.ConstrainCenter(view);
+
+        public static void ConstrainSize(this View view, AndroidX.ConstraintLayout.Widget.ConstraintSet set, int size) => set.ConstrainSize(view, size);
+
+        public static void ConstrainToParent(this View view, AndroidX.ConstraintLayout.Widget.ConstraintSet set, ConstraintAnchor anchor) => set.ConstrainToParent(view, anchor);
+
+        public static void ConstrainFillHeight(this View view, AndroidX.ConstraintLayout.Widget.ConstraintSet set) => set.ConstrainFillHeight(view);
+
+        public static void ConstrainWrapWidth(this View view, AndroidX.ConstraintLayout.Widget.ConstraintSet set) => set.ConstrainWrapWidth(view);
     }
 }

@@ -24,6 +24,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Base
     {
         public EntityModuleView(Context context) : base(context) { }
 
+        protected static int Px(int dips) => dips.Px();
+
         private void Build()
         {
             

@@ -214,6 +214,12 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Base
             }
         }
 
+        /// <summary>Gives the tile a rounded background of the colour.</summary>
+        protected void SetRoundedBackground(Color color, float cornerRadius)
+        {
+            AndroidViewExtensions.SetRoundedBackground(this, color, cornerRadius);
+        }
+
         protected virtual void InitTile()
         {
         }

@@ -9,6 +9,7 @@ using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using System;
+using Geometry = AlreTor.BLL.Geometry;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.CommonTiles
 {

@@ -12,6 +12,7 @@ using AlreTor.BLL.CurrentPlatform;
 using System.Collections.Generic;
 using System.Linq;
 using Orientation = Android.Widget.Orientation;
+using Geometry = AlreTor.BLL.Geometry;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.CommonTiles
 {

@@ -2,6 +2,12 @@ using Microsoft.Maui.Graphics;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.BLL.Styling;
+using Android.Content;
+using TALTENEX.Fodbold.BLL.ControlConfiguration;
+using TALTENEX.Fodbold.Droid.AppUI.Base;
+using AlreTor.BLL.ControlConfiguration;
+using AlreTor.BLL.CurrentPlatform;
+using AlreTor.BLL;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.PageHeaders;
 

@@ -1,4 +1,6 @@
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
+using TALTENEX.Fodbold.BLL.ControlConfiguration;
+using AlreTor.BLL.ControlConfiguration;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.PageHeaders
 {

@@ -1,4 +1,5 @@
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
+using TALTENEX.Fodbold.BLL.ControlConfiguration;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.PageHeaders;
 

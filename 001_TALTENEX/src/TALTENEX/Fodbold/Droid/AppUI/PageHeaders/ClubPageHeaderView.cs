@@ -3,6 +3,12 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
+using Android.Content;
+using TALTENEX.Fodbold.BLL.ControlConfiguration;
+using TALTENEX.Fodbold.Droid.AppUI.Base;
+using AlreTor.BLL.CurrentPlatform;
+using AlreTor.BLL;
+using AlreTor.BLL.Media;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.PageHeaders;
 

@@ -27,6 +27,7 @@ using AlreTor.BLL.Geometry;
 using AlreTor.BLL.Text;
 using Application = Android.App.Application;
 using Orientation = Android.Widget.Orientation;
+using AlreTor.BLL.Charts;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.PageHeaders
 {

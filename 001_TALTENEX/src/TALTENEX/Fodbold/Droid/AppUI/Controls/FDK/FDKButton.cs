@@ -23,6 +23,7 @@ using AlreTor.BLL.Geometry;
 using AlreTor.BLL.UI;
 using AlreTor.BLL.UI.ActivityIndicator;
 using Color = Android.Graphics.Color;
+using AlreTor.BLL.Charts;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 
