@@ -17,6 +17,9 @@ namespace AlreTor.BLL.CurrentPlatform.Views
         public const ConstraintAnchor LEFT = ConstraintAnchor.Left;
         public const ConstraintAnchor RIGHT = ConstraintAnchor.Right;
 
+        /// <summary>Free slot for the caller's data; the layout does not read it.</summary>
+        public object Attachment { get; set; }
+
         /// <summary>Applies the default set when an edit has marked it dirty since it was last applied.</summary>
         public void ApplyDefaultConstraintSetIfNeeded()
         {

@@ -157,6 +157,9 @@ namespace AlreTor.BLL.CurrentPlatform.Views
             // leaves _actualWidth unchanged, which is 0 on the first Show.
             switch (_dialogWidth)
             {
+                case SSDialogWidth.Full:
+                    _actualWidth = Screen.Width;
+                    break;
                 case SSDialogWidth.Wide:
                     _actualWidth = Screen.Width.Percent(92);
                     break;

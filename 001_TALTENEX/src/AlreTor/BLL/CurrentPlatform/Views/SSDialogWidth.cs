@@ -4,6 +4,7 @@ namespace AlreTor.BLL.CurrentPlatform.Views;
 /// Preset widths for dialogs, listed from widest to narrowest.
 /// </summary>
 public enum SSDialogWidth {
+    Full,
     Wide,
     Medium,
     Normal,

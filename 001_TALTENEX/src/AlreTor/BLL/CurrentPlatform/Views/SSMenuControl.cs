@@ -249,7 +249,7 @@ public partial class SSMenuControl : SSConstraintLayout
     /// <summary>
     /// Makes the menu visible; animated and delay (milliseconds) only affect how it appears.
     /// </summary>
-    public void Show(bool animated, int delay)
+    public void Show(bool animated = true, int delay = 0)
     {
         Visibility = ViewStates.Visible;
     }

@@ -33,7 +33,10 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls
             Default,
             Positive,
             Negative,
-            Neutral
+            Neutral,
+            Success = Positive,
+            DKGreen = Positive,
+            Red = Negative
         }
 
         /// <summary>
