@@ -9,7 +9,6 @@ using Android.Widget;
 using AndroidX.Fragment.App;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
-using TALTENEX.Fodbold.BLL.TALTENEXApplication;
 using TALTENEX.Fodbold.BLL.Media;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
@@ -19,7 +18,6 @@ using TALTENEX.Fodbold.Droid.AppUI.Base;
 using TALTENEX.Fodbold.Droid.AppUI.Controls;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using TALTENEX.Fodbold.Droid.AppUI.ViewHeaders;
-using TALTENEX.Fodbold.Shared.Interfaces;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 using AlreTor.BLL.CurrentPlatform;
@@ -29,6 +27,8 @@ using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.Drawing;
 using AlreTor.BLL.ErrorHandling;
 using AlreTor.BLL.Geometry;
+using Fragment = AndroidX.Fragment.App.Fragment;
+using AlreTor.BLL;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.MatchResult
 {

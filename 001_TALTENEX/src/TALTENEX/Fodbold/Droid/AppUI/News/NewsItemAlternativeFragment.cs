@@ -10,9 +10,8 @@ using Android.Views;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.DAL.AppService;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.PageRequests;
-using TALTENEX.Fodbold.BLL.Redux.State;
 using TALTENEX.Fodbold.BLL.Sponsor;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.Utils;
@@ -20,7 +19,6 @@ using TALTENEX.Fodbold.BLL.ViewModels;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using TALTENEX.Fodbold.Droid.AppUI.ViewHeaders;
-using TALTENEX.Fodbold.Droid.AppUtils;
 using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
@@ -28,6 +26,7 @@ using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.UI;
 using static AlreTor.BLL.CurrentPlatform.ConstraintExtensions;
 using static AlreTor.BLL.CurrentPlatform.NumberExtensions;
+using DTO = TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.News
 {

@@ -9,28 +9,26 @@ using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.Auth;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamDTO;
+using static TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamDTO;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.PersonActivity;
-using TALTENEX.Fodbold.BLL.DAL.DTO.LayoutPage;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
-using TALTENEX.Fodbold.Droid.AppLogic.Listener;
 using TALTENEX.Fodbold.Droid.AppUI.CommonTiles;
 using TALTENEX.Fodbold.Droid.AppUI.Controls;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using TALTENEX.Fodbold.Droid.AppUI.Team;
 using AlreTor.BLL;
-using AlreTor.BLL.Commands;
-using AlreTor.BLL.Controls;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.Media;
 using L = AlreTor.BLL.CurrentPlatform.LP;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AndroidX.Core.Content;
 using Android.Net;
-using AndroidVector = Android.Graphics.Drawables.VectorDrawable;
 using TextAlignment = AlreTor.BLL.TextAlignment;
+using AlreTor.BLL.Charts;
+using Orientation = Android.Widget.Orientation;
+using TeamRole = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamDTO.TeamRole;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.PersonActivity
 {
@@ -329,11 +327,11 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PersonActivity
                     rightTopText = (activityList.ActivityDateTime.FormatDayMonthTimeVerboseShort(indoorActivity.TimeFrom.ToDateTime().FormatTimeHHMM(), false) + " - " + indoorActivity.TimeTo.ToDateTime().FormatTimeHHMM());
 
                     _typeLabel.ResetAll();
-                    _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, TextAlignment.VerticalCenter);
+                    _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                     _typeLabel.RenderAttributedText();
 
                     _timeLabel.ResetAll();
-                    _timeLabel.AddAttributedText((string.Format("{0} ({1} kampe)", rightTopText, indoorActivity.MatchCount)), DetailRegularFont, DetailRegularFontSize, TextColor, TextAlignment.Right);
+                    _timeLabel.AddAttributedText((string.Format("{0} ({1} kampe)", rightTopText, indoorActivity.MatchCount)), DetailRegularFont, DetailRegularFontSize, TextColor, AlreTor.BLL.TextAlignment.Right);
                     _timeLabel.RenderAttributedText();
 
                     _titleLabel.ResetAll();
@@ -383,11 +381,11 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PersonActivity
                     rightTopText = (refereeActivity.Match.MatchDate.FormatDayMonthTimeVerboseShort(refereeActivity.Match.MatchTime.ToDateTime().FormatTimeHHMM(), false));
 
                     _typeLabel.ResetAll();
-                    _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, TextAlignment.VerticalCenter);
+                    _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                     _typeLabel.RenderAttributedText();
 
                     _timeLabel.ResetAll();
-                    _timeLabel.AddAttributedText(rightTopText, DetailRegularFont, DetailRegularFontSize, TextColor, TextAlignment.VerticalCenter);
+                    _timeLabel.AddAttributedText(rightTopText, DetailRegularFont, DetailRegularFontSize, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                     _timeLabel.RenderAttributedText();
 
                     ShowSubtitleAndImages();
@@ -452,11 +450,11 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PersonActivity
                     rightTopText = (matchActivity.MatchDate.FormatDayMonthTimeVerboseShort(matchActivity.MatchTime.ToDateTime().FormatTimeHHMM(), false));
 
                     _typeLabel.ResetAll();
-                    _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, TextAlignment.VerticalCenter);
+                    _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                     _typeLabel.RenderAttributedText();
 
                     _timeLabel.ResetAll();
-                    _timeLabel.AddAttributedText(rightTopText, DetailRegularFont, DetailRegularFontSize, TextColor, TextAlignment.VerticalCenter);
+                    _timeLabel.AddAttributedText(rightTopText, DetailRegularFont, DetailRegularFontSize, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                     _timeLabel.RenderAttributedText();
 
                     ShowSubtitleAndImages();
@@ -516,7 +514,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PersonActivity
                             }
 
                             _typeLabel.ResetAll();
-                            _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, TextAlignment.VerticalCenter);
+                            _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                             _typeLabel.RenderAttributedText();
 
                             _timeLabel.ResetAll();
@@ -532,7 +530,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PersonActivity
                                 _timeLabel.AddAttributedText(" ", DetailRegularFont, DetailRegularFontSize, TextColor);
                             }
                             
-                            _timeLabel.AddAttributedText(rightTopText, DetailRegularFont, DetailRegularFontSize, TextColor, TextAlignment.VerticalCenter);
+                            _timeLabel.AddAttributedText(rightTopText, DetailRegularFont, DetailRegularFontSize, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                             _timeLabel.RenderAttributedText();
 
                             ShowSubtitleAndImages();
@@ -601,7 +599,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PersonActivity
                     void RenderDefaultCase()
                     {
                         _typeLabel.ResetAll();
-                        _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, TextAlignment.VerticalCenter);
+                        _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                         _typeLabel.RenderAttributedText();
 
                         _timeLabel.ResetAll();
@@ -614,7 +612,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PersonActivity
                             _timeLabel.AddInlineImage(icon, StyleManager.AppColor.FootballBlack.ColorInfo);
                             _timeLabel.AddAttributedText(" ", DetailRegularFont, DetailRegularFontSize, TextColor);
                         }
-                        _timeLabel.AddAttributedText(rightTopText, DetailRegularFont, DetailRegularFontSize, TextColor, TextAlignment.VerticalCenter);
+                        _timeLabel.AddAttributedText(rightTopText, DetailRegularFont, DetailRegularFontSize, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                         _timeLabel.RenderAttributedText();
 
                         _titleLabel.ResetAll();
@@ -796,11 +794,11 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PersonActivity
                     }
 
                     _typeLabel.ResetAll();
-                    _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, TextAlignment.VerticalCenter);
+                    _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                     _typeLabel.RenderAttributedText();
                                                  
                     _timeLabel.ResetAll();
-                    _timeLabel.AddAttributedText(rightTopText, DetailRegularFont, DetailRegularFontSize, TextColor, TextAlignment.VerticalCenter);
+                    _timeLabel.AddAttributedText(rightTopText, DetailRegularFont, DetailRegularFontSize, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                     _timeLabel.RenderAttributedText();
 
                     _titleLabel.ResetAll();

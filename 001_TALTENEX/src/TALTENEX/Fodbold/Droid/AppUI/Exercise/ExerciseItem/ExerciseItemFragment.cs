@@ -8,7 +8,6 @@ using Android.Content;
 using Android.Text;
 using Android.Views;
 using Android.Views.InputMethods;
-using AndroidX.ConstraintLayout.Core.Motion;
 using AndroidX.Fragment.App;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.Media;
@@ -16,11 +15,9 @@ using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels.Exercise;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
-using TALTENEX.Fodbold.Droid.AppLogic.Presenters;
 using TALTENEX.Fodbold.Droid.AppLogic.Utils;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using TALTENEX.Fodbold.Droid.AppUI.Controls;
-using TALTENEX.Fodbold.Droid.AppUI.Home;
 using TALTENEX.Fodbold.Droid.AppUI.PageHeaders;
 using TALTENEX.Fodbold.Droid.AppUI.ViewHeaders;
 using ReactiveUI;
@@ -35,6 +32,7 @@ using AlreTor.BLL.UI;
 using View = Android.Views.View;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
+using Fragment = AndroidX.Fragment.App.Fragment;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Exercise.ExerciseItem
 {
