@@ -107,7 +107,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root.Tiles
             _titleView = new SSConstraintLayout(Context);
             _innerContentView.AddViewWithId(_titleView);
 
-            _titleImageView = new TeamLogoView(Context, 20.Px());
+            _titleImageView = new TeamLogoView(Context, 20.Px(), false);
             _titleImageView.ImageView.SetImageReference(new ImageReference(StyleManager.String.Image.ClubLogoDummy, ImageReference.ReferenceType.EmbeddedResource));
             _titleView.AddViewWithId(_titleImageView);
 
@@ -118,14 +118,14 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root.Tiles
 
             // The referee icon belongs to ContentView, not the inner block. The inner content's
             // right edge is constrained to it, so its 30px slot narrows the titles.
-            _refereeIconView = new TeamLogoView(Context, 30.Px())
+            _refereeIconView = new TeamLogoView(Context, 30.Px(), false)
             { Visibility = ViewStates.Visible };
             ContentView.Add(_refereeIconView);
 
             _subtitleView = new SSConstraintLayout(Context);
             _innerContentView.AddViewWithId(_subtitleView);
 
-            _subtitleImageView = new TeamLogoView(Context, 20.Px());
+            _subtitleImageView = new TeamLogoView(Context, 20.Px(), false);
             _subtitleImageView.ImageView.SetImageReference(new ImageReference(StyleManager.String.Image.ClubLogoDummy, ImageReference.ReferenceType.EmbeddedResource));
             _subtitleView.AddViewWithId(_subtitleImageView);
 
@@ -292,14 +292,14 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root.Tiles
                     string rightTopText = feedActivity.ActivityDateTime.FormatDayMonthTimeVerboseShort(refereeIndoorActivity.TimeFrom.ToDateTime().FormatTimeHHMM(), false) + " - " + refereeIndoorActivity.TimeTo.ToDateTime().FormatTimeHHMM(false);
 
                     _typeLabel.ResetAll();
-                    _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, TextAlignment.VerticalCenter);
+                    _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                     _typeLabel.RenderAttributedText();
 
                     titleDateLabel.ResetAll();
 
                     // The match count is appended in parentheses; with MatchCount 3 the line ends
                     // in "(3 kampe)".
-                    titleDateLabel.AddAttributedText($"{rightTopText} ({refereeIndoorActivity.MatchCount} kampe)", DetailRegularFont, DetailRegularFontSize, TextColor, TextAlignment.Right);
+                    titleDateLabel.AddAttributedText($"{rightTopText} ({refereeIndoorActivity.MatchCount} kampe)", DetailRegularFont, DetailRegularFontSize, TextColor, AlreTor.BLL.TextAlignment.Right);
                     titleDateLabel.RenderAttributedText();
 
                     _titleLabel.Text = refereeIndoorActivity.StadiumName;
@@ -335,11 +335,11 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root.Tiles
                     string rightTopText = refereeMatchActivity.Match.MatchDate.FormatDayMonthTimeVerboseShort(refereeMatchActivity.Match.MatchTime.ToDateTime().FormatTimeHHMM(), false);
 
                     _typeLabel.ResetAll();
-                    _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, TextAlignment.VerticalCenter);
+                    _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                     _typeLabel.RenderAttributedText();
 
                     titleDateLabel.ResetAll();
-                    titleDateLabel.AddAttributedText(rightTopText, DetailRegularFont, DetailRegularFontSize, TextColor, TextAlignment.VerticalCenter);
+                    titleDateLabel.AddAttributedText(rightTopText, DetailRegularFont, DetailRegularFontSize, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                     titleDateLabel.RenderAttributedText();
 
                     ShowSubtitleAndImages();
@@ -382,11 +382,11 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root.Tiles
                     string rightTopText = matchActivity.MatchDate.FormatDayMonthTimeVerboseShort(matchActivity.MatchTime.ToDateTime().FormatTimeHHMM(), false);
 
                     _typeLabel.ResetAll();
-                    _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, TextAlignment.VerticalCenter);
+                    _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                     _typeLabel.RenderAttributedText();
 
                     titleDateLabel.ResetAll();
-                    titleDateLabel.AddAttributedText(rightTopText, DetailRegularFont, DetailRegularFontSize, TextColor, TextAlignment.VerticalCenter);
+                    titleDateLabel.AddAttributedText(rightTopText, DetailRegularFont, DetailRegularFontSize, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                     titleDateLabel.RenderAttributedText();
 
                     ShowSubtitleAndImages();
@@ -422,7 +422,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root.Tiles
                     void RenderDefaultCase()
                     {
                         _typeLabel.ResetAll();
-                        _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, TextAlignment.VerticalCenter);
+                        _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                         _typeLabel.RenderAttributedText();
 
                         titleDateLabel.ResetAll();
@@ -437,7 +437,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root.Tiles
                             titleDateLabel.AddInlineImage(lockDrawable, StyleManager.AppColor.FootballBlack.ColorInfo);
                             titleDateLabel.AddAttributedText(" ", DetailRegularFont, DetailRegularFontSize, TextColor);
                         }
-                        titleDateLabel.AddAttributedText(rightTopText, DetailRegularFont, DetailRegularFontSize, TextColor, TextAlignment.VerticalCenter);
+                        titleDateLabel.AddAttributedText(rightTopText, DetailRegularFont, DetailRegularFontSize, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                         titleDateLabel.RenderAttributedText();
 
                         _titleLabel.Text = teamActivity.Name;
@@ -484,7 +484,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root.Tiles
                         }
                         else {
                             _typeLabel.ResetAll();
-                            _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, TextAlignment.VerticalCenter);
+                            _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                             _typeLabel.RenderAttributedText();
 
                             titleDateLabel.ResetAll();
@@ -497,7 +497,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root.Tiles
                                 titleDateLabel.AddInlineImage(iconDrawable, StyleManager.AppColor.FootballBlack.ColorInfo);
                                 titleDateLabel.AddAttributedText(" ", DetailRegularFont, DetailRegularFontSize, TextColor);
                             }
-                            titleDateLabel.AddAttributedText(rightTopText, DetailRegularFont, DetailRegularFontSize, TextColor, TextAlignment.VerticalCenter);
+                            titleDateLabel.AddAttributedText(rightTopText, DetailRegularFont, DetailRegularFontSize, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                             titleDateLabel.RenderAttributedText();
 
                             ShowSubtitleAndImages();
@@ -628,11 +628,11 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root.Tiles
                         rightTopText += " - " + clubActivity.EndDate.Value.FormatTimeHHMM(false);
 
                     _typeLabel.ResetAll();
-                    _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, TextAlignment.VerticalCenter);
+                    _typeLabel.AddAttributedText(leftTopText, StyleManager.AppFont.GroupTitleSmall.Font, 13, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                     _typeLabel.RenderAttributedText();
 
                     titleDateLabel.ResetAll();
-                    titleDateLabel.AddAttributedText(rightTopText, DetailRegularFont, DetailRegularFontSize, TextColor, TextAlignment.VerticalCenter);
+                    titleDateLabel.AddAttributedText(rightTopText, DetailRegularFont, DetailRegularFontSize, TextColor, AlreTor.BLL.TextAlignment.VerticalCenter);
                     titleDateLabel.RenderAttributedText();
 
                     _titleLabel.Text = clubActivity.Name;
@@ -664,7 +664,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root.Tiles
 
                     // A signed-up member shows as Confirmed; everyone else shows Undefined. There
                     // is no confirmation step here, hence false and null.
-                    _statusLabel.SetActivityPersonStatus(clubActivity.HasSignedUp ? HOTeamActivitySignUpStatusDTO.StatusKind.Confirmed : HOTeamActivitySignUpStatusDTO.StatusKind.Undefined, false, null);
+                    _statusLabel.SetActivityPersonStatus(clubActivity.HasSignedUp ? HOTeamActivitySignUpStatusDTO.StatusKind.Subscribed : HOTeamActivitySignUpStatusDTO.StatusKind.Undefined, false, null);
 
 
                     ANLayoutConstraints.Activate(_statusLabel.ConstrainVisibility(ViewStates.Visible));
