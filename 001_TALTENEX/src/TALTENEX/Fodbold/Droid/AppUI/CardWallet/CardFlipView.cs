@@ -201,7 +201,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet
 
 		#region public
 
-		public void ShowInfo(string text, int badgeValue)
+		public void ShowInfo(string text, int badgeValue = 0)
 		{
 			_infoLabel.Text = text;
 			// This local hides the field of the same name, so the field stays unset and the

@@ -163,6 +163,26 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet
             }
         }
 
+        /// <summary>
+        /// Counterpart of ShowSubview: a hidden view is left alone; otherwise it fades out (or drops
+        /// to alpha 0 at once) and ends up gone.
+        /// </summary>
+        protected void HideSubview(View view, bool animated = false)
+        {
+            if (view == null) return;
+            if (view.Visibility != ViewStates.Visible) return;
+
+            if (animated)
+            {
+                view.FadeAlphaTo(0, 350, ViewStates.Gone);
+            }
+            else
+            {
+                view.Alpha = 0;
+                view.Gone();
+            }
+        }
+
         public virtual void ShowCollapsedContent() { }
         public virtual void HideCollapsedContent() { }
 
