@@ -62,7 +62,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Passport
         /// Colours and header image are set per mode; any mode other than the three handled keeps
         /// the base defaults.
         /// </summary>
-        public PassportConditionFragment(PageMode mode, bool allowModality = true)
+        public PassportConditionFragment(PageMode mode, bool allowModality = true, bool acceptButtonIsHidden = false)
         {
             Mode = mode;
             _allowModality = allowModality;
@@ -94,6 +94,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Passport
                 PageMode = Mode,
                 AssociatedUIFeatures = UIFeatures
             };
+            if (acceptButtonIsHidden) ViewModel.CanUpdate = false;
         }
         
         /// <summary>

@@ -77,7 +77,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Passport.Tiles
 					label.AddAttributedText("Indmeldt", StyleManager.AppFont.Bold(), 13, StyleManager.AppColor.FootballBlack.Color);
 					label.AddAttributedNewLine();
 					// Dates are shown day first, so 3 March 2021 appears as "03-03-2021".
-					label.AddAttributedText(x.StartDate.ToString("dd-MM-yyyy"), AppResources.GetFont(MontserratFontWeight.Light), 12, StyleManager.AppColor.FootballBlack.Color);
+					label.AddAttributedText(x.StartDateTime.ToString("dd-MM-yyyy"), AppResources.GetFont(MontserratFontWeight.Light), 12, StyleManager.AppColor.FootballBlack.Color);
 					label.RenderAttributedText();
 
 					var logoImageView = new FDKCircularImageView(Context, StyleManager.Dimension.Images.ClubOrTeamListLogo, false, imageLoaded: true, x.Name, false);
