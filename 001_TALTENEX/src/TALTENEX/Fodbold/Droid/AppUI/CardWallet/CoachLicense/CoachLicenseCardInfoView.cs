@@ -29,6 +29,7 @@ using ReactiveUI;
 using System.Xml.Linq;
 using static TALTENEX.Fodbold.BLL.Lib;
 using Orientation = Android.Widget.Orientation;
+using ImageViews.Rounded;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.CoachLicense
 {
