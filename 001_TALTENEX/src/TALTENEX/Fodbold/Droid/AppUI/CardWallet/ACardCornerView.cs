@@ -4,6 +4,7 @@ using Android.Views;
 using Android.Widget;
 using TALTENEX.Fodbold.BLL;
 using Android.Util;
+using AlreTor.BLL;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet {
     /// <summary>

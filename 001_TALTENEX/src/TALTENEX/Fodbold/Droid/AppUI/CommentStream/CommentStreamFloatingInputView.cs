@@ -27,6 +27,7 @@ using DynamicData;
 using AlreTor.BLL.CurrentPlatform.Views;
 using Geometry = AlreTor.BLL.Geometry;
 using Utilities = AlreTor.BLL.CurrentPlatform.Utilities;
+using AlreTor.BLL;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.CommentStream
 {

@@ -23,6 +23,7 @@ using Square.Picasso;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamActivity;
 using AlreTor.BLL.RxUI;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
+using AlreTor.BLL;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.CommentStream
 {

@@ -11,6 +11,7 @@ using static System.AppPageManager;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using AlreTor.BLL.CurrentPlatform.Utilities;
+using AlreTor.BLL.CurrentPlatform;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.PageNotification;
 

@@ -5,6 +5,7 @@ using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.PageNotification;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.Droid.AppUI.CommonTiles;
+using AlreTor.BLL;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.PageNotification;
 
