@@ -2,13 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reactive.Linq;
-using System.SSReflection;
 using System.Threading;
 using Android.Views;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.Helper;
-using TALTENEX.Fodbold.BLL.Helper.Extensions;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.BLL.ViewModels;
@@ -28,6 +26,7 @@ using AlreTor.BLL.Media;
 using CA = AlreTor.BLL.CurrentPlatform.ConstraintAnchor;
 using LP = AlreTor.BLL.CurrentPlatform.LP;
 using N = AlreTor.BLL.CurrentPlatform.NumberExtensions;
+using Orientation = AlreTor.BLL.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Referee
 {

@@ -16,7 +16,7 @@ using AndroidX.RecyclerView.Widget;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
-using TALTENEX.Fodbold.BLL.Lib;
+using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.BLL.Media;
 using TALTENEX.Fodbold.BLL.Model;
@@ -38,13 +38,14 @@ using AlreTor.BLL.DataSet;
 using AlreTor.BLL.Drawing;
 using AlreTor.BLL.Geometry;
 using AlreTor.BLL.RxUI;
-using AlreTor.BLL.RxUI.RxInteraction;
+using static AlreTor.BLL.RxUI.RxInteraction;
 using AlreTor.BLL.Utilities;
 using AlreTor.RichTextEditor;
 using ReactiveUI;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
+using Orientation = Android.Widget.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.ClubCMS.Composer
 {
