@@ -81,6 +81,10 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Passport
         
         public PassportFragment(AppPageManager.PageRequest pageRequest) : this(pageRequest?.DeepLink?.GetSubPathTabValue())
         {}
+
+        /// <summary>Opened from the menu: no deep link, so the first tab shows.</summary>
+        public PassportFragment() : this((string)null)
+        {}
         
         #region Override
 
