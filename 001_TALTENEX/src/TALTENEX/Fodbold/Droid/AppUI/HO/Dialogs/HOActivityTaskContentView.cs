@@ -60,12 +60,12 @@ namespace TALTENEX.Fodbold.Droid.AppUI.HO.Dialogs
         public bool ShowCarSeats { get; private set; }
         public bool ShowComments { get; private set; }
 
-        public HOActivityTaskContentView(Context context, TeamActivityPersonModel activity, HOTeamTaskDTO task, string personName, int? carSeats, bool isCoach, Action<string, int?> submitAction) : base(context)
+        public HOActivityTaskContentView(Context context, TeamActivityPersonModel activity, HOTeamTaskDTO task, string personName, int? carSeats, bool isCoach, Action<string, int?> addTask) : base(context)
         {
             ActivityPerson = activity;
             Task = task;
             PersonName = personName;
-            SubmitAction = submitAction;
+            SubmitAction = addTask;
             CarSeats = carSeats;
             IsCoach = isCoach;
             // Intro and comment field appear only for a non-coach without seats already offered;
