@@ -258,7 +258,7 @@ public class ExerciseSearchFragment : FragmentBase, IViewFor<ExerciseSearchViewM
     {
         if (context != ExerciseSearchViewModel.ExerciseContext.User)
         {
-            GenericsExtensions.With(PagerController.SourceFragments[_segmentedControl.SelectedIndex] as FragmentBase,x=>
+            WithExtensions.With(PagerController.SourceFragments[_segmentedControl.SelectedIndex] as FragmentBase,x=>
             {
                 x.RecyclerView.Alpha = 0;
                 x.RecyclerView.ScrollToRow(1,false);

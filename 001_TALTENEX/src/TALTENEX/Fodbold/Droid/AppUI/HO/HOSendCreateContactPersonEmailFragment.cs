@@ -16,6 +16,7 @@ using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Utilities;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
+using Factory = TALTENEX.Fodbold.Droid.AppLogic.Factory;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.HO
 {

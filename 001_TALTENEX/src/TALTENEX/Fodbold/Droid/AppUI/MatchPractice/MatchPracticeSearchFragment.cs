@@ -14,6 +14,7 @@ using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using Android.Content;
+using TALTENEX.Fodbold.BLL;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.MatchPractice
 {

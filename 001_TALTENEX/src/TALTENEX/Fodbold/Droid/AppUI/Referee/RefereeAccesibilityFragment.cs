@@ -26,6 +26,7 @@ using AlreTor.BLL.UI;
 using AlreTor.BLL.Utilities;
 using Fragment = AndroidX.Fragment.App.Fragment;
 using Orientation = Android.Widget.Orientation;
+using ControlConfiguration = TALTENEX.Fodbold.BLL.ControlConfiguration;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Referee
 {

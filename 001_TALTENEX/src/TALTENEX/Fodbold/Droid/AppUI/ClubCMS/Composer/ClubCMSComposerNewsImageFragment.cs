@@ -32,6 +32,7 @@ using Size = System.Drawing.Size;
 using Rect = Android.Graphics.Rect;
 
 using AndroidX.RecyclerView.Widget;
+using CurrentPlatform = AlreTor.BLL.CurrentPlatform;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.ClubCMS.Composer
 {

@@ -10,6 +10,7 @@ using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.DataSet;
 using System;
+using TALTENEX.Fodbold.Droid.AppUI.Course.Tiles;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Course.CourseItem
 {
