@@ -13,6 +13,8 @@ using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Factories;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.Geometry;
+using NumberExtensions = AlreTor.BLL.CurrentPlatform.NumberExtensions;
+using Orientation = Android.Widget.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppLogic.Factory;
 
@@ -158,7 +160,7 @@ public static class ButtonFactory
         return CreateButton(context, configuration);
     }
 
-    public static FDKButton CreateLargeButton(Context context, string buttonLabel, ButtonConfiguration.ColorStyle style, Action clickAction)
+    public static FDKButton CreateLargeButton(Context context, string buttonLabel, ButtonConfiguration.ColorStyle style = ButtonConfiguration.ColorStyle.Primary, Action clickAction = null)
     {
         var configuration = new ButtonConfiguration()
              .SetText(buttonLabel)
