@@ -7,6 +7,7 @@ namespace TALTENEX.Fodbold.iOS.AppUI.HO
     using TALTENEX.Fodbold.Droid.AppLogic.Factory;
     using BLL.ControlConfiguration;
     using BLL.DAL.AppService.DTO.HOTeamActivity;
+    using SignUpCountModel = BLL.DAL.AppService.DTO.SignUp.SignUpCountModel;
     using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
     using Android.Views;
     using global::System;
