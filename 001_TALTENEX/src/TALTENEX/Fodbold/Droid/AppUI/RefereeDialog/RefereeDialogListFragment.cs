@@ -17,6 +17,7 @@ using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using TALTENEX.Fodbold.Droid.AppUI.RefereeDialog;
 using TALTENEX.Fodbold.Droid.AppUI.ViewHeaders;
+using System.Reactive.Linq;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.RefereeDialog;
 
