@@ -6,22 +6,22 @@ namespace _Microsoft.Android.Resource.Designer
     {
         public partial class Animation
         {
-            public const int backward_enter = 0x7f020000;
-            public const int backward_exit = 0x7f020001;
-            public const int dialog_slide_down = 0x7f020002;
-            public const int dialog_slide_up = 0x7f020003;
-            public const int efv_animation_horizontal_flip_in = 0x7f020004;
-            public const int efv_animation_horizontal_flip_out = 0x7f020005;
-            public const int efv_animation_horizontal_right_in = 0x7f020006;
-            public const int efv_animation_horizontal_right_out = 0x7f020007;
-            public const int efv_animation_vertical_flip_front_in = 0x7f020008;
-            public const int efv_animation_vertical_flip_in = 0x7f020009;
-            public const int efv_animation_vertical_flip_out = 0x7f02000a;
-            public const int efv_animation_vertical_front_out = 0x7f02000b;
-            public const int forward_enter = 0x7f02000c;
-            public const int forward_exit = 0x7f02000d;
-            public const int SSProgressWheelDark = 0x7f02000e;
-            public const int SSProgressWheelLight = 0x7f02000f;
+            public const int backward_enter = 0x7f030000;
+            public const int backward_exit = 0x7f030001;
+            public const int dialog_slide_down = 0x7f030002;
+            public const int dialog_slide_up = 0x7f030003;
+            public const int efv_animation_horizontal_flip_in = 0x7f030004;
+            public const int efv_animation_horizontal_flip_out = 0x7f030005;
+            public const int efv_animation_horizontal_right_in = 0x7f030006;
+            public const int efv_animation_horizontal_right_out = 0x7f030007;
+            public const int efv_animation_vertical_flip_front_in = 0x7f030008;
+            public const int efv_animation_vertical_flip_in = 0x7f030009;
+            public const int efv_animation_vertical_flip_out = 0x7f03000a;
+            public const int efv_animation_vertical_front_out = 0x7f03000b;
+            public const int forward_enter = 0x7f03000c;
+            public const int forward_exit = 0x7f03000d;
+            public const int SSProgressWheelDark = 0x7f03000e;
+            public const int SSProgressWheelLight = 0x7f03000f;
         }
 
         public partial class Drawable
@@ -29,6 +29,7 @@ namespace _Microsoft.Android.Resource.Designer
             public const int ACardSharedOverlay_Owner = 0x7f080062;
             public const int Assist_80 = 0x7f080063;
             public const int Audio_Close_58pt = 0x7f080000;
+            public const int Ball_50 = 0x7f0800d8;
             public const int Ball_80 = 0x7f080064;
             public const int Camera_80 = 0x7f080065;
             public const int Certificate_80 = 0x7f080066;
@@ -114,6 +115,8 @@ namespace _Microsoft.Android.Resource.Designer
             public const int RecycleBin_80 = 0x7f0800ad;
             public const int Reply_80 = 0x7f0800ae;
             public const int Result_80 = 0x7f0800af;
+            public const int SSHud_Error = 0x7f0800d9;
+            public const int SSHud_Success = 0x7f0800da;
             public const int SSHud_Warning = 0x7f0800b0;
             public const int Send_80 = 0x7f0800b1;
             public const int Settings_80 = 0x7f0800b2;
@@ -127,6 +130,8 @@ namespace _Microsoft.Android.Resource.Designer
             public const int Teamcard_PlayerAttrib_RM = 0x7f0800ba;
             public const int Telephone_80 = 0x7f0800bb;
             public const int VeoTileImage = 0x7f0800bc;
+            public const int VideoPause_80 = 0x7f0800db;
+            public const int VideoPlay_80 = 0x7f0800dc;
             public const int _fdk_taltenex_logo = 0x7f08000b;
             public const int b_vend_small = 0x7f08000c;
             public const int baseline_lock_black_18dp = 0x7f08000d;
@@ -425,10 +430,10 @@ namespace _Microsoft.Android.Resource.Designer
 
         public partial class Mipmap
         {
-            public const int addPerson = 0x7f030000;
-            public const int close = 0x7f030001;
-            public const int dbuicon = 0x7f030002;
-            public const int icon = 0x7f030003;
+            public const int addPerson = 0x7f020001;
+            public const int close = 0x7f020002;
+            public const int dbuicon = 0x7f020003;
+            public const int icon = 0x7f020000;
         }
 
         public partial class String
@@ -440,6 +445,7 @@ namespace _Microsoft.Android.Resource.Designer
         {
             public const int AlreTor_ThemeOverlay_MaterialDatePicker = 0x7f14000a;
             public const int AlreTor_ThemeOverlay_MaterialDateRangePicker = 0x7f14000b;
+            public const int AlreTor_ThemeOverlay_TopRounded_BottomSheetDialog = 0x7f14000c;
             public const int AppTheme = 0x7f140000;
             public const int AppTheme_NoActionBar = 0x7f140001;
             public const int DialogStyle = 0x7f140006;
