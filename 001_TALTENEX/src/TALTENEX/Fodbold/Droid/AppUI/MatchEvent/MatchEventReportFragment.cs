@@ -390,6 +390,21 @@ namespace TALTENEX.Fodbold.Droid.AppUI.MatchEvent
             }
         }
 
+        /// <summary>
+        /// Like the other dialogs' handlers, points the view model back at this page once the edit
+        /// dialog has closed, and lets go of the dialog.
+        /// </summary>
+        private void OnMatchEventEditDialogDismissed(object sender, EventArgs e)
+        {
+            ViewModel.AssociatedViewType = GetType();
+
+            if (_matchEventEditFragment != null)
+            {
+                _matchEventEditFragment.OnDialogDismissed -= OnMatchEventEditDialogDismissed;
+                _matchEventEditFragment = null;
+            }
+        }
+
         private class FlexibleDataSource : FlexibleScrollDataSource
         {
             private readonly MatchEventReportFragment _fragment;
