@@ -146,6 +146,18 @@ namespace Android.Content
             return this;
         }
 
+        public Intent PutExtra(string name, bool value)
+        {
+            EnsureExtras().PutBoolean(name, value);
+            return this;
+        }
+
+        public Intent PutExtra(string name, int value)
+        {
+            EnsureExtras().PutInt(name, value);
+            return this;
+        }
+
         public Intent PutExtra(string name, string value)
         {
             (Extras ??= new Android.OS.Bundle()).PutString(name, value);
@@ -153,6 +165,8 @@ namespace Android.Content
         }
 
         public string GetStringExtra(string name) => Extras?.GetString(name);
+
+        public int GetIntExtra(string name, int defaultValue) => Extras != null && Extras.ContainsKey(name) && Extras.Get(name) is int value ? value : defaultValue;
 
         /// <summary>A chooser intent carrying the target intent and the title.</summary>
         public static Intent CreateChooser(Intent target, string title)
