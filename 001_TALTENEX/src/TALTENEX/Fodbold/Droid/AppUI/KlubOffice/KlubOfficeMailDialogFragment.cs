@@ -25,6 +25,7 @@ using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.RxUI;
 using AlreTor.BLL.UI;
+using static AlreTor.BLL.CurrentPlatform.SSGestureDetector;
 namespace TALTENEX.Fodbold.Droid.AppUI.KlubOffice;
 
 /// <summary>
