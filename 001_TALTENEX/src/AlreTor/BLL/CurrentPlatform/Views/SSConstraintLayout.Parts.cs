@@ -17,6 +17,9 @@ namespace AlreTor.BLL.CurrentPlatform.Views
         public const ConstraintAnchor LEFT = ConstraintAnchor.Left;
         public const ConstraintAnchor RIGHT = ConstraintAnchor.Right;
 
+        /// <summary>Free slot for the caller's data; the layout does not read it.</summary>
+        public object Attachment { get; set; }
+
         /// <summary>Applies the default set when an edit has marked it dirty since it was last applied.</summary>
         public void ApplyDefaultConstraintSetIfNeeded()
         {
@@ -129,12 +132,30 @@ namespace AlreTor.BLL.CurrentPlatform
             view.LayoutParameters = lp;
         }
 
-        /// <summary>Sets the height of the view's layout parameters (made when it has none).</summary>
-        public static void SetHeight(this View view, int height)
+        /// <summary>Sets the height of the view's layout parameters (made when it has none); then lays it out again when asked.</summary>
+        public static void SetHeight(this View view, int height, bool requestLayout = false)
         {
             var lp = view.LayoutParameters ?? new ViewGroup.LayoutParams(LP.MatchParent, height);
             lp.Height = height;
             view.LayoutParameters = lp;
+            if (requestLayout)
+            {
+                view.RequestLayout();
+            }
         }
+    }
+
+    /// <summary>The set's constrain calls written view first: view.ConstrainCenter(set) is set.ConstrainCenter(view).</summary>
+    public static class ViewFirstConstraintExtensions
+    {
+        public static void ConstrainCenter(this View view, AndroidX.ConstraintLayout.Widget.ConstraintSet set) => set.ConstrainCenter(view);
+
+        public static void ConstrainSize(this View view, AndroidX.ConstraintLayout.Widget.ConstraintSet set, int size) => set.ConstrainSize(view, size);
+
+        public static void ConstrainToParent(this View view, AndroidX.ConstraintLayout.Widget.ConstraintSet set, ConstraintAnchor anchor) => set.ConstrainToParent(view, anchor);
+
+        public static void ConstrainFillHeight(this View view, AndroidX.ConstraintLayout.Widget.ConstraintSet set) => set.ConstrainFillHeight(view);
+
+        public static void ConstrainWrapWidth(this View view, AndroidX.ConstraintLayout.Widget.ConstraintSet set) => set.ConstrainWrapWidth(view);
     }
 }
