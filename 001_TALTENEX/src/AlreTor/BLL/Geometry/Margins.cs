@@ -14,7 +14,7 @@ namespace AlreTor.BLL.Geometry
         {
         }
 
-        public Margins(int left, int top, int right, int bottom)
+        public Margins(int left, int top, int right, int bottom = 0)
         {
             Left = left;
             Top = top;

@@ -60,11 +60,11 @@ namespace AlreTor.BLL.Media
             PlaceholderImageResource = placeholderImageResource;
         }
 
-        public ImageReference(string reference, ReferenceType type, ColorInfo tintColor)
+        public ImageReference(string reference, ReferenceType type, ColorInfo fgColor)
         {
             Reference = reference;
             Type = type;
-            TintColor = tintColor;
+            TintColor = fgColor;
         }
 
         public ImageReference(int reference, ReferenceType type)
@@ -80,11 +80,11 @@ namespace AlreTor.BLL.Media
             PlaceholderImageResource = placeholderImageResource;
         }
 
-        public ImageReference(int reference, ReferenceType type, ColorInfo tintColor)
+        public ImageReference(int reference, ReferenceType type, ColorInfo fgColor)
         {
             Reference = reference;
             Type = type;
-            TintColor = tintColor;
+            TintColor = fgColor;
         }
 
         /// <summary>

@@ -57,6 +57,14 @@ namespace TALTENEX.Fodbold.BLL.Extensions
             return res.ToArray();
         }
 
+        /// <summary>
+        /// A contact can get an SMS when it has a phone number.
+        /// </summary>
+        public static bool HasSMS(this ContactDTO contact)
+        {
+            return contact.HasPhoneNumber();
+        }
+
         public static bool HasEmail(this ContactDTO contact)
         {
             return contact.PersonEmail.HasVisibleCharacters();

@@ -43,6 +43,14 @@ namespace TALTENEX.Fodbold.BLL.Extensions
             return res.ToArray();
         }
 
+        /// <summary>
+        /// A match contact gets SMS only with a phone number and consent to email and SMS.
+        /// </summary>
+        public static bool HasSMS(this MatchContactDTO contact)
+        {
+            return contact.HasPhoneNumber() && contact.Person.RecieveEmailAndSMS;
+        }
+
         public static bool HasEmail(this MatchContactDTO contact)
         {
             return contact.Person.Email.HasVisibleCharacters();

@@ -1406,4 +1406,25 @@ namespace TALTENEX.Fodbold.BLL.Model
         }
         #endregion
     }
+    public partial class TeamMatchup
+    {
+        /// <summary>
+        /// The match-up of a match: both teams with name and logo, and the scores when the match
+        /// shows its result.
+        /// </summary>
+        public static TeamMatchup GetTeamMatchup(UnifiedMatch match)
+        {
+            return new TeamMatchup
+            {
+                HomeTeamName = match.HomeTeamName,
+                HomeTeamLogoUrl = match.HomeTeamLogoUrl,
+                HomeTeamScore = match.HomeScore?.ToString(),
+                AwayTeamName = match.AwayTeamName,
+                AwayTeamLogoUrl = match.AwayTeamLogoUrl,
+                AwayTeamScore = match.AwayScore?.ToString(),
+                ShowResult = match.ShowResult,
+                OnlyText = false
+            };
+        }
+    }
 }
