@@ -828,12 +828,12 @@ public static class AndroidViewExtensions {
         view.RotateInfinite(2000);
     }
 
-    public static void RotateInfinite(this View view, long roundDurationMS) {
+    public static void RotateInfinite(this View view, long durationMs) {
         // Rotates around the view's centre. The linear interpolator keeps the speed constant
         // across repeats.
         RotateAnimation animation = new RotateAnimation(0f, 360f, Dimension.RelativeToSelf, 0.5f, Dimension.RelativeToSelf, 0.5f);
         animation.Interpolator = new LinearInterpolator();
-        animation.Duration = roundDurationMS;
+        animation.Duration = durationMs;
         animation.RepeatCount = Android.Views.Animations.Animation.Infinite;
         view.StartAnimation(animation);
     }

@@ -9,8 +9,34 @@ namespace AlreTor.BLL.CurrentPlatform
     public static class ViewGroupExtensions
     {
         /// <summary>The direct children, in order.</summary>
-        public static IEnumerable<View> Children(this ViewGroup group)
+        public static List<View> Children(this ViewGroup group)
             => Enumerable.Range(0, group.ChildCount).Select(group.GetChildAt).ToList();
+
+        /// <summary>The first view of type T below the group (children first, then their children), or null.</summary>
+        public static T FindFirstSubview<T>(this ViewGroup group) where T : View
+        {
+            foreach (var child in group.Children())
+            {
+                if (child is T match)
+                    return match;
+            }
+            foreach (var child in group.Children())
+            {
+                if (child is ViewGroup childGroup && childGroup.FindFirstSubview<T>() is T match)
+                    return match;
+            }
+            return null;
+        }
+
+        /// <summary>Adds the view just below the sibling, so it is drawn under it (at the end when the sibling is not a child).</summary>
+        public static void InsertSubviewBelow(this ViewGroup group, View view, View sibling)
+        {
+            var index = group.IndexOfChild(sibling);
+            if (index < 0)
+                group.AddView(view);
+            else
+                group.AddView(view, index);
+        }
 
         public static void Add(this ViewGroup group, View child) => group.AddView(child);
 

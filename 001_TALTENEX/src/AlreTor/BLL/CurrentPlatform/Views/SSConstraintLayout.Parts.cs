@@ -44,6 +44,12 @@ namespace AlreTor.BLL.CurrentPlatform.Views
             return referencedIds.LastOrDefault();
         }
 
+        /// <summary>Releases what the layout holds: its value subscriptions. Subclasses release their own and call this.</summary>
+        public virtual void CleanUp()
+        {
+            UnsubscribeValueObservables();
+        }
+
         public virtual void ActivateView()
         {
         }

@@ -91,7 +91,7 @@ namespace AlreTor.BLL.CurrentPlatform.Views
             return CreateSpinnerImage(context, spinnerColor.NativeColor(), spinnerAlpha);
         }
 
-        public static ImageView CreateSpinnerImage(Context context, Color spinnerColor, float spinnerAlpha) {
+        public static ImageView CreateSpinnerImage(Context context, Color spinnerColor, float spinnerAlpha = 1f) {
             var spinnerImageView = new ImageView(context);
             spinnerImageView.SetImageDrawable(GetSpinnerImage());
             spinnerImageView.Tint(spinnerColor);

@@ -255,6 +255,11 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Base
         {
         }
 
+        public virtual void UpdateTile(string title, string subtitle, AlreTor.BLL.Media.ImageReference leftSideImage, bool rightSideChevron, object data)
+        {
+            UpdateTile(title, subtitle, data);
+        }
+
         public virtual void UpdateTile(string title, string subtitle, object data, ListItemAccessoryConfiguration[] accessories)
         {
             UpdateTile(title, subtitle, data);

@@ -5,6 +5,7 @@ using Android.Widget;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
+using AlreTor.BLL;
 using AlreTor.BLL.ControlConfiguration;
 using AlreTor.BLL.CurrentPlatform;
 
@@ -19,6 +20,16 @@ public class FormControlStackView : LinearLayout
 	public FormControlStackView(Context context) : base(context)
 	{
 		Orientation = Orientation.Vertical;
+	}
+
+	/// <summary>Replace: the stack's controls are removed first; Append: the new ones follow them.</summary>
+	public void AddInputs(IEnumerable<IControlConfiguration> configurations, UpdateStrategy strategy)
+	{
+		if (strategy == UpdateStrategy.Replace)
+		{
+			RemoveAllViews();
+		}
+		AddInputs(configurations);
 	}
 
 	public void AddInputs(IEnumerable<IControlConfiguration> configurations)
