@@ -688,6 +688,15 @@ public partial class ViewModelBase
 
     #endregion
 
+    #region List layout
+
+    /// <summary>
+    /// The height the list expects of one row, in pixels; 0 when the screen does not estimate it.
+    /// </summary>
+    public float EstimatedListItemsHeight { get; set; }
+
+    #endregion
+
     #region List selectors
 
     /// <summary>
