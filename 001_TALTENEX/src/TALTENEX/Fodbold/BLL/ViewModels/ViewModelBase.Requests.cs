@@ -732,6 +732,42 @@ public partial class ViewModelBase
     public TALTENEX.Fodbold.BLL.Utils.CaldeTraEvent CaldeTraPageSessionEvent { get; set; }
 
     /// <summary>
+    /// Opens the result report of a match. The match is read with the user's view of it; with a
+    /// score the report opens straight away, filled in with it, otherwise the service checks the
+    /// match first and the screen opens the report, asks for confirmation or tells why it cannot be
+    /// reported. onOpening runs once the match is read, before the report opens.
+    /// </summary>
+    public async void BeginOpenMatchReport(int matchId, Action onOpening = null, (int homeScore, int awayScore, int homePenaltyScore, int awayPenaltyScore)? score = null)
+    {
+        IsBusy = true;
+        try
+        {
+            var matchResult = await TALTENEX.Fodbold.BLL.DAL.AppService.API.ServiceAPI.Match.GetMatchWithPerson(matchId, TALTENEX.Fodbold.BLL.DAL.SQLite.Entities.UserAccount.GetPersonId());
+            var matchDTO = matchResult?.SingleOrDefault;
+            if (matchDTO == null)
+            {
+                RxInteraction.Command.ShowAlertDialog(TXT.DefaultErrorMessage, TXT.Info);
+                return;
+            }
+
+            var match = UnifiedMatch.From(matchDTO);
+            onOpening?.Invoke();
+            if (score.HasValue)
+            {
+                InvokeUIMethod("AppLogic.Utils.NavigationUtils", "OpenMatchResultReport", match, score.Value);
+                return;
+            }
+
+            var matchCheck = await TALTENEX.Fodbold.BLL.Utils.MatchUtils.GetMatchCheck(matchId);
+            InvokeUIMethod("AppLogic.Utils.NavigationUtils", "EvaluateMatchCheck", matchCheck, match);
+        }
+        finally
+        {
+            IsBusy = false;
+        }
+    }
+
+    /// <summary>
     /// Asks the screen to call a UI method given by its class and method name.
     /// </summary>
     public void InvokeUIMethod(string uiClassName, string methodName, params object[] arguments)
