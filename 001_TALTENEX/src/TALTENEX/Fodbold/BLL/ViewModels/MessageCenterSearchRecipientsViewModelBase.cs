@@ -386,13 +386,13 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                     // A reply goes only to the first collected recipient. With no selected
                     // recipients First throws, and the catch turns that into a failed result.
                     result = await ServiceAPI.MessageCenter.InsertMessageReply(
-                        recipients: recipients.First(),
+                        receiver: recipients.First(),
                         subject: ComposeSubject,
-                        message: ComposeMessageHtmlText,
-                        replyMessageID: configurationReply.OriginalMessage.Id,
-                        userId: userId,
-                        personId: personId,
-                        activityID: activityID
+                        messageText: ComposeMessageHtmlText,
+                        originMessageId: configurationReply.OriginalMessage.Id,
+                        createdByUserID: userId,
+                        createdByPersonID: personId,
+                        hoActivity: activityID
                     );
                 }
                 else
@@ -400,22 +400,22 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                     if (IsHOConfiguration)
                     {
                         result = await ServiceAPI.MessageCenter.InsertMessageHO(
-                            recipients: recipients,
+                            receivers: recipients,
                             subject: ComposeSubject,
-                            message: ComposeMessageHtmlText,
-                            userId: userId,
-                            personId: personId,
-                            activityId: (Configuration as MessageCenterComposerConfigurationHO).ActivityID
+                            messageText: ComposeMessageHtmlText,
+                            createdByUserID: userId,
+                            createdByPersonID: personId,
+                            hoActivity: (Configuration as MessageCenterComposerConfigurationHO).ActivityID
                         );
                     }
                     else
                     {
                         result = await ServiceAPI.MessageCenter.InsertMessage(
-                            recipients: recipients,
+                            receivers: recipients,
                             subject: ComposeSubject,
-                            message: ComposeMessageHtmlText,
-                            userId: userId,
-                            personId: personId
+                            messageText: ComposeMessageHtmlText,
+                            createdByUserID: userId,
+                            createdByPersonID: personId
                         );
                     }
                 }
