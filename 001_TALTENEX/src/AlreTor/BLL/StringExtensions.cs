@@ -390,6 +390,15 @@ namespace AlreTor.BLL
         }
 
         /// <summary>
+        /// Whether the address is one of the app's own deep links; the app decides through its
+        /// AppResourceDelegate.
+        /// </summary>
+        public static bool IsAppDeepLink(this string url)
+        {
+            return SSLib.AppResources != null && SSLib.AppResources.IsAppDeepLink(url);
+        }
+
+        /// <summary>
         /// allowRelative also accepts a scheme-relative address ("//host/path"), which opens over
         /// the page's own http or https.
         /// </summary>

@@ -7,7 +7,7 @@ namespace TALTENEX.Fodbold.BLL.Utils
         /// <summary>
         /// Matches any URL containing "/fodboldapp" anywhere, not only in the path prefix.
         /// </summary>
-        public static bool IsAppDeepLink(this string url)
+        public static bool IsAppDeepLink(string url)
         {
             return url.NotNullAndContains("/fodboldapp");
         }
