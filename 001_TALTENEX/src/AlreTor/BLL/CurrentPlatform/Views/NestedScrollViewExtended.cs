@@ -60,6 +60,9 @@ namespace AlreTor.BLL.CurrentPlatform.Views
 
         private Size _sizeChangeObserver = Size.Empty;
 
+        /// <summary>Fades the scroll view itself (as a view) to the alpha.</summary>
+        public void FadeAlphaTo(float alphaTo) => AndroidViewExtensions.FadeAlphaTo(this, alphaTo);
+
         public NestedScrollViewExtended(Context context) : base(context)
         {
             _scrollStoppeHandler = new Handler(Android.OS.Looper.MainLooper);

@@ -32,6 +32,8 @@ namespace AlreTor.BLL.CurrentPlatform.Views
 
         public void ActivateConstraints(params ANLayoutConstraint[] constraints) => ANLayoutConstraints.Activate(constraints);
 
+        protected static void Activate(params ANLayoutConstraint[] constraints) => ANLayoutConstraints.Activate(constraints);
+
         /// <summary>The next layout change of this layout is animated.</summary>
         public void BeginDelayedOvershootTransition() => TransitionManager.BeginDelayedTransition(this);
 

@@ -1,5 +1,6 @@
 using Android.Graphics;
 using AlreTor.BLL.CurrentPlatform.FlexibleScroll;
+using AlreTor.BLL;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Base
 {
