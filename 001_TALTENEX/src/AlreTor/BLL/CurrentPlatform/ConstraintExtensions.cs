@@ -62,18 +62,18 @@ namespace AlreTor.BLL.CurrentPlatform
         }
 
 
-        public static void Constrain(this ConstraintSet set, View view1, ConstraintAnchor anchor1, View view2, ConstraintAnchor anchor2, int margin)
+        public static void Constrain(this ConstraintSet set, View view1, ConstraintAnchor anchor1, View view2, ConstraintAnchor anchor2, int distance)
         {
-            set.Connect(view1.Id, (int)anchor1, view2.Id, (int)anchor2, margin);
+            set.Connect(view1.Id, (int)anchor1, view2.Id, (int)anchor2, distance);
             set.SetDirtyIfPossible();
         }
 
 
-        public static ANLayoutConstraint Constrain(this View view, ConstraintAnchor anchor, View otherView, ConstraintAnchor otherViewAnchor, int margin)
+        public static ANLayoutConstraint Constrain(this View view, ConstraintAnchor anchor, View otherView, ConstraintAnchor otherViewAnchor, int distance)
         {
             if (view?.Parent is SSConstraintLayout constraintLayout)
             {
-                constraintLayout.DefaultConstraintSet.Constrain(view, anchor, otherView, otherViewAnchor, margin);
+                constraintLayout.DefaultConstraintSet.Constrain(view, anchor, otherView, otherViewAnchor, distance);
 
                 return ANLayoutConstraint.Create(constraintLayout, constraintLayout.DefaultConstraintSet);
             }

@@ -140,6 +140,18 @@ namespace AlreTor.BLL.CurrentPlatform
             view.LayoutParameters = lp;
         }
 
+        /// <summary>Sets the width of the view's layout parameters (made when it has none).</summary>
+        public static void SetWidth(this View view, int width)
+        {
+            var lp = view.LayoutParameters ?? new ViewGroup.LayoutParams(width, LP.WrapContent);
+            lp.Width = width;
+            view.LayoutParameters = lp;
+        }
+
+        /// <summary>Full width and wrapped height in a linear layout.</summary>
+        public static Android.Widget.LinearLayout.LayoutParams SetLinearLayoutParameters(this View view)
+            => view.SetLinearLayoutParameters(LP.MatchParent, LP.WrapContent);
+
         /// <summary>Sets the height of the view's layout parameters (made when it has none); then lays it out again when asked.</summary>
         public static void SetHeight(this View view, int height, bool requestLayout = false)
         {

@@ -32,6 +32,9 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Base
 	public abstract class EditPageFragmentBase : FragmentBase
 	{
 		#region Variables
+		/// <summary>The layout sizes by their Android names, for the form pages that lay out by hand.</summary>
+		protected static int match_parent => LP.MatchParent;
+		protected static int wrap_content => LP.WrapContent;
 		public float SummaryFontSize { get; set; } = (float)StyleManager.AppFont.H4.Size;
 		public float TitleFontSize { get; set; } = (float)StyleManager.AppFont.H2.Size;
 		public SystemFontWeight TitleFontWeight { get; set; } = SystemFontWeight.Bold;

@@ -19,7 +19,7 @@ public class FormControlStackView : LinearLayout
 {
 	public FormControlStackView(Context context) : base(context)
 	{
-		Orientation = Orientation.Vertical;
+		Orientation = Android.Widget.Orientation.Vertical;
 	}
 
 	/// <summary>Replace: the stack's controls are removed first; Append: the new ones follow them.</summary>

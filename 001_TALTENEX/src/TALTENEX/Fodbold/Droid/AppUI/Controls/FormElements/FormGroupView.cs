@@ -9,6 +9,7 @@ using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using AlreTor.BLL.Geometry;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
+using Orientation = Android.Widget.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Controls.FormElements
 {
