@@ -61,7 +61,7 @@ public class ClubAssignmentRequestView : FootballDialogContentViewBase, IViewFor
 
         ViewModel = new ClubAssignmentRequestViewModel();
 
-        AnalyticsTracker.LogScreen(context, new TrackingInfo(TrackingAppSegment.DI, nameof(ClubAssignmentRequest)));
+        AnalyticsTracker.LogScreen(context, new TrackingInfo(TrackingAppSegment.DI, "ClubAssignmentRequest"));
     }
     #endregion Constructors
 
