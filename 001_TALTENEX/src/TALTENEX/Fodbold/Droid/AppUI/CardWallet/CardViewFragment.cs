@@ -32,7 +32,6 @@ using TALTENEX.Fodbold.Droid.AppUI.CardWallet.CoachLicense;
 using TALTENEX.Fodbold.Droid.AppUI.CardWallet.RefereeIDCard;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using ReactiveUI;
-using Direction = AlreTor.BLL.CurrentPlatform.Views.Direction;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet
 {

@@ -202,7 +202,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Quarantine
             }
             else
             {
-                matchDates.Text = q.EndDate.ToString(DateHelper.DATE_FORMATTER);
+                matchDates.Text = q.EndDate?.ToString(DateHelper.DATE_FORMATTER);
             }
 
             // This variant always shows the day count row, never the start/end row.
@@ -255,7 +255,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Quarantine
 
             // An unassigned assign date leaves the relabelled row at its layout default text.
             if (q.AssignDate != nonAssignDate)
-                view.FindViewById<TextView>(Resource.Id.labelQuarantineMatchDays).Text = q.AssignDate.ToString(DateHelper.DATE_FORMATTER);
+                view.FindViewById<TextView>(Resource.Id.labelQuarantineMatchDays).Text = q.AssignDate?.ToString(DateHelper.DATE_FORMATTER);
 
             view.FindViewById<RelativeLayout>(Resource.Id.rlQuarantinePeriod).Visible();
 
