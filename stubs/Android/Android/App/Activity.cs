@@ -1,5 +1,5 @@
 // Plain Android stand-in (stubs/): an activity, a screen of the app. Its lifecycle steps tell the
-// application's lifecycle listeners, as Android's do; RunOnUiThread runs the work.
+// application's lifecycle listeners, as Android's do; RunOnUiThread runs the work on the main thread.
 namespace Android.App
 {
     public partial class Activity : Android.Content.Context
@@ -61,7 +61,13 @@ namespace Android.App
 
         public bool IsDestroyed { get; private set; }
 
-        public void RunOnUiThread(System.Action action) => action();
+        public void RunOnUiThread(System.Action action)
+        {
+            if (Android.OS.Looper.MainLooper.IsCurrentThread)
+                action();
+            else
+                Android.OS.Looper.MainLooper.Enqueue(action, 0);
+        }
 
         public virtual void Finish()
         {

@@ -15,6 +15,23 @@ namespace Android.OS
 
         public static Looper MainLooper { get; } = new Looper();
 
+        System.Threading.Thread thread;
+
+        /// <summary>
+        /// Makes the calling thread the main one, as the device's process start does: work posted from
+        /// other threads (await continuations included) then waits in the queue for it.
+        /// </summary>
+        public static void PrepareMainLooper()
+        {
+            MainLooper.thread = System.Threading.Thread.CurrentThread;
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new LooperSynchronizationContext());
+        }
+
+        /// <summary>Whether the calling thread is this looper's (any thread, before one is prepared).</summary>
+        public bool IsCurrentThread => thread == null || thread == System.Threading.Thread.CurrentThread;
+
+        public System.Threading.Thread Thread => thread;
+
         internal void Enqueue(Action work, long delayMillis)
         {
             lock (queue)
@@ -45,5 +62,14 @@ namespace Android.OS
                 item.Work();
             return due.Count;
         }
+    }
+
+    /// <summary>Posts to the main looper's queue: the main thread's context on the device.</summary>
+    public sealed partial class LooperSynchronizationContext : System.Threading.SynchronizationContext
+    {
+        public override void Post(System.Threading.SendOrPostCallback d, object state)
+            => Looper.MainLooper.Enqueue(() => d(state), 0);
+
+        public override System.Threading.SynchronizationContext CreateCopy() => this;
     }
 }
