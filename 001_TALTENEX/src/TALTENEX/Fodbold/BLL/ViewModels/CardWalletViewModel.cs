@@ -14,10 +14,11 @@ using System.Threading.Tasks;
 using WalletLib.BLL;
 using WalletLib.BLL.Models;
 using TALTENEX.Fodbold.BLL.DAL.AppService.API;
-using CardType = WalletLib.BLL.CardType;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {
+    using CardType = WalletLib.BLL.CardType;
+
     /// <summary>
     /// Wallet screen view model that loads the member's cards from the service and maps each one to
     /// a card model.
