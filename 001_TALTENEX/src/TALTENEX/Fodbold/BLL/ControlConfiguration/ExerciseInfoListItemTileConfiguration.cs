@@ -14,7 +14,8 @@ namespace TALTENEX.Fodbold.BLL.ControlConfiguration
         {
             circle,
             plus,
-            minus
+            minus,
+            squaredCheckBox
         }
         #endregion
         #region Properties

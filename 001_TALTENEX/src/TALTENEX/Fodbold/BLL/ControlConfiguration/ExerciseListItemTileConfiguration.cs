@@ -17,7 +17,8 @@ namespace TALTENEX.Fodbold.BLL.ControlConfiguration
         {
             chevron,
             add,
-            delete
+            delete,
+            none
         }
         #endregion
         #region Properties
@@ -30,7 +31,7 @@ namespace TALTENEX.Fodbold.BLL.ControlConfiguration
         #endregion
 
         #region ctor
-        public ExerciseListItemTileConfiguration(RightSideIconType rightSideIconType, Action<ExerciseTrainingExerciseDTO> rightSideIconTypeClicked) : base(TileIdentifier.Exercise)
+        public ExerciseListItemTileConfiguration(RightSideIconType rightSideIconType, Action<ExerciseTrainingExerciseDTO> rightSideIconTypeClicked = null) : base(TileIdentifier.Exercise)
         {
             this.RightSideIconTypeSelected = rightSideIconType;
             this.RightSideIconTypeClicked = rightSideIconTypeClicked;
