@@ -599,5 +599,15 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             }
         }
         #endregion
+
+        /// <summary>
+        /// The user's account could not be read from the server: the user is told so and logged
+        /// out.
+        /// </summary>
+        public void LogOutUserWithError()
+        {
+            RxInteraction.Command.ShowAlertDialog(TXT.DefaultErrorMessage, TXT.Info);
+            RequestLogOut();
+        }
     }
 }
