@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.Auth;
 using TALTENEX.Fodbold.BLL.DAL.AppService.API;
-using TALTENEX.Fodbold.BLL.DAL.AppService.API.Base;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using AlreTor.BLL;
 using WalletLib.BLL.Models;

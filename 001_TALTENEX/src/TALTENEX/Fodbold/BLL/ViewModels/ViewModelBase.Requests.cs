@@ -363,6 +363,16 @@ public partial class ViewModelBase
         NavigationIdentifierRequest = null;
     }
 
+    /// <summary>
+    /// Asks the screen to write its view tree to the console, from the view at index and depth
+    /// levels down (all levels by default); for debugging.
+    /// </summary>
+    public void RequestDumpViewStack(int index = 0, int depth = int.MaxValue)
+    {
+        DumpViewStackRequest = (index, depth);
+        DumpViewStackRequest = null;
+    }
+
     public void RequestScrollPageToTop(bool animated = true)
     {
         ScrollPageToTopRequest = animated;
