@@ -327,6 +327,11 @@ public static class AndroidViewExtensions {
         }
     }
 
+    /// <summary>Fades to the alpha over durationMS, starting after delayMS.</summary>
+    public static void FadeAlphaTo(this View v, float alphaTo, long durationMS, long delayMS) {
+        v?.Animate().Alpha(alphaTo).SetDuration(durationMS).SetStartDelay(delayMS).SetListener(null);
+    }
+
     /// <summary>Fades to alpha over duration (ms); then sets viewState when given and runs completion.</summary>
     public static void FadeAlphaTo(this View v, float alpha, long duration = 350, ViewStates? viewState = null, System.Action completion = null) {
         v.FadeAlphaTo(alpha, duration, () => {

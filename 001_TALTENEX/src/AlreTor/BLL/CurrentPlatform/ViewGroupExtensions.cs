@@ -52,6 +52,20 @@ namespace AlreTor.BLL.CurrentPlatform
         /// Animates the layout changes made right after the call over the given time, slowing
         /// down towards the end; ended runs when the transition is over.
         /// </summary>
+        /// <summary>
+        /// Animates the layout changes made right after the call over the given time, speeding
+        /// up towards the end; ended runs when the transition is over.
+        /// </summary>
+        public static void BeginDelayedAcceleratedTransition(this ViewGroup group, long durationMillis, System.Action<Transition> ended = null)
+        {
+            var transition = new AutoTransition();
+            transition.SetDuration(durationMillis);
+            transition.SetInterpolator(new Android.Views.Animations.AccelerateInterpolator());
+            if (ended != null)
+                transition.AddListener(new TransitionEndListener(ended));
+            TransitionManager.BeginDelayedTransition(group, transition);
+        }
+
         public static void BeginDelayedDeceleratedTransition(this ViewGroup group, long durationMillis, System.Action<Transition> ended = null)
         {
             var transition = new AutoTransition();

@@ -3,6 +3,7 @@ using System.Linq;
 using Android.Transitions;
 using Android.Views;
 using AlreTor.BLL.UI;
+using ReactiveUI;
 
 namespace AlreTor.BLL.CurrentPlatform.Views
 {
@@ -10,8 +11,42 @@ namespace AlreTor.BLL.CurrentPlatform.Views
     /// The sides by their short names (for `using static`), applying the default set only when it
     /// changed, activation hooks for pagers and tab bars, and a few layout helpers.
     /// </summary>
-    public partial class SSConstraintLayout : IActivationAwareView
+    public partial class SSConstraintLayout : IActivationAwareView, IReactiveObject
     {
+        public event System.ComponentModel.PropertyChangingEventHandler PropertyChanging;
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        void IReactiveObject.RaisePropertyChanging(System.ComponentModel.PropertyChangingEventArgs args) => PropertyChanging?.Invoke(this, args);
+
+        void IReactiveObject.RaisePropertyChanged(System.ComponentModel.PropertyChangedEventArgs args) => PropertyChanged?.Invoke(this, args);
+
+        /// <summary>The first view in the layout (itself included) whose tag is the number, or null.</summary>
+        public View ViewWithTag(int tag)
+        {
+            var text = tag.ToString();
+            if (Tag?.ToString() == text)
+            {
+                return this;
+            }
+            var pending = new Queue<View>(this.Children());
+            while (pending.Count > 0)
+            {
+                var view = pending.Dequeue();
+                if (view.Tag?.ToString() == text)
+                {
+                    return view;
+                }
+                if (view is ViewGroup group)
+                {
+                    foreach (var child in group.Children())
+                    {
+                        pending.Enqueue(child);
+                    }
+                }
+            }
+            return null;
+        }
+
         public const ConstraintAnchor TOP = ConstraintAnchor.Top;
         public const ConstraintAnchor BOTTOM = ConstraintAnchor.Bottom;
         public const ConstraintAnchor LEFT = ConstraintAnchor.Left;

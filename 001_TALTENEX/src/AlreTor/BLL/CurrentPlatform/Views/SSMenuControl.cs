@@ -61,6 +61,9 @@ public partial class SSMenuControl : SSConstraintLayout
     public SSMenuControlItemsDistributionMode ItemsDistributionMode { get => ViewModel.ItemsDistributionMode; set => ViewModel.ItemsDistributionMode = value; }
     public SSMenuControlTouchReactMode TouchReactMode { get => ViewModel.TouchReactMode; set => ViewModel.TouchReactMode = value; }
 
+    /// <summary>A grid menu shows at least this many columns, placeholders filling a short row.</summary>
+    public int MinPlaceholderColumns { get; set; }
+
     /// <summary>A grid menu keeps its item views when rebuilt, only rebinding them.</summary>
     public bool RecycleGrid { get; set; }
 

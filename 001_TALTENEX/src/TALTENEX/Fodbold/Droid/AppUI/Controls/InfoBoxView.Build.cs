@@ -86,6 +86,19 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls
             }
         }
 
+        /// <summary>Shows the text in the built label (in the inflated text field when not built).</summary>
+        public void UpdateText(string text, TALTENEX.Fodbold.BLL.ControlConfiguration.InfoBoxTileConfiguration configuration)
+        {
+            if (Label != null)
+            {
+                Label.Text = text;
+            }
+            else
+            {
+                Text = text;
+            }
+        }
+
         public void ShowBoxed()
         {
             ShowBoxed(StyleManager.AppColor.White.Color);
