@@ -68,7 +68,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.TemplateViews
             SafeView.SetBackgroundColor(StyleManager.AppColor.SkyBlue.Color);
 
             // Item taps are ignored because the callback body is empty.
-            RecyclerView = RecyclerViewFactory.Add(SafeView, (indexPath) =>
+            RecyclerView = RecyclerViewFactory.Add(SafeView, (AlreTor.BLL.DataSet.IndexPath indexPath) =>
             {
                 
             }, UIFeatures);

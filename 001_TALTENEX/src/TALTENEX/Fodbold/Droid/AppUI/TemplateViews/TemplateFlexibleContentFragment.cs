@@ -69,7 +69,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.TemplateViews
             SafeView.SetBackgroundColor(StyleManager.AppColor.SkyBlue.Color);
 
             // Taps on list items do nothing because the callback is empty.
-            RecyclerView = RecyclerViewFactory.Add(SafeView, (indexPath) =>
+            RecyclerView = RecyclerViewFactory.Add(SafeView, (AlreTor.BLL.DataSet.IndexPath indexPath) =>
             {
 
             }, UIFeatures);

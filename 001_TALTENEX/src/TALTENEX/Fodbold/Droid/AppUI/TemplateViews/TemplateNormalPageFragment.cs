@@ -77,7 +77,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.TemplateViews
         {
             FillHeaderItems(ViewModel.PageHeaderItems, true);
 
-            RecyclerView = RecyclerViewFactory.Add(this.SafeView, _ =>
+            RecyclerView = RecyclerViewFactory.Add(this.SafeView, (AlreTor.BLL.DataSet.IndexPath _) =>
             {
 
             }, UIFeatures);
