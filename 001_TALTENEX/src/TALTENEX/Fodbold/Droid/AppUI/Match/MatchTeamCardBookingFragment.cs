@@ -29,6 +29,9 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Match
     {
         #region Fields
 
+        const int match_parent = LP.MatchParent;
+        const int wrap_content = LP.WrapContent;
+
         private FDKCircularImageView _profileImage;
         private FDKTextField _nameInput;
         private FDKLabel _nameLabel;
