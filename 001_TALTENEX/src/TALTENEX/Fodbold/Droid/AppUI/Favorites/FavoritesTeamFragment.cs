@@ -206,7 +206,7 @@ public class FavoritesTeamFragment : FragmentBase, IViewFor<FavoritesTeamViewMod
                         Title = TXT.Get("inactive_row_picker_match_program"),
                         LeftSideImage = new ImageReference("Result_80", ImageReference.ReferenceType.EmbeddedResource, fgColor: StyleManager.AppColor.FootballBlack.ColorInfo),
                         LeftIconAlpha = 0.85f,
-                        ItemSelected = item => new PoolFragment(new RowPoolTeamModel(selectedItem.RowId, selectedItem.PoolId, selectedItem.TeamId), pageNodeFlag: PoolViewModel.PageNodeFlag.MatchProgramTeam).Push()
+                        ItemSelected = item => new PoolFragment(new RowPoolTeamModel(selectedItem.RowId, selectedItem.PoolId, selectedItem.TeamId), targetPage: PoolViewModel.PageNodeFlag.MatchProgramTeam).Push()
                     },
                      new PickerSheetListItemModel {
                         Title = TXT.Get("inactive_row_picker_remove_team"),
