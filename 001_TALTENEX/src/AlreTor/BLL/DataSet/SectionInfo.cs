@@ -4,7 +4,7 @@ namespace AlreTor.BLL.DataSet
     /// The section an item of a sectioned list belongs to: its header title and index, and where in
     /// the section the item stands.
     /// </summary>
-    public class SectionInfo
+    public partial class SectionInfo
     {
         public SectionInfo()
         {

@@ -3,7 +3,7 @@ namespace AlreTor.BLL.DataSet
     /// <summary>
     /// An item of a sectioned list together with the section it is shown in.
     /// </summary>
-    public class SectionedDataItem<T>
+    public partial class SectionedDataItem<T>
     {
         public SectionedDataItem(T item)
         {

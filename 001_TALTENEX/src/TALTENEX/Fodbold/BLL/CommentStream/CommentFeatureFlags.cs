@@ -52,6 +52,16 @@ namespace TALTENEX.Fodbold.BLL.CommentStream
         /// <summary>
         /// Delete all comments (administrative function)
         /// </summary>
-        DeleteAll = 1 << 7
+        DeleteAll = 1 << 7,
+
+        /// <summary>
+        /// A team activity's comments for a member: write, reply, delete own
+        /// </summary>
+        HOComment = PostText | Reply | DeleteOwn,
+
+        /// <summary>
+        /// A team activity's comments for a coach: also private comments
+        /// </summary>
+        HOCoachComment = HOComment | PrivateOption
     }
 }

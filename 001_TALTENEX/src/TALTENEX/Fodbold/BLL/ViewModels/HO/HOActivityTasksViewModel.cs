@@ -416,7 +416,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.HO
             var response = await ServiceAPI.HO.UpdateHOActivityTaskPerson(data.TeamActivityTaskPerson.TaskPerson.Id, 
                 HOTeamActivity.Id, HOTeamActivity.Name, data.Person.ID, data.Person.FirstName, data.Person.LastName,
                 AuthorizationUtils.LocalUser.UserID, HOTeamActivity.HideSelection, true,  HOTeam.Role == HOTeamDTO.TeamRole.Coach, 
-                data.TeamActivityTaskPerson.TaskPerson.Comment, AuthorizationUtils.LocalPerson.ID, HOTeam.Id, HOTeam.ClubId);
+                data.TeamActivityTaskPerson.TaskPerson.Comment, AuthorizationUtils.LocalPerson.ID, HOTeam.Id, HOTeam.ClubId, data.TeamActivityTaskPerson.TaskPerson.CarSeats);
             
             if (response != null)
             {
