@@ -66,5 +66,21 @@ namespace AlreTor.BLL
         {
             return source.SelectMany(x => x ?? Enumerable.Empty<T>()).ToList();
         }
+
+        /// <summary>
+        /// Moves one element in place and returns the same list, or null if an index is out of
+        /// range.
+        /// </summary>
+        public static List<T> MoveItem<T>(this List<T> list, int sourceIndex, int destinationIndex)
+        {
+            if (sourceIndex < 0 || sourceIndex >= list.Count || destinationIndex < 0 || destinationIndex >= list.Count)
+            {
+                return null;
+            }
+            T item = list[sourceIndex];
+            list.RemoveAt(sourceIndex);
+            list.Insert(destinationIndex, item);
+            return list;
+        }
     }
 }

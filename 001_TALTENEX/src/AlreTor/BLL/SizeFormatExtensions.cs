@@ -19,5 +19,10 @@ namespace AlreTor.BLL
                     return 1f;
             }
         }
+
+        /// <summary>
+        /// The height that gives the given width this format's aspect ratio.
+        /// </summary>
+        public static float GetHeight(this SizeFormat format, float width) => width / format.AspectRatio();
     }
 }

@@ -374,7 +374,7 @@ namespace WalletLib.BLL
         /// Gets or sets the dialog text displayed to user when card has state denied.
         /// </summary>
         /// <value>The dialog text in the form of a (Title, Message) value tuple.</value>
-        public (string, string) DialogText { get; set; }
+        public (string Title, string Content) DialogText { get; set; }
 
         /// <summary>
         /// Gets or sets a value indicating whether a user is allowed to upload their profile image.

@@ -10,7 +10,7 @@ namespace AlreTor.BLL.Geometry
         }
 
         /// <summary>The same margin on all four sides.</summary>
-        public Margins(int margin) : this(margin, margin, margin, margin)
+        public Margins(int all) : this(all, all, all, all)
         {
         }
 

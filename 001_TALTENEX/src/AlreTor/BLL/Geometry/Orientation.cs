@@ -1,11 +1,1 @@
-namespace AlreTor.BLL.Geometry
-{
-    /// <summary>
-    /// The direction a layout runs in.
-    /// </summary>
-    public enum Orientation
-    {
-        Horizontal,
-        Vertical
-    }
-}
+// The layout orientation enum is AlreTor.BLL.Orientation (AlreTor/BLL/Orientation.cs).

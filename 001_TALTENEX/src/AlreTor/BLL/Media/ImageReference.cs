@@ -14,7 +14,10 @@ namespace AlreTor.BLL.Media
             [Obsolete("Use EmbeddedResource instead")]
             DrawableReference,
             EmbeddedResource,
-            NativeImage
+            NativeImage,
+            Url = RemoteUrl,
+            Uri = RemoteUrl,
+            ApplicationResource = EmbeddedResource
         }
 
         /// <summary>

@@ -114,7 +114,7 @@ namespace AlreTor.BLL.RxUI
 
             public ColorInfo TextColor { get; set; }
 
-            public InteractionDescriptor Descriptor { get; set; }
+            public RxViewInteractionConfiguration Descriptor { get; set; }
 
             /// <summary>
             /// True only when an Exception has been attached by one of the alert overloads that
@@ -1450,7 +1450,7 @@ namespace AlreTor.BLL.RxUI
             /// Fire and forget through AwaitFromDescriptor, so failures are logged and the result
             /// is discarded.
             /// </summary>
-            public static void ShowFromDescriptor(InteractionDescriptor descriptor)
+            public static void ShowFromDescriptor(RxViewInteractionConfiguration descriptor)
             {
                 Task.Run(async () => await AwaitFromDescriptor(descriptor));
             }
@@ -1461,7 +1461,7 @@ namespace AlreTor.BLL.RxUI
             /// therefore always get a value back and cannot tell a failure apart from a view that
             /// answered None.
             /// </summary>
-            public static async Task<RecoveryOption> AwaitFromDescriptor(InteractionDescriptor descriptor)
+            public static async Task<RecoveryOption> AwaitFromDescriptor(RxViewInteractionConfiguration descriptor)
             {
                 RecoveryOption recoveryOption = RecoveryOption.None;
 
@@ -1486,7 +1486,7 @@ namespace AlreTor.BLL.RxUI
             /// Unlike AwaitFromDescriptor, this overload has no try/catch. An exception from the
             /// handler chain reaches the caller through the returned task.
             /// </summary>
-            public static async Task<RecoveryOption> FromDescriptor(InteractionDescriptor descriptor)
+            public static async Task<RecoveryOption> FromDescriptor(RxViewInteractionConfiguration descriptor)
             {
                 var recoveryOption = await Interactions.Commands.Handle(new Command
                 {
@@ -1501,7 +1501,7 @@ namespace AlreTor.BLL.RxUI
             /// The title travels in CommandName, the same field that labels buttons on other
             /// requests.
             /// </summary>
-            public static async Task<RecoveryOption> FromDescriptor(string title, InteractionDescriptor descriptor)
+            public static async Task<RecoveryOption> FromDescriptor(string title, RxViewInteractionConfiguration descriptor)
             {
                 var recoveryOption = await Interactions.Commands.Handle(new Command
                 {
@@ -1634,7 +1634,7 @@ namespace AlreTor.BLL.RxUI
         /// Has no members. Concrete subclasses carry whatever the view layer needs to build a
         /// custom view, and null is used as the request to hide it.
         /// </summary>
-        public abstract class InteractionDescriptor
+        public abstract class InteractionDescriptor : RxViewInteractionConfiguration
         {
         }
     }

@@ -2,7 +2,7 @@ using System;
 
 namespace AlreTor.BLL.RxUI
 {
-	public abstract class RxViewInteractionConfiguration : RxInteraction.InteractionDescriptor
+	public abstract class RxViewInteractionConfiguration
 	{
 		public string ViewTitle { get; set; }
 

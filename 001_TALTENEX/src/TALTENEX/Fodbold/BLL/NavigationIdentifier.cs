@@ -75,6 +75,11 @@ namespace TALTENEX.Fodbold.BLL{
         Social_KK,
         Social_KO,
         Social_KCMS,
+
+        /// <summary>
+        /// No navigation target; the same value as Undefined.
+        /// </summary>
+        None = Undefined,
     }
 
 }

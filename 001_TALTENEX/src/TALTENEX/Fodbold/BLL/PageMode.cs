@@ -44,7 +44,14 @@ namespace TALTENEX.Fodbold.BLL{
         /// Used on Android to present a fragment in standalone mode, without any custom header/navigation 
         /// as it would when opened as a fragment inside a custom container with a master/overlay header/navigation
         /// </summary>
-		View
+		View,
+
+		Default = Normal,
+		Standard = Normal,
+		PageView = Normal,
+		Modal = Presented,
+		AppShell = FlexibleController,
+		Standalone = View
 
 	}
 

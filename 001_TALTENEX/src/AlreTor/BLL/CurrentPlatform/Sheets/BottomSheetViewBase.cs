@@ -14,7 +14,7 @@ using AlreTor.BLL.Media;
 using AlreTor.BLL.Sheets;
 using AlreTor.BLL.UI;
 using Color = Android.Graphics.Color;
-using Orientation = AlreTor.BLL.Geometry.Orientation;
+using Orientation = AlreTor.BLL.Orientation;
 
 namespace AlreTor.BLL.CurrentPlatform.Sheets;
 

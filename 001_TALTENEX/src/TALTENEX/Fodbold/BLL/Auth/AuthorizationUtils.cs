@@ -528,7 +528,7 @@ namespace TALTENEX.Fodbold.BLL.Auth
 			return UserType.HasTypeID((int)type);
 		}
 
-		public static void UpdateLocalUserProfileImage(string imageUrl, Action<bool> done)
+		public static void UpdateLocalUserProfileImage(string imageUrl, Action<bool> done = null)
 		{
 			UserAccount.SetProfileImage(imageUrl, (success) =>
 			{

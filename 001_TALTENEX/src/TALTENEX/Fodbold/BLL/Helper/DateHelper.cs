@@ -194,7 +194,7 @@ namespace TALTENEX.Fodbold.BLL.Helper
         /// <summary>
         /// Same as GetDateMonthYearTimeString but the time keeps seconds, e.g. "kl. 14:07:09".
         /// </summary>
-        public static string GetDateMonthYearTimeString2(DateTime dt)
+        public static string GetDateMonthYearTimeString2(this DateTime dt)
         {
             var c = DanishMonthNames[dt.Month - 1].ToLower();
             var dnl = DanishDayNamesShort[(int)dt.DayOfWeek];

@@ -137,6 +137,16 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
         public DismissStates DismissState { get; set; }
         public int LoginTypeProgressing { get; set; }
+
+        /// <summary>
+        /// The values of LoginTypeProgressing: 1 username and password, 2 Facebook, 3 Apple.
+        /// </summary>
+        public static class LoginTypes
+        {
+            public const int TALTENEXLogin = 1;
+            public const int FacebookLogin = 2;
+            public const int AppleLogin = 3;
+        }
         public bool IsTaltenexUserValid { get; set; }
         public SsoInfo SSO { get; set; }
 

@@ -22,6 +22,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
         private int _teamId;
         private BookingPersonData _personData;
         private bool? _isPlayer;
+        private bool? _dataBundleLoaded;
         private bool? _isSpecificationRequired;
         private bool? _isVictimRequired;
 
@@ -50,6 +51,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
         public BookingPersonData PersonData => _personData;
         public bool IsNewPerson => _personData == null;
+        public bool? DataBundleLoaded { get => _dataBundleLoaded; set => this.RaiseAndSetIfChanged(ref _dataBundleLoaded, value); }
         public bool? IsPlayer { get => _isPlayer; set => this.RaiseAndSetIfChanged(ref _isPlayer, value); }
         public bool? IsSpecificationRequired { get => _isSpecificationRequired; set => this.RaiseAndSetIfChanged(ref _isSpecificationRequired, value); }
         public bool? IsVictimRequired { get => _isVictimRequired; set => this.RaiseAndSetIfChanged(ref _isVictimRequired, value); }

@@ -17,5 +17,8 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Player
         public int NumberOfGoals { get; set; }
         public int NumberOfYellowCards { get; set; }
         public int NumberOfRedCards { get; set; }
+        public string TeamTypeName { get; set; }
+        public string MatchTypeName { get; set; }
+        public string StadiumName { get; set; }
     }
 }
