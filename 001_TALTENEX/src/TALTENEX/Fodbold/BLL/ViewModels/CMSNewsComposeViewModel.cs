@@ -16,6 +16,7 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities;
 using TALTENEX.Fodbold.BLL.Extensions;
 using TALTENEX.Fodbold.BLL.Model;
+using TALTENEX.Fodbold.BLL.DAL.FileIO;
 
 /// <summary>
 /// Composes one news draft: loads the club's folders and categories, saves the draft to a file and

@@ -17,6 +17,7 @@ using AlreTor.BLL.DAL.Remote.Service;
 using AlreTor.BLL.DAL.Remote.Service.DTO;
 using AlreTor.BLL.RxUI;
 using Orientation = AlreTor.BLL.Orientation;
+using TALTENEX.Fodbold.BLL.DAL.FileIO;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

@@ -19,6 +19,7 @@ using System.Linq;
 using System.Net.Http;
 using System.Reactive;
 using System.Threading.Tasks;
+using TALTENEX.Fodbold.BLL.DAL.FileIO;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

@@ -46,7 +46,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
         {
             MatchResult,
             Livescore,
-            MatchTeamCard
+            MatchTeamCard,
+            MyTournaments,
+            PersonAllMatches
         }
 
         public enum SearchSegment

@@ -20,6 +20,7 @@ using AlreTor.BLL.Timing;
 using ReactiveUI;
 using Lib = TALTENEX.Fodbold.BLL.DAL.AppService.API.Lib;
 using System.Threading;
+using TALTENEX.Fodbold.BLL.DAL.FileIO;
 
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.Referee

@@ -863,7 +863,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.SQLite.Entities
         /// false) unless HasVisibleCharacters throws on null, which also falls into (false, false,
         /// false).
         /// </summary>
-        public static (bool, bool, bool) GetDataEnvironment()
+        public static (bool isLive, bool isTest, bool isEnvironmentSet) GetDataEnvironment()
         {
             try
             {
