@@ -10,7 +10,7 @@ using StyleManager = TALTENEX.Fodbold.BLL.Styling.StyleManager;
 
 namespace TALTENEX.Fodbold.BLL.Model;
 
-public class ListItemModelFactory
+public static class ListItemModelFactory
 {
     public static class NoDataDescription
     {
@@ -405,7 +405,7 @@ public class ListItemModelFactory
     /// Wraps each source item as one row, with the index as both Index and row path. An empty list
     /// gives an empty list; a null list or any exception gives null instead of throwing.
     /// </summary>
-    public static List<ListItemModel> Wrap<T>(IList<T> sourceList, ListItemTileConfiguration configuration)
+    public static List<ListItemModel> Wrap<T>(this IList<T> sourceList, ListItemTileConfiguration configuration)
     {
         try
         {
@@ -435,7 +435,7 @@ public class ListItemModelFactory
     /// <summary>
     /// Same as the overload above, but sets the cell type only and attaches no tile configuration.
     /// </summary>
-    public static List<ListItemModel> Wrap<T>(IList<T> sourceList, Enum cellIdentifier)
+    public static List<ListItemModel> Wrap<T>(this IList<T> sourceList, Enum cellIdentifier)
     {
         try
         {
@@ -464,7 +464,7 @@ public class ListItemModelFactory
     /// <summary>
     /// Keeps the source's sections as they are; every row shares the same configuration object.
     /// </summary>
-    public static List<List<ListItemModel>> WrapSectioned<T>(List<List<T>> sourceList, ListItemTileConfiguration configuration)
+    public static List<List<ListItemModel>> WrapSectioned<T>(this List<List<T>> sourceList, ListItemTileConfiguration configuration)
     {
         try
         {
@@ -508,7 +508,7 @@ public class ListItemModelFactory
     /// Puts consecutive source sections with equal titles into one section. Returns null on any
     /// failure.
     /// </summary>
-    public static List<List<ListItemModel>> Wrap<T>(List<List<T>> sourceList, string[] sectionTitles, Enum cellIdentifier)
+    public static List<List<ListItemModel>> Wrap<T>(this List<List<T>> sourceList, string[] sectionTitles, Enum cellIdentifier)
     {
         try
         {
@@ -580,7 +580,12 @@ public class ListItemModelFactory
     /// formatting it through dataSource. A property that is missing or of the wrong type is not
     /// checked here; any exception makes the method return null.
     /// </summary>
-    public static List<List<ListItemModel>> Wrap<T1, T2>(IList<T1> sourceList, string sectionTitlePropertyName, Enum cellIdentifier, WrappingDataSource<T2> dataSource)
+    public static List<List<ListItemModel>> Wrap<T1, T2>(this IList<T1> sourceList, string sectionTitlePropertyName, Enum cellIdentifier)
+    {
+        return Wrap(sourceList, sectionTitlePropertyName, cellIdentifier, new WrappingDataSource<T2>());
+    }
+
+    public static List<List<ListItemModel>> Wrap<T1, T2>(this IList<T1> sourceList, string sectionTitlePropertyName, Enum cellIdentifier, WrappingDataSource<T2> dataSource)
     {
         try
         {
@@ -646,7 +651,7 @@ public class ListItemModelFactory
         }
     }
 
-    public static List<List<ListItemModel>> Wrap<T1, T2>(IList<T1> sourceList, string sectionTitlePropertyName, Enum cellIdentifier, ListItemTileConfiguration configuration, WrappingDataSource<T2> dataSource)
+    public static List<List<ListItemModel>> Wrap<T1, T2>(this IList<T1> sourceList, string sectionTitlePropertyName, Enum cellIdentifier, ListItemTileConfiguration configuration, WrappingDataSource<T2> dataSource)
     {
         try
         {
@@ -700,7 +705,7 @@ public class ListItemModelFactory
     /// Reads the section property as a string and formats it with the default source, which calls
     /// ToString, so a null property value throws and the result is null.
     /// </summary>
-    public static List<List<ListItemModel>> Wrap<T1>(IList<T1> sourceList, string sectionTitlePropertyName, Enum cellIdentifier, ListItemTileConfiguration configuration)
+    public static List<List<ListItemModel>> Wrap<T1>(this IList<T1> sourceList, string sectionTitlePropertyName, Enum cellIdentifier, ListItemTileConfiguration configuration)
     {
         try
         {
@@ -751,7 +756,7 @@ public class ListItemModelFactory
         }
     }
 
-    public static List<List<ListItemModel>> Wrap<T1, T2>(IList<T1> sourceList, string sectionTitlePropertyName, Enum cellIdentifier, ColorInfo cellBackgroundColor, WrappingDataSource<T2> dataSource)
+    public static List<List<ListItemModel>> Wrap<T1, T2>(this IList<T1> sourceList, string sectionTitlePropertyName, Enum cellIdentifier, ColorInfo cellBackgroundColor, WrappingDataSource<T2> dataSource)
     {
         try
         {
@@ -801,7 +806,7 @@ public class ListItemModelFactory
         }
     }
 
-    public static List<List<ListItemModel>> Wrap<T1, T2>(IList<T1> sourceList, string sectionTitlePropertyName, Enum cellIdentifier, ListItemTileConfiguration configuration, ColorInfo cellBackgroundColor, WrappingDataSource<T2> dataSource)
+    public static List<List<ListItemModel>> Wrap<T1, T2>(this IList<T1> sourceList, string sectionTitlePropertyName, Enum cellIdentifier, ListItemTileConfiguration configuration, ColorInfo cellBackgroundColor, WrappingDataSource<T2> dataSource)
     {
         try
         {

@@ -30,6 +30,7 @@ using TALTENEX.Fodbold.BLL.Messaging.MessageCenter;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.KlubOffice;
 using System.Reactive.Linq;
 using Assignment = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK.Assignment;
+using CurrentPlatform = AlreTor.BLL.CurrentPlatform;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels;
 

@@ -20,6 +20,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Orientation = AlreTor.BLL.Orientation;
 using PersonModel = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Person.PersonModel;
+using CurrentPlatform = AlreTor.BLL.CurrentPlatform;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

@@ -18,6 +18,7 @@ using static System.AppPageManager;
 using System.Reactive.Linq;
 using PersonModel = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Person.PersonModel;
 using Assignment = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK.Assignment;
+using CurrentPlatform = AlreTor.BLL.CurrentPlatform;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.PracticeMatch;
 

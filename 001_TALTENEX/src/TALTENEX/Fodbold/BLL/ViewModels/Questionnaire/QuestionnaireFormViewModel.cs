@@ -10,6 +10,7 @@ using TALTENEX.Fodbold.BLL.ViewModels.Wizard;
 using AlreTor.BLL;
 using AlreTor.BLL.ControlConfiguration;
 using AlreTor.BLL.Drawing;
+using CurrentPlatform = AlreTor.BLL.CurrentPlatform;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.Questionnaire
 {
