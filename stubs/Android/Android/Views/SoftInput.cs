@@ -8,6 +8,7 @@ namespace Android.Views
         StateHidden = 2,
         StateAlwaysHidden = 3,
         StateVisible = 4,
+        StateAlwaysVisible = 5,
         AdjustResize = 16,
         AdjustPan = 32,
         AdjustNothing = 48,

@@ -59,6 +59,11 @@ namespace AndroidX.Core.View
         public bool DispatchNestedPreFling(float velocityX, float velocityY) => false;
     }
 
+    public partial interface IOnApplyWindowInsetsListener : Android.Runtime.IJavaObject
+    {
+        WindowInsetsCompat OnApplyWindowInsets(Android.Views.View v, WindowInsetsCompat insets);
+    }
+
     public static partial class WindowCompat
     {
         public static void SetDecorFitsSystemWindows(Android.Views.Window window, bool decorFitsSystemWindows) => window.DecorFitsSystemWindows = decorFitsSystemWindows;
@@ -86,6 +91,20 @@ namespace AndroidX.Core.View
         public const int ScrollAxisVertical = 2;
 
         public static int GenerateViewId() => Android.Views.View.GenerateViewId();
+
+        static readonly System.Runtime.CompilerServices.ConditionalWeakTable<Android.Views.View, IOnApplyWindowInsetsListener> insetsListeners = new System.Runtime.CompilerServices.ConditionalWeakTable<Android.Views.View, IOnApplyWindowInsetsListener>();
+
+        /// <summary>The listener is kept on the view and hears the window's insets (all zero here) after the current UI work.</summary>
+        public static void SetOnApplyWindowInsetsListener(Android.Views.View view, IOnApplyWindowInsetsListener listener)
+        {
+            insetsListeners.AddOrUpdate(view, listener);
+            if (listener != null)
+                Android.OS.Looper.MainLooper.Enqueue(() =>
+                {
+                    if (insetsListeners.TryGetValue(view, out var current) && current == listener)
+                        listener.OnApplyWindowInsets(view, WindowInsetsCompat.ToWindowInsetsCompat(null));
+                }, 0);
+        }
 
         public static void SetElevation(Android.Views.View view, float elevation) => view.Elevation = elevation;
     }
