@@ -11,6 +11,8 @@ namespace Android.Graphics.Drawables
 
         public virtual int Alpha { get; set; } = 255;
 
+        public void SetAlpha(int alpha) => Alpha = alpha;
+
         public ColorFilter ColorFilter { get; private set; }
 
         public void SetBounds(int left, int top, int right, int bottom) => Bounds = new Rect(left, top, right, bottom);

@@ -27,6 +27,8 @@ namespace Android.Graphics.Drawables
 
         public Orientation GradientOrientation { get; set; }
 
+        public void SetOrientation(Orientation orientation) => GradientOrientation = orientation;
+
         public int[] Colors { get; private set; }
 
         public ShapeType Shape { get; private set; } = ShapeType.Rectangle;
