@@ -9,7 +9,14 @@ namespace TALTENEX.Fodbold.BLL{
 	    Auto,
 	    Manual,
 	    Available,
-	    Selected
+	    Selected,
+
+	    /// <summary>
+	    /// The names the activity form uses: members sign up on a list themselves (Manual), or say
+	    /// they are available and the coach selects (Available).
+	    /// </summary>
+	    OnList = Manual,
+	    OnInfo = Available
 
     }
 

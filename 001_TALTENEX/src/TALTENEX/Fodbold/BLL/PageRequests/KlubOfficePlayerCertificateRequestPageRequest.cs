@@ -3,6 +3,7 @@ using static System.AppPageManager;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.KlubOffice;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.TeamMember;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.RequestModels;
+using PlayerCertificateRequestModel = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.PlayerCertificateRequestModel;
 
 namespace TALTENEX.Fodbold.BLL.PageRequests
 {

@@ -1570,7 +1570,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 			{
 				SSLogger.Log("HO ## ApproveSelection");
 				
-				var approveSelectionDbReturn = await ServiceAPI.HOTeamActivity.UpdateTeamActivityPersonApproveSelection(activity.Id.GetValueOrDefault(), HOTeam.Role);
+				var approveSelectionDbReturn = await ServiceAPI.HOTeamActivity.UpdateTeamActivityPersonApproveSelection(activity.Id.GetValueOrDefault(), (TeamRole)HOTeam.Role);
 
 				if (approveSelectionDbReturn != null)
 				{
@@ -1658,7 +1658,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 			{
 				hov.Team = HOTeam;
 				hov.TeamId = HOTeam.Id;
-				hov.TeamRole = HOTeam.Role;
+				hov.TeamRole = (TeamRole)HOTeam.Role;
 				hov.ActivityId = HOTeamActivity.Id;
 				hov.ActivityPerson = HOTeamActivityPerson;
 			});

@@ -68,12 +68,12 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             LegacyHOViewModel.With(ho =>
             {
                 ho.Team = _hoTeam;
-                ho.TeamRole = _hoTeam.Role;
+                ho.TeamRole = (TeamRole)_hoTeam.Role;
             });
 
             // Registers this instance under RuntimeID so the invitation dialog can reach it
             // through UnderlyingViewModelProviderId.
-            ViewModelProvider.Instance.Set(RuntimeID, value: this);
+            ViewModelProvider.Instance.Set(RuntimeID, this);
 
             AnalyticsTrackingSegment = TrackingAppSegment.KK;
         }
@@ -201,7 +201,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 {
                     var messageComposerViewInteraction = new MessageCenterComposerViewInteraction()
                     {
-                        ComposerConfiguration = new TALTENEX.Fodbold.BLL.Messaging.MessageCenter.MessageCenterComposerConfigurationHO(MessageCenterComposerMode.HOTeam, _hoTeam.Id, _hoTeam.ClubGUID, _hoTeam.Role)
+                        ComposerConfiguration = new TALTENEX.Fodbold.BLL.Messaging.MessageCenter.MessageCenterComposerConfigurationHO(MessageCenterComposerMode.HOTeam, _hoTeam.Id, _hoTeam.ClubGUID, (TeamRole)_hoTeam.Role)
                     };
 
                     StartViewInteraction(messageComposerViewInteraction);

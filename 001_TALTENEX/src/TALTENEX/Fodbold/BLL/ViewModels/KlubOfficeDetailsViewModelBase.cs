@@ -23,6 +23,10 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
     public class KlubOfficeDetailsViewModelBase : ViewModelBase
     {
         bool _didFailLoadingList;
+        /// <summary>
+        /// Counts the list loads; the first load (1) is the one shown with a throttle.
+        /// </summary>
+        protected int DataVersion { get; set; }
         protected string FailedLoadingListMessage => TXT.DataTransferErrorMessageShort;
         /// <summary>
         /// Reading this flag also clears it, so a failure is reported once; a second read returns

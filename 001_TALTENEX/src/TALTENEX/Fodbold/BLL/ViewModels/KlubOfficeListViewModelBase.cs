@@ -15,6 +15,10 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
     public class KlubOfficeListViewModelBase : ViewModelBase
     {
         bool _didFailLoadingList;
+        /// <summary>
+        /// Counts the list loads; the first load (1) is the one shown with a throttle.
+        /// </summary>
+        protected int DataVersion { get; set; }
         protected string FailedLoadingListMessage => TXT.DataTransferErrorMessageShort;
         /// <summary>
         /// Reading returns the stored value and resets it to false, so each load failure is shown

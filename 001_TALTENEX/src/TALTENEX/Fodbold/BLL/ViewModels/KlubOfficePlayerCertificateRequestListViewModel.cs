@@ -20,6 +20,7 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Person;
 using TALTENEX.Fodbold.BLL.Questionnaire;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using PersonModel = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Person.PersonModel;
+using PlayerCertificateRequestModel = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.PlayerCertificateRequestModel;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

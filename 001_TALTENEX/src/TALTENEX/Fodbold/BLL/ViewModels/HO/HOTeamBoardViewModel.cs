@@ -55,6 +55,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.HO
                 return messages?.Count(m => m.IsNew) ?? 0;
             });
 
+            // The message tiles reach this instance through UnderlyingViewModelProviderId.
+            ViewModelProvider.Instance.Set(RuntimeID, this);
+
             AnalyticsTrackingSegment = TrackingAppSegment.KK;
         }
 

@@ -7,6 +7,7 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.KlubOffice;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.RequestModels;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.TeamMember;
+using PlayerCertificateRequestModel = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.PlayerCertificateRequestModel;
 
 namespace TALTENEX.Fodbold.BLL.DAL.AppService.API;
 

@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.API;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamActivity;
+using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.SignUp;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Styling;
 using AlreTor.BLL;
