@@ -33,6 +33,7 @@ using AlreTor.BLL.Media;
 using AlreTor.BLL.Text;
 using System.Reactive.Linq;
 using Orientation = AlreTor.BLL.Orientation;
+using CurrentPlatform = AlreTor.BLL.CurrentPlatform;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {
@@ -1933,7 +1934,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 				{
 					Hidden = false,
 					TeamActivityPersonButton = bm,
-					Style = bm.SignupStatusButtonId.ToEnum<SignUpStatusKind>() switch
+					Style = bm.SignupStatusButtonId.GetValueOrDefault().ToEnum<SignUpStatusKind>() switch
 					{
 						SignUpStatusKind.Unsubscribed => StatusButtonConfigurations.ColorStyle.Red,
 						SignUpStatusKind.Available => StatusButtonConfigurations.ColorStyle.Yellow,

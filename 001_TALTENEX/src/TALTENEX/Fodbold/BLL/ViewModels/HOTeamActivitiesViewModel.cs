@@ -11,6 +11,7 @@ using AlreTor.BLL;
 using System.Runtime.InteropServices;
 using ReactiveUI;
 using System.Reactive;
+using System.Reactive.Linq;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

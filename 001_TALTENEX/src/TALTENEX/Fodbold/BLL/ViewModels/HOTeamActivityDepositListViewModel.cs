@@ -20,6 +20,7 @@ using AlreTor.BLL.RxUI;
 using AlreTor.BLL.Timing;
 using Buffer = System.Buffer;
 using Orientation = AlreTor.BLL.Orientation;
+using CurrentPlatform = AlreTor.BLL.CurrentPlatform;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

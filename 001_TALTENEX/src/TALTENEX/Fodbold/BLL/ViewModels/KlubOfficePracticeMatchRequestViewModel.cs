@@ -407,7 +407,7 @@ public class KlubOfficePracticeMatchRequestViewModel : ViewModelBase
             ListItemModelFactory.Create(TileIdentifier.FormListItem, InitLevelForm()),
             ListItemModelFactory.Create(TileIdentifier.FormListItem, InitMatchTimeForm()),
             ListItemModelFactory.Create(TileIdentifier.FormListItem, InitContactEmailsFormConfig()),
-            _submitButtonsTileModel = ListItemModelFactory.DualButton(InitSubmitButtons(), true),
+            (_submitButtonsTileModel = ListItemModelFactory.DualButton(InitSubmitButtons(), true)),
         };
         // Inserted at index 1, so the requester tile sits after the own-team form and before the
         // opponent form.
@@ -1701,7 +1701,7 @@ public class KlubOfficePracticeMatchRequestViewModel : ViewModelBase
             refereeSettlementTypeId = null;
         }
         
-        var requestModel = new PracticeMatch
+        var requestModel = new DAL.AppService.DTO.FDK.PracticeMatch
         {
             Id                     = _sourceRequestModel.Id,
 

@@ -20,6 +20,7 @@ using Microsoft.Maui.Graphics;
 using System.Runtime.InteropServices;
 using Orientation = AlreTor.BLL.Orientation;
 using PersonModel = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Person.PersonModel;
+using CurrentPlatform = AlreTor.BLL.CurrentPlatform;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

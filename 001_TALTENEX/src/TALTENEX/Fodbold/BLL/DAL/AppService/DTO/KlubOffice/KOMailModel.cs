@@ -8,7 +8,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO.KlubOffice
     {
         public string Subject { get; set; }
         public string BodyText { get; set; }
-        public long[] PersonList { get; set; }
+        public decimal[] PersonList { get; set; }
         public int[] ClubAssignmentList { get; set; }
     }
 }
