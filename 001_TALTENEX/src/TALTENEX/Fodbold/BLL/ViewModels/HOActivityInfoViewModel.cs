@@ -1312,7 +1312,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 				var unifiedMatch = UnifiedMatch.From(HOTeamActivity.Match);
 
 				var (teamCard, error) = await ServiceAPI.MatchTeamCard.GetMatchTeamCard(HOTeamActivity.Match.Id, HOTeamActivity.Match.PoolId, HOTeamActivity.FodaTeamId.ToString(),
-				                                                                        AuthorizationUtils.LocalUser.UserID);
+				                                                                        AuthorizationUtils.LocalUser.UserID, HOTeam.ClubGUID, unifiedMatch.Round, unifiedMatch.StadiumId, HOTeamActivity.Id);
 
 				var vm = new TeamFormationViewModel(PageMode.View, teamCard, unifiedMatch, HOTeam.Role);
 

@@ -11,6 +11,7 @@ using TALTENEX.Fodbold.BLL.ViewInteraction;
 using TALTENEX.Fodbold.BLL.ViewModels.HO.CreateActivity;
 using TALTENEX.Fodbold.BLL.ViewModels.Legacy;
 using ReactiveUI;
+using System.Reactive.Linq;
 using AlreTor.BLL;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.Media;

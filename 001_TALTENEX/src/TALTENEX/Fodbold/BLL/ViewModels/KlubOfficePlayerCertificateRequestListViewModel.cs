@@ -87,7 +87,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 					// The list model only says a questionnaire exists; its id comes from the
 					// details call. If that call returns null or a non-positive id, the details
 					// page opens directly.
-					_selectedRequestDetails = await ServiceAPI.KlubOffice.GetPlayerCertificateRequest(requestModel.Id, ClubAccess.ClubId);
+					_selectedRequestDetails = await ServiceAPI.KlubOffice.GetPlayerCertificateRequest(requestModel.Id, ClubAccess.ClubId, null);
 
 					DismissHud();
 

@@ -13,6 +13,7 @@ using TALTENEX.Fodbold.BLL.ViewInteraction;
 using AlreTor.BLL;
 using AlreTor.BLL.Text;
 using AlreTor.BLL.Utilities;
+using ReactiveUI;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {
@@ -25,7 +26,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
         public List<PracticeMatchRequestModel> PracticeMatchRequestList
         {
             get => _practiceMatchRequestList;
-            set => RaiseAndSetIfChanged(ref _practiceMatchRequestList, value);
+            set => this.RaiseAndSetIfChanged(ref _practiceMatchRequestList, value);
         }
         #endregion
 

@@ -15,5 +15,6 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO.KlubOffice
         public string StadiumName { get; set; }
         public DateTime MatchDateTime { get; set; }
         public DateTime Created { get; set; }
+        public string LevelName { get; set; }
     }
 }
