@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace AlreTor.BLL
 {
-    public static class AddManyExtensions
+    public static partial class AddManyExtensions
     {
         /// <summary>
         /// Adds each item to the collection, in order.

@@ -14,6 +14,8 @@ namespace AlreTor.BLL
         DemiBold = SemiBold,
         Bold,
         ExtraBold,
-        Black
+        Black,
+        REGULAR = Regular,
+        BOLD = Bold
     }
 }
