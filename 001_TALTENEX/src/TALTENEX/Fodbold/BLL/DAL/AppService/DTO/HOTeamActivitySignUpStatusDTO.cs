@@ -23,9 +23,11 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
             Available, 
             Selected, 
             /// <summary>
-            /// The value jumps from 4 to 7, so ids 5 and 6 cast to StatusKind values that have no
-            /// name.
+            /// A club activity's sign-up: signed up (also named Signed) or not.
             /// </summary>
+            SignedUp = 5,
+            NotSignedUp = 6,
+            Signed = SignedUp,
             RegisteredCoaches = 7
         }
 
