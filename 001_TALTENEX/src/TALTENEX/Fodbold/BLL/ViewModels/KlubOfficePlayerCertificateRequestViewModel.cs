@@ -442,7 +442,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                    
                    // The date picker opens on the stored last match date, or on today when none is
                    // set.
-                   PickDate(DateTimeExtensions.ValueOrToday(_certificateRequest.LastMatchDate),(s) =>
+                   PickDate(AlreTor.BLL.DateTimeExtensions.ValueOrToday(_certificateRequest.LastMatchDate),(s) =>
                    {
                        _certificateRequest.LastMatchDate = s;
                        // The label is refreshed from the stored value. That value has just been
