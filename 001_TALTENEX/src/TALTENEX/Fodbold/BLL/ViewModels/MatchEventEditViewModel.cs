@@ -20,7 +20,7 @@ using System;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using DTO = TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using static TALTENEX.Fodbold.BLL.LiveMatch.LiveMatchInfo;
-using System.DarkLaunch;
+using static System.DarkLaunch;
 using TALTENEX.Fodbold.BLL.DAL.AppService.API.FDK;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK.Booking;
 using ReactiveUI;
@@ -80,33 +80,33 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 			public bool UnknownPerson2 { get; set; }
 
 			public EditViewInteraction(
-				MatchEventReportType reportType,
-				LiveScoreLocalStore liveScoreRecord,
-				TeamSide side,
-				string viewModelProviderId,
-				Action<EditViewInteraction> save)
+				MatchEventReportType type,
+				LiveScoreLocalStore record,
+				TeamSide teamSide,
+				string parentViewModelId,
+				Action<EditViewInteraction> action)
 			{
-				ReportType = reportType;
-				LiveScoreRecord = liveScoreRecord;
-				Side = side;
-				ViewModelProviderId = viewModelProviderId;
-				Save = save;
-				ViewTitle = liveScoreRecord is null ? "Opret hændelse" : "Rediger hændelse";
+				ReportType = type;
+				LiveScoreRecord = record;
+				Side = teamSide;
+				ViewModelProviderId = parentViewModelId;
+				Save = action;
+				ViewTitle = record is null ? "Opret hændelse" : "Rediger hændelse";
 			}
 
 			public EditViewInteraction(
-				MatchEventReportType reportType,
-				LiveScoreEvent liveScoreEvent,
-				TeamSide side,
-				string viewModelProviderId,
-				Action<EditViewInteraction> save)
+				MatchEventReportType type,
+				LiveScoreEvent record,
+				TeamSide teamSide,
+				string parentViewModelId,
+				Action<EditViewInteraction> action)
 			{
-				ReportType = reportType;
-				LiveScoreEvent = liveScoreEvent;
-				Side = side;
-				ViewModelProviderId = viewModelProviderId;
-				Save = save;
-				ViewTitle = liveScoreEvent is null ? "Opret hændelse" : "Rediger hændelse";
+				ReportType = type;
+				LiveScoreEvent = record;
+				Side = teamSide;
+				ViewModelProviderId = parentViewModelId;
+				Save = action;
+				ViewTitle = record is null ? "Opret hændelse" : "Rediger hændelse";
 			}
 		}
 
@@ -262,13 +262,13 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 		{
 			var viewModel = (MatchEventReportViewModel)ViewModelProvider.Instance.Get(ViewInteraction.ViewModelProviderId);
 
-			var response = await BookingAPI.GetListPlayerBookingMisconduct(isPerson: !ViewInteraction.IsPersonOfficial);
+			var response = await BookingAPI.GetListPlayerBookingMisconduct(isPlayer: !ViewInteraction.IsPersonOfficial);
 			var playerBookingMisconducts = response.Parsed ? response.Single : null;
 
 			if (playerBookingMisconducts.NotNullAndAny())
 			{
-				var data = ListItemModelFactory.Wrap(playerBookingMisconducts, keyPath: "CategoryLetter",
-					identifier: TileIdentifier.ListItem, new ListItemTileConfiguration(TileIdentifier.ListItem));
+				var data = ListItemModelFactory.Wrap(playerBookingMisconducts, sectionTitlePropertyName: "CategoryLetter",
+					cellIdentifier: TileIdentifier.ListItem, new ListItemTileConfiguration(TileIdentifier.ListItem));
 
 				data.Flatten().ForEach(x =>
 				{
@@ -307,7 +307,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 					events.RemoveAll(matchEvent => _penaltyShootoutEvents.Contains((MatchEventType)matchEvent.ID));
 				}
 
-				var data = ListItemModelFactory.Wrap(events, identifier: TileIdentifier.ListItem);
+				var data = ListItemModelFactory.Wrap(events, cellIdentifier: TileIdentifier.ListItem);
 
 				data.ForEach(x =>
 				{
@@ -343,7 +343,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 					events.RemoveAll(matchEvent => _penaltyShootoutEvents.Contains((MatchEventType)matchEvent.ID));
 				}
 
-				var data = ListItemModelFactory.Wrap(events, identifier: TileIdentifier.ListItem);
+				var data = ListItemModelFactory.Wrap(events, cellIdentifier: TileIdentifier.ListItem);
 
 				data.ForEach(x =>
 				{
@@ -391,7 +391,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
 						x.ForEach(y => 
 						{
-							eventMatchTeamCardPlayers[eventMatchTeamCardPlayers.Count - 1].Add(TeamCardItemModel.From(player: y));
+							eventMatchTeamCardPlayers[eventMatchTeamCardPlayers.Count - 1].Add(TeamCardItemModel.From(y));
 						});
 					});
 
@@ -432,12 +432,12 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
 					if (sectionTitles.NotNullAndAny())
 					{
-						data = ListItemModelFactory.Wrap(eventMatchTeamCardPlayers, keyPath: sectionTitles,
-												identifier: TileIdentifier.TeamCardDisplayListItem);
+						data = ListItemModelFactory.Wrap(eventMatchTeamCardPlayers, sectionTitles: sectionTitles,
+												cellIdentifier: TileIdentifier.TeamCardDisplayListItem);
 					}
 					else
 					{
-						data = ListItemModelFactory.WrapSectioned(eventMatchTeamCardPlayers, tileConfiguration: tileConfig);
+						data = ListItemModelFactory.WrapSectioned(eventMatchTeamCardPlayers, configuration: tileConfig);
 					}
 
 					// The player card parameters are assigned and therefore the visuals are mainly affected here.
