@@ -255,6 +255,10 @@ public static class AndroidViewExtensions {
         v.FadeAlphaTo(alphaTo, durationMS, delayMS, alphaTo > 0 ? ViewStates.Visible : ViewStates.Invisible, null);
     }
 
+    public static void FadeTo(this View v, float alphaTo, long durationMS, System.Action completion) {
+        v.FadeTo(alphaTo, durationMS, 0, completion);
+    }
+
     public static void FadeTo(this View v, float alphaTo, long durationMS, long delayMS, System.Action completeAction) {
         v.FadeAlphaTo(alphaTo, durationMS, delayMS, alphaTo > 0 ? ViewStates.Visible : ViewStates.Invisible, completeAction);
     }
@@ -1850,6 +1854,18 @@ public static class AndroidViewExtensions {
         } catch (System.Exception ex) {
             SSLogger.Log(ex);
         }
+    }
+
+    /// <summary>
+    /// The first other child of the view's parent whose tag is the given text; null when there is none.
+    /// </summary>
+    public static View FindSiblingWithTag(this View view, string tag) {
+        if (view?.Parent is not ViewGroup parent) return null;
+        for (int i = 0; i < parent.ChildCount; i++) {
+            var child = parent.GetChildAt(i);
+            if (child != view && child?.Tag?.ToString() == tag) return child;
+        }
+        return null;
     }
 
     /// <summary>

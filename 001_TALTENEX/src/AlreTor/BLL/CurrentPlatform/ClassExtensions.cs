@@ -5,12 +5,14 @@ namespace AlreTor.BLL.CurrentPlatform
 {
     /// <summary>
     /// The resource delegate's image loading: the picture at the url goes into the view through
-    /// Picasso, with the placeholder shown until it comes.
+    /// Picasso, with the placeholder shown until it comes. They take any view (an image view does
+    /// the loading), so a call without argument names picks the ImageViewExtensions overloads.
     /// </summary>
     public static class ClassExtensions
     {
-        public static void SetImage(this ImageView imageView, Android.Net.Uri url, Drawable placeholder = null)
+        public static void SetImage(this Android.Views.View view, Android.Net.Uri url, Drawable placeholder = null)
         {
+            if (view is not ImageView imageView) return;
             var request = Square.Picasso.Picasso.Get().Load(url);
             if (placeholder != null)
                 request = request.Placeholder(placeholder);
@@ -21,8 +23,9 @@ namespace AlreTor.BLL.CurrentPlatform
         /// An empty size loads the picture as it is; otherwise it is resized to the size and
         /// cropped to fill it only for a center-crop view, else fitted inside it.
         /// </summary>
-        public static void SetImage(this ImageView imageView, Android.Net.Uri url, Drawable placeholder, System.Drawing.Size size, ImageView.ScaleType scaleType)
+        public static void SetImage(this Android.Views.View view, Android.Net.Uri url, Drawable placeholder, System.Drawing.Size size, ImageView.ScaleType scaleType)
         {
+            if (view is not ImageView imageView) return;
             var request = Square.Picasso.Picasso.Get().Load(url);
             if (placeholder != null)
                 request = request.Placeholder(placeholder);

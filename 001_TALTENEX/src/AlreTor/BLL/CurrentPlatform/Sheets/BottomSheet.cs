@@ -132,6 +132,14 @@ public class BottomSheet : BottomSheetDialogFragment {
         };
     }
 
+    public static BottomSheetViewBase ShowPickerList(AndroidX.Fragment.App.FragmentActivity activity, string sheetTitle, RecyclerViewHolderModel[] items, int? initiallySelectedIndex, Action<int> sheetAction) {
+        return ShowPickerList(activity, sheetTitle, items.ToList(), initiallySelectedIndex, false, sheetAction);
+    }
+
+    public static BottomSheetViewBase ShowPickerList(AndroidX.Fragment.App.FragmentActivity activity, string sheetTitle, List<RecyclerViewHolderModel> items, Action<int> onItemSelected) {
+        return ShowPickerList(activity, sheetTitle, items, null, false, onItemSelected);
+    }
+
     public static BottomSheetViewBase ShowPickerList(AndroidX.Fragment.App.FragmentActivity activity, string sheetTitle, RecyclerViewHolderModel[] items, int? initiallySelectedIndex, bool canDrag, Action<int> indexSelected) {
         return ShowPickerList(activity, sheetTitle, items.ToList(), initiallySelectedIndex, canDrag, indexSelected);
     }

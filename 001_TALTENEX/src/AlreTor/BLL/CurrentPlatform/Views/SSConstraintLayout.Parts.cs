@@ -175,6 +175,24 @@ namespace AlreTor.BLL.CurrentPlatform
             view.LayoutParameters = lp;
         }
 
+        /// <summary>Sets only the top margin of the view's layout parameters (made when it has none).</summary>
+        public static void SetLayoutTopMargin(this View view, int top)
+        {
+            var lp = view.LayoutParameters as ViewGroup.MarginLayoutParams
+                ?? new ViewGroup.MarginLayoutParams(view.LayoutParameters ?? new ViewGroup.LayoutParams(LP.MatchParent, LP.WrapContent));
+            lp.TopMargin = top;
+            view.LayoutParameters = lp;
+        }
+
+        /// <summary>Sets only the bottom margin of the view's layout parameters (made when it has none).</summary>
+        public static void SetLayoutBottomMargin(this View view, int bottom)
+        {
+            var lp = view.LayoutParameters as ViewGroup.MarginLayoutParams
+                ?? new ViewGroup.MarginLayoutParams(view.LayoutParameters ?? new ViewGroup.LayoutParams(LP.MatchParent, LP.WrapContent));
+            lp.BottomMargin = bottom;
+            view.LayoutParameters = lp;
+        }
+
         /// <summary>Sets the width of the view's layout parameters (made when it has none).</summary>
         public static void SetWidth(this View view, int width)
         {

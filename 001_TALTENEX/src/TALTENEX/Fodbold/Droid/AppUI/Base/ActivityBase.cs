@@ -779,11 +779,11 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Base
                 {
                     // The delayed form waits 500 ms and then fades over 250 ms, finishing 750 ms
                     // after the call.
-                    PageTopBackgroundImage.FadeTo(1F, animDurationMs: 250, animOffsetStartMs: 500);
+                    PageTopBackgroundImage.FadeTo(1F, 250, 500);
                 }
                 else
                 {
-                    PageTopBackgroundImage.FadeTo(1F, animDurationMs: 250);
+                    PageTopBackgroundImage.FadeTo(1F, 250);
                 }
             }
         }

@@ -132,7 +132,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Base
 
             _mainMenu = null;
             _mainMenuHeader = null;
-            _pagerController = null;
+            PagerController = null;
             _bottomGapFillerView = null;
 
             _appMovedToForegroundListener?.Dispose();

@@ -40,6 +40,7 @@ using TALTENEX.Fodbold.Droid.AppUI.Scheduling.Recurrence;
 using TALTENEX.Fodbold.Droid.AppUI.SelectableList;
 using TALTENEX.Fodbold.Droid.AppUI.UserAccount;
 using TALTENEX.Fodbold.Droid.AppUI.WebPage;
+using TALTENEX.Fodbold.Droid.AppUI.Tutorial;
 
 using ReactiveUI;
 

@@ -92,16 +92,29 @@ public abstract partial class FragmentBase : ReactiveFragmentBase<FrameLayout>
         }
     }
 
+    protected void ShareLocalImage(ShareLocalImageRequestInfo request)
+    {
+        var file = new Java.IO.File(request.FilePath);
+        var uri = AndroidX.Core.Content.FileProvider.GetUriForFile(Context, Context.ApplicationContext.PackageName + ".provider", file);
+
+        var intent = new Android.Content.Intent(Android.Content.Intent.ActionSend);
+        intent.SetType("image/png");
+        intent.PutExtra(Android.Content.Intent.ExtraStream, uri);
+        intent.AddFlags(Android.Content.ActivityFlags.GrantReadUriPermission);
+
+        StartActivity(Android.Content.Intent.CreateChooser(intent, request.DialogTitle));
+    }
+
     protected override async Task<SSRecoveryOption> OnAwaitRxInteraction(IInteractionContext<RxInteraction.Command, SSRecoveryOption> interaction)
     {
         // Reset before dispatching so a result left by an earlier interaction cannot end this wait
         // at once.
         _rxInteractionResult = SSRecoveryOption.Awaiting;
 
-        BeginRxViewInteraction(interaction.Input.Descriptor);
+        BeginRxViewInteraction(interaction.Input.Descriptor as RxViewInteractionConfiguration);
         // Both overloads run for every interaction: the first handles the shared dialog types, the
         // second lets subclasses react with the command's payload.
-        BeginRxViewInteraction(interaction.Input.Descriptor, RxInteraction.Command.InputPayload);
+        BeginRxViewInteraction(interaction.Input.Descriptor as RxViewInteractionConfiguration, RxInteraction.Command.InputPayload);
 
         // Blocks a pool thread, not the UI thread, polling until a Finish call or a handler
         // replaces the Awaiting value; if nothing ever does, this never returns.
@@ -269,8 +282,8 @@ public abstract partial class FragmentBase : ReactiveFragmentBase<FrameLayout>
     /// </summary>
     protected override void OnStartRxInteraction(IInteractionContext<RxInteraction.Command, SSRecoveryOption> interaction)
     {
-        BeginRxViewInteraction(interaction.Input.Descriptor);
-        BeginRxViewInteraction(interaction.Input.Descriptor, RxInteraction.Command.InputPayload);
+        BeginRxViewInteraction(interaction.Input.Descriptor as RxViewInteractionConfiguration);
+        BeginRxViewInteraction(interaction.Input.Descriptor as RxViewInteractionConfiguration, RxInteraction.Command.InputPayload);
     }
 
     void ApplyChromeStyle()
@@ -482,7 +495,7 @@ public abstract partial class FragmentBase : ReactiveFragmentBase<FrameLayout>
 
             // Url references are resolved through the page header service; the club team flag
             // picks which team and club ids are sent.
-            if (PageTopBackgroundImageReference is PageHeaderImageReference headerBildeRef && headerBildeRef.Type == ImageReference.ReferenceType.Url)
+            if (PageTopBackgroundImageReference is PageHeaderImageReference headerBildeRef && headerBildeRef.Type == ImageReference.ReferenceType.RemoteUrl)
             {
                 ServiceResult<TALTENEX.Fodbold.BLL.DAL.AppService.DTO.PageHeaderDTO> result;
 
@@ -519,17 +532,17 @@ public abstract partial class FragmentBase : ReactiveFragmentBase<FrameLayout>
                             }
                         }, (e) =>
                         {
-                            adam();
+                            SetDefaultPageTopBackgroundImage();
                         });
                     }
                     else
                     {
-                        adam();
+                        SetDefaultPageTopBackgroundImage();
                     }
                 }
                 else
                 {
-                    adam();
+                    SetDefaultPageTopBackgroundImage();
                 }
             }
             else
@@ -552,7 +565,7 @@ public abstract partial class FragmentBase : ReactiveFragmentBase<FrameLayout>
                             }
                             else
                             {
-                                adam();
+                                SetDefaultPageTopBackgroundImage();
                             }
 
                             break;

@@ -85,8 +85,8 @@ public abstract partial class FragmentBase : ReactiveFragmentBase<FrameLayout>
          _floatingMenuSwitchSettings.NextPagerFragment.UIFeatures.Contains(UIFeature.NestedFloatingMenu))) 
     {
       // Fade out current floating menu
-      FloatingMenu?.FadeTo(alpha: 0, durationMs: 10);
-      FloatingSubMenu?.FadeTo(alpha: 0, durationMs: 10);
+      FloatingMenu?.FadeTo(0, 10);
+      FloatingSubMenu?.FadeTo(0, 10);
       if (FloatingMenu is not null)
         SetFloatingMenuHorizontalGravity(gravity: FloatingMenu.FloatingMenuGravity);
       // Show new floading menu
@@ -200,7 +200,7 @@ public abstract partial class FragmentBase : ReactiveFragmentBase<FrameLayout>
   {
     // Only these two modes have a drawer. The null check below makes repeat calls do nothing, so
     // handlers are not subscribed twice.
-    bool hasDrawer = Mode == PageMode.Default || Mode == PageMode.FlexibleController;
+    bool hasDrawer = Mode == PageMode.Normal || Mode == PageMode.FlexibleController;
     if (!hasDrawer) return;
     if (_mainMenu is not null) return;
     FrameLayout mainMenuContainer = Drawer.FindViewById<FrameLayout>(Resource.Id.drawerMenu);
@@ -379,11 +379,11 @@ public abstract partial class FragmentBase : ReactiveFragmentBase<FrameLayout>
     
     
     _topBackgroundImage = FlexibleControllerPageCoordinator.FindViewById<FrameLayout>(Resource.Id.topBackgroundImage);
-    AppBar.AddOnOffsetChangedListener(new AppBarOffsetChangedListener(parent: this));
+    AppBar.AddOnOffsetChangedListener(new AppBarOffsetChangedListener(this));
     FragmentTransaction transaction = ChildFragmentManager.BeginTransaction();
     // Allowing reordering lets the fragment manager optimise the header and content adds within
     // this one transaction.
-    transaction.SetReorderingAllowed(allowReordering: true);
+    transaction.SetReorderingAllowed(true);
 
 #pragma warning disable CS0618
     _headerFragment = FlexiblePageDataSource.GetHeader();
@@ -399,7 +399,7 @@ public abstract partial class FragmentBase : ReactiveFragmentBase<FrameLayout>
       else if (Global.IsDevDebug)
         DialogUtils.ShowAlert(Context,
           message: "Har du glemt at implementere PagerFragment eller at aktivere single-content i FlexibleDataSource?",
-          title: "Bottom fragment er null");
+          caption: "Bottom fragment er null");
     }
     else
     {
@@ -412,7 +412,7 @@ public abstract partial class FragmentBase : ReactiveFragmentBase<FrameLayout>
         transaction.Add(Resource.Id.contentContainer, _pagerFragment, tag: "FlexibleContentFragment");
       }
       else if (Global.IsDevDebug)
-        DialogUtils.ShowAlert(Context, message: "Har du glemt at implementere PagerFragment eller at aktivere single-content i FlexibleDataSource?", title: "Bottom pager er null");
+        DialogUtils.ShowAlert(Context, message: "Har du glemt at implementere PagerFragment eller at aktivere single-content i FlexibleDataSource?", caption: "Bottom pager er null");
     }
 #pragma warning restore CS0618
     
@@ -523,7 +523,7 @@ public abstract partial class FragmentBase : ReactiveFragmentBase<FrameLayout>
   }
   
   protected void AddToPageContentViewHeader(ViewGroup view)
-    => AddToPageContentViewHeader(view, new Margins(all: 0));
+    => AddToPageContentViewHeader(view, new Margins(0));
     
   protected void AddToPageContentViewHeader(ViewGroup view, Margins margins)
   {
@@ -595,7 +595,7 @@ public abstract partial class FragmentBase : ReactiveFragmentBase<FrameLayout>
   
   public virtual void OnGlobalScrollStarted(Direction direction)
   {
-    BaseViewModel?.OnAssociatedPageScrollStarted(direction);
+    BaseViewModel?.OnAssociatedPageScrollStarted();
     SSLogger.Log($"Scroll event :: OnGlobalScrollStarted");
     if (FloatingCommentComposer is not null && direction == Direction.Down)
       FloatingCommentComposer.HandleGlobalScrollDownStarted();
@@ -619,7 +619,7 @@ public abstract partial class FragmentBase : ReactiveFragmentBase<FrameLayout>
       // Per-page refresh setup and the floating menu switch run only when a pager exists.
       InitListRefreshControlIfNeeded(index);
       FinalizeFloatingMenuSwitchSettings(index, terminate: true);
-      SelectorUtils.SetSelectorsVisibility(visible: false);
+      SelectorUtils.SetSelectorsVisibility(false);
       // The tab bar is updated only when it differs from the pager, which avoids re-selecting the
       // same index.
       if (TabBar is not null && TabBar.ViewModel is not null && TabBar.ViewModel.SelectedIndex != index)

@@ -428,7 +428,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Base
         void OnScrollViewScrolledToEnd(object sender, EventArgs e)
         {
             // Standard pages never show the floating menu at the end of the scroll.
-            if (Mode == PageMode.Standard) return;
+            if (Mode == PageMode.Normal) return;
 
             if (ShowFloatingMenuOnScrolledToEnd)
             {
@@ -658,7 +658,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Base
                     settings.PrePickUserMessageTitle,
                     settings.PrePickUserMessage,
 
-                    confirmAction: new SSAction(settings.PrePickUserMessageContinueButtonText, a =>
+                    okAction: new SSAction(settings.PrePickUserMessageContinueButtonText, a =>
                     {
                         // The message is cleared on the caller's settings object, so the repeated
                         // call skips the confirmation instead of prompting again.

@@ -229,7 +229,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Base
                                                                                                    _teamCardChooseSideDialog.Close();
                                                                                                    OpenTeamCard(match, TeamSide.Away, contacts, formation,
                                                                                                                 hoActivityId: hoActivityId);
-                                                                                               });
+                                                                                               }, null);
                 
                 _teamCardChooseSideDialog =
                     new FootballDialog<TeamCardChooseSideDialogContent>("Vælg hold", contents);
@@ -649,7 +649,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Base
         }
 
         internal static FeatureControlConfiguration.ButtonConfiguration.ColorStyle
-            GetActionButtonColorStyle(SSAction action)
+            ToAppButtonStyle(SSAction action)
         {
             // Destructive maps to Primary, cancel to BlackGhost, and anything else to Success.
             // Destructive wins when both flags are set.

@@ -294,7 +294,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Base
         bool _pageTopBackgroundImageLoaded = false;
         bool _pageTopBackgroundImageRevealed = false;
 
-        AlreTor.BLL.RxUI.RxInteraction.Command.RecoveryOption _rxInteractionResult = null;
+        AlreTor.BLL.RxUI.RxInteraction.Command.RecoveryOption _rxInteractionResult = default;
 
         public System.AppPageManager.PageRequest PageRequestOrigin { get; set; } = null;
         ViewGroup _rootLayout;

@@ -67,6 +67,18 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls.FDK
             Draw(size);
         }
 
+        public FDKCircularImageView(Context context, int size) : this(context, size, true, false, null)
+        {
+        }
+
+        public FDKCircularImageView(Context context, int size, bool isRounded) : this(context, size, isRounded, false, null)
+        {
+        }
+
+        public FDKCircularImageView(Context context, int size, bool isRounded, bool inspectable) : this(context, size, isRounded, inspectable, null)
+        {
+        }
+
         public FDKCircularImageView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
         {
         }
