@@ -40,6 +40,8 @@ namespace AlreTor.BLL.CurrentPlatform
 
         public static void Add(this ViewGroup group, View child) => group.AddView(child);
 
+        public static void Add(this ViewGroup group, View child, int index) => group.AddView(child, index);
+
         public static void AddViews(this ViewGroup group, params View[] children)
         {
             foreach (var child in children)

@@ -216,6 +216,8 @@ namespace AlreTor.BLL.CurrentPlatform.Views
 
         public void Add(View child) => AddView(child);
 
+        public void Add(View child, int index) => AddView(child, index);
+
         public void AddSubview(View child) => AddView(child);
 
         public void AddSubviews(params View[] childViews) => ViewGroupExtensions.AddViews(this, childViews);

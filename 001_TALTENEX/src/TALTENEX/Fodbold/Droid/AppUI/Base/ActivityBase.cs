@@ -35,6 +35,7 @@ using AlreTor.BLL.CurrentPlatform.Helpers;
 using AlreTor.BLL.CurrentPlatform.Media;
 using AlreTor.BLL.CurrentPlatform.Utilities;
 using AlreTor.BLL.CurrentPlatform.Views;
+using AlreTor.BLL.CurrentPlatform.Social;
 using AlreTor.BLL.Media;
 using AlreTor.BLL.MenuControl;
 using AlreTor.BLL.RxUI;
@@ -722,7 +723,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Base
 
         #region InitPageFragment
 
-        protected void InitPageFragment(DialogFragment fragment, bool restored)
+        protected void InitPageFragment(DialogFragment fragment, bool restored = false)
         {
             const int pageFragmentContainerId = Resource.Id.activity_root;
             var existingFragment = SupportFragmentManager.FindFragmentByTag(PageFragmentTag);

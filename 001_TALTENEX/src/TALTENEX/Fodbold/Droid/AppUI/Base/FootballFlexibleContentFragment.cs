@@ -426,8 +426,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Base
                     _topAlignedButton.SetRelativeLayoutParameters(LP.MatchParent, StyleManager.Dimension.FilterButtonHeight.ListTopAligned, new Margins(20.Px(), 0, 20.Px(), 0), new LayoutRuleInfo(LayoutRules.AlignParentTop));
 
                     var colors = ButtonFactory.GetButtonColorStyle(buttonConfig);
-                    var buttonBackgroundColor = colors.backgroundColor;
-                    var buttonTextColor = colors.textColor;
+                    var buttonBackgroundColor = colors.Item1;
+                    var buttonTextColor = colors.Item2;
 
                     // The factory's label is replaced by attributed text in the style's text
                     // colour. The trailing space separates the text from the icon aligned to the

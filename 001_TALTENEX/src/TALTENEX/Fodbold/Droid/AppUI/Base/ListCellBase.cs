@@ -214,7 +214,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Base
 									cs.ConstrainToParent(_cellView, ConstraintAnchor.Top);
 								}
 
-								cs.ConstrainFillWidth(_cellView, sideMargin: _sideMargins);
+								cs.ConstrainFillWidth(_cellView, _sideMargins);
 
 								cs.ConstrainWrapHeight(_cellView);
 

@@ -383,8 +383,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CommonTiles
 			Label = LabelFactory.Create(Context, true);
 			switch (Configuration.TitleTextAlignment)
 			{
-				case TextAlignment.Right: Label.Gravity = GravityFlags.Right | GravityFlags.CenterVertical; break;
-				case TextAlignment.Center: Label.Gravity = GravityFlags.Center; break;
+				case AlreTor.BLL.TextAlignment.Right: Label.Gravity = GravityFlags.Right | GravityFlags.CenterVertical; break;
+				case AlreTor.BLL.TextAlignment.Center: Label.Gravity = GravityFlags.Center; break;
 				default: Label.Gravity = GravityFlags.Left | GravityFlags.CenterVertical; break;
 			}
 			// Line spacing is controlled by the attributed-text newlines that the UpdateLabelText

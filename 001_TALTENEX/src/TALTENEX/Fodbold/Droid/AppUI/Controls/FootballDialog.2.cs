@@ -275,7 +275,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls
                     }
                     else
                     {
-                        _config.WebUrl.LaunchBrowser();
+                        BrowserUtils.LaunchBrowser(_config.WebUrl);
                     }
                    
 

@@ -36,7 +36,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls
 			img.SetScaleType(ImageView.ScaleType.FitXy);
 			img.SetRelativeLayoutParameters(SymbolSize,
 				new LayoutRuleInfo(LayoutRules.CenterInParent));
-			Add(img);
+			this.Add(img);
 
 			this.Click += (s, e) => {
 				OnClicked?.Invoke();

@@ -55,7 +55,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls
                 };
 
                 _stackView.SetSpacing(10.Px());
-                Add(_stackView);
+                this.Add(_stackView);
                 _stackView.SetRelativeLayoutParameters(LP.WrapContent, LP.MatchParent, new LayoutRuleInfo(LayoutRules.CenterHorizontal));
             }
 

@@ -161,7 +161,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PageHeaders
 
 	        TitleLabel.AddAttributedText(_configuration.TitleUpperCased ? _configuration.Title?.ToUpper() : _configuration.Title, 
 	            TitleFont, _configuration.TitleFontSize.ValueIfZero(TitleFontSize), StyleManager.AppColor.FootballBlack.Color, 
-		        StretchTitleLabelFullWidth ? TextAlignment.FillWidth : TextAlignment.Left);
+		        StretchTitleLabelFullWidth ? AlreTor.BLL.TextAlignment.FillWidth : AlreTor.BLL.TextAlignment.Left);
 	        TitleLabel.RenderAttributedText();
 	        
 	        
@@ -226,7 +226,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PageHeaders
 
 	        TitleLabel.AddAttributedText(_configuration.TitleUpperCased ? _configuration.Title?.ToUpper() : _configuration.Title, 
 		        TitleFont, _configuration.TitleFontSize.ValueIfZero(TitleFontSize), StyleManager.AppColor.FootballBlack.Color, 
-		        StretchTitleLabelFullWidth ? TextAlignment.FillWidth : TextAlignment.Left);
+		        StretchTitleLabelFullWidth ? AlreTor.BLL.TextAlignment.FillWidth : AlreTor.BLL.TextAlignment.Left);
 	        TitleLabel.RenderAttributedText();
 	        
 	        ((ViewGroup)x).Add(TitleLabel);
@@ -270,7 +270,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PageHeaders
 		        TitleLabel.AddAttributedText(_configuration.TitleUpperCased ? ViewModel.Title?.ToUpper() : ViewModel.Title, 
 			        TitleFont, _configuration.TitleFontSize.ValueIfZero(TitleFontSize), 
 			        _configuration.TitleTextColor.NativeColor(), 
-			        StretchTitleLabelFullWidth ? TextAlignment.FillWidth : TextAlignment.Left);
+			        StretchTitleLabelFullWidth ? AlreTor.BLL.TextAlignment.FillWidth : AlreTor.BLL.TextAlignment.Left);
 
 		        
 		        // The summary shares the title label on a new line, in the subtitle font, and is
