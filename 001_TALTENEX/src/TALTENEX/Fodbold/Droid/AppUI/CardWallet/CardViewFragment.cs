@@ -541,7 +541,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet
             });
             // Only the front is shown when opening. The info view is brought in later by the flip.
             _cardInfoView.Gone();
-            _cardView.FadeAlphaTo(target: 1, duration: 250);
+            _cardView.FadeAlphaTo(alpha: 1, duration: 250);
             // The 350 ms wait outlasts the 250 ms fade, so listeners and the displayed content
             // only run after the card is fully visible.
             await Task.Delay(350);

@@ -555,7 +555,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet
                                                                             StyleManager.AppColor.Black.Color,
                                                                             textSize,
                                                                             true,
-                                                                            GravityFlags.Center);
+                                                                            GravityFlags.Center, false);
             watermarkText.Rotation = rotation;
             watermarkText.Alpha = .15f;
             watermark.AddView(watermarkText);

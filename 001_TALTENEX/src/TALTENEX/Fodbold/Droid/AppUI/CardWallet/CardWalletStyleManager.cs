@@ -369,9 +369,9 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet
 				return Regular(size, (global::Android.Graphics.Color)StyleManager.AppColor.Black.Color);
 			}
 
-			public static TextStyleSettings RegularWhite(int size)
+			public static TextStyleSettings RegularWhite(int fontSize)
 			{
-				return Regular(size, (global::Android.Graphics.Color)StyleManager.AppColor.White.Color);
+				return Regular(fontSize, (global::Android.Graphics.Color)StyleManager.AppColor.White.Color);
 			}
 
 			public static TextStyleSettings RegularDarkGray(int size)

@@ -153,7 +153,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CommentStream
             _dialog = new Dialog(this, _extraBottomInsetView);
             _dialog.Show();
 
-            FadeAlphaTo(1, 150);
+            this.FadeAlphaTo(1, 150);
         }
 
         public void Dismiss()
@@ -174,13 +174,13 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CommentStream
             {
                 Utilities.DialogUtils.ShowConfirmation(Context, "", "Er du sikker på du vil slette din besked", new SSAction(TXT.Ok, x =>
                 {
-                    this.FadeAlphaTo(0, 150, onCompletion: Destroy);
+                    this.FadeAlphaTo(0, 150, completion: Destroy);
                     _dialog?.Dismiss();
                 }), new SSAction(TXT.Cancel, x => { }));
             }
             else
             {
-                this.FadeAlphaTo(0, 150, onCompletion: Destroy);
+                this.FadeAlphaTo(0, 150, completion: Destroy);
                 _dialog?.Dismiss();
             }
         }

@@ -127,7 +127,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PersonActivity
                 if (this.firstLoad)
                 {
                     this.filterviewHieght = filterView.Height;
-                    filterView.AnimateHeight(0, animationDuration: 0, () => this.RecyclerView.FadeTo(100));
+                    filterView.AnimateHeight(0, 0, () => this.RecyclerView.FadeTo(100));
                 }
                 else if (this.ViewModel.FilterVisible.Value == false)
                 {

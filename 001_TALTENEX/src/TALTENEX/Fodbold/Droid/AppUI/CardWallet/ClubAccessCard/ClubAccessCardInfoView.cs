@@ -241,7 +241,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.ClubAccessCard
         /// </summary>
         public override void ShowExpandedContent()
         {
-            FadeAlphaTo(1, 300);
+            this.FadeAlphaTo(1, 300);
         }
 
         /// <summary>

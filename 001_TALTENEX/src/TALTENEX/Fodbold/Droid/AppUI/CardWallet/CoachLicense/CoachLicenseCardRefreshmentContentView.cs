@@ -95,9 +95,9 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.CoachLicense
             var dialogHeight = Screen.Height.Percent(66);
             _scrollView.ContentSizeChanged = sizeChange =>
             {
-                SetLayoutHeight(_scrollView.ContentSize.Height.Clamp(0, dialogHeight));
+                this.SetLayoutHeight(_scrollView.ContentSize.Height.Clamp(0, dialogHeight));
             };
-            SetLayoutHeight(dialogHeight);
+            this.SetLayoutHeight(dialogHeight);
         }
 
         private void ShowNoInfo()
