@@ -258,7 +258,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.MessageCenter
             _subjectFieldLabel.Text = "Emne:";
             ScrollView.AddContentSubview(_subjectFieldLabel);
 
-            _subjectField = FDKTextField.CreateOutlinedBox(Context);
+            _subjectField = FDKTextField.CreateOutlinedBox(Context, null);
             _subjectField.ClearOutline();
             // The subject is limited to 50 characters at input time.
             _subjectField.TextField.SetFilters(new[] { new InputFilterLengthFilter(50) });

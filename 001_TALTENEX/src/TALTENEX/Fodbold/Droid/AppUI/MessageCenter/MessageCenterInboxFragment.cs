@@ -83,8 +83,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.MessageCenter
 
             RecyclerView = RecyclerViewFactory.Add(
                 SafeView,
-                selectionChanged: (ip) => { ViewModel.SelectedListIndexPath = ip; },
-                longPress: (ip) => { ViewModel.LongPressedListIndexPath = ip; },
+                onRowIndexPathSelected: (ip) => { ViewModel.SelectedListIndexPath = ip; },
+                onRowLongPressed: (ip) => { ViewModel.LongPressedListIndexPath = ip; },
                 UIFeatures);
         }
 

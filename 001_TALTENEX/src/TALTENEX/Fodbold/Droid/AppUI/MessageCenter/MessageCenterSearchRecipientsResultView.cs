@@ -124,7 +124,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.MessageCenter
             titleBar.SetBackgroundColor(StyleManager.AppColor.BackgroundGray.Color);
             Add(titleBar);
 
-            titleLabel = LabelFactory.Create(context: Context, fontWeight: MontserratFontWeight.Regular, size: 12);
+            titleLabel = LabelFactory.Create(Context, MontserratFontWeight.Regular, 12);
             titleLabel.SetTextColor(StyleManager.AppColor.FootballBlack.Color);
             titleLabel.Gravity = GravityFlags.Center;
             titleBar.Add(titleLabel);
@@ -137,8 +137,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.MessageCenter
             crossButton.Add(cross);
 
             cross.SetRelativeLayoutParameters(
-                PixelWidth: 18.Px(),
-                PixelHeight: 18.Px(),
+                width: 18.Px(),
+                height: 18.Px(),
                 new LayoutRuleInfo(LayoutRules.CenterInParent));
 
             cross.SetResourceImageWithBlackTint("ic_close_white_36pt");
@@ -150,8 +150,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.MessageCenter
             };
 
             crossButton.SetRelativeLayoutParameters(
-                PixelWidth: 40.Px(),
-                PixelHeight: LP.MatchParent,
+                width: 40.Px(),
+                height: LP.MatchParent,
                 new LayoutRuleInfo(LayoutRules.AlignParentRight));
 
             RecyclerView = RecyclerViewFactory.Create(
@@ -181,7 +181,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.MessageCenter
             footerView.SetBackgroundColor(StyleManager.AppColor.BackgroundGray.Color);
             footerView.Elevation = 1.Px();
 
-            NumRecipientsDisplayLabel = LabelFactory.Create(context: Context, fontWeight: MontserratFontWeight.Regular, size: 11);
+            NumRecipientsDisplayLabel = LabelFactory.Create(Context, MontserratFontWeight.Regular, 11);
             NumRecipientsDisplayLabel.SetTextColor(StyleManager.AppColor.FootballBlack.Color);
             NumRecipientsDisplayLabel.SetRelativeLayoutParameters(LP.WrapContent, LP.MatchParent, new Margins(10.Px(), 0, 0, 0));
             footerView.Add(NumRecipientsDisplayLabel);

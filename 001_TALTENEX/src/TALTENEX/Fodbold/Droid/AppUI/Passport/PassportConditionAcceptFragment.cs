@@ -119,7 +119,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Passport
                     _isCancelConfirmed = true;
                     await AuthorizationUtils.LogOutUser();
                     NavigationUtils.Pop();
-                }
+                }, null
             );
         }
         #endregion

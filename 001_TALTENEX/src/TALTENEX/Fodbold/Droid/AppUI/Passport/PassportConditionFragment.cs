@@ -166,7 +166,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Passport
             switch (Mode)
             {
                 case PageMode.FlexibleController:
-                    InitFlexibleController<PassportConditionFragment>(new FlexibleDataSource(this));
+                    InitFlexibleController(new FlexibleDataSource(this));
                     break;
                     
                 case PageMode.PagerChild:

@@ -137,7 +137,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Passport
 
         private void InitView()
         {
-            InitFlexibleController<PassportFragment>(new FlexibleDataSource(this));
+            InitFlexibleController(new FlexibleDataSource(this));
         }
         
         #endregion

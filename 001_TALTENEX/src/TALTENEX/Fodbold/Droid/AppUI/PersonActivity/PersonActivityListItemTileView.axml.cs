@@ -114,7 +114,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PersonActivity
             _innerContentView.AddViewWithId(_titleView);
 
             // The logo views start with a placeholder image until UpdateTile sets a real one.
-            _titleImageView = new TeamLogoView(Context, size: 30.Px(), emptyLogo: 0);
+            _titleImageView = new TeamLogoView(Context, size: 30.Px(), circularImage: false);
             _titleImageView.ImageView.SetImageResource(AppResources.GetProfileDummyImageRes());
 
             _titleView.AddViewWithId(_titleImageView);
@@ -125,14 +125,14 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PersonActivity
             // The referee icon starts out Gone, so only the referee cases show it. It is added to
             // ContentView instead of the title block so that it can sit on the right of the title
             // block and the details.
-            _refereeIconView = new TeamLogoView(Context, size: 30.Px(), emptyLogo: 0);
+            _refereeIconView = new TeamLogoView(Context, size: 30.Px(), circularImage: false);
             _refereeIconView.Visibility = ViewStates.Gone; // Initially hidden
             ContentView.Add(_refereeIconView);
 
             _subtitleView = new SSConstraintLayout(Context);
             _innerContentView.AddViewWithId(_subtitleView);
 
-            _subtitleImageView = new TeamLogoView(Context, size: 30.Px(), emptyLogo: 0);
+            _subtitleImageView = new TeamLogoView(Context, size: 30.Px(), circularImage: false);
             _subtitleImageView.ImageView.SetImageResource(AppResources.GetClubLogoDummyImageRes());
 
             _subtitleView.AddViewWithId(_subtitleImageView);

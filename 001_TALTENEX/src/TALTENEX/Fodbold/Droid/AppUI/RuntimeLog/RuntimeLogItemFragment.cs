@@ -143,7 +143,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.RuntimeLog
 
             AddHInfo("Navn", ViewModel.SelectedItem.MethodName);
             AddHInfo("HTTP", ViewModel.SelectedItem.HttpMethod.Method);
-            AddHInfo("Tidspunkt", ViewModel.SelectedItem.Executed.GetDateMonthYearTimeString2());
+            AddHInfo("Tidspunkt", DateHelper.GetDateMonthYearTimeString2(ViewModel.SelectedItem.Executed));
             string durationText = $"Responstid";
             // TotalMilliseconds is a double, so a fractional duration prints with decimals, e.g.
             // "12.5 ms".

@@ -119,14 +119,14 @@ namespace TALTENEX.Fodbold.Droid.AppUI.UserAccount
             _titleLabel.SetTextColor(StyleManager.AppColor.White.Color);
             _titleLabel.Gravity = GravityFlags.Left;
             ScrollView!.AddStackedSubview(_titleLabel);
-            _titleLabel.SetLinearLayoutParameters(LP.MatchParent, LP.WrapContent, new(20.Px(), 10.Px(), 20.Px(), 0));
+            _titleLabel.SetLinearLayoutParameters(LP.MatchParent, LP.WrapContent, new Margins(20.Px(), 10.Px(), 20.Px(), 0));
 
             _subTitleLabel = LabelFactory.Create(Context, MontserratFontWeight.Regular, StyleManager.AppFont.Body.Size);
             _subTitleLabel!.Text = "Udfyld din e-mailadresse herunder, og vi sender dig et link med det samme, så du hurtigt kan logge ind.";
             _subTitleLabel.SetTextColor(StyleManager.AppColor.White.Color);
             _subTitleLabel.Gravity = GravityFlags.Left;
             ScrollView!.AddStackedSubview(_subTitleLabel);
-            _subTitleLabel.SetLinearLayoutParameters(LP.MatchParent, LP.WrapContent, new(20.Px(), 10.Px(), 20.Px(), 0));
+            _subTitleLabel.SetLinearLayoutParameters(LP.MatchParent, LP.WrapContent, new Margins(20.Px(), 10.Px(), 20.Px(), 0));
 
             emailField = FDKTextField.CreateMOTextField(Context, "E-mailadresse", 15, MontserratFontWeight.SemiBold);
             ScrollView.AddStackedSubview(emailField);
@@ -135,7 +135,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.UserAccount
             emailField.TextField.ImeOptions = ImeAction.Done;
             // Spaces are blocked as they are typed, so the bound Email value never contains one.
             emailField.TextField.SetFilters(new IInputFilter[] { new InputFilterCharacterBlock(' ') });
-            emailField.SetLinearLayoutParameters(LP.MatchParent, LP.WrapContent, new(20.Px(), 10.Px(), 20.Px(), 0));
+            emailField.SetLinearLayoutParameters(LP.MatchParent, LP.WrapContent, new Margins(20.Px(), 10.Px(), 20.Px(), 0));
 
             ScrollView!.AddStackedSpacer(10.Px());
 
@@ -146,7 +146,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.UserAccount
             ScrollView.AddStackedSubview(submitButton);
             // The height is taken from the button's own ActualHeight instead of wrap content, so
             // it is read after creation with the large height.
-            submitButton.SetLinearLayoutParameters(LP.MatchParent, (int)submitButton.ActualHeight, new(20.Px(), 10.Px(), 20.Px(), 0));
+            submitButton.SetLinearLayoutParameters(LP.MatchParent, (int)submitButton.ActualHeight, new Margins(20.Px(), 10.Px(), 20.Px(), 0));
             submitButton.Click += (_, _) => Submit();
 
             // Focus goes to the e-mail field so the user can type at once.

@@ -117,7 +117,7 @@ namespace TALTENEX.Fodbold.iOS.AppUI.Wizard
             ScrollView.ScrollStartedInDirection = delegate (AlreTor.BLL.Direction x)
             {
                 if (x == AlreTor.BLL.Direction.Down)
-                    AlreTor.BLL.CurrentPlatform.Utilities.KeyboardUtils.OnScreenKeyboard.FindFocusAndHide(ScrollView);
+                    AlreTor.BLL.CurrentPlatform.Utilities.KeyboardUtils.OnScreenKeyboard.FindFocusAndHide((Android.Views.View)ScrollView);
             };
         }
 

@@ -319,7 +319,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.ClubAccessCard
                 _headlineLabel.SetRandomDebugBackgroundColor();
 
 
-                _descriptionLabel = LabelFactory.Create(alignment: GravityFlags.Center, singleLine: true, context: Context);
+                _descriptionLabel = LabelFactory.Create(Context, GravityFlags.Center, multiline: false);
                 _descriptionLabel.SetFont(MontserratFontWeight.Regular, 18);
                 _descriptionLabel.HtmlText = WalletUtils.GetDescriptionHtmlText(_description);
 
