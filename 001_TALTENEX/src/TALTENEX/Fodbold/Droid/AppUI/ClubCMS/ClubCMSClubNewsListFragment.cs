@@ -20,6 +20,7 @@ using AlreTor.BLL.CurrentPlatform.Utilities;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.Drawing;
+using AlreTor.BLL.RxUI;
 using static AlreTor.BLL.RxUI.RxInteraction;
 using AndroidColor = Android.Graphics.Color;
 using TALTENEX.Fodbold.BLL.Model;
@@ -134,7 +135,7 @@ public class ClubCMSClubNewsListFragment : FragmentBase, IViewFor<CMSNewsListVie
                             Context!,
                             TXT.Get("info"),
                             cMSNewsComposeViewModel.DeleteEmptyNewsItemText,
-                            new(TXT.Get("delete"), (s) =>
+                            new SSAction(TXT.Get("delete"), (s) =>
                             {
                                 var result = AppFileAPI.ClubCMS.DeleteNewsDraft(cMSNewsComposeViewModel.WorkingItem);
                                 // Whether delete or save succeeds or fails, the list is refreshed

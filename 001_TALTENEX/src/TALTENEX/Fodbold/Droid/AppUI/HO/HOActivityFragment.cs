@@ -166,7 +166,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.HO
                 MessageCenterComposerMode.HOTeam,
                 ViewModel.HOTeam.Id,
                 ViewModel.HOTeam.ClubGUID,
-                ViewModel.HOTeam.Role,
+                (TeamRole)ViewModel.HOTeam.Role,
                 ViewModel.ActivityId));
             composer.Push();
         }

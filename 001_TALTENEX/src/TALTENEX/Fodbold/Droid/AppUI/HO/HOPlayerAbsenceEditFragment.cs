@@ -215,7 +215,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.HO
         {
            // Null start or end values are replaced by ValueOrNow before the picker sheet opens, so
            // it always gets two dates.
-           this.ShowDateRangePickerSheet(TXT.PickDate, initialStartValue.ValueOrNow() ,initialEndValue.ValueOrNow(),(DateTime startDate , DateTime endDate) => { onChanged(startDate , endDate); });
+           this.ShowDateRangePickerSheet(TXT.PickDate, initialStartValue.ValueOrNow() ,initialEndValue.ValueOrNow(),(DateTime startDate , DateTime endDate) => { onChanged(startDate , endDate); }, null, null);
         }
     }
 }

@@ -426,7 +426,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.HO
 
             ANLayoutConstraints.Activate(
                 noContentView.ConstrainFillWidth(20.Px()),
-                noContentView.ConstrainCenterY(yOffset: 25.Px()),
+                noContentView.ConstrainCenterY(2 * 25.Px(), 0),
                 noContentView.ConstrainWrapHeight());
 
         }

@@ -144,7 +144,7 @@ public class KlubOfficeMatchMovementRequestFragment : FragmentBase, IViewFor<Klu
 
 		protected override Fragment GetPage(int index) {
 			// No selection callback is passed, so tapping a row does nothing at this level.
-			var flexibleFragment = FootballFlexibleContentFragment.CreateRecyclerViewFragment(Context, _fragment.UIFeatures, null, out var recyclerView);
+			var flexibleFragment = FootballFlexibleContentFragment.CreateRecyclerViewFragment(Context, _fragment.UIFeatures, (Action<int>)null, out var recyclerView);
 			_fragment.RecyclerView = recyclerView;
 			// List items are filled only after RecyclerView is assigned, so they have a view to go
 			// into.

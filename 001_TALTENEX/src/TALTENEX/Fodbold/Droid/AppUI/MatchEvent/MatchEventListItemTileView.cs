@@ -63,11 +63,11 @@ public class MatchEventListItemTileView : ListItemTileView
         _eventDescriptionLabelStack.Orientation = Orientation.Vertical;
         ContentView.AddViewWithId(_eventDescriptionLabelStack);
 
-        _nameLabel = LabelFactory.Create(Context, MontserratFontWeight.Bold, StyleManager.AppFont.Body.Size, isLinkify: true);
+        _nameLabel = LabelFactory.Create(Context, MontserratFontWeight.Bold, StyleManager.AppFont.Body.Size);
         _eventDescriptionLabelStack.Add(_nameLabel);
         _nameLabel.SetLinearLayoutParameters(LP.MatchParent, LP.WrapContent);
 
-        _detailLabel = LabelFactory.Create(Context, MontserratFontWeight.Regular, StyleManager.AppFont.BodySmall.Size, isLinkify: true);
+        _detailLabel = LabelFactory.Create(Context, MontserratFontWeight.Regular, StyleManager.AppFont.BodySmall.Size);
         _eventDescriptionLabelStack.Add(_detailLabel);
         _detailLabel.SetLinearLayoutParameters(LP.MatchParent, LP.WrapContent);
         _detailLabel.SetPaddingBottom(10.Px());

@@ -44,7 +44,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.MatchTeamCard
                 _playerNumberLabel.ConstrainLeft(10.Px()),
                 _playerNumberLabel.ConstrainCenterY()]);
 
-            _officialImage = new FDKCircularImageView(Context, diameter: 36.Px(), roundedFrame: true, allowInspection: true);
+            _officialImage = new FDKCircularImageView(Context, 36.Px(), true, true, null);
             ContentView.Add(_officialImage);
             ANLayoutConstraints.Activate([
                 _officialImage.ConstrainSize(36.Px()),

@@ -185,7 +185,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PracticeMatch
             detailContainerLayout.SetLinearLayoutParameters(LP.MatchParent, LP.WrapContent);
             DetailsViewStack.Add(detailContainerLayout);
 
-            DetailsViewStack.AddSpacerView();
+            DetailsViewStack.AddSpacerView(0);
             
             // "-" with the Negative style is a placeholder until UpdateTile sets the real text and
             // style.

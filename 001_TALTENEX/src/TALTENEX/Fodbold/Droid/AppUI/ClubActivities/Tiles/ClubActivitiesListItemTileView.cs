@@ -219,7 +219,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.ClubActivities.Tiles
 
             // [StatusLabel]
             _statusLabel.SetActivityPersonStatus
-                (activity.HasSignedUp ? HOTeamActivitySignUpStatusDTO.StatusKind.Signed : HOTeamActivitySignUpStatusDTO.StatusKind.NotSignedUp);
+                (activity.HasSignedUp ? HOTeamActivitySignUpStatusDTO.StatusKind.Subscribed : HOTeamActivitySignUpStatusDTO.StatusKind.Undefined);
         }
     }
 }

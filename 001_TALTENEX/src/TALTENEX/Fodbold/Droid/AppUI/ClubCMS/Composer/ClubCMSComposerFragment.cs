@@ -118,7 +118,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.ClubCMS.Composer
                 _headerViewModel
                     .WhenAnyValue(vm => vm.PageHeaderItems)
                     .SkipWhile(x => x is null)
-                    .ObserveOn(synchronizationContext: SynchronizationContext.Current)
+                    .ObserveOn(SynchronizationContext.Current)
                     .Subscribe(x =>
                     {
                         InitView();
@@ -181,7 +181,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.ClubCMS.Composer
                 ViewModel
                     .WhenAnyValue(vm => vm.PostPublishPreviewUrl)
                     .SkipWhile(x => x == null)
-                    .ObserveOn(synchronizationContext: SynchronizationContext.Current)
+                    .ObserveOn(SynchronizationContext.Current)
                     .Subscribe(x => {
                         OnRequestChildViewControllerRemoval?.Invoke();
                     }
@@ -193,7 +193,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.ClubCMS.Composer
                 ViewModel
                     .WhenAnyValue(vm => vm.PostPublishPreviewDismiss)
                     .Where(x => x != null)
-                    .ObserveOn(synchronizationContext: SynchronizationContext.Current)
+                    .ObserveOn(SynchronizationContext.Current)
                     .Subscribe(
                         x =>
                         {

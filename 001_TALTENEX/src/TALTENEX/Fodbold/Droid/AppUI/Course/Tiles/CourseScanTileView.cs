@@ -156,7 +156,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Course.Tiles
 			        _scanner = new ScannerView(Context, new Size(_scannerSize, _scannerSize));
 			        // Inserted at index 0 so the preview sits below anything else later added to
 			        // the container.
-			        _scannerContainerView.Add(_scanner, 0);
+			        _scannerContainerView.AddView(_scanner, 0);
 			        _scanner.SetFrameLayoutParameters(_scannerSize, _scannerSize);
 			        // Only the first result of each scan batch is handled; the handler pauses
 			        // scanning before doing anything else.
@@ -173,7 +173,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Course.Tiles
         /// <summary>
         /// Resume on page change so the camera is live again when the user pages back to this tile.
         /// </summary>
-        public override void OnControllingPagerDidChangePage()
+        public void OnControllingPagerDidChangePage()
         {
 	        ScrollPageContentToTop();
 	        ResumeScanning();

@@ -107,7 +107,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Exercise.Tiles
 
             // ── Spacer
 
-            rowView.AddSpacerView(spacing: 17.Px());
+            rowView.AddSpacerView(17.Px());
 
             // ── Label
 
@@ -153,7 +153,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Exercise.Tiles
             items.ForEach(x => AddRows(x.Item2, x.Item1));
 
             // A trailing 10 px spacer follows the last row; an empty list yields only this spacer.
-            _stackView.AddSpacerView(spacing: 10.Px());
+            _stackView.AddSpacerView(10.Px());
         }
     }
 }

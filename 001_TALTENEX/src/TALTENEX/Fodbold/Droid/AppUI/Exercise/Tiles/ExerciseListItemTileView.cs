@@ -577,7 +577,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Exercise.Tiles
 			_expandableStackView.Add(buttonContainer);
 
 			_goToExerciseBtn = ButtonFactory.CreateButton(Context,
-				new ButtonConfiguration("Gå til øvelse", ButtonConfiguration.ColorStyle.Primary, size: SizeCategory.Large, onClick: () => GoToExerciseFragment()));
+				new ButtonConfiguration("Gå til øvelse", ButtonConfiguration.ColorStyle.Primary, SizeCategory.Large, () => GoToExerciseFragment()));
 			buttonContainer.Add(_goToExerciseBtn);
 
 			ANLayoutConstraints.Activate(

@@ -92,9 +92,9 @@ namespace TALTENEX.Fodbold.Droid.AppUI.HO.CreateActivity
 
     private void InitView()
     {
-      RecyclerView = RecyclerViewFactory.Add(container: SafeView,
-                                             onSelection: index => ViewModel.SelectedListIndexPath = IndexPath.FromRow(index),
-                                             features: UIFeatures);
+      RecyclerView = RecyclerViewFactory.Add(SafeView,
+                                             index => ViewModel.SelectedListIndexPath = IndexPath.FromRow(index),
+                                             UIFeatures);
     }
 
     #endregion

@@ -203,7 +203,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.HO.CreateActivity
 
             containerView.AddView(buttonGroupView);
             int margin = 15.Px();
-            buttonGroupView.SetRelativeLayoutParameters(LP.MatchParent, LP.WrapContent, new(15.Px(), margin, 15.Px(), 0),
+            buttonGroupView.SetRelativeLayoutParameters(LP.MatchParent, LP.WrapContent, new Margins(15.Px(), margin, 15.Px(), 0),
                 new LayoutRuleInfo(LayoutRules.AlignParentTop), new LayoutRuleInfo(LayoutRules.CenterHorizontal));
             buttonGroupView.Build();
 
@@ -371,7 +371,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.HO.CreateActivity
         }
 
 
-        private class FlexibleDataSource(HOCreateActivityFragment fragment) : FlexibleScrollDataSource(largeHeaderAvailable: false)
+        private class FlexibleDataSource(HOCreateActivityFragment fragment) : FlexibleScrollDataSource(false)
         {
             private HOCreateActivityFragment _fragment = fragment;
 

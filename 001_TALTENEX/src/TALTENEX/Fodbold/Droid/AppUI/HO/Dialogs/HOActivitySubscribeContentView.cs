@@ -48,7 +48,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.HO.Dialogs
             );
 
             // 2. Checkbox and Label
-            var coachTeamOnlyCheckbox = new Checkbox(this.Context, Checkbox.PreferredSize);
+            var coachTeamOnlyCheckbox = new Checkbox(this.Context, Checkbox.PreferredSize, false);
             this.AddViewWithId(coachTeamOnlyCheckbox);
 
             var label = LabelFactory.Create(this.Context, StyleManager.AppFont.Body.Font);

@@ -131,7 +131,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.HO.Dialogs
             rootLayout.SetGravity(GravityFlags.Center);
 
             AddViewWithId(rootLayout);
-            rootLayout.ActivateConstraints(rootLayout.ConstrainTop(SSDialogSettings.ContentPadding),
+            ANLayoutConstraints.Activate(rootLayout.ConstrainTop(SSDialogSettings.ContentPadding),
                                             rootLayout.ConstrainFillWidth(),
                                             rootLayout.ConstrainWrapHeight());
 
@@ -142,7 +142,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.HO.Dialogs
 				// device. Other viewers never see it, even when ShowWarning is set.
 				if (team.Role == HOTeamDTO.TeamRole.Coach || person.Person.IsLoggedInLocally())
 				{
-                    var warningboxView = new InfoBoxView(this.Context, useCard: false);
+                    var warningboxView = new InfoBoxView(this.Context, false);
                     rootLayout.AddView(warningboxView);
                     warningboxView.SetLinearLayoutParameters(LP.MatchParent, LP.WrapContent, new Margins(SSDialogSettings.ContentPadding, 0, SSDialogSettings.ContentPadding, 0));
                     warningboxView.IconImageReference = new ImageReference("ic_warning_white_48pt", ImageReference.ReferenceType.EmbeddedResource);
@@ -166,7 +166,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.HO.Dialogs
             rootLayout.AddSpacerView(15.Px());
 
             // Name
-            FDKLabel personNameLabel = LabelFactory.Create(Context, StyleManager.AppFont.Bold(),StyleManager.AppFont.Body.Size, textAlignment: Android.Views.GravityFlags.CenterHorizontal, leftRightConstrained: true);
+            FDKLabel personNameLabel = LabelFactory.Create(Context, StyleManager.AppFont.Bold(),StyleManager.AppFont.Body.Size, textAlignment: Android.Views.GravityFlags.CenterHorizontal);
             personNameLabel.Text = person.Person.FullName();
             rootLayout.AddView(personNameLabel);
             personNameLabel.SetLinearLayoutParameters(LP.MatchParent, LP.WrapContent, new Margins(SSDialogSettings.ContentPadding, 0, SSDialogSettings.ContentPadding, 0));
@@ -281,7 +281,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.HO.Dialogs
 					var description = this.ViewModel.GetHOStatusDescription();
 					if (description.HasVisibleCharacters())
 					{
-                        FDKLabel signUpHoStatusDescriptionLbl = LabelFactory.Create(this.Context, StyleManager.AppFont.BodySmall.Font, StyleManager.AppFont.BodySmall.Size, textAlignment: Android.Views.GravityFlags.CenterHorizontal, leftRightConstrained: true);
+                        FDKLabel signUpHoStatusDescriptionLbl = LabelFactory.Create(this.Context, StyleManager.AppFont.BodySmall.Font, StyleManager.AppFont.BodySmall.Size, textAlignment: Android.Views.GravityFlags.CenterHorizontal);
                         signUpHoStatusDescriptionLbl.Text = description;
                         rootLayout.AddView(signUpHoStatusDescriptionLbl);
                         signUpHoStatusDescriptionLbl.SetLinearLayoutParameters(LP.MatchParent, LP.WrapContent);
@@ -435,7 +435,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.HO.Dialogs
                     rootLayout.AddSpacerView(1.Px(), StyleManager.AppColor.LightGray.Color);
                     rootLayout.AddSpacerView(20.Px());
 
-                    FDKLabel addPersonLabel = LabelFactory.Create(this.Context, StyleManager.AppFont.BodySmall.Font, StyleManager.AppFont.BodySmall.Size, textAlignment: Android.Views.GravityFlags.CenterHorizontal, leftRightConstrained: false);
+                    FDKLabel addPersonLabel = LabelFactory.Create(this.Context, StyleManager.AppFont.BodySmall.Font, StyleManager.AppFont.BodySmall.Size, textAlignment: Android.Views.GravityFlags.CenterHorizontal);
                     addPersonLabel.Text = "Send 'Opret som kontaktperson'-email";
                     rootLayout.AddView(addPersonLabel);
                     addPersonLabel.SetLinearLayoutParameters(LP.MatchParent, LP.WrapContent, new Margins(SSDialogSettings.ContentPadding, 0, SSDialogSettings.ContentPadding, 0));

@@ -144,7 +144,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.HO.Dialogs
 
       // Button
       //
-      _button = ButtonFactory.CreateLargeButton(Context, title: TXT.Get("send", "email"), color: ButtonConfiguration.ColorStyle.Primary);
+      _button = ButtonFactory.CreateLargeButton(Context, TXT.Get("send", "email"), ButtonConfiguration.ColorStyle.Primary);
       _button.SetColors(AppColor.PositiveButton.Color, AppColor.White.Color);
       AddViewWithId(_button);
 
@@ -198,9 +198,9 @@ namespace TALTENEX.Fodbold.Droid.AppUI.HO.Dialogs
 
       // The sheet always opens with the first item pre-selected, whatever assignment was picked
       // before. If no view model is registered under the id, nothing opens.
-      ViewModelProvider.Instance.Get(_interaction.UnderlyingViewModelProviderId)?.RequestPickerSheet(tag: "spdlspdl",
-                                                                                                      itemModels: models.ToArray(),
-                                                                                                      preSelectedIndex: 0);
+      ViewModelProvider.Instance.Get(_interaction.UnderlyingViewModelProviderId)?.RequestPickerSheet(title: null,
+                                                                                                      items: models.ToArray(),
+                                                                                                      initiallySelectedIndex: 0);
     }
 
     #endregion

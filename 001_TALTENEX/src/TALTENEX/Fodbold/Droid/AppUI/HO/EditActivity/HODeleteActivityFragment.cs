@@ -138,12 +138,12 @@ namespace TALTENEX.Fodbold.Droid.AppUI.HO.EditActivity
 
         protected override void SetupRXBindings()
         {
-	        this.BindStrict(this.ViewModel, vm => vm.LogInMessageCenter, v => v.logInMessageCenterCheckbox.Checkbox.Checked);
+	        this.Bind(this.ViewModel, vm => vm.LogInMessageCenter, v => v.logInMessageCenterCheckbox.Checkbox.Checked);
 	        
             // The button subscription is kept with the other value observables so it is released
             // together with them.
             this.valueObservables.Add(
-                this.BindCommandX(
+                this.BindCommand(
                     this.ViewModel,
                     vm => vm.Delete,
                     x => x.deleteButton,

@@ -123,7 +123,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.HO.EditTeam
             #endregion
             #region Init
 
-            public FlexibleDataSource(HOEditTeamMemberGroupFragment fragment) : base(useTiles: false)
+            public FlexibleDataSource(HOEditTeamMemberGroupFragment fragment) : base(false)
             {
                 _fragment = fragment;
             }

@@ -6,6 +6,7 @@ using TALTENEX.Fodbold.BLL.Auth;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamActivity;
+using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.SignUp;
 using TALTENEX.Fodbold.BLL.Helper;
 using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Styling;
@@ -14,6 +15,7 @@ using TALTENEX.Fodbold.Droid.AppUI.CommonTiles;
 using TALTENEX.Fodbold.Droid.AppUI.Controls;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using TALTENEX.Fodbold.Droid.AppUI.Team;
+using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Factories;
 using AlreTor.BLL.CurrentPlatform.Views;
@@ -24,6 +26,7 @@ using static AlreTor.BLL.CurrentPlatform.AndroidViewExtensions;
 using static AlreTor.BLL.CurrentPlatform.ViewGroupExtensions;
 using LP = AlreTor.BLL.CurrentPlatform.LP;
 using Orientation = Android.Widget.Orientation;
+using StringExtensions = AlreTor.BLL.StringExtensions;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.HO.Tiles {
 	/// <summary>
@@ -94,7 +97,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.HO.Tiles {
 
 			// Right-aligned so the time lines up with the right-gravity icon rows beneath it in
 			// the fixed 40px column.
-			this._timeLabel = LabelFactory.Create(this.Context, font: StyleManager.AppFont.Bold(), size: StyleManager.AppFont.BodySmall.Size, textGravity: GravityFlags.Right, false);
+			this._timeLabel = LabelFactory.Create(this.Context, StyleManager.AppFont.Bold(), StyleManager.AppFont.BodySmall.Size, GravityFlags.Right, false);
 			this._rightStackView.Add(this._timeLabel);
 			this._timeLabel.SetLinearLayoutParameters(LP.MatchParent, LP.WrapContent);
 
@@ -168,7 +171,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.HO.Tiles {
 			this._titleImageView.ImageView.SetImageResource(Resource.Drawable.taltenex_shield_only_trans);
 			this._titleView.AddViewWithId(this._titleImageView);
 
-			this._titleLabel = LabelFactory.Create(this.Context, font: StyleManager.AppFont.Bold(), size: StyleManager.AppFont.Body.Size, false);
+			this._titleLabel = LabelFactory.Create(this.Context, StyleManager.AppFont.Bold(), StyleManager.AppFont.Body.Size, false);
 			this._titleLabel.SetTextColor(this.TextColor);
 			this._titleView.AddViewWithId(this._titleLabel);
 
@@ -182,7 +185,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.HO.Tiles {
 			this._subtitleImageView.SetBackgroundColor(StyleManager.AppColor.Transparent.Color);
 			this._subtitleView.AddViewWithId(this._subtitleImageView);
 
-			this._subtitleLabel = LabelFactory.Create(this.Context, font: StyleManager.AppFont.Bold(), size: StyleManager.AppFont.Body.Size, false);
+			this._subtitleLabel = LabelFactory.Create(this.Context, StyleManager.AppFont.Bold(), StyleManager.AppFont.Body.Size, false);
 			this._subtitleLabel.SetTextColor(this.TextColor);
 			this._subtitleView.AddViewWithId(this._subtitleLabel);
 
@@ -202,7 +205,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.HO.Tiles {
 			this._bottomView.AddViewWithId(this._countStackView);
 
 			// The size given here is in dp; the constraint below converts it with Px().
-			this._personImage = new FDKCircularImageView(this.Context, 16, useInspection: true);
+			this._personImage = new FDKCircularImageView(this.Context, 16, true, null);
 			this._bottomView.AddViewWithId(this._personImage);
 
 

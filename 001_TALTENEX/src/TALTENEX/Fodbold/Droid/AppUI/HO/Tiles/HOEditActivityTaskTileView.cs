@@ -79,7 +79,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.HO.Tiles
             taskText = LabelFactory.Create(Context, StyleManager.AppFont.Body.Font, StyleManager.AppFont.Body.Size, true);
             taskView.AddSubview(taskText);
 
-            taskCheckbox = new Checkbox(Context, 30.Px());
+            taskCheckbox = new Checkbox(Context, 30.Px(), false);
             taskView.AddSubview(taskCheckbox);
             taskCheckbox.Click += (s, e) =>
             {
@@ -167,7 +167,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.HO.Tiles
             carSelectionText.Text = "Åben for pladsfordeling";
             carSelectionView.AddSubview(carSelectionText);
 
-            carSelectionCheckbox = new Checkbox(Context, 30.Px());
+            carSelectionCheckbox = new Checkbox(Context, 30.Px(), false);
             carSelectionView.AddSubview(carSelectionCheckbox);
             carSelectionCheckbox.Click += (s, e) =>
             {
