@@ -21,8 +21,14 @@ using System.Threading.Tasks;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.MatchEvent;
 
-public class MatchEventClockView : SSConstraintLayout
+public class MatchEventClockView : SSConstraintLayout, AlreTor.BLL.UI.IBaseView
 {
+	public object Attachment { get; set; }
+
+	public int IntrinsicWidth { get; set; }
+
+	public int IntrinsicHeight { get; set; }
+
 	private MatchEventReportViewModel ViewModel => (MatchEventReportViewModel)ViewModelProvider.Instance.Get(_viewModelProviderId);
 
 	private ImageView _clockIconImageView;
@@ -149,7 +155,7 @@ public class MatchEventClockView : SSConstraintLayout
 
 	private void InitView()
 	{
-		SetRoundedBackground(StyleManager.AppColor.White.Color, StyleManager.CornerRadius.CardView);
+		this.SetRoundedBackground(StyleManager.AppColor.White.Color, StyleManager.CornerRadius.CardView);
 		// Starts transparent; UpdateVisibility fades the whole card in once EventControlsVisible
 		// becomes true.
 		base.Alpha = 0f;
@@ -171,7 +177,7 @@ public class MatchEventClockView : SSConstraintLayout
 			{
 				ShowUpdatingRefreshCountDown();
 				// The countdown is reset visually before the request; performUpdateNow is false.
-				ViewModel.RefreshLivescoreView(performUpdateNow: false);
+				ViewModel.RefreshLivescoreView();
 			};
 		}
 		else
@@ -528,7 +534,7 @@ public class MatchEventClockView : SSConstraintLayout
 
 	public void UpdateVisibility(bool visible)
 	{
-		FadeAlphaTo(visible ? 1 : 0);
+		this.FadeAlphaTo(visible ? 1 : 0);
 	}
 
 	public void InitLayout()
@@ -556,7 +562,7 @@ public class MatchEventClockView : SSConstraintLayout
 			// Reading verticalPosition.Value is only valid when a position was passed; a null
 			// position together with stateChanged true throws here.
 			_currentVerticalPosition = verticalPosition.Value;
-			this.BeginDelayedTransition();
+			TransitionExtensions.BeginDelayedTransition(this);
 			if (_currentVerticalPosition == VerticalAlignment.Top)
 			{
 				// A penalty shootout forces layout 3 in both positions, whether or not the

@@ -117,7 +117,7 @@ public class MatchEventEditFragment : EditPageFragmentBase, IViewFor<MatchEventE
         if (PagerSourceFragments.Where(x => x != null).NullOrEmpty())
         {
             // An InitialEditor of None means the flow starts at choosing the event.
-            var startEditor = ViewModel.ViewInteraction.InitialEditor != MatchEventEditViewModel.Editors.None ? ViewModel.ViewInteraction.InitialEditor : MatchEventEditViewModel.Editors.MatchEvent;
+            var startEditor = ViewModel.ViewInteraction.InitialEditor != MatchEventEditViewModel.Editors.Undefined ? ViewModel.ViewInteraction.InitialEditor : MatchEventEditViewModel.Editors.TeamEvent;
             AddPagerChild(editFragment = new MatchEventEditFragment(ViewModel.ViewInteraction, startEditor));
             viewSubtitle = GetInitialViewSubtitle();
         }

@@ -117,7 +117,7 @@ public class MatchEventListItemTileView : ListItemTileView
         {
             case TeamSide.Home:
 
-                ANLayoutConstraints.Deactivate(
+                DeactivateSides(
                     (_eventDescriptionLabelStack, ConstraintAnchor.Left),
                     (_eventDescriptionLabelStack, ConstraintAnchor.Right),
                     (_minuteLabel, ConstraintAnchor.Right));
@@ -131,7 +131,7 @@ public class MatchEventListItemTileView : ListItemTileView
                 break;
 
             case TeamSide.Away:
-                ANLayoutConstraints.Deactivate(
+                DeactivateSides(
                     (_eventDescriptionLabelStack, ConstraintAnchor.Left),
                     (_eventDescriptionLabelStack, ConstraintAnchor.Right),
                     (_minuteLabel, ConstraintAnchor.Left));
@@ -144,7 +144,7 @@ public class MatchEventListItemTileView : ListItemTileView
 
             // Any side other than home or away is laid out like home.
             default:
-                ANLayoutConstraints.Deactivate(
+                DeactivateSides(
                     (_eventDescriptionLabelStack, ConstraintAnchor.Left),
                     (_eventDescriptionLabelStack, ConstraintAnchor.Right),
                     (_minuteLabel, ConstraintAnchor.Right));
@@ -279,6 +279,13 @@ public class MatchEventListItemTileView : ListItemTileView
         {
 	        ANLayoutConstraints.Deactivate(_timeLineView, ConstraintAnchor.Bottom);
 	        ANLayoutConstraints.Activate(_timeLineView.ConstrainBottom());
+        }
+
+        /// <summary>Removes each view's connection on the side paired with it.</summary>
+        private static void DeactivateSides(params (View View, ConstraintAnchor Anchor)[] pairs)
+        {
+            foreach (var (view, anchor) in pairs)
+                view.Deactivate(anchor);
         }
     }
 }

@@ -193,7 +193,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.MatchEvent
                                                                                                                                                        // BringToFront runs after the show completes so the
                                                                                                                                                        // menu sits above views added to the same container
                                                                                                                                                        // in the meantime.
-                                                                                                                                                       FloatingMenu.Show(false, () => ((View)FloatingMenu).BringToFront());
+                                                                                                                                                       FloatingMenu.Show(false); ((View)FloatingMenu).BringToFront();
                                                                                                                                                    }
                                                                                                                                                }
                                                                                                                                                else
@@ -215,7 +215,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.MatchEvent
 
                                                       if (FloatingMenu != null && FloatingMenu.Visibility == ViewStates.Gone)
                                                       {
-                                                          FloatingMenu.Show(false, () => ((View)FloatingMenu).BringToFront());
+                                                          FloatingMenu.Show(false); ((View)FloatingMenu).BringToFront();
                                                       }
                                                   }
                                                   else

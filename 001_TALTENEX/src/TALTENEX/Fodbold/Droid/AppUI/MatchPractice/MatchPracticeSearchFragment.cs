@@ -112,7 +112,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.MatchPractice
             if (indexPath.Section == 0 || indexPath.Section == 1)
                 return;
             
-            if (ViewModel.TileIdentifierAt(indexPath) == TileIdentifier.NoDataDescription)
+            if (ViewModel.ListItemModelAt(indexPath)?.CellIdentifier == TileIdentifier.NoDataDescription.ToString())
                 return;
             
             DialogUtils.ShowAlert(Context, "Kamp clicked", "");

@@ -119,7 +119,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.MatchResult
                 .ObserveOn(SynchronizationContext.Current!)
                 .Subscribe(x =>
                 {
-                    _reportStatusDropdownButton?.Update(x.Value.text);
+                    _reportStatusDropdownButton?.Update(x.Value.title);
                     UpdateScorePickerEnabled(x.Value.kind == MatchResultReportViewModel.ReportKind.Result);
                 }));
             
@@ -159,7 +159,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.MatchResult
         }
         void InitContentView()
         {
-            PagerController?.ShowPager();
+            PagerController?.ShowPager(true);
             ScrollView.FadeAlphaTo(1);
             ContentHeaderView?.FadeAlphaTo(1);
             var layoutHeight = 220.Px();

@@ -301,7 +301,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.MatchSelect
 				   // control, so the content header moves up.
 				   _coopTeamsButton.FadeAlphaTo(0, 350, () =>
 				   {
-					   SafeView.BeginDelayedTransition();
+					   TransitionExtensions.BeginDelayedTransition(SafeView);
 					  
 					   // The old top constraint is removed first so it does not conflict with the
 					   // new one.

@@ -154,7 +154,7 @@ public class TeamCardFragment : FragmentBase, IViewFor<TeamCardViewModel>
         private TeamCardFragment _fragment;
 
         public FlexibleDataSource(TeamCardFragment fragment)
-            : base(showsTopTabBar: false)
+            : base(false)
         {
             this._fragment = fragment;
         }

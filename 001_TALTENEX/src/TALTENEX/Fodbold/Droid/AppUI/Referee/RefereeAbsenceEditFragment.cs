@@ -495,7 +495,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Referee
         {
             // The picker starts from the current date and time. When a time is already set, its
             // hours and minutes replace the current ones, and the seconds are not carried over.
-            var now = DateTime.Now.Time();
+            var now = DateTime.Now.Time(DateTime.Now.Hour, DateTime.Now.Minute);
             if (initialValue.HasValue)
             {
                 now = now.Time(initialValue.Value.Hours, initialValue.Value.Minutes);

@@ -152,7 +152,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Referee
 		{
             RefereeAbsenceFragment _controller;
 
-            public FlexibleDataSource(RefereeAbsenceFragment controller) : base(needsHeaderView: true)
+            public FlexibleDataSource(RefereeAbsenceFragment controller) : base()
             {
                 this._controller = controller;
             }

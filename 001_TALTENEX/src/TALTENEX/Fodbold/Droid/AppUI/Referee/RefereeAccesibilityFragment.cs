@@ -247,7 +247,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Referee
 
         private void InitContentView()
         {
-            PagerController?.ShowPager();
+            PagerController?.ShowPager(true);
 
             // The scroll view and the content header fade in here as the content is built.
             ScrollView.FadeAlphaTo(1);

@@ -82,7 +82,7 @@ public class RefereeDialogFragment : FragmentBase, IViewFor<RefereeDialogViewMod
     /// Parameterless constructor, needed where the platform recreates the fragment; it passes
     /// neither a thread nor a number.
     /// </summary>
-    public RefereeDialogFragment() : this(null)
+    public RefereeDialogFragment() : this((ThreadModel)null)
     {
     }
 
@@ -91,6 +91,13 @@ public class RefereeDialogFragment : FragmentBase, IViewFor<RefereeDialogViewMod
     /// payload falls back to the thread path with a null thread.
     /// </summary>
     public RefereeDialogFragment(PageRequest<int> pageRequest) : this(null, pageRequest.Payload)
+    {
+    }
+
+    /// <summary>
+    /// Opens the thread carried in the page request payload.
+    /// </summary>
+    public RefereeDialogFragment(PageRequest<ThreadModel> pageRequest) : this(pageRequest.Payload)
     {
     }
 
@@ -162,10 +169,10 @@ public class RefereeDialogFragment : FragmentBase, IViewFor<RefereeDialogViewMod
         }
 
         RecyclerView = RecyclerViewFactory.Add(SafeView
-            , anchor: anchor
-            , backgroundColor: (BottomContentBackgroundColor, true)
-            , selectedHandler: null
-            , uiFeatures: UIFeatures);
+            , anchor, 0
+            , (BottomContentBackgroundColor, true)
+            , (Action<int>)null
+            , UIFeatures);
     }
     #endregion Methods
 }

@@ -79,9 +79,9 @@ public class RefereeDialogListChildPageFragment : FragmentBase, IViewFor<Referee
         // List taps and section header taps are passed straight to the view model, which decides
         // what to open and which sections to collapse.
         RecyclerView = RecyclerViewFactory.Add(SafeView
-            , indexPathHandler: (x) => ViewModel.SelectedListIndexPath = x
-            , sectionSelectedHandler: (x) => ViewModel.SectionHeaderCollapseToggled = x
-            , uiFeatures: UIFeatures);
+            , (x) => ViewModel.SelectedListIndexPath = x
+            , (x) => ViewModel.SectionHeaderCollapseToggled = x
+            , UIFeatures);
     }
 
     #endregion Methods
