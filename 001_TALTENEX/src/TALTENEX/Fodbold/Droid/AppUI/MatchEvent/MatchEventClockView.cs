@@ -21,8 +21,14 @@ using System.Threading.Tasks;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.MatchEvent;
 
-public class MatchEventClockView : SSConstraintLayout
+public class MatchEventClockView : SSConstraintLayout, AlreTor.BLL.UI.IBaseView
 {
+	public object Attachment { get; set; }
+
+	public int IntrinsicWidth { get; set; }
+
+	public int IntrinsicHeight { get; set; }
+
 	private MatchEventReportViewModel ViewModel => (MatchEventReportViewModel)ViewModelProvider.Instance.Get(_viewModelProviderId);
 
 	private ImageView _clockIconImageView;
@@ -149,7 +155,7 @@ public class MatchEventClockView : SSConstraintLayout
 
 	private void InitView()
 	{
-		SetRoundedBackground(StyleManager.AppColor.White.Color, StyleManager.CornerRadius.CardView);
+		this.SetRoundedBackground(StyleManager.AppColor.White.Color, StyleManager.CornerRadius.CardView);
 		// Starts transparent; UpdateVisibility fades the whole card in once EventControlsVisible
 		// becomes true.
 		base.Alpha = 0f;
@@ -171,7 +177,7 @@ public class MatchEventClockView : SSConstraintLayout
 			{
 				ShowUpdatingRefreshCountDown();
 				// The countdown is reset visually before the request; performUpdateNow is false.
-				ViewModel.RefreshLivescoreView(performUpdateNow: false);
+				ViewModel.RefreshLivescoreView();
 			};
 		}
 		else
@@ -183,21 +189,21 @@ public class MatchEventClockView : SSConstraintLayout
 		this.Add(_refreshCountDownField);
 		_matchStateLabel = LabelFactory.Create(base.Context, MontserratFontWeight.Light, StyleManager.AppFont.Body.Size, false);
 		this.Add(_matchStateLabel);
-		_timeLabel = LabelFactory.Create(base.Context, StyleManager.AppFont.Regular(), StyleManager.AppFont.BodySmall.Size, GravityFlags.Center, acceptProportionalPadding: true);
+		_timeLabel = LabelFactory.Create(base.Context, StyleManager.AppFont.Regular(), StyleManager.AppFont.BodySmall.Size, GravityFlags.Center);
 		_timeLabel.SetTextColor(StyleManager.AppColor.FootballBlack.Color);
 		_timeLabel.Text = "TID";
 		this.Add(_timeLabel);
-		_timeMinuteField = LabelFactory.Create(base.Context, StyleManager.AppFont.H2.Font, StyleManager.AppFont.H2.Size, GravityFlags.Right, acceptProportionalPadding: true);
+		_timeMinuteField = LabelFactory.Create(base.Context, StyleManager.AppFont.H2.Font, StyleManager.AppFont.H2.Size, GravityFlags.Right);
 		_timeMinuteField.SetTextColor(StyleManager.AppColor.FootballBlack.Color);
 		this.Add(_timeMinuteField);
-		_timeColonField = LabelFactory.Create(base.Context, StyleManager.AppFont.H2.Font, StyleManager.AppFont.H2.Size, GravityFlags.Center, acceptProportionalPadding: true);
+		_timeColonField = LabelFactory.Create(base.Context, StyleManager.AppFont.H2.Font, StyleManager.AppFont.H2.Size, GravityFlags.Center);
 		_timeColonField.SetTextColor(StyleManager.AppColor.FootballBlack.Color);
 		_timeColonField.Text = ":";
 		this.Add(_timeColonField);
-		_timeSecondField = LabelFactory.Create(base.Context, StyleManager.AppFont.H2.Font, StyleManager.AppFont.H2.Size, GravityFlags.Left, acceptProportionalPadding: true);
+		_timeSecondField = LabelFactory.Create(base.Context, StyleManager.AppFont.H2.Font, StyleManager.AppFont.H2.Size, GravityFlags.Left);
 		_timeSecondField.SetTextColor(StyleManager.AppColor.FootballBlack.Color);
 		this.Add(_timeSecondField);
-		_matchMinuteLabel = LabelFactory.Create(base.Context, StyleManager.AppFont.Regular(), StyleManager.AppFont.BodySmall.Size, GravityFlags.Center, acceptProportionalPadding: true);
+		_matchMinuteLabel = LabelFactory.Create(base.Context, StyleManager.AppFont.Regular(), StyleManager.AppFont.BodySmall.Size, GravityFlags.Center);
 		_matchMinuteLabel.SetTextColor(StyleManager.AppColor.FootballBlack.Color);
 		_matchMinuteLabel.Text = "MINUT";
 		this.Add(_matchMinuteLabel);
@@ -528,7 +534,7 @@ public class MatchEventClockView : SSConstraintLayout
 
 	public void UpdateVisibility(bool visible)
 	{
-		FadeAlphaTo(visible ? 1 : 0);
+		this.FadeAlphaTo(visible ? 1 : 0);
 	}
 
 	public void InitLayout()
@@ -556,7 +562,7 @@ public class MatchEventClockView : SSConstraintLayout
 			// Reading verticalPosition.Value is only valid when a position was passed; a null
 			// position together with stateChanged true throws here.
 			_currentVerticalPosition = verticalPosition.Value;
-			this.BeginDelayedTransition();
+			TransitionExtensions.BeginDelayedTransition(this);
 			if (_currentVerticalPosition == VerticalAlignment.Top)
 			{
 				// A penalty shootout forces layout 3 in both positions, whether or not the
