@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
 using Android.Content.Res;
-using Android.Gms.Location;
 using Android.Gms.Maps;
 using Android.Graphics;
 using Android.Graphics.Drawables;

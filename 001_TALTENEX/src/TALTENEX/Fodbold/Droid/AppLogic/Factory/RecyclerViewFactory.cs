@@ -22,6 +22,7 @@ using AlreTor.BLL.Geometry;
 using System;
 using System.Linq;
 using Color = Android.Graphics.Color;
+using ListSectionHeaderView = TALTENEX.Fodbold.Droid.AppUI.Controls.RecyclerViewSectionHeaderView;
 
 namespace TALTENEX.Fodbold.Droid.AppLogic.Factory
 {
@@ -284,11 +285,27 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.Factory
             return Add(to, (Action<IndexPath>)null, uiFeatures);
         }
 
-        public static RecyclerViewExtended Add(ViewGroup to, Action<int> onRowIndexSelected, params UIFeature[] uiFeatures)
+        public static RecyclerViewExtended Add(ViewGroup container, Action<int> onSelection, params UIFeature[] features)
         {
-            var recyclerView = RecyclerViewFactory.Create(to.Context, onRowIndexSelected, uiFeatures);
+            var recyclerView = RecyclerViewFactory.Create(container.Context, onSelection, features);
             // Constraint layouts need the view to have an id before FillLayout can constrain it,
             // which is why AddViewWithId is used there.
+            var constraintLayout = container as SSConstraintLayout;
+            if (constraintLayout != null)
+            {
+                constraintLayout.AddViewWithId(recyclerView);
+            }
+            else
+            {
+                AddToNonConstraintLayout(recyclerView, container);
+            }
+            recyclerView.FillLayout();
+            return recyclerView;
+        }
+
+        public static RecyclerViewExtended Add(ViewGroup to, Action<IndexPath> onSelection, params UIFeature[] uiFeatures)
+        {
+            var recyclerView = RecyclerViewFactory.Create(to.Context, onSelection, uiFeatures);
             var constraintLayout = to as SSConstraintLayout;
             if (constraintLayout != null)
             {
@@ -302,9 +319,9 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.Factory
             return recyclerView;
         }
 
-        public static RecyclerViewExtended Add(ViewGroup to, Action<IndexPath> onRowIndexPathSelected, params UIFeature[] uiFeatures)
+        public static RecyclerViewExtended Add(ViewGroup to, Action<IndexPath> selectionCompleted, Action<IndexPath> longPressCompleted, params UIFeature[] uiFeatures)
         {
-            var recyclerView = RecyclerViewFactory.Create(to.Context, onRowIndexPathSelected, uiFeatures);
+            var recyclerView = RecyclerViewFactory.Create(to.Context, selectionCompleted, longPressCompleted, uiFeatures);
             var constraintLayout = to as SSConstraintLayout;
             if (constraintLayout != null)
             {
@@ -318,25 +335,9 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.Factory
             return recyclerView;
         }
 
-        public static RecyclerViewExtended Add(ViewGroup to, Action<IndexPath> onRowIndexPathSelected, Action<IndexPath> onRowLongPressed, params UIFeature[] uiFeatures)
+        public static RecyclerViewExtended Add(ViewGroup to, Action<IndexPath> indexPathHandler, Action<int> sectionSelectedHandler, params UIFeature[] uiFeatures)
         {
-            var recyclerView = RecyclerViewFactory.Create(to.Context, onRowIndexPathSelected, onRowLongPressed, uiFeatures);
-            var constraintLayout = to as SSConstraintLayout;
-            if (constraintLayout != null)
-            {
-                constraintLayout.AddViewWithId(recyclerView);
-            }
-            else
-            {
-                AddToNonConstraintLayout(recyclerView, to);
-            }
-            recyclerView.FillLayout();
-            return recyclerView;
-        }
-
-        public static RecyclerViewExtended Add(ViewGroup to, Action<IndexPath> onRowIndexPathSelected, Action<int> onSectionHeaderCollapseToggled, params UIFeature[] uiFeatures)
-        {
-            var recyclerView = RecyclerViewFactory.Create(to.Context, onRowIndexPathSelected, onSectionHeaderCollapseToggled, uiFeatures);
+            var recyclerView = RecyclerViewFactory.Create(to.Context, indexPathHandler, sectionSelectedHandler, uiFeatures);
             var constraintLayout = to as SSConstraintLayout;
             if (constraintLayout != null)
             {
@@ -398,6 +399,11 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.Factory
             }
             recyclerView.FillLayout(below, new Margins(0, space, 0, 0), true);
             return recyclerView;
+        }
+
+        public static RecyclerViewExtended Add(ViewGroup to, ViewGroup anchor, (Color Color, bool FullHeight)? backgroundColor, Action<int> selectedHandler, params UIFeature[] uiFeatures)
+        {
+            return Add(to, anchor, 0, backgroundColor, selectedHandler, uiFeatures);
         }
 
         public static RecyclerViewExtended Add(ViewGroup to, ViewGroup below, int space, Action<IndexPath> onRowIndexPathSelected, params UIFeature[] uiFeatures)

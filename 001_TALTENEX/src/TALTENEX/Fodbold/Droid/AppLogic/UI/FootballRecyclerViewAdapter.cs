@@ -164,6 +164,13 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.UI
         }
         #endregion
         
+        /// <summary>The adapter's long press on a row (its position).</summary>
+        public event EventHandler<int> ItemLongPressed
+        {
+            add => ItemLongClick += value;
+            remove => ItemLongClick -= value;
+        }
+
         #region Recyclerview
 
         public bool OnItemMove(int fromPosition, int toPosition)

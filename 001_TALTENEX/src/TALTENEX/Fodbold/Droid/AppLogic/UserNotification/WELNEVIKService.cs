@@ -1,7 +1,6 @@
 using System;
 using Android.App;
 using Android.Gms.Maps;
-using Android.Gms.Maps.Model;
 using TALTENEX.Fodbold.Droid.AppLogic.Utils;
 using Firebase.Messaging;
 

@@ -1,4 +1,3 @@
-using DidomiBinding.Event;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;

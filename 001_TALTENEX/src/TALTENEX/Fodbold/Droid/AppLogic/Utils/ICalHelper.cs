@@ -42,7 +42,7 @@ public class ICalHelper
         {
             DialogUtils.ShowPrompt(
                 _context,
-                Resource.Drawable.dialog_email_icon,
+                Resource.Layout.prompt_dialog,
                 Resource.Id.prompt_input,
                 "Email",
                 TXT.Get("user_email_missing_please_supply"),
@@ -85,7 +85,7 @@ public class ICalHelper
                 {
                     DialogUtils.ShowPrompt(
                         _context,
-                        Resource.Drawable.dialog_email_icon,
+                        Resource.Layout.prompt_dialog,
                         Resource.Id.prompt_input,
                         "Email",
                         TXT.Get("user_email_missing_please_supply"),

@@ -3,6 +3,7 @@ using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppUI.Team;
+using TALTENEX.Fodbold.Droid.AppUI.Video;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Views;

@@ -72,6 +72,10 @@ namespace TALTENEX.Fodbold.Droid.AppUI.News
             this.ViewModel.RequestShareItem += () => Share();
         }
 
+        public NewsItemAlternativeFragment(DTO.NewsItem newsItem) : this(newsItem, null)
+        {
+        }
+
         public NewsItemAlternativeFragment(string taltenexId)
         {
             this.PageBackgroundColor = StyleManager.AppColor.BackgroundRed.Color;

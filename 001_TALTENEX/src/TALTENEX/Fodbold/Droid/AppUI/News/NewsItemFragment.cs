@@ -65,6 +65,10 @@ namespace TALTENEX.Fodbold.Droid.AppUI.News
             };
 		}
 
+        public NewsItemFragment(TALTENEX.Fodbold.BLL.DAL.AppService.DTO.NewsItem newsItem) : this(newsItem, null)
+        {
+        }
+
         public NewsItemFragment(string taltenexId)
         : base(BLL.PageMode.FlexibleController)
         {

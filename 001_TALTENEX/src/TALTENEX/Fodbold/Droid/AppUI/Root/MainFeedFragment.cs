@@ -1,7 +1,6 @@
 using Android.Content;
 using Android.Views;
 using Android.Widget;
-using Com.Google.Android.Gms.Ads.Ump;
 using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.Auth;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
@@ -317,7 +316,7 @@ public class MainFeedFragment : FragmentBase, IViewFor<MainFeedViewModel> {
             return;
         }
 
-        ((MainFeedHeaderFragment?)FlexiblePageDataSource.Header!)?.HeaderView?.UpdateMainFeedElements(resetScrollPosition);
+        (((MainFeedHeaderFragment?)FlexiblePageDataSource.Header!)?.HeaderView as MainFeedHeaderView)?.UpdateMainFeedElements(resetScrollPosition);
     }
 
     private void UpdatePreMatchListView(List<ListItemModel> items) {
@@ -726,7 +725,7 @@ public class MainFeedFragment : FragmentBase, IViewFor<MainFeedViewModel> {
             startIndex);
         view.Build();
         view.SetLinearLayoutParameters(Screen.Width, presetViewHeight);
-        view.OnIndexDidChange = (x) => ViewModel.RecordCaldeTraHorizontalScroll(x.tileConfigType);
+        view.OnIndexDidChange = (x) => ViewModel.RecordCaldeTraHorizontalScroll(x.Identifier);
         return view;
     }
 

@@ -177,7 +177,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root
                     _isLiveTestDialogOpen = true;
                     // Read before the dialog so the callbacks can tell whether the chosen
                     // environment differs from the stored one.
-                    var currentEnv = CoreSettings.GetDataEnvironment();
+                    (bool isLive, bool isTest, bool isEnvironmentSet) currentEnv = CoreSettings.GetDataEnvironment();
                     DialogUtils.ShowConfirmation(
                         this,
                         "AppService",

@@ -7,6 +7,7 @@ using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.Drawing;
+using ZALRAVIKLabel = TALTENEX.Fodbold.Droid.AppUI.Controls.FDK.FDKLabel;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Statistics.Tiles
 {
