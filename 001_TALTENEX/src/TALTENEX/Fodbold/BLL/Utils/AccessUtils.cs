@@ -73,7 +73,7 @@ public static class AccessUtils
         /// <summary>
         /// Checks access for the current user's person id.
         /// </summary>
-        public static async Task<(bool hasAccess, string message)> GetHOActivityAccess(int activityId) => await ServiceAPI.HO.GetHOHasAccessToActivity(activityId, UserAccount.GetPersonId());
+        public static async Task<(bool Access, string Error)> GetHOActivityAccess(int activityId) => await ServiceAPI.HO.GetHOHasAccessToActivity(activityId, UserAccount.GetPersonId());
 
         public static string GetAccessInfoHelpPageID()
         {
@@ -101,13 +101,13 @@ public static class AccessUtils
         /// </summary>
         /// <param name="activityId">Activity Identitfier</param>
         /// <returns>(bool accesExists, TeamRole activityTeamRole, HOTeam activityTeam, string errorMsg, Exception parseException)</returns>
-        public static async Task<(bool accessExists, TeamRole activityTeamRole, HOTeamDTO activityTeam, string errorMsg, Exception parseException)> GetTeamActivityAccess(int activityId) => await GetTeamActivityAccess(activityId, AuthorizationUtils.LocalPerson.ID);
+        public static async Task<(bool Access, TeamRole Role, HOTeamDTO TeamDto, string errorMsg, Exception parseException)> GetTeamActivityAccess(int activityId) => await GetTeamActivityAccess(activityId, AuthorizationUtils.LocalPerson.ID);
 
         /// <summary>
         /// Gets HO access for specific activity for the current user
         /// </summary>
         /// <param name="activityId">Activity Identitfier</param>
-        public static async Task<(bool accessExists, TeamRole activityTeamRole, HOTeamDTO activityTeam, string errorMsg, Exception parseException)> GetTeamActivityAccess(int activityId, long personId)
+        public static async Task<(bool Access, TeamRole Role, HOTeamDTO TeamDto, string errorMsg, Exception parseException)> GetTeamActivityAccess(int activityId, long personId)
         {
             // Any exception becomes a failure tuple carrying the exception, so callers never see
             // it thrown.

@@ -1358,7 +1358,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 // preference below then finds nothing and leaves the selection as it is.
                 if (divisionsResult.Success)
                 {
-                    AvailableDivisions = divisionsResult.Data;
+                    AvailableDivisions = divisionsResult.DivisionList;
                     SelectedDivision = AvailableDivisions[0];
                 }
                 else

@@ -142,7 +142,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.API
         /// </summary>
         public static partial class MatchPractice
         {
-            public static async Task<(bool isSuccess, List<MatchRequestDTO> obj, string exceptionMessage)> GetPracticeMatchRequestList(int userId)
+            public static async Task<(bool success, List<MatchRequestDTO> requests, string exceptionMessage)> GetPracticeMatchRequestList(int userId)
             {
                 try
                 {
@@ -201,7 +201,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.API
                 }
             }
 
-            public static async Task<(bool isSuccess, List<MatchResponseDTO> obj, string exceptionMessage)> GetPracticeMatchResponseList(int matchRequestId)
+            public static async Task<(bool isSuccess, List<MatchResponseDTO> responses, string exceptionMessage)> GetPracticeMatchResponseList(int matchRequestId)
             {
                 try
                 {
@@ -268,7 +268,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.API
             /// Fetches, in one call, the clubs and teams a person can use when creating a practice
             /// match.
             /// </summary>
-            public static async Task<(List<ClubDTO> clubs, List<HOTeamDTO> teams, DBReturnDTO result)> GetPracticeMatchClubTeamTournamentList(long personId)
+            public static async Task<(List<ClubDTO> Club, List<HOTeamDTO> Team, DBReturnDTO ReturnValue)> GetPracticeMatchClubTeamTournamentList(long personId)
             {
                 // These are declared outside both try blocks so that a failure can still return
                 // whatever was assigned before it. For example, if clubs loaded but the teams
@@ -311,7 +311,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.API
 
             }
 
-            public static async Task<(bool isSuccess, List<PracticeMatchRowTournamentDTO> obj, string exceptionMessage)> GetPracticeMatchRowTournamentList(int unionId)
+            public static async Task<(bool Success, List<PracticeMatchRowTournamentDTO> PracticeMatchRowTournamentList, string exceptionMessage)> GetPracticeMatchRowTournamentList(int unionId)
             {
                 try
                 {
@@ -429,7 +429,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.API
 
             }
 
-            public static async Task<(bool isSuccess, List<MatchRequestCommentDTO> obj, string exceptionMessage)> GetTeamPracticeComments(int matchRequestId)
+            public static async Task<(bool isSuccess, List<MatchRequestCommentDTO> comments, string exceptionMessage)> GetTeamPracticeComments(int matchRequestId)
             {
                 try
                 {

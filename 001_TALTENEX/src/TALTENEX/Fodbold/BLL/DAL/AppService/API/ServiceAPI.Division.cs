@@ -14,7 +14,7 @@ public static partial class ServiceAPI
 		/// fails, or the exception message on a throw. Items may still be non-null on a parse
 		/// failure.
 		/// </summary>
-		public static async Task<(bool success, List<DivisionDTO> items, string mess)> GetDivisions()
+		public static async Task<(bool Success, List<DivisionDTO> DivisionList, string Error)> GetDivisions()
 		{
 			try
 			{

@@ -23,7 +23,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.API
             /// Returns a tuple instead of a ServiceResult; the error message comes from the
             /// localised text on a parse failure, or from the exception message otherwise.
             /// </summary>
-            public static async Task<(bool success, List<DTO.NTeamTeamTypeDTO> teamTypes, string errorMessage)> FetchTeamTypes(Gender gender)
+            public static async Task<(bool AuthSuccess, List<DTO.NTeamTeamTypeDTO> value, string errorMessage)> FetchTeamTypes(Gender gender)
             {
                 try
                 {
@@ -74,7 +74,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.API
             /// The same service call as Search, but the file name and content are also read from
             /// the m_Item2 and m_Item3 elements of the reply.
             /// </summary>
-            public static async Task<(List<NTeamMatchDTO> list, string fileName, string content)> GetMatchesAndICal(int yearFrom, int yearTo, Gender gender, int teamType)
+            public static async Task<(List<NTeamMatchDTO> matches, string calMessage, string calUrl)> GetMatchesAndICal(int yearFrom, int yearTo, Gender gender, int teamType)
             {
                 var service = new ServiceProxy<string>("GetNationalTeamMatches");
                 var pp = new PostPayload();
