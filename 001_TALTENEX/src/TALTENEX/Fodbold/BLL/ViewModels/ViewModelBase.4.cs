@@ -392,6 +392,14 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 .SetButtonAction(action, listItemIndexPath);
         }
 
+        /// <summary>
+        /// A button of the given width whose callback gets no list position.
+        /// </summary>
+        protected ButtonConfiguration CreateButton(string text, ButtonConfiguration.ColorStyle style, SizeCategory sizeCategory, (SizeMeasuring measuring, float value)? width, Action<IndexPath?>? callback)
+        {
+            return CreateButton(text, style, sizeCategory, width, null, callback);
+        }
+
         protected ButtonConfiguration CreateButton(string text, ButtonConfiguration.ColorStyle style, SizeCategory sizeCategory, (SizeMeasuring measuring, float value)? width,  IndexPath? listItemIndexPath, Action<IndexPath?>? action)
         {
             return new ButtonConfiguration()
@@ -539,19 +547,19 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             };
         }
 
-        protected InfoBoxTileConfiguration CreateInfoBoxTileConfiguration(string identifier, string initialText, bool isHtml)
+        protected InfoBoxTileConfiguration CreateInfoBoxTileConfiguration(string identifier, string initialText, bool contentContainsHtml)
         {
             // Defaults to visible.
-            return CreateInfoBoxTileConfiguration(identifier, initialText, isHtml, false);
+            return CreateInfoBoxTileConfiguration(identifier, initialText, contentContainsHtml, false);
         }
 
-        protected InfoBoxTileConfiguration CreateInfoBoxTileConfiguration(string identifier, string initialText, bool isHtml, bool initiallyHidden)
+        protected InfoBoxTileConfiguration CreateInfoBoxTileConfiguration(string identifier, string initialText, bool contentContainsHtml, bool initiallyHidden)
         {
             return new InfoBoxTileConfiguration(TileIdentifier.InfoBoxTileView, identifier)
             {
                 UnderlyingViewModelProviderId = RuntimeID,
                 InitialText = initialText,
-                IsHtml = isHtml,
+                IsHtml = contentContainsHtml,
                 InitiallyHidden = initiallyHidden,
             };
         }

@@ -184,9 +184,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
         /// <summary>
         /// Creates a <see cref="FormDividerConfiguration"/> spacer
         /// </summary>
-        protected FormDividerConfiguration CreateFormSpacerConfiguration(float size)
+        protected FormDividerConfiguration CreateFormSpacerConfiguration(float heightDp)
         {
-            return CreateFormSpacerConfiguration(null, size);
+            return CreateFormSpacerConfiguration(null, heightDp);
         }
 
         /// <summary>

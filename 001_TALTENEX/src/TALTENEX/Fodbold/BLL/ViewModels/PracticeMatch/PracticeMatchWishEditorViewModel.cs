@@ -488,7 +488,7 @@ public class PracticeMatchWishEditorViewModel : ViewModelBase
             }),
         };
 
-        _myInfoFormConfig = CreateFormConfiguration("Info om mit hold", rememberLastInputs: false, configs);
+        _myInfoFormConfig = CreateFormConfiguration("Info om mit hold", collapsible: false, configs);
     }
 
     #endregion
@@ -554,7 +554,7 @@ public class PracticeMatchWishEditorViewModel : ViewModelBase
             CreateFieldFootnoteTileConfiguration("email_footnote", "Info sendes til denne mail ved kampgodkendelse"),
         };
 
-        _opponentInfoFormConfig = CreateFormConfiguration("Info om modstander", rememberLastInputs: false, configs);
+        _opponentInfoFormConfig = CreateFormConfiguration("Info om modstander", collapsible: false, configs);
 
         // The validation message tile starts hidden and is shown only after a lookup has produced
         // a result.
@@ -618,7 +618,7 @@ public class PracticeMatchWishEditorViewModel : ViewModelBase
             }),
         };
 
-        _levelFormConfig = CreateFormConfiguration("Niveau", rememberLastInputs: false, configs);
+        _levelFormConfig = CreateFormConfiguration("Niveau", collapsible: false, configs);
         _levelFormConfig.GetControlConfiguration<IControlConfiguration>("referee_settlement").InitiallyHidden = true;
     }
 
@@ -669,7 +669,7 @@ public class PracticeMatchWishEditorViewModel : ViewModelBase
             })
         };
         
-        _matchTimeFormConfig = CreateFormConfiguration("Spilletidspunkt og sted", rememberLastInputs: false, configs);
+        _matchTimeFormConfig = CreateFormConfiguration("Spilletidspunkt og sted", collapsible: false, configs);
         _matchTimeFormConfig.GetControlConfiguration<TextInputConfiguration>("comment").IsMultiline = true;
         _matchTimeFormConfig.GetControlConfiguration<TwoColumnTextConfiguration>("matchtimes").InitiallyHidden = true;
     }

@@ -191,7 +191,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Questionnaire
             };
 
             var formConfiguration = CreateFormConfiguration(
-                formTitle, showBorder: false, configurations.ToArray());
+                formTitle, collapsible: false, configurations.ToArray());
 
             var itemModel = ListItemModelFactory.Create(
                 TileIdentifier.FormListItem, formConfiguration);
@@ -212,7 +212,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Questionnaire
             };
 
             var formConfiguration = CreateFormConfiguration(
-                _questionInfo.Question.Text, showBorder: false, configurations.ToArray());
+                _questionInfo.Question.Text, collapsible: false, configurations.ToArray());
 
             var itemModel = ListItemModelFactory.Create(
                 TileIdentifier.FormListItem, formConfiguration);
@@ -224,7 +224,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Questionnaire
             (string? text)
         {
             var formConfiguration = CreateFormConfiguration(
-                _questionInfo.Question.Text, showBorder: false,
+                _questionInfo.Question.Text, collapsible: false,
                 CreateInfoBoxTileConfiguration
                     ("triggerText", text, contentContainsHtml: text.ContainsHtml())
                         .SetBackgroundColor(ColorInfo.White)
@@ -249,7 +249,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Questionnaire
                 : (SizeMeasuring.Percent, 100);
 
             var formConfiguration = CreateFormConfiguration(
-                _questionInfo.Question.Text, showBorder: false,
+                _questionInfo.Question.Text, collapsible: false,
                 CreateButton(
                     buttonText, ButtonConfiguration.ColorStyle.Success, SizeCategory.Large,
                     measurement,
@@ -278,8 +278,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Questionnaire
             qaModels.ForEach(x =>
             {
                 var ctrlConfig = CreateRadioButtonConfiguration
-                    ($"a_{++c}", x.Text, questionId: _questionInfo.Question.Id,
-                    isChecked: false, callback: tuple =>
+                    ($"a_{++c}", x.Text, radioButtonGroupId: _questionInfo.Question.Id,
+                    initialValue: false, checkedChanged: tuple =>
                     {
                         // Set selected option(s)
                         _questionInfo.SelectedOptions =
@@ -307,7 +307,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Questionnaire
             // the form is built; building a second question form on the same instance would
             // redirect them.
             _qaFormConfiguration = CreateFormConfiguration(
-                title, showBorder: false, ctrlConfigurations.ToArray());
+                title, collapsible: false, ctrlConfigurations.ToArray());
 
             var itemModel = ListItemModelFactory.Create(
                 TileIdentifier.FormListItem, _qaFormConfiguration);
@@ -365,7 +365,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Questionnaire
             qaModels.ForEach(x =>
             {
                 var ctrlConfig = CreateCheckboxConfiguration(
-                    $"a_{++c}", x.Text, isChecked: false, callback: tuple =>
+                    $"a_{++c}", x.Text, initialValue: false, checkedChanged: tuple =>
                     {
                         // Update selection
                         SetSelected(tuple.Item2, tuple.Item1);
@@ -384,7 +384,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Questionnaire
             }
 
             _qaFormConfiguration = CreateFormConfiguration(
-                title, showBorder: false, ctrlConfigurations.ToArray());
+                title, collapsible: false, ctrlConfigurations.ToArray());
 
             var itemModel = ListItemModelFactory.Create(
                 TileIdentifier.FormListItem, _qaFormConfiguration);
@@ -440,7 +440,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Questionnaire
             (string? title, string? placeholderText)
         {
             var formConfiguration = CreateFormConfiguration(
-                title, showBorder: false,
+                title, collapsible: false,
                 GetMultilineTextInputConfiguration(placeholderText));
 
             var itemModel = ListItemModelFactory.Create(
@@ -456,9 +456,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Questionnaire
         private TextInputConfiguration GetMultilineTextInputConfiguration
             (string? placeholderText)
             => CreateMultilineTextInputConfiguration
-                ("free_text", inputValue: string.Empty, placeholderText,
-                countCharacters: true, readOnly: false,
-                callback: input => _questionInfo.Comment = input);
+                ("free_text", initialText: string.Empty, placeholderText,
+                placeholderIsFloating: false, isNumeric: false,
+                textChanged: input => _questionInfo.Comment = input);
 
         #endregion Private methods
     }
