@@ -10,7 +10,7 @@ namespace System
     /// </summary>
     public class MatchReportModelEventArgs : EventArgs
     {
-        public TALTENEX.Fodbold.BLL.ViewModels.Legacy.MatchReportModel.MatchCheckResult Result;
+        public TALTENEX.Fodbold.BLL.MatchCheckResult Result;
 
         public Exception Exception;
         public string Message;
@@ -20,7 +20,7 @@ namespace System
 
         }
 
-        public MatchReportModelEventArgs(TALTENEX.Fodbold.BLL.ViewModels.Legacy.MatchReportModel.MatchCheckResult result, string message)
+        public MatchReportModelEventArgs(TALTENEX.Fodbold.BLL.MatchCheckResult result, string message)
         {
             Result = result;
             Message = message;

@@ -6,6 +6,7 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.Model;
 using TALTENEX.Fodbold.BLL.Auth;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
+using Utilities = AlreTor.BLL.Utilities;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

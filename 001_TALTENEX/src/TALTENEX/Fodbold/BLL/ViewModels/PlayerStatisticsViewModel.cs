@@ -1,6 +1,7 @@
 using TALTENEX.Fodbold.BLL.Model;
 using ReactiveUI;
 using System.Collections.Generic;
+using PlayerStats = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.PlayerStatisticsDTO;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels;
 

@@ -441,20 +441,20 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
         /// "Apply".
         /// </summary>
         protected ButtonGroupConfiguration CreateButtonGroup(Action? resetAction, Action? submitAction,
-            string resetText = "Nulstil", string submitText = "Anvend")
+            string resetButtonText = "Nulstil", string submitButtonText = "Anvend")
         {
             return new ButtonGroupConfiguration(ButtonGroupConfiguration.ButtonTypes.FDK, AlreTor.BLL.Orientation.Horizontal,
                 [
                     new ButtonConfiguration()
                         .SetIdentifier("reset")
-                        .SetText(resetText)
+                        .SetText(resetButtonText)
                         .SetEnabled(true)
                         .SetSize(SizeCategory.Large)
                         .SetStyle(ButtonConfiguration.ColorStyle.BlackGhost)
                         .SetButtonAction(_ => resetAction?.Invoke(), null),
                     new ButtonConfiguration()
                         .SetIdentifier("submit")
-                        .SetText(submitText)
+                        .SetText(submitButtonText)
                         .SetEnabled(true)
                         .SetSize(SizeCategory.Large)
                         .SetButtonAction(_ => submitAction?.Invoke(), null)
@@ -470,7 +470,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
         /// Primary. No group margins are set.
         /// </summary>
         protected ButtonGroupConfiguration CreateButtonGroup(string groupIdentifier, Action? resetAction, Action? submitAction,
-            string resetText = "Nulstil", string submitText = "Anvend",
+            string resetButtonText = "Nulstil", string submitButtonText = "Anvend",
             ButtonConfiguration.ColorStyle resetColorStyle = ButtonConfiguration.ColorStyle.BlackGhost,
             ButtonConfiguration.ColorStyle submitColorStyle = ButtonConfiguration.ColorStyle.Primary
         )
@@ -479,14 +479,14 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 [
                     new ButtonConfiguration()
                         .SetIdentifier("reset")
-                        .SetText(resetText)
+                        .SetText(resetButtonText)
                         .SetEnabled(true)
                         .SetSize(SizeCategory.Large)
                         .SetStyle(resetColorStyle)
                         .SetButtonAction(_ => resetAction?.Invoke(), null),
                     new ButtonConfiguration()
                         .SetIdentifier("submit")
-                        .SetText(submitText)
+                        .SetText(submitButtonText)
                         .SetEnabled(true)
                         .SetSize(SizeCategory.Large)
                         .SetStyle(submitColorStyle)

@@ -314,6 +314,11 @@ public partial class ViewModelBase
     public QuestionnaireViewInteraction ActiveQuestionnaireViewInteraction { get; set; }
 
     /// <summary>
+    /// The questionnaire that page shows; null when none is open.
+    /// </summary>
+    public TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Questionnaire.QuestionnaireModel ActiveQuestionnaire { get; set; }
+
+    /// <summary>
     /// Opens the questionnaire page, with the page's extra form pages after the questions. The
     /// interaction is made active at once (callers set its callbacks right after this call); the
     /// questionnaire itself is fetched first, and when it cannot be had the user is told and
@@ -333,6 +338,7 @@ public partial class ViewModelBase
             ShowAlertUnexpectedError();
             return;
         }
+        ActiveQuestionnaire = questionnaire;
         RequestPage(new QuestionnairePageRequest(questionnaire)
         {
             PageTitle = title,

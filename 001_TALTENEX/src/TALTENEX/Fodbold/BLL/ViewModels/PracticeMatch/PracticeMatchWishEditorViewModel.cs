@@ -19,6 +19,7 @@ using System.Reactive.Linq;
 using PersonModel = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Person.PersonModel;
 using Assignment = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK.Assignment;
 using CurrentPlatform = AlreTor.BLL.CurrentPlatform;
+using Utilities = AlreTor.BLL.Utilities;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.PracticeMatch;
 
