@@ -11,7 +11,10 @@ namespace TALTENEX.Fodbold.BLL{
 		Undefined		= 0,
 		Grassroot		= 1,
 		Elite			= 2,
-		Referee			= 3
+		Referee			= 3,
+
+		Common			= Grassroot,
+		Normal			= Grassroot
 
 	}
 

@@ -32,5 +32,11 @@ namespace TALTENEX.Fodbold.BLL
         DI = 23,
         CMS = 24,
         KU = 25,
+        NS = 26,
+        NL = 27,
+        Referee = 28,
+        TeamStatistics = 29,
+        HOClubActivities = 30,
+        ClubActivities = 31,
     }
 }

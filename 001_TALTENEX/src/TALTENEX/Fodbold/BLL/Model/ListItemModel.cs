@@ -83,6 +83,12 @@ public partial class ListItemModel : TileModel
     public ListItemAccessoryConfiguration[] RightAccessories { get; set; }
 
     /// <summary>
+    /// The first right accessory with the given identifier; null when there is none.
+    /// </summary>
+    public ListItemAccessoryConfiguration GetRightAccessory(string identifier)
+        => RightAccessories?.FirstOrDefault(x => x != null && x.Identifier == identifier);
+
+    /// <summary>
     /// Shared with the row's view to expand and collapse its extra content; null when the row
     /// has none.
     /// </summary>

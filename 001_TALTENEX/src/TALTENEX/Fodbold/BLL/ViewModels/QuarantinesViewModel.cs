@@ -159,7 +159,7 @@ public class QuarantinesViewModel : ViewModelBase
                 if (listItems.Any())
                     FlatListItems = listItems;
                 else
-                    FlatListItems = new List<ListItemModel>() { ListItemModelFactory.NoDataDescription["Ingen karantæner tildelt p.t."] };
+                    FlatListItems = new List<ListItemModel>() { ListItemModelFactory.NoDataDescription.Item("Ingen karantæner tildelt p.t.") };
             }
             else
                 UserContentError = new ErrorInfo(TXT.DataTransferErrorMessage);
@@ -200,7 +200,7 @@ public class QuarantinesViewModel : ViewModelBase
                 if (listItems.Any())
                     FlatListItems = listItems;
                 else
-                    FlatListItems = new List<ListItemModel>() { ListItemModelFactory.NoDataDescription["Ingen karantæner tildelt p.t."] };
+                    FlatListItems = new List<ListItemModel>() { ListItemModelFactory.NoDataDescription.Item("Ingen karantæner tildelt p.t.") };
             }
             else
                 UserContentError = new ErrorInfo(TXT.DataTransferErrorMessage);
@@ -240,7 +240,7 @@ public class QuarantinesViewModel : ViewModelBase
                 if (listItems.Any())
                     FlatListItems = listItems;
                 else
-                    FlatListItems = new List<ListItemModel>() { ListItemModelFactory.NoDataDescription["Ingen karantæner tildelt p.t."] };
+                    FlatListItems = new List<ListItemModel>() { ListItemModelFactory.NoDataDescription.Item("Ingen karantæner tildelt p.t.") };
             }
             else
                 UserContentError = new ErrorInfo(TXT.DataTransferErrorMessage);

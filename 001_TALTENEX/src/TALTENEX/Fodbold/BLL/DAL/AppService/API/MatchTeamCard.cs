@@ -83,7 +83,7 @@ public static partial class ServiceAPI
             }
         }
 
-        public static async Task<ServiceResult<(MatchTeamCardDTO, List<MatchTeamCardPlayerDTO>?, List<MatchTeamCardPersonDTO>?, List<MatchTeamCardWarningDTO>?)?>> GetMatchTeamCardPlayerPerson(int teamCardId, bool withOfficial, int? teamCardTypeId)
+        public static async Task<ServiceResult<(MatchTeamCardDTO TeamCard, List<MatchTeamCardPlayerDTO>? Players, List<MatchTeamCardPersonDTO>? Persons, List<MatchTeamCardWarningDTO>? Warnings)?>> GetMatchTeamCardPlayerPerson(int teamCardId, bool withOfficial, int? teamCardTypeId)
         {
             try
             {
@@ -147,7 +147,7 @@ public static partial class ServiceAPI
         /// the same endpoint and parses the reply the same way as the overload above, so a change
         /// to either parse block should be made in both.
         /// </summary>
-        public static async Task<ServiceResult<(MatchTeamCardDTO, List<MatchTeamCardPlayerDTO>?, List<MatchTeamCardPersonDTO>?, List<MatchTeamCardWarningDTO>?)?>> GetMatchTeamCardPlayerPerson(int matchId, int poolId, int teamId, bool withOfficial, int? teamCardTypeId)
+        public static async Task<ServiceResult<(MatchTeamCardDTO TeamCard, List<MatchTeamCardPlayerDTO>? Players, List<MatchTeamCardPersonDTO>? Persons, List<MatchTeamCardWarningDTO>? Warnings)?>> GetMatchTeamCardPlayerPerson(int matchId, int poolId, int teamId, bool withOfficial, int? teamCardTypeId)
         {
             try
             {
