@@ -178,6 +178,7 @@ namespace _Microsoft.Android.Resource.Designer
             public const int ic_done_black_36dp = 0x7f0800c8;
             public const int ic_email_read_48pt = 0x7f0800c9;
             public const int ic_email_unread_48pt = 0x7f0800ca;
+            public const int ic_fab_close = 0x7f0800dd;
             public const int ic_format_rt_h3 = 0x7f080028;
             public const int ic_format_rt_h4 = 0x7f080029;
             public const int ic_format_rt_h5 = 0x7f08002a;
