@@ -49,6 +49,17 @@ namespace AlreTor.BLL.ViewModels
 
         public ProgressionStates ProgressionState { get; set; }
 
+        private readonly System.DateTime created = System.DateTime.UtcNow;
+
+        /// <summary>The shortest time the HUD stays on screen, in milliseconds.</summary>
+        public int MinimumDisplayMilliseconds { get; set; } = 750;
+
+        /// <summary>
+        /// Milliseconds left of the minimum display time, counted from creation; 0 once it has
+        /// passed, so a quick load does not make the HUD flash.
+        /// </summary>
+        public int CurrentDelay => System.Math.Max(0, MinimumDisplayMilliseconds - (int)(System.DateTime.UtcNow - created).TotalMilliseconds);
+
         /// <summary>Asks the view to close this HUD.</summary>
         public void Dismiss()
         {

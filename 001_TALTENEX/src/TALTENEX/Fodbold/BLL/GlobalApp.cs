@@ -262,12 +262,12 @@ TALTENEX udleverer ikke informationer om dig til tredjepart. Dog undtaget situat
 
 		/// <summary>
 		/// A new array is built on every get, so a caller that changes it does not affect other
-		/// callers. The "Ikke valgt" row has a null FilterKey and the FilterValue "-1". FilterValue
+		/// callers. The "Ikke valgt" row has a null Name and the Id "-1". Id
 		/// does not follow list order: Fyn is "2" and Sjælland is "1".
 		/// </summary>
-		public static (string DisplayName, string FilterKey, string FilterValue)[] ProvinceList {
+		public static (string Title, string Name, string Id)[] ProvinceList {
 			get {
-				return new(string DisplayName, string FilterKey, string FilterValue)[] {
+				return new(string Title, string Name, string Id)[] {
 					("Ikke valgt", null, "-1"),
 					("Landsdækkende", "nationwide", "0"),
 					("Jylland", "jutland", "3"),
@@ -278,12 +278,12 @@ TALTENEX udleverer ikke informationer om dig til tredjepart. Dog undtaget situat
 		}
 
 		/// <summary>
-		/// A new array is built on every get. FilterValue skips "8", going from "7" straight to
+		/// A new array is built on every get. Id skips "8", going from "7" straight to
 		/// "9", so use the stored value and never the row index.
 		/// </summary>
-		public static (string DisplayName, string FilterKey, string FilterValue)[] UnionList {
+		public static (string Title, string Name, string Id)[] UnionList {
 			get {
-				return new(string DisplayName, string FilterKey, string FilterValue)[] {
+				return new(string Title, string Name, string Id)[] {
 					("Ikke valgt", null, "-1"),
 					("Nationalt Forbund", "TALTENEX", "1"),
 					("TALTENEX Sjælland", "DBUS", "2"),

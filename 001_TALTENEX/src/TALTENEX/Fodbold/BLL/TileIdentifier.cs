@@ -149,6 +149,7 @@ namespace TALTENEX.Fodbold.BLL{
 		UnionListItem=124,
 		VersionListItem					=125,
 		StadiumListItem					=126,
+		PersonActivityListItem			=127,
 	}
 
 }

@@ -16,7 +16,8 @@ public class ExerciseSearchViewModel : ViewModelBase
     public enum ExerciseType
     {
         Football,
-        Futsal
+        Futsal,
+        Ordinary = Football
     }
 
     private IndexPath _selectedIndexPath;

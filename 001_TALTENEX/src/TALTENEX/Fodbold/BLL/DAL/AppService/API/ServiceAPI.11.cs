@@ -167,7 +167,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.API
                 }
             }
 
-            public static async Task<(bool isSuccess, List<MatchRequestDTO> obj, string exceptionMessage)> GetPracticeMatchMyResponseList(int userId)
+            public static async Task<(bool success, List<MatchRequestDTO> requests, string exceptionMessage)> GetPracticeMatchMyResponseList(int userId)
             {
                 try
                 {
