@@ -90,7 +90,7 @@ namespace AlreTor.BLL.Utilities
             return DanishDayNames[(int) dt.DayOfWeek];
         }
 
-        public static string GetDanishMonthName(DateTime dt)
+        public static string GetDanishMonthName(this DateTime dt)
         {
             return DanishMonthNames[dt.Month - 1];
         }

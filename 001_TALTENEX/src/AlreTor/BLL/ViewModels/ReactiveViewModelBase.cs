@@ -367,6 +367,20 @@ namespace AlreTor.BLL.ViewModels
         }
 
         /// <summary>
+        /// The busy spinner while a page loads. The page shows it as the HUD spinner; the alignment
+        /// says where the page would rather have it.
+        /// </summary>
+        protected void ShowSpinner(Alignment alignment)
+        {
+            Command.ShowHudSpinner();
+        }
+
+        protected void DismissSpinner()
+        {
+            Command.DismissHud();
+        }
+
+        /// <summary>
         /// Returns the HUD so the caller can dismiss this particular spinner later instead of any
         /// HUD that happens to be showing.
         /// </summary>

@@ -12,6 +12,7 @@ using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using AlreTor.BLL;
 using AlreTor.BLL.DataSet;
 using AlreTor.BLL.ErrorHandling;
+using API = TALTENEX.Fodbold.BLL.DAL.AppService.API;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

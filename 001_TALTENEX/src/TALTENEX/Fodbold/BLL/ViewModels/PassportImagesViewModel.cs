@@ -310,7 +310,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             if (requestImageData != null)
             {
                 // un-usucessful to us, but just give the control a bit of time to get re-rendered after the phones camera takes over
-                await Task.Delay(AppPlatform.IsIOS() ? 750 : 250);
+                await Task.Delay(Global.AppPlatform.IsIOS() ? 750 : 250);
 
                 // Briefly show the processing spinner, then hide itf
                 ShowHudSpinner("Opdaterer billede...");

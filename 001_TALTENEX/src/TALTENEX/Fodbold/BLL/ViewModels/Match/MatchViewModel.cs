@@ -26,6 +26,7 @@ using AlreTor.BLL.RxUI;
 using static AlreTor.BLL.RxUI.ReactiveCommandExtensions;
 using TALTENEX.Fodbold.BLL.Styling;
 using Microsoft.Maui.Graphics.Text;
+using API = TALTENEX.Fodbold.BLL.DAL.AppService.API;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.Match
 {
