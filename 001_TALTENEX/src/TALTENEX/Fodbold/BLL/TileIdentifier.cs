@@ -150,6 +150,7 @@ namespace TALTENEX.Fodbold.BLL{
 		VersionListItem					=125,
 		StadiumListItem					=126,
 		PersonActivityListItem			=127,
+		MatchPracticeProgram			=128,
 	}
 
 }

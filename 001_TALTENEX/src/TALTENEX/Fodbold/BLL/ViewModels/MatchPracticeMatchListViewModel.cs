@@ -15,6 +15,7 @@ using AlreTor.BLL;
 using AlreTor.BLL.Media;
 using AlreTor.BLL.MenuControl;
 using Orientation = AlreTor.BLL.Orientation;
+using ControlResources = TALTENEX.Fodbold.BLL;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

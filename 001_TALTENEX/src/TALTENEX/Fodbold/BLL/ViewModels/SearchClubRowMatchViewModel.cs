@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using TALTENEX.Fodbold.BLL.Model;
+using Enums = TALTENEX.Fodbold.BLL;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {

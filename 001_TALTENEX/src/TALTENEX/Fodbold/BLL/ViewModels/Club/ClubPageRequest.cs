@@ -1,6 +1,6 @@
 namespace TALTENEX.Fodbold.BLL.ViewModels.Club
 {
-    using global::System.AppPageManager;
+    using static global::System.AppPageManager;
 
     public class ClubPageRequest : PageRequest
     {

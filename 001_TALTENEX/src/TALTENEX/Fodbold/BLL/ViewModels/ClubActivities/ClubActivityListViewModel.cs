@@ -164,7 +164,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.ClubActivities {
             };
             items.Add(new TileModel { CellIdentifier = nameof(TileIdentifier.BaseFloatingPageHeader), Extras = pageHeader });
 
-            items.Add(new TileModel { CellIdentifier = nameof(TileIdentifier.ContentViewHeader), CellBackgroundColor = StyleManager.AppColor.BackgroundGray.ColorInfo, Sponsor = new SponsorInfo(sponsorType: SponsorBannerType.ClubActivityList) });
+            items.Add(new TileModel { CellIdentifier = nameof(TileIdentifier.ContentViewHeader), CellBackgroundColor = StyleManager.AppColor.BackgroundGray.ColorInfo, Sponsor = new SponsorInfo(bannerType: SponsorBannerType.ClubActivityList) });
 
             PageHeaderItems = items;
         }
