@@ -6,6 +6,9 @@ namespace AlreTor.BLL
 {
     public static class DateTimeExtensions
     {
+        /// <summary>The DateTime whose Ticks are the given value.</summary>
+        public static DateTime ToDateTime(this long ticks) => new DateTime(ticks);
+
         #region Time
         /// <summary>
         /// The receiver is never read. This always returns the current UTC clock in milliseconds

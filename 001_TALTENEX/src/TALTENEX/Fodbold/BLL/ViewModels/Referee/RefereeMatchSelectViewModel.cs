@@ -18,7 +18,7 @@ using AlreTor.BLL.ControlConfiguration;
 using AlreTor.BLL.RxUI;
 using AlreTor.BLL.Timing;
 using ReactiveUI;
-using Lib = TALTENEX.Fodbold.BLL.DAL.AppService.API.Lib;
+using Lib = TALTENEX.Fodbold.BLL.Lib;
 using System.Threading;
 using TALTENEX.Fodbold.BLL.DAL.FileIO;
 

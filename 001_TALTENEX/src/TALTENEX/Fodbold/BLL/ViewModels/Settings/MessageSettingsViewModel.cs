@@ -14,6 +14,7 @@ using ReactiveUI;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 using System;
+using DataSet = AlreTor.BLL.DataSet;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.Settings
 {
