@@ -7,7 +7,12 @@ namespace TALTENEX.Fodbold.BLL{
 		/// </summary>
 		Match,
 		Pool,
-		Referee
+		Referee,
+
+		/// <summary>
+		/// The rules as a player's match shows them: the match scope.
+		/// </summary>
+		Player = Match
 
 	}
 

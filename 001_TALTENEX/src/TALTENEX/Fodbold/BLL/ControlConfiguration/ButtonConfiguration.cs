@@ -34,18 +34,18 @@ namespace TALTENEX.Fodbold.BLL.ControlConfiguration
             SetStyle(ColorStyle.DarkGray);
         }
 
-        public ButtonConfiguration(string text, ColorStyle style, Action action) : this()
+        public ButtonConfiguration(string text, ColorStyle colorStyle, Action action) : this()
         {
             SetText(text);
             SetAction(action);
-            SetStyle(style);
+            SetStyle(colorStyle);
         }
 
-        public ButtonConfiguration(string text, ColorStyle style, SizeCategory size, Action action) : this()
+        public ButtonConfiguration(string text, ColorStyle colorStyle, SizeCategory size, Action action) : this()
         {
             SetText(text);
             SetAction(action);
-            SetStyle(style);
+            SetStyle(colorStyle);
             SetSize(size);
         }
 
