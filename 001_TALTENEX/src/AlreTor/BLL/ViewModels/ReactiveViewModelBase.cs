@@ -326,6 +326,14 @@ namespace AlreTor.BLL.ViewModels
             Command.ShowConfirmationDialog(message, caption, isCancelable, recoveryOption1, recoveryOption2);
         }
 
+        /// <summary>
+        /// A yes/no question with a caption.
+        /// </summary>
+        protected async Task<Command.RecoveryOption> AwaitConfirmationDialog(string message, string caption)
+        {
+            return await Command.AwaitConfirmationDialog(message, caption, Command.YesOption(), Command.NoOption());
+        }
+
         protected async Task<Command.RecoveryOption> AwaitConfirmationDialog(string message, Command recoveryOption1, Command recoveryOption2)
         {
             return await Command.AwaitConfirmationDialog(message, recoveryOption1, recoveryOption2);

@@ -246,8 +246,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
         {
           RxInteraction.Command.ShowAlertDialog(
             message: $"Nyheden kan ikke udgives da der mangler en overskrift.",
-            title: PublishBlockedDialogCaption,
-            okButtonText: TXT.Get("ok"));
+            caption: PublishBlockedDialogCaption,
+            buttonTitle: TXT.Get("ok"));
           
           // A blocked publish returns null rather than a result, so callers must expect null as
           // well as a DBReturnDTO.
@@ -259,8 +259,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
         {
           RxInteraction.Command.ShowAlertDialog(
             message: $"Nyheden kan ikke udgives da der mangler at blive valgt en placering.",
-            title: PublishBlockedDialogCaption,
-            okButtonText: TXT.Get("ok"));
+            caption: PublishBlockedDialogCaption,
+            buttonTitle: TXT.Get("ok"));
           
           return null; // Abort
         }
@@ -270,9 +270,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
         var publishConfirmResult = await RxInteraction.Command.AwaitConfirmationDialog(
           message: $"BEMÆRK: Efter nyheden er udgivet vil det ikke længere være muligt at redigere den fra denne enhed.\r\n\r\n" +
           $"Redigering skal herefter foretages fra Klub-CMS",
-          title: $"Udgiv nyheden?",
-          confirmOption: RxInteraction.Command.ConfirmOption("Udgiv"),
-          cancelOption: RxInteraction.Command.CancelOption());
+          caption: $"Udgiv nyheden?",
+          recoveryOption1: RxInteraction.Command.ConfirmOption("Udgiv"),
+          recoveryOption2: RxInteraction.Command.CancelOption());
 
         // Cancelling or dismissing the confirmation ends publishing with a null result, and
         // PublishResult is left unchanged.
@@ -314,13 +314,13 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
           {
             var previewConfirmResult = await RxInteraction.Command.AwaitConfirmationDialog(
               message: apiResult.Message,
-              title: $"Nyhed udgivet!",
-              confirmOption: new RxInteraction.Command
+              caption: $"Nyhed udgivet!",
+              recoveryOption1: new RxInteraction.Command
               {
                 CommandName = TXT.Get("show", "the_news_item"),
                 CommandRecoveryOption = RxInteraction.Command.RecoveryOption.Confirm,
               },
-              cancelOption: new RxInteraction.Command
+              recoveryOption2: new RxInteraction.Command
               {
                 CommandName = TXT.Get("ok"),
                 CommandRecoveryOption = RxInteraction.Command.RecoveryOption.Cancel,

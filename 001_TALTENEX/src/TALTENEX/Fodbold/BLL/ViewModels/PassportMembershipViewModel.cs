@@ -20,6 +20,7 @@ using AlreTor.BLL.Media;
 using Orientation = AlreTor.BLL.Orientation;
 using Assignment = TALTENEX.Fodbold.BLL.Model.Assignment;
 using static TALTENEX.Fodbold.BLL.Lib;
+using AlreTor.BLL.RxUI;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {
