@@ -979,6 +979,23 @@ public static class AndroidViewExtensions {
         return spv;
     }
 
+    /// <summary>
+    /// A 25-px spinner inside the view group (relative layout parameters in a relative layout, for
+    /// the caller's rules); StopProgress removes it.
+    /// </summary>
+    public static AlreTor.BLL.CurrentPlatform.CustomViews.ProgressView StartProgress(this ViewGroup v, WheelColor wheelColor) {
+        v.StopProgress();
+        var spv = new AlreTor.BLL.CurrentPlatform.CustomViews.ProgressView(v.Context, wheelColor);
+        spv.Tag = "_ProgressView_";
+        spv.IsInRelativeParent = v is RelativeLayout;
+        spv.LayoutParameters = v is RelativeLayout
+            ? new RelativeLayout.LayoutParams(25.Pixels(), 25.Pixels())
+            : new ViewGroup.LayoutParams(25.Pixels(), 25.Pixels());
+        spv.Start();
+        v.AddView(spv);
+        return spv;
+    }
+
     public static void StopProgress(this View v, float restoreAlpha = 1.0f) {
         try {
             if (v.Parent is not ViewGroup) return;
@@ -986,7 +1003,7 @@ public static class AndroidViewExtensions {
             // The lookup by tag can match any descendant of the parent. If none exists, the
             // exception is swallowed before the alpha is restored.
             var spv = (ProgressView)parent.FindViewWithTag("_ProgressView_");
-            parent.RemoveView(spv);
+            (spv.Parent as ViewGroup)?.RemoveView(spv);
             spv.Dispose();
 
             v.SetAlpha(restoreAlpha);

@@ -281,7 +281,7 @@ public class SSMenuControlItemView : RelativeLayout
             }
             IconImageView.SetImageResource(resourceID);
         }
-        else if (Model.IconImageReference.Type == ImageReference.ReferenceType.Uri)
+        else if (Model.IconImageReference.Type == ImageReference.ReferenceType.RemoteUrl)
         {
             SSLib.AppResources.SetImage(IconImageView, Model.IconImageReference.Reference.ToString());
         }

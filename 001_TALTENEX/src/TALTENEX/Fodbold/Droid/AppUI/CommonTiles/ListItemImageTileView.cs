@@ -61,7 +61,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CommonTiles
                     _imageLink = link;
                     // URLs recognised as http(s) are loaded remotely; anything else is treated as
                     // an application resource name.
-                    _imageView.SetImageReference(new ImageReference(_imageLink.ImageUrl, _imageLink.ImageUrl.IsHttp(true) ? ImageReference.ReferenceType.Url : ImageReference.ReferenceType.ApplicationResource));
+                    _imageView.SetImageReference(new ImageReference(_imageLink.ImageUrl, _imageLink.ImageUrl.IsHttp(true) ? ImageReference.ReferenceType.RemoteUrl : ImageReference.ReferenceType.EmbeddedResource));
                     // Activity images always use CenterCrop, overriding a FitImage setting chosen
                     // in InitTile.
                     _imageView.SetScaleType(ImageView.ScaleType.CenterCrop);

@@ -8,6 +8,7 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
 using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Model;
+using Assignment = TALTENEX.Fodbold.BLL.Model.Assignment;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using AlreTor.BLL;

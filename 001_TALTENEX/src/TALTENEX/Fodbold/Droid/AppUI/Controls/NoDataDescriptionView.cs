@@ -299,7 +299,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls
 
 		private void CreateLabel(float textSize)
 		{
-			Label = LabelFactory.Create(Context, MontserratFontWeight.Bold, textSize, textCenter:true);
+			Label = LabelFactory.Create(Context, MontserratFontWeight.Bold, textSize);
 			Label.SetTextColor (Tint == null ? StyleManager.AppColor.FootballBlack.Color : Tint.NativeColor());
 			Label.Gravity = GravityFlags.Center;
 			_innerContentLayout.AddViewWithId(Label);

@@ -270,7 +270,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PageHeaders
             {
                 // Added to StackView, not teamContainer, so it sits below the team row and is
                 // unaffected by the constraint set.
-                matchTeamCardDisclaimerLabel = LabelFactory.Create(Context, attributed: true);
+                matchTeamCardDisclaimerLabel = LabelFactory.Create(Context, true);
                 matchTeamCardDisclaimerLabel.Gravity = GravityFlags.Center;
                 matchTeamCardDisclaimerLabel.AddAttributedText(TXT.Get("matchteamcard_condition_required_text"), StyleManager.AppFont.Italic(), 13, StyleManager.AppColor.CtaRed.Color);
                 matchTeamCardDisclaimerLabel.RenderAttributedText();

@@ -131,7 +131,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PageHeaders
                 .ObserveOn(SynchronizationContext.Current)
                 .Subscribe(b =>
                 {
-                    _headerTitle = UserAccount.GetFullName();
+                    _headerTitle = TALTENEX.Fodbold.BLL.DAL.SQLite.Entities.UserAccount.GetFullName();
                     _imageUrl = AuthorizationUtils.LocalUser.ProfileImage;
                     UpdateHeaderView();
                 }));

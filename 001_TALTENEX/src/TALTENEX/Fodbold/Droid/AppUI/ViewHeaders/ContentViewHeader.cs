@@ -203,7 +203,7 @@ public class ContentViewHeader : SSConstraintLayout
     public bool SetSponsorInfo(SponsorInfo sponsorInfo)
     {
         System.SSLogger.Log($"ContentViewHeader -> SponsorInfo -> {sponsorInfo?.BannerType}");
-        if (UserAccount.ShouldShowSponsor() && sponsorInfo != null)
+        if (TALTENEX.Fodbold.BLL.DAL.SQLite.Entities.UserAccount.ShouldShowSponsor() && sponsorInfo != null)
         {
             // Only the first call creates the banner; later calls pass the new info to the
             // existing banner, so its banner type and IDs stay as first created.
@@ -229,9 +229,9 @@ public class ContentViewHeader : SSConstraintLayout
                 _bannerView.Loaded += (s, o) => HandleBannerLoaded();
                 _bannerView.LoadFailure += (s, o) => HandleBannerLoadFailure();
                 // Expand and collapse our Sponser space with the adView to have a smooth effect
-                _bannerView.ShouldCollapse += (s, o) => SponserSpacingView.AnimateHeight(0.Px(), speed: 10);
-                _bannerView.IsExpanding += (s, o) => SponserSpacingView.AnimateHeight(5.Px(), speed: 10);
-                _bannerView.DidShow += (s, o) => SponserSpacingView.AnimateHeight(5.Px(), speed: 10);
+                _bannerView.ShouldCollapse += (s, o) => SponserSpacingView.AnimateHeight(0.Px(), 10, null);
+                _bannerView.IsExpanding += (s, o) => SponserSpacingView.AnimateHeight(5.Px(), 10, null);
+                _bannerView.DidShow += (s, o) => SponserSpacingView.AnimateHeight(5.Px(), 10, null);
 
                 // The banner starts at height 0 and is expected to size itself as ads load, so
                 // nothing shows until the first ad arrives.

@@ -65,7 +65,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls.FormElements
             if (this.labelText.HasVisibleCharacters())
             {
                 Typeface labelTypeFace = this.labelBold ? StyleManager.AppFont.Bold() : StyleManager.AppFont.Regular();
-                label = LabelFactory.Create(context: Context, typeFace: labelTypeFace, fontSize: (Single)this.labelFontSize);
+                label = LabelFactory.Create(Context, labelTypeFace, (Single)this.labelFontSize);
                 label.Gravity = this.labelTextAlignment;
                 label.Text = this.labelText;
                 label.SetTextColor(labelColor);

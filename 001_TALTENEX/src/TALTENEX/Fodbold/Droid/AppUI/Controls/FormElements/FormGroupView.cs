@@ -34,24 +34,24 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls.FormElements
             this.AddView(header);
             // Example: calling AddSectionHeader("x") gives a 28px pill with 10px above and 10px
             // below.
-            header.SetLinearLayoutParameters(LP.MatchParent, header.Height, marginConstraints: new Margins(10.Px(), spaceAbove, 10.Px(), spaceBelow));
+            header.SetLinearLayoutParameters(LP.MatchParent, header.Height, new Margins(10.Px(), spaceAbove, 10.Px(), spaceBelow));
         }
 
         public void AddElement(Android.Views.View element)
         {
             this.AddView(element);
-            element.SetLinearLayoutParameters(LP.MatchParent, LP.WrapContent, marginConstraints: new Margins(10.Px(), 0, 10.Px(), 0));
+            element.SetLinearLayoutParameters(LP.MatchParent, LP.WrapContent, new Margins(10.Px(), 0, 10.Px(), 0));
         }
         public void AddElement(Android.Views.View element, int elementHeight)
         {
             this.AddView(element);
-            element.SetLinearLayoutParameters(LP.MatchParent, elementHeight, marginConstraints: new Margins(10.Px(), 0, 10.Px(), 0));
+            element.SetLinearLayoutParameters(LP.MatchParent, elementHeight, new Margins(10.Px(), 0, 10.Px(), 0));
         }
         
         public void AddElement(Android.Views.View element, int elementHeight, int topMargin, int bottomMargin)
         {
             this.AddView(element);
-            element.SetLinearLayoutParameters(LP.MatchParent, elementHeight, marginConstraints: new Margins(10.Px(), topMargin, 10.Px(), bottomMargin));
+            element.SetLinearLayoutParameters(LP.MatchParent, elementHeight, new Margins(10.Px(), topMargin, 10.Px(), bottomMargin));
         }
 
         public void AddSpacer(int space)
@@ -136,7 +136,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls.FormElements
             this.backgroundShape.SetColor(new Color(240, 240, 240));
             this.Background = this.backgroundShape;
             
-            this.titleLabel = LabelFactory.Create(Context, typeFace: StyleManager.AppFont.Regular(), fontSize: StyleManager.AppFont.Body.Size);
+            this.titleLabel = LabelFactory.Create(Context, StyleManager.AppFont.Regular(), StyleManager.AppFont.Body.Size);
             this.titleLabel.Gravity = GravityFlags.CenterHorizontal | GravityFlags.Center;
             this.titleLabel.SetTextColor(StyleManager.AppColor.DarkGray.Color);
             this.AddView(this.titleLabel);
