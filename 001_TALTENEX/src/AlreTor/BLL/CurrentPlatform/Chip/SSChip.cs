@@ -87,5 +87,13 @@ namespace AlreTor.BLL.CurrentPlatform.Chip
         }
 
         public List<SSChip> SelectedChips => chipViews.Where(x => x.Selected).Select(x => x.Chip).ToList();
+
+        public List<SSChipView> SelectedChipViews => chipViews.Where(x => x.Selected).ToList();
+
+        public void RemoveAllItems()
+        {
+            chipViews.Clear();
+            RemoveAllViews();
+        }
     }
 }

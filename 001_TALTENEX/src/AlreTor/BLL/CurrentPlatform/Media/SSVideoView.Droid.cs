@@ -220,7 +220,7 @@ namespace AlreTor.BLL.CurrentPlatform.Media
                 // Index 0 puts the player view beneath the thumbnail, overlay, placeholder and
                 // click view added earlier.
                 Add(_nativePlayerView, 0);
-                if (FixedSize != null)
+                if (FixedSize.Width > 0 && FixedSize.Height > 0)
                 {
                     ANLayoutConstraints.Activate(new[]
                     {
@@ -365,7 +365,7 @@ namespace AlreTor.BLL.CurrentPlatform.Media
             Trace("PrepareYouTubePlayer");
             if (_videoReference.InitialDisplay == VideoDisplayMode.Image)
             {
-                if (_videoReference.Reference.IsYouTubeVideo())
+                if (CommonVideoUtils.IsYouTubeVideo(_videoReference.Reference))
                     LoadYouTubeThumbnailImage();
                 else if (_videoReference.ThumbnailImage is Drawable drawable)
                     ShowThumbnailImage(drawable);
@@ -582,7 +582,7 @@ namespace AlreTor.BLL.CurrentPlatform.Media
             Clicked = (videoRef) =>
             {
                 if (videoRef != null && videoRef.Settings is StandardVideoSettings videoSettings && !videoSettings.AllowInlinePlay)
-                    Context.PlayVideoFromReference(videoRef, videoSettings.FullScreenSplashImageEnabled);
+                    VideoUtils.PlayVideoFromReference(Context, videoRef, videoSettings.FullScreenSplashImageEnabled);
                 else
                     Play();
             };

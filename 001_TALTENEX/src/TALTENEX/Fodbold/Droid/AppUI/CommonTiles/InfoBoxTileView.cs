@@ -150,7 +150,7 @@ public class InfoBoxTileView : ListItemTileView
 
         if (config.LabelDefaultTextSize.HasValue)
         {
-            InfoBox.Label.SetFont(StyleManager.AppFont.Regular());
+            InfoBox.Label.SetFont(StyleManager.AppFont.Regular(), config.LabelDefaultTextSize.Value);
         }
 
         Label.ResetAll();

@@ -164,7 +164,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls
                         var separator = new LinearLayout(Context)
                         {
                             Id = NextControlId()
-                        }.SetLinearLayoutParameters(LP.MatchParent, 1.Px());
+                        };
+                        separator.SetLinearLayoutParameters(LP.MatchParent, 1.Px());
                         separator.Orientation = Android.Widget.Orientation.Horizontal;
                         separator.SetBackgroundColor(_configuration.SeparatorColor.NativeColor());
 
@@ -288,7 +289,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls
                             var separator = new LinearLayout(Context)
                             {
                                 Id = NextControlId()
-                            }.SetLinearLayoutParameters(LP.MatchParent, 1.Px());
+                            };
+                            separator.SetLinearLayoutParameters(LP.MatchParent, 1.Px());
                             separator.Orientation = Android.Widget.Orientation.Horizontal;
                             separator.SetBackgroundColor(config.SeparatorColor.NativeColor());
 
@@ -387,7 +389,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls
                         .SetTextSize(12)
                         .SetTintColor(buttonConfiguration.Info.TintColor?.NativeColor())
                         .SetSpacing(10.Px())
-                        .SetLayoutAxis(Android.Widget.Orientation.Horizontal)
+                        .SetLayoutAxis(AlreTor.BLL.Orientation.Horizontal)
                         .SetClickAction((x) =>
                         {
                             // Attachment is null only before line 443 runs. Once it is set, the
@@ -502,7 +504,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls
 
                         relRow.Add(container);
                         container.SetRelativeLayoutParameters(LP.WrapContent, LP.WrapContent,
-                            new(LayoutRules.CenterHorizontal));
+                            new LayoutRuleInfo(LayoutRules.CenterHorizontal));
 
                         buttonView.SetLinearLayoutParameters(buttonConfiguration.WidthValue.Px(), buttonHeight);
                     }

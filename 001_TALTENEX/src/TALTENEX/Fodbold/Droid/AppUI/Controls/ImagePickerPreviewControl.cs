@@ -6,6 +6,8 @@ using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.Drawing;
 using TALTENEX.Fodbold.BLL.Styling;
+using Factories = AlreTor.BLL.CurrentPlatform.Factories;
+using PicassoLib = AlreTor.BLL.CurrentPlatform.PicassoLib;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Controls
 {

@@ -16,6 +16,7 @@ using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Helpers;
 using AlreTor.BLL.CurrentPlatform.Views;
 using TALTENEX.Fodbold.BLL.Styling;
+using Factories = AlreTor.BLL.CurrentPlatform.Factories;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Controls
 {

@@ -15,6 +15,7 @@ using Android.Views.Animations;
 using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.Animation;
+using PicassoLib = AlreTor.BLL.CurrentPlatform.PicassoLib;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Controls
 {

@@ -101,7 +101,7 @@ public class DynamicHeaderView : ModuleView
             
             TextRowsLabel.ConstrainTopToBottom(TitleLabel),
             TextRowsLabel.ConstrainFillWidth(10.Px()),
-            TextRowsLabel.ConstrainHeight(),
+            TextRowsLabel.ConstrainWrapHeight(),
             TextRowsLabel.ConstrainBottom(15.Px())
         }.Activate();
         

@@ -127,10 +127,10 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PageHeaders
                 TitleLabel.AddAttributedNewLine();
                 TitleLabel.AddAttributedText(
                 _configuration.Summary,
-                font: SubtitleFont,
-                fontSize: SubtitleFontSize,
-                color: StyleManager.AppColor.FootballBlack.Color,
-                textAlignment: _configuration.SummaryTextAlignment);
+                SubtitleFont,
+                SubtitleFontSize,
+                StyleManager.AppColor.FootballBlack.Color,
+                _configuration.SummaryTextAlignment);
 
             }
             // Nothing shows until RenderAttributedText is called after the last fragment of text

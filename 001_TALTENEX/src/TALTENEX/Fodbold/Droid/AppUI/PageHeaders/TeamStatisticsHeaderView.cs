@@ -105,7 +105,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PageHeaders
             TitleLabel.ResetAll();
             // From Pie onward, each line is given an explicit height, for example 25 px for the
             // title and 15 px for the intro line. Older versions fall back to plain text.
-            if (VersionUtils.AndroidSdk.Check(VersionUtils.Sdk.PiePicture))
+            if (VersionUtils.AndroidSdk.Check(VersionUtils.Api.PIE))
             {
                 TitleLabel.AddAttributedTextWithHeight(_configuration.Title.ToUpper(), StyleManager.AppFont.PageHeaderTitle.Size, StyleManager.AppFont.PageHeaderTitle.Font, StyleManager.AppColor.FootballBlack.Color, Px(25));
 

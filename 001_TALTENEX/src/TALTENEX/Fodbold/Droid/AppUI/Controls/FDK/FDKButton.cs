@@ -368,7 +368,7 @@ public class FDKButton : RelativeLayout, IBaseView, IActivityIndicatorHost
     /// Returns the button height and a pixel font size from fixed dp values (Large 40/20, Medium
     /// 30/15, Small 20/10). Unknown values fall back to the Small sizes.
     /// </summary>
-    public static (int bHeight, int pixelFontSize) GetButtonSizeSpecs(FDKButtonHeight height) => height switch
+    public static (int height, int pixelFontSize) GetButtonSizeSpecs(FDKButtonHeight height) => height switch
     {
         FDKButtonHeight.Large => (40.Pixels(), 20.Pixels()),
         FDKButtonHeight.Medium => (30.Pixels(), 15.Pixels()),
