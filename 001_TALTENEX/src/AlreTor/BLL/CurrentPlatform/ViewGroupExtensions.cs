@@ -42,8 +42,6 @@ namespace AlreTor.BLL.CurrentPlatform
 
         public static void Add(this ViewGroup group, View child, int index) => group.AddView(child, index);
 
-        public static void AddSubview(this ViewGroup group, View child) => group.AddView(child);
-
         public static void InsertSubview(this ViewGroup group, View child, int atIndex) => group.AddView(child, atIndex);
 
         public static void AddViews(this ViewGroup group, params View[] children)
