@@ -30,6 +30,8 @@ namespace AlreTor.BLL.CurrentPlatform
             ConstraintSet.ApplyToIfNeeded(Layout);
             ConstraintSet.SetDirtyIfPossible(false);
         }
+
+        public static void Activate(params ANLayoutConstraint[] constraints) => ANLayoutConstraints.Activate(constraints);
     }
 
     public static partial class ANLayoutConstraints

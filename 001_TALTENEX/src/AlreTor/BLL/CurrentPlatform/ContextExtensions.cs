@@ -20,6 +20,15 @@ public static class ContextExtensions
 		DialogUtils.ShowAlert(ctx, message, title);
 	}
 
+	public static AndroidX.AppCompat.App.AlertDialog ShowAlert(this Context ctx, string message, string caption)
+		=> DialogUtils.ShowAlert(ctx, message, caption);
+
+	public static AndroidX.AppCompat.App.AlertDialog ShowAlert(this Context ctx, string message, string caption, string cancelButtonTitle,
+		string[] otherButtonTitles, bool isCancelable, System.Action dismissedAction)
+		=> DialogUtils.ShowAlert(ctx, message, caption, cancelButtonTitle, otherButtonTitles, isCancelable, dismissedAction);
+
+	public static void ShowSuccess(this Context ctx, string message) => DialogUtils.ShowSuccess(ctx, message);
+
 	/// <summary>
 	/// Button titles are given as string resource ids; both actions may be null.
 	/// </summary>
