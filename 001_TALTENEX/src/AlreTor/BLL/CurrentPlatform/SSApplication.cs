@@ -17,6 +17,9 @@ namespace AlreTor.BLL.CurrentPlatform
         /// <summary>The activity the user is on; null before the first one resumes.</summary>
         public static Activity CurrentActivity { get; private set; }
 
+        /// <summary>The application's context.</summary>
+        public static Android.Content.Context AppContext => Android.App.Application.Context;
+
         protected SSApplication(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer)
         {
         }

@@ -11,8 +11,17 @@ namespace AlreTor.BLL.CurrentPlatform.Helpers
     {
         public static DisplayHelper SharedInstance { get; } = new DisplayHelper();
 
-        /// <summary>The app's resources once the app has a context; the system's before.</summary>
-        Resources Resources => SSLib.AppResources?.GetApplicationContext()?.Resources ?? Resources.System;
+        Android.Content.Context _context;
+
+        /// <summary>From now on the shared instance measures with the given context's application.</summary>
+        public static DisplayHelper CreateSharedInstance(Android.Content.Context context)
+        {
+            SharedInstance._context = context?.ApplicationContext ?? context;
+            return SharedInstance;
+        }
+
+        /// <summary>The given or the app's resources once there is a context; the system's before.</summary>
+        Resources Resources => _context?.Resources ?? SSLib.AppResources?.GetApplicationContext()?.Resources ?? Resources.System;
 
         public DisplayMetrics Metrics => Resources.DisplayMetrics;
 
