@@ -149,6 +149,8 @@ namespace TALTENEX.Fodbold.BLL{
 		UnionListItem=124,
 		VersionListItem					=125,
 		StadiumListItem					=126,
+		PersonActivityListItem			=127,
+		MatchPracticeProgram			=128,
 	}
 
 }

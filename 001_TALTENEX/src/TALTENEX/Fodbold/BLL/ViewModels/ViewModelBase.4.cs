@@ -392,6 +392,14 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 .SetButtonAction(action, listItemIndexPath);
         }
 
+        /// <summary>
+        /// A button of the given width whose callback gets no list position.
+        /// </summary>
+        protected ButtonConfiguration CreateButton(string text, ButtonConfiguration.ColorStyle style, SizeCategory sizeCategory, (SizeMeasuring measuring, float value)? width, Action<IndexPath?>? callback)
+        {
+            return CreateButton(text, style, sizeCategory, width, null, callback);
+        }
+
         protected ButtonConfiguration CreateButton(string text, ButtonConfiguration.ColorStyle style, SizeCategory sizeCategory, (SizeMeasuring measuring, float value)? width,  IndexPath? listItemIndexPath, Action<IndexPath?>? action)
         {
             return new ButtonConfiguration()
@@ -433,20 +441,20 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
         /// "Apply".
         /// </summary>
         protected ButtonGroupConfiguration CreateButtonGroup(Action? resetAction, Action? submitAction,
-            string resetText = "Nulstil", string submitText = "Anvend")
+            string resetButtonText = "Nulstil", string submitButtonText = "Anvend")
         {
             return new ButtonGroupConfiguration(ButtonGroupConfiguration.ButtonTypes.FDK, AlreTor.BLL.Orientation.Horizontal,
                 [
                     new ButtonConfiguration()
                         .SetIdentifier("reset")
-                        .SetText(resetText)
+                        .SetText(resetButtonText)
                         .SetEnabled(true)
                         .SetSize(SizeCategory.Large)
                         .SetStyle(ButtonConfiguration.ColorStyle.BlackGhost)
                         .SetButtonAction(_ => resetAction?.Invoke(), null),
                     new ButtonConfiguration()
                         .SetIdentifier("submit")
-                        .SetText(submitText)
+                        .SetText(submitButtonText)
                         .SetEnabled(true)
                         .SetSize(SizeCategory.Large)
                         .SetButtonAction(_ => submitAction?.Invoke(), null)
@@ -462,7 +470,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
         /// Primary. No group margins are set.
         /// </summary>
         protected ButtonGroupConfiguration CreateButtonGroup(string groupIdentifier, Action? resetAction, Action? submitAction,
-            string resetText = "Nulstil", string submitText = "Anvend",
+            string resetButtonText = "Nulstil", string submitButtonText = "Anvend",
             ButtonConfiguration.ColorStyle resetColorStyle = ButtonConfiguration.ColorStyle.BlackGhost,
             ButtonConfiguration.ColorStyle submitColorStyle = ButtonConfiguration.ColorStyle.Primary
         )
@@ -471,14 +479,14 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 [
                     new ButtonConfiguration()
                         .SetIdentifier("reset")
-                        .SetText(resetText)
+                        .SetText(resetButtonText)
                         .SetEnabled(true)
                         .SetSize(SizeCategory.Large)
                         .SetStyle(resetColorStyle)
                         .SetButtonAction(_ => resetAction?.Invoke(), null),
                     new ButtonConfiguration()
                         .SetIdentifier("submit")
-                        .SetText(submitText)
+                        .SetText(submitButtonText)
                         .SetEnabled(true)
                         .SetSize(SizeCategory.Large)
                         .SetStyle(submitColorStyle)
@@ -539,19 +547,19 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             };
         }
 
-        protected InfoBoxTileConfiguration CreateInfoBoxTileConfiguration(string identifier, string initialText, bool isHtml)
+        protected InfoBoxTileConfiguration CreateInfoBoxTileConfiguration(string identifier, string initialText, bool contentContainsHtml)
         {
             // Defaults to visible.
-            return CreateInfoBoxTileConfiguration(identifier, initialText, isHtml, false);
+            return CreateInfoBoxTileConfiguration(identifier, initialText, contentContainsHtml, false);
         }
 
-        protected InfoBoxTileConfiguration CreateInfoBoxTileConfiguration(string identifier, string initialText, bool isHtml, bool initiallyHidden)
+        protected InfoBoxTileConfiguration CreateInfoBoxTileConfiguration(string identifier, string initialText, bool contentContainsHtml, bool initiallyHidden)
         {
             return new InfoBoxTileConfiguration(TileIdentifier.InfoBoxTileView, identifier)
             {
                 UnderlyingViewModelProviderId = RuntimeID,
                 InitialText = initialText,
-                IsHtml = isHtml,
+                IsHtml = contentContainsHtml,
                 InitiallyHidden = initiallyHidden,
             };
         }

@@ -18,6 +18,8 @@ using static System.AppPageManager;
 using System.Reactive.Linq;
 using PersonModel = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Person.PersonModel;
 using Assignment = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK.Assignment;
+using CurrentPlatform = AlreTor.BLL.CurrentPlatform;
+using Utilities = AlreTor.BLL.Utilities;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.PracticeMatch;
 
@@ -487,7 +489,7 @@ public class PracticeMatchWishEditorViewModel : ViewModelBase
             }),
         };
 
-        _myInfoFormConfig = CreateFormConfiguration("Info om mit hold", rememberLastInputs: false, configs);
+        _myInfoFormConfig = CreateFormConfiguration("Info om mit hold", collapsible: false, configs);
     }
 
     #endregion
@@ -553,7 +555,7 @@ public class PracticeMatchWishEditorViewModel : ViewModelBase
             CreateFieldFootnoteTileConfiguration("email_footnote", "Info sendes til denne mail ved kampgodkendelse"),
         };
 
-        _opponentInfoFormConfig = CreateFormConfiguration("Info om modstander", rememberLastInputs: false, configs);
+        _opponentInfoFormConfig = CreateFormConfiguration("Info om modstander", collapsible: false, configs);
 
         // The validation message tile starts hidden and is shown only after a lookup has produced
         // a result.
@@ -617,7 +619,7 @@ public class PracticeMatchWishEditorViewModel : ViewModelBase
             }),
         };
 
-        _levelFormConfig = CreateFormConfiguration("Niveau", rememberLastInputs: false, configs);
+        _levelFormConfig = CreateFormConfiguration("Niveau", collapsible: false, configs);
         _levelFormConfig.GetControlConfiguration<IControlConfiguration>("referee_settlement").InitiallyHidden = true;
     }
 
@@ -668,7 +670,7 @@ public class PracticeMatchWishEditorViewModel : ViewModelBase
             })
         };
         
-        _matchTimeFormConfig = CreateFormConfiguration("Spilletidspunkt og sted", rememberLastInputs: false, configs);
+        _matchTimeFormConfig = CreateFormConfiguration("Spilletidspunkt og sted", collapsible: false, configs);
         _matchTimeFormConfig.GetControlConfiguration<TextInputConfiguration>("comment").IsMultiline = true;
         _matchTimeFormConfig.GetControlConfiguration<TwoColumnTextConfiguration>("matchtimes").InitiallyHidden = true;
     }
