@@ -658,7 +658,7 @@ public class CardContainerFragment : FragmentBase, IViewFor<CardContainerViewMod
                 // image and the cards are updated.
                 if (profileImageUrl is string && profileImageUrl.HasVisibleCharacters() && profileImageUrl.IsHttp())
                 {
-                    AuthorizationUtils.UpdateLocalUserProfileImage(profileImageUrl);
+                    AuthorizationUtils.UpdateLocalUserProfileImage(profileImageUrl, null);
                     var cardViewModel = ViewModelProvider.Instance.GetFirst<CardWalletViewModel>();
                     if (cardViewModel != null)
                     {

@@ -151,7 +151,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CommentStream
         {
             RequestImageFromMediaPicker
             (
-                onSelection : pickerImage => _imagePickerView.SetPreview(pickerImage.Image),
+                onComplete  : pickerImage => _imagePickerView.SetPreview(pickerImage.Image),
                 onDelete    : () =>
                 {
                     _imagePickerView.Reset();

@@ -275,7 +275,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CommentStream
 			// empty field dismisses at once.
 			if (askToDeleteMessage && _inputField.Text.HasCharacters())
 			{
-				base.Context.ShowConfirmation("", "Er du sikker på du vil slette din besked", new SSAction(TXT.Ok, x =>
+				DialogUtils.ShowConfirmation(base.Context, "", "Er du sikker på du vil slette din besked", new SSAction(TXT.Ok, x =>
 				{
 					this.FadeAlphaTo(0, 150, () => Destroy());
 				}),

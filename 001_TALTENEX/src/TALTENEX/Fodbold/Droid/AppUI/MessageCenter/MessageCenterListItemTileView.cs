@@ -77,7 +77,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.MessageCenter
             _imageAttachment.SetImageReference(new ImageReference(
                 "ic_attachment_flipped_36pt",
                 ImageReference.ReferenceType.EmbeddedResource,
-                tintColor: StyleManager.AppColor.FootballBlack.ColorInfo
+                fgColor: StyleManager.AppColor.FootballBlack.ColorInfo
             ));
             _messageContainer.AddViewWithId(_imageAttachment);
 

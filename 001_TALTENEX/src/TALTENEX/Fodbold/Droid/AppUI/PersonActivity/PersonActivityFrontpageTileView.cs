@@ -841,7 +841,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PersonActivity
                     }
 
                     // Club activities always show a status, derived only from HasSignedUp.
-                    _statusLabel.SetActivityPersonStatus(action.HasSignedUp ? HOTeamActivitySignUpStatusDTO.StatusKind.SignedUp : HOTeamActivitySignUpStatusDTO.StatusKind.NotSignedUp);
+                    _statusLabel.SetActivityPersonStatus(action.HasSignedUp ? HOTeamActivitySignUpStatusDTO.StatusKind.Subscribed : HOTeamActivitySignUpStatusDTO.StatusKind.Undefined);
 
                     ANLayoutConstraints.Activate(
                         _statusLabel.ConstrainVisibility(ViewStates.Visible)

@@ -445,7 +445,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.AccessCard
                     // result arrives.
                     _shareDialogContent = FootballDialog.ShowTextPrompt(Context,
                         TXT.Get("acard_share"), TXT.Get("acard_share_dialoginfo"), "Brugernavn",
-                        true, false, textPromptOutputRequirements:null,
+                        true, false, outputRequirements:null,
                         new ButtonConfiguration().SetText(TXT.Ok).SetStyle(ButtonConfiguration.ColorStyle.Primary).SetSize(SizeCategory.Large).SetButtonRole(ButtonConfiguration.ButtonRole.Submit).SetAction(() =>
                         {
                             // Subscribe is required because the command runs only when its

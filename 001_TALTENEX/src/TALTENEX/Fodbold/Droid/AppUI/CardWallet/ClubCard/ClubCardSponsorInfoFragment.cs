@@ -169,7 +169,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.ClubCard
                                     SelectableLabelText = true // Gør det muligt at kopiere teksten og vælge en del af teksten
                                 });
 
-            tileView.SetBackground(ShapeFactory.RoundedRect.CreateDrawable(StyleManager.AppColor.White.Color, StyleManager.CornerRadius.CardView));
+            tileView.Background = ShapeFactory.RoundedRect.CreateDrawable(StyleManager.AppColor.White.Color, StyleManager.CornerRadius.CardView);
             tileView.UpdateTile(tileModel.Title, tileView.Configuration as InfoBoxTileConfiguration, tileModel.Payload, false);
             tileView.SetLinearLayoutParameters(LP.MatchParent, LP.WrapContent, new Margins(StyleManager.Dimension.TileOuterPadding, 0, StyleManager.Dimension.TileOuterPadding, 0));
             _innerContentView.AddStackedSubview(tileView);

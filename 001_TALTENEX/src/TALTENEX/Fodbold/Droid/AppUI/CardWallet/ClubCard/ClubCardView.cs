@@ -812,7 +812,7 @@ public class ClubCardView : CardViewBase
             int percentOfHeightFontSize = ParentView.CardHeight.Percent(6);
             _label = new TextView(base.Context);
             _label.SetTextSize(ComplexUnitType.Px, percentOfHeightFontSize);
-            _label.SetSingleLine(value: false);
+            _label.SetSingleLine(false);
             _label.SetShadowLayer(0.5f, 1f, 1f, StyleManager.AppColor.FootballBlack.Color);
             AddViewWithId(_label);
             DefaultConstraintSet.With(delegate (SSConstraintSet x)
@@ -939,7 +939,7 @@ public class ClubCardView : CardViewBase
 
             TextView label = new TextView(base.Context);
             label.SetTextSize(ComplexUnitType.Px, fontSizeHeadline);
-            label.SetSingleLine(value: false);
+            label.SetSingleLine(false);
             label.Gravity = GravityFlags.CenterVertical | GravityFlags.Left;
             label.SetShadowLayer(0.5f, 1f, 1f, StyleManager.AppColor.FootballBlack.Color);
             AddViewWithId(label);

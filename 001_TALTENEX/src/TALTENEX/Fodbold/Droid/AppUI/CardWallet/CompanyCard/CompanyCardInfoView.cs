@@ -366,9 +366,9 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.CompanyCard
                                           TXT.Get("acard_share"),
                                           TXT.Get("acard_share_dialoginfo"),
                                           "Brugernavn",
-                                          submitDialogCloseOption: true,
-                                          multiline: false,
-                                          textPromptOutputRequirements: null,
+                                          true,
+                                          false,
+                                          outputRequirements: null,
                                           new ButtonConfiguration()
                                           .SetText(TXT.Ok)
                                           .SetStyle(ButtonConfiguration.ColorStyle.Primary)
@@ -383,7 +383,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.CompanyCard
                                               _cardViewModel.UpdateCompanySharePerson.Execute((_parentView.CardModel.Id, _shareDialogContent.Text))
                                                      .Subscribe();
                                           }),
-                                          secondaryButtonConfiguration: null);
+                                          button2Config: null);
                     // The prompt is kept in _shareDialogContent, so CloseShareDialog can close it
                     // when the result message comes in.
                     _shareDialogContent.Show();
