@@ -37,7 +37,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet
 		{
 			Background = ShapeFactory.RoundedRect.CreateDrawable(StyleManager.AppColor.White.Color, 8.Px());
 			Background.SetAlpha(175);
-			var toastLabel = new FDKLabel(Context, bodyTextFontWeight: MontserratFontWeight.Regular, StyleManager.AppFont.BodySmall.Size, true);
+			var toastLabel = new FDKLabel(Context, weight: MontserratFontWeight.Regular, StyleManager.AppFont.BodySmall.Size, true);
 			toastLabel.Text = _text;
 			toastLabel.SetTextColor(StyleManager.AppColor.Black.Color);
 			toastLabel.Gravity = global::Android.Views.GravityFlags.Center;

@@ -34,6 +34,7 @@ using Orientation = Android.Widget.Orientation;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.CommentStream
 {
+    using FullScreenOverlayView = TALTENEX.Fodbold.Droid.AppUI.FullScreenOverlayView.FullScreenOverlayView;
     public class HOTeamBoardMessageTileView : ListItemTileView
     {
         /// <summary>

@@ -93,7 +93,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.UserAccount
                     {
                         // The alert is not cancellable, so the only way out is its callback, which
                         // closes this page and then presents login on the current activity.
-                        Context.ShowAlert(x, "Ny adgangskode", null, null, false, () =>
+                        DialogUtils.ShowAlert(Context, x, "Ny adgangskode", null, null, false, () =>
                         {
                             ClosePage();
                             LoginPresenter.Present(SSApplication.CurrentActivity!);

@@ -85,7 +85,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.UserAccount
                     // step as the dismiss.
                     new DelayedCall(1, () =>
                     {
-                        Context.ShowSuccess(message);
+                        DialogUtils.ShowSuccess(Context, message);
                         
                     }).Execute();
                 };
