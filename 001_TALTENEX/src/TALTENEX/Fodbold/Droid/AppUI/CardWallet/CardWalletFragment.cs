@@ -279,7 +279,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet
 
             if (_bannerView != null && _bannerView.Visibility != ViewStates.Gone)
             {
-                _ = _bannerView.FadeAlphaTo(1);
+                _bannerView.FadeAlphaTo(1);
             }
         }
 

@@ -92,7 +92,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CommentStream
             var configuration = (TeamBoardMessageTileConfiguration)Configuration;
 
             // Person
-            _profileImageView = new FDKCircularImageView(Context, StyleManager.Dimension.Images.PersonList, true, inspectionEnabled: configuration.LeftSideImageInspectionEnabled , inspectionTitle: configuration.LeftSideImageInspectionTitle, showActivityIndicatorOnLoad: false);
+            _profileImageView = new FDKCircularImageView(Context, StyleManager.Dimension.Images.PersonList, true, inspectable: configuration.LeftSideImageInspectionEnabled , title: configuration.LeftSideImageInspectionTitle);
             // Children added with AddViewWithId get generated ids. The constraint sets need those
             // ids to refer to the views.
             ContentView.AddViewWithId(_profileImageView);

@@ -555,7 +555,7 @@ public class ClubAccessCardView : CardViewBase {
             var imageSize = InternalPercent(imageSizePercent);
             var leftMargin = InternalPercent(4);
 
-            _imageView = new FDKCircularImageView(Context, imageSize, hasBorder: true, hasBackground: false, _name, false);
+            _imageView = new FDKCircularImageView(Context, imageSize, true, false, _name, false);
             _imageView.BorderColor = (int)StyleManager.AppColor.White.Color;
             _imageView.BorderWidth = ((float)ParentView.CardWidth).Percent(0.8f);
 

@@ -23,6 +23,7 @@ using static TALTENEX.Fodbold.BLL.Lib;
 using TALTENEX.Fodbold.BLL.Styling;
 using TALTENEX.Fodbold.Droid.AppUI.Controls.FDK;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
+using PicassoLib = AlreTor.BLL.CurrentPlatform.PicassoLib;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.ClubCard
 {

@@ -22,6 +22,7 @@ using Android.Graphics.Drawables;
 using Android.Text.Style;
 using AlreTor.BLL.Charts;
 using Orientation = Android.Widget.Orientation;
+using PicassoLib = AlreTor.BLL.CurrentPlatform.PicassoLib;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.ClubCard
 {

@@ -80,7 +80,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Passport.Tiles
 					label.AddAttributedText(x.StartDateTime.ToString("dd-MM-yyyy"), AppResources.GetFont(MontserratFontWeight.Light), 12, StyleManager.AppColor.FootballBlack.Color);
 					label.RenderAttributedText();
 
-					var logoImageView = new FDKCircularImageView(Context, StyleManager.Dimension.Images.ClubOrTeamListLogo, false, imageLoaded: true, x.Name, false);
+					var logoImageView = new FDKCircularImageView(Context, StyleManager.Dimension.Images.ClubOrTeamListLogo, false, true, x.Name, false);
 					childLayout.Add(logoImageView);
 					logoImageView.SetImageReference(new ImageReference(x.LogoUrl, ImageReference.ReferenceType.RemoteUrl));
 
