@@ -126,7 +126,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Communication
 			_messageLabel = LabelFactory.Create(Context, StyleManager.AppFont.Body.Font, StyleManager.AppFont.Body.Size, true);
 			_messageLabel.SetTextColor(StyleManager.AppColor.DarkGray.Color);
             // Links, emails and phone numbers in the message text become tappable.
-            _messageLabel.SetAutoLinkMask(Android.Text.Util.MatchOptions.All);
+            _messageLabel.AutoLinkMask = Android.Text.Util.MatchOptions.All;
             _messageLabel.LinksClickable = true;
 			_messageStackView.AddSubview(_messageLabel);
             _messageLabel.SetLinearLayoutParameters(LP.WrapContent, LP.WrapContent);

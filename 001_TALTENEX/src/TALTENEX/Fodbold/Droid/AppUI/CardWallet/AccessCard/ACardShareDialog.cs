@@ -62,7 +62,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.AccessCard
             });
             AddView(usernameField);
 
-            submitButton = new HOButton<Android.Widget.RelativeLayout.LayoutParams>(Context, 0, 0, 150.Pixels(), 35.Pixels(), TXT.Get("ok"), fontSize: 13, titleAlignment: HOButton<Android.Widget.RelativeLayout.LayoutParams>.TitleTextAlignmentMode.Center, colorScheme: HOButton<Android.Widget.RelativeLayout.LayoutParams>.ColorScheme.Green, icon: HOButton<Android.Widget.RelativeLayout.LayoutParams>.Icon.WhiteCheckmark);
+            submitButton = new HOButton<Android.Widget.RelativeLayout.LayoutParams>(Context, 0, 0, 150.Pixels(), 35.Pixels(), TXT.Get("ok"), titleFontSize: 13, titleTextAlignmentMode: HOButton<Android.Widget.RelativeLayout.LayoutParams>.TitleTextAlignmentMode.Center, colorScheme: HOButton<Android.Widget.RelativeLayout.LayoutParams>.ColorScheme.Green, icon: HOButton<Android.Widget.RelativeLayout.LayoutParams>.Icon.WhiteCheckmark);
             (submitButton.LayoutParameters as Android.Widget.RelativeLayout.LayoutParams).With(lp =>
             {
                 lp.AddRule(Android.Widget.LayoutRules.CenterHorizontal);
