@@ -144,7 +144,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.AccessCard
             // The image is loaded with authentication and cropped to fill the full card size
             // without distortion.
             _backgroundImage.LoadFromUriCached(Context, CardModel.Type.WalletCollapseImgUrl.ToUri(),
-                useAuth: true,
+                true,
                 scaleType: ScaleType.CenterCrop);
 
             _backgroundImage.ClipToBackground();

@@ -332,7 +332,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.CoachLicense
         {
           var fontSizeInDp = 11;
 
-          var titleTextView = new TextViewFactory<LinearLayout.LayoutParams>().Create(base.Context, title + ":", 0, 0, 0, LP.WrapContent, StyleManager.AppColor.Black.Color, fontSize: fontSizeInDp);
+          var titleTextView = new TextViewFactory<LinearLayout.LayoutParams>().Create(base.Context, title + ":", 0, 0, 0, LP.WrapContent, StyleManager.AppColor.Black.Color, fontSize: fontSizeInDp, bold: false, textAlignment: Android.Views.GravityFlags.Left, shadow: false);
           titleTextView.SetSingleLine(true);
           // The size is set again in Sp so that it follows the user's font scaling, whatever unit
           // the factory applied.

@@ -146,7 +146,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.CoachLicense
             {
                 // The factory height of 60 px is overridden to 30 px a few lines below by the new
                 // LayoutParams.
-                var emptyRow = new TextViewFactory<RelativeLayout.LayoutParams>().Create(Context, "Ingen kurser at vise", 0, 0, LP.MatchParent, 60.Pixels(), StyleManager.AppColor.FootballBlack.Color, 15);
+                var emptyRow = new TextViewFactory<RelativeLayout.LayoutParams>().Create(Context, "Ingen kurser at vise", 0, 0, LP.MatchParent, 60.Pixels(), StyleManager.AppColor.FootballBlack.Color, 15, false, GravityFlags.Center, false);
                 emptyRow.SetTypeface(null, TypefaceStyle.Italic);
 
                 emptyRow.LayoutParameters = new RelativeLayout.LayoutParams(LP.MatchParent, 30.Pixels());
