@@ -280,12 +280,12 @@ public class MatchEventListItemTileView : ListItemTileView
 	        ANLayoutConstraints.Deactivate(_timeLineView, ConstraintAnchor.Bottom);
 	        ANLayoutConstraints.Activate(_timeLineView.ConstrainBottom());
         }
+    }
 
-        /// <summary>Removes each view's connection on the side paired with it.</summary>
-        private static void DeactivateSides(params (View View, ConstraintAnchor Anchor)[] pairs)
-        {
-            foreach (var (view, anchor) in pairs)
-                view.Deactivate(anchor);
-        }
+    /// <summary>Removes each view's connection on the side paired with it.</summary>
+    private static void DeactivateSides(params (View View, ConstraintAnchor Anchor)[] pairs)
+    {
+        foreach (var (view, anchor) in pairs)
+            view.Deactivate(anchor);
     }
 }
