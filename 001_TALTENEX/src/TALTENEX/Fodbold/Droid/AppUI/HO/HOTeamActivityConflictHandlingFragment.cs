@@ -112,13 +112,13 @@ namespace TALTENEX.Fodbold.Droid.AppUI.HO
             // and button lock from the busy handler are undone so the coach can try again.
             valueObservables.Add(ViewModel.WhenAnyValue(vm => vm.SaveConflictHandlingResult).WhereNotNull().ObserveOn(SynchronizationContext.Current!).Subscribe((DBReturnStatus x) => {
                 if (x.IsSuccess) {
-                    Context.ShowSuccess("Aktiviteten blev opdateret");
+                    DialogUtils.ShowSuccess(Context, "Aktiviteten blev opdateret");
                     // Raised before Dismiss so the caller can react to the update while this page
                     // is still presented.
                     ConflictHandled?.Invoke();
                     Dismiss();
                 } else {
-                    Context.ShowAlert(x.MessageText, TXT.Get("error"));
+                    DialogUtils.ShowAlert(Context, x.MessageText, TXT.Get("error"));
                     resetActivityFormElement?.FadeTo(1.0f);
                     buttonsContainerView.Clickable = true;
                 }
@@ -126,13 +126,13 @@ namespace TALTENEX.Fodbold.Droid.AppUI.HO
 
             valueObservables.Add(ViewModel.WhenAnyValue(vm => vm.DeleteActivityResult).WhereNotNull().ObserveOn(SynchronizationContext.Current!).Subscribe((DBReturnStatus x) => {
                 if (x.IsSuccess) {
-                    Context.ShowSuccess("Aktiviteten blev slettet");
+                    DialogUtils.ShowSuccess(Context, "Aktiviteten blev slettet");
                     // A successful delete also pops the underlying page through the dismiss
                     // callback, since the activity it showed no longer exists.
                     Dismiss(() => { AppLogic.Utils.NavigationUtils.Pop(); });
                     Dismiss();
                 } else {
-                    Context.ShowAlert(x.MessageText, TXT.Get("error"));
+                    DialogUtils.ShowAlert(Context, x.MessageText, TXT.Get("error"));
                     resetActivityFormElement?.FadeTo(1.0f);
                     buttonsContainerView.Clickable = true;
                 }

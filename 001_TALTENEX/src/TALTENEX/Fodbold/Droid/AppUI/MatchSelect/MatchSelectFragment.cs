@@ -277,7 +277,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.MatchSelect
 					PagerController.ShowPage(2);
 				}));
 
-			SegmentedControl.Show(true, 0.5);
+			SegmentedControl.Show(true, 500);
 			SegmentedControl.AnimateChangesEnabled = true;
 		}
 
@@ -316,9 +316,9 @@ namespace TALTENEX.Fodbold.Droid.AppUI.MatchSelect
 
 			SafeView.Add(_coopTeamsButton);
 
-			// The button is only given height and spacing for MyTournaments and MatchTeamCard; in
+			// The button is only given height and spacing for MatchTeamCard; in
 			// other contexts it stays in the layout with zero height.
-			var viewButton = _searchContext == TALTENEX.Fodbold.BLL.ViewModels.MatchSelectViewModel.SearchContext.MyTournaments || _searchContext == TALTENEX.Fodbold.BLL.ViewModels.MatchSelectViewModel.SearchContext.MatchTeamCard;
+			var viewButton = _searchContext == TALTENEX.Fodbold.BLL.ViewModels.MatchSelectViewModel.SearchContext.MatchTeamCard;
 
 			ANLayoutConstraints.Queue(_layoutConstraintQueue,
 				_coopTeamsButton.Constrain(ConstraintAnchor.Left, SegmentedControl, ConstraintAnchor.Left),

@@ -82,7 +82,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Exercise.Tiles
 			SSConstraintLayout leftCircularImageContainer = new SSConstraintLayout(Context);
 			leftContentView.AddViewWithId(leftCircularImageContainer);
 
-			_leftImage = new FDKCircularImageView(Context, StyleManager.Dimension.Images.ExerciseList);
+			_leftImage = new FDKCircularImageView(Context, StyleManager.Dimension.Images.ExerciseList, false, null);
 			leftCircularImageContainer.AddViewWithId(_leftImage);
 
 			_leftImage.SetScaleType(ImageView.ScaleType.FitCenter);

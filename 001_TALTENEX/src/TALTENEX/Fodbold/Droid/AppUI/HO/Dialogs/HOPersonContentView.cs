@@ -158,7 +158,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.HO.Dialogs
             }
 
             // Photo
-            var fdkImageView = new FDKCircularImageView(Context, imageSize.Px(), true, false);
+            var fdkImageView = new FDKCircularImageView(Context, imageSize.Px(), true, false, null);
             // If the remote image cannot be shown, the profile dummy resource is the fallback.
             fdkImageView.SetImageReference(new ImageReference(person.Person.ImageUrl, ImageReference.ReferenceType.RemoteUrl, AppResources.GetProfileDummyImageResName()));
             rootLayout.AddView(fdkImageView);

@@ -161,7 +161,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Scheduling.Recurrence
         public virtual DateTime GetDatePickerInitialValue()
         {
             // By default the picker opens on tomorrow at hour 12.
-            return DateTime.Now.AddDays(1).Time(12);
+            return DateTime.Now.AddDays(1).Time(12, 0);
         }
 
         public virtual void DatePicked(DateTime dt)

@@ -195,7 +195,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Scheduling.Recurrence
                 SetTitleColor(ColorInfo.Black).
                 SetItemClicked((_) => ShowMonthlyView()));
             _segmentedControl.Build();
-            _segmentedControl.Show(true, 0.5);
+            _segmentedControl.Show(true, 500);
             _segmentedControl.AnimateChangesEnabled = true;
         }
 
