@@ -33,6 +33,7 @@ using AlreTor.BLL.Media;
 using AlreTor.BLL.Text;
 using System.Reactive.Linq;
 using Orientation = AlreTor.BLL.Orientation;
+using CurrentPlatform = AlreTor.BLL.CurrentPlatform;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels
 {
@@ -1311,7 +1312,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 				var unifiedMatch = UnifiedMatch.From(HOTeamActivity.Match);
 
 				var (teamCard, error) = await ServiceAPI.MatchTeamCard.GetMatchTeamCard(HOTeamActivity.Match.Id, HOTeamActivity.Match.PoolId, HOTeamActivity.FodaTeamId.ToString(),
-				                                                                        AuthorizationUtils.LocalUser.UserID);
+				                                                                        AuthorizationUtils.LocalUser.UserID, HOTeam.ClubGUID, unifiedMatch.Round, unifiedMatch.StadiumId, HOTeamActivity.Id);
 
 				var vm = new TeamFormationViewModel(PageMode.View, teamCard, unifiedMatch, HOTeam.Role);
 
@@ -1570,7 +1571,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 			{
 				SSLogger.Log("HO ## ApproveSelection");
 				
-				var approveSelectionDbReturn = await ServiceAPI.HOTeamActivity.UpdateTeamActivityPersonApproveSelection(activity.Id.GetValueOrDefault(), HOTeam.Role);
+				var approveSelectionDbReturn = await ServiceAPI.HOTeamActivity.UpdateTeamActivityPersonApproveSelection(activity.Id.GetValueOrDefault(), (TeamRole)HOTeam.Role);
 
 				if (approveSelectionDbReturn != null)
 				{
@@ -1658,7 +1659,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 			{
 				hov.Team = HOTeam;
 				hov.TeamId = HOTeam.Id;
-				hov.TeamRole = HOTeam.Role;
+				hov.TeamRole = (TeamRole)HOTeam.Role;
 				hov.ActivityId = HOTeamActivity.Id;
 				hov.ActivityPerson = HOTeamActivityPerson;
 			});
@@ -1933,7 +1934,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 				{
 					Hidden = false,
 					TeamActivityPersonButton = bm,
-					Style = bm.SignupStatusButtonId.ToEnum<SignUpStatusKind>() switch
+					Style = bm.SignupStatusButtonId.GetValueOrDefault().ToEnum<SignUpStatusKind>() switch
 					{
 						SignUpStatusKind.Unsubscribed => StatusButtonConfigurations.ColorStyle.Red,
 						SignUpStatusKind.Available => StatusButtonConfigurations.ColorStyle.Yellow,
