@@ -191,7 +191,7 @@ public class ClubFragment : FragmentBase, IViewFor<ClubViewModel>
                             1 => new ClubInfoFragment(PageMode.PagerChild, _fragment.ViewModel.ClubId),
                             2 => new StadiumListFragment(PageMode.PagerChild, _fragment.ViewModel.ClubId),
                             3 => new ClubContactsFragment(PageMode.PagerChild, _fragment.ViewModel.ClubId),
-                            4 => new QuarantinesFragment(PageMode.PagerChild, QuarantinesViewModel.QuarantineScope.Club, _fragment.ViewModel.ClubId),
+                            4 => new QuarantinesFragment(PageMode.PagerChild, QuarantinesViewModel.QuarantineScope.Club, _fragment.ViewModel.ClubId, 0),
                             _ => pager
                         };
             }

@@ -8,6 +8,7 @@ using TALTENEX.Fodbold.Droid.AppLogic.Factory;
 using TALTENEX.Fodbold.Droid.AppUI.Base;
 using TALTENEX.Fodbold.Droid.AppUI.PageHeaders;
 using ReactiveUI;
+using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.FlexibleScroll;
 using System.Linq;
 using Fragment = AndroidX.Fragment.App.Fragment;

@@ -5,6 +5,8 @@ using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Views;
 using AlreTor.BLL.Geometry;
+using Com.Google.Android.Gms.Ads;
+using Com.Google.Android.Gms.Ads.Admanager;
 using System;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.GoogleAds;

@@ -191,7 +191,7 @@ public class NTeamFragment : FragmentBase, IViewFor<NTeamViewModel>
         /// <summary>
         /// pageCount is 1, so only index 0 is expected here.
         /// </summary>
-        public PagerFragment(NTeamFragment fragment) : base(pageCount:1, fragmentsBackgroundColor: fragment.BottomContentBackgroundColor)
+        public PagerFragment(NTeamFragment fragment) : base(pageCount:1, fragment.BottomContentBackgroundColor)
         {
             _fragment = fragment;
         }

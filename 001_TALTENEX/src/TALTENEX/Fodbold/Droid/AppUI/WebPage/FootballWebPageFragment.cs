@@ -72,7 +72,7 @@ public class FootballWebPageFragment : WebPageFragment<Android.Widget.FrameLayou
     
     private void InitNavigationBar()
     {
-        _navigationBar = new Controls.AppNavigationBar(Context, showRightButton: false, _appearance, null);
+        _navigationBar = new Controls.AppNavigationBar(Context, false, _appearance, null);
         // Goes through the activity's back dispatcher when hosted by FragmentHostActivity, so its
         // back handling runs; otherwise pops directly.
         _navigationBar.OnBackPressed = () =>
