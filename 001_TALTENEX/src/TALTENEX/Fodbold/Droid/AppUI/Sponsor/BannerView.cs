@@ -18,12 +18,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Sponsor
 
 		public BannerView(Context context) : base(context, (List<SponsorBannerModel>)null, 1f)
 		{
-			// The height the caller gave the banner is kept when it is shown.
-			IsExpanding += (s, e) =>
-			{
-				if (BannerHeight == 0 && LayoutParameters != null && LayoutParameters.Height > 0)
-					BannerHeight = LayoutParameters.Height;
-			};
+			KeepsLayoutSize = true;
 		}
 
 		public static BannerView<T> Create(Context context, SponsorInfo sponsorInfo)

@@ -45,6 +45,11 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Sponsor
 		public bool IsCollapsed { get; private set; } = true;
 
 		/// <summary>
+		/// The size its caller gave the banner stays when it is shown or collapsed.
+		/// </summary>
+		protected bool KeepsLayoutSize { get; set; }
+
+		/// <summary>
 		/// Banners already loaded; InitView shows them.
 		/// </summary>
 		public BannerView2(Context context, List<SponsorBannerModel> banners, float widthRatio) : base(context)
@@ -182,7 +187,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Sponsor
 
 			var height = BannerHeight > 0 ? BannerHeight : (int)(Screen.Width * _widthRatio * BannerAspect);
 			var parameters = LayoutParameters;
-			if (parameters != null)
+			if (parameters != null && !KeepsLayoutSize)
 			{
 				parameters.Height = height;
 				if (parameters is MarginLayoutParams margins)
@@ -196,7 +201,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Sponsor
 		{
 			IsCollapsed = true;
 			var parameters = LayoutParameters;
-			if (parameters != null)
+			if (parameters != null && !KeepsLayoutSize)
 			{
 				parameters.Height = 0;
 				if (parameters is MarginLayoutParams margins)
