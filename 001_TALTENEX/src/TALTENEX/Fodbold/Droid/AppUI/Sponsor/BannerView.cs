@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Threading.Tasks;
+using AlreTor.BLL.CurrentPlatform;
 using Android.Content;
 using TALTENEX.Fodbold.BLL.Sponsor;
 using SponsorBannerModel = TALTENEX.Fodbold.BLL.ViewModels.Legacy.SponsorViewModel.SponsorBannerModel;
@@ -19,6 +21,15 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Sponsor
 		public BannerView(Context context) : base(context, (List<SponsorBannerModel>)null, 1f)
 		{
 			KeepsLayoutSize = true;
+		}
+
+		/// <summary>
+		/// Starts fading the banner to the alpha; the fade runs on the view's animator.
+		/// </summary>
+		public Task FadeAlphaTo(float alpha)
+		{
+			AndroidViewExtensions.FadeAlphaTo(this, alpha);
+			return Task.CompletedTask;
 		}
 
 		public static BannerView<T> Create(Context context, SponsorInfo sponsorInfo)
