@@ -285,27 +285,11 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.Factory
             return Add(to, (Action<IndexPath>)null, uiFeatures);
         }
 
-        public static RecyclerViewExtended Add(ViewGroup container, Action<int> onSelection, params UIFeature[] features)
+        public static RecyclerViewExtended Add(ViewGroup to, Action<int> onRowIndexSelected, params UIFeature[] uiFeatures)
         {
-            var recyclerView = RecyclerViewFactory.Create(container.Context, onSelection, features);
+            var recyclerView = RecyclerViewFactory.Create(to.Context, onRowIndexSelected, uiFeatures);
             // Constraint layouts need the view to have an id before FillLayout can constrain it,
             // which is why AddViewWithId is used there.
-            var constraintLayout = container as SSConstraintLayout;
-            if (constraintLayout != null)
-            {
-                constraintLayout.AddViewWithId(recyclerView);
-            }
-            else
-            {
-                AddToNonConstraintLayout(recyclerView, container);
-            }
-            recyclerView.FillLayout();
-            return recyclerView;
-        }
-
-        public static RecyclerViewExtended Add(ViewGroup to, Action<IndexPath> onSelection, params UIFeature[] uiFeatures)
-        {
-            var recyclerView = RecyclerViewFactory.Create(to.Context, onSelection, uiFeatures);
             var constraintLayout = to as SSConstraintLayout;
             if (constraintLayout != null)
             {
@@ -319,9 +303,9 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.Factory
             return recyclerView;
         }
 
-        public static RecyclerViewExtended Add(ViewGroup to, Action<IndexPath> selectionCompleted, Action<IndexPath> longPressCompleted, params UIFeature[] uiFeatures)
+        public static RecyclerViewExtended Add(ViewGroup to, Action<IndexPath> onRowIndexPathSelected, params UIFeature[] uiFeatures)
         {
-            var recyclerView = RecyclerViewFactory.Create(to.Context, selectionCompleted, longPressCompleted, uiFeatures);
+            var recyclerView = RecyclerViewFactory.Create(to.Context, onRowIndexPathSelected, uiFeatures);
             var constraintLayout = to as SSConstraintLayout;
             if (constraintLayout != null)
             {
@@ -335,9 +319,25 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.Factory
             return recyclerView;
         }
 
-        public static RecyclerViewExtended Add(ViewGroup to, Action<IndexPath> indexPathHandler, Action<int> sectionSelectedHandler, params UIFeature[] uiFeatures)
+        public static RecyclerViewExtended Add(ViewGroup to, Action<IndexPath> onRowIndexPathSelected, Action<IndexPath> onRowLongPressed, params UIFeature[] uiFeatures)
         {
-            var recyclerView = RecyclerViewFactory.Create(to.Context, indexPathHandler, sectionSelectedHandler, uiFeatures);
+            var recyclerView = RecyclerViewFactory.Create(to.Context, onRowIndexPathSelected, onRowLongPressed, uiFeatures);
+            var constraintLayout = to as SSConstraintLayout;
+            if (constraintLayout != null)
+            {
+                constraintLayout.AddViewWithId(recyclerView);
+            }
+            else
+            {
+                AddToNonConstraintLayout(recyclerView, to);
+            }
+            recyclerView.FillLayout();
+            return recyclerView;
+        }
+
+        public static RecyclerViewExtended Add(ViewGroup to, Action<IndexPath> onRowIndexPathSelected, Action<int> onSectionHeaderCollapseToggled, params UIFeature[] uiFeatures)
+        {
+            var recyclerView = RecyclerViewFactory.Create(to.Context, onRowIndexPathSelected, onSectionHeaderCollapseToggled, uiFeatures);
             var constraintLayout = to as SSConstraintLayout;
             if (constraintLayout != null)
             {
@@ -399,11 +399,6 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.Factory
             }
             recyclerView.FillLayout(below, new Margins(0, space, 0, 0), true);
             return recyclerView;
-        }
-
-        public static RecyclerViewExtended Add(ViewGroup to, ViewGroup anchor, (Color Color, bool FullHeight)? backgroundColor, Action<int> selectedHandler, params UIFeature[] uiFeatures)
-        {
-            return Add(to, anchor, 0, backgroundColor, selectedHandler, uiFeatures);
         }
 
         public static RecyclerViewExtended Add(ViewGroup to, ViewGroup below, int space, Action<IndexPath> onRowIndexPathSelected, params UIFeature[] uiFeatures)
