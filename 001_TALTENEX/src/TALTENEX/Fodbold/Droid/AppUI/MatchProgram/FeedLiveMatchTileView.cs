@@ -115,7 +115,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.MatchProgram
             ((View)line).SetBackgroundColor(StyleManager.AppColor.LightGray.Color);
             livescoreView.Add(line);
 
-            poolLbl = new FDKLabel(Context, MontserratFontWeight.Regular, 12, multipleLines: false);
+            poolLbl = new FDKLabel(Context, MontserratFontWeight.Regular, 12, false);
             poolLbl.Ellipsize = TextUtils.TruncateAt.End;
             poolLbl.Gravity = GravityFlags.CenterVertical | GravityFlags.Left;
             livescoreView.Add(poolLbl);

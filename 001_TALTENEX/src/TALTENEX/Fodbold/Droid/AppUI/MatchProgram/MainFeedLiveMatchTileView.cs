@@ -169,7 +169,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.MatchProgram
                 homeTeamLogo.ConstrainWidth(imageSize),
                 homeTeamLogo.ConstrainHeight(imageSize),
                 homeTeamLogo.ConstrainLeft(10.Px()),
-                homeTeamLogo.ConstrainTop(top: 10.Px()),
+                homeTeamLogo.ConstrainTop(10.Px()),
                 
                 // score home
                 homeTeamScore.ConstrainWrapWidth(),
@@ -188,7 +188,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.MatchProgram
                 awayTeamLogo.ConstrainWidth(imageSize),
                 awayTeamLogo.ConstrainHeight(imageSize),
                 awayTeamLogo.ConstrainLeft(10.Px()),
-                awayTeamLogo.ConstrainTopToBottom(homeTeamLbl, topOffset:13.Px()),
+                awayTeamLogo.ConstrainTopToBottom(homeTeamLbl, 13.Px()),
                 
                 // score away
                 awayTeamScore.ConstrainWrapWidth(),
@@ -206,16 +206,16 @@ namespace TALTENEX.Fodbold.Droid.AppUI.MatchProgram
                 divider.ConstrainLeft(),
                 divider.ConstrainHeight(1.Px()),
                 divider.ConstrainRight(),
-                divider.ConstrainTopToBottom(anchor: awayTeamLogo, topOffset: 10.Px()),
+                divider.ConstrainTopToBottom(awayTeamLogo, 10.Px()),
 
                 // pool lbl
                 poolLbl.ConstrainLeft(15.Px()),
-                poolLbl.ConstrainRightToLeft(liveTimeView, rightOffset: 5.Px()),
+                poolLbl.ConstrainRightToLeft(liveTimeView, 5.Px()),
                 poolLbl.ConstrainHeight(20.Px()),
-                poolLbl.ConstrainTopToBottom(divider, topOffset: 8.Px()),
+                poolLbl.ConstrainTopToBottom(divider, 8.Px()),
 
                 // time lbl
-                liveTimeView.ConstrainRight(right: 15.Px()),
+                liveTimeView.ConstrainRight(15.Px()),
                 liveTimeView.ConstrainCenterY(poolLbl),
                 liveTimeView.ConstrainWrap(),
 
