@@ -16,7 +16,6 @@ using AlreTor.BLL.DataSet;
 using AlreTor.BLL.ViewModels;
 using System;
 using static Android.Views.View;
-using static AlreTor.BLL.CurrentPlatform.ViewAnimator;
 using Rect = AlreTor.BLL.Geometry.Rect;
 using AlreTor.BLL.Media;
 using AlreTor.BLL;
