@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Threading.Tasks;
+using AlreTor.BLL.CurrentPlatform;
 using Android.Content;
 using TALTENEX.Fodbold.BLL.Sponsor;
 using SponsorBannerModel = TALTENEX.Fodbold.BLL.ViewModels.Legacy.SponsorViewModel.SponsorBannerModel;
@@ -18,12 +20,16 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Sponsor
 
 		public BannerView(Context context) : base(context, (List<SponsorBannerModel>)null, 1f)
 		{
-			// The height the caller gave the banner is kept when it is shown.
-			IsExpanding += (s, e) =>
-			{
-				if (BannerHeight == 0 && LayoutParameters != null && LayoutParameters.Height > 0)
-					BannerHeight = LayoutParameters.Height;
-			};
+			KeepsLayoutSize = true;
+		}
+
+		/// <summary>
+		/// Starts fading the banner to the alpha; the fade runs on the view's animator.
+		/// </summary>
+		public Task FadeAlphaTo(float alpha)
+		{
+			AndroidViewExtensions.FadeAlphaTo(this, alpha);
+			return Task.CompletedTask;
 		}
 
 		public static BannerView<T> Create(Context context, SponsorInfo sponsorInfo)

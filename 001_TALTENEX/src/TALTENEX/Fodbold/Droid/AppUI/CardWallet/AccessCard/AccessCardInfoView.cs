@@ -144,7 +144,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.AccessCard
             // The image is loaded with authentication and cropped to fill the full card size
             // without distortion.
             _backgroundImage.LoadFromUriCached(Context, CardModel.Type.WalletCollapseImgUrl.ToUri(),
-                useAuth: true,
+                true,
                 scaleType: ScaleType.CenterCrop);
 
             _backgroundImage.ClipToBackground();
@@ -445,7 +445,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.AccessCard
                     // result arrives.
                     _shareDialogContent = FootballDialog.ShowTextPrompt(Context,
                         TXT.Get("acard_share"), TXT.Get("acard_share_dialoginfo"), "Brugernavn",
-                        true, false, textPromptOutputRequirements:null,
+                        true, false, outputRequirements:null,
                         new ButtonConfiguration().SetText(TXT.Ok).SetStyle(ButtonConfiguration.ColorStyle.Primary).SetSize(SizeCategory.Large).SetButtonRole(ButtonConfiguration.ButtonRole.Submit).SetAction(() =>
                         {
                             // Subscribe is required because the command runs only when its
