@@ -405,6 +405,11 @@ public partial class ViewModelBase
         ScrollContentToTopRequest = null;
     }
 
+    /// <summary>
+    /// Same request as the overload above; the view does not tell an animated scroll from a plain one.
+    /// </summary>
+    public void RequestScrollContentToTop(bool animated) => RequestScrollContentToTop();
+
     public void RequestShowFloatingMenu()
     {
         ShowFloatingMenuRequest = true;

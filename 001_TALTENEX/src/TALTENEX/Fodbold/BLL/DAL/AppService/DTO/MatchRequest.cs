@@ -213,6 +213,11 @@ public class MatchRequestDTO: BaseGroupableDTO
             return null;
         }
     }
+
+    /// <summary>
+    /// A separate copy to edit, made through the JSON form so no change notification is shared.
+    /// </summary>
+    public MatchRequestDTO Copy() => JsonConvert.DeserializeObject<MatchRequestDTO>(JsonConvert.SerializeObject(this));
 }
 
 /// <summary>
