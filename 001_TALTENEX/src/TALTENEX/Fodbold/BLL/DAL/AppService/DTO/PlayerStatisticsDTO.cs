@@ -20,6 +20,8 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
         public int YellowCards { get; set; }
         public int RedCards { get; set; }
         public int MOMs { get; set; }
+        public int SubstitutionIn { get; set; }
+        public int SubstitutionOut { get; set; }
         public int StatsCount { get; set; }
 
         public PlayerStatisticsDTO() { }
@@ -43,6 +45,8 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
                 YellowCards = xe.Element("YellowCards").GetInt(0);
                 RedCards = xe.Element("RedCards").GetInt(0);
                 MOMs = xe.Element("MOMs").GetInt(0);
+                SubstitutionIn = xe.Element("SubstitutionIn").GetInt(0);
+                SubstitutionOut = xe.Element("SubstitutionOut").GetInt(0);
                 return true;
             }
             catch (Exception)
