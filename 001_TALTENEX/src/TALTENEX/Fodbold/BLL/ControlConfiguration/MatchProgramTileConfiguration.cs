@@ -30,7 +30,7 @@ namespace TALTENEX.Fodbold.BLL.ControlConfiguration
 		/// </summary>
 		public bool TrimTileHeightIOS { get; set; }
 
-		public MatchProgramTileConfiguration SetTrimTileHeightIOS (bool x)
+		public MatchProgramTileConfiguration SetTrimTileHeightIOS (bool x = true)
 		{
 			this.TrimTileHeightIOS = x;
 			return this;
