@@ -22,7 +22,7 @@ using AlreTor.BLL.DataSet;
 using AlreTor.BLL.Media;
 using AlreTor.BLL.RxUI;
 using static TALTENEX.Fodbold.BLL.Auth.AuthorizationUtils;
-using TileIdentifier = TALTENEX.Fodbold.BLL.Model.TileIdentifier;
+using TileIdentifier = TALTENEX.Fodbold.BLL.TileIdentifier;
 
 #endregion
 
