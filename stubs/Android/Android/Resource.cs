@@ -14,6 +14,11 @@ namespace Android
             public const int Content = 16908290;
         }
 
+        public sealed partial class Style
+        {
+            public const int AnimationDialog = 16973826;
+        }
+
         public sealed partial class String
         {
             public const int Cancel = 17039360;

@@ -165,15 +165,24 @@ namespace Android.Animation
         {
             var animator = new ObjectAnimator { PropertyName = propertyName };
             animator.SetTarget(target);
-            animator.Update += (s, e) => animator.SetOnTarget((float)animator.AnimatedValue);
+            animator.Update += (s, e) => animator.SetOnTarget(animator.AnimatedValue);
             animator.Values = values.Cast<object>().ToArray();
             return animator;
         }
 
-        void SetOnTarget(float value)
+        public static ObjectAnimator OfInt(Java.Lang.Object target, string propertyName, params int[] values)
+        {
+            var animator = new ObjectAnimator { PropertyName = propertyName };
+            animator.SetTarget(target);
+            animator.Update += (s, e) => animator.SetOnTarget(animator.AnimatedValue);
+            animator.Values = values.Cast<object>().ToArray();
+            return animator;
+        }
+
+        void SetOnTarget(object value)
         {
             var property = Target?.GetType().GetProperty(char.ToUpperInvariant(PropertyName[0]) + PropertyName.Substring(1));
-            if (property != null && property.CanWrite && property.PropertyType == typeof(float))
+            if (property != null && property.CanWrite && property.PropertyType == value?.GetType())
                 property.SetValue(Target, value);
         }
     }

@@ -125,7 +125,7 @@ namespace Android.Views
         public event EventHandler Click;
 
         /// <summary>A tap on the view: its click listeners run.</summary>
-        public bool PerformClick()
+        public virtual bool PerformClick()
         {
             Click?.Invoke(this, EventArgs.Empty);
             return Click != null;

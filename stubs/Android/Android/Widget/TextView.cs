@@ -94,7 +94,7 @@ namespace Android.Widget
 
         public Android.Content.Res.ColorStateList TextColors { get; private set; }
 
-        public void SetTextColor(Android.Graphics.Color color) => CurrentTextColor = color;
+        public virtual void SetTextColor(Android.Graphics.Color color) => CurrentTextColor = color;
 
         public void SetTextColor(Android.Content.Res.ColorStateList colors)
         {
@@ -200,6 +200,8 @@ namespace Android.Widget
         public bool LinksClickable { get; set; } = true;
 
         public Android.Text.Util.MatchOptions AutoLinkMask { get; set; }
+
+        public void SetAutoLinkMask(Android.Text.Util.MatchOptions mask) => AutoLinkMask = mask;
 
         public Android.Text.Method.IMovementMethod MovementMethod { get; set; }
 

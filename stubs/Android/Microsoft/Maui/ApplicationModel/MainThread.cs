@@ -37,6 +37,9 @@ namespace Microsoft.Maui.ApplicationModel
         public static void Init(Android.App.Activity activity, Android.OS.Bundle bundle) => CurrentActivity = activity;
 
         public static void Init(Android.App.Application application) { }
+
+        /// <summary>No permission request is outstanding on the stand-in device: nothing waits for the answer.</summary>
+        public static void OnRequestPermissionsResult(int requestCode, string[] permissions, Android.Content.PM.Permission[] grantResults) { }
     }
 
     public enum BrowserLaunchMode

@@ -7,6 +7,12 @@ namespace Google.Android.Material.Chip
 
         public bool Checkable { get; set; }
 
+        public global::Android.Content.Res.ColorStateList RippleColor { get; set; }
+
+        public bool EnsureMinTouchTargetSize { get; private set; } = true;
+
+        public void SetEnsureMinTouchTargetSize(bool flag) => EnsureMinTouchTargetSize = flag;
+
         public bool CloseIconVisible { get; set; }
 
         public bool CheckedIconVisible { get; set; } = true;
