@@ -41,7 +41,6 @@ using TALTENEX.Fodbold.Droid.AppUI.CardWallet;
 using TALTENEX.Fodbold.Droid.AppUI.CardWallet.ClubCard;
 using TALTENEX.Fodbold.Droid.AppUI.MatchTeamCard;
 using TALTENEX.Fodbold.Droid.AppUI.Unions;
-using TALTENEX.Fodbold.Droid.AppUI.Stadium;
 using AlreTor.BLL;
 using TALTENEX.Fodbold.Droid.AppUI.About;
 using TALTENEX.Fodbold.Droid.AppUI.Mom;
