@@ -105,7 +105,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CommentStream
 
         private void InitView()
         {
-            RecyclerView = RecyclerViewFactory.Add(SafeView, onSelection: ip => ViewModel.SelectedListIndexPath = ip, UIFeatures);
+            RecyclerView = RecyclerViewFactory.Add(SafeView, onRowIndexPathSelected: ip => ViewModel.SelectedListIndexPath = ip, UIFeatures);
         }
 
         protected override void BeginRxViewInteraction(RxViewInteractionConfiguration configuration)

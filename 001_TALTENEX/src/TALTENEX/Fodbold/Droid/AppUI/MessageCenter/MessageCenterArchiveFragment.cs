@@ -93,8 +93,8 @@ public class MessageCenterArchiveFragment : FragmentBase, IViewFor<MessageCenter
 
         RecyclerView = RecyclerViewFactory.Add(
             SafeView,
-            selectionCompleted: (ip) => { ViewModel.SelectedListIndexPath = ip; },
-            longPressCompleted: (ip) => { ViewModel.LongPressedListIndexPath = ip; },
+            onRowIndexPathSelected: (ip) => { ViewModel.SelectedListIndexPath = ip; },
+            onRowLongPressed: (ip) => { ViewModel.LongPressedListIndexPath = ip; },
             UIFeatures);
     }
 

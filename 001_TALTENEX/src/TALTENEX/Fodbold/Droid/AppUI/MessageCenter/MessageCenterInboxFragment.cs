@@ -83,8 +83,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.MessageCenter
 
             RecyclerView = RecyclerViewFactory.Add(
                 SafeView,
-                selectionCompleted: (ip) => { ViewModel.SelectedListIndexPath = ip; },
-                longPressCompleted: (ip) => { ViewModel.LongPressedListIndexPath = ip; },
+                onRowIndexPathSelected: (ip) => { ViewModel.SelectedListIndexPath = ip; },
+                onRowLongPressed: (ip) => { ViewModel.LongPressedListIndexPath = ip; },
                 UIFeatures);
         }
 
