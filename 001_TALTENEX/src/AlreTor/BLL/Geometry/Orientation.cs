@@ -1,1 +1,0 @@
-// The layout orientation enum is AlreTor.BLL.Orientation (AlreTor/BLL/Orientation.cs).
