@@ -136,6 +136,7 @@ namespace _Microsoft.Android.Resource.Designer
             public const int b_vend_small = 0x7f08000c;
             public const int baseline_lock_black_18dp = 0x7f08000d;
             public const int belririo = 0x7f08000e;
+            public const int card_wallet_header_logo = 0x7f0800e0;
             public const int chevron_red = 0x7f08000f;
             public const int circle_whitebg = 0x7f080010;
             public const int clockwhite = 0x7f080011;
@@ -249,6 +250,7 @@ namespace _Microsoft.Android.Resource.Designer
             public const int ticket_icon = 0x7f08005c;
             public const int union_logo_fallback = 0x7f0800de;
             public const int vwaterMarkImage = 0x7f08005d;
+            public const int wallet_expired = 0x7f0800e1;
             public const int whiteOut = 0x7f08005e;
             public const int whiteOver = 0x7f08005f;
             public const int white_logo_wallet = 0x7f080060;
