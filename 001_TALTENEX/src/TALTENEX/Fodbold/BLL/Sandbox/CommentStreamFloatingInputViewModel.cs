@@ -59,7 +59,7 @@ namespace TALTENEX.Fodbold.BLL.Sandbox
 		protected override void InitPageHeaderItems()
 		{
 			// Full-screen mode uses the base header and skips the floating header and tab bar.
-			if (PageMode == PageRunMode.FullScreen)
+			if (PageMode == PageMode.Normal)
 			{
 				base.InitPageHeaderItems();
 				return;

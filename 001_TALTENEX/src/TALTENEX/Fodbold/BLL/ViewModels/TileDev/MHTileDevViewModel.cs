@@ -52,7 +52,7 @@ public class MHTileDevViewModel : TileDevViewModelBase
 	{
 		switch (PageMode)
 		{
-			case TileDevPageMode.InTabControl:
+			case PageMode.PagerChild:
 			{
 				base.InitPageHeaderItems();
 				break;

@@ -14,7 +14,7 @@ namespace TALTENEX.Fodbold.iOS.Sandbox.Wizardtest
 		{
 			this.ViewModel = new WizardTestPageViewModel()
 			{
-				PageIsPresented = IsPresented,
+				PageMode = IsPresented ? BLL.PageMode.Presented : BLL.PageMode.Normal,
 			};
 		}
 
