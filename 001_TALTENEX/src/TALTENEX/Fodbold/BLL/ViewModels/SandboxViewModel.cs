@@ -245,7 +245,7 @@ public class SandboxViewModel : ViewModelBase
         // The handler is assigned after the request call and is read only when a value changes.
         OnNumericRangePickerSheetValueChanged = values =>
         {
-            SSLogger.Log($"Start: {values.StartRangeValue}  End: {values.EndRangeValue}");
+            SSLogger.Log($"Start: {values.Item1}  End: {values.Item2}");
         };
     }
 
@@ -359,7 +359,7 @@ public class SandboxViewModel : ViewModelBase
         {
             PrePickUserMessage = "UWieuwi",
             PickerTitle = "23456"
-        }, () => ShowAlertDialog("slet"));
+        });
 
         if(pickedImage != null)
         {
@@ -474,7 +474,7 @@ public class SandboxViewModel : ViewModelBase
     {
         // The third argument enables dismissal by tapping outside the dialog. That case reaches
         // the create-profile action with IsCancelledByTouchOutside set.
-        ShowConfirmationDialog("SIJSISJ", "Vi fandt ikke din e-mailadresse i vores system.", true, cancelOption: new global::AlreTor.BLL.RxUI.RxInteraction.Command { CommandName = "Indtast igen", CommandAction = new SSAction(x => { }) }, 
+        ShowConfirmationDialog("SIJSISJ", "Vi fandt ikke din e-mailadresse i vores system.", true, new global::AlreTor.BLL.RxUI.RxInteraction.Command { CommandName = "Indtast igen", CommandAction = new SSAction(x => { }) }, 
         new AlreTor.BLL.RxUI.RxInteraction.Command
         {
             CommandName = "Opret profil",
@@ -719,7 +719,7 @@ public class SandboxViewModel : ViewModelBase
              CreateLoggingPickerItem("Picker item 30", 30),
         };
 
-        RequestMultipleSelectionPickerSheet(new SheetCaptionInfo(TXT.Pick, TXT.Apply), items, null, null, selectedItems =>
+        RequestMultipleSelectionPickerSheet(new SheetCaptionInfo(TXT.Pick, TXT.Apply), items, null, onChange: selectedItems =>
         {
             // The same message format is used for the changed and dismissed callbacks. A null or
             // empty selection is logged as "None" rather than as an empty join.
@@ -732,7 +732,7 @@ public class SandboxViewModel : ViewModelBase
                 SSLogger.Log("Selected items updated to: " + string.Join(", ", selectedItems.Select(x => x.Payload.ToString())));
             }
         },
-        selectedItems =>
+        onApply: selectedItems =>
         {
             if (selectedItems.NullOrEmpty())
             {
@@ -994,7 +994,7 @@ public class SandboxViewModel : ViewModelBase
 
     public void TestFormControlsFootballDialog()
     {
-        var rowSt = CreateStatusLabelConfiguration(id: "activity_status");
+        var rowSt = CreateStatusLabelConfiguration("activity_status");
         rowSt.UpdateFromHOSignUpStatus(SignUpStatusKind.Available, false);
         rowSt.FormControlNameTextItem = new AttributedTextItem { Text = "Status" };
         // The label takes 40% of the row width and the status takes 60%.
@@ -1003,9 +1003,9 @@ public class SandboxViewModel : ViewModelBase
         RequestFormControlsFootballDialog("FormControlsFootballDialog", TXT.LoremIpsumShort,
                                             SSAction.Cancel(x => ShowToast("Cancel")), 
                                             SSAction.Ok(x => ShowToast("Ok")),
-                                            CreateDropdownButtonConfiguration("d1", "Drop 1"),
-                                            CreateDropdownButtonConfiguration("d2", "Drop 2"),
-                                            CreateMultilineTextInputConfiguration("remark", ""),
+                                            CreateDropdownButtonConfiguration("d1", "Drop 1", null),
+                                            CreateDropdownButtonConfiguration("d2", "Drop 2", null),
+                                            CreateMultilineTextInputConfiguration("remark", "", null, false, false, null),
                                             AddExampleRow(1, "ABC", "DEF"),
                                             AddExampleRow(2, "GHI", "JKL"),
                                             AddExampleRow(3, "MNO", "PQR"),
@@ -1014,9 +1014,9 @@ public class SandboxViewModel : ViewModelBase
 
     public void TestPasswordInDialog()
     {
-        var tiUsrnm = CreateTextInputConfiguration("un", label: null, "", TXT.Username, true, false, text => SSLogger.Log("UN: " + text));
+        var tiUsrnm = CreateTextInputConfiguration("un", "", TXT.Username, true, false, text => SSLogger.Log("UN: " + text));
         tiUsrnm.EditMode = TextInputConfiguration.EditModes.Inline;
-        var tiPwd = CreateTextInputConfiguration("pw", label: null, "", TXT.Password, true, false, text => SSLogger.Log("PW: " + text));
+        var tiPwd = CreateTextInputConfiguration("pw", "", TXT.Password, true, false, text => SSLogger.Log("PW: " + text));
         tiPwd.IsSecure = true;
         // The password field is secure and is excluded from system-wide password storage.
         tiPwd.AllowStorePasswordSystemWide = false;
@@ -1063,6 +1063,15 @@ public class SandboxViewModel : ViewModelBase
             viewInteraction.Exit?.Invoke();
         }
     }
+
+    void RequestTextPromptFootballDialog(string title, string message, params SSAction[] actions)
+        => RequestTextPromptFootballDialog(title, message, false, null, actions);
+
+    void RequestTextPromptFootballDialog(string title, string message, bool modal, TextPromptOutputRequirements outputRequirements, params SSAction[] actions)
+        => RequestTextPromptFootballDialog(new TextPromptFootballDialogConfiguration { Title = title, Message = message, Modal = modal, OutputRequirements = outputRequirements ?? TextPromptOutputRequirements.None(), Button1Action = actions.ElementAtOrDefault(0), Button2Action = actions.ElementAtOrDefault(1) });
+
+    void RequestFormControlsFootballDialog(string title, string message, SSAction button1Action, SSAction button2Action, params IControlConfiguration[] controls)
+        => RequestFormControlsFootballDialog(new FormControlsFootballDialogConfiguration { Title = title, Message = message, Button1Action = button1Action, Button2Action = button2Action, ControlConfigurations = controls });
 
     public void TestDeepLinkByPropmt()
     {
@@ -1112,7 +1121,7 @@ public class SandboxViewModel : ViewModelBase
 
     void TestAddContactRelationViewInteraction()
     {
-        var twoTextA = CreateTwoColumnTextConfiguration();
+        var twoTextA = CreateTwoColumnTextConfiguration("twoTextA");
         twoTextA.RightTextAligment = AlreTor.BLL.HorizontalAlignment.Right;
         twoTextA.RightText = new AttributedTextItemExtended
         {
@@ -1126,7 +1135,7 @@ public class SandboxViewModel : ViewModelBase
         // The row is at least 25 UI units high.
         twoTextA.MinRowHeight = (25).UIDimension();
 
-        var twoTextB = CreateTwoColumnTextConfiguration();
+        var twoTextB = CreateTwoColumnTextConfiguration("twoTextB");
         // A left weight of 1 with a right weight of 0 gives the left text the full row width.
         twoTextB.LeftWeight = 1;
         twoTextB.LeftText = new AttributedTextItem
@@ -1138,7 +1147,7 @@ public class SandboxViewModel : ViewModelBase
         };
         twoTextB.RightWeight = 0;
 
-        var twoTextC = CreateTwoColumnTextConfiguration();
+        var twoTextC = CreateTwoColumnTextConfiguration("twoTextC");
         twoTextC.LeftWeight = 1;
         twoTextC.LeftText = new AttributedTextItem
         {
@@ -1267,10 +1276,10 @@ public class SandboxViewModel : ViewModelBase
                 }
             }),
             CreateFormDividerConfiguration(10,10),
-            CreateTextInputConfiguration("device", placeholder:"Device ID", inElement:true, handleInput: input => _sendPushNotificationDevice = input),
-            CreateTextInputConfiguration("title", placeholder: "Titel", handleInput:input => _sendPushNotificationTitle = input),
-            CreateTextInputConfiguration("message", "Push-notifikation sendt fra app", placeholder: "Besked", handleInput:input => _sendPushNotificationMessage = input),
-            CreateTextInputConfiguration("deeplink", placeholder: "DeepLink URL", handleInput:input => _sendPushNotificationDeepLink = input)
+            CreateTextInputConfiguration("device", "", "Device ID", true, false, input => _sendPushNotificationDevice = input),
+            CreateTextInputConfiguration("title", "", "Titel", true, false, input => _sendPushNotificationTitle = input),
+            CreateTextInputConfiguration("message", "Push-notifikation sendt fra app", "Besked", true, false, input => _sendPushNotificationMessage = input),
+            CreateTextInputConfiguration("deeplink", "", "DeepLink URL", true, false, input => _sendPushNotificationDeepLink = input)
         );
     }
 
