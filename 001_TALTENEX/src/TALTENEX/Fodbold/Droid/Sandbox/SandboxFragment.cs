@@ -893,7 +893,7 @@ public class SandboxFragment : Fodbold.Droid.AppUI.Base.FragmentBase, IViewFor<S
         FragmentExtensions.ShowDatePickerSheet(this, "Test", date, (d) =>
         {
             SSLogger.Log(d);
-        });
+        }, null);
     }
 
     void TestRecurrenceEditor()
@@ -1576,7 +1576,7 @@ public class SandboxFragment : Fodbold.Droid.AppUI.Base.FragmentBase, IViewFor<S
         }, () =>
         {
             SSLogger.Log("MJ");
-        });
+        }, null);
     }
 
     void TestSplash()

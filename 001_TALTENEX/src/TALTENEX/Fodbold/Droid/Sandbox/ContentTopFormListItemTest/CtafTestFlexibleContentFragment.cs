@@ -74,7 +74,7 @@ public class CtafTestFlexibleContentFragment : FragmentBase, IViewFor<CtafTestFl
             TopAlignedForm.IsInList = false;
             SafeView.AddView(TopAlignedForm);
             TopAlignedForm.SetRoundedBackground(AppColor.White.Color, StyleManager.CornerRadius.ListCell);
-            TopAlignedForm.SetRelativeLayoutParameters(LP.MatchParent, LP.WrapContent, new(Dimension.TileOuterPadding, 0, Dimension.TileOuterPadding, 0), new(LayoutRules.AlignParentTop));
+            TopAlignedForm.SetRelativeLayoutParameters(LP.MatchParent, LP.WrapContent, new Margins(Dimension.TileOuterPadding, 0, Dimension.TileOuterPadding, 0), new LayoutRuleInfo(LayoutRules.AlignParentTop));
         }
 
         // TopAlignedForm stays null when no filter configuration exists, and in that case the list
