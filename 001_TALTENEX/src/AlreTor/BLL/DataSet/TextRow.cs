@@ -6,7 +6,7 @@ namespace AlreTor.BLL.DataSet
     /// One line of styled text in a list tile, header or two-column block. Colour defaults to the
     /// app's default text colour; a null alignment leaves the label's own alignment.
     /// </summary>
-    public class TextRow
+    public partial class TextRow
     {
         public string Text { get; set; }
 

@@ -47,7 +47,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
         {
             get
             {
-                return ReactiveCommand.CreateFromTask(x => SetPersonArrivedImpl(x));
+                return ReactiveCommand.CreateFromTask((System.Tuple<string, bool> x) => SetPersonArrivedImpl(x));
             }
         }
 

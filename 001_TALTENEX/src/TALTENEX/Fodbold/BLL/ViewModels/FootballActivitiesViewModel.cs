@@ -38,7 +38,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
             var buttonGroupConfiguration = new ButtonGroupConfiguration(
                 ButtonGroupConfiguration.ButtonTypes.FDK,
-                Orientation.Horizontal,
+                AlreTor.BLL.Orientation.Horizontal,
                 new ButtonConfiguration[]
                 {
                     new ButtonConfiguration().SetText("Filter").SetIconBundleResource("MO_Calendar_Add_80").SetIconSize(ButtonGroupConfiguration.PreferredIconSize).SetAction(() => { })

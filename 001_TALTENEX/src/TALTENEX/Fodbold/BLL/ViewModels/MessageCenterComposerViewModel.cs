@@ -119,7 +119,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 {
                     receivers =
                         await ServiceAPI.MessageCenter.GetMessageReceiverListHO(Name, cfg.TeamID,
-                            cfg.ClubGuid, true, true, true, cfg.ActivityID);
+                            cfg.ClubGuid, true, true, true, cfg.ActivityID, 0, -1);
                 }
 
                 if (receivers.NotNullAndAny())

@@ -852,7 +852,7 @@ public class MessageCenterMessageViewModel : ViewModelBase
                 {
                     hoViewModel.Team = hoViewModel.Teams.First();
                     hoViewModel.TeamId = hoViewModel.Teams.First().Id;
-                    hoViewModel.TeamRole = hoViewModel.Teams.First().Role;
+                    hoViewModel.TeamRole = (TeamRole)hoViewModel.Teams.First().Role;
 
                     LaunchHOActivitiesViewController();
                 }

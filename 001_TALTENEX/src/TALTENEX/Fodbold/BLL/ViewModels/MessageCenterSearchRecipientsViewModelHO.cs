@@ -195,11 +195,11 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
                 // No team group is sent as 0 and no sign-up status as -1.
                 List<MessageReceiverDTO> messageReceivers = await ServiceAPI.MessageCenter.GetMessageReceiverListHO(name: Name,
-                                                                                                                    teamID: filterConfiguration.TeamID,
+                                                                                                                    teamId: filterConfiguration.TeamID,
                                                                                                                     clubGuid: filterConfiguration.ClubGuid,
-                                                                                                                    filter_Player: Player,
-                                                                                                                    filter_Contact: Contact,
-                                                                                                                    filter_TeamPerson: TeamPerson,
+                                                                                                                    player: Player,
+                                                                                                                    contact: Contact,
+                                                                                                                    teamPerson: TeamPerson,
                                                                                                                     activityId: filterConfiguration.ActivityID,
                                                                                                                     teamGroupId: TeamGroup != null ? TeamGroup.Id : 0,
                                                                                                                     signUpStatusId: SignUpStatus != null ? SignUpStatus.Id : -1);
@@ -247,10 +247,10 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 MessageCenterComposerConfigurationHO config = (MessageCenterComposerConfigurationHO)Configuration;
 
                 IsBusy = true;
-                MessageReceiverFilterDTO filter = await ServiceAPI.MessageCenter.GetMessageReceiverFilter(teamID: config.TeamID,
+                MessageReceiverFilterDTO filter = await ServiceAPI.MessageCenter.GetMessageReceiverFilter(teamId: config.TeamID,
                                                                                                              clubGuid: config.ClubGuid,
                                                                                                              activityId: config.ActivityID,
-                                                                                                             isCoach: config.Role == HOTeamDTO.TeamRole.Coach);
+                                                                                                             isCoach: config.Role == TeamRole.Coach);
 
                 IsBusy = false;
 

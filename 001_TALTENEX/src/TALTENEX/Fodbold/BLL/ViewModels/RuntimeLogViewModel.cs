@@ -162,7 +162,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                         SpaceBelow = 0f,
                         Accessories = new List<ListItemAccessoryConfiguration>()
                 {
-                    ListItemAccessoryConfiguration.ImageButtonAccessory("Email", new ImageReference("Email_80", ImageReference.ReferenceType.EmbeddedResource, TALTENEX.Fodbold.BLL.Styling.StyleManager.AppColor.White.ColorInfo), action: _ => { ComposeMail(); })
+                    ListItemAccessoryConfiguration.ImageButtonAccessory("Email", new ImageReference("Email_80", ImageReference.ReferenceType.EmbeddedResource, TALTENEX.Fodbold.BLL.Styling.StyleManager.AppColor.White.ColorInfo), clicked: _ => { ComposeMail(); })
                 }
                     }
                 });

@@ -76,7 +76,7 @@ public class MessageSettingsHOTeamItemViewModel : ViewModelBase
 	{
 		get
 		{
-			return ReactiveCommand.CreateFromTask(async x => await UpdateHOTeamOnlyMessageOnSignUpImpl(x));
+			return ReactiveCommand.CreateFromTask(async (bool x) => await UpdateHOTeamOnlyMessageOnSignUpImpl(x));
 		}
 	}
 
@@ -90,7 +90,7 @@ public class MessageSettingsHOTeamItemViewModel : ViewModelBase
 	{
 		get
 		{
-			return ReactiveCommand.CreateFromTask(async x => await UpdateMessageSettingHOTeamTypeImpl(x.messageTypeId, x.isChecked));
+			return ReactiveCommand.CreateFromTask(async ((int messageTypeId, bool isChecked) x) => await UpdateMessageSettingHOTeamTypeImpl(x.messageTypeId, x.isChecked));
 		}
 	}
 

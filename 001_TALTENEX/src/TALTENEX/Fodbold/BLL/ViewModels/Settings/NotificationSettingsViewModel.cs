@@ -137,7 +137,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Settings
                 {
                     // Each inner list holds the settings of one category name; the screen sections
                     // are built from these groups.
-                    NotificationSettings = settings.GroupBy("CategoryName"); ;
+                    NotificationSettings = AlreTor.BLL.DAL.Remote.Service.DTO.BaseGroupableDTO.GroupBy(settings, "CategoryName"); ;
 
                     return NotificationSettings;
                 }

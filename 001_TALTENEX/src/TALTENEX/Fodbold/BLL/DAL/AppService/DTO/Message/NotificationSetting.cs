@@ -5,7 +5,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Message
     /// <summary>
     /// A kind of message the user can be notified of, with the ways it can reach the user.
     /// </summary>
-    public class NotificationSetting
+    public class NotificationSetting : AlreTor.BLL.DAL.Remote.Service.DTO.BaseGroupableDTO
     {
         public int Id { get; set; }
         public string Name { get; set; }
