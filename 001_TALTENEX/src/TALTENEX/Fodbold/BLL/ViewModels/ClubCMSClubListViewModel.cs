@@ -180,7 +180,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             }
             else
             {
-                sections.AddRange(TALTENEX.Fodbold.BLL.Model.ListItemModelFactory.NoDataDescription.SectionedList(NoDataIllustration.None, $"{NoClubsHeadline}{Environment.NewLine}{Environment.NewLine}{NoClubsDescription}"));
+                sections.AddRange(TALTENEX.Fodbold.BLL.Model.ListItemModelFactory.NoDataDescription.SectionedList(NoDataIllustration.None, $"{NoClubsHeadline}{Environment.NewLine}{Environment.NewLine}{NoClubsDescription}", (ButtonConfiguration)null));
             }
 
             SectionedListItems = sections;

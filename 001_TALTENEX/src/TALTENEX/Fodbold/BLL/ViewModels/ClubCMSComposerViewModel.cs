@@ -285,17 +285,17 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
         // The image is always named after the draft's Guid, so every publish of the same draft
         // sends the same file name.
         var apiResult = await ServiceAPI.ClubCMS.InsertClubCMSNews(headline: _workingItem.Headline,
-          leadtext: _workingItem.LeadText,
+          leadText: _workingItem.LeadText,
           content: _workingItem.Content,
-          imagetext: _workingItem.ImageText,
+          imageText: _workingItem.ImageText,
           author: _workingItem.Author,
-          folder_id: _workingItem.FolderId,
-          user_id: _newsInfo.CMSUserId,
-          imageBytes: _workingItem.UploadImage,
-          imageName: $"{_workingItem.Guid}.jpg",
-          categories: _workingItem.Categories,
-          clubCMSUrl: Club.ClubCMSUrl,
-          imageFocusPointIndex: _workingItem.ImageAnchor);
+          folderId: _workingItem.FolderId,
+          cmsUserId: _newsInfo.CMSUserId,
+          base64ImageData: _workingItem.UploadImage,
+          imageFileName: $"{_workingItem.Guid}.jpg",
+          categoryIDs: _workingItem.Categories,
+          url: Club.ClubCMSUrl,
+          imageAnchor: _workingItem.ImageAnchor);
 
         this.DismissHud();
 

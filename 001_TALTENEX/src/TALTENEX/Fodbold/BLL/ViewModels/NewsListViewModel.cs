@@ -331,8 +331,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 // Nothing happens if that action is unset.
                 sectionedUnions.AddRange(ListItemModelFactory.NoDataDescription.SectionedList(
                     illustration: NoDataIllustration.None,
-                    title: "Der er ikke valgt personlig nyhedsstrøm",
-                    buttonConfiguration: new ButtonConfiguration(
+                    description: "Der er ikke valgt personlig nyhedsstrøm",
+                    callToActionButton: new ButtonConfiguration(
                         text: "Gå til indstillinger",
                         colorStyle: ButtonConfiguration.ColorStyle.BlackGhost,
                         size: SizeCategory.Large,

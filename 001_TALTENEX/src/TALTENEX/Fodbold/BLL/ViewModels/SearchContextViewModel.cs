@@ -1633,10 +1633,10 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                                                                                           longitude,
                                                                                           _selectedMatchStart.Value.ToInt(),
                                                                                           distance: distance,
-                                                                                          ageGroup: matchType,
+                                                                                          divisionGroup: matchType,
                                                                                           gender: genderType,
-                                                                                          matchType: divisionId,
-                                                                                          userTeamsOnly: userTeamsOnlyId);
+                                                                                          tournamentTypeCategory: divisionId,
+                                                                                          userId: userTeamsOnlyId);
                 }
                 else
                 {
@@ -1654,12 +1654,12 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
                     matchesResult = await ServiceAPI.MatchProgram.GetMatchProgramLocation(latitude: (decimal)GlobalApp.Instance.LocationManager.Location.Latitude,
                                                                                           longitude: (decimal)GlobalApp.Instance.LocationManager.Location.Longitude,
-                                                                                          matchStart: _selectedMatchStart.Value.ToInt(),
+                                                                                          days: _selectedMatchStart.Value.ToInt(),
                                                                                           distance: _selectedMatchDistance.Value.ToInt(),
-                                                                                          ageGroup: matchType,
+                                                                                          divisionGroup: matchType,
                                                                                           gender: genderType,
-                                                                                          matchType: divisionId,
-                                                                                          userTeamsOnly: userTeamsOnlyId);
+                                                                                          tournamentTypeCategory: divisionId,
+                                                                                          userId: userTeamsOnlyId);
                 }
 
                 IsBusy = false;

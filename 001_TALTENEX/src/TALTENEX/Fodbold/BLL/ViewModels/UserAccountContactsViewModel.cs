@@ -207,7 +207,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                     BottomAnchoredButtonGroupConfiguration = action,
                     BottomAnchoredButtonGroupWithNoAdditionalContent = false
                 },
-                ItemSelected = (object contact) => RequestPage(new PersonInfoPageRequest((UnifiedPerson)contact, responsible ? ContactRelationType.Responsibility : ContactRelationType.ContactPerson)),
+                ItemSelected = (object contact) => RequestPage(new PersonInfoPageRequest((UnifiedPerson)contact, responsible ? ContactRelationType.Responsibility : ContactRelationType.Contact)),
             };
         }
 

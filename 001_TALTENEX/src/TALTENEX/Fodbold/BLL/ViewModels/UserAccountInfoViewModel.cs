@@ -565,7 +565,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             // In dev builds the base picker overload with an explicit null search interaction is
             // used; both paths preselect by reference match, and -1 means none is selected.
             if (AlreTor.BLL.Global.IsDev)
-                base.RequestPickerSheet(TXT.Get("country"), countryList.ToArray(), (SearchBarInteraction)null, Array.FindIndex(Countries, x => x == SelectedCountry));
+                base.RequestPickerSheet(TXT.Get("country"), countryList.ToArray(), (string)null, Array.FindIndex(Countries, x => x == SelectedCountry));
             else
                 RequestPickerSheet(TXT.Get("country"), countryList.ToArray(), Array.FindIndex(Countries, x => x == SelectedCountry));
         }

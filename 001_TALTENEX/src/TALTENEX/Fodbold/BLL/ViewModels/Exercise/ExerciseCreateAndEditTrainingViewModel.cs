@@ -483,7 +483,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Exercise
             {
                 // A new form is created only on the first build; names are limited to 50
                 // characters.
-                sections.Add(new List<ListItemModel>() { GetSearchForm(maxLength: 50) });
+                sections.Add(new List<ListItemModel>() { GetSearchForm(sideMargin: 50) });
             }
 
             if (isEdit)

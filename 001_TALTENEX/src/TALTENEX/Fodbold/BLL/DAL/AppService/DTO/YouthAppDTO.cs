@@ -137,7 +137,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
             }
         }
     }
-    public class UnionDTO
+    public partial class UnionDTO
     {
         public int Id { get; set; }
         public string Name { get; set; }
