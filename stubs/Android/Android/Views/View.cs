@@ -437,6 +437,8 @@ namespace Android.Views
         public event EventHandler<LayoutChangeEventArgs> LayoutChange;
 
         public event EventHandler<ViewDetachedFromWindowEventArgs> ViewDetachedFromWindow;
+        public event EventHandler<ScrollChangeEventArgs> ScrollChange;
+        public partial class ScrollChangeEventArgs : EventArgs { public int ScrollX { get; set; } public int ScrollY { get; set; } public int OldScrollX { get; set; } public int OldScrollY { get; set; } }
 
         /// <summary>A long press on the view: its long click listeners run.</summary>
         public bool PerformLongClick()

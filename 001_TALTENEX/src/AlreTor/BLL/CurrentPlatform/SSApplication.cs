@@ -10,7 +10,7 @@ namespace AlreTor.BLL.CurrentPlatform
     /// user is on (the last one resumed) and hands each step to the app, telling it whether an
     /// activity is the first one created in the process.
     /// </summary>
-    public abstract class SSApplication : Android.App.Application, Android.App.Application.IActivityLifecycleCallbacks
+    public abstract partial class SSApplication : Android.App.Application, Android.App.Application.IActivityLifecycleCallbacks
     {
         bool hadActivity;
 

@@ -8,6 +8,7 @@ using TALTENEX.Fodbold.BLL.Extensions;
 using TALTENEX.Fodbold.BLL.Model;
 using AlreTor.BLL.CurrentPlatform.Location;
 using AlreTor.BLL.CurrentPlatform.Helpers;
+using AlreTor.BLL;
 
 namespace TALTENEX.Fodbold.Droid.AppLogic.Utils
 {

@@ -325,23 +325,23 @@ public static class SelectorUtils
             {
                 if(activateSelector.IsFalse())
                 {
-                    fragmentBase.FloatingSubMenu?.Hide(animate: true, fixedAnimationDuration: 0);
+                    fragmentBase.FloatingSubMenu?.Hide(animated: true);
                 }
                 else if(activateSelector.IsTrue())
                 {
                     fragmentBase.FloatingSubMenu?.BringToFront();
-                    fragmentBase.FloatingSubMenu?.Show(animate: true, fixedAnimationDuration: 0);
+                    fragmentBase.FloatingSubMenu?.Show(animated: true);
                 }
                 else
                 {
                     if(IsSelectorsVisible())
                     {
                         fragmentBase.FloatingSubMenu?.BringToFront();
-                        fragmentBase.FloatingSubMenu?.Show(animate: true, fixedAnimationDuration: 0);
+                        fragmentBase.FloatingSubMenu?.Show(animated: true);
                     }
                     else
                     {
-                        fragmentBase.FloatingSubMenu?.Hide(animate: true, fixedAnimationDuration: 0);
+                        fragmentBase.FloatingSubMenu?.Hide(animated: true);
                     }
                 }
             }

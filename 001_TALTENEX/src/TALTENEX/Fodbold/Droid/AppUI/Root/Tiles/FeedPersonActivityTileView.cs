@@ -450,7 +450,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root.Tiles
                         // stays hidden when both are empty.
                         string meetingText = "";
                         if (teamActivity.MeetingTime != null)
-                            meetingText = teamActivity.MeetingTime.Value.FormatTimeHHMM(showDayText: true);
+                            meetingText = teamActivity.MeetingTime.Value.FormatTimeHHMM(withDefaultPrefix: true);
                         if (teamActivity.MeetingPlace.HasVisibleCharacters()) {
                             if (meetingText.HasVisibleCharacters())
                                 meetingText += ", ";
@@ -529,7 +529,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root.Tiles
 
                             string meetingAndPlace = "";
                             if (teamActivity.MeetingTime != null)
-                                meetingAndPlace = teamActivity.MeetingTime.Value.FormatTimeHHMM(showDayText: true);
+                                meetingAndPlace = teamActivity.MeetingTime.Value.FormatTimeHHMM(withDefaultPrefix: true);
                             if (teamActivity.MeetingPlace.HasVisibleCharacters()) {
                                 if (meetingAndPlace.HasVisibleCharacters())
                                     meetingAndPlace += ", ";
