@@ -5,7 +5,6 @@ using Android.Text;
 using Android.Text.Method;
 using Android.Views;
 using Android.Widget;
-using MaterialButtonToggleGroup = Google.Android.Material.Button.MaterialButtonToggleGroup;
 using TALTENEX.Fodbold.BLL.Extensions;
 using TALTENEX.Fodbold.BLL.Styling;
 using AlreTor.BLL;
