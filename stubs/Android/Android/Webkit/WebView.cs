@@ -43,6 +43,8 @@ namespace Android.Webkit
             Load(url);
         }
 
+        public virtual void LoadData(string data, string mimeType, string encoding) => LoadDataWithBaseURL(null, data, mimeType, encoding, null);
+
         public virtual void LoadDataWithBaseURL(string baseUrl, string data, string mimeType, string encoding, string historyUrl)
         {
             Data = data;

@@ -198,7 +198,7 @@ public class FavoritesTeamFragment : FragmentBase, IViewFor<FavoritesTeamViewMod
                         LeftSideImage = new ImageReference(
                             selectedItem.ClubImageUrl,
                             ImageReference.ReferenceType.RemoteUrl,
-                            fallBackResName: AppResources.GetClubLogoDummyImageResName()),
+                            placeholderImageResource: AppResources.GetClubLogoDummyImageResName()),
                         LeftIconAlpha = 0.85f,
                         ItemSelected = item => new ClubFragment(selectedItem.ClubId).Push()
                     },

@@ -143,7 +143,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Search
             _segmentedControl.AddItem(CreateSegmentItem("Live", 2));
             _segmentedControl.AddItem(CreateSegmentItem("Kampe", 3));
             _segmentedControl.AddItem(CreateSegmentItem("Spillested", 4));
-            _segmentedControl.Show(true, 0.5);
+            _segmentedControl.Show(true, 500);
             _segmentedControl.AnimateChangesEnabled = true;
         }
 
