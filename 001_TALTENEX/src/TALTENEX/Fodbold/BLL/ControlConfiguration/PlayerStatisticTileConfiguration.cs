@@ -7,7 +7,7 @@ namespace TALTENEX.Fodbold.BLL.ControlConfiguration
 	/// Statistics tile holding one slot per kind of statistics model; a tile is expected to use
 	/// only the slots it needs.
 	/// </summary>
-	public class PlayerStatisticTileConfiguration : ListItemTileConfiguration
+	public partial class PlayerStatisticTileConfiguration : ListItemTileConfiguration
 	{
 		public PlayerStatisticTileConfiguration (TileIdentifier identifier) : base (identifier)
 		{

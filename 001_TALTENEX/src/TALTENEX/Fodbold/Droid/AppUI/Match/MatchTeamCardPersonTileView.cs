@@ -43,7 +43,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Match
       ContentView.Add(tileLayout);
 
       // Profile image
-      profileImage = new FDKCircularImageView(Context, 36.Px(), true, interactive:true);
+      profileImage = new FDKCircularImageView(Context, 36.Px(), true, inspectable:true);
       tileLayout.AddSubview(profileImage);
       profileImage.SetRelativeLayoutParameters(profileImage.Size, profileImage.Size);
 
