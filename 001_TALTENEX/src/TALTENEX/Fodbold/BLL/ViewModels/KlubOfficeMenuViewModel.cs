@@ -230,9 +230,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             if (ClubAccessList.NotNullAndAny() && ClubAccessList.Count > 1)
             {
                 pageHeaderConfig.ChildControlConfigurations.Add(new ButtonGroupConfiguration(
-                    buttonTypes: ButtonGroupConfiguration.ButtonTypes.SSIconButton,
+                    buttonType: ButtonGroupConfiguration.ButtonTypes.SSIconButton,
                     orientation: Orientation.Horizontal,
-                    separator: ButtonGroupConfiguration.Separator.All,
+                    separators: ButtonGroupConfiguration.Separator.All,
                     buttonConfigurations: new ButtonConfiguration[]
                     {
                         new ButtonConfiguration()

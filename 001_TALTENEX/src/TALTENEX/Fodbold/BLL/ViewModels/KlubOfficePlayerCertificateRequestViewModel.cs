@@ -291,10 +291,10 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             var hasMobile = true;
             _clubPlayerInformationTileConfig.BottomAnchoredButtonGroupConfiguration = new ButtonGroupConfiguration
             (
-                buttonTypes: ButtonGroupConfiguration.ButtonTypes.SSIconButton,
-                groupOrientation: Orientation.Horizontal,
-                separatorStyle: ButtonGroupConfiguration.Separator.TopEdge | ButtonGroupConfiguration.Separator.Middle,
-                buttonConfigurations: new List<ButtonConfiguration>
+                buttonType: ButtonGroupConfiguration.ButtonTypes.SSIconButton,
+                orientation: Orientation.Horizontal,
+                separators: ButtonGroupConfiguration.Separator.TopEdge | ButtonGroupConfiguration.Separator.Middle,
+                buttonConfigurations: new ButtonConfiguration[]
                 {
 			        new ButtonConfiguration()
                         .SetIdentifier("email")
@@ -411,9 +411,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                    [
                    new TextInputConfiguration
                    (
-                       placeholder: null,
-                       inputHeader: "Dage",
-                       inputMode: TextInputConfiguration.EditModes.Inline,
+                       identifier: null,
+                       placeholder: "Dage",
+                       editMode: TextInputConfiguration.EditModes.Inline,
                        (s) =>
                        {
                            // Quarantine days and row are stored separately on the request, as
@@ -424,9 +424,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                    .SetNumeric(true),
                    new TextInputConfiguration
                    (
-                       placeholder: null,
-                       inputHeader: "Række",
-                       inputMode: TextInputConfiguration.EditModes.Inline,
+                       identifier: null,
+                       placeholder: "Række",
+                       editMode: TextInputConfiguration.EditModes.Inline,
                        s =>
                        {
                            _certificateRequest.BookingRow = s;
@@ -502,9 +502,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                    [
                    new TextInputConfiguration
                    (
-                       placeholder: null,
-                       inputHeader: "Point",
-                       inputMode: TextInputConfiguration.EditModes.Inline,
+                       identifier: null,
+                       placeholder: "Point",
+                       editMode: TextInputConfiguration.EditModes.Inline,
                        (s) =>
                        {
                             // Each of the three rows writes to its own slot: row n fills
@@ -515,9 +515,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                    .SetNumeric(true),
                    new TextInputConfiguration
                    (
-                       placeholder: null,
-                       inputHeader: "Række",
-                       inputMode: TextInputConfiguration.EditModes.Inline,
+                       identifier: null,
+                       placeholder: "Række",
+                       editMode: TextInputConfiguration.EditModes.Inline,
                        s =>
                        {
                             HandleTaltenexPointRowChanged(1,s);
@@ -532,9 +532,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                    [
                    new TextInputConfiguration
                    (
-                       placeholder: null,
-                       inputHeader: "Point",
-                       inputMode: TextInputConfiguration.EditModes.Inline,
+                       identifier: null,
+                       placeholder: "Point",
+                       editMode: TextInputConfiguration.EditModes.Inline,
                        (s) =>
                        {
                             HandleTaltenexPointValueChanged(2, s);
@@ -543,9 +543,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                    .SetNumeric(true),
                    new TextInputConfiguration
                    (
-                       placeholder: null,
-                       inputHeader: "Række",
-                       inputMode: TextInputConfiguration.EditModes.Inline,
+                       identifier: null,
+                       placeholder: "Række",
+                       editMode: TextInputConfiguration.EditModes.Inline,
                        s =>
                        {
                             HandleTaltenexPointRowChanged(2, s);
@@ -560,9 +560,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                    [
                    new TextInputConfiguration
                    (
-                       placeholder: null,
-                       inputHeader: "Point",
-                       inputMode: TextInputConfiguration.EditModes.Inline,
+                       identifier: null,
+                       placeholder: "Point",
+                       editMode: TextInputConfiguration.EditModes.Inline,
                        (s) =>
                        {
                             HandleTaltenexPointValueChanged(3, s);
@@ -571,9 +571,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                    .SetNumeric(true),
                    new TextInputConfiguration
                    (
-                       placeholder: null,
-                       inputHeader: "Række",
-                       inputMode: TextInputConfiguration.EditModes.Inline,
+                       identifier: null,
+                       placeholder: "Række",
+                       editMode: TextInputConfiguration.EditModes.Inline,
                        s =>
                        {
                             HandleTaltenexPointRowChanged(3, s);
@@ -915,8 +915,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
             var msg = "Er du sikker på at du vil afvise anmodningen?";
             var confirmation = await AwaitConfirmationDialog(
-                body: msg,
-                title: "Afvis anmodningen",
+                message: msg,
+                caption: "Afvis anmodningen",
                 RxInteraction.Command.CancelOption(),
                 RxInteraction.Command.ConfirmOption("Afvis")
             );

@@ -383,10 +383,10 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             var canReachByEmail = person != null && person.Email != null && person.Email.HasVisibleCharacters();
 
             return new ButtonGroupConfiguration(
-                buttonLayoutRequest: ButtonGroupConfiguration.ButtonTypes.SSIconButton,
-                layout: Orientation.Horizontal,
-                separator: ButtonGroupConfiguration.Separator.TopEdge | ButtonGroupConfiguration.Separator.Middle,
-                buttons:
+                buttonType: ButtonGroupConfiguration.ButtonTypes.SSIconButton,
+                orientation: Orientation.Horizontal,
+                separators: ButtonGroupConfiguration.Separator.TopEdge | ButtonGroupConfiguration.Separator.Middle,
+                buttonConfigurations:
                 [
                     new ButtonConfiguration()
                         .SetIdentifier("email")
