@@ -215,7 +215,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             LeftSideImageSize = StyleManager.Dimension.Images.PersonList
           };
           string description = $"Hverv: {item.ClubAssignmentName}";
-          description += $"\nAnmodet: {item.Created.FormatDayMonthYearVerbose(includeYear: false)}";
+          description += $"\nAnmodet: {item.Created.FormatDayMonthYearVerbose(includeDayName: false)}";
 
           var person = new ListItemModel
           {

@@ -131,7 +131,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                     UnifiedMatch.From(_matchMovementRequestList)
                     , nameof(UnifiedMatch.MatchDate)
                     , TileIdentifier.MatchProgram
-                    , new MatchProgramTileConfiguration().SetShowVisualClickEffect(show: false)
+                    , new MatchProgramTileConfiguration().SetShowVisualClickEffect(false)
                     , new ListItemModelFactory.WrappingDataSource<DateTime>(ListItemModelFactory.WrappingDataSource.SectionTitleDateTimeFormatting.MonthYear));
 
                 // The supplementary text is set on the built rows before the list is published. If

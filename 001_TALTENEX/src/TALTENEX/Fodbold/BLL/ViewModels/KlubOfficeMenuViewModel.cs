@@ -275,7 +275,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             if (SelectedClubAccess == null)
             {
                 FlatListItems = ListItemModelFactory.NoDataDescription.List(
-                    message: "Det ser ikke ud til at du har rettighed til KlubOffice fra nogen klubber.",
+                    description: "Det ser ikke ud til at du har rettighed til KlubOffice fra nogen klubber.",
                     backgroundColor: StyleManager.AppColor.White.ColorInfo);
                 return;
             }
@@ -286,7 +286,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             if (MenuList.NullOrEmpty())
             {
                 FlatListItems = ListItemModelFactory.NoDataDescription.List(
-                    message: "Du har ikke rettighed til nogen områder i klubben.",
+                    description: "Du har ikke rettighed til nogen områder i klubben.",
                     backgroundColor: StyleManager.AppColor.White.ColorInfo);
                 return;
             }
@@ -392,7 +392,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             RequestPickerSheet(
                 title: TXT.Get("pick", "club"),
                 items: items.ToArray(),
-                selectedItemIndex: Array.FindIndex(ClubAccessList.ToArray(), x => x.ClubId == SelectedClubAccess?.ClubId).Clamp(-1, int.MaxValue));
+                initiallySelectedIndex: Array.FindIndex(ClubAccessList.ToArray(), x => x.ClubId == SelectedClubAccess?.ClubId).Clamp(-1, int.MaxValue));
         }
 
         private async void HandleClubPicked(ClubAccessModel clubAccess)

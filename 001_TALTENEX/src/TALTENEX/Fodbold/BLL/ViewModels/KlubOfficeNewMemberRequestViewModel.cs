@@ -209,10 +209,10 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 				var getPlayerCertificateConfig = CreateCheckboxConfiguration("get_player_certificate", "Anmod om spillercertifikat", _newMember.GetPlayerCertificate, 
 					(x) => 
 					{
-						_newMember.GetPlayerCertificate = x.isOn;
+						_newMember.GetPlayerCertificate = x.isChecked;
 					});
-				getPlayerCertificateConfig.StackSpacerBefore = 10f;
-				getPlayerCertificateConfig.StackSpacerAfter = 5f;
+				getPlayerCertificateConfig.StackSpacerBefore = 10;
+				getPlayerCertificateConfig.StackSpacerAfter = 5;
 				genericFormControls.Add(getPlayerCertificateConfig);
 			}
 
@@ -229,7 +229,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 					CreateTextInputConfiguration("last_name",_newMember.LastName,"Efternavn",true,false,
 						(input) => _newMember.LastName = input),
 					CreateDropdownButtonConfiguration("birthdate",TXT.Birthdate,TXT.NotChosen,
-						() => _ = PickDate(_selectedMemberBirthDate.Ticks > 0 ? _selectedMemberBirthDate : DateTime.Today.Date, HandleMemberBirthDatePicked)),
+						() => PickDate(_selectedMemberBirthDate.Ticks > 0 ? _selectedMemberBirthDate : DateTime.Today.Date, HandleMemberBirthDatePicked)),
 					CreateDropdownButtonConfiguration("gender",TXT.Gender,TXT.NotChosen,
 						() => PickMemberGender(_selectedMemberGender)),
 					CreateTextInputConfiguration("address",_newMember.Address,TXT.Get("address"),true,false,
@@ -255,7 +255,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 					CreateTextInputConfiguration("email",_newMember.Email,TXT.Email,true,false,
 						(input) => _newMember.Email = input),
 					CreateCheckboxConfiguration("email_sms_from_club","SMS’er og E-mails fra klubben",_newMember.ReceiveEmailAndSMSFromClub,
-						(x) => _newMember.ReceiveEmailAndSMSFromClub = x.isOn)
+						(x) => _newMember.ReceiveEmailAndSMSFromClub = x.isChecked)
 				});
 			_contactInfoForm.GetControlConfiguration<FormCheckboxConfiguration>("email_sms_from_club")?.With(x =>
 			{

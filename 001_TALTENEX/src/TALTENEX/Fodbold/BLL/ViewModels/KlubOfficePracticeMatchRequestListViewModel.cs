@@ -210,7 +210,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             // completes.
             OnDateRangePickerSheetValueChanged = dates =>
             {
-                _pendingDateChanges = (dates.StartDate, dates.EndDate);
+                _pendingDateChanges = (dates.Item1, dates.Item2);
             };
 
             OnPickerSheetSessionCompleted = (x) =>
@@ -218,7 +218,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 // Only a successful, non-cancelled session with at least one value change applies
                 // the filter; closing without touching the picker leaves the current range
                 // unchanged.
-                if (!x.IsCancelled && x.IsSuccess && _pendingDateChanges.HasValue)
+                if (!x.wasCancelled && x.valuesChanged && _pendingDateChanges.HasValue)
                 {
                     ApplyListFilter(_pendingDateChanges.Value.StartDate, _pendingDateChanges.Value.EndDate);
                 }

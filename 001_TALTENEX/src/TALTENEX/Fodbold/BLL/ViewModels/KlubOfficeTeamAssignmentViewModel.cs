@@ -576,7 +576,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                                                                         .SetAlignment(Alignment.Center)
                                                                         .SetAction(() => HandleSubmitButtonClicked()))
                                                                 },
-                                                                requireValidation: true);
+                                                                activityIndicatorEnabled: true);
 
             return _buttonsTileModel;
         }
@@ -676,8 +676,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             // -1, which means no item is preselected.
             RequestPickerSheet(
                 title: "Vælg klubhverv",
-                itemModels: items.ToArray(),
-                searchBarInteraction: null,
+                items: items.ToArray(),
                 initiallySelectedIndex: Array.FindIndex(ClubAssignmentList.ToArray(), (x) => x.Id == ClubAssignment?.Id).Clamp(-1, int.MaxValue)
             );
         }
