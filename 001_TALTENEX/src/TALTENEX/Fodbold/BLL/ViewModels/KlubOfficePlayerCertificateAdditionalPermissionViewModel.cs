@@ -545,10 +545,10 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 			Throttle t = Throttle.Initialize();
 
 			var result = await ServiceAPI.KlubOffice.ApprovePlayerCertificateAdditionalPermission(
-				requestId 			: _detailModel!.Id,
-				fodaClubId			: ClubAccess.FodaClubId,
+				id 					: _detailModel!.Id,
+				clubId				: ClubAccess.FodaClubId,
 				userId				: _userId,
-				acceptPermission	: true,
+				approve				: true,
 				departmentId		: _selectedDepartment?.Id ?? 0,
 				teamId				: _selectedTeam?.Id ?? 0,
 				remark				: _acceptRemark);
@@ -587,10 +587,10 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 			Throttle t = Throttle.Initialize();
 
 			var result = await ServiceAPI.KlubOffice.ApprovePlayerCertificateAdditionalPermission(
-				requestId 			: _detailModel!.Id,
-				fodaClubId			: ClubAccess.FodaClubId,
+				id 					: _detailModel!.Id,
+				clubId				: ClubAccess.FodaClubId,
 				userId				: _userId,
-				acceptPermission	: false,
+				approve				: false,
 				departmentId		: 0,
 				teamId				: 0,
 				remark				: remark);

@@ -414,7 +414,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 				textItems.Add (new AttributedTextItem ().Semibold (_selectedRequest.StatusName));
 
 				controlConfigs.Add (CreateNamedEntityViewConfiguration ("player_info", 
-					new ImageReference (image: Lib.AppResources.GetProfileDummyImageResName ()),
+					new ImageReference (reference: Lib.AppResources.GetProfileDummyImageResName ()),
 					null,
 					textItems.ToArray ()
 				));
