@@ -189,9 +189,9 @@ public class HOPlayerAbsenceEditViewModel : ViewModelBase
         // Each button maps to a sign-off type: all activities, only those the player signed up
         // for, or none. Dismissing without a choice inserts nothing.
         var recoveryOption = await AwaitConfirmationDialog("Personen har aktiviteter i denne periode. Hvad skal der ske med disse?", "Fjern fra aktiviteter?", true,
-            new AlreTor.BLL.RxUI.RxInteraction.Command.Command { CommandName = "Frameld alle aktiviteter", CommandRecoveryOption = AlreTor.BLL.RxUI.RxInteraction.Command.RecoveryOption.Custom1 },
-            new AlreTor.BLL.RxUI.RxInteraction.Command.Command { CommandName = "Frameld tilmeldte aktiviteter", CommandRecoveryOption = AlreTor.BLL.RxUI.RxInteraction.Command.RecoveryOption.Custom2 },
-            new AlreTor.BLL.RxUI.RxInteraction.Command.Command { CommandName = "Bliv på aktiviteter", CommandRecoveryOption = AlreTor.BLL.RxUI.RxInteraction.Command.RecoveryOption.Custom3 });
+            new AlreTor.BLL.RxUI.RxInteraction.Command { CommandName = "Frameld alle aktiviteter", CommandRecoveryOption = AlreTor.BLL.RxUI.RxInteraction.Command.RecoveryOption.Custom1 },
+            new AlreTor.BLL.RxUI.RxInteraction.Command { CommandName = "Frameld tilmeldte aktiviteter", CommandRecoveryOption = AlreTor.BLL.RxUI.RxInteraction.Command.RecoveryOption.Custom2 },
+            new AlreTor.BLL.RxUI.RxInteraction.Command { CommandName = "Bliv på aktiviteter", CommandRecoveryOption = AlreTor.BLL.RxUI.RxInteraction.Command.RecoveryOption.Custom3 });
 
         if (recoveryOption == AlreTor.BLL.RxUI.RxInteraction.Command.RecoveryOption.Custom1)
         {
