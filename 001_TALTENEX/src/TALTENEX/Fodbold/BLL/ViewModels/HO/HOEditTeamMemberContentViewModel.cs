@@ -126,8 +126,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.HO
 
 		public async void HandleDelete()
 		{
-			var result = await "Hvis du ønsker at fjerne spilleren fra holdet og alle fremtidige aktiviteter og opgaver, så skal du vælge muligheden \"Fjern fra hold og aktiviteter\"."
-				.AwaitConfirmationDialog("Fjern spilleren fra holdet", false, RecoveryOption.Custom1.Titled("Fjern fra holdet"), RecoveryOption.Custom2.Titled("Fjern fra hold og aktiviteter"), RecoveryOption.Cancel);
+			var result = await AwaitConfirmationDialog("Hvis du ønsker at fjerne spilleren fra holdet og alle fremtidige aktiviteter og opgaver, så skal du vælge muligheden \"Fjern fra hold og aktiviteter\".",
+				"Fjern spilleren fra holdet", Custom1Option("Fjern fra holdet"), Custom2Option("Fjern fra hold og aktiviteter"), CancelOption());
 			
 			// Custom1 removes the player from the team only, Custom2 also removes them from
 			// activities, and Cancel does nothing.

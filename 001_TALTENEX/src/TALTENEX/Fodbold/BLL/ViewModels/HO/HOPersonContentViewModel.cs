@@ -126,7 +126,7 @@ public class HOPersonContentViewModel : HOViewModelBase
     {
         // The dialog is closed whatever the answer; sending happens only when the custom send
         // option is chosen.
-        var confirmResult = await AwaitConfirmationDialog($"Vil du sende loginoplysninger til {PersonModelExtensions.FullName(ActivityPerson.Person)}?", TXT.Confirm, Command.CancelOption(), Command.Custom1Option(TXT.Send));
+        var confirmResult = await AwaitConfirmationDialog($"Vil du sende loginoplysninger til {PersonModelExtensions.FullName(ActivityPerson.Person)}?", TXT.Confirm, CancelOption(), Custom1Option(TXT.Send));
 
         if (confirmResult == RecoveryOption.Custom1)
         {

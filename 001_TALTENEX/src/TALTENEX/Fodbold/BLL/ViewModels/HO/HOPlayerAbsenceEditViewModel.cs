@@ -211,7 +211,7 @@ public class HOPlayerAbsenceEditViewModel : ViewModelBase
     {
         // Deletion runs only from the delete button; cancel does nothing.
         ShowConfirmationDialog(TXT.Get("confirm_delete_absence"), TXT.Get("confirm", "deletion"), true,
-            new AlreTor.BLL.RxUI.RxInteraction.Command.Command
+            new AlreTor.BLL.RxUI.RxInteraction.Command
             {
                 CommandName = TXT.Delete,
                 CommandAction = x =>
@@ -219,7 +219,7 @@ public class HOPlayerAbsenceEditViewModel : ViewModelBase
                     DeleteAbsence.Execute().Subscribe();
                 }
             },
-            new AlreTor.BLL.RxUI.RxInteraction.Command.Command
+            new AlreTor.BLL.RxUI.RxInteraction.Command
             {
                 CommandName = TXT.Cancel,
                 CommandAction = x =>
