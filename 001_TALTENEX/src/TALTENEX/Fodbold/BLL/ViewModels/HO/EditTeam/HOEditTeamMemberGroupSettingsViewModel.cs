@@ -302,7 +302,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.HO.EditTeam
 
         private async void HandleDelete() {
             // Deletion runs only after a positive confirmation; cancelling does nothing.
-            var response = await AwaitConfirmationDialog("Er du sikker på du vil slette spillergruppen?",TXT.Confirm,confirmOption:ConfirmOption(),cancelOption: CancelOption());
+            var response = await AwaitConfirmationDialog("Er du sikker på du vil slette spillergruppen?",TXT.Confirm,ConfirmOption(),CancelOption());
             if(response.IsPositive()) {
                 await this.DeleteTeamMemberGroup.Execute();
             }
