@@ -13,6 +13,7 @@ using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.Drawing;
 using AlreTor.BLL.Media;
+using AlreTor.BLL.RxUI;
 using static AlreTor.BLL.RxUI.RxInteraction.Command;
 using AlreTor.BLL.Timing;
 
