@@ -336,7 +336,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.HO.EditActivity
                         UpdateFormTextInputValue(_activityFormConfig, "nameInput", inputText);
                     }),
                 CreateInfoBoxTileConfiguration("signuptypeInfobox", TXT.Get("ho_edit_activity_signuptype_locked"),
-                    infoBoxCenterAlignment: false, initiallyHidden: !ActivityVM.Activity.HasSignUpPerson),
+                    contentContainsHtml: false, initiallyHidden: !ActivityVM.Activity.HasSignUpPerson),
                 CreateDropdownButtonConfiguration("signupTypePicker", TXT.Get("signuptype"),
                     SelectedSignupType?.Name ?? TXT.NotChosen, PickActivitySignupType,
                     !ActivityVM.Activity.HasSignUpPerson),
@@ -390,7 +390,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.HO.EditActivity
         {
             var items = new List<IControlConfiguration>
             {
-                CreateInfoBoxTileConfiguration("infobox", KOTeam?.PaymentText.Trim()),
+                CreateInfoBoxTileConfiguration("infobox", KOTeam?.PaymentText.Trim(), false),
                 CreateCheckboxConfiguration("paymentActivatedCheckbox", TXT.Get("activate", "payment"), ActivityVM.Activity.PaymentActivated, x =>
                 {
                     ActivityVM.Activity.PaymentActivated = x.isChecked;
