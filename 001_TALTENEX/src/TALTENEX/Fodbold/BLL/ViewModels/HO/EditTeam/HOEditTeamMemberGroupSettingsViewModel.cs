@@ -13,6 +13,7 @@ using ReactiveUI;
 using AlreTor.BLL;
 using AlreTor.BLL.Drawing;
 using AlreTor.BLL.Media;
+using AlreTor.BLL.RxUI;
 using static AlreTor.BLL.RxUI.RxInteraction.Command;
 using AlreTor.BLL.Timing;
 
@@ -302,7 +303,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.HO.EditTeam
 
         private async void HandleDelete() {
             // Deletion runs only after a positive confirmation; cancelling does nothing.
-            var response = await AwaitConfirmationDialog("Er du sikker på du vil slette spillergruppen?",TXT.Confirm,confirmOption:ConfirmOption(),cancelOption: CancelOption());
+            var response = await AwaitConfirmationDialog("Er du sikker på du vil slette spillergruppen?",TXT.Confirm,ConfirmOption(),CancelOption());
             if(response.IsPositive()) {
                 await this.DeleteTeamMemberGroup.Execute();
             }
