@@ -30,7 +30,10 @@ namespace TALTENEX.Fodbold.BLL{
 		LiveScore_PenaltyShootoutMiss,
 		LiveScore_PenaltyShootoutFinish,
 		LiveScore_PenaltyMiss,
-		LiveScore_PenaltyShootoutStart
+		LiveScore_PenaltyShootoutStart,
+		LiveScore_FreeKickGoal,
+		LiveScore_SecondYellowCardAndRedCard = LiveScore_SecondYellowCard,
+		LiveScore_PenaltyGoal = LiveScore_Penalty
 
 	}
 

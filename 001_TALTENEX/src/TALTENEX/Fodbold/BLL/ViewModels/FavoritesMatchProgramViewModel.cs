@@ -132,14 +132,14 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 }
                 else
                 {
-                    var listItems = ListItemModelFactory.Wrap(data: matchProgramItems,
-                                                             key: nameof(UnifiedMatch.MatchDate),
+                    var listItems = ListItemModelFactory.Wrap(sourceList: matchProgramItems,
+                                                             sectionTitlePropertyName: nameof(UnifiedMatch.MatchDate),
                                                              cellIdentifier: TileIdentifier.MatchProgram,
-                                                             sectionTileConfiguration: new MatchProgramTileConfiguration()
+                                                             configuration: new MatchProgramTileConfiguration()
                                                              .SetTrimTileHeightIOS(true)
                                                              .SetShowRowPool(true)
                                                              .SetShowVisualClickEffect(false),
-                                                             	wrappingDataSource: new ListItemModelFactory.WrappingDataSource<DateTime>(ListItemModelFactory.WrappingDataSource.SectionTitleDateTimeFormatting.MonthYear));
+                                                             	dataSource: new ListItemModelFactory.WrappingDataSource<DateTime>(ListItemModelFactory.WrappingDataSource.SectionTitleDateTimeFormatting.MonthYear));
                     var recentResultsOffset = PageRequestOrigin?.DeepLink?.GetQueryParameterValue("recentResultsOffset")?.ToInt();
 
                     listItems.Flatten().With(flat =>

@@ -416,7 +416,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 					eventMatchTeamCardPlayers.Add(new());
 					selectableOfficials.ForEach(x =>
 					{
-						eventMatchTeamCardPlayers[eventMatchTeamCardPlayers.Count - 1].Add(TeamCardItemModel.From(person: x));
+						eventMatchTeamCardPlayers[eventMatchTeamCardPlayers.Count - 1].Add(TeamCardItemModel.From(x));
 					});
 				}
 

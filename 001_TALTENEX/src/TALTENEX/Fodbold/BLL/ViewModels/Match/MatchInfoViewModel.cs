@@ -1061,7 +1061,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Match
 
         private void TeamCardButtonAction()
         {
-            RequestOpenTeamCard(Match);
+            RequestOpenTeamCard(new TeamCardPageRequest(Match));
 		}
         private void OrganizerButtonAction()
         {
