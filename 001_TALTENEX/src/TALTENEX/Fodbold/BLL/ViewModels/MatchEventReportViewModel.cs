@@ -1571,7 +1571,7 @@ public class MatchEventReportViewModel : ViewModelBase
             case Command.RecoveryOption.Custom3:
                 // The picker starts at the current time, cut to the second. It cannot go later
                 // than now, so a start time in the future cannot be picked.
-                initialLocalValue = DateTime.Now.AtSecond();
+                initialLocalValue = DateTime.Now; initialLocalValue = initialLocalValue.AtSecond(initialLocalValue.Second);
                 RequestTimePickerSheet(new DateTimePickerSheetRequestInfo
                 {
                     Title = "Vælg klokkeslæt",

@@ -289,7 +289,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             GetDistances.Execute().Subscribe();
             GetZipCodes.Execute().Subscribe();
 
-            _dateFrom = DateTime.Now.Time(0);
+            _dateFrom = DateTime.Now.Time(0, 0);
             _selectedGender = _availableRowGenders[0];
             // Set through the field, not the property, so the dropdown configuration is not
             // touched before InitForms has run. This picks the "not_chosen" entry (Id -1).

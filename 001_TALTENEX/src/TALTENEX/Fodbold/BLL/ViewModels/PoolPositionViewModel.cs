@@ -78,7 +78,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
 			if (listItem.CellIdentifier == TileIdentifier.PoolPosition.ToString()) {
 				var position = listItem.Payload as PoolPositionDTO;
-				RequestPage(new PoolViewModel.PoolPageRequest(new RowPoolTeamModel(RowPoolTeam.RowId, RowPoolTeam.PoolId, position.TeamId), flag: PoolViewModel.PageNodeFlag.None));
+				RequestPage(new PoolViewModel.PoolPageRequest(new RowPoolTeamModel(RowPoolTeam.RowId, RowPoolTeam.PoolId, position.TeamId), targetPage: PoolViewModel.PageNodeFlag.None));
 			}
 		}
 

@@ -268,7 +268,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
                 pageHeaderItems.Add(new Model.TileModel
                 {
-                    CellIdentifier = Global.TileIdentifier.PoolPageHeader.ToString(),
+                    CellIdentifier = TileIdentifier.PoolPageHeader.ToString(),
                     Extras = _pageHeaderConfiguration
                 });
 
@@ -371,11 +371,11 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
                 tabBarConfiguration.ItemModels = tabBarItemModels.ToArray();
 
-                pageHeaderItems.Add(new Model.TileModel { CellIdentifier = Global.TileIdentifier.TabBar.ToString(), Extras = tabBarConfiguration });
+                pageHeaderItems.Add(new Model.TileModel { CellIdentifier = TileIdentifier.TabBar.ToString(), Extras = tabBarConfiguration });
 
                 var pageHeaderItem = new Model.TileModel
                 {
-                    CellIdentifier = Global.TileIdentifier.ContentViewHeader.ToString(),
+                    CellIdentifier = TileIdentifier.ContentViewHeader.ToString(),
                     Sponsor = GetContentPageSponsorInfo(_targetPage == PageNodeFlag.None ? 0 : TabBarViewFlags.IndexOf(_targetPage)),
                     CellBackgroundColor = Styling.StyleManager.AppColor.BackgroundGray.ColorInfo
                 };
@@ -888,7 +888,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 Model.RowPoolTeamModel rowPoolTeam,
                 PageNodeFlag targetPage = PageNodeFlag.None,
                 PagePresentationMode presentationMode = PagePresentationMode.Push
-            ) : base(nameof(Global.SceneIdentifier.PoolPage), presentationMode)
+            ) : base("PoolPage", presentationMode)
             {
                 RowPoolTeam = rowPoolTeam;
                 TargetPage = targetPage;
