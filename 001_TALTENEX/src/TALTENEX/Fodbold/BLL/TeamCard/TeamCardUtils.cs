@@ -22,7 +22,7 @@ namespace TALTENEX.Fodbold.BLL.TeamCard {
 		/// <param name="teamCard"></param>
 		/// <param name="match"></param>
 		/// <returns></returns>
-		public static TeamSide GetTeamSide(MatchTeamCardDTO teamCard, MatchDTO match) {
+		public static TeamSide GetTeamSide(this MatchTeamCardDTO teamCard, MatchDTO match) {
 
 			// The away side is checked first and needs both team and club to match, so a card
 			// matching both sides resolves to Away. match must not be null; a null teamCard gives
@@ -40,7 +40,7 @@ namespace TALTENEX.Fodbold.BLL.TeamCard {
 		/// <summary>
 		/// Same rules as the MatchDTO overload, for UnifiedMatch.
 		/// </summary>
-		public static TeamSide GetTeamSide(MatchTeamCardDTO teamCard, UnifiedMatch match) {
+		public static TeamSide GetTeamSide(this MatchTeamCardDTO teamCard, UnifiedMatch match) {
 
 			if (teamCard != null && match.AwayTeamId.ToInt() == teamCard.TeamId && match.AwayClubId.ToInt() == teamCard.ClubId) {
 				return TeamSide.Away;

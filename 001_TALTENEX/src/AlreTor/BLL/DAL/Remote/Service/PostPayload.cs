@@ -35,9 +35,10 @@ namespace AlreTor.BLL.DAL.Remote.Service
 
         public bool IsEmpty => items.Count == 0;
 
-        public void AddItem(string name, object value)
+        public PostPayload AddItem(string name, object value)
         {
             items.Add(new KeyValuePair<string, object>(name, value));
+            return this;
         }
 
         /// <summary>

@@ -147,7 +147,7 @@ public static partial class ServiceAPI
         /// the same endpoint and parses the reply the same way as the overload above, so a change
         /// to either parse block should be made in both.
         /// </summary>
-        public static async Task<ServiceResult<(MatchTeamCardDTO TeamCard, List<MatchTeamCardPlayerDTO>? Players, List<MatchTeamCardPersonDTO>? Persons, List<MatchTeamCardWarningDTO>? Warnings)?>> GetMatchTeamCardPlayerPerson(int matchId, int poolId, int teamId, bool withOfficial, int? teamCardTypeId)
+        public static async Task<ServiceResult<(MatchTeamCardDTO TeamCard, List<MatchTeamCardPlayerDTO>? Players, List<MatchTeamCardPersonDTO>? Persons, List<MatchTeamCardWarningDTO>? Warnings)?>> GetMatchTeamCardPlayerPerson(int matchId, int poolId, int teamId, bool withOfficial, int? teamCardTypeId = null)
         {
             try
             {
