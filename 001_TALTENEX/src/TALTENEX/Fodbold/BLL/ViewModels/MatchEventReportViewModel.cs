@@ -2441,8 +2441,8 @@ public class MatchEventReportViewModel : ViewModelBase
                 var teamTypeId = Match.MatchTeamCardType == null ? 0 : Match.MatchTeamCardType.Id;
                 
                 matchTeamCardVM = new MatchTeamCardViewModel(
-                    matchId: Match.MatchId, poolId: Match.PoolId, teamId: Match.HomeTeamId.ToInt(), teamTypeId: teamTypeId, 
-                    personId: AuthorizationUtils.LocalPerson.ID, isRefereeReport: true);
+                    matchId: Match.MatchId, poolId: Match.PoolId, teamId: Match.HomeTeamId.ToInt(), matchTeamCardType: teamTypeId, 
+                    personId: AuthorizationUtils.LocalPerson.ID, showOfficials: true);
                 
                 await matchTeamCardVM.GetTeamCard.Execute();
                 
@@ -2456,8 +2456,8 @@ public class MatchEventReportViewModel : ViewModelBase
                 var teamTypeId = Match.MatchTeamCardType == null ? 0 : Match.MatchTeamCardType.Id;
 
                 matchTeamCardVM = new MatchTeamCardViewModel(
-                    matchId: Match.MatchId, poolId: Match.PoolId, teamId: Match.AwayTeamId.ToInt(), teamTypeId: teamTypeId, 
-                    personId: AuthorizationUtils.LocalPerson.ID, isRefereeReport: true);
+                    matchId: Match.MatchId, poolId: Match.PoolId, teamId: Match.AwayTeamId.ToInt(), matchTeamCardType: teamTypeId, 
+                    personId: AuthorizationUtils.LocalPerson.ID, showOfficials: true);
                 
                 await matchTeamCardVM.GetTeamCard.Execute();
                 
@@ -2818,8 +2818,8 @@ public class MatchEventReportViewModel : ViewModelBase
                 if (!_homeAccessMOM.HasValue)
                 {
                     var access = await AccessUtils.LiveScore.GetLiveScoreAccess(Match);
-                    _homeAccessMOM = access.accessTeam1;
-                    _awayAccessMOM = access.accessTeam2;
+                    _homeAccessMOM = access.isInHomeTeam;
+                    _awayAccessMOM = access.isInAwayTeam;
                 }
             }
 
@@ -2831,7 +2831,7 @@ public class MatchEventReportViewModel : ViewModelBase
         if (liveScoreEvents.NullOrEmpty() && ReportType != MatchEventReportType.Livescore)
         {
             var title = ViewOnly ? TXT.Get("no_matchevents") : TXT.Get("no_matchevents_getstarted");
-            listItems.Add(ListItemModelFactory.NoDataDescription.Item(NoDataIllustration.Default, title));
+            listItems.Add(ListItemModelFactory.NoDataDescription.Item(NoDataIllustration.Default, title, null));
 
             FlatListItems = listItems;
             return;
@@ -2937,8 +2937,8 @@ public class MatchEventReportViewModel : ViewModelBase
             if (!_homeAccessMOM.HasValue)
             {
                 var access = await AccessUtils.LiveScore.GetLiveScoreAccess(Match);
-                _homeAccessMOM = access.accessTeam1;
-                _awayAccessMOM = access.accessTeam2;
+                _homeAccessMOM = access.isInHomeTeam;
+                _awayAccessMOM = access.isInAwayTeam;
 
                 _momTile = GetMomTile();
                 listItems.Add(_momTile);

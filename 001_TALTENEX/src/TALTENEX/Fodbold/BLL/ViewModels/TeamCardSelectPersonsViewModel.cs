@@ -540,7 +540,7 @@ public class TeamCardSelectPersonsViewModel : ViewModelBase
             {
                 _nameSearchText = text;
             })
-                { EditMode = TextInputConfiguration.EditModes.Inline, TextCapitalization = Android.Text.TextCapitalization.Words },
+                { EditMode = TextInputConfiguration.EditModes.Inline, TextCapitalization = TALTENEX.Fodbold.BLL.TextCapitalization.Words },
             CreateDropdownButtonConfiguration("yearRange", "Årgang fra og til", TXT.NotChosen, () =>
             {
                 PickYearRange();
@@ -573,7 +573,7 @@ public class TeamCardSelectPersonsViewModel : ViewModelBase
             {
                 _nameSearchText = text;
             })
-                { EditMode = TextInputConfiguration.EditModes.Inline, TextCapitalization = Android.Text.TextCapitalization.Words },
+                { EditMode = TextInputConfiguration.EditModes.Inline, TextCapitalization = TALTENEX.Fodbold.BLL.TextCapitalization.Words },
             CreateButtonGroup(() =>
                 {
                     ResetOfficialSearchForm();
