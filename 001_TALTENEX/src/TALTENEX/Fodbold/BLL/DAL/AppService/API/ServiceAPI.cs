@@ -167,7 +167,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.API
             /// no filter. Person and HasAssignment are always sent.
             /// </summary>
             public static async Task<(bool success, System.Collections.Generic.List<ClubDTO> clubs, string error)> 
-                GetClubList(long personId, bool hasAssigment, int matchId, int poolId)
+                GetClubList(long personId, bool hasAssigment, int matchId = 0, int poolId = 0)
             {
                 var service = new ServiceProxy<string>("GetClubList");
                 var payload = new PostPayload();
