@@ -5,7 +5,6 @@ using System.Resources;
 using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities;
 using TALTENEX.Fodbold.BLL.LiveMatch;
 using TALTENEX.Fodbold.BLL.ViewModels;
-using static TALTENEX.Fodbold.BLL.LiveMatch.LiveScoreTeam;
 using AlreTor.BLL;
 
 namespace TALTENEX.Fodbold.BLL.Utils

@@ -163,7 +163,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.HO.EditTeam
         {
             // A tap on a row whose checkbox spinner is already on is ignored. This prevents a
             // second update for the same member while the first is still pending.
-            if (IsActivityIndicatorOnAt(indexPath))
+            if (IsActivityIndicatorOnAt(indexPath, out _))
                 return;
 
             var item = SectionedListItems.FromIndexPath(indexPath);
