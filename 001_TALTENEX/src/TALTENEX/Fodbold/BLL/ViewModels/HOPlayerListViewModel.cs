@@ -308,7 +308,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                     rightSideAccessories.Add(
                         ListItemAccessoryConfiguration.ImageButtonAccessory(
                             new ImageReference("Certificate_80", ImageReference.ReferenceType.EmbeddedResource),
-                            x.IndexPath));
+                            x.IndexPath, null));
                 }
 
                 if (person.ShowWarning) {
@@ -318,7 +318,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                                 "ic_warning_white_48pt",
                                 ImageReference.ReferenceType.EmbeddedResource,
                                 StyleManager.AppColor.DangerYellow.ColorInfo),
-                            x.IndexPath));
+                            x.IndexPath, null));
                 }
                 x.RightAccessories = rightSideAccessories.ToArray();
 

@@ -1,4 +1,6 @@
+using System;
 using System.Threading.Tasks;
+using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels;
@@ -9,5 +11,12 @@ public partial class ViewModelBase
     protected async Task<SharedInformation> GetSharedInformationImpl()
     {
         return SharedInformation = await SharedInformation.Get();
+    }
+
+    /// <summary>A dialog text input; the text is reported through onChanged, or else onTextInputSubmit.</summary>
+    protected TextInputConfiguration CreateTextInputConfiguration(string identifier, string dialogTitle, string initialText, string placeholder,
+        bool required = false, bool isEnabled = true, Action<string>? onChanged = null, Action<string>? onTextInputSubmit = null)
+    {
+        return CreateTextInputConfiguration(identifier, dialogTitle, initialText, placeholder, false, false, onChanged ?? onTextInputSubmit);
     }
 }

@@ -214,17 +214,17 @@ public class HOPlayerAbsenceEditViewModel : ViewModelBase
             new AlreTor.BLL.RxUI.RxInteraction.Command
             {
                 CommandName = TXT.Delete,
-                CommandAction = x =>
+                CommandAction = new SSAction(string.Empty, x =>
                 {
                     DeleteAbsence.Execute().Subscribe();
-                }
+                })
             },
             new AlreTor.BLL.RxUI.RxInteraction.Command
             {
                 CommandName = TXT.Cancel,
-                CommandAction = x =>
+                CommandAction = new SSAction(string.Empty, x =>
                 {
-                }
+                })
             });
     }
 }

@@ -371,17 +371,17 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.HO.EditTeam
                     }), 
                 CreateDropdownButtonConfiguration("yearRange", "Årgang fra og til", "", PickYearRange),
                 CreateButtonGroup("buttonGroup",
-                    secondButtonAction: ResetSearchForm,
-                    primaryButtonAction: () =>
+                    resetAction: ResetSearchForm,
+                    submitAction: () =>
                     {
                         // The command property builds a new command on each access, so it is
                         // executed and subscribed here to make the search run.
                         SearchMembers.Execute().Subscribe();
                     },
-                    primaryButtonText: TXT.Reset,
-                    secondaryButtonText: TXT.Search,
-                    primaryColorStyle: ButtonConfiguration.ColorStyle.BlackGhost,
-                    secondaryColorStyle: ButtonConfiguration.ColorStyle.Primary));
+                    resetButtonText: TXT.Reset,
+                    submitButtonText: TXT.Search,
+                    resetColorStyle: ButtonConfiguration.ColorStyle.BlackGhost,
+                    submitColorStyle: ButtonConfiguration.ColorStyle.Primary));
             
             _searchFormConfiguration = CreateFormConfiguration("Søgning", true, config.ToArray());
             _searchFormConfiguration.ExpandableState = ExpandableState.Expanded;
