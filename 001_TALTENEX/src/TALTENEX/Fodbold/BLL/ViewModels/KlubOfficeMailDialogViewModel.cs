@@ -211,7 +211,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 					pickerItems.Add(new PickerSheetListItemModel { Title = x.Person.FullName(), Payload = x, ShowSelected = (initialSelectedItems.NotNullAndContains(x)) });
 				});
 
-				RequestMultipleSelectionPickerSheet(new SheetCaptionInfo(TXT.Pick, TXT.Apply), pickerItems.ToArray(), null, null, null, selectedItems => HandleCcRecipientsPicked(selectedItems.Select(x => x.Payload as PersonTeamAssignmentModel).ToArray()));
+				RequestMultipleSelectionPickerSheet(new SheetCaptionInfo(TXT.Pick, TXT.Apply), pickerItems.ToArray(), null, onApply: selectedItems => HandleCcRecipientsPicked(selectedItems.Select(x => x.Payload as PersonTeamAssignmentModel).ToArray()));
 			}
 			else
 			{

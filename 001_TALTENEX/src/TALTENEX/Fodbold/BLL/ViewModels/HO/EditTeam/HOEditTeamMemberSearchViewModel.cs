@@ -655,7 +655,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.HO.EditTeam
             // passed as int.MinValue so the picker starts with nothing selected.
             RequestNumericRangePickerSheet("Årgang fra", "Årgang til", years.ToArray(), years.ToArray(),
                 _selectedYearFrom.ValueIfZero(int.MinValue), _selectedYearTo.ValueIfZero(int.MinValue), TXT.Ok,
-                useMultiComponent: true);
+                addNotChosenItem: true);
             OnNumericRangePickerSheetValueChanged = values =>
             {
                 SSLogger.Log($"Start: {values.Item1}  End: {values.Item2}");
