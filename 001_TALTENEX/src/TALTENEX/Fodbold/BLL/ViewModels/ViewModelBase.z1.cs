@@ -1,6 +1,8 @@
 using System;
 using System.Threading.Tasks;
+using AlreTor.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
+using TALTENEX.Fodbold.BLL.ViewInteraction;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels;
@@ -18,5 +20,23 @@ public partial class ViewModelBase
         bool required = false, bool isEnabled = true, Action<string>? onChanged = null, Action<string>? onTextInputSubmit = null)
     {
         return CreateTextInputConfiguration(identifier, dialogTitle, initialText, placeholder, false, false, onChanged ?? onTextInputSubmit);
+    }
+
+    /// <summary>A form dialog with two buttons.</summary>
+    public void RequestFormControlsFootballDialog(string title, string message, SSAction button1Action, SSAction button2Action, IControlConfiguration[] controlConfigurations)
+    {
+        RequestFormControlsFootballDialog(new FormControlsFootballDialogConfiguration
+        {
+            Title = title, Message = message, Button1Action = button1Action, Button2Action = button2Action, ControlConfigurations = controlConfigurations
+        });
+    }
+
+    /// <summary>A form dialog driven through a view interaction.</summary>
+    public void RequestFormControlsFootballDialog(string title, string message, FootballDialogFormControlsViewInteraction viewInteraction, IControlConfiguration[] controlConfigurations)
+    {
+        RequestFormControlsFootballDialog(new FormControlsFootballDialogConfiguration
+        {
+            Title = title, Message = message, ViewInteraction = viewInteraction, ControlConfigurations = controlConfigurations
+        });
     }
 }
