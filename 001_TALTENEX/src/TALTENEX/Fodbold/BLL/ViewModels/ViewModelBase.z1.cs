@@ -39,4 +39,19 @@ public partial class ViewModelBase
             Title = title, Message = message, ViewInteraction = viewInteraction, ControlConfigurations = controlConfigurations
         });
     }
+
+    /// <summary>Opens the team card of a match, optionally on its contacts or formation tab.</summary>
+    public void RequestOpenTeamCard(TALTENEX.Fodbold.BLL.Model.UnifiedMatch match, bool deepLinkContacts, bool deepLinkFormation, int hoActivityId)
+    {
+        RequestOpenTeamCard(new TALTENEX.Fodbold.BLL.PageRequests.TeamCardPageRequest(match)
+        {
+            DeepLinkContacts = deepLinkContacts, DeepLinkFormation = deepLinkFormation, HOActivityId = hoActivityId
+        });
+    }
+
+    /// <summary>Text inputs in columns with the given spacing between a column and a separator.</summary>
+    protected MultiColumnTextInputConfiguration CreateMultiColumnTextInputConfiguration(string identifier, TextInputConfiguration[] textInputs, float[] weights, float separatorInnerSpacing)
+    {
+        return CreateMultiColumnTextInputConfiguration(identifier, textInputs, weights, null, separatorInnerSpacing, false);
+    }
 }
