@@ -128,13 +128,13 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             var statusDropdown = this.CreateDropdownButtonConfiguration("requestStatus",
                 TXT.Get("status"),
                 TXT.NotChosen,
-                onRequestPicker: PickRequestStatus);
+                action: PickRequestStatus);
 
             var resetAndApplyBtnGroup = this.CreateButtonGroup(
-                onResetFilters: ResetForm,
-                onApplyFilters: LoadList,
-                resetFilter: "Nulstil",
-                applyFilters: "Anvend");
+                resetAction: ResetForm,
+                submitAction: LoadList,
+                resetButtonText: "Nulstil",
+                submitButtonText: "Anvend");
 
             return this.CreateListFilterControlConfiguration(statusDropdown, resetAndApplyBtnGroup);
         }

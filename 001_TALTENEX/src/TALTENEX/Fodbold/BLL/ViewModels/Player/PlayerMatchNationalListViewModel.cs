@@ -286,8 +286,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Player
         public FormListItemTileConfiguration GetFilterConfiguration()
         {
             var config = CreateListFilterControlConfiguration(
-                hasDynamicNowChosenFilterHeader: true,
-                hasDynamicNowChosenFilterColumnLayout: true,
+                true,
+                true,
                 CreateDropdownButtonConfiguration("teamType", TXT.Get("type"), TXT.NotChosen, PickType),
                      CreateTextInputConfiguration("yearFrom", TXT.Get("year_number", "from"), "", TXT.Get("pick", "year_number", "from"), false, true, HandleYearFromChanged),
                     CreateTextInputConfiguration("yearTo", TXT.Get("year_number", "to"), "", TXT.Get("pick", "year_number", "to"), false, true, HandleYearToChanged),

@@ -642,11 +642,11 @@ public class PracticeMatchWishEditorViewModel : ViewModelBase
             
             CreateTwoColumnTextConfiguration("matchtimes", true),
             
-            CreateDropdownRangeButtonsConfiguration("datetime", "matchtime_date", "matchtime_time", TXT.Get("date"), TXT.Get("time"), onFirstButtonPressed: () =>
+            CreateDropdownRangeButtonsConfiguration("datetime", "matchtime_date", "matchtime_time", TXT.Get("date"), TXT.Get("time"), rangeStartAction: () =>
             {
                 // Opens on today when no date has been picked yet, since MinValue marks "unset".
                 PickDate(initialValue:  _selectedDate != DateTime.MinValue ? _selectedDate : DateTime.Today, HandleDatePicked);
-            }, onSecondButtonPressed: () =>
+            }, rangeEndAction: () =>
             {
                 PickTime(initialValue:  _selectedTime != null ? Utilities.DateUtils.FromTime(_selectedTime) : DateTime.Now, HandleTimePicked);
             }),
