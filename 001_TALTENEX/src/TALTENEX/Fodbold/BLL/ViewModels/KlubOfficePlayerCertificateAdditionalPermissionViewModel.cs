@@ -500,7 +500,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 			
 			// The remark is captured when editing ends, so text that is still being edited when
 			// Approve is pressed may not be included.
-			controls.Add(CreateMultilineTextInputConfiguration(key: "remark", title: "", placeholder: "Evt. bemærkning", autocapitalizationAllSentences: true, enableAutoFill: false, didEndEdit: input => _acceptRemark = input));
+			controls.Add(CreateMultilineTextInputConfiguration(identifier: "remark", initialText: "", placeholder: "Evt. bemærkning", placeholderIsFloating: false, isNumeric: false, textChanged: input => _acceptRemark = input));
 			
 			RequestFormControlsFootballDialog(
 				title: TXT.ApproveRequest,

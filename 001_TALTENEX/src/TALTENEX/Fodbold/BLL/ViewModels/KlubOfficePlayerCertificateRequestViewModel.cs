@@ -387,7 +387,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
         {
 
             _playerInfoInputForm = CreateFormConfiguration($"Udfyld nedenstående oplysninger om spilleren - som medsendes til klubben",false,
-                  CreateFormDividerConfiguration(0),
+                  CreateFormDividerConfiguration(0, 0),
                CreateFormSpacerConfiguration(5),
                CreateTwoColumnTextConfiguration("header1", "Har spillet som:", ""),
                CreateRadioButtonConfiguration("radiobutton1", "Amatør",1, false, (x) =>

@@ -35,4 +35,7 @@ public partial class ViewModelBase
 
     public void RequestFormControlsFootballDialog(string title, string message, SSAction leadingAction, SSAction trailingAction, params AlreTor.BLL.ControlConfiguration.IControlConfiguration[] formControlConfigurations)
         => RequestFormControlsFootballDialog(new FormControlsFootballDialogConfiguration { Title = title, Message = message, Button1Action = leadingAction, Button2Action = trailingAction, ControlConfigurations = formControlConfigurations });
+
+    protected TALTENEX.Fodbold.BLL.ControlConfiguration.MultiColumnTextInputConfiguration CreateMultiColumnTextInputConfiguration(string identifier, TALTENEX.Fodbold.BLL.ControlConfiguration.TextInputConfiguration[] textInputs, float[] weights, string[] separators)
+        => CreateMultiColumnTextInputConfiguration(identifier, textInputs, weights, separators, 0, true);
 }

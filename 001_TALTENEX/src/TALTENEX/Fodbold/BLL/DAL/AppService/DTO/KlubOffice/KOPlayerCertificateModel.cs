@@ -6,7 +6,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO.KlubOffice
     /// <summary>
     /// Approves a player certificate request with the club's answers.
     /// </summary>
-    public class KOPlayerCertificateModel
+    public partial class KOPlayerCertificateModel
     {
         public int Id { get; set; }
         public int UserId { get; set; }
