@@ -2647,9 +2647,9 @@ public class MatchEventReportViewModel : ViewModelBase
             : null;
         
         var tileConfig = ContactPersonListItemTileConfiguration.Create(listItemModel, matchContact, RuntimeID,
-            call: (indexPath) => RequestPhoneDialer(matchContact.PhoneNumbers()),
-            email: (indexPath) => RequestEmailSender(null, matchContact.Person.Email),
-            sms: smsAction
+            phoneButtonClicked: (indexPath) => RequestPhoneDialer(matchContact.PhoneNumbers()),
+            emailButtonClicked: (indexPath) => RequestEmailSender(null, matchContact.Person.Email),
+            smsButtonClicked: smsAction
         );
 
         if (matchContact.Person.User.ProfileImagePath.HasVisibleCharacters())

@@ -387,7 +387,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 						this.RequestNavigateToRoot();
 						break;
 					case RxInteraction.Command.RecoveryOption.Custom2:
-						BeginOpenMatchFactsReport(Match);
+						BeginOpenMatchReport(Match.MatchId);
 						break;
 					case RxInteraction.Command.RecoveryOption.Custom3:
 						this.RequestPage(new TALTENEX.Fodbold.BLL.PageRequests.MatchSelectPageRequest(MatchSelectViewModel.SearchContext.MatchResult));
