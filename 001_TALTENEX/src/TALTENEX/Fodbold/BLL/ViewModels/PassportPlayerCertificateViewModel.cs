@@ -193,14 +193,14 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             }
 
             ShowConfirmationDialog("Godkend/Afvis", $"{TXT.Approve}/{TXT.Reject}",
-                Custom1Option(TXT.Reject, x =>
+                Custom1Option(TXT.Reject, new SSAction(x =>
                 {
                     ApproveRejectPlayerCertificateRequest(false, false, null, () => NotifyCertificateRequestDecisionSucceeded(false, false));
-                }),
-                Custom1Option(TXT.Approve, x =>
+                })),
+                Custom1Option(TXT.Approve, new SSAction(x =>
                 {
                     ApproveRejectPlayerCertificateRequest(true, false, null, () => NotifyCertificateRequestDecisionSucceeded(true, false));
-                }));
+                })));
         }
 
         /// <summary>
@@ -424,15 +424,15 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                         .SetDetailFontSize((int)StyleManager.AppFont.Body.Size)),
                 CreateFormConfiguration(null, false,
                     CreateFormSpacerConfiguration(20.UIDimension()),
-                    CreateButtonGroup("buttons",
+                    CreateButtonGroup("buttons", [
                         new ButtonConfiguration()
                             .SetText(TXT.Reject).SetEnabled(true).SetSize(AlreTor.BLL.SizeCategory.Large).SetStyle(ButtonConfiguration.ColorStyle.Primary)
                             .SetButtonAction(() => ActiveQuestionnaireCancel(() => DoneAndNotify(false))),
 
                         new ButtonConfiguration()
                             .SetText(TXT.Approve).SetEnabled(true).SetSize(AlreTor.BLL.SizeCategory.Large).SetStyle(ButtonConfiguration.ColorStyle.Success)
-                            .SetButtonAction(() => ActiveQuestionnaireSubmit(() => DoneAndNotify(true)))))
-                        .SetTileBackgroundColor(StyleManager.AppColor.Transparent.ColorInfo)
+                            .SetButtonAction(() => ActiveQuestionnaireSubmit(() => DoneAndNotify(true)))]))
+                        .SetTileBackgroundColor<FormListItemTileConfiguration>(StyleManager.AppColor.Transparent.ColorInfo)
             };
             additionalFormPageControlConfigurations.Add(additionalPageControlConfigurations);
             return additionalFormPageControlConfigurations;
@@ -471,7 +471,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                     }
                     ApproveRejectPlayerCertificateRequest(false, true, GetActiveQuestionnaireAnswers(), onComplete, remark);
                 }))
-                .SetTileBackgroundColor(StyleManager.AppColor.Transparent.ColorInfo)
+                .SetTileBackgroundColor<FormListItemTileConfiguration>(StyleManager.AppColor.Transparent.ColorInfo)
             };
             ActiveQuestionnaireViewInteraction.AddAdditionalFormPage(additionalPageControlConfigurations, true);
         }
