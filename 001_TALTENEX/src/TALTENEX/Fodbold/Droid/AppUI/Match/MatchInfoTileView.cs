@@ -235,7 +235,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Match
 					// success. A failed or missing image leaves it at alpha 0, and its space stays
 					// reserved.
 					_tvChannelLogo.Alpha = 0;
-					_tvChannelLogo.SetImage(m.TvChannelImageUrl.ToUri(), fadeIn: true, scaleType: ImageView.ScaleType.CenterInside, completion: success =>
+					_tvChannelLogo.SetImage(m.TvChannelImageUrl.ToUri(), true, ImageView.ScaleType.CenterInside, success =>
 					{
 						if (success)
 						{

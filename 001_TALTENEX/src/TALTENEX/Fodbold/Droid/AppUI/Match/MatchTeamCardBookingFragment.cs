@@ -362,7 +362,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Match
             if (ViewModel.IsNewPerson)
             {
                 // create new person
-                _nameInput = FDKTextField.CreateMOTextField(Context, TXT.Get("name"), required: true);
+                _nameInput = FDKTextField.CreateMOTextField(Context, TXT.Get("name"));
                 _nameInput.TextCapitalization = BLL.TextCapitalization.Words;
                 ScrollView.AddStackedSubview(_nameInput);
                 _nameInput.SetLinearLayoutParameters(match_parent, FDKTextField.DefaultHeight.Px(), lp_margins);
@@ -370,7 +370,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Match
             else
             {
                 // show existing person detail
-                _profileImage = new FDKCircularImageView(Context, 80.Px(), showStroke: true, showDefaultImage: true, nameInitials: ViewModel.PersonData.FullName, addShadow: false);
+                _profileImage = new FDKCircularImageView(Context, 80.Px());
                 _profileImage.SetForegroundGravity(GravityFlags.CenterHorizontal);
                 _profileImage.SetImageReference(new ImageReference(ViewModel.PersonData.ProfileImage, ImageReference.ReferenceType.RemoteUrl, "ProfileImageDummy"));
                 ScrollView.AddStackedSubview(_profileImage);

@@ -279,7 +279,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.MessageCenter
                 NoResultImageView.SetImageReference(new ImageReference("MO_Person_80", ImageReference.ReferenceType.EmbeddedResource, StyleManager.AppColor.Gray.ColorInfo));
                 NoResultView.Add(NoResultImageView);
 
-                noResultLabel = LabelFactory.Create(context: Context, fontWeight: MontserratFontWeight.Regular, size: 11, withLinkSupport: true);
+                noResultLabel = LabelFactory.Create(context: Context, weight: MontserratFontWeight.Regular, ofSize: 11);
                 noResultLabel.Text = infoText;
                 noResultLabel.Gravity = GravityFlags.Center;
                 NumRecipientsDisplayLabel.SetTextColor(StyleManager.AppColor.FootballBlack.Color);

@@ -147,7 +147,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PersonActivity
             ContentView.AddViewWithId(_bottomView);
 
             // This placeholder stays until UpdateTile sets a reference for the person's image.
-            _personImage = new FDKCircularImageView(Context, size: 30.Px(), withBorder: true, specialBorderColor: true);
+            _personImage = new FDKCircularImageView(Context, size: 30.Px());
             _personImage.SetImageResource(AppResources.GetProfileDummyImageRes());
             _bottomView.AddViewWithId(_personImage);
 

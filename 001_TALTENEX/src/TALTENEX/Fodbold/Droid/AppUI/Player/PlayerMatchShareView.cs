@@ -38,7 +38,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Player
             // still shows in the rendered image.
             if (AuthorizationUtils.LocalUser.ProfileImage.HasVisibleCharacters())
             {
-                profileImage.LoadFromUriCached(Context, AuthorizationUtils.LocalUser.ProfileImage.ToUri(), autoRotate: true, scaleType: ImageView.ScaleType.CenterInside, OnSuccess: () => ImageHandlingDone() , OnError: (e) => { ImageHandlingDone();});
+                profileImage.LoadFromUriCached(Context, AuthorizationUtils.LocalUser.ProfileImage.ToUri(), true, ImageView.ScaleType.CenterInside, () => ImageHandlingDone() , (e) => { ImageHandlingDone();});
             }
             else {
                 ImageHandlingDone();

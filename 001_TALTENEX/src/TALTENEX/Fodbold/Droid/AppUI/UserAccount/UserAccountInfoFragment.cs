@@ -549,7 +549,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.UserAccount
         {
             var dropDown = ButtonFactory.CreateDropdownButton(Context, new DropdownButtonConfiguration().SetText(startValue).SetName(name).SetRightMargin(15.Px()).SetAction(action.Invoke));
 
-            FDKLabel label = new(Context, MontserratFontWeight.Regular, StyleManager.AppFont.BodySmall.Size, adjustFontSize: true) { Text = TXT.Get("edit_user_locked_fields") };
+            FDKLabel label = new(Context, MontserratFontWeight.Regular, StyleManager.AppFont.BodySmall.Size) { Text = TXT.Get("edit_user_locked_fields") };
             label.SetTextColor(StyleManager.AppColor.FootballBlack.Color);
             label.Hide();
             dropDown.AddSubview(label);

@@ -61,7 +61,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Statistics.Views
 		/// <see cref="TALTENEX.Fodbold.Droid.AppUI.Statistics.Views.TeamStatisticsSingleValueView"/> class.
 		/// </summary>
 		/// <param name="context">Context.</param>
-		public TeamStatisticsSingleValueView(Context context) : base(context, new[] { "default" })
+		public TeamStatisticsSingleValueView(Context context) : base(context)
 		{
 			// Ids are assigned before the constraints are built, since Connect targets views by
 			// id.
