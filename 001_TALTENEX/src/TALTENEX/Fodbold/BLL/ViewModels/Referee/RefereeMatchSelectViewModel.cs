@@ -379,12 +379,12 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Referee
                 }),
 
                 CreateTextInputConfiguration(
-                    id: "distance",
-                    keyboardHint: TXT.Get("distance"),
-                    helperText: $"Bemærk at der maksimalt søges indenfor en afstand af {_maxSearchDistance} km.",
-                    initialValue: _defaultSearchDistance.ToString(),
-                    placeholderText: $"{TXT.Get("distance")} (max {_maxSearchDistance} km)",
-                    showStackSpacerTop: true,
+                    identifier: "distance",
+                    dialogTitle: TXT.Get("distance"),
+                    dialogDescription: $"Bemærk at der maksimalt søges indenfor en afstand af {_maxSearchDistance} km.",
+                    initialText: _defaultSearchDistance.ToString(),
+                    placeholder: $"{TXT.Get("distance")} (max {_maxSearchDistance} km)",
+                    placeholderIsFloating: true,
                     isNumeric: true,
                     (string input) =>
                     {

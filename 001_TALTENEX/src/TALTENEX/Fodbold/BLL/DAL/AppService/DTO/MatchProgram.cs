@@ -14,7 +14,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
     /// Match schedule entry that also acts as the request object and the result container, holding
     /// the parsed list and optional day or month sections.
     /// </summary>
-    public class MatchProgram : BaseDTO
+    public partial class MatchProgram : BaseDTO
     {
         public int MatchId { get; set; } // <MatchID>int</MatchID>
         public int PoolId { get; set; } // <PoolID>int</PoolID>
