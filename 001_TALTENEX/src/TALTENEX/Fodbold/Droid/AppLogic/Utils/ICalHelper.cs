@@ -97,14 +97,14 @@ public class ICalHelper
                             {
                                 // Without a user the name parts are null and the user id is 0;
                                 // nulls become empty strings in SendMailUser.
-                                _ = SendMailUser(input, subscriptionUrl, (int)Platform.Mobile, user?.FirstName,
+                                _ = SendMailUser(input, subscriptionUrl, (int)Platform.Android, user?.FirstName,
                                     user?.LastName, user?.UserID ?? 0);
                             }
                         }, null);
                 }
                 else
                 {
-                    _ = SendMailUser(user.Email, subscriptionUrl, (int)Platform.Mobile, user.FirstName, user.LastName, user.UserID);
+                    _ = SendMailUser(user.Email, subscriptionUrl, (int)Platform.Android, user.FirstName, user.LastName, user.UserID);
                 }
             }, (dialog) => { failureAction?.Invoke(); });
     }
