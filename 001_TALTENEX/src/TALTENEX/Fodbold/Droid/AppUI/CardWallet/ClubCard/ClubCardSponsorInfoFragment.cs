@@ -119,7 +119,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.ClubCard
 
             ScrollView.AddStackedSubview(_headerView);
 
-            FDKLabel titleLabelView = LabelFactory.Create(this.Context, centered: true);
+            FDKLabel titleLabelView = LabelFactory.Create(this.Context, GravityFlags.CenterHorizontal, multiline: true);
             titleLabelView.SetRelativeLayoutParameters(LP.MatchParent, LP.WrapContent, new Margins(StyleManager.Dimension.TileOuterPadding));
             titleLabelView.Id = NextControlId();
             titleLabelView.Gravity = GravityFlags.Center;
@@ -195,7 +195,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.ClubCard
                 discountLayout.SetBackgroundColor(CardWalletStyleManager.SponsorDiscountBackgroundColor);
                 _innerContentView.AddStackedSubview(discountLayout);
                 discountLayout.SetLinearLayoutParameters(LP.MatchParent, LP.WrapContent);
-                _discountLabel = LabelFactory.Create(this.Context, GravityFlags.CenterHorizontal, centered: true);
+                _discountLabel = LabelFactory.Create(this.Context, GravityFlags.CenterHorizontal, multiline: true);
                 discountLayout.Add(_discountLabel);
                 _discountLabel.SetLinearLayoutParameters(LP.MatchParent, LP.WrapContent, new Margins(StyleManager.Dimension.TileOuterPadding));
                 _discountLabel.AddAttributedText($"{ViewModel.Sponsor.Percent}% rabat", StyleManager.AppFont.H5.Font, StyleManager.AppFont.H5.Size, StyleManager.AppColor.FootballBlack.Color);
