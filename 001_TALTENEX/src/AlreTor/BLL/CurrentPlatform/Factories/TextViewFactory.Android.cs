@@ -11,7 +11,7 @@ namespace AlreTor.BLL.CurrentPlatform.Factories;
 /// Builds TextViews whose layout params match the container type chosen by TLayoutParams; an
 /// unsupported type gives views with no layout params.
 /// </summary>
-public class TextViewFactory<TLayoutParams> : UIFactory<TLayoutParams>
+public partial class TextViewFactory<TLayoutParams> : UIFactory<TLayoutParams>
 {
     public TextView Create(Context context, string text, int x, int y, int width, Color color, int fontSize, bool bold, GravityFlags textAlignment)
     {
