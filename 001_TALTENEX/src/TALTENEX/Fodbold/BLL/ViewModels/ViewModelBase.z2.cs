@@ -33,9 +33,6 @@ public partial class ViewModelBase
     public void RequestTextPromptFootballDialog(string title, string text, bool isMandatory, TextPromptOutputRequirements outputRequirements, params SSAction[] actions)
         => RequestTextPromptFootballDialog(new TextPromptFootballDialogConfiguration { Title = title, Message = text, Modal = isMandatory, OutputRequirements = outputRequirements ?? TextPromptOutputRequirements.None(), Button1Action = actions.ElementAtOrDefault(0), Button2Action = actions.ElementAtOrDefault(1) });
 
-    public void RequestFormControlsFootballDialog(string title, string message, SSAction leadingAction, SSAction trailingAction, params AlreTor.BLL.ControlConfiguration.IControlConfiguration[] formControlConfigurations)
-        => RequestFormControlsFootballDialog(new FormControlsFootballDialogConfiguration { Title = title, Message = message, Button1Action = leadingAction, Button2Action = trailingAction, ControlConfigurations = formControlConfigurations });
-
     protected TALTENEX.Fodbold.BLL.ControlConfiguration.MultiColumnTextInputConfiguration CreateMultiColumnTextInputConfiguration(string identifier, TALTENEX.Fodbold.BLL.ControlConfiguration.TextInputConfiguration[] textInputs, float[] weights, string[] separators)
         => CreateMultiColumnTextInputConfiguration(identifier, textInputs, weights, separators, 0, true);
 }
