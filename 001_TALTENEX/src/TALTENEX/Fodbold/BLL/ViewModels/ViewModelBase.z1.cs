@@ -23,11 +23,11 @@ public partial class ViewModelBase
     }
 
     /// <summary>A form dialog with two buttons.</summary>
-    public void RequestFormControlsFootballDialog(string title, string message, SSAction button1Action, SSAction button2Action, IControlConfiguration[] controlConfigurations)
+    public void RequestFormControlsFootballDialog(string title, string message, SSAction leadingAction, SSAction trailingAction, IControlConfiguration[] formControlConfigurations)
     {
         RequestFormControlsFootballDialog(new FormControlsFootballDialogConfiguration
         {
-            Title = title, Message = message, Button1Action = button1Action, Button2Action = button2Action, ControlConfigurations = controlConfigurations
+            Title = title, Message = message, Button1Action = leadingAction, Button2Action = trailingAction, ControlConfigurations = formControlConfigurations
         });
     }
 
