@@ -35,7 +35,8 @@ public class ModuleWeaver : BaseModuleWeaver
                 var field = type.Fields.FirstOrDefault(f => f.Name == $"<{property.Name}>k__BackingField");
                 if (property.SetMethod == null || field == null)
                 {
-                    WriteError($"[Reactive] needs an auto-property with a setter: {type.FullName}.{property.Name}");
+                    // Nothing to weave: the property raises its own notification (or has no setter).
+                    WriteWarning($"[Reactive] left as is, not an auto-property with a setter: {type.FullName}.{property.Name}");
                     continue;
                 }
 
