@@ -1,4 +1,4 @@
-// Plain Android stand-in (stubs/): the system settings (none is set on the stand-in device) and the
+// Plain Android stand-in (stubs/): the settings (the secure ones hold the device's id) and the
 // media store's intent names.
 namespace Android.Provider
 {
@@ -13,7 +13,14 @@ namespace Android.Provider
         {
             public const string AndroidId = "android_id";
 
-            public static string GetString(Android.Content.ContentResolver resolver, string name) => null;
+            static readonly global::System.Collections.Generic.Dictionary<string, string> values = new global::System.Collections.Generic.Dictionary<string, string>
+            {
+                // A device's own id: 64 random bits in hex, made once for this stand-in device.
+                [AndroidId] = global::System.Random.Shared.NextInt64().ToString("x16"),
+            };
+
+            public static string GetString(Android.Content.ContentResolver resolver, string name)
+                => values.TryGetValue(name, out var value) ? value : null;
         }
     }
 

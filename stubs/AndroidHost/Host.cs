@@ -1,0 +1,149 @@
+// The host example (stubs/): plays the phone's part. It creates the app, calls OnCreate, starts the
+// launcher activity the app declares, runs the queued UI work and prints the screen as text; each
+// step given on the command line (or one per line on stdin with "-") is done and the screen printed:
+//   tap:<text>   tap the view showing the text       type:<hint or text>=<new text>   type into a field
+//   back         the back button                     link:<url>   open a link (the app's link activity)
+using System.Reflection;
+using System.Text;
+using Android.Content;
+using Android.Views;
+
+namespace AndroidHost
+{
+    public static class Host
+    {
+        public static int Main(string[] args)
+        {
+            var app = Start();
+            Console.WriteLine(Screen());
+            var steps = args.Length == 1 && args[0] == "-" ? ReadLines() : args;
+            foreach (var step in steps)
+            {
+                Console.WriteLine("> " + step);
+                Console.WriteLine(Do(app, step) ? Screen() : "(no such view)");
+            }
+            return 0;
+        }
+
+        static IEnumerable<string> ReadLines()
+        {
+            string line;
+            while ((line = Console.ReadLine()) != null)
+                if (line.Trim().Length > 0)
+                    yield return line.Trim();
+        }
+
+        /// <summary>Creates the app as the device does, starts its launcher and runs the UI work.</summary>
+        public static Android.App.Application Start()
+        {
+            // The device's main thread: its looper, and ReactiveUI's main-thread scheduler on it (as
+            // ReactiveUI's Android build registers it).
+            Android.OS.Looper.PrepareMainLooper();
+            ReactiveUI.RxApp.MainThreadScheduler = new System.Reactive.Concurrency.SynchronizationContextScheduler(SynchronizationContext.Current);
+            var app = new TALTENEX.Fodbold.Droid.App(IntPtr.Zero, Android.Runtime.JniHandleOwnership.DoNotTransfer);
+            app.OnCreate();
+            var launcher = typeof(TALTENEX.Fodbold.Droid.App).Assembly.GetTypes()
+                .First(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
+            var intent = new Intent(app, launcher);
+            intent.SetAction(Intent.ActionMain);
+            intent.AddFlags(ActivityFlags.NewTask);
+            app.StartActivity(intent);
+            Settle();
+            return app;
+        }
+
+        /// <summary>Runs the queued UI work until none has come for a while (replies from the backend included).</summary>
+        public static void Settle(int quietMillis = 1500)
+        {
+            var quietSince = Environment.TickCount64;
+            while (Environment.TickCount64 - quietSince < quietMillis)
+            {
+                if (Android.OS.Looper.MainLooper.RunQueued() > 0)
+                    quietSince = Environment.TickCount64;
+                else
+                    Thread.Sleep(20);
+            }
+        }
+
+        public static bool Do(Android.App.Application app, string step)
+        {
+            var top = Android.App.ActivityStack.Top;
+            var (verb, arg) = step.Contains(':') ? (step[..step.IndexOf(':')], step[(step.IndexOf(':') + 1)..]) : (step, "");
+            switch (verb)
+            {
+                case "tap":
+                    var view = Views(top?.ContentParent).FirstOrDefault(v => v.Visibility == ViewStates.Visible && TextOf(v) == arg);
+                    if (view == null)
+                        return false;
+                    while (view != null && !view.PerformClick())
+                        view = view.Parent as View;
+                    break;
+                case "type":
+                    var parts = arg.Split('=', 2);
+                    if (Views(top?.ContentParent).OfType<Android.Widget.EditText>().FirstOrDefault(e => e.Hint == parts[0] || e.Text == parts[0]) is not { } field)
+                        return false;
+                    field.Text = parts[1];
+                    break;
+                case "back":
+                    top?.OnBackPressed();
+                    break;
+                case "link":
+                    var link = new Intent(Intent.ActionView, Android.Net.Uri.Parse(arg));
+                    link.SetComponent(new ComponentName(app, typeof(TALTENEX.Fodbold.Droid.AppUI.Root.AppLinkInterceptionActivity)));
+                    app.StartActivity(link);
+                    break;
+                default:
+                    return false;
+            }
+            Settle();
+            return true;
+        }
+
+        /// <summary>The top activity's view tree: each shown view's type, id name and text, indented by depth.</summary>
+        public static string Screen()
+        {
+            var top = Android.App.ActivityStack.Top;
+            var text = new StringBuilder($"[{top?.GetType().Name ?? "no activity"}]\n");
+            Print(top?.ContentParent, 0, text);
+            return text.ToString();
+        }
+
+        static void Print(View view, int depth, StringBuilder text)
+        {
+            if (view == null || view.Visibility != ViewStates.Visible)
+                return;
+            text.Append(' ', depth * 2).Append(view.GetType().Name);
+            if (IdName(view.Id) is { } id)
+                text.Append(" #").Append(id);
+            if (TextOf(view) is { Length: > 0 } t)
+                text.Append(" \"").Append(t.Replace("\n", " ")).Append('"');
+            text.Append('\n');
+            if (view is ViewGroup group)
+                for (var i = 0; i < group.ChildCount; i++)
+                    Print(group.GetChildAt(i), depth + 1, text);
+        }
+
+        static string TextOf(View view) => view is Android.Widget.TextView tv ? (tv.Text ?? tv.Hint) : null;
+
+        static IEnumerable<View> Views(View root)
+        {
+            if (root == null)
+                yield break;
+            yield return root;
+            if (root is ViewGroup group)
+                for (var i = 0; i < group.ChildCount; i++)
+                    foreach (var v in Views(group.GetChildAt(i)))
+                        yield return v;
+        }
+
+        static Dictionary<int, string> idNames;
+
+        static string IdName(int id)
+        {
+            idNames ??= typeof(TALTENEX.Fodbold.Droid.Resource).BaseType.GetNestedTypes().FirstOrDefault(t => t.Name == "Id")?
+                .GetFields().Where(f => f.IsLiteral).GroupBy(f => (int)f.GetRawConstantValue()).ToDictionary(g => g.Key, g => g.First().Name)
+                ?? new Dictionary<int, string>();
+            return id > 0 && idNames.TryGetValue(id, out var name) ? name : null;
+        }
+    }
+}
