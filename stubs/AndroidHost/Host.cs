@@ -48,7 +48,8 @@ namespace AndroidHost
             intent.SetAction(Intent.ActionMain);
             intent.AddFlags(ActivityFlags.NewTask);
             app.StartActivity(intent);
-            Settle();
+            // The launcher keeps its splash for a few seconds with nothing queued meanwhile.
+            Settle(4000);
             return app;
         }
 

@@ -138,7 +138,9 @@ namespace AlreTor.LocalDB.SQLite
 
                 this.ConnectionString = dbFilePath;
 
-                this.InitDB();
+                // The tables are made before Init returns (off the caller's context, whose queue
+                // waits for it): the first run's settings row is saved right after.
+                Task.Run(this.InitDB).Wait();
             }
             catch (Exception e)
             {

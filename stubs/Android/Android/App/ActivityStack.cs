@@ -75,11 +75,15 @@ namespace Android.App
     {
         internal Android.Content.Intent ResultData { get; private set; }
 
+        /// <summary>Runs after <see cref="OnResume"/> has returned, as on Android.</summary>
+        protected virtual void OnPostResume() { }
+
         internal void PerformCreate()
         {
             OnCreate(null);
             OnStart();
             OnResume();
+            OnPostResume();
         }
 
         internal void PerformPause() => OnPause();
@@ -90,6 +94,7 @@ namespace Android.App
         {
             OnStart();
             OnResume();
+            OnPostResume();
         }
 
         internal void PerformDestroy() => OnDestroy();

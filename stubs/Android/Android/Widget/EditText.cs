@@ -1,16 +1,17 @@
 // Plain Android stand-in (stubs/): an editable text field: typing sets its text (through its
-// input filters) and moves the cursor to the end.
+// input filters) and moves the cursor to the end. Like the platform's theme, it starts with a cursor
+// drawable and an underline background.
 namespace Android.Widget
 {
     public partial class EditText : TextView
     {
-        public Android.Graphics.Drawables.Drawable TextCursorDrawable { get; set; }
+        public Android.Graphics.Drawables.Drawable TextCursorDrawable { get; set; } = new Android.Graphics.Drawables.GradientDrawable();
 
         public int Length() => Text?.Length ?? 0;
 
-        public EditText(Android.Content.Context context) : base(context) { }
+        public EditText(Android.Content.Context context) : base(context) => Background = new Android.Graphics.Drawables.GradientDrawable();
 
-        public EditText(Android.Content.Context context, Android.Util.IAttributeSet attrs) : base(context, attrs) { }
+        public EditText(Android.Content.Context context, Android.Util.IAttributeSet attrs) : base(context, attrs) => Background = new Android.Graphics.Drawables.GradientDrawable();
 
         public int SelectionStart { get; private set; }
 

@@ -1,5 +1,6 @@
 // Plain stand-in (stubs/) for AndroidX: an activity that hosts fragments; its lifecycle steps move
-// its fragments along (see FragmentManager).
+// its fragments along (see FragmentManager). As on Android, starting runs the transactions that
+// are still pending, and the fragments are resumed after the activity's own OnResume (OnPostResume).
 namespace AndroidX.Fragment.App
 {
     public partial class FragmentActivity : Android.App.Activity
@@ -30,11 +31,12 @@ namespace AndroidX.Fragment.App
         {
             base.OnStart();
             MoveFragments(FragmentManager.State.Started);
+            SupportFragmentManager.ExecutePendingTransactions();
         }
 
-        protected override void OnResume()
+        protected override void OnPostResume()
         {
-            base.OnResume();
+            base.OnPostResume();
             MoveFragments(FragmentManager.State.Resumed);
         }
 

@@ -214,9 +214,10 @@ namespace AlreTor.BLL.CurrentPlatform.Views
             AddView(child, index);
         }
 
-        public void Add(View child) => AddView(child);
+        /// <summary>Adds the child with an id (generated when it has none), as the constraints set on it after need one.</summary>
+        public void Add(View child) => AddViewWithId(child);
 
-        public void Add(View child, int index) => AddView(child, index);
+        public void Add(View child, int index) => AddViewWithId(child, index);
 
         public void AddSubview(View child) => AddView(child);
 

@@ -1,0 +1,20 @@
+using Xunit;
+
+namespace TALTENEX.Jobs.Tests
+{
+    public class StartTests
+    {
+        [Fact]
+        public void The_app_starts_from_its_launcher_to_the_main_feed_with_the_news_the_backend_gave_and_registers_the_device()
+        {
+            var host = AppOnHost.Shared;
+
+            var screen = host.Screen();
+
+            Assert.StartsWith("[MainFeedFragmentHostActivity]", screen);
+            foreach (var headline in AppOnHost.FeedHeadlines)
+                Assert.Contains($"FDKLabel \"{headline}\"", screen);
+            Assert.Contains(host.Posted("/UpdateDeviceData"), body => body.Contains("<Platform>2</Platform>"));
+        }
+    }
+}
