@@ -96,6 +96,17 @@ namespace TALTENEX.Jobs.Tests
 
         public string Screen() => Run(_ => AndroidHost.Host.Screen());
 
+        /// <summary>Closes what is open above the main feed (a job test's first step); the screen then.</summary>
+        public string ToMainFeed() => Run(_ =>
+        {
+            while (Android.App.ActivityStack.Top is { } top && top is not TALTENEX.Fodbold.Droid.AppUI.Root.MainFeedFragmentHostActivity)
+            {
+                top.Finish();
+                AndroidHost.Host.Settle();
+            }
+            return AndroidHost.Host.Screen();
+        });
+
         /// <summary>One host step; the screen after it, or null when the step found no view.</summary>
         public string Do(string step) => Run(a => AndroidHost.Host.Do(a, step) ? AndroidHost.Host.Screen() : null);
 
