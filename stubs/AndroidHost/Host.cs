@@ -3,6 +3,8 @@
 // step given on the command line (or one per line on stdin with "-") is done and the screen printed:
 //   tap:<text>   tap the view showing the text       type:<hint or text>=<new text>   type into a field
 //   back         the back button                     link:<url>   open a link (the app's link activity)
+//   push:<key=value&...>   a push message to the app's messaging service
+//   notification:<title, text or action>   tap a posted notification or one of its action buttons
 using System.Reflection;
 using System.Text;
 using Android.Content;
@@ -73,7 +75,9 @@ namespace AndroidHost
             switch (verb)
             {
                 case "tap":
-                    var view = Views(top?.ContentParent).FirstOrDefault(v => v.Visibility == ViewStates.Visible && TextOf(v) == arg);
+                    // A dialog on the screen takes the tap before the activity below it.
+                    var view = Android.App.Dialog.Showing.Reverse().Select(d => d.ContentView).Append(top?.ContentParent)
+                        .SelectMany(Views).FirstOrDefault(v => v.Visibility == ViewStates.Visible && TextOf(v) == arg);
                     if (view == null)
                         return false;
                     while (view != null && !view.PerformClick())
@@ -86,12 +90,32 @@ namespace AndroidHost
                     field.Text = parts[1];
                     break;
                 case "back":
-                    top?.OnBackPressed();
+                    if (Android.App.Dialog.Showing.LastOrDefault() is { } dialog)
+                        dialog.OnBackPressed();
+                    else
+                        top?.OnBackPressed();
                     break;
                 case "link":
                     var link = new Intent(Intent.ActionView, Android.Net.Uri.Parse(arg));
                     link.SetComponent(new ComponentName(app, typeof(TALTENEX.Fodbold.Droid.AppUI.Root.AppLinkInterceptionActivity)));
                     app.StartActivity(link);
+                    break;
+                case "push":
+                    // As the device's messaging does: the service the app declares gets the data message.
+                    var data = arg.Split('&', StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split('=', 2))
+                        .ToDictionary(p => Uri.UnescapeDataString(p[0]), p => p.Length > 1 ? Uri.UnescapeDataString(p[1]) : "");
+                    var service = new TALTENEX.Fodbold.Droid.AppLogic.UserNotification.WELNEVIKService();
+                    service.OnCreate();
+                    service.OnMessageReceived(new Firebase.Messaging.RemoteMessage(data));
+                    break;
+                case "notification":
+                    var manager = (Android.App.NotificationManager)app.GetSystemService(Context.NotificationService);
+                    var posted = Notifications(manager).LastOrDefault(n => n.Value.Title == arg || n.Value.Text == arg || n.Value.Actions.Any(a => a.Title == arg));
+                    if (posted.Value == null)
+                        return false;
+                    if (posted.Value.AutoCancel)
+                        manager.Cancel(posted.Key);
+                    (posted.Value.Actions.FirstOrDefault(a => a.Title == arg).Intent ?? posted.Value.ContentIntent)?.Send();
                     break;
                 default:
                     return false;
@@ -106,7 +130,23 @@ namespace AndroidHost
             var top = Android.App.ActivityStack.Top;
             var text = new StringBuilder($"[{top?.GetType().Name ?? "no activity"}]\n");
             Print(top?.ContentParent, 0, text);
+            foreach (var dialog in Android.App.Dialog.Showing)
+            {
+                text.Append("(dialog)\n");
+                Print(dialog.ContentView, 1, text);
+            }
+            foreach (var (_, n) in Notifications((Android.App.NotificationManager)Android.App.Application.Context?.GetSystemService(Context.NotificationService)))
+                text.Append("(notification) \"").Append(n.Title).Append("\" \"").Append(n.Text).Append('"')
+                    .Append(string.Concat(n.Actions.Select(a => " [" + a.Title + "]"))).Append('\n');
             return text.ToString();
+        }
+
+        static List<KeyValuePair<int, Android.App.Notification>> Notifications(Android.App.NotificationManager manager)
+        {
+            if (manager == null)
+                return new();
+            lock (manager.Posted)
+                return manager.Posted.ToList();
         }
 
         static void Print(View view, int depth, StringBuilder text)
