@@ -29,6 +29,28 @@ namespace Android.App
             }
             Android.OS.Looper.MainLooper.Enqueue(() =>
             {
+                // A single-task activity already on the stack (or a clear-top single-top start) gets the
+                // intent itself, after the activities above it are closed.
+                var mode = ((ActivityAttribute)Attribute.GetCustomAttribute(type, typeof(ActivityAttribute)))?.LaunchMode;
+                var clearTop = intent.Flags.HasFlag(Android.Content.ActivityFlags.ClearTop);
+                var existing = stack.FindLastIndex(x => x.Activity.GetType() == type);
+                if (existing >= 0 && (mode is Android.Content.PM.LaunchMode.SingleTask or Android.Content.PM.LaunchMode.SingleInstance
+                    || clearTop && (intent.Flags.HasFlag(Android.Content.ActivityFlags.SingleTop) || mode == Android.Content.PM.LaunchMode.SingleTop)))
+                {
+                    var kept = stack[existing].Activity;
+                    var above = stack.Skip(existing + 1).Select(x => x.Activity).Reverse().ToList();
+                    stack.RemoveRange(existing + 1, stack.Count - existing - 1);
+                    above.FirstOrDefault()?.PerformPause();
+                    kept.PerformNewIntent(intent);
+                    if (above.Count > 0)
+                        kept.PerformRestart();
+                    foreach (var gone in above)
+                    {
+                        gone.PerformStop();
+                        gone.PerformDestroy();
+                    }
+                    return;
+                }
                 var activity = (Activity)Activator.CreateInstance(type);
                 activity.Intent = intent;
                 var below = Top;
@@ -87,6 +109,8 @@ namespace Android.App
         }
 
         internal void PerformPause() => OnPause();
+
+        internal void PerformNewIntent(Android.Content.Intent intent) => OnNewIntent(intent);
 
         internal void PerformStop() => OnStop();
 

@@ -174,6 +174,8 @@ public class MainFeedFragment : FragmentBase, IViewFor<MainFeedViewModel> {
         }
         else {
             ViewModel.GetMessageCount.Execute().Subscribe();
+            // A link the app was opened with while the feed was already shown (AppLinkInterceptionActivity).
+            SSNotificationCenter.Current.BeginInvokeDeepLink();
             (_bannerContainerView!.FindFirstSubview<BannerView<RelativeLayout>>())?.Resume();
             _googleAdsView?.AdView?.Resume();
         }
