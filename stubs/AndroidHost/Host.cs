@@ -75,9 +75,7 @@ namespace AndroidHost
             switch (verb)
             {
                 case "tap":
-                    // A dialog on the screen takes the tap before the activity below it.
-                    var view = Android.App.Dialog.Showing.Reverse().Select(d => d.ContentView).Append(top?.ContentParent)
-                        .SelectMany(Views).FirstOrDefault(v => v.Visibility == ViewStates.Visible && TextOf(v) == arg);
+                    var view = Views(top?.ContentParent).FirstOrDefault(v => v.Visibility == ViewStates.Visible && TextOf(v) == arg);
                     if (view == null)
                         return false;
                     while (view != null && !view.PerformClick())
@@ -90,10 +88,7 @@ namespace AndroidHost
                     field.Text = parts[1];
                     break;
                 case "back":
-                    if (Android.App.Dialog.Showing.LastOrDefault() is { } dialog)
-                        dialog.OnBackPressed();
-                    else
-                        top?.OnBackPressed();
+                    top?.OnBackPressed();
                     break;
                 case "link":
                     var link = new Intent(Intent.ActionView, Android.Net.Uri.Parse(arg));
@@ -130,11 +125,6 @@ namespace AndroidHost
             var top = Android.App.ActivityStack.Top;
             var text = new StringBuilder($"[{top?.GetType().Name ?? "no activity"}]\n");
             Print(top?.ContentParent, 0, text);
-            foreach (var dialog in Android.App.Dialog.Showing)
-            {
-                text.Append("(dialog)\n");
-                Print(dialog.ContentView, 1, text);
-            }
             foreach (var (_, n) in Notifications((Android.App.NotificationManager)Android.App.Application.Context?.GetSystemService(Context.NotificationService)))
                 text.Append("(notification) \"").Append(n.Title).Append("\" \"").Append(n.Text).Append('"')
                     .Append(string.Concat(n.Actions.Select(a => " [" + a.Title + "]"))).Append('\n');

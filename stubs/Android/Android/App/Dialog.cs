@@ -48,11 +48,6 @@ namespace Android.App
 
         public bool IsShowing { get; private set; }
 
-        static readonly System.Collections.Generic.List<Dialog> showing = new System.Collections.Generic.List<Dialog>();
-
-        /// <summary>The dialogs on the screen, the last shown on top.</summary>
-        public static System.Collections.Generic.IReadOnlyList<Dialog> Showing { get { lock (showing) return showing.ToArray(); } }
-
         public bool Cancelable { get; private set; } = true;
 
         public Android.Views.View ContentView { get; private set; }
@@ -122,8 +117,6 @@ namespace Android.App
                 OnCreate(null);
             }
             IsShowing = true;
-            lock (showing)
-                showing.Add(this);
             OnStart();
             ContentView?.DispatchAttachedToWindow();
             foreach (var view in addedContentViews)
@@ -136,8 +129,6 @@ namespace Android.App
             if (!IsShowing)
                 return;
             IsShowing = false;
-            lock (showing)
-                showing.Remove(this);
             OnStop();
             DismissEvent?.Invoke(this, EventArgs.Empty);
         }
