@@ -17,7 +17,7 @@ namespace TALTENEX.Jobs.Tests
 
             screen = host.Do("notification:Pokalfinale");
             Assert.DoesNotContain("(notification) \"Pokalfinale\"", screen);
-            Assert.Contains("(dialog)", screen);
+            Assert.Contains("[AlertDialog]", screen);
             Assert.Contains("Button \"Vis nyhed\"", screen);
             host.Do("tap:OK");
         }
