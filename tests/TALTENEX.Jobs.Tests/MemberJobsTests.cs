@@ -43,5 +43,18 @@ namespace TALTENEX.Jobs.Tests
             Assert.Equal("show_item", started.GetStringExtra("action_identifier"));
             Assert.Equal(1, started.GetIntExtra("NotificationAction", 0));
         }
+
+        [Fact]
+        public void An_app_link_opens_the_page_it_names_here_the_runtime_log()
+        {
+            var host = AppOnHost.Shared;
+            host.ToMainFeed();
+
+            var screen = host.Do("link:https://web.club.example/fodboldapp?page=RuntimeLog");
+
+            Assert.StartsWith("[FragmentHostActivity]", screen);
+            Assert.Contains("FDKLabel \"SERVICE LOG\"", screen);
+            Assert.Contains("FDKLabel \"Filtre\"", screen);
+        }
     }
 }
