@@ -1,5 +1,10 @@
+using System.Reactive.Linq;
+using AlreTor.BLL.DAL.Remote.Service;
+using AlreTor.BLL.RxUI;
 using ReactiveUI;
+using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.ViewModels;
+using TALTENEX.Tests.AlreTor;
 using Xunit;
 
 namespace TALTENEX.Tests.ViewModels
@@ -18,6 +23,57 @@ namespace TALTENEX.Tests.ViewModels
             Assert.Equal("NewsPage", Assert.Single(seen).PageName);
             Assert.Null(vm.PageRequest);
             Assert.Same(seen[0], vm.PageRequestOrigin);
+        }
+    }
+
+    [Collection("Backend")]
+    public class ViewModelBaseLoadingTests : IDisposable
+    {
+        readonly ServiceProxyTests.TestServer server = new ServiceProxyTests.TestServer();
+        readonly string savedBackend = Environment.GetEnvironmentVariable(ServiceProxy.BackendSettingName);
+        readonly ServiceInfo savedService = ServiceInfo.DefaultService;
+        readonly bool savedIsTest = ServiceInfo.IsTest;
+
+        public ViewModelBaseLoadingTests()
+        {
+            Environment.SetEnvironmentVariable(ServiceProxy.BackendSettingName, server.Url);
+            ServiceInfo.IsTest = false;
+            ServiceInfo.DefaultService = new ServiceInfo("https://appservice.football-app.example");
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable(ServiceProxy.BackendSettingName, savedBackend);
+            ServiceInfo.DefaultService = savedService;
+            ServiceInfo.IsTest = savedIsTest;
+            server.Dispose();
+        }
+
+        [Fact]
+        public async Task A_match_report_the_service_cannot_give_is_busy_while_loading_then_tells_the_error_and_opens_nothing()
+        {
+            server.Replies.Enqueue((500, ""));
+            var vm = new ViewModelBase();
+            var busy = new List<bool>();
+            var idle = new TaskCompletionSource();
+            vm.WhenAnyValue(x => x.IsBusy).Skip(1).Subscribe(b => { busy.Add(b); if (!b) idle.TrySetResult(); });
+            var opened = false;
+            vm.WhenAnyValue(x => x.InvokeUIMethodRequest).Subscribe(r => opened |= r != null);
+            var told = new TaskCompletionSource<RxInteraction.Command>();
+            using var handler = RxInteraction.Interactions.LegacyUserMessages.RegisterHandler(i =>
+            {
+                told.TrySetResult(i.Input);
+                i.SetOutput(default);
+            });
+
+            vm.BeginOpenMatchReport(4711);
+            var alert = await told.Task.WaitAsync(TimeSpan.FromSeconds(10));
+            await idle.Task.WaitAsync(TimeSpan.FromSeconds(10));
+
+            Assert.StartsWith("/appservice.football-app.example/GetMatchWithPerson/4711/", server.Last.RawUrl);
+            Assert.Equal(TXT.DefaultErrorMessage, alert.Message);
+            Assert.Equal(new[] { true, false }, busy);
+            Assert.False(opened);
         }
     }
 }
