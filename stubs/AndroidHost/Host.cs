@@ -75,7 +75,7 @@ namespace AndroidHost
             switch (verb)
             {
                 case "tap":
-                    var view = Front(top).FirstOrDefault(v => v.Visibility == ViewStates.Visible && TextOf(v) == arg);
+                    var view = Front(top).FirstOrDefault(v => v.Visibility == ViewStates.Visible && TextOf(v)?.Replace("\n", " ") == arg);
                     if (view == null)
                         return false;
                     while (view != null && !view.PerformClick() && !TapOverlay(view))
