@@ -3,6 +3,8 @@
 // step given on the command line (or one per line on stdin with "-") is done and the screen printed:
 //   tap:<text>   tap the view showing the text       type:<hint or text>=<new text>   type into a field
 //   back         the back button                     link:<url>   open a link (the app's link activity)
+//   push:<key=value&...>   a push message to the app's messaging service
+//   notification:<title, text or action>   tap a posted notification or one of its action buttons
 using System.Reflection;
 using System.Text;
 using Android.Content;
@@ -98,6 +100,23 @@ namespace AndroidHost
                     link.SetComponent(new ComponentName(app, typeof(TALTENEX.Fodbold.Droid.AppUI.Root.AppLinkInterceptionActivity)));
                     app.StartActivity(link);
                     break;
+                case "push":
+                    // As the device's messaging does: the service the app declares gets the data message.
+                    var data = arg.Split('&', StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split('=', 2))
+                        .ToDictionary(p => Uri.UnescapeDataString(p[0]), p => p.Length > 1 ? Uri.UnescapeDataString(p[1]) : "");
+                    var service = new TALTENEX.Fodbold.Droid.AppLogic.UserNotification.WELNEVIKService();
+                    service.OnCreate();
+                    service.OnMessageReceived(new Firebase.Messaging.RemoteMessage(data));
+                    break;
+                case "notification":
+                    var manager = (Android.App.NotificationManager)app.GetSystemService(Context.NotificationService);
+                    var posted = Notifications(manager).LastOrDefault(n => n.Value.Title == arg || n.Value.Text == arg || n.Value.Actions.Any(a => a.Title == arg));
+                    if (posted.Value == null)
+                        return false;
+                    if (posted.Value.AutoCancel)
+                        manager.Cancel(posted.Key);
+                    (posted.Value.Actions.FirstOrDefault(a => a.Title == arg).Intent ?? posted.Value.ContentIntent)?.Send();
+                    break;
                 default:
                     return false;
             }
@@ -118,7 +137,18 @@ namespace AndroidHost
                 foreach (var added in dialog.AddedContentViews)
                     Print(added, 0, text);
             }
+            foreach (var (_, n) in Notifications((Android.App.NotificationManager)Android.App.Application.Context?.GetSystemService(Context.NotificationService)))
+                text.Append("(notification) \"").Append(n.Title).Append("\" \"").Append(n.Text).Append('"')
+                    .Append(string.Concat(n.Actions.Select(a => " [" + a.Title + "]"))).Append('\n');
             return text.ToString();
+        }
+
+        static List<KeyValuePair<int, Android.App.Notification>> Notifications(Android.App.NotificationManager manager)
+        {
+            if (manager == null)
+                return new();
+            lock (manager.Posted)
+                return manager.Posted.ToList();
         }
 
         /// <summary>The dialogs showing over the top activity, the topmost last.</summary>
