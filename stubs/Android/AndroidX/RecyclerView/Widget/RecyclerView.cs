@@ -57,6 +57,30 @@ namespace AndroidX.RecyclerView.Widget
 
         public LayoutManager GetLayoutManager() => layoutManager;
 
+        // The layout pass on the frame after the view comes into a window or asks for a layout: rows
+        // that no longer match the adapter's count (items replaced with no notice) are asked again.
+        bool layoutPending;
+
+        protected override void OnAttachedToWindow()
+        {
+            base.OnAttachedToWindow();
+            RequestLayout();
+        }
+
+        public override void RequestLayout()
+        {
+            base.RequestLayout();
+            if (layoutPending)
+                return;
+            layoutPending = true;
+            Post(() =>
+            {
+                layoutPending = false;
+                if (adapter != null && adapter.ItemCount != holders.Count)
+                    Rebuild();
+            });
+        }
+
         public virtual void SetLayoutManager(LayoutManager layout)
         {
             layoutManager = layout;
