@@ -31,7 +31,8 @@ namespace AlreTor.BLL.DataSet
             Index = index;
         }
 
-        public string Identifier { get; set; }
+        /// <summary>Tells the item apart from the others of its list (a new id unless set).</summary>
+        public string Identifier { get; set; } = System.Guid.NewGuid().ToString();
 
         public string Title { get; set; }
 
