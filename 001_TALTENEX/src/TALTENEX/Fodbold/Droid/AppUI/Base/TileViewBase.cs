@@ -109,6 +109,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Base
             AddView(ContentView);
             ContentView.SetRelativeLayoutParameters(LP.MatchParent, LP.WrapContent);
             ApplyCellPadding();
+            if (autoInitContent)
+                InitTile();
         }
 
         private void ApplyCellPadding()
