@@ -15,7 +15,18 @@ namespace AlreTor.BLL.CurrentPlatform.Views
             Items = items;
         }
 
-        public List<T> Items { get; set; }
+        List<T> _items;
+
+        /// <summary>The rows; a new list shows at once (the attached lists rebuild their rows).</summary>
+        public List<T> Items
+        {
+            get => _items;
+            set
+            {
+                _items = value;
+                NotifyDataSetChanged();
+            }
+        }
 
         /// <summary>Tells this adapter's rows apart from other adapters' in logs.</summary>
         public string Identifier { get; set; } = Guid.NewGuid().ToString();
