@@ -38,6 +38,12 @@ namespace Android.Webkit
 
         public virtual void LoadUrl(string url)
         {
+            // A javascript: URL runs its script in the page shown; it loads no page.
+            if (url != null && url.StartsWith("javascript:"))
+            {
+                EvaluatedScripts.Add((url.Substring("javascript:".Length), null));
+                return;
+            }
             Data = null;
             BaseUrl = null;
             Load(url);
