@@ -277,7 +277,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
         {
             base.OnAssociatedListItemSelected (listItem);
 
-            LawsOfTheGameItemDTO item = listItem.Data as LawsOfTheGameItemDTO;
+            LawsOfTheGameItemDTO item = listItem.Payload as LawsOfTheGameItemDTO;
             if (item != null)
             {
                 CloseKeyboard = true;
