@@ -31,7 +31,7 @@ namespace AlreTor.BLL.DataSet
             Index = index;
         }
 
-        public string Identifier { get; set; }
+        public string Identifier { get; set; } = Guid.NewGuid().ToString();
 
         public string Title { get; set; }
 
