@@ -73,20 +73,23 @@ namespace AndroidHost
             switch (verb)
             {
                 case "tap":
-                    var view = Views(top?.ContentParent).FirstOrDefault(v => v.Visibility == ViewStates.Visible && TextOf(v) == arg);
+                    var view = Front(top).FirstOrDefault(v => v.Visibility == ViewStates.Visible && TextOf(v) == arg);
                     if (view == null)
                         return false;
-                    while (view != null && !view.PerformClick())
+                    while (view != null && !view.PerformClick() && !TapOverlay(view))
                         view = view.Parent as View;
                     break;
                 case "type":
                     var parts = arg.Split('=', 2);
-                    if (Views(top?.ContentParent).OfType<Android.Widget.EditText>().FirstOrDefault(e => e.Hint == parts[0] || e.Text == parts[0]) is not { } field)
+                    if (Front(top).OfType<Android.Widget.EditText>().FirstOrDefault(e => e.Hint == parts[0] || e.Text == parts[0]) is not { } field)
                         return false;
                     field.Text = parts[1];
                     break;
                 case "back":
-                    top?.OnBackPressed();
+                    if (Dialogs(top).LastOrDefault() is { } dialog)
+                        dialog.OnBackPressed();
+                    else
+                        top?.OnBackPressed();
                     break;
                 case "link":
                     var link = new Intent(Intent.ActionView, Android.Net.Uri.Parse(arg));
@@ -106,8 +109,23 @@ namespace AndroidHost
             var top = Android.App.ActivityStack.Top;
             var text = new StringBuilder($"[{top?.GetType().Name ?? "no activity"}]\n");
             Print(top?.ContentParent, 0, text);
+            foreach (var dialog in Dialogs(top))
+            {
+                text.Append($"[{dialog.GetType().Name}]\n");
+                Print(dialog.ContentView, 0, text);
+                foreach (var added in dialog.AddedContentViews)
+                    Print(added, 0, text);
+            }
             return text.ToString();
         }
+
+        /// <summary>The dialogs showing over the top activity, the topmost last.</summary>
+        static IEnumerable<Android.App.Dialog> Dialogs(Android.App.Activity top)
+            => Android.App.Dialog.Showing.Where(d => d.Context is not Android.App.Activity a || a == top).ToList();
+
+        /// <summary>What takes input: the topmost dialog's views, else the top activity's content.</summary>
+        static IEnumerable<View> Front(Android.App.Activity top)
+            => Dialogs(top).LastOrDefault() is { } dialog ? dialog.AddedContentViews.Prepend(dialog.ContentView).SelectMany(Views) : Views(top?.ContentParent);
 
         static void Print(View view, int depth, StringBuilder text)
         {
@@ -122,6 +140,17 @@ namespace AndroidHost
             if (view is ViewGroup group)
                 for (var i = 0; i < group.ChildCount; i++)
                     Print(group.GetChildAt(i), depth + 1, text);
+        }
+
+        // A later sibling with nothing in it (an overlay) is drawn above the view and takes its tap on a device.
+        static bool TapOverlay(View view)
+        {
+            if (view.Parent is not ViewGroup parent)
+                return false;
+            for (var i = parent.IndexOfChild(view) + 1; i < parent.ChildCount; i++)
+                if (parent.GetChildAt(i) is { Visibility: ViewStates.Visible } over && over is not Android.Widget.TextView && !(over is ViewGroup g && g.ChildCount > 0) && over.PerformClick())
+                    return true;
+            return false;
         }
 
         static string TextOf(View view) => view is Android.Widget.TextView tv ? (tv.Text ?? tv.Hint) : null;

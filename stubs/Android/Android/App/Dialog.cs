@@ -107,10 +107,16 @@ namespace Android.App
 
         public virtual void SetCancelable(bool flag) => Cancelable = flag;
 
+        static readonly System.Collections.Generic.List<Dialog> showing = new System.Collections.Generic.List<Dialog>();
+
+        /// <summary>The dialogs on the screen, the topmost last.</summary>
+        public static System.Collections.Generic.IReadOnlyList<Dialog> Showing => showing;
+
         public virtual void Show()
         {
             if (IsShowing)
                 return;
+            showing.Add(this);
             if (!created)
             {
                 created = true;
@@ -129,6 +135,7 @@ namespace Android.App
             if (!IsShowing)
                 return;
             IsShowing = false;
+            showing.Remove(this);
             OnStop();
             DismissEvent?.Invoke(this, EventArgs.Empty);
         }

@@ -128,7 +128,8 @@ namespace Android.Views
         public virtual bool PerformClick()
         {
             Click?.Invoke(this, EventArgs.Empty);
-            return Click != null;
+            clickListener?.OnClick(this);
+            return Click != null || clickListener != null;
         }
 
         public bool IsAttachedToWindow { get; private set; }

@@ -25,6 +25,17 @@ namespace AndroidX.Fragment.App
 
         internal void AttachDialogHost() { }
 
+        /// <summary>Before its view is created (as the layout inflater is asked for), a dialog-shown fragment gets its dialog.</summary>
+        internal void CreateDialog()
+        {
+            if (!ShowsDialog || Dialog != null)
+                return;
+            Dialog = OnCreateDialog(null);
+            Dialog.SetCancelable(Cancelable);
+            Dialog.DismissEvent += (s, e) => OnDismiss(Dialog);
+            Dialog.CancelEvent += (s, e) => OnCancel(Dialog);
+        }
+
         public virtual Android.App.Dialog OnCreateDialog(Android.OS.Bundle savedInstanceState) => new Android.App.Dialog(RequireContext(), Theme);
 
         public virtual void Show(FragmentManager manager, string tag)
@@ -44,15 +55,9 @@ namespace AndroidX.Fragment.App
             base.OnStart();
             if (!ShowsDialog)
                 return;
-            if (Dialog == null)
-            {
-                Dialog = OnCreateDialog(null);
-                Dialog.SetCancelable(Cancelable);
-                if (View != null)
-                    Dialog.SetContentView(View);
-                Dialog.DismissEvent += (s, e) => OnDismiss(Dialog);
-                Dialog.CancelEvent += (s, e) => OnCancel(Dialog);
-            }
+            CreateDialog();
+            if (View != null && Dialog.ContentView == null)
+                Dialog.SetContentView(View);
             Dialog.Show();
         }
 

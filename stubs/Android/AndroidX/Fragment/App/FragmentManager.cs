@@ -201,6 +201,7 @@ namespace AndroidX.Fragment.App
                         break;
                     case State.ViewCreated:
                         var container = FindContainer(f.Id);
+                        (f as DialogFragment)?.CreateDialog();
                         var view = f.OnCreateView(Android.Views.LayoutInflater.From(Activity), container, null);
                         f.View = view;
                         if (view != null)
