@@ -128,7 +128,6 @@ public abstract partial class FragmentBase : ReactiveFragmentBase<FrameLayout>
                     .ObserveOn(AppUtils.GetSynchronizationContext())
                     .Subscribe(x =>
                     {
-                        Console.WriteLine("DBG flat " + x.Count + " rv=" + (RecyclerView != null) + " " + GetType().Name);
                         if (RecyclerView != null)
                         {
                             // An empty flat list skips coloring but is still filled, so the view
