@@ -9,6 +9,7 @@ using AlreTor.BLL.DataSet;
 using AlreTor.BLL.ErrorHandling;
 using TALTENEX.Fodbold.BLL.DAL.AppService.API;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
+using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using TALTENEX.Fodbold.BLL.Model;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels;
@@ -103,7 +104,12 @@ public class ClubInfoViewModel : ViewModelBase
             CellIdentifier = TileIdentifier.ListItem.ToString(),
             Title = title,
             TextDetails = rows.ToArray(),
-            ShowVisualClickEffect = false
+            ShowVisualClickEffect = false,
+            Extras = new ListItemTileConfiguration(TileIdentifier.ListItem)
+            {
+                ShowVisualClickEffect = false,
+                CellBackgroundColor = Styling.StyleManager.AppColor.BackgroundGray.ColorInfo
+            }
         });
     }
 }
