@@ -56,5 +56,25 @@ namespace TALTENEX.Jobs.Tests
             Assert.Contains("FDKLabel \"SERVICE LOG\"", screen);
             Assert.Contains("FDKLabel \"Filtre\"", screen);
         }
-    }
+    
+        [Fact]
+        public void A_clubs_quarantines_tab_shows_the_bookings_the_backend_gave()
+        {
+            var host = AppOnHost.Shared;
+            host.ToMainFeed();
+            host.Answer("appservice.football-app.example/GetClubSearch/valby.xml",
+                "<Clubs><Club><ID>8</ID><Name>Valby BK</Name><ClubGUID>6f1c2a3b-0000-4000-8000-000000000008</ClubGUID><IsPrimary>false</IsPrimary><Union><ID>1</ID><Name>Fodboldforbundet</Name></Union><RequestDenied>false</RequestDenied><RequestDeniedText></RequestDeniedText></Club></Clubs>");
+            host.Answer("appservice.football-app.example/GetClubInfo/8.xml", "<ClubInfo><Name>Valby BK</Name><Number>8</Number><City>Valby</City><Zip>2500</Zip><MemberOf>Fodboldforbundet</MemberOf></ClubInfo>");
+            host.Answer("webapi.club.example/api/Booking/GetClubPlayerBooking@DeviceID=7&ClubId=8.json",
+                "[{\"PlayerName\":\"Jonas Berg\",\"TeamName\":\"Valby BK 2\",\"RowName\":\"Serie 1\",\"PoolName\":\"Pulje 7\",\"MatchDate\":\"2026-11-28T14:00:00\",\"Points\":4,\"StartDate\":\"2026-12-01T00:00:00\",\"EndDate\":\"2026-12-20T00:00:00\"}]");
+
+            Assert.NotNull(host.Do("type:=Valby"));
+            Assert.NotNull(host.Do("tap:Valby BK"));
+            var screen = host.Do("tap:Karantæner");
+
+            Assert.Contains("FDKLabel \"Valby BK 2\"", screen);
+            Assert.Contains("FDKLabel \"Pulje 7\"", screen);
+            Assert.Contains("FDKLabel \"Karantænepoint\"", screen);
+        }
+}
 }

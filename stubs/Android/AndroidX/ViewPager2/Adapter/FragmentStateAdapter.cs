@@ -30,8 +30,14 @@ namespace AndroidX.ViewPager2.Adapter
         public override void OnBindViewHolder(AndroidX.RecyclerView.Widget.RecyclerView.ViewHolder holder, int position)
         {
             var id = GetItemId(position);
+            // A page already made for the item is kept: its view moves into the new frame.
             if (fragments.TryGetValue(id, out var old) && old.IsAdded)
-                fragmentManager.BeginTransaction().Remove(old).CommitAllowingStateLoss();
+            {
+                if (old.View?.Parent is Android.Views.ViewGroup parent)
+                    parent.RemoveView(old.View);
+                ((Android.Widget.FrameLayout)holder.ItemView).AddView(old.View);
+                return;
+            }
             var fragment = CreateFragment(position);
             fragments[id] = fragment;
             fragmentManager.BeginTransaction().Add(holder.ItemView.Id, fragment, "f" + id).CommitAllowingStateLoss();
