@@ -76,5 +76,38 @@ namespace TALTENEX.Jobs.Tests
             Assert.Contains("FDKLabel \"Pulje 7\"", screen);
             Assert.Contains("FDKLabel \"Karantænepoint\"", screen);
         }
+
+        [Fact]
+        public void A_member_invites_a_contact_person_from_the_profiles_contact_persons()
+        {
+            var host = AppOnHost.Shared;
+            host.ToMainFeed();
+            LogIn(host);
+            host.Answer("webapi.club.example/api/Person/SendPersonPlayerContactInvite@personId=9001&emails=far@example.org&deviceId=7&userId=501.json",
+                "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\"}");
+
+            Assert.NotNull(host.Do("tap:Go to the profile page"));
+            Assert.NotNull(host.Do("tap:Contact persons"));
+            var screen = host.Do("tap:Invite");
+            Assert.Contains("FDKLabel \"SEND E-MAIL\"", screen);
+            Assert.NotNull(host.Do("type:=far@example.org"));
+            screen = host.Do("tap:Send");
+
+            // The dialog closes only on the backend's success; a failure keeps it with an alert.
+            Assert.DoesNotContain("SEND E-MAIL", screen);
+            Assert.DoesNotContain("kunne ikke sendes", screen);
+        }
+
+        // Logs in through the drawer's LOG IND with the sign-in route answered (once per process).
+        static void LogIn(AppOnHost host)
+        {
+            host.Answer("webapi.club.example/api/User/GetUserByCredentials@deviceId=7.json",
+                "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\",\"ExtraReturnObj\":{\"UserId\":501,\"UserName\":\"anna\",\"PersonId\":9001,\"FirstName\":\"Anna\",\"LastName\":\"Holm\",\"Email\":\"anna@example.org\"}}");
+            if (host.Do("tap:LOG IND") == null)
+                return;
+            host.Do("type:Username=anna");
+            host.Do("type:Password=hemmelig");
+            Assert.Contains("ANNA HOLM", host.Do("tap:Log in"));
+        }
 }
 }

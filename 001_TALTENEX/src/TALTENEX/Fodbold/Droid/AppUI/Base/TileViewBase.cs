@@ -243,9 +243,10 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Base
             UpdateTile(data);
         }
 
+        // Not handed on to UpdateTile(data): tiles that override both build their content from
+        // UpdateTile(data) by calling this one with the payload (ListItemDetailsTileView).
         public virtual void UpdateTile(string title, object data)
         {
-            UpdateTile(data);
         }
 
         public virtual void UpdateTile(string title, string subtitle, object data)
