@@ -38,9 +38,22 @@ namespace AlreTor.BLL.CurrentPlatform
                 group.AddView(view, index);
         }
 
-        public static void Add(this ViewGroup group, View child) => group.AddView(child);
+        // A constraint layout reached as a plain view group still gives the child its id (SSConstraintLayout.Add).
+        public static void Add(this ViewGroup group, View child)
+        {
+            if (group is Views.SSConstraintLayout constraintLayout)
+                constraintLayout.Add(child);
+            else
+                group.AddView(child);
+        }
 
-        public static void Add(this ViewGroup group, View child, int index) => group.AddView(child, index);
+        public static void Add(this ViewGroup group, View child, int index)
+        {
+            if (group is Views.SSConstraintLayout constraintLayout)
+                constraintLayout.Add(child, index);
+            else
+                group.AddView(child, index);
+        }
 
         public static void InsertSubview(this ViewGroup group, View child, int atIndex) => group.AddView(child, atIndex);
 
