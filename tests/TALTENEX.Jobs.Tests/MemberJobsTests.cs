@@ -98,6 +98,32 @@ namespace TALTENEX.Jobs.Tests
             Assert.DoesNotContain("kunne ikke sendes", screen);
         }
 
+        [Fact]
+        public void A_player_certificate_request_opens_its_questionnaire_with_the_first_question()
+        {
+            var host = AppOnHost.Shared;
+            host.ToMainFeed();
+            LogIn(host);
+            const string person = "PersonID=9001&DeviceID=7";
+            foreach (var route in new[] { "Player/GetPlayerCertificateList", "Person/GetPersonClubRelationsDistinctClubs", "Player/GetPlayerClubs", "Player/GetPlayerCertificateAdditional", "Person/GetPersonClubAssignments", "Person/GetPersonTeamAssignments" })
+                host.Answer($"webapi.club.example/api/{route}@{person}.json", "[]");
+            host.Answer("webapi.club.example/api/ImageAccept/GetPersonClubImages@DeviceID=7&PersonID=9001.json", "[]");
+            host.Answer("webapi.club.example/api/ImageAccept/GetDisplayPersonClubImageAcceptClubType@DeviceID=7&PersonID=9001.json", "false");
+            host.Answer("webapi.club.example/api/Person/GetPassport@UserID=501&DeviceID=7.json", "{\"UserID\":501,\"Person\":{\"ID\":9001,\"FirstName\":\"Anna\",\"LastName\":\"Holm\"}}");
+            host.Answer("webapi.club.example/api/Player/GetPlayerCertificateRequestList@personId=9001&deviceId=7.json",
+                "[{\"Id\":71,\"ClubName\":\"Valby BK\",\"PlayerName\":\"Lars Holm\",\"SportName\":\"Fodbold\",\"StatusName\":\"Afventer\",\"Created\":\"2026-12-10T10:00:00\",\"HasQuestionnaire\":true,\"QuestionnaireId\":3,\"Club\":{\"Id\":8,\"Name\":\"Valby BK\"}}]");
+            host.Answer("webapi.club.example/api/Questionnaire/GetQuestionnaire@id=3&deviceId=7.json", "{\"Id\":3,\"IntroText\":\"Svar på spørgsmålene\",\"ButtonText\":\"Send svar\"}");
+            host.Answer("webapi.club.example/api/Questionnaire/GetNextQuestion@questionnaireId=3&deviceId=7.json",
+                "{\"Id\":31,\"AnswerTypeId\":1,\"Text\":\"Har spilleren spillet i en anden klub i år?\",\"IsRequired\":true,\"AnswerOptionList\":[{\"Id\":311,\"Text\":\"Ja\"},{\"Id\":312,\"Text\":\"Nej\"}]}");
+
+            Assert.Contains("FDKLabel \"Valby BK\"", host.Do("link:https://web.club.example/fodboldapp?page=Passport&subpath=Player"));
+            var screen = host.Do("tap:Godkend / afvis anmodning");
+
+            Assert.Contains("FDKLabel \"Anmodning om spillercertifikat\"", screen);
+            Assert.Contains("FDKLabel \"Har spilleren spillet i en anden klub i år?\"", screen);
+            Assert.Contains("FDKLabel \"Nej\"", screen);
+        }
+
         // Logs in through the drawer's LOG IND with the sign-in route answered (once per process).
         static void LogIn(AppOnHost host)
         {
