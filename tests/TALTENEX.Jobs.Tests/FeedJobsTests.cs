@@ -1,0 +1,102 @@
+using Xunit;
+
+namespace TALTENEX.Jobs.Tests
+{
+    /// <summary>Jobs 2–4: the main feed, news, the match; each reached from the main feed.</summary>
+    public class FeedJobsTests
+    {
+        const string Api = "webapi.club.example/api/";
+        const string Service = "appservice.football-app.example/";
+
+        /// <summary>The answers of the feed's, the news' and the match's routes.</summary>
+        static AppOnHost WithFeedData()
+        {
+            var host = AppOnHost.Shared;
+            // The start's headlines, now with the id a news item is fetched by.
+            host.Answer(Api + "News/GetFeedList.json", "[" + string.Join(",", AppOnHost.FeedHeadlines.Select((h, i) =>
+                $"{{\"Id\":{101 + i},\"DBUID\":\"n{101 + i}\",\"Headline\":\"{h}\",\"PublishDate\":\"2026-12-1{2 - i}T18:00:00\",\"UnionId\":1,\"UnionName\":\"Fodboldforbundet\"}}")) + "]");
+            host.Answer(Api + "News/Get.json",
+                "{\"Id\":101,\"DBUID\":\"n101\",\"Headline\":\"Finalen spilles i Parken\",\"PublishDate\":\"2026-12-12T18:00:00\",\"UnionId\":1,\"UnionName\":\"Fodboldforbundet\",\"Content\":\"<p>Billetter fra mandag.</p>\"}");
+            host.Answer(Service + "GetNewsUnionList.xml",
+                "<NewsUnions><NewsUnion><ID>1</ID><Name>Fodboldforbundet</Name><UrlCode>dbu</UrlCode><ShortName>DBU</ShortName></NewsUnion><NewsUnion><ID>2</ID><Name>Jyllands Fodbold</Name><UrlCode>jfu</UrlCode><ShortName>JFU</ShortName></NewsUnion></NewsUnions>");
+            host.Answer(Api + "News/GetList.json",
+                "[{\"Id\":201,\"DBUID\":\"n201\",\"Headline\":\"Landsholdet samles i Helsingør\",\"PublishDate\":\"2026-12-13T08:00:00\",\"UnionId\":1,\"UnionName\":\"dbu\"}]");
+            host.Answer(Api + "Menu/GetMenuList.json",
+                "[{\"Id\":1,\"Name\":\"Nyheder\",\"CategoryId\":1,\"CategoryName\":\"Fodbold\",\"CategoryPriority\":1,\"PageName\":\"NewsPage\"}," +
+                "{\"Id\":2,\"Name\":\"Nyhedsindstillinger\",\"CategoryId\":1,\"CategoryName\":\"Fodbold\",\"CategoryPriority\":1,\"PageName\":\"NewsSettingPage\"}]");
+            host.Answer(Api + "Match/GetMatchProgramLiveScoreUser.json",
+                "[{\"MatchId\":9001,\"PoolId\":300,\"MatchDate\":\"2026-12-13T19:00:00\",\"MatchTime\":\"19:00\",\"HomeTeamId\":11,\"HomeTeamName\":\"Brøndby IF\",\"HomeScore\":2,\"AwayTeamId\":12,\"AwayTeamName\":\"FC Midtjylland\",\"AwayScore\":1,\"RowId\":1,\"RowName\":\"Superliga\",\"PoolName\":\"Superligaen\",\"Minute\":67}]");
+            host.Answer(Api + "Match/GetMatchExtended@deviceId=7&matchId=9001&poolId=300.json",
+                "{\"Id\":9001,\"MatchDate\":\"2026-12-13T19:00:00\",\"MatchTime\":\"19:00\",\"PoolId\":300,\"PoolName\":\"Superligaen\",\"RowId\":1,\"RowName\":\"Superliga\",\"HomeTeamId\":11,\"HomeTeamName\":\"Brøndby IF\",\"HomeScore\":2,\"AwayTeamId\":12,\"AwayTeamName\":\"FC Midtjylland\",\"AwayScore\":1,\"MatchStateName\":\"I gang\"," +
+                "\"Stadium\":{\"Id\":12,\"Name\":\"Brøndby Stadion\",\"Address\":\"Brøndby Stadion 30\",\"Zip\":\"2605\",\"City\":\"Brøndby\"},\"ShowResult\":true,\"HasResult\":true,\"OrganizerName\":\"Brøndby IF\",\"HasMatchVideo\":true}");
+            host.Answer(Service + "GetMatchVideoList.xml",
+                "<MatchVideos><MatchVideo><Id>77</Id><ImageUrl></ImageUrl><Url>https://video.example/9001.mp4</Url><TypeId>1</TypeId><TypeName>Højdepunkter</TypeName></MatchVideo></MatchVideos>");
+            return host;
+        }
+
+        /// <summary>
+        /// From the main feed a page is opened (the drawer's contact page) and closed again: the
+        /// feed loads anew as it comes back, with the answers written since the start.
+        /// </summary>
+        static string MainFeedReloaded(AppOnHost host)
+        {
+            host.ToMainFeed();
+            Assert.NotNull(host.Do("tap:Contact"));
+            return host.ToMainFeed();
+        }
+
+        [Fact]
+        public void Main_feed_shows_the_live_matches_and_a_tapped_news_tile_opens_the_news_item()
+        {
+            var host = WithFeedData();
+
+            var feed = MainFeedReloaded(host);
+            Assert.Contains("FDKLabel \"LIVESCORE\"", feed);
+            Assert.Contains("FDKLabel \"Brøndby IF\"", feed);
+            Assert.Contains("FDKLabel \"FC Midtjylland\"", feed);
+            Assert.Contains(host.Posted("/GetSponsorBanners"), body => body.Contains("<Type>App2FeedSponsor</Type>"));
+
+            var item = host.Do($"tap:{AppOnHost.FeedHeadlines[0]}");
+            Assert.StartsWith("[FragmentHostActivity]", item);
+            Assert.Contains("FDKLabel \"FINALEN SPILLES I PARKEN\"", item);
+            host.ToMainFeed();
+        }
+
+        [Fact]
+        public void News_list_from_the_drawer_menu_and_the_news_settings_show_what_the_backend_gave()
+        {
+            var host = WithFeedData();
+            host.ToMainFeed();
+            // A page opened from the main feed has its drawer's main menu loaded afresh.
+            Assert.NotNull(host.Do("tap:Contact"));
+            Assert.NotNull(host.Do("tap:Fodbold"));
+
+            var list = host.Do("tap:Nyheder");
+            Assert.Contains("FDKLabel \"NEWS\"", list);
+            Assert.Contains("FDKLabel \"Landsholdet samles i Helsingør \"", list);
+            Assert.Contains("FDKLabel \"DBU\"", list);
+
+            Assert.NotNull(host.Do("tap:Fodbold"));
+            var settings = host.Do("tap:Nyhedsindstillinger");
+            Assert.Contains("FDKLabel \"MIN NYHEDSSTRØM\"", settings);
+            Assert.Contains("FDKLabel \"Jyllands Fodbold\"", settings);
+            host.ToMainFeed();
+        }
+
+        [Fact]
+        public void A_live_match_tapped_on_the_main_feed_opens_the_match_with_its_info_and_video()
+        {
+            var host = WithFeedData();
+            MainFeedReloaded(host);
+
+            var match = host.Do("tap:Brøndby IF");
+            Assert.StartsWith("[FragmentHostActivity]", match);
+            Assert.Contains("FDKLabel \"2 - 1\"", match);
+            Assert.Contains("Brøndby Stadion 30", match);
+            Assert.Contains("FDKLabel \"Kampinformation\"", match);
+            Assert.Contains("FDKLabel \"ARRANGØR\"", match);
+            Assert.Contains(host.Posted("/GetMatchVideoList"), body => body.Contains("<Match>9001</Match>"));
+            host.ToMainFeed();
+        }
+    }
+}
