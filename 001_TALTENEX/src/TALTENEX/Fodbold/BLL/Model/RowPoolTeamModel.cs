@@ -18,9 +18,9 @@ public partial class RowPoolTeamModel
         TeamId = teamId;
     }
 
-    public Row Row { get; set; }
+    public Row Row { get; set; } = new Row();
 
-    public Pool Pool { get; set; }
+    public Pool Pool { get; set; } = new Pool();
 
     public int RowId { get; set; }
 
