@@ -31,7 +31,14 @@ public partial class ListItemModel : TileModel
     /// </summary>
     public string NavigationIdentifier { get; set; }
 
-    public object Data { get; set; }
+    /// <summary>
+    /// The row's object: the same as its Payload (what the list factory wraps).
+    /// </summary>
+    public object Data
+    {
+        get => Payload;
+        set => Payload = value;
+    }
 
     public Action ClickAction { get; set; }
 
