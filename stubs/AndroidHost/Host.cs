@@ -1,7 +1,7 @@
 // The host example (stubs/): plays the phone's part. It creates the app, calls OnCreate, starts the
 // launcher activity the app declares, runs the queued UI work and prints the screen as text; each
 // step given on the command line (or one per line on stdin with "-") is done and the screen printed:
-//   tap:<text>   tap the view showing the text       type:<hint or text>=<new text>   type into a field
+//   tap:<text>   tap the view showing the text (as printed)   type:<hint or text>=<new text>   type into a field
 //   back         the back button                     link:<url>   open a link (the app's link activity)
 using System.Reflection;
 using System.Text;
@@ -73,7 +73,7 @@ namespace AndroidHost
             switch (verb)
             {
                 case "tap":
-                    var view = Views(top?.ContentParent).FirstOrDefault(v => v.Visibility == ViewStates.Visible && TextOf(v) == arg);
+                    var view = Views(top?.ContentParent).FirstOrDefault(v => v.Visibility == ViewStates.Visible && TextOf(v)?.Replace("\n", " ") == arg);
                     if (view == null)
                         return false;
                     while (view != null && !view.PerformClick())
