@@ -1,6 +1,6 @@
 // Plain stand-in (stubs/) for AndroidX: a recycler view asks its adapter for all of its rows (one
 // holder per row, created and bound by the adapter) and holds their views as children; a change
-// notice from the adapter rebuilds them. Nothing scrolls or draws.
+// notice from the adapter rebuilds them, and so does the first layout pass after the adapter is set. Nothing scrolls or draws.
 using System;
 using System.Collections.Generic;
 
@@ -53,16 +53,36 @@ namespace AndroidX.RecyclerView.Widget
             adapter?.Attached.Add(this);
             adapter?.OnAttachedToRecyclerView(this);
             Rebuild();
-            // The next layout pass reads the adapter's count again (it may have grown meanwhile).
-            Post(() =>
-            {
-                if (this.adapter == adapter && adapter != null)
-                    for (int position = holders.Count; position < adapter.ItemCount; position++)
-                        AddRow(position);
-            });
+            // The first layout pass comes after the work now running: it shows the rows the
+            // adapter holds by then, notified or not.
+            Android.OS.Looper.MainLooper.Enqueue(() => { if (this.adapter == adapter && holders.Count != (adapter?.ItemCount ?? 0)) Rebuild(); }, 0);
         }
 
         public LayoutManager GetLayoutManager() => layoutManager;
+
+        // The layout pass on the frame after the view comes into a window or asks for a layout: rows
+        // that no longer match the adapter's count (items replaced with no notice) are asked again.
+        bool layoutPending;
+
+        protected override void OnAttachedToWindow()
+        {
+            base.OnAttachedToWindow();
+            RequestLayout();
+        }
+
+        public override void RequestLayout()
+        {
+            base.RequestLayout();
+            if (layoutPending)
+                return;
+            layoutPending = true;
+            Post(() =>
+            {
+                layoutPending = false;
+                if (adapter != null && adapter.ItemCount != holders.Count)
+                    Rebuild();
+            });
+        }
 
         public virtual void SetLayoutManager(LayoutManager layout)
         {
@@ -138,27 +158,24 @@ namespace AndroidX.RecyclerView.Widget
             if (adapter == null)
                 return;
             for (int position = 0; position < adapter.ItemCount; position++)
-                AddRow(position);
-        }
-
-        void AddRow(int position)
-        {
-            var viewType = adapter.GetItemViewType(position);
-            var holder = adapter.OnCreateViewHolder(this, viewType);
-            holder.ItemViewType = viewType;
-            holder.Position = position;
-            adapter.OnBindViewHolder(holder, position);
-            holders.Add(holder);
-            if (!(holder.ItemView.LayoutParameters is LayoutParams lp))
-                holder.ItemView.LayoutParameters = lp = holder.ItemView.LayoutParameters == null
-                    ? new LayoutParams(LayoutParams.WrapContent, LayoutParams.WrapContent)
-                    : new LayoutParams(holder.ItemView.LayoutParameters);
-            lp.Holder = holder;
-            if (holder.ItemView.Parent is Android.Views.ViewGroup oldParent)
-                oldParent.RemoveView(holder.ItemView);
-            AddView(holder.ItemView);
-            if (IsAttachedToWindow)
-                adapter.OnViewAttachedToWindow(holder);
+            {
+                var viewType = adapter.GetItemViewType(position);
+                var holder = adapter.OnCreateViewHolder(this, viewType);
+                holder.ItemViewType = viewType;
+                holder.Position = position;
+                adapter.OnBindViewHolder(holder, position);
+                holders.Add(holder);
+                if (!(holder.ItemView.LayoutParameters is LayoutParams lp))
+                    holder.ItemView.LayoutParameters = lp = holder.ItemView.LayoutParameters == null
+                        ? new LayoutParams(LayoutParams.WrapContent, LayoutParams.WrapContent)
+                        : new LayoutParams(holder.ItemView.LayoutParameters);
+                lp.Holder = holder;
+                if (holder.ItemView.Parent is Android.Views.ViewGroup oldParent)
+                    oldParent.RemoveView(holder.ItemView);
+                AddView(holder.ItemView);
+                if (IsAttachedToWindow)
+                    adapter.OnViewAttachedToWindow(holder);
+            }
         }
 
         /// <summary>One row again from the adapter: its holder is bound anew.</summary>

@@ -15,15 +15,15 @@ namespace AlreTor.BLL.CurrentPlatform.Views
             Items = items;
         }
 
-        List<T> items;
+        List<T> _items;
 
-        /// <summary>Setting the items redraws the rows.</summary>
+        /// <summary>The rows; a new list shows at once (the attached lists rebuild their rows).</summary>
         public List<T> Items
         {
-            get => items;
+            get => _items;
             set
             {
-                items = value;
+                _items = value;
                 NotifyDataSetChanged();
             }
         }
