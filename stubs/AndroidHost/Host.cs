@@ -3,6 +3,8 @@
 // step given on the command line (or one per line on stdin with "-") is done and the screen printed:
 //   tap:<text>   tap the view showing the text       type:<hint or text>=<new text>   type into a field
 //   back         the back button                     link:<url>   open a link (the app's link activity)
+//   push:<key=value&...>   a push message to the app's messaging service
+//   notification:<title, text or action>   tap a posted notification or one of its action buttons
 using System.Reflection;
 using System.Text;
 using Android.Content;
@@ -40,6 +42,8 @@ namespace AndroidHost
             // ReactiveUI's Android build registers it).
             Android.OS.Looper.PrepareMainLooper();
             ReactiveUI.RxApp.MainThreadScheduler = new System.Reactive.Concurrency.SynchronizationContextScheduler(SynchronizationContext.Current);
+            var widgets = new WidgetObservables();
+            Splat.Locator.CurrentMutable.Register(() => widgets, typeof(ReactiveUI.ICreatesObservableForProperty));
             var app = new TALTENEX.Fodbold.Droid.App(IntPtr.Zero, Android.Runtime.JniHandleOwnership.DoNotTransfer);
             app.OnCreate();
             var launcher = typeof(TALTENEX.Fodbold.Droid.App).Assembly.GetTypes()
@@ -73,25 +77,45 @@ namespace AndroidHost
             switch (verb)
             {
                 case "tap":
-                    var view = Views(top?.ContentParent).FirstOrDefault(v => v.Visibility == ViewStates.Visible && TextOf(v) == arg);
+                    var view = Front(top).FirstOrDefault(v => v.Visibility == ViewStates.Visible && TextOf(v)?.Replace("\n", " ") == arg);
                     if (view == null)
                         return false;
-                    while (view != null && !view.PerformClick())
+                    while (view != null && !view.PerformClick() && !TapOverlay(view))
                         view = view.Parent as View;
                     break;
                 case "type":
                     var parts = arg.Split('=', 2);
-                    if (Views(top?.ContentParent).OfType<Android.Widget.EditText>().FirstOrDefault(e => e.Hint == parts[0] || e.Text == parts[0]) is not { } field)
+                    if (Front(top).OfType<Android.Widget.EditText>().FirstOrDefault(e => e.Hint == parts[0] || e.Text == parts[0]) is not { } field)
                         return false;
                     field.Text = parts[1];
                     break;
                 case "back":
-                    top?.OnBackPressed();
+                    if (Dialogs(top).LastOrDefault() is { } dialog)
+                        dialog.OnBackPressed();
+                    else
+                        top?.OnBackPressed();
                     break;
                 case "link":
                     var link = new Intent(Intent.ActionView, Android.Net.Uri.Parse(arg));
                     link.SetComponent(new ComponentName(app, typeof(TALTENEX.Fodbold.Droid.AppUI.Root.AppLinkInterceptionActivity)));
                     app.StartActivity(link);
+                    break;
+                case "push":
+                    // As the device's messaging does: the service the app declares gets the data message.
+                    var data = arg.Split('&', StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split('=', 2))
+                        .ToDictionary(p => Uri.UnescapeDataString(p[0]), p => p.Length > 1 ? Uri.UnescapeDataString(p[1]) : "");
+                    var service = new TALTENEX.Fodbold.Droid.AppLogic.UserNotification.WELNEVIKService();
+                    service.OnCreate();
+                    service.OnMessageReceived(new Firebase.Messaging.RemoteMessage(data));
+                    break;
+                case "notification":
+                    var manager = (Android.App.NotificationManager)app.GetSystemService(Context.NotificationService);
+                    var posted = Notifications(manager).LastOrDefault(n => n.Value.Title == arg || n.Value.Text == arg || n.Value.Actions.Any(a => a.Title == arg));
+                    if (posted.Value == null)
+                        return false;
+                    if (posted.Value.AutoCancel)
+                        manager.Cancel(posted.Key);
+                    (posted.Value.Actions.FirstOrDefault(a => a.Title == arg).Intent ?? posted.Value.ContentIntent)?.Send();
                     break;
                 default:
                     return false;
@@ -106,8 +130,34 @@ namespace AndroidHost
             var top = Android.App.ActivityStack.Top;
             var text = new StringBuilder($"[{top?.GetType().Name ?? "no activity"}]\n");
             Print(top?.ContentParent, 0, text);
+            foreach (var dialog in Dialogs(top))
+            {
+                text.Append($"[{dialog.GetType().Name}]\n");
+                Print(dialog.ContentView, 0, text);
+                foreach (var added in dialog.AddedContentViews)
+                    Print(added, 0, text);
+            }
+            foreach (var (_, n) in Notifications((Android.App.NotificationManager)Android.App.Application.Context?.GetSystemService(Context.NotificationService)))
+                text.Append("(notification) \"").Append(n.Title).Append("\" \"").Append(n.Text).Append('"')
+                    .Append(string.Concat(n.Actions.Select(a => " [" + a.Title + "]"))).Append('\n');
             return text.ToString();
         }
+
+        static List<KeyValuePair<int, Android.App.Notification>> Notifications(Android.App.NotificationManager manager)
+        {
+            if (manager == null)
+                return new();
+            lock (manager.Posted)
+                return manager.Posted.ToList();
+        }
+
+        /// <summary>The dialogs showing over the top activity, the topmost last.</summary>
+        static IEnumerable<Android.App.Dialog> Dialogs(Android.App.Activity top)
+            => Android.App.Dialog.Showing.Where(d => d.Context is not Android.App.Activity a || a == top).ToList();
+
+        /// <summary>What takes input: the topmost dialog's views, else the top activity's content.</summary>
+        static IEnumerable<View> Front(Android.App.Activity top)
+            => Dialogs(top).LastOrDefault() is { } dialog ? dialog.AddedContentViews.Prepend(dialog.ContentView).SelectMany(Views) : Views(top?.ContentParent);
 
         static void Print(View view, int depth, StringBuilder text)
         {
@@ -122,6 +172,17 @@ namespace AndroidHost
             if (view is ViewGroup group)
                 for (var i = 0; i < group.ChildCount; i++)
                     Print(group.GetChildAt(i), depth + 1, text);
+        }
+
+        // A later sibling with nothing in it (an overlay) is drawn above the view and takes its tap on a device.
+        static bool TapOverlay(View view)
+        {
+            if (view.Parent is not ViewGroup parent)
+                return false;
+            for (var i = parent.IndexOfChild(view) + 1; i < parent.ChildCount; i++)
+                if (parent.GetChildAt(i) is { Visibility: ViewStates.Visible } over && over is not Android.Widget.TextView && !(over is ViewGroup g && g.ChildCount > 0) && over.PerformClick())
+                    return true;
+            return false;
         }
 
         static string TextOf(View view) => view is Android.Widget.TextView tv ? (tv.Text ?? tv.Hint) : null;
