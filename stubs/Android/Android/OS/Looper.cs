@@ -42,9 +42,6 @@ namespace Android.OS
         /// Runs, in time order, the queued work whose time has come; work posted meanwhile waits
         /// for the next call. Returns how many ran.
         /// </summary>
-        /// <summary>The layout pass that follows the work run (the views that lay out take part).</summary>
-        internal static event Action LayoutPass;
-
         internal void Remove(Action work)
         {
             lock (queue)
@@ -63,8 +60,6 @@ namespace Android.OS
             }
             foreach (var item in due)
                 item.Work();
-            if (due.Count > 0)
-                LayoutPass?.Invoke();
             return due.Count;
         }
     }

@@ -1,7 +1,6 @@
 // Plain stand-in (stubs/) for AndroidX: a recycler view asks its adapter for all of its rows (one
 // holder per row, created and bound by the adapter) and holds their views as children; a change
-// notice from the adapter rebuilds them, and a layout pass (after each run of UI work) shows a
-// changed row count. Nothing scrolls or draws.
+// notice from the adapter rebuilds them, and so does the first layout pass after the adapter is set. Nothing scrolls or draws.
 using System;
 using System.Collections.Generic;
 
@@ -54,21 +53,10 @@ namespace AndroidX.RecyclerView.Widget
             adapter?.Attached.Add(this);
             adapter?.OnAttachedToRecyclerView(this);
             Rebuild();
-            if (adapter != null && !laidOut.Contains(this))
-            {
-                laidOut.Add(this);
-                Android.OS.Looper.LayoutPass += LayOut;
-            }
+            // The first layout pass comes after the work now running: it shows the rows the
+            // adapter holds by then, notified or not.
+            Android.OS.Looper.MainLooper.Enqueue(() => { if (this.adapter == adapter && holders.Count != (adapter?.ItemCount ?? 0)) Rebuild(); }, 0);
         }
-
-        // A layout pass shows as many rows as the adapter holds by then, notified or not.
-        void LayOut()
-        {
-            if (adapter != null && holders.Count != adapter.ItemCount)
-                Rebuild();
-        }
-
-        static readonly HashSet<RecyclerView> laidOut = new HashSet<RecyclerView>();
 
         public LayoutManager GetLayoutManager() => layoutManager;
 
