@@ -1,0 +1,74 @@
+using Microsoft.Maui.ApplicationModel;
+using Microsoft.Maui.ApplicationModel.Communication;
+using Xunit;
+
+namespace TALTENEX.Jobs.Tests
+{
+    /// <summary>Places and info: stadiums and map, weather, unions and contact, about, web page, media.</summary>
+    public class InfoJobsTests
+    {
+        const string Unions =
+            "[{\"Id\":1,\"Name\":\"Fodboldforbundet\",\"Address\":\"Stadionvej 10\",\"Zip\":\"2605\",\"City\":\"Brøndby\",\"Phone\":\"+4543262222\",\"Email\":\"info@union.example\",\"Url\":\"https://union.example\",\"Latitude\":55.6485,\"Longitude\":12.4187}," +
+            "{\"Id\":2,\"Name\":\"Lokalunion Fyn\",\"Address\":\"Boldvej 2\",\"Zip\":\"5000\",\"City\":\"Odense\",\"Phone\":\"+4566112233\",\"Email\":\"fyn@union.example\",\"Url\":\"https://fyn.union.example\",\"Latitude\":55.3959,\"Longitude\":10.3883}]";
+
+        const string AboutMenu =
+            "[{\"Id\":51,\"Name\":\"Version\",\"CategoryId\":5,\"CategoryName\":\"Om appen\",\"CategoryPriority\":1,\"PageName\":\"VersionPage\",\"Priority\":1}," +
+            "{\"Id\":52,\"Name\":\"Feedback\",\"CategoryId\":5,\"CategoryName\":\"Om appen\",\"CategoryPriority\":1,\"PageName\":\"FeedbackPage\",\"Priority\":2}]";
+
+        // The drawer's main menu as the backend gives it, fetched again as after a log-in.
+        static void MainMenu(AppOnHost host, string items)
+        {
+            host.Answer("webapi.club.example/api/Menu/GetMenuList@UserId=0&DeviceId=7.json", items);
+            host.Run(_ => { ReactiveUI.MessageBus.Current.SendMessage(true, "ReloadMainMenu"); return 0; });
+            host.Do("back"); // lets the reload settle; the main feed stays
+            host.ToMainFeed();
+        }
+
+        // Opens a menu item: its category first, unless the category is open already.
+        static string MenuItem(AppOnHost host, string category, string item)
+        {
+            host.Do("tap:" + category);
+            return host.Do("tap:" + item) ?? (host.Do("tap:" + category) != null ? host.Do("tap:" + item) : null);
+        }
+
+        [Fact]
+        public void The_drawer_contact_card_opens_the_unions_with_their_addresses_and_a_union_on_the_map()
+        {
+            var host = AppOnHost.Shared;
+            host.ToMainFeed();
+            host.Answer("webapi.club.example/api/Union/GetListUnionContact@deviceId=7.json", Unions);
+
+            Assert.Contains("FDKLabel \"Kontakt os", host.Screen());
+            var screen = host.Do("tap:Contact");
+            Assert.Contains("FDKLabel \"KONTAKT\"", screen);
+            Assert.Contains("FDKLabel \"Fodboldforbundet Stadionvej 10 2605 Brøndby\"", screen);
+            Assert.Contains("FDKLabel \"Lokalunion Fyn Boldvej 2 5000 Odense\"", screen);
+
+            screen = host.Do("tap:Kort");
+            Assert.Contains("FDKLabel \"MAP Fodboldforbundet\"", screen);
+            Assert.Contains("SSMapView", screen);
+        }
+
+        [Fact]
+        public void About_in_the_main_menu_shows_the_version_with_the_device_the_backend_gave_and_the_feedback_channels()
+        {
+            var host = AppOnHost.Shared;
+            host.ToMainFeed();
+            MainMenu(host, AboutMenu);
+
+            var screen = MenuItem(host, "Om appen", "Version");
+            Assert.Contains("FDKLabel \"OM FODBOLD\"", screen);
+            Assert.Matches("FDKLabel \"Device\"\\s+FDKLabel \"7\"", screen);
+
+            host.ToMainFeed();
+            screen = MenuItem(host, "Om appen", "Feedback");
+            Assert.Contains("FDKLabel \"FEEDBACK\"", screen);
+            Assert.Contains("FDKLabel \"Driftstatus\"", screen);
+
+            host.Do("tap:Driftstatus");
+            Assert.Contains(new Uri("https://status.football-app.example"), Browser.Opened);
+            host.Do("tap:Mail");
+            Assert.Contains(Email.Composed, m => m.To.Contains("support@football-app.example") && m.Subject.Contains("Device 7"));
+        }
+    }
+}
