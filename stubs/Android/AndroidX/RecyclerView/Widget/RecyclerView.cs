@@ -91,9 +91,18 @@ namespace AndroidX.RecyclerView.Widget
                 layout.RecyclerView = this;
         }
 
-        public void AddItemDecoration(ItemDecoration decor) => decorations.Add(decor);
+        // Adding or removing a decoration asks for a layout, as on Android.
+        public void AddItemDecoration(ItemDecoration decor)
+        {
+            decorations.Add(decor);
+            RequestLayout();
+        }
 
-        public void RemoveItemDecoration(ItemDecoration decor) => decorations.Remove(decor);
+        public void RemoveItemDecoration(ItemDecoration decor)
+        {
+            decorations.Remove(decor);
+            RequestLayout();
+        }
 
         public void AddOnScrollListener(OnScrollListener listener) => scrollListeners.Add(listener);
 

@@ -8,6 +8,7 @@ namespace AndroidX.ViewPager2.Adapter
     {
         readonly AndroidX.Fragment.App.FragmentManager fragmentManager;
         readonly Dictionary<long, AndroidX.Fragment.App.Fragment> fragments = new Dictionary<long, AndroidX.Fragment.App.Fragment>();
+        readonly Dictionary<long, int> containers = new Dictionary<long, int>();
 
         protected FragmentStateAdapter(AndroidX.Fragment.App.FragmentManager fragmentManager, AndroidX.Lifecycle.Lifecycle lifecycle)
         {
@@ -30,10 +31,26 @@ namespace AndroidX.ViewPager2.Adapter
         public override void OnBindViewHolder(AndroidX.RecyclerView.Widget.RecyclerView.ViewHolder holder, int position)
         {
             var id = GetItemId(position);
-            if (fragments.TryGetValue(id, out var old) && old.IsAdded)
-                fragmentManager.BeginTransaction().Remove(old).CommitAllowingStateLoss();
+            // A page bound again (its rows re-laid) keeps its fragment, as Android does: the
+            // fragment's view moves into the new frame, or its pending add goes to it.
+            if (fragments.TryGetValue(id, out var kept) && (kept.IsAdded || !kept.IsRemoving))
+            {
+                var frame = (Android.Widget.FrameLayout)holder.ItemView;
+                if (kept.View != null)
+                {
+                    if (kept.View.Parent != frame)
+                    {
+                        (kept.View.Parent as Android.Views.ViewGroup)?.RemoveView(kept.View);
+                        frame.AddView(kept.View);
+                    }
+                }
+                else
+                    frame.Id = kept.Id != 0 ? kept.Id : containers[id];
+                return;
+            }
             var fragment = CreateFragment(position);
             fragments[id] = fragment;
+            containers[id] = holder.ItemView.Id;
             fragmentManager.BeginTransaction().Add(holder.ItemView.Id, fragment, "f" + id).CommitAllowingStateLoss();
         }
 
