@@ -31,7 +31,8 @@ namespace AlreTor.BLL.DataSet
             Index = index;
         }
 
-        public string Identifier { get; set; }
+        /// <summary>Unique per item unless set: a menu finds the item a tapped entry came from by it.</summary>
+        public string Identifier { get; set; } = System.Guid.NewGuid().ToString();
 
         public string Title { get; set; }
 
