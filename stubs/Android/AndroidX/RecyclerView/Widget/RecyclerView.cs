@@ -53,6 +53,13 @@ namespace AndroidX.RecyclerView.Widget
             adapter?.Attached.Add(this);
             adapter?.OnAttachedToRecyclerView(this);
             Rebuild();
+            // The next layout pass reads the adapter's count again (it may have grown meanwhile).
+            Post(() =>
+            {
+                if (this.adapter == adapter && adapter != null)
+                    for (int position = holders.Count; position < adapter.ItemCount; position++)
+                        AddRow(position);
+            });
         }
 
         public LayoutManager GetLayoutManager() => layoutManager;
@@ -131,24 +138,27 @@ namespace AndroidX.RecyclerView.Widget
             if (adapter == null)
                 return;
             for (int position = 0; position < adapter.ItemCount; position++)
-            {
-                var viewType = adapter.GetItemViewType(position);
-                var holder = adapter.OnCreateViewHolder(this, viewType);
-                holder.ItemViewType = viewType;
-                holder.Position = position;
-                adapter.OnBindViewHolder(holder, position);
-                holders.Add(holder);
-                if (!(holder.ItemView.LayoutParameters is LayoutParams lp))
-                    holder.ItemView.LayoutParameters = lp = holder.ItemView.LayoutParameters == null
-                        ? new LayoutParams(LayoutParams.WrapContent, LayoutParams.WrapContent)
-                        : new LayoutParams(holder.ItemView.LayoutParameters);
-                lp.Holder = holder;
-                if (holder.ItemView.Parent is Android.Views.ViewGroup oldParent)
-                    oldParent.RemoveView(holder.ItemView);
-                AddView(holder.ItemView);
-                if (IsAttachedToWindow)
-                    adapter.OnViewAttachedToWindow(holder);
-            }
+                AddRow(position);
+        }
+
+        void AddRow(int position)
+        {
+            var viewType = adapter.GetItemViewType(position);
+            var holder = adapter.OnCreateViewHolder(this, viewType);
+            holder.ItemViewType = viewType;
+            holder.Position = position;
+            adapter.OnBindViewHolder(holder, position);
+            holders.Add(holder);
+            if (!(holder.ItemView.LayoutParameters is LayoutParams lp))
+                holder.ItemView.LayoutParameters = lp = holder.ItemView.LayoutParameters == null
+                    ? new LayoutParams(LayoutParams.WrapContent, LayoutParams.WrapContent)
+                    : new LayoutParams(holder.ItemView.LayoutParameters);
+            lp.Holder = holder;
+            if (holder.ItemView.Parent is Android.Views.ViewGroup oldParent)
+                oldParent.RemoveView(holder.ItemView);
+            AddView(holder.ItemView);
+            if (IsAttachedToWindow)
+                adapter.OnViewAttachedToWindow(holder);
         }
 
         /// <summary>One row again from the adapter: its holder is bound anew.</summary>

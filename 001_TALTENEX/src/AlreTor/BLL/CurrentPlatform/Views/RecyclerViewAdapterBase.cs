@@ -15,7 +15,18 @@ namespace AlreTor.BLL.CurrentPlatform.Views
             Items = items;
         }
 
-        public List<T> Items { get; set; }
+        List<T> items;
+
+        /// <summary>Setting the items redraws the rows.</summary>
+        public List<T> Items
+        {
+            get => items;
+            set
+            {
+                items = value;
+                NotifyDataSetChanged();
+            }
+        }
 
         /// <summary>Tells this adapter's rows apart from other adapters' in logs.</summary>
         public string Identifier { get; set; } = Guid.NewGuid().ToString();
