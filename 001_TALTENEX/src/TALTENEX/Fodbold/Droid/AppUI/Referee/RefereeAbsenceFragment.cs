@@ -152,7 +152,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Referee
 		{
             RefereeAbsenceFragment _controller;
 
-            public FlexibleDataSource(RefereeAbsenceFragment controller) : base()
+            public FlexibleDataSource(RefereeAbsenceFragment controller) : base(true)
             {
                 this._controller = controller;
             }
