@@ -293,6 +293,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PageHeaders
 		        {
 			        switch (x.AccessoryType)
 			        {
+				        case ListItemAccessoryType.SSIconButtonView:
 				        case ListItemAccessoryType.RawButton:
 					        var iconView = new SSIconButtonView(Context).SetIconImage(x.ButtonConfiguration.Info.IconResource)
 						        .SetIconSize(x.ButtonConfiguration.Info.IconSize)

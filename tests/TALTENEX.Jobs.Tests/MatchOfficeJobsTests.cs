@@ -1,0 +1,115 @@
+using Android.Views;
+using Xunit;
+
+namespace TALTENEX.Jobs.Tests
+{
+    /// <summary>Laws of the game, the referee's pages and the recurrence editor, reached from the main menu.</summary>
+    public class MatchOfficeJobsTests
+    {
+        const string Api = "webapi.club.example/api/";
+        const string Service = "appservice.football-app.example/";
+
+        // The main menu's items for these jobs, as the menu service gives them.
+        const string Menu = "[" +
+            "{\"Id\":1,\"Name\":\"Fodboldloven\",\"CategoryId\":1,\"CategoryName\":\"Regler\",\"CategoryPriority\":1,\"PageName\":\"LawsOfTheGamePage\",\"Priority\":1}," +
+            "{\"Id\":21,\"Name\":\"Fravær\",\"CategoryId\":3,\"CategoryName\":\"Dommer\",\"CategoryPriority\":3,\"PageName\":\"RefereeAbsencePage\",\"Priority\":2}]";
+
+        /// <summary>The main feed with this menu: the menu loads again as after a login (the app's reload message).</summary>
+        static AppOnHost MainFeedWithMenu()
+        {
+            var host = AppOnHost.Shared;
+            host.Answer(Api + "Menu/GetMenuList.json", Menu);
+            host.ToMainFeed();
+            host.Run(_ => { ReactiveUI.MessageBus.Current.SendMessage(true, "ReloadMainMenu"); AndroidHost.Host.Settle(); return 0; });
+            host.Screen();
+            return host;
+        }
+
+        static void AnswerReferee(AppOnHost host)
+        {
+            host.Answer(Service + "GetRefInfo.xml",
+                "<RefereeCard><Person><ID>900</ID><Name>Dorte Dommer</Name></Person><Number>4711</Number><ExamDate>2020-05-01T00:00:00</ExamDate><RefereeClubName>Aarhus Dommerklub</RefereeClubName><Examiner></Examiner><FrontCardImgUrl></FrontCardImgUrl><BackCardImgUrl></BackCardImgUrl><Union><Name>DBU Jylland</Name></Union><IsTALTENEXReferee>false</IsTALTENEXReferee><IsRefExaminer>false</IsRefExaminer></RefereeCard>");
+            host.Answer(Service + "GetRefAbsence.xml",
+                "<AbsenceList><Absence><Id>301</Id><DateFrom>2026-12-20T00:00:00</DateFrom><DateTo>2026-12-27T00:00:00</DateTo><TimeFrom/><TimeTo/><Description>Juleferie</Description><UnionId>1</UnionId><UnionName>DBU Sjælland</UnionName><IsAvailableAsExaminer>false</IsAvailableAsExaminer><RecurrenceId/></Absence></AbsenceList>");
+            host.Answer(Service + "InsertRefAbsence.xml", "<DBReturn><Value>302</Value><IsSuccess>true</IsSuccess><Message>Gemt</Message><Data></Data></DBReturn>");
+        }
+
+        [Fact]
+        public void Laws_of_the_game_list_the_laws_the_backend_gave_and_open_a_law_in_its_page()
+        {
+            var host = MainFeedWithMenu();
+            host.Answer(Api + "LawsOfTheGame/GetList@isFutsal=false&SearchWord=.json",
+                "[{\"Id\":1,\"HeadLine\":\"Regel 1 – Banen\",\"Url\":\"https://laws.example/1\",\"IsFile\":false,\"Priority\":1}," +
+                "{\"Id\":12,\"HeadLine\":\"Regel 12 – Fejl og forseelser\",\"Url\":\"https://laws.example/12\",\"IsFile\":false,\"Priority\":2}]");
+
+            var dbg = host.Do("tap:Regler");
+            File.WriteAllText("/tmp/referee-dbg1.txt", dbg ?? "NULL");
+            var list = host.Do("tap:Fodboldloven");
+            Assert.Contains("\"FODBOLDLOVEN\"", list);
+            Assert.Contains("\"Regel 12 – Fejl og forseelser\"", list);
+
+            var law = host.Do("tap:Regel 1 – Banen");
+            Assert.Contains("SSWebView", law);
+            Assert.Contains("https://laws.example/1?Stripped=true", host.Run(_ => string.Join(" ", WebViewUrls())));
+        }
+
+        [Fact]
+        public void Referee_absences_show_and_a_new_absence_is_saved()
+        {
+            var host = MainFeedWithMenu();
+            AnswerReferee(host);
+
+            host.Do("tap:Dommer");
+            var absences = host.Do("tap:Fravær");
+            Assert.Contains("\"Union DBU Sjælland\"", absences);
+
+            host.Do("tap:Tilføj fravær");
+            var before = host.Posted("/InsertRefAbsence").Count;
+            host.Do("tap:Save");
+
+            var posted = host.Posted("/InsertRefAbsence");
+            Assert.Equal(before + 1, posted.Count);
+            Assert.Contains("<Union>1</Union>", posted[^1]);
+        }
+
+        [Fact]
+        public void The_recurrence_editor_sets_a_weekly_rule_that_the_absence_is_saved_with()
+        {
+            var host = MainFeedWithMenu();
+            AnswerReferee(host);
+            host.Do("tap:Dommer");
+            host.Do("tap:Fravær");
+            host.Do("tap:Tilføj fravær");
+
+            var editor = host.Do("tap:Create");
+            Assert.Contains("\"SET UP RECURRENCES\"", editor);
+            Assert.Contains("\"Hver uge\"", editor);
+            host.Do("tap:Mandag");
+            // The editor's submit is the check button of its header.
+            host.Run(_ => { SubmitButton().PerformClick(); AndroidHost.Host.Settle(); return 0; });
+            host.Do("tap:Save");
+
+            var posted = host.Posted("/InsertRefAbsence")[^1];
+            Assert.Contains("<RecurrenceRule>", posted);
+            Assert.Contains("FREQ=WEEKLY", posted);
+            Assert.Contains("BYDAY=MO", posted);
+        }
+
+        static IEnumerable<View> Views(View root)
+        {
+            if (root == null)
+                yield break;
+            yield return root;
+            if (root is ViewGroup group)
+                for (var i = 0; i < group.ChildCount; i++)
+                    foreach (var v in Views(group.GetChildAt(i)))
+                        yield return v;
+        }
+
+        static IEnumerable<string> WebViewUrls()
+            => Views(Android.App.ActivityStack.Top?.ContentParent).OfType<Android.Webkit.WebView>().Select(w => w.Url);
+
+        static View SubmitButton()
+            => Views(Android.App.Dialog.Showing[^1].ContentView).OfType<AlreTor.BLL.CurrentPlatform.Views.SSIconButtonView>().Last();
+    }
+}
