@@ -42,8 +42,7 @@ namespace TALTENEX.Jobs.Tests
                 "[{\"Id\":1,\"HeadLine\":\"Regel 1 – Banen\",\"Url\":\"https://laws.example/1\",\"IsFile\":false,\"Priority\":1}," +
                 "{\"Id\":12,\"HeadLine\":\"Regel 12 – Fejl og forseelser\",\"Url\":\"https://laws.example/12\",\"IsFile\":false,\"Priority\":2}]");
 
-            var dbg = host.Do("tap:Regler");
-            File.WriteAllText("/tmp/referee-dbg1.txt", dbg ?? "NULL");
+            host.Do("tap:Regler");
             var list = host.Do("tap:Fodboldloven");
             Assert.Contains("\"FODBOLDLOVEN\"", list);
             Assert.Contains("\"Regel 12 – Fejl og forseelser\"", list);
@@ -84,7 +83,8 @@ namespace TALTENEX.Jobs.Tests
             var editor = host.Do("tap:Create");
             Assert.Contains("\"SET UP RECURRENCES\"", editor);
             Assert.Contains("\"Hver uge\"", editor);
-            host.Do("tap:Mandag");
+            // Monday's box (its title is no button).
+            host.Run(_ => DayBox("Mandag").PerformClick());
             // The editor's submit is the check button of its header.
             host.Run(_ => { SubmitButton().PerformClick(); AndroidHost.Host.Settle(); return 0; });
             host.Do("tap:Save");
@@ -108,6 +108,10 @@ namespace TALTENEX.Jobs.Tests
 
         static IEnumerable<string> WebViewUrls()
             => Views(Android.App.ActivityStack.Top?.ContentParent).OfType<Android.Webkit.WebView>().Select(w => w.Url);
+
+        static View DayBox(string day)
+            => Views(Android.App.Dialog.Showing[^1].ContentView).OfType<TALTENEX.Fodbold.Droid.AppUI.Controls.FormElements.CheckBoxFormElement>()
+                .First(e => Views(e).OfType<Android.Widget.TextView>().Any(t => t.Text == day)).Checkbox;
 
         static View SubmitButton()
             => Views(Android.App.Dialog.Showing[^1].ContentView).OfType<AlreTor.BLL.CurrentPlatform.Views.SSIconButtonView>().Last();
