@@ -40,6 +40,8 @@ namespace AndroidHost
             // ReactiveUI's Android build registers it).
             Android.OS.Looper.PrepareMainLooper();
             ReactiveUI.RxApp.MainThreadScheduler = new System.Reactive.Concurrency.SynchronizationContextScheduler(SynchronizationContext.Current);
+            var widgets = new WidgetObservables();
+            Splat.Locator.CurrentMutable.Register(() => widgets, typeof(ReactiveUI.ICreatesObservableForProperty));
             var app = new TALTENEX.Fodbold.Droid.App(IntPtr.Zero, Android.Runtime.JniHandleOwnership.DoNotTransfer);
             app.OnCreate();
             var launcher = typeof(TALTENEX.Fodbold.Droid.App).Assembly.GetTypes()

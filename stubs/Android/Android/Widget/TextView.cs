@@ -71,7 +71,7 @@ namespace Android.Widget
 
         public void Append(string text) => Text += text;
 
-        public string Hint { get; set; }
+        public virtual string Hint { get; set; }
 
         public Java.Lang.ICharSequence HintFormatted { get; set; }
 

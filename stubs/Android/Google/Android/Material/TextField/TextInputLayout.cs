@@ -70,5 +70,20 @@ namespace Google.Android.Material.TextField
         public TextInputEditText(global::Android.Content.Context context, global::Android.Util.IAttributeSet attrs) : base(context, attrs) { }
 
         public TextInputEditText(global::Android.Content.Context context, global::Android.Util.IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
+
+        /// <summary>Its own hint, else the hint of the text input layout it is in (while that shows hints).</summary>
+        public override string Hint
+        {
+            get
+            {
+                if (base.Hint != null)
+                    return base.Hint;
+                for (var p = Parent as global::Android.Views.View; p != null; p = p.Parent as global::Android.Views.View)
+                    if (p is TextInputLayout layout)
+                        return layout.HintEnabled ? layout.Hint : null;
+                return null;
+            }
+            set => base.Hint = value;
+        }
     }
 }

@@ -246,8 +246,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.UserAccount
             {
                 Title = TXT.Get("do_login"),
                 TitleTextColor = StyleManager.AppColor.White.ColorInfo
-            });
-            _headerView.Id = NextControlId();
+            }, NextControlId());
             // Extra top margin on the content, on top of the 10 px set in InitView.
             _contentView.SetLayoutTopMargin(20.Px());
 
