@@ -9,7 +9,7 @@ namespace TALTENEX.Jobs.Tests
         {
             var host = AppOnHost.Shared;
 
-            var screen = host.Screen();
+            var screen = host.ToMainFeed();
 
             Assert.StartsWith("[MainFeedFragmentHostActivity]", screen);
             foreach (var headline in AppOnHost.FeedHeadlines)
