@@ -10,7 +10,7 @@ namespace TALTENEX.Jobs.Tests
         public void A_push_message_shows_a_notification_whose_tap_asks_to_open_the_news()
         {
             var host = AppOnHost.Shared;
-            host.ToMainFeed();
+            ToFeed(host);
 
             var screen = host.Do("push:Title=Pokalfinale&Message=Se holdet til finalen&News=101");
             Assert.Contains("(notification) \"Pokalfinale\" \"Se holdet til finalen\"", screen);
@@ -26,7 +26,7 @@ namespace TALTENEX.Jobs.Tests
         public void A_notification_action_button_reaches_its_receiver_which_starts_the_app_with_the_action()
         {
             var host = AppOnHost.Shared;
-            host.ToMainFeed();
+            ToFeed(host);
             // The buttons of a category the app's notification center knows.
             host.Run(_ =>
             {
@@ -42,13 +42,14 @@ namespace TALTENEX.Jobs.Tests
             var started = host.Run(_ => Android.App.ActivityStack.Activities.OfType<TALTENEX.Fodbold.Droid.AppUI.Root.RootActivity>().Last().Intent);
             Assert.Equal("show_item", started.GetStringExtra("action_identifier"));
             Assert.Equal(1, started.GetIntExtra("NotificationAction", 0));
+            ToFeed(host);
         }
 
         [Fact]
         public void An_app_link_opens_the_page_it_names_here_the_runtime_log()
         {
             var host = AppOnHost.Shared;
-            host.ToMainFeed();
+            ToFeed(host);
 
             var screen = host.Do("link:https://web.club.example/fodboldapp?page=RuntimeLog");
 
@@ -61,14 +62,14 @@ namespace TALTENEX.Jobs.Tests
         public void A_clubs_quarantines_tab_shows_the_bookings_the_backend_gave()
         {
             var host = AppOnHost.Shared;
-            host.ToMainFeed();
+            var feed = ToFeed(host);
             host.Answer("appservice.football-app.example/GetClubSearch/valby.xml",
                 "<Clubs><Club><ID>8</ID><Name>Valby BK</Name><ClubGUID>6f1c2a3b-0000-4000-8000-000000000008</ClubGUID><IsPrimary>false</IsPrimary><Union><ID>1</ID><Name>Fodboldforbundet</Name></Union><RequestDenied>false</RequestDenied><RequestDeniedText></RequestDeniedText></Club></Clubs>");
             host.Answer("appservice.football-app.example/GetClubInfo/8.xml", "<ClubInfo><Name>Valby BK</Name><Number>8</Number><City>Valby</City><Zip>2500</Zip><MemberOf>Fodboldforbundet</MemberOf></ClubInfo>");
             host.Answer("webapi.club.example/api/Booking/GetClubPlayerBooking@DeviceID=7&ClubId=8.json",
                 "[{\"PlayerName\":\"Jonas Berg\",\"TeamName\":\"Valby BK 2\",\"RowName\":\"Serie 1\",\"PoolName\":\"Pulje 7\",\"MatchDate\":\"2026-11-28T14:00:00\",\"Points\":4,\"StartDate\":\"2026-12-01T00:00:00\",\"EndDate\":\"2026-12-20T00:00:00\"}]");
 
-            Assert.NotNull(host.Do("type:=Valby"));
+            Assert.NotNull(host.Do($"type:{SearchBarText(feed)}=Valby"));
             Assert.NotNull(host.Do("tap:Valby BK"));
             var screen = host.Do("tap:Karantæner");
 
@@ -81,50 +82,85 @@ namespace TALTENEX.Jobs.Tests
         public void A_member_invites_a_contact_person_from_the_profiles_contact_persons()
         {
             var host = AppOnHost.Shared;
-            host.ToMainFeed();
+            ToFeed(host);
             LogIn(host);
-            host.Answer("webapi.club.example/api/Person/SendPersonPlayerContactInvite@personId=9001&emails=far@example.org&deviceId=7&userId=501.json",
-                "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\"}");
+            try
+            {
+                host.Answer("webapi.club.example/api/Person/SendPersonPlayerContactInvite@personId=9001&emails=far@example.org&deviceId=7&userId=501.json",
+                    "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\"}");
 
-            Assert.NotNull(host.Do("tap:Go to the profile page"));
-            Assert.NotNull(host.Do("tap:Contact persons"));
-            var screen = host.Do("tap:Invite");
-            Assert.Contains("FDKLabel \"SEND E-MAIL\"", screen);
-            Assert.NotNull(host.Do("type:=far@example.org"));
-            screen = host.Do("tap:Send");
+                Assert.NotNull(host.Do("tap:Go to the profile page"));
+                Assert.NotNull(host.Do("tap:Contact persons"));
+                var screen = host.Do("tap:Invite");
+                Assert.Contains("FDKLabel \"SEND E-MAIL\"", screen);
+                Assert.NotNull(host.Do("type:=far@example.org"));
+                screen = host.Do("tap:Send");
 
-            // The dialog closes only on the backend's success; a failure keeps it with an alert.
-            Assert.DoesNotContain("SEND E-MAIL", screen);
-            Assert.DoesNotContain("kunne ikke sendes", screen);
+                // The dialog closes only on the backend's success; a failure keeps it with an alert.
+                Assert.DoesNotContain("SEND E-MAIL", screen);
+                Assert.DoesNotContain("kunne ikke sendes", screen);
+            }
+            finally { LogOut(host); }
         }
 
         [Fact]
         public void A_player_certificate_request_opens_its_questionnaire_with_the_first_question()
         {
             var host = AppOnHost.Shared;
-            host.ToMainFeed();
+            ToFeed(host);
             LogIn(host);
-            const string person = "PersonID=9001&DeviceID=7";
-            foreach (var route in new[] { "Player/GetPlayerCertificateList", "Person/GetPersonClubRelationsDistinctClubs", "Player/GetPlayerClubs", "Player/GetPlayerCertificateAdditional", "Person/GetPersonClubAssignments", "Person/GetPersonTeamAssignments" })
-                host.Answer($"webapi.club.example/api/{route}@{person}.json", "[]");
-            host.Answer("webapi.club.example/api/ImageAccept/GetPersonClubImages@DeviceID=7&PersonID=9001.json", "[]");
-            host.Answer("webapi.club.example/api/ImageAccept/GetDisplayPersonClubImageAcceptClubType@DeviceID=7&PersonID=9001.json", "false");
-            host.Answer("webapi.club.example/api/Person/GetPassport@UserID=501&DeviceID=7.json", "{\"UserID\":501,\"Person\":{\"ID\":9001,\"FirstName\":\"Anna\",\"LastName\":\"Holm\"}}");
-            host.Answer("webapi.club.example/api/Player/GetPlayerCertificateRequestList@personId=9001&deviceId=7.json",
-                "[{\"Id\":71,\"ClubName\":\"Valby BK\",\"PlayerName\":\"Lars Holm\",\"SportName\":\"Fodbold\",\"StatusName\":\"Afventer\",\"Created\":\"2026-12-10T10:00:00\",\"HasQuestionnaire\":true,\"QuestionnaireId\":3,\"Club\":{\"Id\":8,\"Name\":\"Valby BK\"}}]");
-            host.Answer("webapi.club.example/api/Questionnaire/GetQuestionnaire@id=3&deviceId=7.json", "{\"Id\":3,\"IntroText\":\"Svar på spørgsmålene\",\"ButtonText\":\"Send svar\"}");
-            host.Answer("webapi.club.example/api/Questionnaire/GetNextQuestion@questionnaireId=3&deviceId=7.json",
-                "{\"Id\":31,\"AnswerTypeId\":1,\"Text\":\"Har spilleren spillet i en anden klub i år?\",\"IsRequired\":true,\"AnswerOptionList\":[{\"Id\":311,\"Text\":\"Ja\"},{\"Id\":312,\"Text\":\"Nej\"}]}");
+            try
+            {
+                const string person = "PersonID=9001&DeviceID=7";
+                foreach (var route in new[] { "Player/GetPlayerCertificateList", "Person/GetPersonClubRelationsDistinctClubs", "Player/GetPlayerClubs", "Player/GetPlayerCertificateAdditional", "Person/GetPersonClubAssignments", "Person/GetPersonTeamAssignments" })
+                    host.Answer($"webapi.club.example/api/{route}@{person}.json", "[]");
+                host.Answer("webapi.club.example/api/ImageAccept/GetPersonClubImages@DeviceID=7&PersonID=9001.json", "[]");
+                host.Answer("webapi.club.example/api/ImageAccept/GetDisplayPersonClubImageAcceptClubType@DeviceID=7&PersonID=9001.json", "false");
+                host.Answer("webapi.club.example/api/Person/GetPassport@UserID=501&DeviceID=7.json", "{\"UserID\":501,\"Person\":{\"ID\":9001,\"FirstName\":\"Anna\",\"LastName\":\"Holm\"}}");
+                host.Answer("webapi.club.example/api/Player/GetPlayerCertificateRequestList@personId=9001&deviceId=7.json",
+                    "[{\"Id\":71,\"ClubName\":\"Valby BK\",\"PlayerName\":\"Lars Holm\",\"SportName\":\"Fodbold\",\"StatusName\":\"Afventer\",\"Created\":\"2026-12-10T10:00:00\",\"HasQuestionnaire\":true,\"QuestionnaireId\":3,\"Club\":{\"Id\":8,\"Name\":\"Valby BK\"}}]");
+                host.Answer("webapi.club.example/api/Questionnaire/GetQuestionnaire@id=3&deviceId=7.json", "{\"Id\":3,\"IntroText\":\"Svar på spørgsmålene\",\"ButtonText\":\"Send svar\"}");
+                host.Answer("webapi.club.example/api/Questionnaire/GetNextQuestion@questionnaireId=3&deviceId=7.json",
+                    "{\"Id\":31,\"AnswerTypeId\":1,\"Text\":\"Har spilleren spillet i en anden klub i år?\",\"IsRequired\":true,\"AnswerOptionList\":[{\"Id\":311,\"Text\":\"Ja\"},{\"Id\":312,\"Text\":\"Nej\"}]}");
 
-            Assert.Contains("FDKLabel \"Valby BK\"", host.Do("link:https://web.club.example/fodboldapp?page=Passport&subpath=Player"));
-            var screen = host.Do("tap:Godkend / afvis anmodning");
+                Assert.Contains("FDKLabel \"Valby BK\"", host.Do("link:https://web.club.example/fodboldapp?page=Passport&subpath=Player"));
+                var screen = host.Do("tap:Godkend / afvis anmodning");
 
-            Assert.Contains("FDKLabel \"Anmodning om spillercertifikat\"", screen);
-            Assert.Contains("FDKLabel \"Har spilleren spillet i en anden klub i år?\"", screen);
-            Assert.Contains("FDKLabel \"Nej\"", screen);
+                Assert.Contains("FDKLabel \"Anmodning om spillercertifikat\"", screen);
+                Assert.Contains("FDKLabel \"Har spilleren spillet i en anden klub i år?\"", screen);
+                Assert.Contains("FDKLabel \"Nej\"", screen);
+            }
+            finally { LogOut(host); }
         }
 
-        // Logs in through the drawer's LOG IND with the sign-in route answered (once per process).
+        // Back to the main feed; the splash the app shows on a return to it (after its own splash
+        // screen, a pause of more than a second) is closed with back, as a user does.
+        static string ToFeed(AppOnHost host)
+        {
+            var screen = host.ToMainFeed();
+            while (screen.Contains("[FullScreenOverlayView]"))
+                screen = host.Do("back");
+            return screen;
+        }
+
+        // What the drawer's club search field holds now (an earlier test may have typed into it).
+        static string SearchBarText(string screen)
+        {
+            var lines = screen.Split('\n');
+            var field = lines[Array.FindIndex(lines, l => l.Trim() == "SearchBarView") + 1].Trim();
+            return field.StartsWith("EditText \"") ? field["EditText \"".Length..^1] : "";
+        }
+
+        // Logs out from the profile page, so that the tests after see the app logged out.
+        static void LogOut(AppOnHost host)
+        {
+            host.Answer("webapi.club.example/api/User/LogoutUser@deviceId=7.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\"}");
+            ToFeed(host);
+            host.Do("tap:Go to the profile page");
+            Assert.Contains("LOG IND", host.Do("tap:Log out"));
+        }
+
+        // Logs in through the drawer's LOG IND with the sign-in route answered.
         static void LogIn(AppOnHost host)
         {
             host.Answer("webapi.club.example/api/User/GetUserByCredentials@deviceId=7.json",
