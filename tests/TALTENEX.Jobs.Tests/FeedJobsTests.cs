@@ -21,7 +21,7 @@ namespace TALTENEX.Jobs.Tests
                 "<NewsUnions><NewsUnion><ID>1</ID><Name>Fodboldforbundet</Name><UrlCode>dbu</UrlCode><ShortName>DBU</ShortName></NewsUnion><NewsUnion><ID>2</ID><Name>Jyllands Fodbold</Name><UrlCode>jfu</UrlCode><ShortName>JFU</ShortName></NewsUnion></NewsUnions>");
             host.Answer(Api + "News/GetList.json",
                 "[{\"Id\":201,\"DBUID\":\"n201\",\"Headline\":\"Landsholdet samles i Helsingør\",\"PublishDate\":\"2026-12-13T08:00:00\",\"UnionId\":1,\"UnionName\":\"dbu\"}]");
-            host.Answer(Api + "Menu/GetMenuList.json",
+            host.Answer(Api + "Menu/GetMenuList@UserId=0&DeviceId=7.json",
                 "[{\"Id\":1,\"Name\":\"Nyheder\",\"CategoryId\":1,\"CategoryName\":\"Fodbold\",\"CategoryPriority\":1,\"PageName\":\"NewsPage\"}," +
                 "{\"Id\":2,\"Name\":\"Nyhedsindstillinger\",\"CategoryId\":1,\"CategoryName\":\"Fodbold\",\"CategoryPriority\":1,\"PageName\":\"NewsSettingPage\"}]");
             host.Answer(Api + "Match/GetMatchProgramLiveScoreUser.json",
@@ -35,13 +35,35 @@ namespace TALTENEX.Jobs.Tests
         }
 
         /// <summary>
-        /// From the main feed a page is opened (the drawer's contact page) and closed again: the
-        /// feed loads anew as it comes back, with the answers written since the start.
+        /// The main feed as a user finds it: a dialog left open is closed (back), the drawer's club
+        /// search is closed (its "Luk"), so the drawer's contact card shows.
         /// </summary>
+        static string AtMainFeed(AppOnHost host)
+        {
+            var screen = host.ToMainFeed();
+            for (var i = 0; i < 3 && System.Text.RegularExpressions.Regex.IsMatch(screen, "\n\\[[A-Za-z]+\\]"); i++)
+                screen = host.Do("back");
+            if (!screen.Contains("FDKLabel \"Contact\""))
+                screen = host.Do("tap:Luk") ?? screen;
+            return screen;
+        }
+
+        /// <summary>
+        /// From the main feed a page is opened (the drawer's contact page, with a drawer whose main
+        /// menu is loaded afresh); the screen of that page.
+        /// </summary>
+        static string OpenPageFromMainFeed(AppOnHost host)
+        {
+            var feed = AtMainFeed(host);
+            var page = host.Do("tap:Contact");
+            Assert.True(page != null, feed);
+            return page;
+        }
+
+        /// <summary>A page opened and closed again: the main feed loads anew as it comes back.</summary>
         static string MainFeedReloaded(AppOnHost host)
         {
-            host.ToMainFeed();
-            Assert.NotNull(host.Do("tap:Contact"));
+            OpenPageFromMainFeed(host);
             return host.ToMainFeed();
         }
 
@@ -49,54 +71,60 @@ namespace TALTENEX.Jobs.Tests
         public void Main_feed_shows_the_live_matches_and_a_tapped_news_tile_opens_the_news_item()
         {
             var host = WithFeedData();
+            try
+            {
+                var feed = MainFeedReloaded(host);
+                Assert.Contains("FDKLabel \"LIVESCORE\"", feed);
+                Assert.Contains("FDKLabel \"Brøndby IF\"", feed);
+                Assert.Contains("FDKLabel \"FC Midtjylland\"", feed);
+                Assert.Contains(host.Posted("/GetSponsorBanners"), body => body.Contains("<Type>App2FeedSponsor</Type>"));
 
-            var feed = MainFeedReloaded(host);
-            Assert.Contains("FDKLabel \"LIVESCORE\"", feed);
-            Assert.Contains("FDKLabel \"Brøndby IF\"", feed);
-            Assert.Contains("FDKLabel \"FC Midtjylland\"", feed);
-            Assert.Contains(host.Posted("/GetSponsorBanners"), body => body.Contains("<Type>App2FeedSponsor</Type>"));
-
-            var item = host.Do($"tap:{AppOnHost.FeedHeadlines[0]}");
-            Assert.StartsWith("[FragmentHostActivity]", item);
-            Assert.Contains("FDKLabel \"FINALEN SPILLES I PARKEN\"", item);
-            host.ToMainFeed();
+                var item = host.Do($"tap:{AppOnHost.FeedHeadlines[0]}");
+                Assert.StartsWith("[FragmentHostActivity]", item);
+                Assert.Contains("FDKLabel \"FINALEN SPILLES I PARKEN\"", item);
+            }
+            finally { host.ToMainFeed(); }
         }
 
         [Fact]
         public void News_list_from_the_drawer_menu_and_the_news_settings_show_what_the_backend_gave()
         {
             var host = WithFeedData();
-            host.ToMainFeed();
-            // A page opened from the main feed has its drawer's main menu loaded afresh.
-            Assert.NotNull(host.Do("tap:Contact"));
-            Assert.NotNull(host.Do("tap:Fodbold"));
+            try
+            {
+                var contact = OpenPageFromMainFeed(host);
+                Assert.True(host.Do("tap:Fodbold") != null, contact);
 
-            var list = host.Do("tap:Nyheder");
-            Assert.Contains("FDKLabel \"NEWS\"", list);
-            Assert.Contains("FDKLabel \"Landsholdet samles i Helsingør \"", list);
-            Assert.Contains("FDKLabel \"DBU\"", list);
+                var list = host.Do("tap:Nyheder");
+                Assert.Contains("FDKLabel \"NEWS\"", list);
+                Assert.Contains("FDKLabel \"Landsholdet samles i Helsingør \"", list);
+                Assert.Contains("FDKLabel \"DBU\"", list);
 
-            Assert.NotNull(host.Do("tap:Fodbold"));
-            var settings = host.Do("tap:Nyhedsindstillinger");
-            Assert.Contains("FDKLabel \"MIN NYHEDSSTRØM\"", settings);
-            Assert.Contains("FDKLabel \"Jyllands Fodbold\"", settings);
-            host.ToMainFeed();
+                Assert.NotNull(host.Do("tap:Fodbold"));
+                var settings = host.Do("tap:Nyhedsindstillinger");
+                Assert.Contains("FDKLabel \"MIN NYHEDSSTRØM\"", settings);
+                Assert.Contains("FDKLabel \"Jyllands Fodbold\"", settings);
+            }
+            finally { host.ToMainFeed(); }
         }
 
         [Fact]
         public void A_live_match_tapped_on_the_main_feed_opens_the_match_with_its_info_and_video()
         {
             var host = WithFeedData();
-            MainFeedReloaded(host);
+            try
+            {
+                MainFeedReloaded(host);
 
-            var match = host.Do("tap:Brøndby IF");
-            Assert.StartsWith("[FragmentHostActivity]", match);
-            Assert.Contains("FDKLabel \"2 - 1\"", match);
-            Assert.Contains("Brøndby Stadion 30", match);
-            Assert.Contains("FDKLabel \"Kampinformation\"", match);
-            Assert.Contains("FDKLabel \"ARRANGØR\"", match);
-            Assert.Contains(host.Posted("/GetMatchVideoList"), body => body.Contains("<Match>9001</Match>"));
-            host.ToMainFeed();
+                var match = host.Do("tap:Brøndby IF");
+                Assert.StartsWith("[FragmentHostActivity]", match);
+                Assert.Contains("FDKLabel \"2 - 1\"", match);
+                Assert.Contains("Brøndby Stadion 30", match);
+                Assert.Contains("FDKLabel \"Kampinformation\"", match);
+                Assert.Contains("FDKLabel \"ARRANGØR\"", match);
+                Assert.Contains(host.Posted("/GetMatchVideoList"), body => body.Contains("<Match>9001</Match>"));
+            }
+            finally { host.ToMainFeed(); }
         }
     }
 }
