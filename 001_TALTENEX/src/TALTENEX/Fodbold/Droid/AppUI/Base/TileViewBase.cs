@@ -248,9 +248,11 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Base
             UpdateTile(data);
         }
 
+        // Goes to the data overload: a list tile's (title, data) override fills itself through
+        // the longer overloads, which end here.
         public virtual void UpdateTile(string title, string subtitle, object data)
         {
-            UpdateTile(title, data);
+            UpdateTile(data);
         }
 
         public virtual void UpdateTile(string title, string html)
