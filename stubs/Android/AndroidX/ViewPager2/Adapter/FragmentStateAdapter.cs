@@ -30,8 +30,16 @@ namespace AndroidX.ViewPager2.Adapter
         public override void OnBindViewHolder(AndroidX.RecyclerView.Widget.RecyclerView.ViewHolder holder, int position)
         {
             var id = GetItemId(position);
+            // The item's fragment is kept while it is added: its view moves to the new frame.
             if (fragments.TryGetValue(id, out var old) && old.IsAdded)
-                fragmentManager.BeginTransaction().Remove(old).CommitAllowingStateLoss();
+            {
+                if (old.View != null)
+                {
+                    (old.View.Parent as Android.Views.ViewGroup)?.RemoveView(old.View);
+                    ((Android.Views.ViewGroup)holder.ItemView).AddView(old.View);
+                }
+                return;
+            }
             var fragment = CreateFragment(position);
             fragments[id] = fragment;
             fragmentManager.BeginTransaction().Add(holder.ItemView.Id, fragment, "f" + id).CommitAllowingStateLoss();
