@@ -1,4 +1,5 @@
-// A place's list tile: the list tile with the location configuration's buttons; an untitled tile shows the stadium it holds.
+// A place's list tile: the list tile with the location configuration's buttons (map, phone, match
+// program) anchored at its bottom; an untitled tile shows the stadium it holds.
 using System.Linq;
 using Android.Content;
 using AlreTor.BLL.DataSet;
@@ -12,6 +13,24 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CommonTiles
     {
         public LocationListItemTileView(Context context, LocationListItemTileConfiguration configuration) : base(context, configuration)
         {
+        }
+
+        protected override void InitTile()
+        {
+            base.InitTile();
+            if (((LocationListItemTileConfiguration)Configuration).ActionButtonGroup is { } buttons)
+                InitBottomAnchoredButtonGroup(buttons);
+        }
+
+        public override void UpdateTile(string title, TextRow[] detailTextRows, AlreTor.BLL.Media.ImageReference leftSideImage, bool rightSideChevron, object data, ListItemAccessoryConfiguration[] rightAccessories, IndexPath indexPath)
+        {
+            base.UpdateTile(title, detailTextRows, leftSideImage, rightSideChevron, data, rightAccessories, indexPath);
+            // The buttons act on this row.
+            if (BottomAnchoredButtonGroup != null && ((LocationListItemTileConfiguration)Configuration).ActionButtonGroup is { } buttons)
+            {
+                BottomAnchoredButtonGroup.Configuration = buttons;
+                BottomAnchoredButtonGroup.Update(indexPath);
+            }
         }
 
         /// <summary>
