@@ -31,6 +31,38 @@ namespace TALTENEX.Jobs.Tests
             return host.Do("tap:" + item) ?? (host.Do("tap:" + category) != null ? host.Do("tap:" + item) : null);
         }
 
+        const string App = "appservice.football-app.example/";
+        const string Api = "webapi.club.example/api/";
+
+        // The front page's national team match (the feed's tile opens the match page).
+        static string NationalMatch(AppOnHost host)
+        {
+            host.Answer(Api + "Feed/GetListNationalTeamMatches.json",
+                "[{\"Id\":900,\"MatchDate\":\"2026-12-20T00:00:00\",\"MatchTime\":\"18:00\",\"MatchName\":\"Landskamp\",\"TeamName\":\"Herrelandsholdet\",\"TeamTypeId\":1,\"OpponentName\":\"Sverige\",\"StadiumName\":\"Parken\",\"PlacementId\":1,\"GenderId\":1}]");
+            host.Answer(App + "GetNationalTeamMatchInfo.xml",
+                "<NationalTeamMatch><Id>900</Id><MatchName>Landskamp</MatchName><MatchDate>2026-12-20T00:00:00</MatchDate><MatchTime>18:00</MatchTime><HomeTeam>Danmark</HomeTeam><AwayTeam>Sverige</AwayTeam><PlacementId>1</PlacementId>" +
+                "<StadiumName>Parken</StadiumName><StadiumAddress>Per Henrik Lings Allé 2</StadiumAddress><StadiumZip>2100</StadiumZip><StadiumCity>København Ø</StadiumCity><StadiumCountry>Danmark</StadiumCountry>" +
+                "<GenderName>Herrer</GenderName><TeamTypeName>A-landsholdet</TeamTypeName><lReferees/><lPlayers/><lEvents/></NationalTeamMatch>");
+            // The front page loads again when the user comes back to it (here from the unions page).
+            host.Do("tap:Contact");
+            host.ToMainFeed();
+            return host.Do("tap:Parken");
+        }
+
+        [Fact]
+        public void A_matchs_venue_shows_the_stadium_and_finds_the_way_on_the_map()
+        {
+            var host = AppOnHost.Shared;
+            host.ToMainFeed();
+
+            var screen = NationalMatch(host);
+            Assert.Contains("FDKLabel \"Venue Parken København Ø Per Henrik Lings Allé 2 2100 Danmark\"", screen);
+
+            screen = host.Do("tap:Find vej");
+            Assert.Contains("FDKLabel \"MAP Parken\"", screen);
+            Assert.Contains("SSMapView", screen);
+        }
+
         [Fact]
         public void The_drawer_contact_card_opens_the_unions_with_their_addresses_and_a_union_on_the_map()
         {
