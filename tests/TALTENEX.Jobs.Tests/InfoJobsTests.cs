@@ -49,6 +49,48 @@ namespace TALTENEX.Jobs.Tests
             return host.Do("tap:Parken");
         }
 
+        // The front page's "player of the match" delighter opens its club match.
+        static string ClubMatch(AppOnHost host)
+        {
+            host.Answer(Api + "Feed/GetListDelighters.json",
+                "[{\"Text\":\"Kampens spiller\",\"ButtonText\":\"Se kampen\",\"Emojicode\":\"U+26BD\",\"MatchId\":800,\"PoolId\":301,\"TeamId\":51,\"eTypeId\":2}]");
+            host.Answer(Api + "Match/GetMatchExtended@deviceId=7&matchId=800&poolId=301.json",
+                "{\"Id\":800,\"MatchDate\":\"2026-12-19T00:00:00\",\"MatchTime\":\"14:00\",\"PoolId\":301,\"PoolName\":\"1. division\",\"RowId\":11,\"RowName\":\"Herre 1. division\",\"HomeTeamId\":51,\"HomeTeamName\":\"Hvidovre IF\",\"AwayTeamId\":61,\"AwayTeamName\":\"Kolding IF\",\"MatchStateId\":1," +
+                "\"Stadium\":{\"Id\":12,\"Name\":\"Pro Ventilation Arena\",\"Address\":\"Sollentuna Allé 2\",\"Zip\":\"2650\",\"City\":\"Hvidovre\",\"Latitude\":55.6356,\"Longitude\":12.4779," +
+                "\"ImageList\":[{\"Id\":1,\"Name\":\"Hovedtribune\",\"ImageUrl\":\"https://webapi.club.example/images/stadium-12-1.jpg\"},{\"Id\":2,\"Name\":\"Banen\",\"ImageUrl\":\"https://webapi.club.example/images/stadium-12-2.jpg\"}]}}");
+            host.Answer(App + "GetWeather.xml",
+                "<Weather><Pressure>1012</Pressure><Rain>0.4</Rain><SymbolCode>cloudy</SymbolCode><Temperature>7</Temperature><WindDirection>SV</WindDirection><WindDirectionDegree>225</WindDirectionDegree><WindSpeed>5.2</WindSpeed><SunRise>2026-12-19T08:35:00</SunRise><SunSet>2026-12-19T15:38:00</SunSet></Weather>");
+            host.Do("tap:Contact");
+            host.ToMainFeed();
+            return host.Do("tap:Se kampen");
+        }
+
+        [Fact]
+        public void A_club_matchs_info_shows_the_weather_forecast_for_the_match()
+        {
+            var host = AppOnHost.Shared;
+            host.ToMainFeed();
+
+            var screen = ClubMatch(host);
+            foreach (var shown in new[] { "Vejrudsigt", "7°", "5.2 m/s", "Kl. 15:38", "0.4 mm" })
+                Assert.Contains($"FDKLabel \"{shown}\"", screen);
+            Assert.Contains(host.Posted("/GetWeather"), body => body.Contains("<Match>800</Match>") && body.Contains("<Pool>301</Pool>"));
+        }
+
+        [Fact]
+        public void A_stadiums_field_overview_opens_the_image_slide_show()
+        {
+            var host = AppOnHost.Shared;
+            host.ToMainFeed();
+            Assert.Contains("FDKLabel \"Venue Pro Ventilation Arena Sollentuna Allé 2 2650 Hvidovre\"", ClubMatch(host));
+
+            var screen = host.Do("tap:Baneoversigt");
+
+            Assert.StartsWith("[ImageSlideShowActivity]", screen);
+            Assert.Contains("TextView \"1 af 2\"", screen);
+            Assert.Contains("TextView \"Hovedtribune\"", screen);
+        }
+
         [Fact]
         public void A_matchs_venue_shows_the_stadium_and_finds_the_way_on_the_map()
         {
