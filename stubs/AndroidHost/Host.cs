@@ -62,10 +62,21 @@ namespace AndroidHost
             while (Environment.TickCount64 - quietSince < quietMillis)
             {
                 if (Android.OS.Looper.MainLooper.RunQueued() > 0)
+                {
+                    LayoutPass();
                     quietSince = Environment.TickCount64;
+                }
                 else
                     Thread.Sleep(20);
             }
+        }
+
+        /// <summary>The device lays the screen out after its UI work: here, each list lays out its rows (a pager's own list keeps its pages).</summary>
+        static void LayoutPass()
+        {
+            var top = Android.App.ActivityStack.Top;
+            foreach (var list in Views(top?.ContentParent).Concat(Dialogs(top).SelectMany(d => d.AddedContentViews.Prepend(d.ContentView)).SelectMany(Views)).OfType<AndroidX.RecyclerView.Widget.RecyclerView>().Where(l => l.Parent is not AndroidX.ViewPager2.Widget.ViewPager2).ToList())
+                list.Layout(list.Left, list.Top, list.Right, list.Bottom);
         }
 
         public static bool Do(Android.App.Application app, string step)

@@ -118,6 +118,13 @@ namespace AndroidX.RecyclerView.Widget
 
         public ViewHolder GetChildViewHolder(Android.Views.View child) => holders.Find(h => h.ItemView == child);
 
+        /// <summary>A layout pass lays out the rows the adapter has by then (rows given before the first layout show without a notify).</summary>
+        protected override void OnLayout(bool changed, int l, int t, int r, int b)
+        {
+            if (adapter != null && adapter.ItemCount != holders.Count)
+                Rebuild();
+        }
+
         /// <summary>The rows again from the adapter: each row's holder is created and bound anew.</summary>
         internal void Rebuild()
         {
