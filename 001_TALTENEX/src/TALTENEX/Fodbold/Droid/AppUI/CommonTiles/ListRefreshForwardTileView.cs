@@ -15,7 +15,11 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CommonTiles
 
         public override void UpdateTile(string title, object data)
         {
-            UpdateTile(title, (string)null, null, true, data, null);
+            // The title and chevron are set here: the fuller overload hands back to this one through the base tile.
+            SetFontsIfNeeded();
+            UpdateLabelText(title, (string)null);
+            UpdateRightSideChevron(true);
+            ContentView.ApplyDefaultConstraintSetIfNeeded();
         }
     }
 }
