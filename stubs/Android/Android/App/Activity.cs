@@ -57,7 +57,7 @@ namespace Android.App
 
         public Android.Views.Window Window { get; } = new Android.Views.Window();
 
-        public bool IsFinishing { get; private set; }
+        public bool IsFinishing { get; internal set; }
 
         public bool IsDestroyed { get; private set; }
 

@@ -29,6 +29,37 @@ namespace Android.App
             }
             Android.OS.Looper.MainLooper.Enqueue(() =>
             {
+                // An activity already in the stack that is single-task, or named with clear-top: the ones
+                // above it finish; a single-task/single-top one gets the intent, otherwise it is made anew.
+                var mode = ((ActivityAttribute)Attribute.GetCustomAttribute(type, typeof(ActivityAttribute)))?.LaunchMode ?? Android.Content.PM.LaunchMode.Multiple;
+                var index = stack.FindLastIndex(x => x.Activity.GetType() == type);
+                var clearTop = (intent.Flags & Android.Content.ActivityFlags.ClearTop) != 0;
+                if (index >= 0 && (clearTop || mode == Android.Content.PM.LaunchMode.SingleTask || mode == Android.Content.PM.LaunchMode.SingleInstance))
+                {
+                    var existing = stack[index].Activity;
+                    var above = stack.Skip(index + 1).Select(x => x.Activity).Reverse().ToList();
+                    stack.RemoveRange(index + 1, stack.Count - index - 1);
+                    var keep = mode != Android.Content.PM.LaunchMode.Multiple || (intent.Flags & Android.Content.ActivityFlags.SingleTop) != 0;
+                    foreach (var a in above)
+                    {
+                        a.IsFinishing = true;
+                        a.PerformPause();
+                        a.PerformStop();
+                        a.PerformDestroy();
+                    }
+                    if (keep)
+                    {
+                        existing.PerformNewIntent(intent);
+                        if (above.Count > 0)
+                            existing.PerformRestart();
+                        return;
+                    }
+                    stack.RemoveAt(index);
+                    existing.IsFinishing = true;
+                    existing.PerformPause();
+                    existing.PerformStop();
+                    existing.PerformDestroy();
+                }
                 var activity = (Activity)Activator.CreateInstance(type);
                 activity.Intent = intent;
                 var below = Top;
@@ -85,6 +116,8 @@ namespace Android.App
             OnResume();
             OnPostResume();
         }
+
+        internal void PerformNewIntent(Android.Content.Intent intent) => OnNewIntent(intent);
 
         internal void PerformPause() => OnPause();
 

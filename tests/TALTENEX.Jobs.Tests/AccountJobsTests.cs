@@ -1,0 +1,125 @@
+using Xunit;
+
+namespace TALTENEX.Jobs.Tests
+{
+    // Jobs 12–17: a member's own things, reached from the drawer's "LOG IND" and its "Mig" menu.
+    public class AccountJobsTests
+    {
+        const string Api = "webapi.club.example/api/";
+        const string LoggedIn = "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\",\"ExtraReturnObj\":{\"UserId\":4711,\"UserName\":\"anna.jensen\",\"PersonId\":90210,\"FirstName\":\"Anna\",\"LastName\":\"Jensen\",\"Gender\":2,\"DOB\":\"1990-04-12T00:00:00\",\"Address\":\"Stadionvej 1\",\"Zip\":\"2605\",\"City\":\"Brøndby\",\"CountryId\":45,\"Email\":\"anna@example.dk\",\"Mobile\":\"20304050\",\"ShowValidationPrompt\":false}}";
+
+        readonly AppOnHost host = AppOnHost.Shared;
+
+        public AccountJobsTests()
+        {
+            host.Answer(Api + "User/GetUserByCredentials.json", LoggedIn);
+            host.Answer(Api + "User/LogoutUser.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\"}");
+            host.Answer(Api + "Person/GetListGender.json", "[{\"Id\":1,\"Name\":\"Mand\"},{\"Id\":2,\"Name\":\"Kvinde\"}]");
+            host.Answer("appservice.football-app.example/GetCountries.xml", "<Countries><Country><ID>45</ID><Name>Danmark</Name><Shorten>DK</Shorten></Country></Countries>");
+            host.Answer(Api + "Message/GetUnReadMessageCount.json", "3");
+            host.Answer(Api + "Menu/GetMenuList@UserId=4711&DeviceId=7.json",
+                "[{\"Id\":11,\"Name\":\"Min profil\",\"CategoryId\":1,\"CategoryName\":\"Mig\",\"CategoryPriority\":1,\"PageName\":\"UserAccountPage\",\"Priority\":1}," +
+                "{\"Id\":12,\"Name\":\"Mit pas\",\"CategoryId\":1,\"CategoryName\":\"Mig\",\"CategoryPriority\":1,\"PageName\":\"PassportPage\",\"Priority\":2}," +
+                "{\"Id\":15,\"Name\":\"Beskedindstillinger\",\"CategoryId\":1,\"CategoryName\":\"Mig\",\"CategoryPriority\":1,\"PageName\":\"SettingsPage\",\"Priority\":5}]");
+        }
+
+        [Fact]
+        public void Logging_in_from_the_drawer_shows_the_account_info_the_backend_gave_and_logging_out_returns_to_LOG_IND()
+        {
+            LogOutIfLoggedIn();
+
+            var screen = LogIn("hemmelig");
+            Assert.Contains("FDKLabel \"ANNA JENSEN\"", screen);
+            Assert.Contains(host.Posted("/GetUserByCredentials"), body => body.Contains("\"UserName\":\"anna.jensen\"") && body.Contains("\"Password\":\"hemmelig\""));
+
+            screen = host.Do("tap:ANNA JENSEN");
+            Assert.Contains("\"Fornavn Anna\"", screen);
+            Assert.Contains("\"Stadionvej 1\"", screen);
+            Assert.Contains("\"Land Danmark\"", screen);
+
+            screen = host.Do("tap:Log out");
+            Assert.Contains("FDKLabel \"LOG IND\"", screen);
+        }
+
+        [Fact]
+        public void A_wrong_password_is_refused_with_the_apps_own_message()
+        {
+            LogOutIfLoggedIn();
+            // The web API's refusal: a status that is no success, with no user.
+            host.Answer(Api + "User/GetUserByCredentials.json", "{\"IsSuccess\":false,\"ReturnValue\":-1,\"MessageText\":\"Forkert brugernavn eller adgangskode\",\"ExtraReturnObj\":null}");
+
+            var screen = LogIn("forkert");
+
+            Assert.Contains("\"Vi kunne ikke genkende dine detaljer\"", screen);
+            Assert.Contains("FDKLabel \"LOG IND\"", screen);
+            host.Do("tap:OK");
+            host.Do("back");
+        }
+
+        [Fact]
+        public void Message_settings_show_the_teams_and_divisions_the_backend_gave()
+        {
+            LogInIfNeeded();
+            host.Answer(Api + "Message/GetMessageSetting.json", "{\"HeaderText\":\"Vælg hvem der må skrive til dig\",\"HOTeamInfoText\":\"Holdbeskeder\",\"HOTeamList\":[{\"TeamId\":77,\"TeamName\":\"U19 Drenge\",\"ClubId\":\"5b0c6f43-1b7e-4a51-9d3c-1f0a2b3c4d5e\",\"ClubName\":\"Brøndby IF\"}],\"ExerciseDivisionInfoText\":\"Øvelsesbeskeder\",\"ExerciseDivisionList\":[{\"Id\":3,\"Name\":\"U13\",\"IsChecked\":true}]}");
+
+            host.Do("tap:Mig");
+            var screen = host.Do("tap:Beskedindstillinger");
+
+            Assert.Contains("\"Vælg hvem der må skrive til dig\"", screen);
+            Assert.Contains("\"U19 Drenge Brøndby IF\"", screen);
+            Assert.Contains("FDKLabel \"U13\"", screen);
+        }
+
+        [Fact]
+        public void The_passport_shows_the_members_details_the_backend_gave()
+        {
+            LogInIfNeeded();
+            host.Answer(Api + "Person/GetPassport.json", "{\"UserID\":4711,\"Person\":{\"DBUID\":\"P-90210\",\"FirstName\":\"Anna\",\"LastName\":\"Jensen\",\"GenderID\":2,\"DOB\":\"1990-04-12T00:00:00\",\"Email\":\"anna@example.dk\",\"CellPhone\":\"20304050\",\"IsPassPortActive\":true},\"Club\":{\"Id\":5,\"Name\":\"Brøndby IF\",\"UnionId\":1}}");
+            foreach (var route in new[] { "Person/GetPersonClubRelationsDistinctClubs.json", "Player/GetPlayerCertificateList.json" })
+                host.Answer(Api + route, "[{\"Id\":5,\"Name\":\"Brøndby IF\",\"UnionId\":1,\"SportsType\":{\"ID\":1,\"Name\":\"Fodbold\"}}]");
+
+            host.Do("tap:Mig");
+            var screen = host.Do("tap:Mit pas");
+
+            Assert.Contains("\"Passport Anna Jensen", screen);
+            Assert.Contains("FDKLabel \"P-90210\"", screen);
+            Assert.Contains("FDKLabel \"anna@example.dk\"", screen);
+        }
+
+        [Fact]
+        public void The_inbox_badge_opens_the_message_center_with_the_messages_the_backend_gave()
+        {
+            LogInIfNeeded();
+            host.Answer(Api + "Message/GetMessageInboxList.json", "[{\"Id\":301,\"Subject\":\"Træning flyttes til torsdag\",\"MessageText\":\"Hej Anna, træningen er flyttet til torsdag kl. 18.\",\"Created\":\"2026-12-12T09:00:00\",\"SentFrom\":{\"FirstName\":\"Lars\",\"LastName\":\"Holm\"}}]");
+
+            var screen = host.Do("tap:3");
+
+            Assert.Contains("FDKLabel \"MESSAGES\"", screen);
+            Assert.Contains("FDKLabel \"Træning flyttes til torsdag\"", screen);
+        }
+
+        string LogIn(string password)
+        {
+            host.ToMainFeed();
+            host.Do("tap:LOG IND");
+            host.Do("type:Username=anna.jensen");
+            host.Do("type:Password=" + password);
+            return host.Do("tap:Log in");
+        }
+
+        void LogInIfNeeded()
+        {
+            if (host.ToMainFeed().Contains("FDKLabel \"LOG IND\""))
+                Assert.Contains("FDKLabel \"ANNA JENSEN\"", LogIn("hemmelig"));
+        }
+
+        void LogOutIfLoggedIn()
+        {
+            if (host.ToMainFeed().Contains("FDKLabel \"ANNA JENSEN\""))
+            {
+                host.Do("tap:ANNA JENSEN");
+                host.Do("tap:Log out");
+            }
+        }
+    }
+}
