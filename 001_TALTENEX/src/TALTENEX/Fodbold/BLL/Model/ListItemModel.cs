@@ -31,7 +31,10 @@ public partial class ListItemModel : TileModel
     /// </summary>
     public string NavigationIdentifier { get; set; }
 
-    public object Data { get; set; }
+    /// <summary>
+    /// The object the row stands for: the tile model's Payload under the name the list code reads.
+    /// </summary>
+    public object Data { get => Payload; set => Payload = value; }
 
     public Action ClickAction { get; set; }
 
