@@ -257,9 +257,11 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Base
         {
         }
 
+        // Goes to the data overload: a list tile's (title, subtitle, data) override fills its label
+        // through this one (ListItemTextRowsTileView), which must not hand it back.
         public virtual void UpdateTile(string title, string subtitle, AlreTor.BLL.Media.ImageReference leftSideImage, bool rightSideChevron, object data)
         {
-            UpdateTile(title, subtitle, data);
+            UpdateTile(data);
         }
 
         public virtual void UpdateTile(string title, string subtitle, object data, ListItemAccessoryConfiguration[] accessories)
