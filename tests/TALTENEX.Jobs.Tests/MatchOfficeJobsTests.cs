@@ -12,6 +12,7 @@ namespace TALTENEX.Jobs.Tests
         // The main menu's items for these jobs, as the menu service gives them.
         const string Menu = "[" +
             "{\"Id\":1,\"Name\":\"Fodboldloven\",\"CategoryId\":1,\"CategoryName\":\"Regler\",\"CategoryPriority\":1,\"PageName\":\"LawsOfTheGamePage\",\"Priority\":1}," +
+            "{\"Id\":10,\"Name\":\"Kampresultat\",\"CategoryId\":2,\"CategoryName\":\"Kamp\",\"CategoryPriority\":2,\"PageName\":\"UpdateMatchCheckPage\",\"Priority\":1}," +
             "{\"Id\":21,\"Name\":\"Fravær\",\"CategoryId\":3,\"CategoryName\":\"Dommer\",\"CategoryPriority\":3,\"PageName\":\"RefereeAbsencePage\",\"Priority\":2}]";
 
         /// <summary>The main feed with this menu: the menu loads again as after a login (the app's reload message).</summary>
@@ -32,6 +33,51 @@ namespace TALTENEX.Jobs.Tests
             host.Answer(Service + "GetRefAbsence.xml",
                 "<AbsenceList><Absence><Id>301</Id><DateFrom>2026-12-20T00:00:00</DateFrom><DateTo>2026-12-27T00:00:00</DateTo><TimeFrom/><TimeTo/><Description>Juleferie</Description><UnionId>1</UnionId><UnionName>DBU Sjælland</UnionName><IsAvailableAsExaminer>false</IsAvailableAsExaminer><RecurrenceId/></Absence></AbsenceList>");
             host.Answer(Service + "InsertRefAbsence.xml", "<DBReturn><Value>302</Value><IsSuccess>true</IsSuccess><Message>Gemt</Message><Data></Data></DBReturn>");
+        }
+
+        // A match of the user's team (Aarhus Fremad U17, team 11) as the match services give it.
+        const string MatchXml = "<Match><ID>7001</ID><Number>123456</Number><Date>2026-12-14T13:00:00</Date><Time>13:00</Time><HomeTeam>Aarhus Fremad U17</HomeTeam><HomeTeamId>11</HomeTeamId><HomeClubID>1</HomeClubID><AwayTeam>Viby IF U17</AwayTeam><AwayTeamId>12</AwayTeamId><AwayClubID>2</AwayClubID><PoolId>31</PoolId><PoolName>U17 Pulje 1</PoolName><RowId>41</RowId><RowName>U17 Drenge</RowName><RowGender>Male</RowGender><StadiumId>5</StadiumId><StadiumName>Riisvangen</StadiumName><StadiumLatitude>56.15</StadiumLatitude><StadiumLongitude>10.20</StadiumLongitude><MatchPlayed>false</MatchPlayed><MatchResult></MatchResult><LiveScoreStatus>0</LiveScoreStatus><CupTournament>false</CupTournament><HasPosition>false</HasPosition><UnionID>1</UnionID><IsTeamCardAllow>true</IsTeamCardAllow><AllowMatchLiveScore>true</AllowMatchLiveScore></Match>";
+
+        static void AnswerMatches(AppOnHost host)
+        {
+            host.Answer(Api + "User/GetUserByCredentials@deviceId=7.json",
+                "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\",\"ExtraReturnObj\":{\"UserId\":55,\"UserName\":\"dorte\",\"PersonId\":900,\"FirstName\":\"Dorte\",\"LastName\":\"Dommer\",\"Gender\":2,\"Email\":\"dorte@example.org\",\"ShowValidationPrompt\":false}}");
+            host.Answer(Service + "GetResultList.xml",
+                "<Result><Data><m_Item1></m_Item1><m_Item2></m_Item2><m_Item3>" + MatchXml + "</m_Item3><m_Item4><UserTeam><Id>1</Id><TeamId>11</TeamId><TeamName>Aarhus Fremad U17</TeamName><ClubId>1</ClubId><ClubName>Aarhus Fremad</ClubName><RowId>41</RowId><RowName>U17 Drenge</RowName><PoolId>31</PoolId><PoolName>U17 Pulje 1</PoolName><CupTournament>false</CupTournament></UserTeam></m_Item4></Data><Message></Message></Result>");
+            host.Answer(Service + "GetMatchWithPerson/7001/0/900.xml", MatchXml);
+            host.Answer(Service + "GetMatchCheckApp/7001/7/55.xml", "<DBReturn><Value>1</Value><IsSuccess>true</IsSuccess><Message>OK</Message><Data></Data></DBReturn>");
+            host.Answer(Service + "UpdateMatchResult.xml", "<DBReturn><Value>1</Value><IsSuccess>true</IsSuccess><Message>Resultatet er indberettet</Message><Data></Data></DBReturn>");
+        }
+
+        /// <summary>A menu item that needs a login: the app's login page comes first when no one is logged in.</summary>
+        static string OpenLoggedIn(AppOnHost host, string category, string item)
+        {
+            host.Do("tap:" + category);
+            var screen = host.Do("tap:" + item);
+            if (host.Do("type:Username=dorte") == null)
+                return screen;
+            host.Do("type:Password=hemmelig");
+            return host.Do("tap:Log in");
+        }
+
+        [Fact]
+        public void Match_select_lists_the_user_teams_matches_and_the_result_report_posts_the_result()
+        {
+            var host = MainFeedWithMenu();
+            AnswerMatches(host);
+
+            var matches = OpenLoggedIn(host, "Kamp", "Kampresultat");
+            Assert.Contains("\"TILGÆNGELIGE KAMPE Indberet resultat og Kampfakta\"", matches);
+            Assert.Contains("\"U17 Drenge, U17 Pulje 1\"", matches);
+
+            var report = host.Do("tap:U17 Drenge, U17 Pulje 1");
+            Assert.Contains("\"RESULTATINDBERETNING U17 Drenge, U17 Pulje 1\"", report);
+            Assert.Contains("\"Viby IF U17\"", report);
+            host.Do("tap:Report");
+            host.Do("tap:Confirm");
+
+            var posted = host.Posted("/UpdateMatchResult");
+            Assert.Contains(posted, p => p.Contains("<Match>7001</Match>") && p.Contains("<User>55</User>"));
         }
 
         [Fact]
