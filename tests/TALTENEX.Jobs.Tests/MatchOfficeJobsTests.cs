@@ -13,6 +13,7 @@ namespace TALTENEX.Jobs.Tests
         const string Menu = "[" +
             "{\"Id\":1,\"Name\":\"Fodboldloven\",\"CategoryId\":1,\"CategoryName\":\"Regler\",\"CategoryPriority\":1,\"PageName\":\"LawsOfTheGamePage\",\"Priority\":1}," +
             "{\"Id\":10,\"Name\":\"Kampresultat\",\"CategoryId\":2,\"CategoryName\":\"Kamp\",\"CategoryPriority\":2,\"PageName\":\"UpdateMatchCheckPage\",\"Priority\":1}," +
+            "{\"Id\":12,\"Name\":\"Livescore\",\"CategoryId\":2,\"CategoryName\":\"Kamp\",\"CategoryPriority\":2,\"PageName\":\"LivescorePage\",\"Priority\":3}," +
             "{\"Id\":21,\"Name\":\"Fravær\",\"CategoryId\":3,\"CategoryName\":\"Dommer\",\"CategoryPriority\":3,\"PageName\":\"RefereeAbsencePage\",\"Priority\":2}]";
 
         /// <summary>The main feed with this menu: the menu loads again as after a login (the app's reload message).</summary>
@@ -78,6 +79,32 @@ namespace TALTENEX.Jobs.Tests
 
             var posted = host.Posted("/UpdateMatchResult");
             Assert.Contains(posted, p => p.Contains("<Match>7001</Match>") && p.Contains("<User>55</User>"));
+        }
+
+        [Fact]
+        public void The_live_report_of_a_match_asks_the_match_length_and_posts_it()
+        {
+            var host = MainFeedWithMenu();
+            AnswerMatches(host);
+            host.Answer(Service + "GetLiveScoreList/900.xml", host.Run(_ => File.ReadAllText(Path.Combine(host.DataFolder, Service, "GetResultList.xml"))));
+            host.Answer(Service + "GetLiveScoreInfo/7001/31/55/900.xml",
+                "<LiveScoreInfo>" + MatchXml.Replace("</Match>", "<AwayTeamPlayers/><HomeTeamPlayers/><lAwayTeamOfficals/><lHomeTeamOfficals/><lMatchReferee/></Match>") +
+                "<AwayTeamMOM/><HomeTeamMOM/><HomeResult>0</HomeResult><AwayResult>0</AwayResult><MatchMinutes>0</MatchMinutes><ExtraMinutes>0</ExtraMinutes><MatchLiveScoreMessage></MatchLiveScoreMessage><NoLiveScoreMessage></NoLiveScoreMessage>" +
+                "<PublicUrl></PublicUrl><PublicUrlDescription></PublicUrlDescription><ServerTime>2026-12-14T12:40:00</ServerTime><Person><ID>900</ID><Name>Dorte Dommer</Name></Person><MatchLengthInputText>Kamplængde</MatchLengthInputText>" +
+                "<EventList><MatchLiveScoreEvent><ID>1</ID><Name>Mål</Name><IsTeamEvent>true</IsTeamEvent></MatchLiveScoreEvent></EventList></LiveScoreInfo>");
+            host.Answer(Service + "InsertMatchLiveScoreMatchLength.xml", "<DBReturn><Value>1</Value><IsSuccess>true</IsSuccess><Message>OK</Message><Data></Data></DBReturn>");
+
+            OpenLoggedIn(host, "Kamp", "Livescore");
+            var report = host.Do("tap:U17 Drenge, U17 Pulje 1");
+            Assert.Contains("\"LIVESCOREINDBERETNING U17 Drenge, U17 Pulje 1\"", report);
+            Assert.Contains("\"Aarhus Fremad U17\"", report);
+            Assert.Contains("\"Kamplængde\"", report);
+
+            host.Do("type:0=45");
+            host.Do("tap:Save");
+
+            var posted = host.Posted("/InsertMatchLiveScoreMatchLength");
+            Assert.Contains(posted, p => p.Contains("<Match>7001</Match>") && p.Contains("<OrdinaryLength>45</OrdinaryLength>"));
         }
 
         [Fact]
