@@ -186,12 +186,11 @@ public partial class ViewModelBase
     #region Hooks the screen calls
 
     /// <summary>
-    /// The screen is built: header items, the floating comment composer and, in Auto tracking
-    /// mode, the screen view are set up.
+    /// The screen is built: the floating comment composer and, in Auto tracking mode, the screen
+    /// view are set up; each page builds its header items when its data allows.
     /// </summary>
     public virtual void OnAssociatedViewStart()
     {
-        InitPageHeadersIfNeeded();
         InitFloatingCommentComposerIfNeeded();
         if (AnalyticsScreenTrackingMode == AnalyticsScreenTrackingModes.Auto)
         {
