@@ -14,6 +14,7 @@ namespace TALTENEX.Jobs.Tests
             "{\"Id\":1,\"Name\":\"Fodboldloven\",\"CategoryId\":1,\"CategoryName\":\"Regler\",\"CategoryPriority\":1,\"PageName\":\"LawsOfTheGamePage\",\"Priority\":1}," +
             "{\"Id\":10,\"Name\":\"Kampresultat\",\"CategoryId\":2,\"CategoryName\":\"Kamp\",\"CategoryPriority\":2,\"PageName\":\"UpdateMatchCheckPage\",\"Priority\":1}," +
             "{\"Id\":12,\"Name\":\"Livescore\",\"CategoryId\":2,\"CategoryName\":\"Kamp\",\"CategoryPriority\":2,\"PageName\":\"LivescorePage\",\"Priority\":3}," +
+            "{\"Id\":11,\"Name\":\"Holdkort\",\"CategoryId\":2,\"CategoryName\":\"Kamp\",\"CategoryPriority\":2,\"PageName\":\"MatchTeamCardPage\",\"Priority\":2}," +
             "{\"Id\":21,\"Name\":\"Fravær\",\"CategoryId\":3,\"CategoryName\":\"Dommer\",\"CategoryPriority\":3,\"PageName\":\"RefereeAbsencePage\",\"Priority\":2}]";
 
         /// <summary>The main feed with this menu: the menu loads again as after a login (the app's reload message).</summary>
@@ -105,6 +106,28 @@ namespace TALTENEX.Jobs.Tests
 
             var posted = host.Posted("/InsertMatchLiveScoreMatchLength");
             Assert.Contains(posted, p => p.Contains("<Match>7001</Match>") && p.Contains("<OrdinaryLength>45</OrdinaryLength>"));
+        }
+
+        [Fact]
+        public void The_team_card_of_a_match_opens_from_the_team_card_match_select()
+        {
+            var host = MainFeedWithMenu();
+            AnswerMatches(host);
+            host.Answer(Service + "GetMatchTeamCardList/900/False.xml", host.Run(_ => File.ReadAllText(Path.Combine(host.DataFolder, Service, "GetResultList.xml")))
+                .Replace("<IsTeamCardAllow>", "<HomeTeamCard>true</HomeTeamCard><IsTeamCardAllow>"));
+            host.Answer(Service + "GetMatchTeamCard.xml",
+                "<MatchTeamCard><ID>0</ID><TeamId>11</TeamId><ClubId>1</ClubId><ClubGuid>00000000-0000-0000-0000-000000000000</ClubGuid><IsAccepted>false</IsAccepted><UserId>55</UserId><UserFirstName>Dorte</UserFirstName><UserLastName>Dommer</UserLastName><Created>2026-12-13T10:00:00</Created>" +
+                "<ListOfPlayers><MatchTeamCardPlayer><ID>1</ID><PersonId>1201</PersonId><PersonFirstName>Mads</PersonFirstName><PersonLastName>Kjær</PersonLastName><PersonBirthDate>2009-03-01T00:00:00</PersonBirthDate><Number>7</Number><IsSubstitute>false</IsSubstitute><HasDispensation>false</HasDispensation><HasDispensationToPlaySameDay>false</HasDispensationToPlaySameDay><IsSubstituteKeeper>false</IsSubstituteKeeper><ProfileImage></ProfileImage></MatchTeamCardPlayer></ListOfPlayers>" +
+                "<NewPlayerListMessage></NewPlayerListMessage><HasTeamOffice>false</HasTeamOffice><LatestMatchId>0</LatestMatchId><LatestMatchText></LatestMatchText><LatestPoolId>0</LatestPoolId><IsMatchTeamCardCanCopy>false</IsMatchTeamCardCanCopy><MatchTeamCardCopyText></MatchTeamCardCopyText><Updated>2026-12-13T10:00:00</Updated><UpdatedFirstName></UpdatedFirstName><UpdatedLastName></UpdatedLastName>" +
+                "<IsMatchTeamCardWarningOK>true</IsMatchTeamCardWarningOK><MatchTeamCardSameDayText></MatchTeamCardSameDayText><TeamCardMinCoach></TeamCardMinCoach><TeamCardMaxCoach></TeamCardMaxCoach><HasNoneRegisteredPerson>false</HasNoneRegisteredPerson><ShowWarnings>false</ShowWarnings><Warnings></Warnings><ShowOfficials>false</ShowOfficials><CopyNewTeamActivityPerson>false</CopyNewTeamActivityPerson><CopyNewTeamActivityPersonText></CopyNewTeamActivityPersonText></MatchTeamCard>");
+
+            var matches = OpenLoggedIn(host, "Kamp", "Holdkort");
+            Assert.Contains("\"TILGÆNGELIGE KAMPE Holdkort og startopstilling\"", matches);
+
+            var card = host.Do("tap:U17 Drenge, U17 Pulje 1");
+            Assert.Contains("\"MATCH 7001 U17 Drenge, U17 Pulje 1\"", card);
+            Assert.Contains("TextView \"Spillere\"", card);
+            Assert.Contains(host.Posted("/GetMatchTeamCard"), p => p.Contains("<Match>7001</Match>") && p.Contains("<Team>11</Team>"));
         }
 
         [Fact]
