@@ -81,27 +81,6 @@ namespace TALTENEX.Jobs.Tests
             File.WriteAllText(file, body);
         }
 
-        readonly SortedDictionary<int, string> menuItems = new();
-
-        /// <summary>
-        /// Adds the items (JSON objects with their "Id", as the menu service gives them) to the one
-        /// main menu the backend answers, for any user, and has the drawer's menu load it again (the
-        /// app's reload message, as after a log-in); the main feed is shown then.
-        /// </summary>
-        public string MenuWith(params string[] items)
-        {
-            foreach (var item in items)
-                menuItems[System.Text.Json.JsonDocument.Parse(item).RootElement.GetProperty("Id").GetInt32()] = item;
-            Answer("webapi.club.example/api/Menu/GetMenuList.json", "[" + string.Join(",", menuItems.Values) + "]");
-            ToMainFeed();
-            return Run(_ =>
-            {
-                ReactiveUI.MessageBus.Current.SendMessage(true, "ReloadMainMenu");
-                AndroidHost.Host.Settle();
-                return AndroidHost.Host.Screen();
-            });
-        }
-
         /// <summary>Runs on the app's main thread and waits for it.</summary>
         public T Run<T>(Func<Android.App.Application, T> action)
         {
