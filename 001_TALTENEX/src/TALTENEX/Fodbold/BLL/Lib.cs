@@ -73,16 +73,5 @@ namespace TALTENEX.Fodbold.BLL
 		/// exist before any member of Lib is first touched.
 		/// </summary>
 		public static AlreTor.BLL.Drawing.ColorInfo HOButtonGreen = GlobalApp.Instance.HOButtonGreenColorInfo;
-
-		/// <summary>
-		/// The button style a dialog action is drawn with: destructive actions red, cancel actions
-		/// dark gray, others primary.
-		/// </summary>
-		public static TALTENEX.Fodbold.BLL.ControlConfiguration.ButtonConfiguration.ColorStyle ToAppButtonStyle(System.SSAction action)
-		{
-			if (action.IsDestructive) return TALTENEX.Fodbold.BLL.ControlConfiguration.ButtonConfiguration.ColorStyle.RedGhost;
-			if (action.IsCancel) return TALTENEX.Fodbold.BLL.ControlConfiguration.ButtonConfiguration.ColorStyle.DarkGray;
-			return TALTENEX.Fodbold.BLL.ControlConfiguration.ButtonConfiguration.ColorStyle.Primary;
-		}
 	}
 }

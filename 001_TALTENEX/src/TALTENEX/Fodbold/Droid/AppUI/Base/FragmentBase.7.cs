@@ -648,23 +648,9 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Base
             PageTopBackgroundImage.SetImageResource(Resource.Drawable.taltenex_ui_page_default_background);
         }
 
-        internal static FeatureControlConfiguration.ButtonConfiguration.ColorStyle
-            ToAppButtonStyle(SSAction action)
-        {
-            // Destructive maps to Primary, cancel to BlackGhost, and anything else to Success.
-            // Destructive wins when both flags are set.
-            FeatureControlConfiguration.ButtonConfiguration.ColorStyle style = FeatureControlConfiguration.ButtonConfiguration.ColorStyle.Success;
-            if (action.IsDestructive)
-            {
-                style = FeatureControlConfiguration.ButtonConfiguration.ColorStyle.Primary;
-            }
-            else if (action.IsCancel)
-            {
-                style = FeatureControlConfiguration.ButtonConfiguration.ColorStyle.BlackGhost;
-            }
-
-            return style;
-        }
+        /// <summary>The dialog action buttons' style, under the name the dialog code calls.</summary>
+        internal static FeatureControlConfiguration.ButtonConfiguration.ColorStyle ToAppButtonStyle(SSAction action)
+            => GetDialogActionButtonColorStyle(action);
 
         internal static FeatureControlConfiguration.ButtonConfiguration.ColorStyle
             GetDialogActionButtonColorStyle(SSAction action)
