@@ -12,6 +12,9 @@ namespace TALTENEX.Jobs.Tests
         // The main menu's items for these jobs, as the menu service gives them.
         const string Menu = "[" +
             "{\"Id\":1,\"Name\":\"Fodboldloven\",\"CategoryId\":1,\"CategoryName\":\"Regler\",\"CategoryPriority\":1,\"PageName\":\"LawsOfTheGamePage\",\"Priority\":1}," +
+            "{\"Id\":10,\"Name\":\"Kampresultat\",\"CategoryId\":2,\"CategoryName\":\"Kamp\",\"CategoryPriority\":2,\"PageName\":\"UpdateMatchCheckPage\",\"Priority\":1}," +
+            "{\"Id\":12,\"Name\":\"Livescore\",\"CategoryId\":2,\"CategoryName\":\"Kamp\",\"CategoryPriority\":2,\"PageName\":\"LivescorePage\",\"Priority\":3}," +
+            "{\"Id\":11,\"Name\":\"Holdkort\",\"CategoryId\":2,\"CategoryName\":\"Kamp\",\"CategoryPriority\":2,\"PageName\":\"MatchTeamCardPage\",\"Priority\":2}," +
             "{\"Id\":21,\"Name\":\"Fravær\",\"CategoryId\":3,\"CategoryName\":\"Dommer\",\"CategoryPriority\":3,\"PageName\":\"RefereeAbsencePage\",\"Priority\":2}]";
 
         /// <summary>The main feed with this menu: the menu loads again as after a login (the app's reload message).</summary>
@@ -32,6 +35,99 @@ namespace TALTENEX.Jobs.Tests
             host.Answer(Service + "GetRefAbsence.xml",
                 "<AbsenceList><Absence><Id>301</Id><DateFrom>2026-12-20T00:00:00</DateFrom><DateTo>2026-12-27T00:00:00</DateTo><TimeFrom/><TimeTo/><Description>Juleferie</Description><UnionId>1</UnionId><UnionName>DBU Sjælland</UnionName><IsAvailableAsExaminer>false</IsAvailableAsExaminer><RecurrenceId/></Absence></AbsenceList>");
             host.Answer(Service + "InsertRefAbsence.xml", "<DBReturn><Value>302</Value><IsSuccess>true</IsSuccess><Message>Gemt</Message><Data></Data></DBReturn>");
+        }
+
+        // A match of the user's team (Aarhus Fremad U17, team 11) as the match services give it.
+        const string MatchXml = "<Match><ID>7001</ID><Number>123456</Number><Date>2026-12-14T13:00:00</Date><Time>13:00</Time><HomeTeam>Aarhus Fremad U17</HomeTeam><HomeTeamId>11</HomeTeamId><HomeClubID>1</HomeClubID><AwayTeam>Viby IF U17</AwayTeam><AwayTeamId>12</AwayTeamId><AwayClubID>2</AwayClubID><PoolId>31</PoolId><PoolName>U17 Pulje 1</PoolName><RowId>41</RowId><RowName>U17 Drenge</RowName><RowGender>Male</RowGender><StadiumId>5</StadiumId><StadiumName>Riisvangen</StadiumName><StadiumLatitude>56.15</StadiumLatitude><StadiumLongitude>10.20</StadiumLongitude><MatchPlayed>false</MatchPlayed><MatchResult></MatchResult><LiveScoreStatus>0</LiveScoreStatus><CupTournament>false</CupTournament><HasPosition>false</HasPosition><UnionID>1</UnionID><IsTeamCardAllow>true</IsTeamCardAllow><AllowMatchLiveScore>true</AllowMatchLiveScore></Match>";
+
+        static void AnswerMatches(AppOnHost host)
+        {
+            host.Answer(Api + "User/GetUserByCredentials@deviceId=7.json",
+                "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\",\"ExtraReturnObj\":{\"UserId\":55,\"UserName\":\"dorte\",\"PersonId\":900,\"FirstName\":\"Dorte\",\"LastName\":\"Dommer\",\"Gender\":2,\"Email\":\"dorte@example.org\",\"ShowValidationPrompt\":false}}");
+            host.Answer(Service + "GetResultList.xml",
+                "<Result><Data><m_Item1></m_Item1><m_Item2></m_Item2><m_Item3>" + MatchXml + "</m_Item3><m_Item4><UserTeam><Id>1</Id><TeamId>11</TeamId><TeamName>Aarhus Fremad U17</TeamName><ClubId>1</ClubId><ClubName>Aarhus Fremad</ClubName><RowId>41</RowId><RowName>U17 Drenge</RowName><PoolId>31</PoolId><PoolName>U17 Pulje 1</PoolName><CupTournament>false</CupTournament></UserTeam></m_Item4></Data><Message></Message></Result>");
+            host.Answer(Service + "GetMatchWithPerson/7001/0/900.xml", MatchXml);
+            host.Answer(Service + "GetMatchCheckApp/7001/7/55.xml", "<DBReturn><Value>1</Value><IsSuccess>true</IsSuccess><Message>OK</Message><Data></Data></DBReturn>");
+            host.Answer(Service + "UpdateMatchResult.xml", "<DBReturn><Value>1</Value><IsSuccess>true</IsSuccess><Message>Resultatet er indberettet</Message><Data></Data></DBReturn>");
+        }
+
+        /// <summary>A menu item that needs a login: the app's login page comes first when no one is logged in.</summary>
+        static string OpenLoggedIn(AppOnHost host, string category, string item)
+        {
+            host.Do("tap:" + category);
+            var screen = host.Do("tap:" + item);
+            if (host.Do("type:Username=dorte") == null)
+                return screen;
+            host.Do("type:Password=hemmelig");
+            return host.Do("tap:Log in");
+        }
+
+        [Fact]
+        public void Match_select_lists_the_user_teams_matches_and_the_result_report_posts_the_result()
+        {
+            var host = MainFeedWithMenu();
+            AnswerMatches(host);
+
+            var matches = OpenLoggedIn(host, "Kamp", "Kampresultat");
+            Assert.Contains("\"TILGÆNGELIGE KAMPE Indberet resultat og Kampfakta\"", matches);
+            Assert.Contains("\"U17 Drenge, U17 Pulje 1\"", matches);
+
+            var report = host.Do("tap:U17 Drenge, U17 Pulje 1");
+            Assert.Contains("\"RESULTATINDBERETNING U17 Drenge, U17 Pulje 1\"", report);
+            Assert.Contains("\"Viby IF U17\"", report);
+            host.Do("tap:Report");
+            host.Do("tap:Confirm");
+
+            var posted = host.Posted("/UpdateMatchResult");
+            Assert.Contains(posted, p => p.Contains("<Match>7001</Match>") && p.Contains("<User>55</User>"));
+        }
+
+        [Fact]
+        public void The_live_report_of_a_match_asks_the_match_length_and_posts_it()
+        {
+            var host = MainFeedWithMenu();
+            AnswerMatches(host);
+            host.Answer(Service + "GetLiveScoreList/900.xml", host.Run(_ => File.ReadAllText(Path.Combine(host.DataFolder, Service, "GetResultList.xml"))));
+            host.Answer(Service + "GetLiveScoreInfo/7001/31/55/900.xml",
+                "<LiveScoreInfo>" + MatchXml.Replace("</Match>", "<AwayTeamPlayers/><HomeTeamPlayers/><lAwayTeamOfficals/><lHomeTeamOfficals/><lMatchReferee/></Match>") +
+                "<AwayTeamMOM/><HomeTeamMOM/><HomeResult>0</HomeResult><AwayResult>0</AwayResult><MatchMinutes>0</MatchMinutes><ExtraMinutes>0</ExtraMinutes><MatchLiveScoreMessage></MatchLiveScoreMessage><NoLiveScoreMessage></NoLiveScoreMessage>" +
+                "<PublicUrl></PublicUrl><PublicUrlDescription></PublicUrlDescription><ServerTime>2026-12-14T12:40:00</ServerTime><Person><ID>900</ID><Name>Dorte Dommer</Name></Person><MatchLengthInputText>Kamplængde</MatchLengthInputText>" +
+                "<EventList><MatchLiveScoreEvent><ID>1</ID><Name>Mål</Name><IsTeamEvent>true</IsTeamEvent></MatchLiveScoreEvent></EventList></LiveScoreInfo>");
+            host.Answer(Service + "InsertMatchLiveScoreMatchLength.xml", "<DBReturn><Value>1</Value><IsSuccess>true</IsSuccess><Message>OK</Message><Data></Data></DBReturn>");
+
+            OpenLoggedIn(host, "Kamp", "Livescore");
+            var report = host.Do("tap:U17 Drenge, U17 Pulje 1");
+            Assert.Contains("\"LIVESCOREINDBERETNING U17 Drenge, U17 Pulje 1\"", report);
+            Assert.Contains("\"Aarhus Fremad U17\"", report);
+            Assert.Contains("\"Kamplængde\"", report);
+
+            host.Do("type:0=45");
+            host.Do("tap:Save");
+
+            var posted = host.Posted("/InsertMatchLiveScoreMatchLength");
+            Assert.Contains(posted, p => p.Contains("<Match>7001</Match>") && p.Contains("<OrdinaryLength>45</OrdinaryLength>"));
+        }
+
+        [Fact]
+        public void The_team_card_of_a_match_opens_from_the_team_card_match_select()
+        {
+            var host = MainFeedWithMenu();
+            AnswerMatches(host);
+            host.Answer(Service + "GetMatchTeamCardList/900/False.xml", host.Run(_ => File.ReadAllText(Path.Combine(host.DataFolder, Service, "GetResultList.xml")))
+                .Replace("<IsTeamCardAllow>", "<HomeTeamCard>true</HomeTeamCard><IsTeamCardAllow>"));
+            host.Answer(Service + "GetMatchTeamCard.xml",
+                "<MatchTeamCard><ID>0</ID><TeamId>11</TeamId><ClubId>1</ClubId><ClubGuid>00000000-0000-0000-0000-000000000000</ClubGuid><IsAccepted>false</IsAccepted><UserId>55</UserId><UserFirstName>Dorte</UserFirstName><UserLastName>Dommer</UserLastName><Created>2026-12-13T10:00:00</Created>" +
+                "<ListOfPlayers><MatchTeamCardPlayer><ID>1</ID><PersonId>1201</PersonId><PersonFirstName>Mads</PersonFirstName><PersonLastName>Kjær</PersonLastName><PersonBirthDate>2009-03-01T00:00:00</PersonBirthDate><Number>7</Number><IsSubstitute>false</IsSubstitute><HasDispensation>false</HasDispensation><HasDispensationToPlaySameDay>false</HasDispensationToPlaySameDay><IsSubstituteKeeper>false</IsSubstituteKeeper><ProfileImage></ProfileImage></MatchTeamCardPlayer></ListOfPlayers>" +
+                "<NewPlayerListMessage></NewPlayerListMessage><HasTeamOffice>false</HasTeamOffice><LatestMatchId>0</LatestMatchId><LatestMatchText></LatestMatchText><LatestPoolId>0</LatestPoolId><IsMatchTeamCardCanCopy>false</IsMatchTeamCardCanCopy><MatchTeamCardCopyText></MatchTeamCardCopyText><Updated>2026-12-13T10:00:00</Updated><UpdatedFirstName></UpdatedFirstName><UpdatedLastName></UpdatedLastName>" +
+                "<IsMatchTeamCardWarningOK>true</IsMatchTeamCardWarningOK><MatchTeamCardSameDayText></MatchTeamCardSameDayText><TeamCardMinCoach></TeamCardMinCoach><TeamCardMaxCoach></TeamCardMaxCoach><HasNoneRegisteredPerson>false</HasNoneRegisteredPerson><ShowWarnings>false</ShowWarnings><Warnings></Warnings><ShowOfficials>false</ShowOfficials><CopyNewTeamActivityPerson>false</CopyNewTeamActivityPerson><CopyNewTeamActivityPersonText></CopyNewTeamActivityPersonText></MatchTeamCard>");
+
+            var matches = OpenLoggedIn(host, "Kamp", "Holdkort");
+            Assert.Contains("\"TILGÆNGELIGE KAMPE Holdkort og startopstilling\"", matches);
+
+            var card = host.Do("tap:U17 Drenge, U17 Pulje 1");
+            Assert.Contains("\"MATCH 7001 U17 Drenge, U17 Pulje 1\"", card);
+            Assert.Contains("TextView \"Spillere\"", card);
+            Assert.Contains(host.Posted("/GetMatchTeamCard"), p => p.Contains("<Match>7001</Match>") && p.Contains("<Team>11</Team>"));
         }
 
         [Fact]

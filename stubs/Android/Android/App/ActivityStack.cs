@@ -29,27 +29,36 @@ namespace Android.App
             }
             Android.OS.Looper.MainLooper.Enqueue(() =>
             {
-                // A single-task activity already on the stack (or a clear-top single-top start) gets the
-                // intent itself, after the activities above it are closed.
-                var mode = ((ActivityAttribute)Attribute.GetCustomAttribute(type, typeof(ActivityAttribute)))?.LaunchMode;
-                var clearTop = intent.Flags.HasFlag(Android.Content.ActivityFlags.ClearTop);
-                var existing = stack.FindLastIndex(x => x.Activity.GetType() == type);
-                if (existing >= 0 && (mode is Android.Content.PM.LaunchMode.SingleTask or Android.Content.PM.LaunchMode.SingleInstance
-                    || clearTop && (intent.Flags.HasFlag(Android.Content.ActivityFlags.SingleTop) || mode == Android.Content.PM.LaunchMode.SingleTop)))
+                // An activity already in the stack that is single-task, or named with clear-top: the ones
+                // above it finish; a single-task/single-top one gets the intent, otherwise it is made anew.
+                var mode = ((ActivityAttribute)Attribute.GetCustomAttribute(type, typeof(ActivityAttribute)))?.LaunchMode ?? Android.Content.PM.LaunchMode.Multiple;
+                var index = stack.FindLastIndex(x => x.Activity.GetType() == type);
+                var clearTop = (intent.Flags & Android.Content.ActivityFlags.ClearTop) != 0;
+                if (index >= 0 && (clearTop || mode == Android.Content.PM.LaunchMode.SingleTask || mode == Android.Content.PM.LaunchMode.SingleInstance))
                 {
-                    var kept = stack[existing].Activity;
-                    var above = stack.Skip(existing + 1).Select(x => x.Activity).Reverse().ToList();
-                    stack.RemoveRange(existing + 1, stack.Count - existing - 1);
-                    above.FirstOrDefault()?.PerformPause();
-                    kept.PerformNewIntent(intent);
-                    if (above.Count > 0)
-                        kept.PerformRestart();
-                    foreach (var gone in above)
+                    var existing = stack[index].Activity;
+                    var above = stack.Skip(index + 1).Select(x => x.Activity).Reverse().ToList();
+                    stack.RemoveRange(index + 1, stack.Count - index - 1);
+                    var keep = mode != Android.Content.PM.LaunchMode.Multiple || (intent.Flags & Android.Content.ActivityFlags.SingleTop) != 0;
+                    foreach (var a in above)
                     {
-                        gone.PerformStop();
-                        gone.PerformDestroy();
+                        a.IsFinishing = true;
+                        a.PerformPause();
+                        a.PerformStop();
+                        a.PerformDestroy();
                     }
-                    return;
+                    if (keep)
+                    {
+                        existing.PerformNewIntent(intent);
+                        if (above.Count > 0)
+                            existing.PerformRestart();
+                        return;
+                    }
+                    stack.RemoveAt(index);
+                    existing.IsFinishing = true;
+                    existing.PerformPause();
+                    existing.PerformStop();
+                    existing.PerformDestroy();
                 }
                 var activity = (Activity)Activator.CreateInstance(type);
                 activity.Intent = intent;
@@ -108,9 +117,9 @@ namespace Android.App
             OnPostResume();
         }
 
-        internal void PerformPause() => OnPause();
-
         internal void PerformNewIntent(Android.Content.Intent intent) => OnNewIntent(intent);
+
+        internal void PerformPause() => OnPause();
 
         internal void PerformStop() => OnStop();
 

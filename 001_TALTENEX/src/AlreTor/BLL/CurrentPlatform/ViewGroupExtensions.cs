@@ -38,11 +38,11 @@ namespace AlreTor.BLL.CurrentPlatform
                 group.AddView(view, index);
         }
 
-        // A constraint layout reached as a plain view group still gives the child its id (SSConstraintLayout.Add).
+        /// <summary>Adds the child; a constraint layout gives it an id first, as its own Add does.</summary>
         public static void Add(this ViewGroup group, View child)
         {
             if (group is Views.SSConstraintLayout constraintLayout)
-                constraintLayout.Add(child);
+                constraintLayout.AddViewWithId(child);
             else
                 group.AddView(child);
         }
@@ -50,7 +50,7 @@ namespace AlreTor.BLL.CurrentPlatform
         public static void Add(this ViewGroup group, View child, int index)
         {
             if (group is Views.SSConstraintLayout constraintLayout)
-                constraintLayout.Add(child, index);
+                constraintLayout.AddViewWithId(child, index);
             else
                 group.AddView(child, index);
         }
