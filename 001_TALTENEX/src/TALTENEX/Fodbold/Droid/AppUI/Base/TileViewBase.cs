@@ -243,10 +243,13 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Base
             UpdateTile(data);
         }
 
-        // Not handed on to UpdateTile(data): tiles that override both build their content from
-        // UpdateTile(data) by calling this one with the payload (ListItemDetailsTileView).
+        // Handed on to UpdateTile(data) only for a tile without a title-and-data update of its own:
+        // one that has it builds from UpdateTile(data) by calling it with the payload
+        // (ListItemDetailsTileView), so handing it back would loop.
         public virtual void UpdateTile(string title, object data)
         {
+            if (GetType().GetMethod(nameof(UpdateTile), new[] { typeof(string), typeof(object) })?.DeclaringType == typeof(TileViewBase))
+                UpdateTile(data);
         }
 
         // Goes to the data overload: a list tile's (title, data) override fills itself through
