@@ -11,11 +11,18 @@ namespace TALTENEX.Jobs.Tests
             "[{\"Id\":1,\"Name\":\"Fodboldforbundet\",\"Address\":\"Stadionvej 10\",\"Zip\":\"2605\",\"City\":\"Brøndby\",\"Phone\":\"+4543262222\",\"Email\":\"info@union.example\",\"Url\":\"https://union.example\",\"Latitude\":55.6485,\"Longitude\":12.4187}," +
             "{\"Id\":2,\"Name\":\"Lokalunion Fyn\",\"Address\":\"Boldvej 2\",\"Zip\":\"5000\",\"City\":\"Odense\",\"Phone\":\"+4566112233\",\"Email\":\"fyn@union.example\",\"Url\":\"https://fyn.union.example\",\"Latitude\":55.3959,\"Longitude\":10.3883}]";
 
-        static readonly string[] AboutMenu =
+        const string AboutMenu =
+            "[{\"Id\":51,\"Name\":\"Version\",\"CategoryId\":5,\"CategoryName\":\"Om appen\",\"CategoryPriority\":1,\"PageName\":\"VersionPage\",\"Priority\":1}," +
+            "{\"Id\":52,\"Name\":\"Feedback\",\"CategoryId\":5,\"CategoryName\":\"Om appen\",\"CategoryPriority\":1,\"PageName\":\"FeedbackPage\",\"Priority\":2}]";
+
+        // The drawer's main menu as the backend gives it, fetched again as after a log-in.
+        static void MainMenu(AppOnHost host, string items)
         {
-            "{\"Id\":51,\"Name\":\"Version\",\"CategoryId\":5,\"CategoryName\":\"Om appen\",\"CategoryPriority\":5,\"PageName\":\"VersionPage\",\"Priority\":1}",
-            "{\"Id\":52,\"Name\":\"Feedback\",\"CategoryId\":5,\"CategoryName\":\"Om appen\",\"CategoryPriority\":5,\"PageName\":\"FeedbackPage\",\"Priority\":2}"
-        };
+            host.Answer("webapi.club.example/api/Menu/GetMenuList@UserId=0&DeviceId=7.json", items);
+            host.Run(_ => { ReactiveUI.MessageBus.Current.SendMessage(true, "ReloadMainMenu"); return 0; });
+            host.Do("back"); // lets the reload settle; the main feed stays
+            host.ToMainFeed();
+        }
 
         // Opens a menu item: its category first, unless the category is open already.
         static string MenuItem(AppOnHost host, string category, string item)
@@ -121,7 +128,7 @@ namespace TALTENEX.Jobs.Tests
         {
             var host = AppOnHost.Shared;
             host.ToMainFeed();
-            host.MenuWith(AboutMenu);
+            MainMenu(host, AboutMenu);
 
             var screen = MenuItem(host, "Om appen", "Version");
             Assert.Contains("FDKLabel \"OM FODBOLD\"", screen);
