@@ -14,7 +14,6 @@ namespace TALTENEX.Jobs.Tests
         static AppOnHost ToClub(string search, int clubId, string clubName)
         {
             var host = AppOnHost.Shared;
-            AnswerMenu(host);
             var feed = host.ToMainFeed();
             host.Answer($"{App}GetClubSearch/{search.ToLowerInvariant()}.xml",
                 $"<Clubs><Club><ID>{clubId}</ID><Name>{clubName}</Name><ClubGUID>6f1c2a3b-0000-4000-8000-00000000000{clubId % 10}</ClubGUID><IsPrimary>false</IsPrimary></Club></Clubs>");
@@ -24,7 +23,7 @@ namespace TALTENEX.Jobs.Tests
                 "<ClubTeams><ClubTeam><ID>51</ID><Name>Hvidovre IF</Name><DivisionName>Herre senior</DivisionName><PoolId>301</PoolId><PoolName>1. division</PoolName><RowId>11</RowId><RowName>Herre 1. division</RowName></ClubTeam></ClubTeams>");
             host.Answer($"{App}GetClubContacts/{clubId}.xml",
                 "<ClubContacts><ClubContact><PersonName>Mette</PersonName><PersonLastname>Holm</PersonLastname><PersonMobile>20304050</PersonMobile><AssignmentName>Formand</AssignmentName></ClubContact></ClubContacts>");
-            Assert.NotNull(host.Do($"type:{SearchBarText(feed)}=" + search));
+            Assert.True(host.Do($"type:{SearchBarText(feed)}=" + search) != null, feed);
             Assert.NotNull(host.Do("tap:" + clubName));
             return host;
         }
@@ -65,10 +64,10 @@ namespace TALTENEX.Jobs.Tests
             Assert.Contains("FDKLabel \"Kolding IF\"", screen);
             Assert.Contains("FDKLabel \"Vejle BK\"", screen);
         }
-        // The main menu as the backend gives it: the categories the club jobs are reached from.
-        static void AnswerMenu(AppOnHost host) => host.Answer($"{Api}Menu/GetMenuList.json",
-            "[{\"Id\":11,\"Name\":\"Søg klubber\",\"CategoryId\":2,\"CategoryName\":\"Søg\",\"CategoryPriority\":2,\"PageName\":\"ClubSearchPage\"}," +
-            "{\"Id\":21,\"Name\":\"Herrelandshold\",\"CategoryId\":3,\"CategoryName\":\"Landshold\",\"CategoryPriority\":3,\"PageName\":\"NTeamMalePage\"}]");
+        // The main menu's items the club jobs are reached from (added to the one menu of the tests).
+        static string MenuWithClubJobs(AppOnHost host) => host.MenuWith(
+            "{\"Id\":611,\"Name\":\"Søg klubber\",\"CategoryId\":61,\"CategoryName\":\"Søg\",\"CategoryPriority\":61,\"PageName\":\"ClubSearchPage\"}",
+            "{\"Id\":621,\"Name\":\"Herrelandshold\",\"CategoryId\":62,\"CategoryName\":\"Landshold\",\"CategoryPriority\":62,\"PageName\":\"NTeamMalePage\"}");
 
         [Fact]
         public void The_pool_teams_info_shows_the_team_statistics_and_kit()
@@ -90,15 +89,15 @@ namespace TALTENEX.Jobs.Tests
         [Fact]
         public void The_national_team_from_the_main_menu_shows_its_matches()
         {
-            // The drawer's menu of a page opened now is the one loaded with the menu answer.
-            var host = ToClub("Hvidovre", 5, "Hvidovre IF");
+            var host = AppOnHost.Shared;
             host.Answer($"{App}GetNationalTeamTeamTypes.xml", "<TeamTypes><TeamType><Id>330</Id><Name>A-landsholdet</Name></TeamType></TeamTypes>");
             host.Answer($"{App}GetNationalTeamMatches.xml",
                 "<Result><m_Item1><Match><Id>9001</Id><MatchDate>2027-03-25T00:00:00</MatchDate><MatchTime>20:45</MatchTime><HomeTeam>Danmark</HomeTeam><AwayTeam>Skotland</AwayTeam>" +
                 "<StadiumName>Parken</StadiumName><StadiumCity>København</StadiumCity><MatchName>VM-kvalifikation</MatchName><PlacementId>1</PlacementId><lReferees/><lPlayers/><lEvents/></Match></m_Item1>" +
                 "<m_Item2>landshold.ics</m_Item2><m_Item3>https://calendar.example/landshold.ics</m_Item3></Result>");
 
-            Assert.NotNull(host.Do("tap:Landshold"));
+            var menu = MenuWithClubJobs(host);
+            Assert.True(host.Do("tap:Landshold") != null, menu);
             var screen = host.Do("tap:Herrelandshold");
 
             Assert.Contains("FDKLabel \"A-LANDSHOLDET\"", screen);
@@ -109,14 +108,15 @@ namespace TALTENEX.Jobs.Tests
         [Fact]
         public void The_search_page_from_the_main_menu_finds_a_club_and_opens_it()
         {
-            var host = ToClub("Hvidovre", 5, "Hvidovre IF");
+            var host = AppOnHost.Shared;
             host.Answer($"{Api}Row/GetListRowGender@deviceId=7.json", "[{\"Id\":1,\"Name\":\"Herrer\"}]");
             host.Answer($"{App}GetDivisions.xml", "<Divisions><Division><ID>2</ID><Name>Herre senior</Name></Division></Divisions>");
             host.Answer($"{App}GetClubSearch/Brøndby.xml", "<Clubs><Club><ID>8</ID><Name>Brøndby IF</Name></Club></Clubs>");
             host.Answer($"{App}GetClubInfo/8.xml", "<ClubInfo><Name>Brøndby IF</Name><Adress1>Stadionvej 1</Adress1></ClubInfo>");
             host.Answer($"{App}GetClubTeam/8.xml", "<ClubTeams/>");
+            var menu = MenuWithClubJobs(host);
 
-            Assert.NotNull(host.Do("tap:Søg"));
+            Assert.True(host.Do("tap:Søg") != null, menu);
             Assert.NotNull(host.Do("tap:Søg klubber"));
             Assert.NotNull(host.Do("type:=Brøndby"));
             var found = host.Do("tap:Søg");
