@@ -126,5 +126,36 @@ namespace TALTENEX.Jobs.Tests
             Assert.Contains("FDKLabel \"BRØNDBY IF\"", club);
             Assert.Contains("Stadionvej 1", club);
         }
+        [Fact]
+        public void A_logged_in_players_matches_and_totals_show_from_the_main_menu()
+        {
+            var host = AppOnHost.Shared;
+            host.Answer($"{Api}User/GetUserByCredentials.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\",\"ExtraReturnObj\":{\"UserId\":4711,\"UserName\":\"anna.jensen\",\"PersonId\":90210,\"FirstName\":\"Anna\",\"LastName\":\"Jensen\",\"Gender\":2,\"CountryId\":45,\"ShowValidationPrompt\":false}}");
+            host.Answer($"{Api}Person/GetListGender.json", "[{\"Id\":1,\"Name\":\"Mand\"},{\"Id\":2,\"Name\":\"Kvinde\"}]");
+            host.Answer($"{App}GetCountries.xml", "<Countries><Country><ID>45</ID><Name>Danmark</Name><Shorten>DK</Shorten></Country></Countries>");
+            host.Answer($"{Api}Menu/GetMenuList@UserId=4711&DeviceId=7.json",
+                "[{\"Id\":641,\"Name\":\"Mine kampe\",\"CategoryId\":64,\"CategoryName\":\"Min statistik\",\"CategoryPriority\":64,\"PageName\":\"PlayerMatchPage\"}]");
+            host.Answer($"{Api}Player/GetIsNationalPlayer@personId=90210&deviceId=7.json", "false");
+            host.Answer($"{Api}Player/GetPlayerMatchSearchFilter@personId=90210&deviceId=7.json", "{\"SeasonList\":[2026],\"RowList\":[{\"Id\":11,\"Name\":\"Herre 1. division\",\"Season\":2026}]}");
+            host.Answer($"{Api}Player/GetListPlayerMatch@personId=90210&deviceId=7.json",
+                "[{\"MatchId\":7001,\"RowId\":11,\"MatchDate\":\"2026-11-29T14:00:00\",\"RowName\":\"Herre 1. division\",\"HomeTeamName\":\"Hvidovre IF\",\"AwayTeamName\":\"Kolding IF\",\"HomeResult\":2,\"AwayResult\":1,\"Goals\":3,\"Assists\":1,\"MOMs\":1}]");
+            // The app's own log-in from the drawer (its menu then is the user's).
+            if (host.ToMainFeed().Contains("FDKLabel \"LOG IND\""))
+            {
+                host.Do("tap:LOG IND");
+                host.Do("type:Username=anna.jensen");
+                host.Do("type:Password=hemmelig");
+                host.Do("tap:Log in");
+            }
+            var menu = host.MenuWith();
+
+            Assert.True(host.Do("tap:Min statistik") != null, menu);
+            var screen = host.Do("tap:Mine kampe");
+
+            Assert.Contains("FDKLabel \"MINE KAMPE\"", screen);
+            Assert.Contains("PlayerMatchTotalTileView", screen);
+            Assert.Contains("FDKLabel \"Kolding IF\"", screen);
+            Assert.Contains("FDKLabel \"3\"", screen);
+        }
     }
 }
