@@ -64,10 +64,22 @@ namespace TALTENEX.Jobs.Tests
             Assert.Contains("FDKLabel \"Kolding IF\"", screen);
             Assert.Contains("FDKLabel \"Vejle BK\"", screen);
         }
-        // The main menu's items the club jobs are reached from (added to the one menu of the tests).
-        static string MenuWithClubJobs(AppOnHost host) => host.MenuWith(
-            "{\"Id\":611,\"Name\":\"Søg klubber\",\"CategoryId\":61,\"CategoryName\":\"Søg\",\"CategoryPriority\":61,\"PageName\":\"ClubSearchPage\"}",
-            "{\"Id\":621,\"Name\":\"Herrelandshold\",\"CategoryId\":62,\"CategoryName\":\"Landshold\",\"CategoryPriority\":62,\"PageName\":\"NTeamMalePage\"}");
+        // The main menu's items the club jobs are reached from, as the backend gives them; the drawer's
+        // menu loads again (the app's reload message, as after a log-in) and the main feed shows.
+        static string MenuWithClubJobs(AppOnHost host, string route = "Menu/GetMenuList.json")
+        {
+            host.Answer(Api + route, "[" +
+                "{\"Id\":611,\"Name\":\"Søg klubber\",\"CategoryId\":61,\"CategoryName\":\"Søg\",\"CategoryPriority\":61,\"PageName\":\"ClubSearchPage\"}," +
+                "{\"Id\":621,\"Name\":\"Herrelandshold\",\"CategoryId\":62,\"CategoryName\":\"Landshold\",\"CategoryPriority\":62,\"PageName\":\"NTeamMalePage\"}," +
+                "{\"Id\":641,\"Name\":\"Mine kampe\",\"CategoryId\":64,\"CategoryName\":\"Min statistik\",\"CategoryPriority\":64,\"PageName\":\"PlayerMatchPage\"}]");
+            host.ToMainFeed();
+            return host.Run(_ =>
+            {
+                ReactiveUI.MessageBus.Current.SendMessage(true, "ReloadMainMenu");
+                AndroidHost.Host.Settle();
+                return AndroidHost.Host.Screen();
+            });
+        }
 
         [Fact]
         public void The_pool_teams_info_shows_the_team_statistics_and_kit()
@@ -133,8 +145,6 @@ namespace TALTENEX.Jobs.Tests
             host.Answer($"{Api}User/GetUserByCredentials.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\",\"ExtraReturnObj\":{\"UserId\":4711,\"UserName\":\"anna.jensen\",\"PersonId\":90210,\"FirstName\":\"Anna\",\"LastName\":\"Jensen\",\"Gender\":2,\"CountryId\":45,\"ShowValidationPrompt\":false}}");
             host.Answer($"{Api}Person/GetListGender.json", "[{\"Id\":1,\"Name\":\"Mand\"},{\"Id\":2,\"Name\":\"Kvinde\"}]");
             host.Answer($"{App}GetCountries.xml", "<Countries><Country><ID>45</ID><Name>Danmark</Name><Shorten>DK</Shorten></Country></Countries>");
-            host.Answer($"{Api}Menu/GetMenuList@UserId=4711&DeviceId=7.json",
-                "[{\"Id\":641,\"Name\":\"Mine kampe\",\"CategoryId\":64,\"CategoryName\":\"Min statistik\",\"CategoryPriority\":64,\"PageName\":\"PlayerMatchPage\"}]");
             host.Answer($"{Api}Player/GetIsNationalPlayer@personId=90210&deviceId=7.json", "false");
             host.Answer($"{Api}Player/GetPlayerMatchSearchFilter@personId=90210&deviceId=7.json", "{\"SeasonList\":[2026],\"RowList\":[{\"Id\":11,\"Name\":\"Herre 1. division\",\"Season\":2026}]}");
             host.Answer($"{Api}Player/GetListPlayerMatch@personId=90210&deviceId=7.json",
@@ -147,7 +157,7 @@ namespace TALTENEX.Jobs.Tests
                 host.Do("type:Password=hemmelig");
                 host.Do("tap:Log in");
             }
-            var menu = host.MenuWith();
+            var menu = MenuWithClubJobs(host, "Menu/GetMenuList@UserId=4711&DeviceId=7.json");
 
             Assert.True(host.Do("tap:Min statistik") != null, menu);
             var screen = host.Do("tap:Mine kampe");
