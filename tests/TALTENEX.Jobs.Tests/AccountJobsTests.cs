@@ -3,7 +3,7 @@ using Xunit;
 namespace TALTENEX.Jobs.Tests
 {
     // Jobs 12–17: a member's own things, reached from the drawer's "LOG IND" and its "Mig" menu.
-    public class AccountJobsTests
+    public class AccountJobsTests : IDisposable
     {
         const string Api = "webapi.club.example/api/";
         const string LoggedIn = "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\",\"ExtraReturnObj\":{\"UserId\":4711,\"UserName\":\"anna.jensen\",\"PersonId\":90210,\"FirstName\":\"Anna\",\"LastName\":\"Jensen\",\"Gender\":2,\"DOB\":\"1990-04-12T00:00:00\",\"Address\":\"Stadionvej 1\",\"Zip\":\"2605\",\"City\":\"Brøndby\",\"CountryId\":45,\"Email\":\"anna@example.dk\",\"Mobile\":\"20304050\",\"ShowValidationPrompt\":false}}";
@@ -22,6 +22,9 @@ namespace TALTENEX.Jobs.Tests
                 "{\"Id\":12,\"Name\":\"Mit pas\",\"CategoryId\":1,\"CategoryName\":\"Mig\",\"CategoryPriority\":1,\"PageName\":\"PassportPage\",\"Priority\":2}," +
                 "{\"Id\":15,\"Name\":\"Beskedindstillinger\",\"CategoryId\":1,\"CategoryName\":\"Mig\",\"CategoryPriority\":1,\"PageName\":\"SettingsPage\",\"Priority\":5}]");
         }
+
+        // The next test (of any class) starts from the main feed, as the app started.
+        public void Dispose() => host.ToMainFeed();
 
         [Fact]
         public void Logging_in_from_the_drawer_shows_the_account_info_the_backend_gave_and_logging_out_returns_to_LOG_IND()
