@@ -31,7 +31,7 @@ namespace AlreTor.BLL.DataSet
             Index = index;
         }
 
-        /// <summary>Unique per item unless set: a menu finds the item a tapped entry came from by it.</summary>
+        /// <summary>Tells the item apart from the others of its list (a new id unless set).</summary>
         public string Identifier { get; set; } = System.Guid.NewGuid().ToString();
 
         public string Title { get; set; }

@@ -1,6 +1,6 @@
 // Plain stand-in (stubs/) for AndroidX: a recycler view asks its adapter for all of its rows (one
 // holder per row, created and bound by the adapter) and holds their views as children; a change
-// notice from the adapter rebuilds them. Nothing scrolls or draws.
+// notice from the adapter rebuilds them, and so does the first layout pass after the adapter is set. Nothing scrolls or draws.
 using System;
 using System.Collections.Generic;
 
@@ -53,9 +53,36 @@ namespace AndroidX.RecyclerView.Widget
             adapter?.Attached.Add(this);
             adapter?.OnAttachedToRecyclerView(this);
             Rebuild();
+            // The first layout pass comes after the work now running: it shows the rows the
+            // adapter holds by then, notified or not.
+            Android.OS.Looper.MainLooper.Enqueue(() => { if (this.adapter == adapter && holders.Count != (adapter?.ItemCount ?? 0)) Rebuild(); }, 0);
         }
 
         public LayoutManager GetLayoutManager() => layoutManager;
+
+        // The layout pass on the frame after the view comes into a window or asks for a layout: rows
+        // that no longer match the adapter's count (items replaced with no notice) are asked again.
+        bool layoutPending;
+
+        protected override void OnAttachedToWindow()
+        {
+            base.OnAttachedToWindow();
+            RequestLayout();
+        }
+
+        public override void RequestLayout()
+        {
+            base.RequestLayout();
+            if (layoutPending)
+                return;
+            layoutPending = true;
+            Post(() =>
+            {
+                layoutPending = false;
+                if (adapter != null && adapter.ItemCount != holders.Count)
+                    Rebuild();
+            });
+        }
 
         public virtual void SetLayoutManager(LayoutManager layout)
         {
@@ -64,9 +91,18 @@ namespace AndroidX.RecyclerView.Widget
                 layout.RecyclerView = this;
         }
 
-        public void AddItemDecoration(ItemDecoration decor) => decorations.Add(decor);
+        // Adding or removing a decoration asks for a layout, as on Android.
+        public void AddItemDecoration(ItemDecoration decor)
+        {
+            decorations.Add(decor);
+            RequestLayout();
+        }
 
-        public void RemoveItemDecoration(ItemDecoration decor) => decorations.Remove(decor);
+        public void RemoveItemDecoration(ItemDecoration decor)
+        {
+            decorations.Remove(decor);
+            RequestLayout();
+        }
 
         public void AddOnScrollListener(OnScrollListener listener) => scrollListeners.Add(listener);
 

@@ -243,23 +243,28 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Base
             UpdateTile(data);
         }
 
+        // Not handed on to UpdateTile(data): tiles that override both build their content from
+        // UpdateTile(data) by calling this one with the payload (ListItemDetailsTileView).
         public virtual void UpdateTile(string title, object data)
         {
-            UpdateTile(data);
         }
 
+        // Goes to the data overload: a list tile's (title, data) override fills itself through
+        // the longer overloads, which end here.
         public virtual void UpdateTile(string title, string subtitle, object data)
         {
-            UpdateTile(title, data);
+            UpdateTile(data);
         }
 
         public virtual void UpdateTile(string title, string html)
         {
         }
 
+        // Goes to the data overload: a list tile's (title, subtitle, data) override fills its label
+        // through this one (ListItemTextRowsTileView), which must not hand it back.
         public virtual void UpdateTile(string title, string subtitle, AlreTor.BLL.Media.ImageReference leftSideImage, bool rightSideChevron, object data)
         {
-            UpdateTile(title, subtitle, data);
+            UpdateTile(data);
         }
 
         public virtual void UpdateTile(string title, string subtitle, object data, ListItemAccessoryConfiguration[] accessories)

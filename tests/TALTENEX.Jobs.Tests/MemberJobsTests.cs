@@ -1,0 +1,139 @@
+using AlreTor.BLL.Notification;
+using Xunit;
+
+namespace TALTENEX.Jobs.Tests
+{
+    /// <summary>A member's own things: push messages, app links, runtime log, page notifications, quarantines, persons, questionnaires.</summary>
+    public class MemberJobsTests
+    {
+        [Fact]
+        public void A_push_message_shows_a_notification_whose_tap_asks_to_open_the_news()
+        {
+            var host = AppOnHost.Shared;
+            host.ToMainFeed();
+
+            var screen = host.Do("push:Title=Pokalfinale&Message=Se holdet til finalen&News=101");
+            Assert.Contains("(notification) \"Pokalfinale\" \"Se holdet til finalen\"", screen);
+
+            screen = host.Do("notification:Pokalfinale");
+            Assert.DoesNotContain("(notification) \"Pokalfinale\"", screen);
+            Assert.Contains("[AlertDialog]", screen);
+            Assert.Contains("Button \"Vis nyhed\"", screen);
+            host.Do("tap:OK");
+        }
+
+        [Fact]
+        public void A_notification_action_button_reaches_its_receiver_which_starts_the_app_with_the_action()
+        {
+            var host = AppOnHost.Shared;
+            host.ToMainFeed();
+            // The buttons of a category the app's notification center knows.
+            host.Run(_ =>
+            {
+                SSNotificationCenter.Current.Categories.RemoveAll(c => c.Identifier == "ho_activity");
+                SSNotificationCenter.Current.Categories.Add(new SSNotificationCategory { Identifier = "ho_activity", Actions = new[] { new SSNotificationAction { Identifier = "show_item", Title = "Vis aktivitet" } } });
+                return 0;
+            });
+
+            var screen = host.Do("push:Title=Træning&Message=Træning flyttet&HO_Activity=55&Category=ho_activity");
+            Assert.Contains("(notification) \"Træning\" \"Træning flyttet\" [Vis aktivitet]", screen);
+
+            Assert.NotNull(host.Do("notification:Vis aktivitet"));
+            var started = host.Run(_ => Android.App.ActivityStack.Activities.OfType<TALTENEX.Fodbold.Droid.AppUI.Root.RootActivity>().Last().Intent);
+            Assert.Equal("show_item", started.GetStringExtra("action_identifier"));
+            Assert.Equal(1, started.GetIntExtra("NotificationAction", 0));
+        }
+
+        [Fact]
+        public void An_app_link_opens_the_page_it_names_here_the_runtime_log()
+        {
+            var host = AppOnHost.Shared;
+            host.ToMainFeed();
+
+            var screen = host.Do("link:https://web.club.example/fodboldapp?page=RuntimeLog");
+
+            Assert.StartsWith("[FragmentHostActivity]", screen);
+            Assert.Contains("FDKLabel \"SERVICE LOG\"", screen);
+            Assert.Contains("FDKLabel \"Filtre\"", screen);
+        }
+    
+        [Fact]
+        public void A_clubs_quarantines_tab_shows_the_bookings_the_backend_gave()
+        {
+            var host = AppOnHost.Shared;
+            host.ToMainFeed();
+            host.Answer("appservice.football-app.example/GetClubSearch/valby.xml",
+                "<Clubs><Club><ID>8</ID><Name>Valby BK</Name><ClubGUID>6f1c2a3b-0000-4000-8000-000000000008</ClubGUID><IsPrimary>false</IsPrimary><Union><ID>1</ID><Name>Fodboldforbundet</Name></Union><RequestDenied>false</RequestDenied><RequestDeniedText></RequestDeniedText></Club></Clubs>");
+            host.Answer("appservice.football-app.example/GetClubInfo/8.xml", "<ClubInfo><Name>Valby BK</Name><Number>8</Number><City>Valby</City><Zip>2500</Zip><MemberOf>Fodboldforbundet</MemberOf></ClubInfo>");
+            host.Answer("webapi.club.example/api/Booking/GetClubPlayerBooking@DeviceID=7&ClubId=8.json",
+                "[{\"PlayerName\":\"Jonas Berg\",\"TeamName\":\"Valby BK 2\",\"RowName\":\"Serie 1\",\"PoolName\":\"Pulje 7\",\"MatchDate\":\"2026-11-28T14:00:00\",\"Points\":4,\"StartDate\":\"2026-12-01T00:00:00\",\"EndDate\":\"2026-12-20T00:00:00\"}]");
+
+            Assert.NotNull(host.Do("type:=Valby"));
+            Assert.NotNull(host.Do("tap:Valby BK"));
+            var screen = host.Do("tap:Karantæner");
+
+            Assert.Contains("FDKLabel \"Valby BK 2\"", screen);
+            Assert.Contains("FDKLabel \"Pulje 7\"", screen);
+            Assert.Contains("FDKLabel \"Karantænepoint\"", screen);
+        }
+
+        [Fact]
+        public void A_member_invites_a_contact_person_from_the_profiles_contact_persons()
+        {
+            var host = AppOnHost.Shared;
+            host.ToMainFeed();
+            LogIn(host);
+            host.Answer("webapi.club.example/api/Person/SendPersonPlayerContactInvite@personId=9001&emails=far@example.org&deviceId=7&userId=501.json",
+                "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\"}");
+
+            Assert.NotNull(host.Do("tap:Go to the profile page"));
+            Assert.NotNull(host.Do("tap:Contact persons"));
+            var screen = host.Do("tap:Invite");
+            Assert.Contains("FDKLabel \"SEND E-MAIL\"", screen);
+            Assert.NotNull(host.Do("type:=far@example.org"));
+            screen = host.Do("tap:Send");
+
+            // The dialog closes only on the backend's success; a failure keeps it with an alert.
+            Assert.DoesNotContain("SEND E-MAIL", screen);
+            Assert.DoesNotContain("kunne ikke sendes", screen);
+        }
+
+        [Fact]
+        public void A_player_certificate_request_opens_its_questionnaire_with_the_first_question()
+        {
+            var host = AppOnHost.Shared;
+            host.ToMainFeed();
+            LogIn(host);
+            const string person = "PersonID=9001&DeviceID=7";
+            foreach (var route in new[] { "Player/GetPlayerCertificateList", "Person/GetPersonClubRelationsDistinctClubs", "Player/GetPlayerClubs", "Player/GetPlayerCertificateAdditional", "Person/GetPersonClubAssignments", "Person/GetPersonTeamAssignments" })
+                host.Answer($"webapi.club.example/api/{route}@{person}.json", "[]");
+            host.Answer("webapi.club.example/api/ImageAccept/GetPersonClubImages@DeviceID=7&PersonID=9001.json", "[]");
+            host.Answer("webapi.club.example/api/ImageAccept/GetDisplayPersonClubImageAcceptClubType@DeviceID=7&PersonID=9001.json", "false");
+            host.Answer("webapi.club.example/api/Person/GetPassport@UserID=501&DeviceID=7.json", "{\"UserID\":501,\"Person\":{\"ID\":9001,\"FirstName\":\"Anna\",\"LastName\":\"Holm\"}}");
+            host.Answer("webapi.club.example/api/Player/GetPlayerCertificateRequestList@personId=9001&deviceId=7.json",
+                "[{\"Id\":71,\"ClubName\":\"Valby BK\",\"PlayerName\":\"Lars Holm\",\"SportName\":\"Fodbold\",\"StatusName\":\"Afventer\",\"Created\":\"2026-12-10T10:00:00\",\"HasQuestionnaire\":true,\"QuestionnaireId\":3,\"Club\":{\"Id\":8,\"Name\":\"Valby BK\"}}]");
+            host.Answer("webapi.club.example/api/Questionnaire/GetQuestionnaire@id=3&deviceId=7.json", "{\"Id\":3,\"IntroText\":\"Svar på spørgsmålene\",\"ButtonText\":\"Send svar\"}");
+            host.Answer("webapi.club.example/api/Questionnaire/GetNextQuestion@questionnaireId=3&deviceId=7.json",
+                "{\"Id\":31,\"AnswerTypeId\":1,\"Text\":\"Har spilleren spillet i en anden klub i år?\",\"IsRequired\":true,\"AnswerOptionList\":[{\"Id\":311,\"Text\":\"Ja\"},{\"Id\":312,\"Text\":\"Nej\"}]}");
+
+            Assert.Contains("FDKLabel \"Valby BK\"", host.Do("link:https://web.club.example/fodboldapp?page=Passport&subpath=Player"));
+            var screen = host.Do("tap:Godkend / afvis anmodning");
+
+            Assert.Contains("FDKLabel \"Anmodning om spillercertifikat\"", screen);
+            Assert.Contains("FDKLabel \"Har spilleren spillet i en anden klub i år?\"", screen);
+            Assert.Contains("FDKLabel \"Nej\"", screen);
+        }
+
+        // Logs in through the drawer's LOG IND with the sign-in route answered (once per process).
+        static void LogIn(AppOnHost host)
+        {
+            host.Answer("webapi.club.example/api/User/GetUserByCredentials@deviceId=7.json",
+                "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\",\"ExtraReturnObj\":{\"UserId\":501,\"UserName\":\"anna\",\"PersonId\":9001,\"FirstName\":\"Anna\",\"LastName\":\"Holm\",\"Email\":\"anna@example.org\"}}");
+            if (host.Do("tap:LOG IND") == null)
+                return;
+            host.Do("type:Username=anna");
+            host.Do("type:Password=hemmelig");
+            Assert.Contains("ANNA HOLM", host.Do("tap:Log in"));
+        }
+}
+}
