@@ -3,7 +3,7 @@ using Xunit;
 namespace TALTENEX.Jobs.Tests
 {
     // Jobs 12–17: a member's own things, reached from the drawer's "LOG IND" and its "Mig" menu.
-    public class AccountJobsTests : IDisposable
+    public class AccountJobsTests : IDisposable, IClassFixture<AccountJobsTests.LoggedOutAtEnd>
     {
         const string Api = "webapi.club.example/api/";
         const string LoggedIn = "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\",\"ExtraReturnObj\":{\"UserId\":4711,\"UserName\":\"anna.jensen\",\"PersonId\":90210,\"FirstName\":\"Anna\",\"LastName\":\"Jensen\",\"Gender\":2,\"DOB\":\"1990-04-12T00:00:00\",\"Address\":\"Stadionvej 1\",\"Zip\":\"2605\",\"City\":\"Brøndby\",\"CountryId\":45,\"Email\":\"anna@example.dk\",\"Mobile\":\"20304050\",\"ShowValidationPrompt\":false}}";
@@ -12,15 +12,15 @@ namespace TALTENEX.Jobs.Tests
 
         public AccountJobsTests()
         {
-            host.Answer(Api + "User/GetUserByCredentials.json", LoggedIn);
+            host.Answer(Api + "User/GetUserByCredentials@deviceId=7.json", LoggedIn);
             host.Answer(Api + "User/LogoutUser.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\"}");
             host.Answer(Api + "Person/GetListGender.json", "[{\"Id\":1,\"Name\":\"Mand\"},{\"Id\":2,\"Name\":\"Kvinde\"}]");
             host.Answer("appservice.football-app.example/GetCountries.xml", "<Countries><Country><ID>45</ID><Name>Danmark</Name><Shorten>DK</Shorten></Country></Countries>");
             host.Answer(Api + "Message/GetUnReadMessageCount.json", "3");
-            host.Answer(Api + "Menu/GetMenuList@UserId=4711&DeviceId=7.json",
-                "[{\"Id\":11,\"Name\":\"Min profil\",\"CategoryId\":1,\"CategoryName\":\"Mig\",\"CategoryPriority\":1,\"PageName\":\"UserAccountPage\",\"Priority\":1}," +
-                "{\"Id\":12,\"Name\":\"Mit pas\",\"CategoryId\":1,\"CategoryName\":\"Mig\",\"CategoryPriority\":1,\"PageName\":\"PassportPage\",\"Priority\":2}," +
-                "{\"Id\":15,\"Name\":\"Beskedindstillinger\",\"CategoryId\":1,\"CategoryName\":\"Mig\",\"CategoryPriority\":1,\"PageName\":\"SettingsPage\",\"Priority\":5}]");
+            host.MenuWith(
+                "{\"Id\":61,\"Name\":\"Min profil\",\"CategoryId\":6,\"CategoryName\":\"Mig\",\"CategoryPriority\":6,\"PageName\":\"UserAccountPage\",\"Priority\":1}",
+                "{\"Id\":62,\"Name\":\"Mit pas\",\"CategoryId\":6,\"CategoryName\":\"Mig\",\"CategoryPriority\":6,\"PageName\":\"PassportPage\",\"Priority\":2}",
+                "{\"Id\":65,\"Name\":\"Beskedindstillinger\",\"CategoryId\":6,\"CategoryName\":\"Mig\",\"CategoryPriority\":6,\"PageName\":\"SettingsPage\",\"Priority\":5}");
         }
 
         // The next test (of any class) starts from the main feed, as the app started.
@@ -49,7 +49,7 @@ namespace TALTENEX.Jobs.Tests
         {
             LogOutIfLoggedIn();
             // The web API's refusal: a status that is no success, with no user.
-            host.Answer(Api + "User/GetUserByCredentials.json", "{\"IsSuccess\":false,\"ReturnValue\":-1,\"MessageText\":\"Forkert brugernavn eller adgangskode\",\"ExtraReturnObj\":null}");
+            host.Answer(Api + "User/GetUserByCredentials@deviceId=7.json", "{\"IsSuccess\":false,\"ReturnValue\":-1,\"MessageText\":\"Forkert brugernavn eller adgangskode\",\"ExtraReturnObj\":null}");
 
             var screen = LogIn("forkert");
 
@@ -112,17 +112,28 @@ namespace TALTENEX.Jobs.Tests
 
         void LogInIfNeeded()
         {
-            if (host.ToMainFeed().Contains("FDKLabel \"LOG IND\""))
-                Assert.Contains("FDKLabel \"ANNA JENSEN\"", LogIn("hemmelig"));
+            if (host.ToMainFeed().Contains("FDKLabel \"ANNA JENSEN\""))
+                return;
+            LogOutIfLoggedIn();
+            Assert.Contains("FDKLabel \"ANNA JENSEN\"", LogIn("hemmelig"));
         }
 
-        void LogOutIfLoggedIn()
+        void LogOutIfLoggedIn() => LogOut(host);
+
+        // Whoever is logged in logs out through the account page (the next tests find LOG IND as at the start).
+        static void LogOut(AppOnHost host)
         {
-            if (host.ToMainFeed().Contains("FDKLabel \"ANNA JENSEN\""))
+            if (!host.ToMainFeed().Contains("FDKLabel \"LOG IND\""))
             {
-                host.Do("tap:ANNA JENSEN");
+                host.Do("tap:Go to the profile page");
                 host.Do("tap:Log out");
+                host.ToMainFeed();
             }
+        }
+
+        public sealed class LoggedOutAtEnd : IDisposable
+        {
+            public void Dispose() => LogOut(AppOnHost.Shared);
         }
     }
 }
