@@ -65,6 +65,8 @@ namespace TALTENEX.Jobs.Tests
             LogInIfNeeded();
             host.Answer(Api + "Message/GetMessageSetting.json", "{\"HeaderText\":\"Vælg hvem der må skrive til dig\",\"HOTeamInfoText\":\"Holdbeskeder\",\"HOTeamList\":[{\"TeamId\":77,\"TeamName\":\"U19 Drenge\",\"ClubId\":\"5b0c6f43-1b7e-4a51-9d3c-1f0a2b3c4d5e\",\"ClubName\":\"Brøndby IF\"}],\"ExerciseDivisionInfoText\":\"Øvelsesbeskeder\",\"ExerciseDivisionList\":[{\"Id\":3,\"Name\":\"U13\",\"IsChecked\":true}]}");
 
+            host.Answer("appservice.football-app.example/GetHOTeams/90210.xml", "<HOTeams></HOTeams>");
+
             host.Do("tap:Mig");
             var screen = host.Do("tap:Beskedindstillinger");
 
@@ -80,6 +82,9 @@ namespace TALTENEX.Jobs.Tests
             host.Answer(Api + "Person/GetPassport.json", "{\"UserID\":4711,\"Person\":{\"DBUID\":\"P-90210\",\"FirstName\":\"Anna\",\"LastName\":\"Jensen\",\"GenderID\":2,\"DOB\":\"1990-04-12T00:00:00\",\"Email\":\"anna@example.dk\",\"CellPhone\":\"20304050\",\"IsPassPortActive\":true},\"Club\":{\"Id\":5,\"Name\":\"Brøndby IF\",\"UnionId\":1}}");
             foreach (var route in new[] { "Person/GetPersonClubRelationsDistinctClubs.json", "Player/GetPlayerCertificateList.json" })
                 host.Answer(Api + route, "[{\"Id\":5,\"Name\":\"Brøndby IF\",\"UnionId\":1,\"SportsType\":{\"ID\":1,\"Name\":\"Fodbold\"}}]");
+
+            host.Answer(Api + "ImageAccept/GetPersonClubImages.json", "[]");
+            host.Answer(Api + "ImageAccept/GetDisplayPersonClubImageAcceptClubType.json", "false");
 
             host.Do("tap:Mig");
             var screen = host.Do("tap:Mit pas");
