@@ -3,7 +3,7 @@ using Xunit;
 namespace TALTENEX.Jobs.Tests
 {
     // Jobs 12–17: a member's own things, reached from the drawer's "LOG IND" and its "Mig" menu.
-    public class AccountJobsTests : IDisposable, IClassFixture<AccountJobsTests.LoggedOutAtEnd>
+    public class AccountJobsTests : IDisposable
     {
         const string Api = "webapi.club.example/api/";
         const string LoggedIn = "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\",\"ExtraReturnObj\":{\"UserId\":4711,\"UserName\":\"anna.jensen\",\"PersonId\":90210,\"FirstName\":\"Anna\",\"LastName\":\"Jensen\",\"Gender\":2,\"DOB\":\"1990-04-12T00:00:00\",\"Address\":\"Stadionvej 1\",\"Zip\":\"2605\",\"City\":\"Brøndby\",\"CountryId\":45,\"Email\":\"anna@example.dk\",\"Mobile\":\"20304050\",\"ShowValidationPrompt\":false}}";
@@ -17,10 +17,10 @@ namespace TALTENEX.Jobs.Tests
             host.Answer(Api + "Person/GetListGender.json", "[{\"Id\":1,\"Name\":\"Mand\"},{\"Id\":2,\"Name\":\"Kvinde\"}]");
             host.Answer("appservice.football-app.example/GetCountries.xml", "<Countries><Country><ID>45</ID><Name>Danmark</Name><Shorten>DK</Shorten></Country></Countries>");
             host.Answer(Api + "Message/GetUnReadMessageCount.json", "3");
-            host.MenuWith(
+            host.Answer(Api + "Menu/GetMenuList.json", "[" + string.Join(",",
                 "{\"Id\":61,\"Name\":\"Min profil\",\"CategoryId\":6,\"CategoryName\":\"Mig\",\"CategoryPriority\":6,\"PageName\":\"UserAccountPage\",\"Priority\":1}",
                 "{\"Id\":62,\"Name\":\"Mit pas\",\"CategoryId\":6,\"CategoryName\":\"Mig\",\"CategoryPriority\":6,\"PageName\":\"PassportPage\",\"Priority\":2}",
-                "{\"Id\":65,\"Name\":\"Beskedindstillinger\",\"CategoryId\":6,\"CategoryName\":\"Mig\",\"CategoryPriority\":6,\"PageName\":\"SettingsPage\",\"Priority\":5}");
+                "{\"Id\":65,\"Name\":\"Beskedindstillinger\",\"CategoryId\":6,\"CategoryName\":\"Mig\",\"CategoryPriority\":6,\"PageName\":\"SettingsPage\",\"Priority\":5}") + "]");
         }
 
         // The next test (of any class) starts from the main feed, as the app started.
@@ -125,7 +125,7 @@ namespace TALTENEX.Jobs.Tests
 
         void LogOutIfLoggedIn() => LogOut(host);
 
-        // Whoever is logged in logs out through the account page (the next tests find LOG IND as at the start).
+        // Whoever is logged in logs out through the account page.
         static void LogOut(AppOnHost host)
         {
             if (!host.ToMainFeed().Contains("FDKLabel \"LOG IND\""))
@@ -134,11 +134,6 @@ namespace TALTENEX.Jobs.Tests
                 host.Do("tap:Log out");
                 host.ToMainFeed();
             }
-        }
-
-        public sealed class LoggedOutAtEnd : IDisposable
-        {
-            public void Dispose() => LogOut(AppOnHost.Shared);
         }
     }
 }
