@@ -219,9 +219,27 @@ namespace Android.Animation
         }
     }
 
-    /// <summary>No animation resources are read here: a loaded animator is an empty set.</summary>
+    /// <summary>Reads an animator resource: a set of object animators (property, from, to, duration, start offset).</summary>
     public partial class AnimatorInflater : Java.Lang.Object
     {
-        public static Animator LoadAnimator(Android.Content.Context context, int id) => new AnimatorSet();
+        public static Animator LoadAnimator(Android.Content.Context context, int id)
+        {
+            var set = new AnimatorSet();
+            var name = Android.Content.Res.ResourceTable.GetName("anim", id);
+            using var stream = name == null ? null : Android.Content.Res.ResourceTable.Open("anim/" + name + ".xml");
+            if (stream == null)
+                return set;
+            System.Xml.Linq.XNamespace android = "http://schemas.android.com/apk/res/android";
+            var culture = System.Globalization.CultureInfo.InvariantCulture;
+            foreach (var e in System.Xml.Linq.XElement.Load(stream).Elements("objectAnimator"))
+            {
+                var animator = ObjectAnimator.OfFloat(null, (string)e.Attribute(android + "propertyName"),
+                    float.Parse((string)e.Attribute(android + "valueFrom") ?? "0", culture), float.Parse((string)e.Attribute(android + "valueTo") ?? "0", culture));
+                animator.SetDuration(long.Parse((string)e.Attribute(android + "duration") ?? "300", culture));
+                animator.StartDelay = long.Parse((string)e.Attribute(android + "startOffset") ?? "0", culture);
+                set.ChildAnimations.Add(animator);
+            }
+            return set;
+        }
     }
 }
