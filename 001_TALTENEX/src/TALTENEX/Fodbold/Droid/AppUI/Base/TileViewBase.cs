@@ -238,19 +238,32 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Base
         {
         }
 
+        // The overloads below pass a call on to the shorter ones. A tile's override of one may call a
+        // longer one whose base passes the call back to it: an overload already passing a call on
+        // for this tile does not pass it on again.
+        readonly HashSet<int> _passingOn = new HashSet<int>();
+
+        void PassOn(int overload, Action next)
+        {
+            if (!_passingOn.Add(overload))
+                return;
+            try { next(); }
+            finally { _passingOn.Remove(overload); }
+        }
+
         public virtual void UpdateTile(object data, ListItemAccessoryConfiguration[] accessories)
         {
-            UpdateTile(data);
+            PassOn(1, () => UpdateTile(data));
         }
 
         public virtual void UpdateTile(string title, object data)
         {
-            UpdateTile(data);
+            PassOn(2, () => UpdateTile(data));
         }
 
         public virtual void UpdateTile(string title, string subtitle, object data)
         {
-            UpdateTile(title, data);
+            PassOn(3, () => UpdateTile(title, data));
         }
 
         public virtual void UpdateTile(string title, string html)
@@ -259,27 +272,27 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Base
 
         public virtual void UpdateTile(string title, string subtitle, AlreTor.BLL.Media.ImageReference leftSideImage, bool rightSideChevron, object data)
         {
-            UpdateTile(title, subtitle, data);
+            PassOn(4, () => UpdateTile(title, subtitle, data));
         }
 
         public virtual void UpdateTile(string title, string subtitle, object data, ListItemAccessoryConfiguration[] accessories)
         {
-            UpdateTile(title, subtitle, data);
+            PassOn(5, () => UpdateTile(title, subtitle, data));
         }
 
         public virtual void UpdateTile(string title, string subtitle, AlreTor.BLL.Media.ImageReference leftSideImage, bool rightSideChevron, object data, ListItemAccessoryConfiguration[] accessories)
         {
-            UpdateTile(title, subtitle, data, accessories);
+            PassOn(6, () => UpdateTile(title, subtitle, data, accessories));
         }
 
         public virtual void UpdateTile(string title, string subtitle, AlreTor.BLL.Media.ImageReference leftSideImage, bool rightSideChevron, object data, ListItemAccessoryConfiguration[] accessories, AlreTor.BLL.DataSet.IndexPath indexPath)
         {
-            UpdateTile(title, subtitle, leftSideImage, rightSideChevron, data, accessories);
+            PassOn(7, () => UpdateTile(title, subtitle, leftSideImage, rightSideChevron, data, accessories));
         }
 
         public virtual void UpdateTile(string title, string subtitle, AlreTor.BLL.Media.ImageReference leftSideImage, AlreTor.BLL.Drawing.ColorInfo squareColor, bool showCoachIcon, bool rightSideChevron, object data, ListItemAccessoryConfiguration[] accessories)
         {
-            UpdateTile(title, subtitle, leftSideImage, rightSideChevron, data, accessories);
+            PassOn(8, () => UpdateTile(title, subtitle, leftSideImage, rightSideChevron, data, accessories));
         }
     }
 
