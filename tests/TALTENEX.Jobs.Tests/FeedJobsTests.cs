@@ -126,5 +126,43 @@ namespace TALTENEX.Jobs.Tests
             }
             finally { host.ToMainFeed(); }
         }
+
+        [Fact]
+        public void Favorites_after_logging_in_show_the_followed_teams_and_their_matches()
+        {
+            var host = WithFeedData();
+            host.Answer(Api + "User/GetUserByCredentials@deviceId=7.json",
+                "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\",\"ExtraReturnObj\":{\"UserId\":501,\"UserName\":\"anna\",\"PersonId\":9001,\"FirstName\":\"Anna\",\"LastName\":\"Holm\",\"Gender\":2,\"Email\":\"anna@example.org\",\"Mobile\":\"12345678\",\"CountryId\":45,\"ShowValidationPrompt\":false}}");
+            host.Answer(Api + "User/LogoutUser@deviceId=7.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\"}");
+            host.Answer(Api + "Menu/GetMenuList@UserId=501&DeviceId=7.json",
+                "[{\"Id\":3,\"Name\":\"Favoritter\",\"CategoryId\":1,\"CategoryName\":\"Fodbold\",\"CategoryPriority\":1,\"PageName\":\"UserTeamPage\"}]");
+            host.Answer(Api + "User/GetListUserTeam.json",
+                "[{\"Id\":1,\"Priority\":1,\"TeamId\":11,\"TeamName\":\"Brøndby IF\",\"PoolId\":300,\"ClubId\":501,\"ClubName\":\"Brøndby IF\",\"RowId\":1,\"RowName\":\"Superliga\",\"PoolName\":\"Superligaen\",\"TournamentSeason\":\"2026/27\"}]");
+            host.Answer(Api + "Match/GetMatchProgramUser.json",
+                $"[{{\"MatchId\":9002,\"PoolId\":300,\"MatchDate\":\"{DateTime.Today.AddDays(3):yyyy-MM-dd}T19:00:00\",\"MatchTime\":\"19:45\",\"HomeTeamName\":\"FC København\",\"AwayTeamName\":\"Brøndby IF\",\"StadiumName\":\"Parken\",\"RowName\":\"Superliga\",\"PoolName\":\"Superligaen\"}}]");
+            try
+            {
+                AtMainFeed(host);
+                Assert.NotNull(host.Do("tap:LOG IND"));
+                Assert.NotNull(host.Do("type:Username=anna"));
+                Assert.NotNull(host.Do("type:Password=hemmelig"));
+                var feed = host.Do("tap:Log in");
+                Assert.Contains("FDKLabel \"Velkommen Anna\"", feed);
+
+                // The drawer's main menu is fetched again for the logged-in user.
+                Assert.True(host.Do("tap:Fodbold") != null, feed);
+                var favorites = host.Do("tap:Favoritter");
+                Assert.Contains("FDKLabel \"MY FAVOURITES\"", favorites);
+                Assert.Contains("FDKLabel \"Brøndby IF Superliga Superligaen Sæson 2026/27\"", favorites);
+                Assert.Contains("FDKLabel \"19:45\"", favorites);
+            }
+            finally
+            {
+                host.ToMainFeed();
+                // Logged out again through the app's own log-out, for the tests after this one.
+                host.Run(_ => global::TALTENEX.Fodbold.BLL.Auth.AuthorizationUtils.LogOutUser()).GetAwaiter().GetResult();
+                host.ToMainFeed();
+            }
+        }
     }
 }
