@@ -238,61 +238,53 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Base
         {
         }
 
-        // The overloads below pass a call on to the shorter ones. A tile's override of one may call a
-        // longer one whose base passes the call back to it: an overload already passing a call on
-        // for this tile does not pass it on again.
-        readonly HashSet<int> _passingOn = new HashSet<int>();
-
-        void PassOn(int overload, Action next)
-        {
-            if (!_passingOn.Add(overload))
-                return;
-            try { next(); }
-            finally { _passingOn.Remove(overload); }
-        }
-
         public virtual void UpdateTile(object data, ListItemAccessoryConfiguration[] accessories)
         {
-            PassOn(1, () => UpdateTile(data));
+            UpdateTile(data);
         }
 
+        // Not handed on to UpdateTile(data): tiles that override both build their content from
+        // UpdateTile(data) by calling this one with the payload (ListItemDetailsTileView).
         public virtual void UpdateTile(string title, object data)
         {
-            PassOn(2, () => UpdateTile(data));
         }
 
+        // Goes to the data overload: a list tile's (title, data) override fills itself through
+        // the longer overloads, which end here.
         public virtual void UpdateTile(string title, string subtitle, object data)
         {
-            PassOn(3, () => UpdateTile(title, data));
+            UpdateTile(data);
         }
 
         public virtual void UpdateTile(string title, string html)
         {
         }
 
+        // Goes to the data overload: a list tile's (title, subtitle, data) override fills its label
+        // through this one (ListItemTextRowsTileView), which must not hand it back.
         public virtual void UpdateTile(string title, string subtitle, AlreTor.BLL.Media.ImageReference leftSideImage, bool rightSideChevron, object data)
         {
-            PassOn(4, () => UpdateTile(title, subtitle, data));
+            UpdateTile(data);
         }
 
         public virtual void UpdateTile(string title, string subtitle, object data, ListItemAccessoryConfiguration[] accessories)
         {
-            PassOn(5, () => UpdateTile(title, subtitle, data));
+            UpdateTile(title, subtitle, data);
         }
 
         public virtual void UpdateTile(string title, string subtitle, AlreTor.BLL.Media.ImageReference leftSideImage, bool rightSideChevron, object data, ListItemAccessoryConfiguration[] accessories)
         {
-            PassOn(6, () => UpdateTile(title, subtitle, data, accessories));
+            UpdateTile(title, subtitle, data, accessories);
         }
 
         public virtual void UpdateTile(string title, string subtitle, AlreTor.BLL.Media.ImageReference leftSideImage, bool rightSideChevron, object data, ListItemAccessoryConfiguration[] accessories, AlreTor.BLL.DataSet.IndexPath indexPath)
         {
-            PassOn(7, () => UpdateTile(title, subtitle, leftSideImage, rightSideChevron, data, accessories));
+            UpdateTile(title, subtitle, leftSideImage, rightSideChevron, data, accessories);
         }
 
         public virtual void UpdateTile(string title, string subtitle, AlreTor.BLL.Media.ImageReference leftSideImage, AlreTor.BLL.Drawing.ColorInfo squareColor, bool showCoachIcon, bool rightSideChevron, object data, ListItemAccessoryConfiguration[] accessories)
         {
-            PassOn(8, () => UpdateTile(title, subtitle, leftSideImage, rightSideChevron, data, accessories));
+            UpdateTile(title, subtitle, leftSideImage, rightSideChevron, data, accessories);
         }
     }
 
