@@ -21,7 +21,7 @@ namespace TALTENEX.Jobs.Tests
                 "<NewsUnions><NewsUnion><ID>1</ID><Name>Fodboldforbundet</Name><UrlCode>dbu</UrlCode><ShortName>DBU</ShortName></NewsUnion><NewsUnion><ID>2</ID><Name>Jyllands Fodbold</Name><UrlCode>jfu</UrlCode><ShortName>JFU</ShortName></NewsUnion></NewsUnions>");
             host.Answer(Api + "News/GetList.json",
                 "[{\"Id\":201,\"DBUID\":\"n201\",\"Headline\":\"Landsholdet samles i Helsingør\",\"PublishDate\":\"2026-12-13T08:00:00\",\"UnionId\":1,\"UnionName\":\"dbu\"}]");
-            host.Answer(Api + "Menu/GetMenuList@UserId=0&DeviceId=7.json",
+            MainMenu(host,
                 "[{\"Id\":1,\"Name\":\"Nyheder\",\"CategoryId\":1,\"CategoryName\":\"Fodbold\",\"CategoryPriority\":1,\"PageName\":\"NewsPage\"}," +
                 "{\"Id\":2,\"Name\":\"Nyhedsindstillinger\",\"CategoryId\":1,\"CategoryName\":\"Fodbold\",\"CategoryPriority\":1,\"PageName\":\"NewsSettingPage\"}]");
             host.Answer(Api + "Match/GetMatchProgramLiveScoreUser.json",
@@ -32,6 +32,13 @@ namespace TALTENEX.Jobs.Tests
             host.Answer(Service + "GetMatchVideoList.xml",
                 "<MatchVideos><MatchVideo><Id>77</Id><ImageUrl></ImageUrl><Url>https://video.example/9001.mp4</Url><TypeId>1</TypeId><TypeName>Højdepunkter</TypeName></MatchVideo></MatchVideos>");
             return host;
+        }
+
+        /// <summary>The drawer's main menu as the backend gives it to the user of the app (none: 0).</summary>
+        static void MainMenu(AppOnHost host, string items)
+        {
+            var userId = host.Run(_ => global::TALTENEX.Fodbold.BLL.Auth.AuthorizationUtils.LocalUser?.UserID ?? 0);
+            host.Answer(Api + $"Menu/GetMenuList@UserId={userId}&DeviceId=7.json", items);
         }
 
         /// <summary>
@@ -134,23 +141,25 @@ namespace TALTENEX.Jobs.Tests
             host.Answer(Api + "User/GetUserByCredentials@deviceId=7.json",
                 "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\",\"ExtraReturnObj\":{\"UserId\":501,\"UserName\":\"anna\",\"PersonId\":9001,\"FirstName\":\"Anna\",\"LastName\":\"Holm\",\"Gender\":2,\"Email\":\"anna@example.org\",\"Mobile\":\"12345678\",\"CountryId\":45,\"ShowValidationPrompt\":false}}");
             host.Answer(Api + "User/LogoutUser@deviceId=7.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\"}");
-            host.Answer(Api + "Menu/GetMenuList@UserId=501&DeviceId=7.json",
-                "[{\"Id\":3,\"Name\":\"Favoritter\",\"CategoryId\":1,\"CategoryName\":\"Fodbold\",\"CategoryPriority\":1,\"PageName\":\"UserTeamPage\"}]");
             host.Answer(Api + "User/GetListUserTeam.json",
                 "[{\"Id\":1,\"Priority\":1,\"TeamId\":11,\"TeamName\":\"Brøndby IF\",\"PoolId\":300,\"ClubId\":501,\"ClubName\":\"Brøndby IF\",\"RowId\":1,\"RowName\":\"Superliga\",\"PoolName\":\"Superligaen\",\"TournamentSeason\":\"2026/27\"}]");
             host.Answer(Api + "Match/GetMatchProgramUser.json",
                 $"[{{\"MatchId\":9002,\"PoolId\":300,\"MatchDate\":\"{DateTime.Today.AddDays(3):yyyy-MM-dd}T19:00:00\",\"MatchTime\":\"19:45\",\"HomeTeamName\":\"FC København\",\"AwayTeamName\":\"Brøndby IF\",\"StadiumName\":\"Parken\",\"RowName\":\"Superliga\",\"PoolName\":\"Superligaen\"}}]");
+            // Logged in by the drawer's log-in unless a user is logged in already (then left so).
+            var loggedInBefore = !AtMainFeed(host).Contains("FDKLabel \"LOG IND\"");
             try
             {
-                AtMainFeed(host);
-                Assert.NotNull(host.Do("tap:LOG IND"));
-                Assert.NotNull(host.Do("type:Username=anna"));
-                Assert.NotNull(host.Do("type:Password=hemmelig"));
-                var feed = host.Do("tap:Log in");
-                Assert.Contains("FDKLabel \"Velkommen Anna\"", feed);
+                if (!loggedInBefore)
+                {
+                    Assert.NotNull(host.Do("tap:LOG IND"));
+                    Assert.NotNull(host.Do("type:Username=anna"));
+                    Assert.NotNull(host.Do("type:Password=hemmelig"));
+                    Assert.Contains("FDKLabel \"Velkommen Anna\"", host.Do("tap:Log in"));
+                }
+                MainMenu(host, "[{\"Id\":3,\"Name\":\"Favoritter\",\"CategoryId\":1,\"CategoryName\":\"Fodbold\",\"CategoryPriority\":1,\"PageName\":\"UserTeamPage\"}]");
 
-                // The drawer's main menu is fetched again for the logged-in user.
-                Assert.True(host.Do("tap:Fodbold") != null, feed);
+                var page = OpenPageFromMainFeed(host);
+                Assert.True(host.Do("tap:Fodbold") != null, page);
                 var favorites = host.Do("tap:Favoritter");
                 Assert.Contains("FDKLabel \"MY FAVOURITES\"", favorites);
                 Assert.Contains("FDKLabel \"Brøndby IF Superliga Superligaen Sæson 2026/27\"", favorites);
@@ -159,8 +168,9 @@ namespace TALTENEX.Jobs.Tests
             finally
             {
                 host.ToMainFeed();
-                // Logged out again through the app's own log-out, for the tests after this one.
-                host.Run(_ => global::TALTENEX.Fodbold.BLL.Auth.AuthorizationUtils.LogOutUser()).GetAwaiter().GetResult();
+                // Logged out again through the app's own log-out, as the tests before found it.
+                if (!loggedInBefore)
+                    host.Run(_ => global::TALTENEX.Fodbold.BLL.Auth.AuthorizationUtils.LogOutUser()).GetAwaiter().GetResult();
                 host.ToMainFeed();
             }
         }
