@@ -38,7 +38,19 @@ namespace TALTENEX.Jobs.Tests
         static void MainMenu(AppOnHost host, string items)
         {
             var userId = host.Run(_ => global::TALTENEX.Fodbold.BLL.Auth.AuthorizationUtils.LocalUser?.UserID ?? 0);
-            host.Answer(Api + $"Menu/GetMenuList@UserId={userId}&DeviceId=7.json", items);
+            var route = Api + $"Menu/GetMenuList@UserId={userId}&DeviceId=7.json";
+            host.Answer(route, items);
+            menuRoutes.Add(route);
+        }
+
+        static readonly List<string> menuRoutes = new();
+
+        /// <summary>Back at the main feed; the menu answers written are taken away (the menu route without a query answers again).</summary>
+        static void Done(AppOnHost host)
+        {
+            host.ToMainFeed();
+            menuRoutes.ForEach(route => File.Delete(Path.Combine(host.DataFolder, route)));
+            menuRoutes.Clear();
         }
 
         /// <summary>
@@ -90,7 +102,7 @@ namespace TALTENEX.Jobs.Tests
                 Assert.StartsWith("[FragmentHostActivity]", item);
                 Assert.Contains("FDKLabel \"FINALEN SPILLES I PARKEN\"", item);
             }
-            finally { host.ToMainFeed(); }
+            finally { Done(host); }
         }
 
         [Fact]
@@ -112,7 +124,7 @@ namespace TALTENEX.Jobs.Tests
                 Assert.Contains("FDKLabel \"MIN NYHEDSSTRØM\"", settings);
                 Assert.Contains("FDKLabel \"Jyllands Fodbold\"", settings);
             }
-            finally { host.ToMainFeed(); }
+            finally { Done(host); }
         }
 
         [Fact]
@@ -131,7 +143,7 @@ namespace TALTENEX.Jobs.Tests
                 Assert.Contains("FDKLabel \"ARRANGØR\"", match);
                 Assert.Contains(host.Posted("/GetMatchVideoList"), body => body.Contains("<Match>9001</Match>"));
             }
-            finally { host.ToMainFeed(); }
+            finally { Done(host); }
         }
 
         [Fact]
@@ -171,7 +183,7 @@ namespace TALTENEX.Jobs.Tests
                 // Logged out again through the app's own log-out, as the tests before found it.
                 if (!loggedInBefore)
                     host.Run(_ => global::TALTENEX.Fodbold.BLL.Auth.AuthorizationUtils.LogOutUser()).GetAwaiter().GetResult();
-                host.ToMainFeed();
+                Done(host);
             }
         }
     }
