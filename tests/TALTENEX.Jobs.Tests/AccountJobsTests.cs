@@ -3,7 +3,7 @@ using Xunit;
 namespace TALTENEX.Jobs.Tests
 {
     // Jobs 12–17: a member's own things, reached from the drawer's "LOG IND" and its "Mig" menu.
-    public class AccountJobsTests
+    public class AccountJobsTests : IDisposable
     {
         const string Api = "webapi.club.example/api/";
         const string LoggedIn = "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\",\"ExtraReturnObj\":{\"UserId\":4711,\"UserName\":\"anna.jensen\",\"PersonId\":90210,\"FirstName\":\"Anna\",\"LastName\":\"Jensen\",\"Gender\":2,\"DOB\":\"1990-04-12T00:00:00\",\"Address\":\"Stadionvej 1\",\"Zip\":\"2605\",\"City\":\"Brøndby\",\"CountryId\":45,\"Email\":\"anna@example.dk\",\"Mobile\":\"20304050\",\"ShowValidationPrompt\":false}}";
@@ -12,16 +12,19 @@ namespace TALTENEX.Jobs.Tests
 
         public AccountJobsTests()
         {
-            host.Answer(Api + "User/GetUserByCredentials.json", LoggedIn);
+            host.Answer(Api + "User/GetUserByCredentials@deviceId=7.json", LoggedIn);
             host.Answer(Api + "User/LogoutUser.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\"}");
             host.Answer(Api + "Person/GetListGender.json", "[{\"Id\":1,\"Name\":\"Mand\"},{\"Id\":2,\"Name\":\"Kvinde\"}]");
             host.Answer("appservice.football-app.example/GetCountries.xml", "<Countries><Country><ID>45</ID><Name>Danmark</Name><Shorten>DK</Shorten></Country></Countries>");
             host.Answer(Api + "Message/GetUnReadMessageCount.json", "3");
-            host.Answer(Api + "Menu/GetMenuList@UserId=4711&DeviceId=7.json",
-                "[{\"Id\":11,\"Name\":\"Min profil\",\"CategoryId\":1,\"CategoryName\":\"Mig\",\"CategoryPriority\":1,\"PageName\":\"UserAccountPage\",\"Priority\":1}," +
-                "{\"Id\":12,\"Name\":\"Mit pas\",\"CategoryId\":1,\"CategoryName\":\"Mig\",\"CategoryPriority\":1,\"PageName\":\"PassportPage\",\"Priority\":2}," +
-                "{\"Id\":15,\"Name\":\"Beskedindstillinger\",\"CategoryId\":1,\"CategoryName\":\"Mig\",\"CategoryPriority\":1,\"PageName\":\"SettingsPage\",\"Priority\":5}]");
+            host.Answer(Api + "Menu/GetMenuList.json", "[" + string.Join(",",
+                "{\"Id\":61,\"Name\":\"Min profil\",\"CategoryId\":6,\"CategoryName\":\"Mig\",\"CategoryPriority\":6,\"PageName\":\"UserAccountPage\",\"Priority\":1}",
+                "{\"Id\":62,\"Name\":\"Mit pas\",\"CategoryId\":6,\"CategoryName\":\"Mig\",\"CategoryPriority\":6,\"PageName\":\"PassportPage\",\"Priority\":2}",
+                "{\"Id\":65,\"Name\":\"Beskedindstillinger\",\"CategoryId\":6,\"CategoryName\":\"Mig\",\"CategoryPriority\":6,\"PageName\":\"SettingsPage\",\"Priority\":5}") + "]");
         }
+
+        // The next test (of any class) starts from the main feed, as the app started.
+        public void Dispose() => host.ToMainFeed();
 
         [Fact]
         public void Logging_in_from_the_drawer_shows_the_account_info_the_backend_gave_and_logging_out_returns_to_LOG_IND()
@@ -46,7 +49,7 @@ namespace TALTENEX.Jobs.Tests
         {
             LogOutIfLoggedIn();
             // The web API's refusal: a status that is no success, with no user.
-            host.Answer(Api + "User/GetUserByCredentials.json", "{\"IsSuccess\":false,\"ReturnValue\":-1,\"MessageText\":\"Forkert brugernavn eller adgangskode\",\"ExtraReturnObj\":null}");
+            host.Answer(Api + "User/GetUserByCredentials@deviceId=7.json", "{\"IsSuccess\":false,\"ReturnValue\":-1,\"MessageText\":\"Forkert brugernavn eller adgangskode\",\"ExtraReturnObj\":null}");
 
             var screen = LogIn("forkert");
 
@@ -61,6 +64,8 @@ namespace TALTENEX.Jobs.Tests
         {
             LogInIfNeeded();
             host.Answer(Api + "Message/GetMessageSetting.json", "{\"HeaderText\":\"Vælg hvem der må skrive til dig\",\"HOTeamInfoText\":\"Holdbeskeder\",\"HOTeamList\":[{\"TeamId\":77,\"TeamName\":\"U19 Drenge\",\"ClubId\":\"5b0c6f43-1b7e-4a51-9d3c-1f0a2b3c4d5e\",\"ClubName\":\"Brøndby IF\"}],\"ExerciseDivisionInfoText\":\"Øvelsesbeskeder\",\"ExerciseDivisionList\":[{\"Id\":3,\"Name\":\"U13\",\"IsChecked\":true}]}");
+
+            host.Answer("appservice.football-app.example/GetHOTeams/90210.xml", "<HOTeams></HOTeams>");
 
             host.Do("tap:Mig");
             var screen = host.Do("tap:Beskedindstillinger");
@@ -77,6 +82,9 @@ namespace TALTENEX.Jobs.Tests
             host.Answer(Api + "Person/GetPassport.json", "{\"UserID\":4711,\"Person\":{\"DBUID\":\"P-90210\",\"FirstName\":\"Anna\",\"LastName\":\"Jensen\",\"GenderID\":2,\"DOB\":\"1990-04-12T00:00:00\",\"Email\":\"anna@example.dk\",\"CellPhone\":\"20304050\",\"IsPassPortActive\":true},\"Club\":{\"Id\":5,\"Name\":\"Brøndby IF\",\"UnionId\":1}}");
             foreach (var route in new[] { "Person/GetPersonClubRelationsDistinctClubs.json", "Player/GetPlayerCertificateList.json" })
                 host.Answer(Api + route, "[{\"Id\":5,\"Name\":\"Brøndby IF\",\"UnionId\":1,\"SportsType\":{\"ID\":1,\"Name\":\"Fodbold\"}}]");
+
+            host.Answer(Api + "ImageAccept/GetPersonClubImages.json", "[]");
+            host.Answer(Api + "ImageAccept/GetDisplayPersonClubImageAcceptClubType.json", "false");
 
             host.Do("tap:Mig");
             var screen = host.Do("tap:Mit pas");
@@ -109,16 +117,22 @@ namespace TALTENEX.Jobs.Tests
 
         void LogInIfNeeded()
         {
-            if (host.ToMainFeed().Contains("FDKLabel \"LOG IND\""))
-                Assert.Contains("FDKLabel \"ANNA JENSEN\"", LogIn("hemmelig"));
+            if (host.ToMainFeed().Contains("FDKLabel \"ANNA JENSEN\""))
+                return;
+            LogOutIfLoggedIn();
+            Assert.Contains("FDKLabel \"ANNA JENSEN\"", LogIn("hemmelig"));
         }
 
-        void LogOutIfLoggedIn()
+        void LogOutIfLoggedIn() => LogOut(host);
+
+        // Whoever is logged in logs out through the account page.
+        static void LogOut(AppOnHost host)
         {
-            if (host.ToMainFeed().Contains("FDKLabel \"ANNA JENSEN\""))
+            if (!host.ToMainFeed().Contains("FDKLabel \"LOG IND\""))
             {
-                host.Do("tap:ANNA JENSEN");
+                host.Do("tap:Go to the profile page");
                 host.Do("tap:Log out");
+                host.ToMainFeed();
             }
         }
     }
