@@ -1,5 +1,6 @@
 using Android.Views;
 using Xunit;
+using Auth = TALTENEX.Fodbold.BLL.Auth.AuthorizationUtils;
 
 namespace TALTENEX.Jobs.Tests
 {
@@ -15,17 +16,39 @@ namespace TALTENEX.Jobs.Tests
             "{\"Id\":10,\"Name\":\"Kampresultat\",\"CategoryId\":2,\"CategoryName\":\"Kamp\",\"CategoryPriority\":2,\"PageName\":\"UpdateMatchCheckPage\",\"Priority\":1}," +
             "{\"Id\":12,\"Name\":\"Livescore\",\"CategoryId\":2,\"CategoryName\":\"Kamp\",\"CategoryPriority\":2,\"PageName\":\"LivescorePage\",\"Priority\":3}," +
             "{\"Id\":11,\"Name\":\"Holdkort\",\"CategoryId\":2,\"CategoryName\":\"Kamp\",\"CategoryPriority\":2,\"PageName\":\"MatchTeamCardPage\",\"Priority\":2}," +
+            "{\"Id\":13,\"Name\":\"Træningskampe\",\"CategoryId\":2,\"CategoryName\":\"Kamp\",\"CategoryPriority\":2,\"PageName\":\"PracticeMatchPage\",\"Priority\":4}," +
             "{\"Id\":21,\"Name\":\"Fravær\",\"CategoryId\":3,\"CategoryName\":\"Dommer\",\"CategoryPriority\":3,\"PageName\":\"RefereeAbsencePage\",\"Priority\":2}]";
 
-        /// <summary>The main feed with this menu: the menu loads again as after a login (the app's reload message).</summary>
+        /// <summary>The main feed with this menu (for the user logged in, if any): the menu loads again as after a login (the app's reload message).</summary>
         static AppOnHost MainFeedWithMenu()
         {
             var host = AppOnHost.Shared;
-            host.Answer(Api + "Menu/GetMenuList.json", Menu);
             host.ToMainFeed();
+            var user = host.Run(_ => Auth.IsUserLoggedIn() ? Auth.LocalUser.UserID : 0);
+            host.Answer(Api + "Menu/GetMenuList.json", Menu);
+            host.Answer(Api + $"Menu/GetMenuList@UserId={user}&DeviceId=7.json", Menu);
             host.Run(_ => { ReactiveUI.MessageBus.Current.SendMessage(true, "ReloadMainMenu"); AndroidHost.Host.Settle(); return 0; });
-            host.Screen();
             return host;
+        }
+
+        /// <summary>Logs in through the drawer's LOG IND when no one is; the main feed with the menu then, and the user's and person's ids.</summary>
+        static (AppOnHost Host, long User, long Person) LoggedIn()
+        {
+            var host = AppOnHost.Shared;
+            host.ToMainFeed();
+            if (!host.Run(_ => Auth.IsUserLoggedIn()))
+            {
+                const string dorte = "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\",\"ExtraReturnObj\":{\"UserId\":55,\"UserName\":\"dorte\",\"PersonId\":900,\"FirstName\":\"Dorte\",\"LastName\":\"Dommer\",\"Gender\":2,\"Email\":\"dorte@example.org\",\"ShowValidationPrompt\":false}}";
+                host.Answer(Api + "User/GetUserByCredentials@deviceId=7.json", dorte);
+                host.Answer(Api + "User/GetUserByCredentials.json", dorte);
+                host.Do("tap:LOG IND");
+                host.Do("type:Username=dorte");
+                host.Do("type:Password=hemmelig");
+                host.Do("tap:Log in");
+            }
+            var (user, person) = host.Run(_ => ((long)Auth.LocalUser.UserID, (long)Auth.LocalPerson.ID));
+            MainFeedWithMenu();
+            return (host, user, person);
         }
 
         static void AnswerReferee(AppOnHost host)
@@ -40,35 +63,29 @@ namespace TALTENEX.Jobs.Tests
         // A match of the user's team (Aarhus Fremad U17, team 11) as the match services give it.
         const string MatchXml = "<Match><ID>7001</ID><Number>123456</Number><Date>2026-12-14T13:00:00</Date><Time>13:00</Time><HomeTeam>Aarhus Fremad U17</HomeTeam><HomeTeamId>11</HomeTeamId><HomeClubID>1</HomeClubID><AwayTeam>Viby IF U17</AwayTeam><AwayTeamId>12</AwayTeamId><AwayClubID>2</AwayClubID><PoolId>31</PoolId><PoolName>U17 Pulje 1</PoolName><RowId>41</RowId><RowName>U17 Drenge</RowName><RowGender>Male</RowGender><StadiumId>5</StadiumId><StadiumName>Riisvangen</StadiumName><StadiumLatitude>56.15</StadiumLatitude><StadiumLongitude>10.20</StadiumLongitude><MatchPlayed>false</MatchPlayed><MatchResult></MatchResult><LiveScoreStatus>0</LiveScoreStatus><CupTournament>false</CupTournament><HasPosition>false</HasPosition><UnionID>1</UnionID><IsTeamCardAllow>true</IsTeamCardAllow><AllowMatchLiveScore>true</AllowMatchLiveScore></Match>";
 
-        static void AnswerMatches(AppOnHost host)
+        static void AnswerMatches(AppOnHost host, long user, long person)
         {
-            host.Answer(Api + "User/GetUserByCredentials@deviceId=7.json",
-                "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\",\"ExtraReturnObj\":{\"UserId\":55,\"UserName\":\"dorte\",\"PersonId\":900,\"FirstName\":\"Dorte\",\"LastName\":\"Dommer\",\"Gender\":2,\"Email\":\"dorte@example.org\",\"ShowValidationPrompt\":false}}");
             host.Answer(Service + "GetResultList.xml",
                 "<Result><Data><m_Item1></m_Item1><m_Item2></m_Item2><m_Item3>" + MatchXml + "</m_Item3><m_Item4><UserTeam><Id>1</Id><TeamId>11</TeamId><TeamName>Aarhus Fremad U17</TeamName><ClubId>1</ClubId><ClubName>Aarhus Fremad</ClubName><RowId>41</RowId><RowName>U17 Drenge</RowName><PoolId>31</PoolId><PoolName>U17 Pulje 1</PoolName><CupTournament>false</CupTournament></UserTeam></m_Item4></Data><Message></Message></Result>");
-            host.Answer(Service + "GetMatchWithPerson/7001/0/900.xml", MatchXml);
-            host.Answer(Service + "GetMatchCheckApp/7001/7/55.xml", "<DBReturn><Value>1</Value><IsSuccess>true</IsSuccess><Message>OK</Message><Data></Data></DBReturn>");
+            host.Answer(Service + $"GetMatchWithPerson/7001/0/{person}.xml", MatchXml);
+            host.Answer(Service + $"GetMatchCheckApp/7001/7/{user}.xml", "<DBReturn><Value>1</Value><IsSuccess>true</IsSuccess><Message>OK</Message><Data></Data></DBReturn>");
             host.Answer(Service + "UpdateMatchResult.xml", "<DBReturn><Value>1</Value><IsSuccess>true</IsSuccess><Message>Resultatet er indberettet</Message><Data></Data></DBReturn>");
         }
 
-        /// <summary>A menu item that needs a login: the app's login page comes first when no one is logged in.</summary>
-        static string OpenLoggedIn(AppOnHost host, string category, string item)
+        /// <summary>A menu item (one that needs a login: LoggedIn first).</summary>
+        static string Open(AppOnHost host, string category, string item)
         {
             host.Do("tap:" + category);
-            var screen = host.Do("tap:" + item);
-            if (host.Do("type:Username=dorte") == null)
-                return screen;
-            host.Do("type:Password=hemmelig");
-            return host.Do("tap:Log in");
+            return host.Do("tap:" + item);
         }
 
         [Fact]
         public void Match_select_lists_the_user_teams_matches_and_the_result_report_posts_the_result()
         {
-            var host = MainFeedWithMenu();
-            AnswerMatches(host);
+            var (host, user, person) = LoggedIn();
+            AnswerMatches(host, user, person);
 
-            var matches = OpenLoggedIn(host, "Kamp", "Kampresultat");
+            var matches = Open(host, "Kamp", "Kampresultat");
             Assert.Contains("\"TILGÆNGELIGE KAMPE Indberet resultat og Kampfakta\"", matches);
             Assert.Contains("\"U17 Drenge, U17 Pulje 1\"", matches);
 
@@ -79,23 +96,23 @@ namespace TALTENEX.Jobs.Tests
             host.Do("tap:Confirm");
 
             var posted = host.Posted("/UpdateMatchResult");
-            Assert.Contains(posted, p => p.Contains("<Match>7001</Match>") && p.Contains("<User>55</User>"));
+            Assert.Contains(posted, p => p.Contains("<Match>7001</Match>") && p.Contains($"<User>{user}</User>"));
         }
 
         [Fact]
         public void The_live_report_of_a_match_asks_the_match_length_and_posts_it()
         {
-            var host = MainFeedWithMenu();
-            AnswerMatches(host);
-            host.Answer(Service + "GetLiveScoreList/900.xml", host.Run(_ => File.ReadAllText(Path.Combine(host.DataFolder, Service, "GetResultList.xml"))));
-            host.Answer(Service + "GetLiveScoreInfo/7001/31/55/900.xml",
+            var (host, user, person) = LoggedIn();
+            AnswerMatches(host, user, person);
+            host.Answer(Service + $"GetLiveScoreList/{person}.xml", host.Run(_ => File.ReadAllText(Path.Combine(host.DataFolder, Service, "GetResultList.xml"))));
+            host.Answer(Service + $"GetLiveScoreInfo/7001/31/{user}/{person}.xml",
                 "<LiveScoreInfo>" + MatchXml.Replace("</Match>", "<AwayTeamPlayers/><HomeTeamPlayers/><lAwayTeamOfficals/><lHomeTeamOfficals/><lMatchReferee/></Match>") +
                 "<AwayTeamMOM/><HomeTeamMOM/><HomeResult>0</HomeResult><AwayResult>0</AwayResult><MatchMinutes>0</MatchMinutes><ExtraMinutes>0</ExtraMinutes><MatchLiveScoreMessage></MatchLiveScoreMessage><NoLiveScoreMessage></NoLiveScoreMessage>" +
                 "<PublicUrl></PublicUrl><PublicUrlDescription></PublicUrlDescription><ServerTime>2026-12-14T12:40:00</ServerTime><Person><ID>900</ID><Name>Dorte Dommer</Name></Person><MatchLengthInputText>Kamplængde</MatchLengthInputText>" +
                 "<EventList><MatchLiveScoreEvent><ID>1</ID><Name>Mål</Name><IsTeamEvent>true</IsTeamEvent></MatchLiveScoreEvent></EventList></LiveScoreInfo>");
             host.Answer(Service + "InsertMatchLiveScoreMatchLength.xml", "<DBReturn><Value>1</Value><IsSuccess>true</IsSuccess><Message>OK</Message><Data></Data></DBReturn>");
 
-            OpenLoggedIn(host, "Kamp", "Livescore");
+            Open(host, "Kamp", "Livescore");
             var report = host.Do("tap:U17 Drenge, U17 Pulje 1");
             Assert.Contains("\"LIVESCOREINDBERETNING U17 Drenge, U17 Pulje 1\"", report);
             Assert.Contains("\"Aarhus Fremad U17\"", report);
@@ -111,9 +128,9 @@ namespace TALTENEX.Jobs.Tests
         [Fact]
         public void The_team_card_of_a_match_opens_from_the_team_card_match_select()
         {
-            var host = MainFeedWithMenu();
-            AnswerMatches(host);
-            host.Answer(Service + "GetMatchTeamCardList/900/False.xml", host.Run(_ => File.ReadAllText(Path.Combine(host.DataFolder, Service, "GetResultList.xml")))
+            var (host, user, person) = LoggedIn();
+            AnswerMatches(host, user, person);
+            host.Answer(Service + $"GetMatchTeamCardList/{person}/False.xml", host.Run(_ => File.ReadAllText(Path.Combine(host.DataFolder, Service, "GetResultList.xml")))
                 .Replace("<IsTeamCardAllow>", "<HomeTeamCard>true</HomeTeamCard><IsTeamCardAllow>"));
             host.Answer(Service + "GetMatchTeamCard.xml",
                 "<MatchTeamCard><ID>0</ID><TeamId>11</TeamId><ClubId>1</ClubId><ClubGuid>00000000-0000-0000-0000-000000000000</ClubGuid><IsAccepted>false</IsAccepted><UserId>55</UserId><UserFirstName>Dorte</UserFirstName><UserLastName>Dommer</UserLastName><Created>2026-12-13T10:00:00</Created>" +
@@ -121,13 +138,31 @@ namespace TALTENEX.Jobs.Tests
                 "<NewPlayerListMessage></NewPlayerListMessage><HasTeamOffice>false</HasTeamOffice><LatestMatchId>0</LatestMatchId><LatestMatchText></LatestMatchText><LatestPoolId>0</LatestPoolId><IsMatchTeamCardCanCopy>false</IsMatchTeamCardCanCopy><MatchTeamCardCopyText></MatchTeamCardCopyText><Updated>2026-12-13T10:00:00</Updated><UpdatedFirstName></UpdatedFirstName><UpdatedLastName></UpdatedLastName>" +
                 "<IsMatchTeamCardWarningOK>true</IsMatchTeamCardWarningOK><MatchTeamCardSameDayText></MatchTeamCardSameDayText><TeamCardMinCoach></TeamCardMinCoach><TeamCardMaxCoach></TeamCardMaxCoach><HasNoneRegisteredPerson>false</HasNoneRegisteredPerson><ShowWarnings>false</ShowWarnings><Warnings></Warnings><ShowOfficials>false</ShowOfficials><CopyNewTeamActivityPerson>false</CopyNewTeamActivityPerson><CopyNewTeamActivityPersonText></CopyNewTeamActivityPersonText></MatchTeamCard>");
 
-            var matches = OpenLoggedIn(host, "Kamp", "Holdkort");
+            var matches = Open(host, "Kamp", "Holdkort");
             Assert.Contains("\"TILGÆNGELIGE KAMPE Holdkort og startopstilling\"", matches);
 
             var card = host.Do("tap:U17 Drenge, U17 Pulje 1");
             Assert.Contains("\"MATCH 7001 U17 Drenge, U17 Pulje 1\"", card);
             Assert.Contains("TextView \"Spillere\"", card);
             Assert.Contains(host.Posted("/GetMatchTeamCard"), p => p.Contains("<Match>7001</Match>") && p.Contains("<Team>11</Team>"));
+        }
+
+        [Fact]
+        public void Practice_matches_list_the_approved_and_pending_wishes_and_open_the_wish_editor()
+        {
+            var (host, user, person) = LoggedIn();
+            AnswerMatches(host, user, person);
+            host.Answer(Api + $"PracticeMatch/GetList@userId={user}&deviceId=7.json",
+                "[{\"MatchDate\":\"2026-12-19T00:00:00\",\"MatchTime\":\"11:00:00\",\"HomeTeamName\":\"Aarhus Fremad U17\",\"AwayTeamName\":\"Brabrand IF U17\",\"StadiumName\":\"Riisvangen\",\"IsApproved\":true}," +
+                "{\"MatchDate\":\"2026-12-21T00:00:00\",\"MatchTime\":\"10:00:00\",\"HomeTeamName\":\"Aarhus Fremad U17\",\"AwayTeamName\":\"Lystrup IF U17\",\"StadiumName\":\"Riisvangen\",\"IsApproved\":false}]");
+
+            var list = Open(host, "Kamp", "Træningskampe");
+            Assert.Contains("\"FRIENDLY MATCHES\"", list);
+            Assert.Contains("\"Brabrand IF U17\"", list);
+            Assert.Contains("\"Lystrup IF U17\"", list);
+
+            var editor = host.Do("tap:Create friendly match");
+            Assert.Contains("\"CREATE FRIENDLY MATCH\"", editor);
         }
 
         [Fact]
