@@ -12,12 +12,12 @@ namespace TALTENEX.Jobs.Tests
 
         // The main menu's items for these jobs, as the menu service gives them.
         const string Menu = "[" +
-            "{\"Id\":1,\"Name\":\"Fodboldloven\",\"CategoryId\":1,\"CategoryName\":\"Regler\",\"CategoryPriority\":1,\"PageName\":\"LawsOfTheGamePage\",\"Priority\":1}," +
-            "{\"Id\":10,\"Name\":\"Kampresultat\",\"CategoryId\":2,\"CategoryName\":\"Kamp\",\"CategoryPriority\":2,\"PageName\":\"UpdateMatchCheckPage\",\"Priority\":1}," +
-            "{\"Id\":12,\"Name\":\"Livescore\",\"CategoryId\":2,\"CategoryName\":\"Kamp\",\"CategoryPriority\":2,\"PageName\":\"LivescorePage\",\"Priority\":3}," +
-            "{\"Id\":11,\"Name\":\"Holdkort\",\"CategoryId\":2,\"CategoryName\":\"Kamp\",\"CategoryPriority\":2,\"PageName\":\"MatchTeamCardPage\",\"Priority\":2}," +
-            "{\"Id\":13,\"Name\":\"Træningskampe\",\"CategoryId\":2,\"CategoryName\":\"Kamp\",\"CategoryPriority\":2,\"PageName\":\"PracticeMatchPage\",\"Priority\":4}," +
-            "{\"Id\":21,\"Name\":\"Fravær\",\"CategoryId\":3,\"CategoryName\":\"Dommer\",\"CategoryPriority\":3,\"PageName\":\"RefereeAbsencePage\",\"Priority\":2}]";
+            "{\"Id\":61,\"Name\":\"Fodboldloven\",\"CategoryId\":6,\"CategoryName\":\"Regler\",\"CategoryPriority\":6,\"PageName\":\"LawsOfTheGamePage\",\"Priority\":1}," +
+            "{\"Id\":71,\"Name\":\"Kampresultat\",\"CategoryId\":7,\"CategoryName\":\"Kamp\",\"CategoryPriority\":7,\"PageName\":\"UpdateMatchCheckPage\",\"Priority\":1}," +
+            "{\"Id\":73,\"Name\":\"Livescore\",\"CategoryId\":7,\"CategoryName\":\"Kamp\",\"CategoryPriority\":7,\"PageName\":\"LivescorePage\",\"Priority\":3}," +
+            "{\"Id\":72,\"Name\":\"Holdkort\",\"CategoryId\":7,\"CategoryName\":\"Kamp\",\"CategoryPriority\":7,\"PageName\":\"MatchTeamCardPage\",\"Priority\":2}," +
+            "{\"Id\":74,\"Name\":\"Træningskampe\",\"CategoryId\":7,\"CategoryName\":\"Kamp\",\"CategoryPriority\":7,\"PageName\":\"PracticeMatchPage\",\"Priority\":4}," +
+            "{\"Id\":82,\"Name\":\"Fravær\",\"CategoryId\":8,\"CategoryName\":\"Dommer\",\"CategoryPriority\":8,\"PageName\":\"RefereeAbsencePage\",\"Priority\":2}]";
 
         /// <summary>The main feed with this menu (for the user logged in, if any): the menu loads again as after a login (the app's reload message).</summary>
         static AppOnHost MainFeedWithMenu()
@@ -25,10 +25,21 @@ namespace TALTENEX.Jobs.Tests
             var host = AppOnHost.Shared;
             host.ToMainFeed();
             var user = host.Run(_ => Auth.IsUserLoggedIn() ? Auth.LocalUser.UserID : 0);
-            host.Answer(Api + "Menu/GetMenuList.json", Menu);
-            host.Answer(Api + $"Menu/GetMenuList@UserId={user}&DeviceId=7.json", Menu);
+            AddToMenu(host, "Menu/GetMenuList.json");
+            AddToMenu(host, $"Menu/GetMenuList@UserId={user}&DeviceId=7.json");
             host.Run(_ => { ReactiveUI.MessageBus.Current.SendMessage(true, "ReloadMainMenu"); AndroidHost.Host.Settle(); return 0; });
             return host;
+        }
+
+        /// <summary>Adds these items to the menu answer the route has (other jobs' items stay).</summary>
+        static void AddToMenu(AppOnHost host, string route)
+        {
+            var file = Path.Combine(host.DataFolder, Api, route);
+            var items = File.Exists(file) ? Newtonsoft.Json.Linq.JArray.Parse(File.ReadAllText(file)) : new Newtonsoft.Json.Linq.JArray();
+            foreach (var item in Newtonsoft.Json.Linq.JArray.Parse(Menu))
+                if (!items.Any(i => (int)i["Id"] == (int)item["Id"]))
+                    items.Add(item);
+            host.Answer(Api + route, items.ToString());
         }
 
         /// <summary>Logs in through the drawer's LOG IND when no one is; the main feed with the menu then, and the user's and person's ids.</summary>
@@ -108,7 +119,7 @@ namespace TALTENEX.Jobs.Tests
             host.Answer(Service + $"GetLiveScoreInfo/7001/31/{user}/{person}.xml",
                 "<LiveScoreInfo>" + MatchXml.Replace("</Match>", "<AwayTeamPlayers/><HomeTeamPlayers/><lAwayTeamOfficals/><lHomeTeamOfficals/><lMatchReferee/></Match>") +
                 "<AwayTeamMOM/><HomeTeamMOM/><HomeResult>0</HomeResult><AwayResult>0</AwayResult><MatchMinutes>0</MatchMinutes><ExtraMinutes>0</ExtraMinutes><MatchLiveScoreMessage></MatchLiveScoreMessage><NoLiveScoreMessage></NoLiveScoreMessage>" +
-                "<PublicUrl></PublicUrl><PublicUrlDescription></PublicUrlDescription><ServerTime>2026-12-14T12:40:00</ServerTime><Person><ID>900</ID><Name>Dorte Dommer</Name></Person><MatchLengthInputText>Kamplængde</MatchLengthInputText>" +
+                $"<PublicUrl></PublicUrl><PublicUrlDescription></PublicUrlDescription><ServerTime>2026-12-14T12:40:00</ServerTime><Person><ID>{person}</ID><Name>Dorte Dommer</Name></Person><MatchLengthInputText>Kamplængde</MatchLengthInputText>" +
                 "<EventList><MatchLiveScoreEvent><ID>1</ID><Name>Mål</Name><IsTeamEvent>true</IsTeamEvent></MatchLiveScoreEvent></EventList></LiveScoreInfo>");
             host.Answer(Service + "InsertMatchLiveScoreMatchLength.xml", "<DBReturn><Value>1</Value><IsSuccess>true</IsSuccess><Message>OK</Message><Data></Data></DBReturn>");
 
