@@ -22,12 +22,20 @@ namespace TALTENEX.Jobs.Tests
         /// <summary>The main feed with this menu (for the user logged in, if any): the menu loads again as after a login (the app's reload message).</summary>
         static AppOnHost MainFeedWithMenu()
         {
-            var host = AppOnHost.Shared;
-            host.ToMainFeed();
+            var host = ToMainFeed();
             var user = host.Run(_ => Auth.IsUserLoggedIn() ? Auth.LocalUser.UserID : 0);
             AddToMenu(host, "Menu/GetMenuList.json");
             AddToMenu(host, $"Menu/GetMenuList@UserId={user}&DeviceId=7.json");
             host.Run(_ => { ReactiveUI.MessageBus.Current.SendMessage(true, "ReloadMainMenu"); AndroidHost.Host.Settle(); return 0; });
+            return host;
+        }
+
+        /// <summary>The main feed, with no dialog left open over it (an earlier test's alert would take the taps).</summary>
+        static AppOnHost ToMainFeed()
+        {
+            var host = AppOnHost.Shared;
+            host.Run(_ => { foreach (var dialog in Android.App.Dialog.Showing.ToList()) dialog.Dismiss(); AndroidHost.Host.Settle(); return 0; });
+            host.ToMainFeed();
             return host;
         }
 
@@ -45,8 +53,7 @@ namespace TALTENEX.Jobs.Tests
         /// <summary>Logs in through the drawer's LOG IND when no one is; the main feed with the menu then, and the user's and person's ids.</summary>
         static (AppOnHost Host, long User, long Person) LoggedIn()
         {
-            var host = AppOnHost.Shared;
-            host.ToMainFeed();
+            var host = ToMainFeed();
             if (!host.Run(_ => Auth.IsUserLoggedIn()))
             {
                 const string dorte = "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\",\"ExtraReturnObj\":{\"UserId\":55,\"UserName\":\"dorte\",\"PersonId\":900,\"FirstName\":\"Dorte\",\"LastName\":\"Dommer\",\"Gender\":2,\"Email\":\"dorte@example.org\",\"ShowValidationPrompt\":false}}";
