@@ -12,12 +12,12 @@ namespace TALTENEX.Jobs.Tests
 
         // The main menu's items for these jobs, as the menu service gives them.
         const string Menu = "[" +
-            "{\"Id\":61,\"Name\":\"Fodboldloven\",\"CategoryId\":6,\"CategoryName\":\"Regler\",\"CategoryPriority\":6,\"PageName\":\"LawsOfTheGamePage\",\"Priority\":1}," +
-            "{\"Id\":71,\"Name\":\"Kampresultat\",\"CategoryId\":7,\"CategoryName\":\"Kamp\",\"CategoryPriority\":7,\"PageName\":\"UpdateMatchCheckPage\",\"Priority\":1}," +
-            "{\"Id\":73,\"Name\":\"Livescore\",\"CategoryId\":7,\"CategoryName\":\"Kamp\",\"CategoryPriority\":7,\"PageName\":\"LivescorePage\",\"Priority\":3}," +
-            "{\"Id\":72,\"Name\":\"Holdkort\",\"CategoryId\":7,\"CategoryName\":\"Kamp\",\"CategoryPriority\":7,\"PageName\":\"MatchTeamCardPage\",\"Priority\":2}," +
-            "{\"Id\":74,\"Name\":\"Træningskampe\",\"CategoryId\":7,\"CategoryName\":\"Kamp\",\"CategoryPriority\":7,\"PageName\":\"PracticeMatchPage\",\"Priority\":4}," +
-            "{\"Id\":82,\"Name\":\"Fravær\",\"CategoryId\":8,\"CategoryName\":\"Dommer\",\"CategoryPriority\":8,\"PageName\":\"RefereeAbsencePage\",\"Priority\":2}]";
+            "{\"Id\":91,\"Name\":\"Fodboldloven\",\"CategoryId\":9,\"CategoryName\":\"Regler\",\"CategoryPriority\":9,\"PageName\":\"LawsOfTheGamePage\",\"Priority\":1}," +
+            "{\"Id\":101,\"Name\":\"Kampresultat\",\"CategoryId\":10,\"CategoryName\":\"Kamp\",\"CategoryPriority\":10,\"PageName\":\"UpdateMatchCheckPage\",\"Priority\":1}," +
+            "{\"Id\":103,\"Name\":\"Livescore\",\"CategoryId\":10,\"CategoryName\":\"Kamp\",\"CategoryPriority\":10,\"PageName\":\"LivescorePage\",\"Priority\":3}," +
+            "{\"Id\":102,\"Name\":\"Holdkort\",\"CategoryId\":10,\"CategoryName\":\"Kamp\",\"CategoryPriority\":10,\"PageName\":\"MatchTeamCardPage\",\"Priority\":2}," +
+            "{\"Id\":104,\"Name\":\"Træningskampe\",\"CategoryId\":10,\"CategoryName\":\"Kamp\",\"CategoryPriority\":10,\"PageName\":\"PracticeMatchPage\",\"Priority\":4}," +
+            "{\"Id\":112,\"Name\":\"Fravær\",\"CategoryId\":11,\"CategoryName\":\"Dommer\",\"CategoryPriority\":11,\"PageName\":\"RefereeAbsencePage\",\"Priority\":2}]";
 
         /// <summary>The main feed with this menu (for the user logged in, if any): the menu loads again as after a login (the app's reload message).</summary>
         static AppOnHost MainFeedWithMenu()
