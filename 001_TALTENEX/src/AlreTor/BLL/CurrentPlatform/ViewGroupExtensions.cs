@@ -38,9 +38,22 @@ namespace AlreTor.BLL.CurrentPlatform
                 group.AddView(view, index);
         }
 
-        public static void Add(this ViewGroup group, View child) => group.AddView(child);
+        /// <summary>Adds the child; a constraint layout gives it an id first, as its own Add does.</summary>
+        public static void Add(this ViewGroup group, View child)
+        {
+            if (group is Views.SSConstraintLayout constraintLayout)
+                constraintLayout.AddViewWithId(child);
+            else
+                group.AddView(child);
+        }
 
-        public static void Add(this ViewGroup group, View child, int index) => group.AddView(child, index);
+        public static void Add(this ViewGroup group, View child, int index)
+        {
+            if (group is Views.SSConstraintLayout constraintLayout)
+                constraintLayout.AddViewWithId(child, index);
+            else
+                group.AddView(child, index);
+        }
 
         public static void InsertSubview(this ViewGroup group, View child, int atIndex) => group.AddView(child, atIndex);
 
