@@ -191,7 +191,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Exercise
                 case ExerciseSearchViewModel.ExerciseContext.Exercise:
                     FlatListItems = new List<ListItemModel>()
                     {
-                        GetSearchForm(() => GetExerciseList.Execute(), 0, !fromCache, _exerciseType == ExerciseSearchViewModel.ExerciseType.Futsal)
+                        GetSearchForm(() => GetExerciseList.Execute().Subscribe(), 0, !fromCache, _exerciseType == ExerciseSearchViewModel.ExerciseType.Futsal)
                     };
 
                     BottomContentBackgroundColorOverride = StyleManager.AppColor.White.ColorInfo;
