@@ -78,5 +78,77 @@ namespace TALTENEX.Jobs.Tests
 
             Assert.Contains(host.Posted("/KlubOffice/ApproveClubAssignmentRequest"), body => body == "[4]");
         }
+            [Fact]
+        public void Team_activities_open_the_coachs_team_with_its_activities()
+        {
+            var host = LoggedIn();
+            host.Answer(AppService + "GetHOTeams/9001.xml",
+                "<Teams><Team><Id>5501</Id><Name>U12 Drenge</Name><ClubGUID>3f2a6c1e-0b4d-4e8a-9f00-0000000000b1</ClubGUID><ClubId>1201</ClubId><ClubName>Boldklubben Nord</ClubName><ContactPerson><ID>9001</ID><FirstName>Mette</FirstName><LastName>Holm</LastName></ContactPerson><Role>Coach</Role><TeamPerson><ID>7701</ID><TeamAssignmentName>Træner</TeamAssignmentName></TeamPerson><FodaGenderId>Male</FodaGenderId><SportId>1</SportId></Team></Teams>");
+            host.Answer(Api + "TeamActivity/GetTeamActivityList.json",
+                "[{\"Id\":9901,\"Name\":\"Træning tirsdag\",\"StartTime\":\"2027-01-12T17:00:00\",\"TypeId\":1,\"TeamId\":5501,\"ClubId\":\"3f2a6c1e-0b4d-4e8a-9f00-0000000000b1\",\"RoleId\":1,\"SignUpStatus\":{\"Id\":1,\"Name\":\"Tilmeldt\"},\"SignUpCountList\":[{\"SignUpStatus\":{\"Id\":1,\"Name\":\"Tilmeldt\"},\"Count\":8,\"Priority\":1}]}]");
+
+            var screen = FromMenu(host, "Træner", "Holdaktiviteter");
+
+            Assert.Contains("FDKLabel \"U12 DRENGE\"", screen);
+            Assert.Contains("FDKLabel \"Træning tirsdag\"", screen);
+            Assert.Contains("FDKLabel \"Tilmeldt\"", screen);
+        }
+
+        [Fact]
+        public void Club_news_editor_picks_a_club_and_composes_a_news_item_in_its_folder()
+        {
+            var host = LoggedIn();
+            host.Answer(AppService + "GetClubCMSClubList.xml",
+                "<PersonClubAssignments><PersonClubAssignment><ClubId>1201</ClubId><ClubName>Boldklubben Nord</ClubName><ClubCMSUrl>https://bknord.club.example</ClubCMSUrl></PersonClubAssignment></PersonClubAssignments>");
+            host.Answer(AppService + "GetClubCMSNewsInfo.xml",
+                "<CMSNewsInfo><CMSUserId>77</CMSUserId><Folders><CMSNewsFolder><Id>5</Id><Name>Seniornyheder</Name></CMSNewsFolder></Folders><Categories><CMSNewsCategory><Id>9</Id><Name>Senior</Name></CMSNewsCategory></Categories></CMSNewsInfo>");
+
+            FromMenu(host, "Klub", "Klubnyheder");
+            var news = host.Do("tap:Boldklubben Nord\nhttps://bknord.club.example");
+            Assert.Contains("Du ser nu nyheder for Boldklubben Nord", news);
+            var composer = host.Do("tap:Create news item");
+            Assert.Contains("FDKLabel \"OPRET NYHED\"", composer);
+            Assert.NotNull(host.Do("type:Overskrift=Sejr i derbyet"));
+            Assert.Contains("SSTextView \"Seniornyheder\"", host.Do("tap:Placering\nVælg placering"));
+            Assert.Contains("Placering Seniornyheder", host.Do("tap:Seniornyheder"));
+        }
+
+        [Fact]
+        public void Courses_list_the_managers_course_with_its_members_info_and_scanner()
+        {
+            var host = LoggedIn();
+            host.Answer(AppService + "GetManagerCourseList.xml",
+                "<Courses><Course><Id>301</Id><Name>DBU C-træner modul 1</Name><Number>C1-2027</Number><CourseDates>09.01.2027 09:00 - 17:00</CourseDates><DateFrom>2027-01-09T00:00:00</DateFrom><DateTo>2027-01-10T00:00:00</DateTo><Days>2</Days><Hours>16</Hours><LocationName>Idrætshuset</LocationName><LocationAddress>Stadionvej 1</LocationAddress><LocationCity>Nordby</LocationCity><LocationZipCode>9000</LocationZipCode><Settelment>Kursus</Settelment><SettlementId>4401</SettlementId><Status>Aktiv</Status><TimeFrom>09:00</TimeFrom><TimeTo>17:00</TimeTo><EvaluationDate>2027-01-20T00:00:00</EvaluationDate></Course></Courses>");
+            host.Answer(AppService + "GetCourseMemberList.xml",
+                "<CourseMembers><CourseMember><HasArrived>false</HasArrived><PersonId>9200</PersonId><PersonName>Sara Lund</PersonName><SettlementId>4401</SettlementId><PersonImage></PersonImage><Registered>2026-12-01T10:00:00</Registered><RegisteredBy></RegisteredBy></CourseMember></CourseMembers>");
+
+            var list = FromMenu(host, "Klub", "Kurser");
+            Assert.Contains("DBU C-træner modul 1 C1-2027", list);
+            var course = host.Do("tap:DBU C-træner modul 1\nC1-2027");
+
+            Assert.Contains("FDKLabel \"Sara Lund\"", course);
+            Assert.Contains("Idrætshuset Stadionvej 1 9000 Nordby", course);
+            Assert.Contains("CourseScanTileView", course);
+        }
+
+        [Fact]
+        public void Exercises_search_by_age_group_and_show_what_the_backend_found()
+        {
+            var host = LoggedIn();
+            host.Answer(Api + "Exercise/GetListExerciseDivision.json", "[{\"ID\":11,\"Name\":\"U12\"},{\"ID\":12,\"Name\":\"U14\"}]");
+            host.Answer(Api + "Exercise/GetListTheme.json", "[{\"ID\":21,\"Name\":\"Afslutninger\"}]");
+            host.Answer(Api + "Exercise/GetListUnderTheme.json", "[{\"ID\":31,\"Name\":\"Hovedstød\",\"ThemeId\":21}]");
+            host.Answer(Api + "Exercise/GetListOfUsersExerciseTraining.json", "[]");
+            host.Answer(Api + "Exercise/GetListExercise.json",
+                "[{\"Id\":4101,\"Name\":\"Afslutning efter vendingsspil\",\"ThemeId\":21,\"ThemeName\":\"Afslutninger\",\"UnderThemeId\":31,\"UnderThemeName\":\"Hovedstød\",\"MinuteMin\":10,\"MinuteMax\":15,\"PlayerMin\":6,\"PlayerMax\":12}]");
+
+            FromMenu(host, "Træner", "Øvelser");
+            Assert.NotNull(host.Do("tap:Årgang\nNot chosen"));
+            Assert.Contains("Årgang U12", host.Do("tap:U12"));
+            var found = host.Do("tap:Søg");
+
+            Assert.Contains("FDKLabel \"Afslutning efter vendingsspil\"", found);
+            Assert.Contains("FDKLabel \"10 - 15 min\"", found);
+        }
     }
 }
