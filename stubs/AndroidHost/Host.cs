@@ -1,8 +1,10 @@
 // The host example (stubs/): plays the phone's part. It creates the app, calls OnCreate, starts the
 // launcher activity the app declares, runs the queued UI work and prints the screen as text; each
 // step given on the command line (or one per line on stdin with "-") is done and the screen printed:
-//   tap:<text>   tap the view showing the text       type:<hint or text>=<new text>   type into a field
+//   tap:<text>   tap the view showing the text (as printed)   type:<hint or text>=<new text>   type into a field
 //   back         the back button                     link:<url>   open a link (the app's link activity)
+//   push:<key=value&...>   a push message to the app's messaging service
+//   notification:<title, text or action>   tap a posted notification or one of its action buttons
 using System.Reflection;
 using System.Text;
 using Android.Content;
@@ -62,10 +64,21 @@ namespace AndroidHost
             while (Environment.TickCount64 - quietSince < quietMillis)
             {
                 if (Android.OS.Looper.MainLooper.RunQueued() > 0)
+                {
+                    LayoutPass();
                     quietSince = Environment.TickCount64;
+                }
                 else
                     Thread.Sleep(20);
             }
+        }
+
+        /// <summary>The device lays the screen out after its UI work: here, each list lays out its rows (a pager's own list keeps its pages).</summary>
+        static void LayoutPass()
+        {
+            var top = Android.App.ActivityStack.Top;
+            foreach (var list in Views(top?.ContentParent).Concat(Dialogs(top).SelectMany(d => d.AddedContentViews.Prepend(d.ContentView)).SelectMany(Views)).OfType<AndroidX.RecyclerView.Widget.RecyclerView>().Where(l => l.Parent is not AndroidX.ViewPager2.Widget.ViewPager2).ToList())
+                list.Layout(list.Left, list.Top, list.Right, list.Bottom);
         }
 
         public static bool Do(Android.App.Application app, string step)
@@ -75,7 +88,7 @@ namespace AndroidHost
             switch (verb)
             {
                 case "tap":
-                    var view = Front(top).FirstOrDefault(v => v.Visibility == ViewStates.Visible && TextOf(v) == arg);
+                    var view = Front(top).FirstOrDefault(v => v.Visibility == ViewStates.Visible && TextOf(v)?.Replace("\n", " ") == arg);
                     if (view == null)
                         return false;
                     while (view != null && !view.PerformClick() && !TapOverlay(view))
@@ -98,6 +111,23 @@ namespace AndroidHost
                     link.SetComponent(new ComponentName(app, typeof(TALTENEX.Fodbold.Droid.AppUI.Root.AppLinkInterceptionActivity)));
                     app.StartActivity(link);
                     break;
+                case "push":
+                    // As the device's messaging does: the service the app declares gets the data message.
+                    var data = arg.Split('&', StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split('=', 2))
+                        .ToDictionary(p => Uri.UnescapeDataString(p[0]), p => p.Length > 1 ? Uri.UnescapeDataString(p[1]) : "");
+                    var service = new TALTENEX.Fodbold.Droid.AppLogic.UserNotification.WELNEVIKService();
+                    service.OnCreate();
+                    service.OnMessageReceived(new Firebase.Messaging.RemoteMessage(data));
+                    break;
+                case "notification":
+                    var manager = (Android.App.NotificationManager)app.GetSystemService(Context.NotificationService);
+                    var posted = Notifications(manager).LastOrDefault(n => n.Value.Title == arg || n.Value.Text == arg || n.Value.Actions.Any(a => a.Title == arg));
+                    if (posted.Value == null)
+                        return false;
+                    if (posted.Value.AutoCancel)
+                        manager.Cancel(posted.Key);
+                    (posted.Value.Actions.FirstOrDefault(a => a.Title == arg).Intent ?? posted.Value.ContentIntent)?.Send();
+                    break;
                 default:
                     return false;
             }
@@ -118,7 +148,18 @@ namespace AndroidHost
                 foreach (var added in dialog.AddedContentViews)
                     Print(added, 0, text);
             }
+            foreach (var (_, n) in Notifications((Android.App.NotificationManager)Android.App.Application.Context?.GetSystemService(Context.NotificationService)))
+                text.Append("(notification) \"").Append(n.Title).Append("\" \"").Append(n.Text).Append('"')
+                    .Append(string.Concat(n.Actions.Select(a => " [" + a.Title + "]"))).Append('\n');
             return text.ToString();
+        }
+
+        static List<KeyValuePair<int, Android.App.Notification>> Notifications(Android.App.NotificationManager manager)
+        {
+            if (manager == null)
+                return new();
+            lock (manager.Posted)
+                return manager.Posted.ToList();
         }
 
         /// <summary>The dialogs showing over the top activity, the topmost last.</summary>

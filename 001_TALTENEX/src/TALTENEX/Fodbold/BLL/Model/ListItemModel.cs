@@ -32,9 +32,13 @@ public partial class ListItemModel : TileModel
     public string NavigationIdentifier { get; set; }
 
     /// <summary>
-    /// The object the row stands for: the tile model's Payload under the name the list code reads.
+    /// The row's object: the same as its Payload (what the list factory wraps).
     /// </summary>
-    public object Data { get => Payload; set => Payload = value; }
+    public object Data
+    {
+        get => Payload;
+        set => Payload = value;
+    }
 
     public Action ClickAction { get; set; }
 
