@@ -8,28 +8,46 @@ namespace TALTENEX.Jobs.Tests
         const string Api = "webapi.club.example/api/";
         const string AppService = "appservice.football-app.example/";
 
+        const string SignIn = "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\",\"ExtraReturnObj\":{\"UserId\":501,\"UserName\":\"traener\",\"PersonId\":9001,\"FirstName\":\"Mette\",\"LastName\":\"Holm\",\"Gender\":2,\"DOB\":\"1985-04-02T00:00:00\",\"Email\":\"mette@club.example\",\"CountryId\":1}}";
+
+        /// <summary>The coach logged in through the drawer's LOG IND (another test's user logs out first), with the coach's and club items in the main menu.</summary>
         static AppOnHost LoggedIn()
         {
             var host = AppOnHost.Shared;
-            host.Answer(Api + "Menu/GetMenuList.json", "[" +
-                "{\"Id\":31,\"Name\":\"Holdaktiviteter\",\"CategoryId\":3,\"CategoryName\":\"Træner\",\"CategoryPriority\":1,\"PageName\":\"HOPage\",\"Priority\":1}," +
-                "{\"Id\":32,\"Name\":\"Klubaktiviteter\",\"CategoryId\":3,\"CategoryName\":\"Træner\",\"CategoryPriority\":1,\"PageName\":\"ClubActivityPage\",\"Priority\":2}," +
-                "{\"Id\":33,\"Name\":\"Øvelser\",\"CategoryId\":3,\"CategoryName\":\"Træner\",\"CategoryPriority\":1,\"PageName\":\"ExercisesPage\",\"Priority\":3}," +
-                "{\"Id\":41,\"Name\":\"Klubkontor\",\"CategoryId\":4,\"CategoryName\":\"Klub\",\"CategoryPriority\":2,\"PageName\":\"KlubOfficeMenuPage\",\"Priority\":1}," +
-                "{\"Id\":42,\"Name\":\"Klubnyheder\",\"CategoryId\":4,\"CategoryName\":\"Klub\",\"CategoryPriority\":2,\"PageName\":\"ClubCMSNewsComposePage\",\"Priority\":2}," +
-                "{\"Id\":43,\"Name\":\"Kurser\",\"CategoryId\":4,\"CategoryName\":\"Klub\",\"CategoryPriority\":2,\"PageName\":\"FokusScannerPage\",\"Priority\":3}]");
-            host.Answer(Api + "User/GetUserByCredentials.json",
-                "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\",\"ExtraReturnObj\":{\"UserId\":501,\"UserName\":\"traener\",\"PersonId\":9001,\"FirstName\":\"Mette\",\"LastName\":\"Holm\",\"Gender\":2,\"DOB\":\"1985-04-02T00:00:00\",\"Email\":\"mette@club.example\",\"CountryId\":1}}");
-            var screen = host.ToMainFeed();
-            if (screen.Contains("FDKLabel \"LOG IND\""))
+            host.Answer(Api + "User/GetUserByCredentials.json", SignIn);
+            host.Answer(Api + "User/GetUserByCredentials@deviceId=7.json", SignIn);
+            host.Answer(Api + "User/LogoutUser.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\"}");
+            var user = HeaderName(host.ToMainFeed());
+            if (user != "LOG IND" && user != "METTE HOLM")
+            {
+                Assert.NotNull(host.Do("tap:" + user));
+                Assert.NotNull(host.Do("tap:Log out"));
+                user = HeaderName(host.ToMainFeed());
+            }
+            if (user == "LOG IND")
             {
                 Assert.NotNull(host.Do("tap:LOG IND"));
                 host.Do("type:Username=traener");
                 host.Do("type:Password=hemmelig");
-                screen = host.Do("tap:Log in");
-                Assert.DoesNotContain("FDKLabel \"LOG IND\"", screen);
+                Assert.Equal("METTE HOLM", HeaderName(host.Do("tap:Log in")));
             }
+            host.MenuWith(
+                "{\"Id\":1801,\"Name\":\"Holdaktiviteter\",\"CategoryId\":18,\"CategoryName\":\"Træner\",\"CategoryPriority\":6,\"PageName\":\"HOPage\",\"Priority\":1}",
+                "{\"Id\":1802,\"Name\":\"Klubaktiviteter\",\"CategoryId\":18,\"CategoryName\":\"Træner\",\"CategoryPriority\":6,\"PageName\":\"ClubActivityPage\",\"Priority\":2}",
+                "{\"Id\":1803,\"Name\":\"Øvelser\",\"CategoryId\":18,\"CategoryName\":\"Træner\",\"CategoryPriority\":6,\"PageName\":\"ExercisesPage\",\"Priority\":3}",
+                "{\"Id\":2001,\"Name\":\"Klubkontor\",\"CategoryId\":20,\"CategoryName\":\"Klub\",\"CategoryPriority\":7,\"PageName\":\"KlubOfficeMenuPage\",\"Priority\":1}",
+                "{\"Id\":2002,\"Name\":\"Klubnyheder\",\"CategoryId\":20,\"CategoryName\":\"Klub\",\"CategoryPriority\":7,\"PageName\":\"ClubCMSNewsComposePage\",\"Priority\":2}",
+                "{\"Id\":2003,\"Name\":\"Kurser\",\"CategoryId\":20,\"CategoryName\":\"Klub\",\"CategoryPriority\":7,\"PageName\":\"FokusScannerPage\",\"Priority\":3}");
             return host;
+        }
+
+        /// <summary>The drawer header's first label: LOG IND, or the logged-in user's name.</summary>
+        static string HeaderName(string screen)
+        {
+            var lines = screen.Split('\n');
+            var header = Array.FindIndex(lines, l => l.Contains("MainMenuHeaderView"));
+            var label = lines.Skip(header).First(l => l.Contains("FDKLabel \""));
+            return label[(label.IndexOf('"') + 1)..label.LastIndexOf('"')];
         }
 
         /// <summary>Opens a main-menu item from the drawer: its category first, when the item is not shown yet.</summary>
@@ -72,7 +90,7 @@ namespace TALTENEX.Jobs.Tests
             FromMenu(host, "Klub", "Klubkontor");
             var list = host.Do("tap:Klubskifte");
             Assert.Contains("Jonas Berg Hverv: Holdleder", list);
-            var request801 = host.Do("tap:Jonas Berg\nHverv: Holdleder\nAnmodet: 10. december 2026");
+            var request801 = host.Do("tap:Jonas Berg Hverv: Holdleder Anmodet: 10. december 2026");
             Assert.Contains("Bemærkning fra anmoder Vil gerne hjælpe U12", request801);
             Assert.NotNull(host.Do("tap:Approve"));
 
@@ -104,12 +122,12 @@ namespace TALTENEX.Jobs.Tests
                 "<CMSNewsInfo><CMSUserId>77</CMSUserId><Folders><CMSNewsFolder><Id>5</Id><Name>Seniornyheder</Name></CMSNewsFolder></Folders><Categories><CMSNewsCategory><Id>9</Id><Name>Senior</Name></CMSNewsCategory></Categories></CMSNewsInfo>");
 
             FromMenu(host, "Klub", "Klubnyheder");
-            var news = host.Do("tap:Boldklubben Nord\nhttps://bknord.club.example");
+            var news = host.Do("tap:Boldklubben Nord https://bknord.club.example");
             Assert.Contains("Du ser nu nyheder for Boldklubben Nord", news);
             var composer = host.Do("tap:Create news item");
             Assert.Contains("FDKLabel \"OPRET NYHED\"", composer);
             Assert.NotNull(host.Do("type:Overskrift=Sejr i derbyet"));
-            Assert.Contains("SSTextView \"Seniornyheder\"", host.Do("tap:Placering\nVælg placering"));
+            Assert.Contains("SSTextView \"Seniornyheder\"", host.Do("tap:Placering Vælg placering"));
             Assert.Contains("Placering Seniornyheder", host.Do("tap:Seniornyheder"));
         }
 
@@ -124,7 +142,7 @@ namespace TALTENEX.Jobs.Tests
 
             var list = FromMenu(host, "Klub", "Kurser");
             Assert.Contains("DBU C-træner modul 1 C1-2027", list);
-            var course = host.Do("tap:DBU C-træner modul 1\nC1-2027");
+            var course = host.Do("tap:DBU C-træner modul 1 C1-2027");
 
             Assert.Contains("FDKLabel \"Sara Lund\"", course);
             Assert.Contains("Idrætshuset Stadionvej 1 9000 Nordby", course);
@@ -143,7 +161,7 @@ namespace TALTENEX.Jobs.Tests
                 "[{\"Id\":4101,\"Name\":\"Afslutning efter vendingsspil\",\"ThemeId\":21,\"ThemeName\":\"Afslutninger\",\"UnderThemeId\":31,\"UnderThemeName\":\"Hovedstød\",\"MinuteMin\":10,\"MinuteMax\":15,\"PlayerMin\":6,\"PlayerMax\":12}]");
 
             FromMenu(host, "Træner", "Øvelser");
-            Assert.NotNull(host.Do("tap:Årgang\nNot chosen"));
+            Assert.NotNull(host.Do("tap:Årgang Not chosen"));
             Assert.Contains("Årgang U12", host.Do("tap:U12"));
             var found = host.Do("tap:Søg");
 
