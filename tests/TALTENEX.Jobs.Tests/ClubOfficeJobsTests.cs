@@ -3,8 +3,20 @@ using Xunit;
 namespace TALTENEX.Jobs.Tests
 {
     /// <summary>Jobs 18–23: a coach's and a club office person's screens, reached from the drawer's main menu after logging in.</summary>
-    public class ClubOfficeJobsTests
+    public class ClubOfficeJobsTests : IDisposable
     {
+        /// <summary>The coach logs out again after each test, so that the next test of any class starts from LOG IND.</summary>
+        public void Dispose()
+        {
+            var host = AppOnHost.Shared;
+            if (HeaderName(host.ToMainFeed()) == "METTE HOLM")
+            {
+                host.Do("tap:METTE HOLM");
+                host.Do("tap:Log out");
+                host.ToMainFeed();
+            }
+        }
+
         const string Api = "webapi.club.example/api/";
         const string AppService = "appservice.football-app.example/";
 
@@ -110,6 +122,12 @@ namespace TALTENEX.Jobs.Tests
             Assert.Contains("FDKLabel \"U12 DRENGE\"", screen);
             Assert.Contains("FDKLabel \"Træning tirsdag\"", screen);
             Assert.Contains("FDKLabel \"Tilmeldt\"", screen);
+
+            host.Answer(Api + "TeamActivity/GetTeamActivityPerson.json",
+                "{\"Id\":null,\"SignUpStatusId\":null,\"SignUpStatusName\":\"Ikke svaret\",\"Created\":\"2026-12-01T10:00:00\",\"TeamActivity\":{\"Id\":9901,\"Name\":\"Træning tirsdag\",\"TypeId\":1,\"TypeName\":\"Træning\",\"Description\":\"Husk drikkedunk\",\"StartTime\":\"2027-01-12T17:00:00\",\"EndTime\":\"2027-01-12T18:30:00\",\"MeetingPlace\":\"Bane 2\",\"TeamAlias\":\"U12 Drenge\",\"IsOpenForSignup\":true,\"IsOpenForSignoff\":true,\"SignUpCountList\":[],\"FileList\":[]},\"Buttons\":[{\"SignupStatusButtonId\":1,\"ButtonText\":\"Tilmeld\"},{\"SignupStatusButtonId\":2,\"ButtonText\":\"Afmeld\"}]}");
+            var activity = host.Do("tap:Træning tirsdag");
+            Assert.Contains("FDKLabel \"TRÆNING\"", activity);
+            Assert.Contains("FDKLabel \"Aktivitetsinfo\"", activity);
         }
 
         [Fact]
