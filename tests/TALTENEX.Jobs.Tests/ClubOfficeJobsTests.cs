@@ -29,7 +29,11 @@ namespace TALTENEX.Jobs.Tests
             host.Answer(Api + "User/GetUserByCredentials.json", SignIn);
             host.Answer(Api + "User/GetUserByCredentials@deviceId=7.json", SignIn);
             host.Answer(Api + "User/LogoutUser.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\"}");
-            var user = HeaderName(host.ToMainFeed());
+            // A dialog another test left open takes the taps: back closes it, as on a device.
+            var screen = host.ToMainFeed();
+            for (var i = 0; i < 5 && screen.Split('\n').Skip(1).Any(l => l.StartsWith('[')); i++)
+                screen = host.Do("back");
+            var user = HeaderName(screen);
             if (user != "LOG IND" && user != "METTE HOLM")
             {
                 Assert.NotNull(host.Do("tap:" + user));
