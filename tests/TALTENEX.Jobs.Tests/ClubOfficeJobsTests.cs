@@ -47,13 +47,22 @@ namespace TALTENEX.Jobs.Tests
                 host.Do("type:Password=hemmelig");
                 Assert.Equal("METTE HOLM", HeaderName(host.Do("tap:Log in")));
             }
-            host.MenuWith(
+            // The drawer's menu with the coach's and club items, as the backend gives them; it loads again
+            // (the app's reload message, as after a log-in).
+            host.Answer(Api + "Menu/GetMenuList@UserId=501&DeviceId=7.json", "[" + string.Join(",",
                 "{\"Id\":1801,\"Name\":\"Holdaktiviteter\",\"CategoryId\":18,\"CategoryName\":\"Træner\",\"CategoryPriority\":6,\"PageName\":\"HOPage\",\"Priority\":1}",
                 "{\"Id\":1802,\"Name\":\"Klubaktiviteter\",\"CategoryId\":18,\"CategoryName\":\"Træner\",\"CategoryPriority\":6,\"PageName\":\"ClubActivityPage\",\"Priority\":2}",
                 "{\"Id\":1803,\"Name\":\"Øvelser\",\"CategoryId\":18,\"CategoryName\":\"Træner\",\"CategoryPriority\":6,\"PageName\":\"ExercisesPage\",\"Priority\":3}",
                 "{\"Id\":2001,\"Name\":\"Klubkontor\",\"CategoryId\":20,\"CategoryName\":\"Klub\",\"CategoryPriority\":7,\"PageName\":\"KlubOfficeMenuPage\",\"Priority\":1}",
                 "{\"Id\":2002,\"Name\":\"Klubnyheder\",\"CategoryId\":20,\"CategoryName\":\"Klub\",\"CategoryPriority\":7,\"PageName\":\"ClubCMSNewsComposePage\",\"Priority\":2}",
-                "{\"Id\":2003,\"Name\":\"Kurser\",\"CategoryId\":20,\"CategoryName\":\"Klub\",\"CategoryPriority\":7,\"PageName\":\"FokusScannerPage\",\"Priority\":3}");
+                "{\"Id\":2003,\"Name\":\"Kurser\",\"CategoryId\":20,\"CategoryName\":\"Klub\",\"CategoryPriority\":7,\"PageName\":\"FokusScannerPage\",\"Priority\":3}") + "]");
+            host.ToMainFeed();
+            host.Run(_ =>
+            {
+                ReactiveUI.MessageBus.Current.SendMessage(true, "ReloadMainMenu");
+                AndroidHost.Host.Settle();
+                return 0;
+            });
             return host;
         }
 
