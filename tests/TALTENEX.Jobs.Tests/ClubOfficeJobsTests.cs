@@ -3,33 +3,76 @@ using Xunit;
 namespace TALTENEX.Jobs.Tests
 {
     /// <summary>Jobs 18–23: a coach's and a club office person's screens, reached from the drawer's main menu after logging in.</summary>
-    public class ClubOfficeJobsTests
+    public class ClubOfficeJobsTests : IDisposable
     {
+        /// <summary>The coach logs out again after each test, so that the next test of any class starts from LOG IND.</summary>
+        public void Dispose()
+        {
+            var host = AppOnHost.Shared;
+            if (HeaderName(host.ToMainFeed()) == "METTE HOLM")
+            {
+                host.Do("tap:METTE HOLM");
+                host.Do("tap:Log out");
+                host.ToMainFeed();
+            }
+        }
+
         const string Api = "webapi.club.example/api/";
         const string AppService = "appservice.football-app.example/";
 
+        const string SignIn = "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\",\"ExtraReturnObj\":{\"UserId\":501,\"UserName\":\"traener\",\"PersonId\":9001,\"FirstName\":\"Mette\",\"LastName\":\"Holm\",\"Gender\":2,\"DOB\":\"1985-04-02T00:00:00\",\"Email\":\"mette@club.example\",\"CountryId\":1}}";
+
+        /// <summary>The coach logged in through the drawer's LOG IND (another test's user logs out first), with the coach's and club items in the main menu.</summary>
         static AppOnHost LoggedIn()
         {
             var host = AppOnHost.Shared;
-            host.Answer(Api + "Menu/GetMenuList.json", "[" +
-                "{\"Id\":31,\"Name\":\"Holdaktiviteter\",\"CategoryId\":3,\"CategoryName\":\"Træner\",\"CategoryPriority\":1,\"PageName\":\"HOPage\",\"Priority\":1}," +
-                "{\"Id\":32,\"Name\":\"Klubaktiviteter\",\"CategoryId\":3,\"CategoryName\":\"Træner\",\"CategoryPriority\":1,\"PageName\":\"ClubActivityPage\",\"Priority\":2}," +
-                "{\"Id\":33,\"Name\":\"Øvelser\",\"CategoryId\":3,\"CategoryName\":\"Træner\",\"CategoryPriority\":1,\"PageName\":\"ExercisesPage\",\"Priority\":3}," +
-                "{\"Id\":41,\"Name\":\"Klubkontor\",\"CategoryId\":4,\"CategoryName\":\"Klub\",\"CategoryPriority\":2,\"PageName\":\"KlubOfficeMenuPage\",\"Priority\":1}," +
-                "{\"Id\":42,\"Name\":\"Klubnyheder\",\"CategoryId\":4,\"CategoryName\":\"Klub\",\"CategoryPriority\":2,\"PageName\":\"ClubCMSNewsComposePage\",\"Priority\":2}," +
-                "{\"Id\":43,\"Name\":\"Kurser\",\"CategoryId\":4,\"CategoryName\":\"Klub\",\"CategoryPriority\":2,\"PageName\":\"FokusScannerPage\",\"Priority\":3}]");
-            host.Answer(Api + "User/GetUserByCredentials.json",
-                "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\",\"ExtraReturnObj\":{\"UserId\":501,\"UserName\":\"traener\",\"PersonId\":9001,\"FirstName\":\"Mette\",\"LastName\":\"Holm\",\"Gender\":2,\"DOB\":\"1985-04-02T00:00:00\",\"Email\":\"mette@club.example\",\"CountryId\":1}}");
+            host.Answer(Api + "User/GetUserByCredentials.json", SignIn);
+            host.Answer(Api + "User/GetUserByCredentials@deviceId=7.json", SignIn);
+            host.Answer(Api + "User/LogoutUser.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\"}");
+            // A dialog another test left open takes the taps: back closes it, as on a device.
             var screen = host.ToMainFeed();
-            if (screen.Contains("FDKLabel \"LOG IND\""))
+            for (var i = 0; i < 5 && screen.Split('\n').Skip(1).Any(l => l.StartsWith('[')); i++)
+                screen = host.Do("back");
+            var user = HeaderName(screen);
+            if (user != "LOG IND" && user != "METTE HOLM")
+            {
+                Assert.NotNull(host.Do("tap:" + user));
+                Assert.NotNull(host.Do("tap:Log out"));
+                user = HeaderName(host.ToMainFeed());
+            }
+            if (user == "LOG IND")
             {
                 Assert.NotNull(host.Do("tap:LOG IND"));
                 host.Do("type:Username=traener");
                 host.Do("type:Password=hemmelig");
-                screen = host.Do("tap:Log in");
-                Assert.DoesNotContain("FDKLabel \"LOG IND\"", screen);
+                Assert.Equal("METTE HOLM", HeaderName(host.Do("tap:Log in")));
             }
+            // The drawer's menu with the coach's and club items, as the backend gives them; it loads again
+            // (the app's reload message, as after a log-in).
+            host.Answer(Api + "Menu/GetMenuList@UserId=501&DeviceId=7.json", "[" + string.Join(",",
+                "{\"Id\":1801,\"Name\":\"Holdaktiviteter\",\"CategoryId\":18,\"CategoryName\":\"Træner\",\"CategoryPriority\":6,\"PageName\":\"HOPage\",\"Priority\":1}",
+                "{\"Id\":1802,\"Name\":\"Klubaktiviteter\",\"CategoryId\":18,\"CategoryName\":\"Træner\",\"CategoryPriority\":6,\"PageName\":\"ClubActivityPage\",\"Priority\":2}",
+                "{\"Id\":1803,\"Name\":\"Øvelser\",\"CategoryId\":18,\"CategoryName\":\"Træner\",\"CategoryPriority\":6,\"PageName\":\"ExercisesPage\",\"Priority\":3}",
+                "{\"Id\":2001,\"Name\":\"Klubkontor\",\"CategoryId\":20,\"CategoryName\":\"Klub\",\"CategoryPriority\":7,\"PageName\":\"KlubOfficeMenuPage\",\"Priority\":1}",
+                "{\"Id\":2002,\"Name\":\"Klubnyheder\",\"CategoryId\":20,\"CategoryName\":\"Klub\",\"CategoryPriority\":7,\"PageName\":\"ClubCMSNewsComposePage\",\"Priority\":2}",
+                "{\"Id\":2003,\"Name\":\"Kurser\",\"CategoryId\":20,\"CategoryName\":\"Klub\",\"CategoryPriority\":7,\"PageName\":\"FokusScannerPage\",\"Priority\":3}") + "]");
+            host.ToMainFeed();
+            host.Run(_ =>
+            {
+                ReactiveUI.MessageBus.Current.SendMessage(true, "ReloadMainMenu");
+                AndroidHost.Host.Settle();
+                return 0;
+            });
             return host;
+        }
+
+        /// <summary>The drawer header's first label: LOG IND, or the logged-in user's name.</summary>
+        static string HeaderName(string screen)
+        {
+            var lines = screen.Split('\n');
+            var header = Array.FindIndex(lines, l => l.Contains("MainMenuHeaderView"));
+            var label = lines.Skip(header).First(l => l.Contains("FDKLabel \""));
+            return label[(label.IndexOf('"') + 1)..label.LastIndexOf('"')];
         }
 
         /// <summary>Opens a main-menu item from the drawer: its category first, when the item is not shown yet.</summary>
@@ -72,11 +115,89 @@ namespace TALTENEX.Jobs.Tests
             FromMenu(host, "Klub", "Klubkontor");
             var list = host.Do("tap:Klubskifte");
             Assert.Contains("Jonas Berg Hverv: Holdleder", list);
-            var request801 = host.Do("tap:Jonas Berg\nHverv: Holdleder\nAnmodet: 10. december 2026");
+            var request801 = host.Do("tap:Jonas Berg Hverv: Holdleder Anmodet: 10. december 2026");
             Assert.Contains("Bemærkning fra anmoder Vil gerne hjælpe U12", request801);
             Assert.NotNull(host.Do("tap:Approve"));
 
             Assert.Contains(host.Posted("/KlubOffice/ApproveClubAssignmentRequest"), body => body == "[4]");
+        }
+            [Fact]
+        public void Team_activities_open_the_coachs_team_with_its_activities()
+        {
+            var host = LoggedIn();
+            host.Answer(AppService + "GetHOTeams/9001.xml",
+                "<Teams><Team><Id>5501</Id><Name>U12 Drenge</Name><ClubGUID>3f2a6c1e-0b4d-4e8a-9f00-0000000000b1</ClubGUID><ClubId>1201</ClubId><ClubName>Boldklubben Nord</ClubName><ContactPerson><ID>9001</ID><FirstName>Mette</FirstName><LastName>Holm</LastName></ContactPerson><Role>Coach</Role><TeamPerson><ID>7701</ID><TeamAssignmentName>Træner</TeamAssignmentName></TeamPerson><FodaGenderId>Male</FodaGenderId><SportId>1</SportId></Team></Teams>");
+            host.Answer(Api + "TeamActivity/GetTeamActivityList.json",
+                "[{\"Id\":9901,\"Name\":\"Træning tirsdag\",\"StartTime\":\"2027-01-12T17:00:00\",\"TypeId\":1,\"TeamId\":5501,\"ClubId\":\"3f2a6c1e-0b4d-4e8a-9f00-0000000000b1\",\"RoleId\":1,\"SignUpStatus\":{\"Id\":1,\"Name\":\"Tilmeldt\"},\"SignUpCountList\":[{\"SignUpStatus\":{\"Id\":1,\"Name\":\"Tilmeldt\"},\"Count\":8,\"Priority\":1}]}]");
+
+            var screen = FromMenu(host, "Træner", "Holdaktiviteter");
+
+            Assert.Contains("FDKLabel \"U12 DRENGE\"", screen);
+            Assert.Contains("FDKLabel \"Træning tirsdag\"", screen);
+            Assert.Contains("FDKLabel \"Tilmeldt\"", screen);
+
+            host.Answer(Api + "TeamActivity/GetTeamActivityPerson.json",
+                "{\"Id\":null,\"SignUpStatusId\":null,\"SignUpStatusName\":\"Ikke svaret\",\"Created\":\"2026-12-01T10:00:00\",\"TeamActivity\":{\"Id\":9901,\"Name\":\"Træning tirsdag\",\"TypeId\":1,\"TypeName\":\"Træning\",\"Description\":\"Husk drikkedunk\",\"StartTime\":\"2027-01-12T17:00:00\",\"EndTime\":\"2027-01-12T18:30:00\",\"MeetingPlace\":\"Bane 2\",\"TeamAlias\":\"U12 Drenge\",\"IsOpenForSignup\":true,\"IsOpenForSignoff\":true,\"SignUpCountList\":[],\"FileList\":[]},\"Buttons\":[{\"SignupStatusButtonId\":1,\"ButtonText\":\"Tilmeld\"},{\"SignupStatusButtonId\":2,\"ButtonText\":\"Afmeld\"}]}");
+            var activity = host.Do("tap:Træning tirsdag");
+            Assert.Contains("FDKLabel \"TRÆNING\"", activity);
+            Assert.Contains("FDKLabel \"Aktivitetsinfo\"", activity);
+        }
+
+        [Fact]
+        public void Club_news_editor_picks_a_club_and_composes_a_news_item_in_its_folder()
+        {
+            var host = LoggedIn();
+            host.Answer(AppService + "GetClubCMSClubList.xml",
+                "<PersonClubAssignments><PersonClubAssignment><ClubId>1201</ClubId><ClubName>Boldklubben Nord</ClubName><ClubCMSUrl>https://bknord.club.example</ClubCMSUrl></PersonClubAssignment></PersonClubAssignments>");
+            host.Answer(AppService + "GetClubCMSNewsInfo.xml",
+                "<CMSNewsInfo><CMSUserId>77</CMSUserId><Folders><CMSNewsFolder><Id>5</Id><Name>Seniornyheder</Name></CMSNewsFolder></Folders><Categories><CMSNewsCategory><Id>9</Id><Name>Senior</Name></CMSNewsCategory></Categories></CMSNewsInfo>");
+
+            FromMenu(host, "Klub", "Klubnyheder");
+            var news = host.Do("tap:Boldklubben Nord https://bknord.club.example");
+            Assert.Contains("Du ser nu nyheder for Boldklubben Nord", news);
+            var composer = host.Do("tap:Create news item");
+            Assert.Contains("FDKLabel \"OPRET NYHED\"", composer);
+            Assert.NotNull(host.Do("type:Overskrift=Sejr i derbyet"));
+            Assert.Contains("SSTextView \"Seniornyheder\"", host.Do("tap:Placering Vælg placering"));
+            Assert.Contains("Placering Seniornyheder", host.Do("tap:Seniornyheder"));
+        }
+
+        [Fact]
+        public void Courses_list_the_managers_course_with_its_members_info_and_scanner()
+        {
+            var host = LoggedIn();
+            host.Answer(AppService + "GetManagerCourseList.xml",
+                "<Courses><Course><Id>301</Id><Name>DBU C-træner modul 1</Name><Number>C1-2027</Number><CourseDates>09.01.2027 09:00 - 17:00</CourseDates><DateFrom>2027-01-09T00:00:00</DateFrom><DateTo>2027-01-10T00:00:00</DateTo><Days>2</Days><Hours>16</Hours><LocationName>Idrætshuset</LocationName><LocationAddress>Stadionvej 1</LocationAddress><LocationCity>Nordby</LocationCity><LocationZipCode>9000</LocationZipCode><Settelment>Kursus</Settelment><SettlementId>4401</SettlementId><Status>Aktiv</Status><TimeFrom>09:00</TimeFrom><TimeTo>17:00</TimeTo><EvaluationDate>2027-01-20T00:00:00</EvaluationDate></Course></Courses>");
+            host.Answer(AppService + "GetCourseMemberList.xml",
+                "<CourseMembers><CourseMember><HasArrived>false</HasArrived><PersonId>9200</PersonId><PersonName>Sara Lund</PersonName><SettlementId>4401</SettlementId><PersonImage></PersonImage><Registered>2026-12-01T10:00:00</Registered><RegisteredBy></RegisteredBy></CourseMember></CourseMembers>");
+
+            var list = FromMenu(host, "Klub", "Kurser");
+            Assert.Contains("DBU C-træner modul 1 C1-2027", list);
+            var course = host.Do("tap:DBU C-træner modul 1 C1-2027");
+
+            Assert.Contains("FDKLabel \"Sara Lund\"", course);
+            Assert.Contains("Idrætshuset Stadionvej 1 9000 Nordby", course);
+            Assert.Contains("CourseScanTileView", course);
+        }
+
+        [Fact]
+        public void Exercises_search_by_age_group_and_show_what_the_backend_found()
+        {
+            var host = LoggedIn();
+            host.Answer(Api + "Exercise/GetListExerciseDivision.json", "[{\"ID\":11,\"Name\":\"U12\"},{\"ID\":12,\"Name\":\"U14\"}]");
+            host.Answer(Api + "Exercise/GetListTheme.json", "[{\"ID\":21,\"Name\":\"Afslutninger\"}]");
+            host.Answer(Api + "Exercise/GetListUnderTheme.json", "[{\"ID\":31,\"Name\":\"Hovedstød\",\"ThemeId\":21}]");
+            host.Answer(Api + "Exercise/GetListOfUsersExerciseTraining.json", "[]");
+            host.Answer(Api + "Exercise/GetListExercise.json",
+                "[{\"Id\":4101,\"Name\":\"Afslutning efter vendingsspil\",\"ThemeId\":21,\"ThemeName\":\"Afslutninger\",\"UnderThemeId\":31,\"UnderThemeName\":\"Hovedstød\",\"MinuteMin\":10,\"MinuteMax\":15,\"PlayerMin\":6,\"PlayerMax\":12}]");
+
+            FromMenu(host, "Træner", "Øvelser");
+            Assert.NotNull(host.Do("tap:Årgang Not chosen"));
+            Assert.Contains("Årgang U12", host.Do("tap:U12"));
+            var found = host.Do("tap:Søg");
+
+            Assert.Contains("FDKLabel \"Afslutning efter vendingsspil\"", found);
+            Assert.Contains("FDKLabel \"10 - 15 min\"", found);
         }
     }
 }
