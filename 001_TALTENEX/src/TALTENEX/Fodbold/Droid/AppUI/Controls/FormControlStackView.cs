@@ -13,7 +13,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls;
 
 /// <summary>
 /// A vertical stack of form controls made from their configurations (text fields, check boxes,
-/// buttons, button groups, segmented controls, dropdowns), with the form spacing between them.
+/// buttons, button groups, segmented controls, dropdowns, two-column text rows, status labels), with the form spacing between them.
 /// </summary>
 public class FormControlStackView : LinearLayout
 {
@@ -64,6 +64,17 @@ public class FormControlStackView : LinearLayout
 					break;
 				case ButtonConfiguration configuration:
 					ButtonFactory.AddButton(this, configuration);
+					break;
+				case TwoColumnTextConfiguration configuration:
+					var rows = new TwoColumnTextContainerView.StackLayout(Context) { Weights = (configuration.LeftWeight, configuration.RightWeight) };
+					AddView(rows);
+					rows.Fill(configuration.LeftTextItems ?? new[] { configuration.LeftText }, configuration.RightTextItems ?? new[] { configuration.RightText });
+					configuration.UpdateText = text => rows.Fill(text.LeftText, text.RightText);
+					break;
+				case StatusLabelConfiguration configuration:
+					var status = new StatusLabel(Context, configuration) { Subtitle = configuration.SubtitleText };
+					AddView(status);
+					status.Build();
 					break;
 			}
 			if (x != list.Last())
