@@ -13,7 +13,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls;
 
 /// <summary>
 /// A vertical stack of form controls made from their configurations (text fields, check boxes,
-/// buttons, button groups, segmented controls, dropdowns, two-column text rows, status labels), with the form spacing between them.
+/// buttons, button groups, segmented controls, dropdowns, two-column text rows, status labels, group headers, dropdown pairs), with the form spacing between them.
 /// </summary>
 public class FormControlStackView : LinearLayout
 {
@@ -61,6 +61,15 @@ public class FormControlStackView : LinearLayout
 				case TextInputConfiguration configuration:
 					var field = configuration.IsMultiline ? TextFieldFactory.AddMultiline(this, configuration) : TextFieldFactory.AddSingleLine(this, configuration);
 					configuration.SetTextAction = text => field.SetTextSilent(text, configuration.EditMode == TextInputConfiguration.EditModes.Inline);
+					break;
+				case DoubleDropdownButtonConfiguration configuration:
+					var pair = new LinearLayout(Context) { Orientation = Android.Widget.Orientation.Horizontal };
+					AddView(pair);
+					ButtonFactory.AddDropdownButton(pair, configuration.FirstDropdownButtonConfigiration, 0.5f);
+					ButtonFactory.AddDropdownButton(pair, configuration.SecondDropdownButtonConfiguration, 0.5f);
+					break;
+				case FormGroupHeaderConfiguration configuration:
+					AddView(new FormGroupHeaderView(Context, configuration.Title));
 					break;
 				case ButtonConfiguration configuration:
 					ButtonFactory.AddButton(this, configuration);
