@@ -1,0 +1,167 @@
+using Xunit;
+
+namespace TALTENEX.Jobs.Tests
+{
+    /// <summary>Jobs 18, 17 and 34: the coach's team activities (sign-up, create), an activity's comments and its page notification, reached from the drawer's main menu after logging in.</summary>
+    public class TeamActivityJobsTests : IDisposable
+    {
+        /// <summary>The coach logs out again after each test, so that the next test of any class starts from LOG IND.</summary>
+        public void Dispose()
+        {
+            var host = AppOnHost.Shared;
+            var screen = host.ToMainFeed();
+            for (var i = 0; i < 5 && screen.Split('\n').Skip(1).Any(l => l.StartsWith('[')); i++)
+                screen = host.Do("back");
+            if (HeaderName(screen) == "METTE HOLM")
+            {
+                host.Do("tap:METTE HOLM");
+                host.Do("tap:Log out");
+                host.ToMainFeed();
+            }
+        }
+
+        const string Api = "webapi.club.example/api/";
+        const string AppService = "appservice.football-app.example/";
+
+        const string SignIn = "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\",\"ExtraReturnObj\":{\"UserId\":501,\"UserName\":\"traener\",\"PersonId\":9001,\"FirstName\":\"Mette\",\"LastName\":\"Holm\",\"Gender\":2,\"DOB\":\"1985-04-02T00:00:00\",\"Email\":\"mette@club.example\",\"CountryId\":1}}";
+
+        const string Ok = "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\"}";
+
+        /// <summary>The coach logged in through the drawer's LOG IND (another test's user logs out first), with the coach's items in the main menu.</summary>
+        static AppOnHost LoggedIn()
+        {
+            var host = AppOnHost.Shared;
+            host.Answer(Api + "User/GetUserByCredentials.json", SignIn);
+            host.Answer(Api + "User/GetUserByCredentials@deviceId=7.json", SignIn);
+            host.Answer(Api + "User/LogoutUser.json", Ok);
+            // A dialog another test left open takes the taps: back closes it, as on a device.
+            var screen = host.ToMainFeed();
+            for (var i = 0; i < 5 && screen.Split('\n').Skip(1).Any(l => l.StartsWith('[')); i++)
+                screen = host.Do("back");
+            var user = HeaderName(screen);
+            if (user != "LOG IND" && user != "METTE HOLM")
+            {
+                Assert.NotNull(host.Do("tap:" + user));
+                Assert.NotNull(host.Do("tap:Log out"));
+                user = HeaderName(host.ToMainFeed());
+            }
+            if (user == "LOG IND")
+            {
+                Assert.NotNull(host.Do("tap:LOG IND"));
+                host.Do("type:Username=traener");
+                host.Do("type:Password=hemmelig");
+                Assert.Equal("METTE HOLM", HeaderName(host.Do("tap:Log in")));
+            }
+            host.Answer(Api + "Menu/GetMenuList@UserId=501&DeviceId=7.json",
+                "[{\"Id\":1801,\"Name\":\"Holdaktiviteter\",\"CategoryId\":18,\"CategoryName\":\"Træner\",\"CategoryPriority\":6,\"PageName\":\"HOPage\",\"Priority\":1}]");
+            host.ToMainFeed();
+            host.Run(_ =>
+            {
+                ReactiveUI.MessageBus.Current.SendMessage(true, "ReloadMainMenu");
+                AndroidHost.Host.Settle();
+                return 0;
+            });
+            return host;
+        }
+
+        /// <summary>The drawer header's first label: LOG IND, or the logged-in user's name.</summary>
+        static string HeaderName(string screen)
+        {
+            var lines = screen.Split('\n');
+            var header = Array.FindIndex(lines, l => l.Contains("MainMenuHeaderView"));
+            var label = lines.Skip(header).First(l => l.Contains("FDKLabel \""));
+            return label[(label.IndexOf('"') + 1)..label.LastIndexOf('"')];
+        }
+
+        /// <summary>Opens a main-menu item from the drawer: its category first, when the item is not shown yet.</summary>
+        static string FromMenu(AppOnHost host, string category, string item)
+        {
+            if (!host.Screen().Contains($"TextView \"{item}\""))
+                Assert.NotNull(host.Do("tap:" + category));
+            var screen = host.Do("tap:" + item);
+            Assert.NotNull(screen);
+            return screen;
+        }
+
+        /// <summary>The team U12 Drenge with its activity "Træning tirsdag", the person in the given role; the activity's page data.</summary>
+        static void TeamWithActivity(AppOnHost host, string role = "Coach")
+        {
+            host.Answer(AppService + "GetHOTeams/9001.xml",
+                $"<Teams><Team><Id>5501</Id><Name>U12 Drenge</Name><ClubGUID>3f2a6c1e-0b4d-4e8a-9f00-0000000000b1</ClubGUID><ClubId>1201</ClubId><ClubName>Boldklubben Nord</ClubName><ContactPerson><ID>9001</ID><FirstName>Mette</FirstName><LastName>Holm</LastName></ContactPerson><Role>{role}</Role><TeamPerson><ID>7701</ID><TeamAssignmentName>Træner</TeamAssignmentName></TeamPerson><FodaGenderId>Male</FodaGenderId><SportId>1</SportId></Team></Teams>");
+            host.Answer(Api + "TeamActivity/GetTeamActivityList.json",
+                "[{\"Id\":9901,\"Name\":\"Træning tirsdag\",\"StartTime\":\"2027-01-12T17:00:00\",\"TypeId\":1,\"TeamId\":5501,\"ClubId\":\"3f2a6c1e-0b4d-4e8a-9f00-0000000000b1\",\"RoleId\":1,\"SignUpStatus\":{\"Id\":1,\"Name\":\"Tilmeldt\"},\"SignUpCountList\":[{\"SignUpStatus\":{\"Id\":1,\"Name\":\"Tilmeldt\"},\"Count\":8,\"Priority\":1}]}]");
+            host.Answer(Api + "TeamActivity/GetTeamActivityPerson.json",
+                "{\"Id\":null,\"SignUpStatusId\":null,\"SignUpStatusName\":\"Ikke svaret\",\"Created\":\"2026-12-01T10:00:00\",\"TeamActivity\":{\"Id\":9901,\"Name\":\"Træning tirsdag\",\"TypeId\":1,\"TypeName\":\"Træning\",\"Description\":\"Husk drikkedunk\",\"StartTime\":\"2027-01-12T17:00:00\",\"EndTime\":\"2027-01-12T18:30:00\",\"MeetingPlace\":\"Bane 2\",\"TeamAlias\":\"U12 Drenge\",\"IsOpenForSignup\":true,\"IsOpenForSignoff\":true,\"SignUpCountList\":[],\"FileList\":[]},\"lButtons\":[{\"SignupStatusButtonId\":1,\"ButtonText\":\"Tilmeld\"},{\"SignupStatusButtonId\":2,\"ButtonText\":\"Afmeld\"}]}");
+        }
+
+        [Fact]
+        public void Team_activity_sign_up_posts_the_persons_answer()
+        {
+            var host = LoggedIn();
+            TeamWithActivity(host);
+            host.Answer(Api + "TeamActivity/InsertTeamActivityPerson.json", Ok);
+
+            FromMenu(host, "Træner", "Holdaktiviteter");
+            var activity = host.Do("tap:Træning tirsdag");
+            Assert.Contains("FDKLabel \"Husk drikkedunk\"", activity);
+            Assert.Contains("FDKLabel \"Ikke svaret\"", activity);
+
+            var dialog = host.Do("tap:Tilmeld");
+            Assert.Contains("TextView \"TILMELD\"", dialog);
+            Assert.NotNull(host.Do("type:Skriv evt. en kommentar...=Jeg kommer"));
+            Assert.NotNull(host.Do("tap:Tilmeld"));
+
+            Assert.Contains(host.Posted("/TeamActivity/InsertTeamActivityPerson"), body =>
+                body.Contains("\"ActivityId\":9901") && body.Contains("\"SignUpStatusId\":1") && body.Contains("\"Comment\":\"Jeg kommer\""));
+        }
+
+        [Fact]
+        public void Team_activity_create_posts_the_new_activity()
+        {
+            var host = LoggedIn();
+            TeamWithActivity(host);
+            host.Answer(Api + "TeamActivity/GetTeamActivityTypeList.json", "[{\"Id\":1,\"Name\":\"Træning\",\"DefaultSignupTypeId\":1,\"IsActive\":true}]");
+            host.Answer(Api + "TeamActivity/GetTeamActivitySignUpTypeList.json", "[{\"Id\":1,\"Name\":\"Tilmelding\"}]");
+            host.Answer(Api + "TeamActivity/InsertTeamActivity.json", "{\"IsSuccess\":true,\"ReturnValue\":9902,\"MessageText\":\"Aktiviteten er oprettet\"}");
+
+            FromMenu(host, "Træner", "Holdaktiviteter");
+            var create = host.Do("tap:Opret aktivitet");
+            Assert.Contains("FDKLabel \"OPRET AKTIVITET\"", create);
+            Assert.NotNull(host.Do("tap:Type Not chosen"));
+            var picked = host.Do("tap:Træning");
+            Assert.Contains("FDKLabel \"Sign-up type Tilmelding\"", picked);
+            Assert.NotNull(host.Do("type:Headline=Ekstra træning"));
+            // The start date: the date picker sheet's OK (the sheet draws no button here).
+            Assert.NotNull(host.Do("tap:Date Not specified"));
+            host.Run(_ =>
+            {
+                var activity = (AndroidX.Fragment.App.FragmentActivity)Android.App.ActivityStack.Top;
+                ((Google.Android.Material.DatePicker.MaterialDatePicker)activity.SupportFragmentManager.FindFragmentByTag("DatePicker")).PerformPositive();
+                AndroidHost.Host.Settle();
+                return 0;
+            });
+            Assert.NotNull(host.Do("tap:Continue"));
+            Assert.NotNull(host.Do("tap:Continue"));
+            Assert.NotNull(host.Do("tap:Create activity"));
+
+            Assert.Contains(host.Posted("/TeamActivity/InsertTeamActivity"), body => body.Contains("\"Name\":\"Ekstra træning\"") && body.Contains("\"TypeId\":1"));
+        }
+
+        [Fact]
+        public void Team_activity_comments_show_the_comments_the_backend_gave()
+        {
+            var host = LoggedIn();
+            TeamWithActivity(host);
+            var user = "<ID>501</ID><FirstName>Mette</FirstName><LastName>Holm</LastName><Person><ID>9001</ID><FirstName>Mette</FirstName><LastName>Holm</LastName></Person><WebName>Mette Holm</WebName>";
+            host.Answer(AppService + "GetHOCommentList/9901/9001/True.xml",
+                $"<TeamComments><TeamComment><Id>301</Id><TeamActivity><Id>9901</Id></TeamActivity><Person><ID>9001</ID><FirstName>Mette</FirstName><LastName>Holm</LastName></Person><Created>2026-12-10T18:00:00</Created><CreatedBy>{user}</CreatedBy><TeamPerson>7701</TeamPerson><Comment>Husk benskinner</Comment><IsPrivateComment>false</IsPrivateComment><CommentType>0</CommentType><SignUpStatusId>0</SignUpStatusId><UserPerson>{user}</UserPerson><ParentId>0</ParentId><IsDeletable>true</IsDeletable></TeamComment></TeamComments>");
+
+            FromMenu(host, "Træner", "Holdaktiviteter");
+            Assert.NotNull(host.Do("tap:Træning tirsdag"));
+            var comments = host.Do("tap:Comments");
+
+            Assert.Contains("FDKLabel \"Husk benskinner\"", comments);
+            Assert.Contains("FDKLabel \"Mette Holm\"", comments);
+        }
+    }
+}
