@@ -162,6 +162,31 @@ namespace TALTENEX.Jobs.Tests
 
             Assert.Contains("FDKLabel \"Husk benskinner\"", comments);
             Assert.Contains("FDKLabel \"Mette Holm\"", comments);
+
+            // A new comment: the input row opens the comment field; its send button has no text (the test clicks it).
+            host.Answer(AppService + "InsertHOComment.xml", "<DBReturn><Value>302</Value><IsSuccess>true</IsSuccess><Message>OK</Message><Data></Data></DBReturn>");
+            Assert.Contains("CommentStreamFloatingInputView", host.Do("tap:Write a comment"));
+            Assert.NotNull(host.Do("type:=Flot træning"));
+            host.Run(_ =>
+            {
+                var activity = (AndroidX.Fragment.App.FragmentActivity)Android.App.ActivityStack.Top;
+                var input = (AndroidX.Fragment.App.DialogFragment)activity.SupportFragmentManager.FindFragmentByTag("CommentStreamFloatingInputView_Dialog");
+                Descendants(input.Dialog.ContentView).OfType<AlreTor.BLL.CurrentPlatform.Views.SSIconButtonView>().First().PerformClick();
+                AndroidHost.Host.Settle();
+                return 0;
+            });
+
+            Assert.Contains(host.Posted("/InsertHOComment"), body =>
+                body.Contains("<Activity>9901</Activity>") && body.Contains("<Comment>" + global::AlreTor.BLL.StringExtensions.ToBase64UrlEncoded("Flot træning") + "</Comment>"));
+        }
+
+        static IEnumerable<Android.Views.View> Descendants(Android.Views.View view)
+        {
+            yield return view;
+            if (view is Android.Views.ViewGroup group)
+                for (var i = 0; i < group.ChildCount; i++)
+                    foreach (var child in Descendants(group.GetChildAt(i)))
+                        yield return child;
         }
     }
 }

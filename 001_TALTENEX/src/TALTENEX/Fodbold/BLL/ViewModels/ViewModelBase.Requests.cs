@@ -594,12 +594,12 @@ public partial class ViewModelBase
     }
 
     /// <summary>
-    /// The screen shows the interaction's view and hands its answers back through it.
+    /// The screen shows the interaction's view and hands its answers back through it (the
+    /// library's view interaction, handled by the page in front).
     /// </summary>
     public void StartViewInteraction(RxViewInteractionConfiguration viewInteraction)
     {
-        ViewInteractionRequest = viewInteraction;
-        ViewInteractionRequest = null;
+        RxViewInteraction.Start(viewInteraction);
     }
 
     #endregion
