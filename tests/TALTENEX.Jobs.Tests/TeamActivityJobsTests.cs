@@ -180,6 +180,22 @@ namespace TALTENEX.Jobs.Tests
                 body.Contains("<Activity>9901</Activity>") && body.Contains("<Comment>" + global::AlreTor.BLL.StringExtensions.ToBase64UrlEncoded("Flot træning") + "</Comment>"));
         }
 
+        [Fact]
+        public void Team_activity_page_notification_shows_on_the_activity_page()
+        {
+            var host = LoggedIn();
+            // A player's team: coaches get no page notification.
+            TeamWithActivity(host, "Player");
+            host.Answer(Api + "TeamActivity/GetTeamActivityPersonPageNotification.json",
+                "{\"NotificationLevel\":2,\"Header\":\"Husk betaling\",\"Short\":\"Kontingent for foråret mangler\",\"Text\":\"<p>Betal kontingentet inden 1. februar.</p>\",\"Buttons\":[]}");
+
+            FromMenu(host, "Træner", "Holdaktiviteter");
+            var activity = host.Do("tap:Træning tirsdag");
+
+            Assert.Contains("PageNotificationListItemTileView", activity);
+            Assert.Contains("FDKLabel \"Husk betaling Kontingent for foråret mangler\"", activity);
+        }
+
         static IEnumerable<Android.Views.View> Descendants(Android.Views.View view)
         {
             yield return view;
