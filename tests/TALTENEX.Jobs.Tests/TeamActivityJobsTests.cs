@@ -148,6 +148,30 @@ namespace TALTENEX.Jobs.Tests
         }
 
         [Fact]
+        public void Team_activity_edit_posts_the_changed_activity()
+        {
+            var host = LoggedIn();
+            TeamWithActivity(host);
+            host.Answer(Api + "TeamActivity/GetTeamActivity.json",
+                "{\"Id\":9901,\"Name\":\"Træning tirsdag\",\"TypeId\":1,\"TypeName\":\"Træning\",\"SignUpTypeId\":1,\"Description\":\"Husk drikkedunk\",\"StartTime\":\"2027-01-12T17:00:00\",\"EndTime\":\"2027-01-12T18:30:00\",\"MeetingPlace\":\"Bane 2\",\"IsOpenForSignup\":true,\"IsOpenForSignoff\":true,\"IsPublic\":true}");
+            host.Answer(Api + "TeamActivity/GetTeamActivityTypeList.json", "[{\"Id\":1,\"Name\":\"Træning\",\"DefaultSignupTypeId\":1,\"IsActive\":true}]");
+            host.Answer(Api + "TeamActivity/GetTeamActivitySignUpTypeList.json", "[{\"Id\":1,\"Name\":\"Tilmelding\"}]");
+            host.Answer(Api + "TeamActivity/UpdateTeamActivity.json", Ok);
+
+            FromMenu(host, "Træner", "Holdaktiviteter");
+            Assert.NotNull(host.Do("tap:Træning tirsdag"));
+            // The coach lands on the participants; the activity tab shows the coach's header buttons.
+            Assert.NotNull(host.Do("tap:Activity"));
+            var edit = host.Do("tap:Rediger aktivitet");
+            Assert.Contains("FDKLabel \"REDIGER AKTIVITET\"", edit);
+            Assert.Contains("FDKLabel \"Date 12-01-2027\"", edit);
+            Assert.NotNull(host.Do("type:Træning tirsdag=Træning onsdag"));
+            Assert.NotNull(host.Do("tap:Save activity"));
+
+            Assert.Contains(host.Posted("/TeamActivity/UpdateTeamActivity"), body => body.Contains("\"Id\":9901") && body.Contains("\"Name\":\"Træning onsdag\""));
+        }
+
+        [Fact]
         public void Team_activity_comments_show_the_comments_the_backend_gave()
         {
             var host = LoggedIn();
