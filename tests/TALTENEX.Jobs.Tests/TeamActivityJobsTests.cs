@@ -172,6 +172,29 @@ namespace TALTENEX.Jobs.Tests
         }
 
         [Fact]
+        public void Team_edit_creates_a_player_group_and_posts_it()
+        {
+            var host = LoggedIn();
+            TeamWithActivity(host);
+            host.Answer(Api + "TeamMember/GetTeamMemberList.json", "[]");
+            host.Answer(Api + "TeamMember/GetTeamMemberGroupList.json", "[]");
+            host.Answer(Api + "Identity/GetColorList.json", "[{\"Id\":1,\"Name\":\"Rød\",\"HexValue\":\"#D0021B\"},{\"Id\":2,\"Name\":\"Blå\",\"HexValue\":\"#1F5FBF\"}]");
+            host.Answer(Api + "TeamMember/InsertTeamMemberGroup.json", "{\"IsSuccess\":true,\"ReturnValue\":61,\"MessageText\":\"OK\"}");
+
+            FromMenu(host, "Træner", "Holdaktiviteter");
+            Assert.Contains("SSTextView \"Rediger holdet\"", host.Do("tap:Mere"));
+            var team = host.Do("tap:Rediger holdet");
+            Assert.Contains("FDKLabel \"REDIGER HOLDET\"", team);
+            Assert.Contains("FDKLabel \"Spillergruppe\"", host.Do("tap:Opret spillergruppe"));
+            Assert.NotNull(host.Do("type:=Forsvar"));
+            Assert.NotNull(host.Do("tap:Colour Not chosen"));
+            Assert.NotNull(host.Do("tap:Blå"));
+            Assert.NotNull(host.Do("tap:Create"));
+
+            Assert.Contains(host.Posted("/TeamMember/InsertTeamMemberGroup"), body => body.Contains("\"Name\":\"Forsvar\"") && body.Contains("\"Color\":\"#1F5FBF\"") && body.Contains("\"TeamId\":5501"));
+        }
+
+        [Fact]
         public void Team_activity_comments_show_the_comments_the_backend_gave()
         {
             var host = LoggedIn();
