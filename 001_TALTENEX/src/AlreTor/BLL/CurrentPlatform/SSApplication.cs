@@ -67,5 +67,10 @@ namespace AlreTor.BLL.CurrentPlatform
         void IActivityLifecycleCallbacks.OnActivityStopped(Activity activity) { }
 
         void IActivityLifecycleCallbacks.OnActivitySaveInstanceState(Activity activity, Bundle outState) { }
+
+        /// <summary>Called when the window insets of an activity change.</summary>
+        protected virtual void OnWindowInsetsChanged(Activity activity, AndroidX.Core.View.WindowInsetsCompat insets)
+        {
+        }
     }
 }

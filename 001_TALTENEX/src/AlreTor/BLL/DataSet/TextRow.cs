@@ -36,5 +36,13 @@ namespace AlreTor.BLL.DataSet
             TextFontWeight = textFontWeight;
             TextColor = textColor;
         }
+
+        public float PaddingBottom { get; set; }
+
+        public TextRow(string text, float fontSize, SystemFontWeight fontWeight, ColorInfo textColorInfo, float paddingBottom)
+            : this(text, fontSize, fontWeight, textColorInfo)
+        {
+            PaddingBottom = paddingBottom;
+        }
     }
 }

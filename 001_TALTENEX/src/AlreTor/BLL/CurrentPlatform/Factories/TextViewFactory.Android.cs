@@ -123,4 +123,14 @@ public partial class TextViewFactory<TLayoutParams> : UIFactory<TLayoutParams>
 
 
 
+
+    public TextView Create(Context context, string text, int x, int y, int width, int height, Color color, int fontSize, bool adjustTextSizeToFit)
+    {
+        TextView tv = Create(context, text, x, y, width, height, color, fontSize, false, GravityFlags.Left, false);
+        if (adjustTextSizeToFit)
+        {
+            tv.SetSingleLine(true);
+        }
+        return tv;
+    }
 }

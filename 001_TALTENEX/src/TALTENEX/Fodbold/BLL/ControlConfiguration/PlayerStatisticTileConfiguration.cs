@@ -30,5 +30,8 @@ namespace TALTENEX.Fodbold.BLL.ControlConfiguration
 		public GoalStatisticsStatsModel GoalStatisticsStatsModel { get; set; }
 
 		public TeamProfilesStatsModel TeamProfilesStatsModel { get; set; }
+
+		/// <summary>The title of the search filter chosen before the tile shows.</summary>
+		public string preSelectedSearchFilterTitled { get; set; }
 	}
 }

@@ -28,6 +28,7 @@ using System.Collections.Generic;
 using AlreTor.BLL.MenuControl;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.Drawing;
+using TALTENEX.Fodbold.BLL.Model;
 
 namespace TALTENEX.Fodbold.Droid.AppUI.Base
 {
@@ -826,6 +827,17 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Base
                     }
                 });
             }
+        }
+
+        protected void FillHeaderItems(List<TileModel> tileModels, bool insertSpaceForButton, bool reveal = true)
+        {
+            FillHeaderItems(tileModels, false);
+            if (insertSpaceForButton)
+            {
+                InitPageHeaderElementsContainerIfNeeded();
+                PageHeaderElementsContainer.AddSpacerView(44.Px());
+            }
+            if (reveal) RevealHeaderItems();
         }
     }
 }

@@ -187,6 +187,23 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
                 return null;
             }
         }
+
+        public static ServiceResult<UnionDTO> ParseList(string xml)
+        {
+            try
+            {
+                var items = new List<UnionDTO>();
+                foreach (var x in XDocument.Parse(xml).Root.StripNameSpaces().Descendants("Union"))
+                {
+                    items.Add(GetSingle(x));
+                }
+                return new ServiceResult<UnionDTO>(items);
+            }
+            catch (Exception ex)
+            {
+                return new ServiceResult<UnionDTO>(false, ex);
+            }
+        }
     }
     public class UnionInfo
     {

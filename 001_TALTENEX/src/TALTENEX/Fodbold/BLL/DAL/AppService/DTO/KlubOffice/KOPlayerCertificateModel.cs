@@ -18,6 +18,9 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO.KlubOffice
         public bool RemoveFromTeamAndDepartment { get; set; }
         public KOPlayerCertificateTALTENEXBookingPoint[] TALTENEXBookingPoints { get; set; }
         public QuestionnaireAnswerModel[] QuestionAnswerList { get; set; }
+
+        public int BookingDays { get; set; }
+        public string BookingRow { get; set; }
     }
 
     /// <summary>
