@@ -1,38 +1,24 @@
 // Plain stand-in (stubs/) for Google's Material components: date and time picker sheets. Each is a
-// dialog fragment that keeps its selection; choosing (PerformPositive/PerformNegative) tells the
-// button listeners and closes the sheet, which tells the dismiss listeners.
+// dialog fragment that keeps its selection and tells its listeners when it is chosen, cancelled or
+// closed (the listener part is shared in PickerSheet).
 using System.Collections.Generic;
 
 namespace Google.Android.Material.DatePicker
 {
-    public partial class MaterialDatePicker : AndroidX.Fragment.App.DialogFragment
+    /// <summary>What both picker sheets share: the negative, cancel and dismiss listeners.</summary>
+    public abstract class PickerSheet : AndroidX.Fragment.App.DialogFragment
     {
-        readonly List<IMaterialPickerOnPositiveButtonClickListener> positive = new List<IMaterialPickerOnPositiveButtonClickListener>();
         readonly List<global::Android.Views.View.IOnClickListener> negative = new List<global::Android.Views.View.IOnClickListener>();
         readonly List<global::Android.Content.IDialogInterfaceOnCancelListener> cancel = new List<global::Android.Content.IDialogInterfaceOnCancelListener>();
         readonly List<global::Android.Content.IDialogInterfaceOnDismissListener> dismiss = new List<global::Android.Content.IDialogInterfaceOnDismissListener>();
 
-        public string TitleText { get; private set; }
-
-        /// <summary>The selection: a Long of UTC milliseconds, or a Pair of two for a range.</summary>
-        public Java.Lang.Object Selection { get; set; }
-
-        public bool IsRange { get; private set; }
-
-        public bool AddOnPositiveButtonClickListener(IMaterialPickerOnPositiveButtonClickListener listener) { positive.Add(listener); return true; }
+        public string TitleText { get; protected internal set; }
 
         public bool AddOnNegativeButtonClickListener(global::Android.Views.View.IOnClickListener listener) { negative.Add(listener); return true; }
 
         public bool AddOnCancelListener(global::Android.Content.IDialogInterfaceOnCancelListener listener) { cancel.Add(listener); return true; }
 
         public bool AddOnDismissListener(global::Android.Content.IDialogInterfaceOnDismissListener listener) { dismiss.Add(listener); return true; }
-
-        public void PerformPositive()
-        {
-            foreach (var l in positive.ToArray())
-                l.OnPositiveButtonClick(Selection);
-            Dismiss();
-        }
 
         public void PerformNegative()
         {
@@ -69,6 +55,25 @@ namespace Google.Android.Material.DatePicker
         {
             base.Dismiss();
             NotifyDismiss(Dialog);
+        }
+    }
+
+    public partial class MaterialDatePicker : PickerSheet
+    {
+        readonly List<IMaterialPickerOnPositiveButtonClickListener> positive = new List<IMaterialPickerOnPositiveButtonClickListener>();
+
+        /// <summary>The selection: a Long of UTC milliseconds, or a Pair of two for a range.</summary>
+        public Java.Lang.Object Selection { get; set; }
+
+        public bool IsRange { get; private set; }
+
+        public bool AddOnPositiveButtonClickListener(IMaterialPickerOnPositiveButtonClickListener listener) { positive.Add(listener); return true; }
+
+        public void PerformPositive()
+        {
+            foreach (var l in positive.ToArray())
+                l.OnPositiveButtonClick(Selection);
+            Dismiss();
         }
 
         public partial class Builder : Java.Lang.Object
@@ -117,71 +122,23 @@ namespace Google.Android.Material.DatePicker
 
 namespace Google.Android.Material.TimePicker
 {
-    public partial class MaterialTimePicker : AndroidX.Fragment.App.DialogFragment
+    public partial class MaterialTimePicker : Google.Android.Material.DatePicker.PickerSheet
     {
         readonly List<global::Android.Views.View.IOnClickListener> positive = new List<global::Android.Views.View.IOnClickListener>();
-        readonly List<global::Android.Views.View.IOnClickListener> negative = new List<global::Android.Views.View.IOnClickListener>();
-        readonly List<global::Android.Content.IDialogInterfaceOnCancelListener> cancel = new List<global::Android.Content.IDialogInterfaceOnCancelListener>();
-        readonly List<global::Android.Content.IDialogInterfaceOnDismissListener> dismiss = new List<global::Android.Content.IDialogInterfaceOnDismissListener>();
 
         public int Hour { get; set; }
 
         public int Minute { get; set; }
 
-        public string TitleText { get; private set; }
-
         public int TimeFormat { get; private set; }
 
         public bool AddOnPositiveButtonClickListener(global::Android.Views.View.IOnClickListener listener) { positive.Add(listener); return true; }
-
-        public bool AddOnNegativeButtonClickListener(global::Android.Views.View.IOnClickListener listener) { negative.Add(listener); return true; }
-
-        public bool AddOnCancelListener(global::Android.Content.IDialogInterfaceOnCancelListener listener) { cancel.Add(listener); return true; }
-
-        public bool AddOnDismissListener(global::Android.Content.IDialogInterfaceOnDismissListener listener) { dismiss.Add(listener); return true; }
 
         public void PerformPositive()
         {
             foreach (var l in positive.ToArray())
                 l.OnClick(View);
             Dismiss();
-        }
-
-        public void PerformNegative()
-        {
-            foreach (var l in negative.ToArray())
-                l.OnClick(View);
-            Dismiss();
-        }
-
-        public override void OnCancel(global::Android.Content.IDialogInterface dialog)
-        {
-            base.OnCancel(dialog);
-            foreach (var l in cancel.ToArray())
-                l.OnCancel(dialog);
-        }
-
-        bool dismissNotified;
-
-        void NotifyDismiss(global::Android.Content.IDialogInterface dialog)
-        {
-            if (dismissNotified)
-                return;
-            dismissNotified = true;
-            foreach (var l in dismiss.ToArray())
-                l.OnDismiss(dialog);
-        }
-
-        public override void OnDismiss(global::Android.Content.IDialogInterface dialog)
-        {
-            base.OnDismiss(dialog);
-            NotifyDismiss(dialog);
-        }
-
-        public override void Dismiss()
-        {
-            base.Dismiss();
-            NotifyDismiss(Dialog);
         }
 
         public partial class Builder : Java.Lang.Object
