@@ -17,7 +17,11 @@ namespace TALTENEX.Jobs.Tests
             "{\"Id\":103,\"Name\":\"Livescore\",\"CategoryId\":10,\"CategoryName\":\"Kamp\",\"CategoryPriority\":10,\"PageName\":\"LivescorePage\",\"Priority\":3}," +
             "{\"Id\":102,\"Name\":\"Holdkort\",\"CategoryId\":10,\"CategoryName\":\"Kamp\",\"CategoryPriority\":10,\"PageName\":\"MatchTeamCardPage\",\"Priority\":2}," +
             "{\"Id\":104,\"Name\":\"Træningskampe\",\"CategoryId\":10,\"CategoryName\":\"Kamp\",\"CategoryPriority\":10,\"PageName\":\"PracticeMatchPage\",\"Priority\":4}," +
-            "{\"Id\":112,\"Name\":\"Fravær\",\"CategoryId\":11,\"CategoryName\":\"Dommer\",\"CategoryPriority\":11,\"PageName\":\"RefereeAbsencePage\",\"Priority\":2}]";
+            "{\"Id\":112,\"Name\":\"Fravær\",\"CategoryId\":11,\"CategoryName\":\"Dommer\",\"CategoryPriority\":11,\"PageName\":\"RefereeAbsencePage\",\"Priority\":2}," +
+            "{\"Id\":113,\"Name\":\"Tilgængelighed\",\"CategoryId\":11,\"CategoryName\":\"Dommer\",\"CategoryPriority\":11,\"PageName\":\"RefereeAvailabilityPage\",\"Priority\":9}," +
+            "{\"Id\":114,\"Name\":\"Dommerprogram\",\"CategoryId\":11,\"CategoryName\":\"Dommer\",\"CategoryPriority\":11,\"PageName\":\"RefereeMatchProgramPage\",\"Priority\":10}," +
+            "{\"Id\":115,\"Name\":\"Vælg dommerkamp\",\"CategoryId\":11,\"CategoryName\":\"Dommer\",\"CategoryPriority\":11,\"PageName\":\"RefereeMatchSelectPage\",\"Priority\":11}," +
+            "{\"Id\":116,\"Name\":\"Dommerdialog\",\"CategoryId\":11,\"CategoryName\":\"Dommer\",\"CategoryPriority\":11,\"PageName\":\"RefereeDialogMessageListPage\",\"Priority\":12}]";
 
         /// <summary>The main feed with this menu (for the user logged in, if any): the menu loads again as after a login (the app's reload message).</summary>
         static AppOnHost MainFeedWithMenu()
@@ -244,6 +248,32 @@ namespace TALTENEX.Jobs.Tests
             Assert.Contains("BYDAY=MO", posted);
         }
 
+        [Fact]
+        public void Referee_dialogues_list_the_threads_open_one_and_post_a_reply()
+        {
+            var (host, user, person) = LoggedIn();
+            host.Answer(Api + $"Communication/GetThreadList@personId={person}&deviceId=7.json",
+                "[{\"Id\":501,\"UnionName\":\"DBU Jylland\",\"HasFiles\":false,\"MessageCount\":2,\"IsCreatedByPerson\":true,\"Created\":\"2026-12-10T09:00:00\",\"LastMessage\":{\"Id\":9001,\"MessageText\":\"Spørgsmål om offside\",\"PersonId\":900,\"PersonName\":\"Dorte Dommer\",\"IsRead\":true,\"Created\":\"2026-12-11T10:00:00\"}}]");
+            host.Answer(Api + $"Communication/GetThreadMessageList@threadId=501&personId={person}&deviceId=7.json",
+                "[{\"Id\":9000,\"MessageText\":\"Spørgsmål om offside\",\"PersonId\":900,\"PersonName\":\"Dorte Dommer\",\"IsRead\":true,\"Created\":\"2026-12-10T09:00:00\"}," +
+                "{\"Id\":9001,\"MessageText\":\"Vi vender tilbage\",\"PersonId\":300,\"PersonName\":\"Dommerafdelingen\",\"UnionName\":\"DBU Jylland\",\"IsRead\":true,\"Created\":\"2026-12-11T10:00:00\"}]");
+            host.Answer(Api + "Communication/InsertThreadMessage@deviceId=7.json", "{\"IsSuccess\":true,\"ReturnValue\":9002,\"MessageText\":\"OK\"}");
+
+            var list = Open(host, "Dommer", "Dommerdialog");
+            Assert.Contains("\"REFEREE DIALOGUES\"", list);
+            Assert.Contains("\"2 replies - latest 11. December 2026\"", list);
+
+            var thread = host.Do("tap:Dig: Spørgsmål om offside");
+            Assert.Contains("\"Dommerafdelingen - DBU Jylland\"", thread);
+            Assert.Contains("\"Vi vender tilbage\"", thread);
+
+            // The composer's send button is an icon (no text): the test clicks it.
+            host.Run(_ => { Views(Composer()).OfType<Android.Widget.EditText>().First().Text = "Tak for svaret"; return 0; });
+            host.Run(_ => { Views(Composer()).OfType<AlreTor.BLL.CurrentPlatform.Views.SSIconButtonView>().First(b => b.Parent == Composer()).PerformClick(); AndroidHost.Host.Settle(); return 0; });
+
+            Assert.Contains(host.Posted("/InsertThreadMessage"), p => p.Contains("Tak for svaret") && p.Contains("501"));
+        }
+
         static IEnumerable<View> Views(View root)
         {
             if (root == null)
@@ -261,6 +291,9 @@ namespace TALTENEX.Jobs.Tests
         static View DayBox(string day)
             => Views(Android.App.Dialog.Showing[^1].ContentView).OfType<TALTENEX.Fodbold.Droid.AppUI.Controls.FormElements.CheckBoxFormElement>()
                 .First(e => Views(e).OfType<Android.Widget.TextView>().Any(t => t.Text == day)).Checkbox;
+
+        static View Composer()
+            => Views(Android.App.ActivityStack.Top?.ContentParent).OfType<TALTENEX.Fodbold.Droid.AppUI.CommentStream.CommentStreamNewFloatingInputView>().First();
 
         static View SubmitButton()
             => Views(Android.App.Dialog.Showing[^1].ContentView).OfType<AlreTor.BLL.CurrentPlatform.Views.SSIconButtonView>().Last();

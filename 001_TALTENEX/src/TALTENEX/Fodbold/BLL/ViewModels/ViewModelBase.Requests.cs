@@ -186,12 +186,11 @@ public partial class ViewModelBase
     #region Hooks the screen calls
 
     /// <summary>
-    /// The screen is built: the floating comment composer and, in Auto tracking mode, the screen
-    /// view are set up; each page builds its header items when its data allows.
+    /// The screen is built: in Auto tracking mode the screen view is tracked; each page builds its
+    /// header items when its data allows.
     /// </summary>
     public virtual void OnAssociatedViewStart()
     {
-        InitFloatingCommentComposerIfNeeded();
         if (AnalyticsScreenTrackingMode == AnalyticsScreenTrackingModes.Auto)
         {
             TrackAnalyticsScreen();
@@ -201,6 +200,9 @@ public partial class ViewModelBase
     public virtual void OnAssociatedViewResume(bool firstResume)
     {
         IsViewVisible = true;
+        // The floating comment composer is asked for once the resumed screen answers interactions.
+        if (firstResume)
+            InitFloatingCommentComposerIfNeeded();
     }
 
     public virtual void OnAssociatedViewPause()
@@ -600,6 +602,8 @@ public partial class ViewModelBase
     {
         ViewInteractionRequest = viewInteraction;
         ViewInteractionRequest = null;
+        // The resumed screen gets it as a descriptor interaction (BeginRxViewInteraction).
+        RxViewInteraction.Start(viewInteraction);
     }
 
     #endregion
