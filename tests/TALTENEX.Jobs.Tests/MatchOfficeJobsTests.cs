@@ -274,6 +274,66 @@ namespace TALTENEX.Jobs.Tests
             Assert.Contains(host.Posted("/InsertThreadMessage"), p => p.Contains("Tak for svaret") && p.Contains("501"));
         }
 
+        [Fact]
+        public void Referee_accessibility_shows_the_days_and_saves_a_ticked_day()
+        {
+            var (host, user, person) = LoggedIn();
+            host.Answer(Service + "GetRefAccesibility.xml",
+                "<RefAccesibility><Monday>false</Monday><Tuesday>true</Tuesday><Saturday>true</Saturday><SeniorSenior>true</SeniorSenior><NoDoubleMatch>true</NoDoubleMatch><ShowTALTENEX>false</ShowTALTENEX></RefAccesibility>");
+            host.Answer(Service + "InsertRefAccesibility.xml", "<DBReturn><Value>1</Value><IsSuccess>true</IsSuccess><Message>Gemt</Message><Data></Data></DBReturn>");
+
+            var page = Open(host, "Dommer", "Tilgængelighed");
+            Assert.Contains("\"ACCESSIBILITY\"", page);
+            Assert.Contains("\"Mandag\"", page);
+
+            host.Do("tap:Mandag");
+            host.Do("tap:Save");
+
+            var posted = host.Posted("/InsertRefAccesibility");
+            Assert.Contains(posted, p => p.Contains("<Monday>true</Monday>") && p.Contains("<Tuesday>true</Tuesday>") && p.Contains("<Saturday>true</Saturday>") && p.Contains($"<Person>{person}</Person>"));
+        }
+
+        [Fact]
+        public void The_referee_match_program_lists_the_referees_matches()
+        {
+            var (host, user, person) = LoggedIn();
+            host.Answer(Service + "GetRefMatchProgram.xml",
+                "<ArrayOfMatchProgram><MatchProgram><RefereeRound/><RefereeMatch><ID>7101</ID><DateTime>2026-12-19T14:00:00</DateTime><HomeTeamName>Aarhus Fremad</HomeTeamName><AwayTeamName>Lystrup IF</AwayTeamName><PoolId>51</PoolId><PoolName>Pulje 2</PoolName><RowId>61</RowId><RowName>Serie 1</RowName>" +
+                "<StadiumName>Riisvangen</StadiumName><FieldName>Bane 2</FieldName><MatchRefereeResult/><MatchTeamCardType/><MatchStateShortName>IS</MatchStateShortName></RefereeMatch><RefereeRoleIcon></RefereeRoleIcon><RefereeRoleName>Linjedommer</RefereeRoleName></MatchProgram></ArrayOfMatchProgram>");
+
+            var program = Open(host, "Dommer", "Dommerprogram");
+            Assert.Contains("\"MY MATCH PROGRAMME\"", program);
+            Assert.Contains("\"Riisvangen, Bane 2\"", program);
+            Assert.Contains("\"Linjedommer\"", program);
+            Assert.Contains(host.Posted("/GetRefMatchProgram"), p => p.Contains($"<Person>{person}</Person>"));
+        }
+
+        [Fact]
+        public void Referee_match_select_searches_the_matches_and_signs_up_for_one()
+        {
+            var (host, user, person) = LoggedIn();
+            host.Answer(Api + "Row/GetListRowGender@deviceId=7.json", "[{\"Id\":1,\"Name\":\"Herrer\"},{\"Id\":2,\"Name\":\"Damer\"}]");
+            host.Answer(Service + "GetDivisions.xml", "<Divisions><Division><ID>2</ID><Name>Herre senior</Name></Division></Divisions>");
+            host.Answer(Api + $"Referee/GetInitialRefereeMatchSelect@personId={person}&deviceId=7.json", "{\"MaxDistance\":150,\"DefaultDistance\":40,\"SpinnerText\":\"Søger\"}");
+            host.Answer(Api + "Referee/GetListRefereeMatchSelectSearch.json",
+                "[{\"MatchId\":7201,\"PoolId\":52,\"MatchDate\":\"2026-12-20T00:00:00\",\"MatchTime\":\"12:30\",\"HomeTeamName\":\"Viby IF\",\"AwayTeamName\":\"Brabrand IF\",\"RowName\":\"Serie 2\",\"Stadium\":{\"Id\":6,\"Name\":\"Viby Stadion\"},\"HasAbsence\":false,\"IsAccessible\":true,\"IsSelected\":false,\"DistanceToStadium\":6.5}]");
+            host.Answer(Api + "Referee/GetInitialRefereeMatchSelectCheck.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"Vil du påsættes kampen?\"}");
+            host.Answer(Api + "Referee/InsertRefereeMatchSelect.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"Du er påsat kampen\"}");
+
+            var form = Open(host, "Dommer", "Vælg dommerkamp");
+            Assert.Contains("\"MATCH SELECTION\"", form);
+            Assert.Contains("TextInputEditText #textinput \"40\"", form);
+
+            var result = host.Do("tap:Search");
+            Assert.Contains("\"Brabrand IF\"", result);
+
+            var dialog = host.Do("tap:Viby IF");
+            Assert.Contains("\"Vil du påsættes kampen?\"", dialog);
+            // The sign-up posts no body (its values are in the query): the insert's answer shows.
+            var signedUp = host.Do("tap:Ja, påsæt mig!");
+            Assert.Contains("\"Du er påsat kampen\"", signedUp);
+        }
+
         static IEnumerable<View> Views(View root)
         {
             if (root == null)

@@ -688,10 +688,12 @@ public partial class ViewModelBase
 
     public ViewModelBase()
     {
+        CreateBaseCommands();
     }
 
     public ViewModelBase(object viewContext) : base(viewContext)
     {
+        CreateBaseCommands();
     }
 
     /// <summary>
@@ -700,6 +702,21 @@ public partial class ViewModelBase
     public ViewModelBase(bool fetchUserContent)
     {
         FetchUserContent = fetchUserContent;
+        CreateBaseCommands();
+    }
+
+    /// <summary>
+    /// The commands wrap the Impl methods, which also assign the bindable properties.
+    /// </summary>
+    void CreateBaseCommands()
+    {
+        GetSharedInformation = ReactiveCommand.CreateFromTask((System.Reactive.Unit _) => GetSharedInformationImpl());
+        GetSponsorBannerModels = ReactiveCommand.CreateFromTask((Sponsor.SponsorInfo x) => GetSponsorBannerModelsImpl(x));
+    }
+
+    protected async Task<List<Legacy.SponsorViewModel.SponsorBannerModel>> GetSponsorBannerModelsImpl(Sponsor.SponsorInfo sponsorInfo)
+    {
+        return SponsorBannerModels = await Sponsor.SponsorInfo.GetSponsorModels(sponsorInfo);
     }
 
     public bool FetchUserContent { get; }

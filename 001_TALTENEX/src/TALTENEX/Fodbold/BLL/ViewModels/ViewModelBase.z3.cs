@@ -5,7 +5,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 {
     public partial class ViewModelBase
     {
-        public ViewModelBase(bool suppressSync, bool customListRefresh = true)
+        public ViewModelBase(bool suppressSync, bool customListRefresh = true) : this()
         {
             SuppressSync = suppressSync;
         }
