@@ -334,6 +334,44 @@ namespace TALTENEX.Jobs.Tests
             Assert.Contains("\"Du er påsat kampen\"", signedUp);
         }
 
+        [Fact]
+        public void The_practice_match_wish_editor_takes_its_choices_from_the_initial_data_and_posts_the_wish()
+        {
+            var (host, user, person) = LoggedIn();
+            host.Answer(Api + $"PracticeMatch/GetList@userId={user}&deviceId=7.json", "[]");
+            host.Answer(Api + "Row/GetListRowGender@deviceId=7.json", "[{\"Id\":1,\"Name\":\"Herrer\"},{\"Id\":2,\"Name\":\"Damer\"}]");
+            host.Answer(Api + $"PracticeMatch/GetInitial@personId={person}&deviceId=7.json",
+                "{\"ClubList\":[{\"Id\":1,\"Name\":\"Aarhus Fremad\",\"UnionId\":1}],\"TeamList\":[],\"UnionList\":[{\"Id\":1,\"Name\":\"DBU Jylland\"}],\"RefereeSettlementTypeList\":[]," +
+                "\"RowTournamentList\":[{\"UnionId\":1,\"Gender\":{\"Id\":1,\"Name\":\"Herrer\"},\"Division\":{\"Id\":17,\"Name\":\"U17\"},\"Level\":{\"Id\":2,\"Name\":\"A-niveau\"},\"FieldType\":{\"Id\":11,\"Name\":\"11-mands\"}}]}");
+            host.Answer(Api + "Club/GetListByUnion@unionId=1&deviceId=7.json", "[{\"Id\":2,\"Name\":\"Viby IF\",\"UnionId\":1}]");
+            host.Answer(Api + "Stadium/GetListByClub@clubId=1&deviceId=7.json", "[{\"Id\":5,\"Name\":\"Riisvangen\"}]");
+            host.Answer(Api + "PracticeMatch/InsertWish@deviceId=7.json", "{\"IsSuccess\":true,\"ReturnValue\":801,\"MessageText\":\"Sendt til godkendelse\"}");
+
+            Open(host, "Kamp", "Træningskampe");
+            var editor = host.Do("tap:Create friendly match");
+            Assert.Contains("\"Info om mit hold\"", editor);
+            foreach (var step in new[] { "Club Vælg din klub", "Aarhus Fremad", "Gender Vælg dit holds køn", "Herrer", "Age Vælg dit holds alder", "U17",
+                "Union Vælg modstanderholdets lokalunion", "DBU Jylland", "Club Vælg modstanderholdets klub", "Viby IF" })
+                Assert.NotNull(host.Do("tap:" + step));
+            host.Do("type:Angiv modstanderholdets holdnavn=Viby IF U17");
+            foreach (var step in new[] { "Gender Vælg modstanderholdets køn", "Herrer", "Age Vælg modstanderholdets alder", "U17",
+                "Level Angiv kampens niveau", "A-niveau", "Field type Vælg banetypen", "11-mands" })
+                Assert.NotNull(host.Do("tap:" + step));
+            // The date and time sheets have no text buttons: the test confirms them.
+            host.Do("tap:Date");
+            host.Run(_ => { ((Google.Android.Material.DatePicker.MaterialDatePicker)PickerSheet()).PerformPositive(); AndroidHost.Host.Settle(); return 0; });
+            host.Do("tap:Time");
+            host.Run(_ => { var t = (Google.Android.Material.TimePicker.MaterialTimePicker)PickerSheet(); t.Hour = 10; t.Minute = DateTime.Now.Minute == 30 ? 45 : 30; t.PerformPositive(); AndroidHost.Host.Settle(); return 0; });
+            host.Do("tap:Place Angiv spillested");
+            var form = host.Do("tap:Riisvangen");
+            Assert.Contains("\"Place Riisvangen\"", form);
+            Assert.Contains("\"Field type 11-mands\"", form);
+
+            var done = host.Do("tap:Create");
+            Assert.Contains("\"Sendt til godkendelse\"", done);
+            Assert.Contains(host.Posted("/InsertWish"), p => p.Contains("Viby IF U17") && p.Contains("Aarhus Fremad"));
+        }
+
         static IEnumerable<View> Views(View root)
         {
             if (root == null)
@@ -351,6 +389,9 @@ namespace TALTENEX.Jobs.Tests
         static View DayBox(string day)
             => Views(Android.App.Dialog.Showing[^1].ContentView).OfType<TALTENEX.Fodbold.Droid.AppUI.Controls.FormElements.CheckBoxFormElement>()
                 .First(e => Views(e).OfType<Android.Widget.TextView>().Any(t => t.Text == day)).Checkbox;
+
+        static AndroidX.Fragment.App.Fragment PickerSheet()
+            => ((AndroidX.Fragment.App.FragmentActivity)Android.App.ActivityStack.Top).SupportFragmentManager.FindFragmentByTag("DatePicker");
 
         static View Composer()
             => Views(Android.App.ActivityStack.Top?.ContentParent).OfType<TALTENEX.Fodbold.Droid.AppUI.CommentStream.CommentStreamNewFloatingInputView>().First();
