@@ -94,6 +94,18 @@ namespace TALTENEX.Jobs.Tests
             host.Answer(Service + "UpdateMatchResult.xml", "<DBReturn><Value>1</Value><IsSuccess>true</IsSuccess><Message>Resultatet er indberettet</Message><Data></Data></DBReturn>");
         }
 
+        /// <summary>The team-card matches of the user's team and the team card of match 7001.</summary>
+        static void AnswerTeamCard(AppOnHost host, long person)
+        {
+            host.Answer(Service + $"GetMatchTeamCardList/{person}/False.xml", host.Run(_ => File.ReadAllText(Path.Combine(host.DataFolder, Service, "GetResultList.xml")))
+                .Replace("<IsTeamCardAllow>", "<HomeTeamCard>true</HomeTeamCard><IsTeamCardAllow>"));
+            host.Answer(Service + "GetMatchTeamCard.xml",
+                "<MatchTeamCard><ID>0</ID><TeamId>11</TeamId><ClubId>1</ClubId><ClubGuid>00000000-0000-0000-0000-000000000000</ClubGuid><IsAccepted>false</IsAccepted><UserId>55</UserId><UserFirstName>Dorte</UserFirstName><UserLastName>Dommer</UserLastName><Created>2026-12-13T10:00:00</Created>" +
+                "<ListOfPlayers><MatchTeamCardPlayer><ID>1</ID><PersonId>1201</PersonId><PersonFirstName>Mads</PersonFirstName><PersonLastName>Kjær</PersonLastName><PersonBirthDate>2009-03-01T00:00:00</PersonBirthDate><Number>7</Number><IsSubstitute>false</IsSubstitute><HasDispensation>false</HasDispensation><HasDispensationToPlaySameDay>false</HasDispensationToPlaySameDay><IsSubstituteKeeper>false</IsSubstituteKeeper><ProfileImage></ProfileImage></MatchTeamCardPlayer></ListOfPlayers>" +
+                "<NewPlayerListMessage></NewPlayerListMessage><HasTeamOffice>false</HasTeamOffice><LatestMatchId>0</LatestMatchId><LatestMatchText></LatestMatchText><LatestPoolId>0</LatestPoolId><IsMatchTeamCardCanCopy>false</IsMatchTeamCardCanCopy><MatchTeamCardCopyText></MatchTeamCardCopyText><Updated>2026-12-13T10:00:00</Updated><UpdatedFirstName></UpdatedFirstName><UpdatedLastName></UpdatedLastName>" +
+                "<IsMatchTeamCardWarningOK>true</IsMatchTeamCardWarningOK><MatchTeamCardSameDayText></MatchTeamCardSameDayText><TeamCardMinCoach></TeamCardMinCoach><TeamCardMaxCoach></TeamCardMaxCoach><HasNoneRegisteredPerson>false</HasNoneRegisteredPerson><ShowWarnings>false</ShowWarnings><Warnings></Warnings><ShowOfficials>false</ShowOfficials><CopyNewTeamActivityPerson>false</CopyNewTeamActivityPerson><CopyNewTeamActivityPersonText></CopyNewTeamActivityPersonText></MatchTeamCard>");
+        }
+
         /// <summary>A menu item (one that needs a login: LoggedIn first).</summary>
         static string Open(AppOnHost host, string category, string item)
         {
@@ -152,13 +164,7 @@ namespace TALTENEX.Jobs.Tests
         {
             var (host, user, person) = LoggedIn();
             AnswerMatches(host, user, person);
-            host.Answer(Service + $"GetMatchTeamCardList/{person}/False.xml", host.Run(_ => File.ReadAllText(Path.Combine(host.DataFolder, Service, "GetResultList.xml")))
-                .Replace("<IsTeamCardAllow>", "<HomeTeamCard>true</HomeTeamCard><IsTeamCardAllow>"));
-            host.Answer(Service + "GetMatchTeamCard.xml",
-                "<MatchTeamCard><ID>0</ID><TeamId>11</TeamId><ClubId>1</ClubId><ClubGuid>00000000-0000-0000-0000-000000000000</ClubGuid><IsAccepted>false</IsAccepted><UserId>55</UserId><UserFirstName>Dorte</UserFirstName><UserLastName>Dommer</UserLastName><Created>2026-12-13T10:00:00</Created>" +
-                "<ListOfPlayers><MatchTeamCardPlayer><ID>1</ID><PersonId>1201</PersonId><PersonFirstName>Mads</PersonFirstName><PersonLastName>Kjær</PersonLastName><PersonBirthDate>2009-03-01T00:00:00</PersonBirthDate><Number>7</Number><IsSubstitute>false</IsSubstitute><HasDispensation>false</HasDispensation><HasDispensationToPlaySameDay>false</HasDispensationToPlaySameDay><IsSubstituteKeeper>false</IsSubstituteKeeper><ProfileImage></ProfileImage></MatchTeamCardPlayer></ListOfPlayers>" +
-                "<NewPlayerListMessage></NewPlayerListMessage><HasTeamOffice>false</HasTeamOffice><LatestMatchId>0</LatestMatchId><LatestMatchText></LatestMatchText><LatestPoolId>0</LatestPoolId><IsMatchTeamCardCanCopy>false</IsMatchTeamCardCanCopy><MatchTeamCardCopyText></MatchTeamCardCopyText><Updated>2026-12-13T10:00:00</Updated><UpdatedFirstName></UpdatedFirstName><UpdatedLastName></UpdatedLastName>" +
-                "<IsMatchTeamCardWarningOK>true</IsMatchTeamCardWarningOK><MatchTeamCardSameDayText></MatchTeamCardSameDayText><TeamCardMinCoach></TeamCardMinCoach><TeamCardMaxCoach></TeamCardMaxCoach><HasNoneRegisteredPerson>false</HasNoneRegisteredPerson><ShowWarnings>false</ShowWarnings><Warnings></Warnings><ShowOfficials>false</ShowOfficials><CopyNewTeamActivityPerson>false</CopyNewTeamActivityPerson><CopyNewTeamActivityPersonText></CopyNewTeamActivityPersonText></MatchTeamCard>");
+            AnswerTeamCard(host, person);
 
             var matches = Open(host, "Kamp", "Holdkort");
             Assert.Contains("\"TILGÆNGELIGE KAMPE Holdkort og startopstilling\"", matches);
@@ -370,6 +376,27 @@ namespace TALTENEX.Jobs.Tests
             var done = host.Do("tap:Create");
             Assert.Contains("\"Sendt til godkendelse\"", done);
             Assert.Contains(host.Posted("/InsertWish"), p => p.Contains("Viby IF U17") && p.Contains("Aarhus Fremad"));
+        }
+
+        [Fact]
+        public void Selecting_a_player_for_the_team_card_posts_the_player()
+        {
+            var (host, user, person) = LoggedIn();
+            AnswerMatches(host, user, person);
+            AnswerTeamCard(host, person);
+            host.Answer(Service + "GetPersonTeamCard.xml",
+                "<ArrayOfPersonTeamCard><PersonTeamCard><Person><ID>1202</ID><FirstName>Jonas</FirstName><LastName>Bech</LastName><BirthDate>2009-05-02T00:00:00</BirthDate></Person><ABList></ABList><ShirtNumber>9</ShirtNumber>" +
+                "<IsOnTeamCard>false</IsOnTeamCard><IsBlocked>false</IsBlocked><BlockedReason></BlockedReason><HasQuarantine>false</HasQuarantine><QuarantineText></QuarantineText></PersonTeamCard></ArrayOfPersonTeamCard>");
+            host.Answer(Service + "InsertMatchTeamCardPlayer2.xml", "<DBReturn><Value>1</Value><IsSuccess>true</IsSuccess><Message>OK</Message><Data></Data></DBReturn>");
+
+            Open(host, "Kamp", "Holdkort");
+            host.Do("tap:U17 Drenge, U17 Pulje 1");
+            host.Do("tap:Filtrer");
+            var players = host.Do("tap:Anvend");
+            Assert.Contains("\"Jonas Bech 05-2009\"", players);
+
+            host.Do("tap:Jonas Bech 05-2009");
+            Assert.Contains(host.Posted("/InsertMatchTeamCardPlayer2"), p => p.Contains("<Person>1202</Person>") && p.Contains("<Match>7001</Match>") && p.Contains("<Team>11</Team>"));
         }
 
         static IEnumerable<View> Views(View root)
