@@ -29,9 +29,9 @@ public partial class RowPoolModel
         PoolId = pool.Id.ToInt();
     }
 
-    public Row Row { get; set; }
+    public Row Row { get; set; } = new Row();
 
-    public Pool Pool { get; set; }
+    public Pool Pool { get; set; } = new Pool();
 
     public int RowId { get; set; }
 

@@ -397,7 +397,6 @@ public class MatchProgramTileView : ListItemTileView
         // below turn icons back on.
         _icon.Hidden(true);
         _colorLabel.Hidden(true);
-        _teamMatchupView.Hidden(true);
 
         if (Configuration is MatchProgramTileConfiguration { } searchItemConfiguration)
         {
