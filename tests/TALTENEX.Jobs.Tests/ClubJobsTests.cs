@@ -167,5 +167,95 @@ namespace TALTENEX.Jobs.Tests
             Assert.Contains("FDKLabel \"Kolding IF\"", screen);
             Assert.Contains("FDKLabel \"3\"", screen);
         }
+        // The club's team's pool page (Kampprogram first) with one played match of the team, then
+        // that match opened from its tile: the match page's screen.
+        static AppOnHost ToMatchFromThePoolsProgram(out string pool, out string match)
+        {
+            var host = ToClub("Hvidovre", 5, "Hvidovre IF");
+            host.Answer($"{App}GetPoolInfo/301.xml", "<PoolInfo><Id>301</Id><Name>1. division</Name><RowName>Herre 1. division</RowName><HasPosition>true</HasPosition><ShowProgram>true</ShowProgram><ShowTeams>true</ShowTeams></PoolInfo>");
+            host.Answer($"{App}GetTeamInfo/51/301.xml", "<TeamInfo><ClubID>5</ClubID><Name>Hvidovre IF</Name><PoolID>301</PoolID><TeamID>51</TeamID><RowID>11</RowID></TeamInfo>");
+            host.Answer($"{App}GetPoolTeamList.xml", "<TeamInfos><TeamInfo><ClubID>6</ClubID><Name>Vejle BK</Name><TeamID>71</TeamID></TeamInfo></TeamInfos>");
+            host.Answer($"{Api}Match/GetMatchProgramTeam@deviceId=7&poolId=301&teamId=51.json",
+                "[{\"MatchId\":7101,\"PoolId\":301,\"MatchDate\":\"2026-11-22T13:00:00\",\"MatchTime\":\"13:00\",\"HomeTeamName\":\"Hvidovre IF\",\"AwayTeamName\":\"Skovshoved IF\",\"StadiumName\":\"Hvidovre Stadion\",\"ShowResult\":true,\"MatchResult\":\"3-0\",\"IsMatchPlayed\":true,\"RowName\":\"Herre 1. division\",\"PoolName\":\"1. division\"}]");
+            host.Answer($"{Api}Match/GetMatchExtended@deviceId=7&matchId=7101&poolId=301.json",
+                "{\"Id\":7101,\"MatchDate\":\"2026-11-22T00:00:00\",\"MatchTime\":\"13:00\",\"PoolId\":301,\"PoolName\":\"1. division\",\"RowId\":11,\"RowName\":\"Herre 1. division\",\"HomeTeamId\":51,\"HomeTeamName\":\"Hvidovre IF\",\"HomeScore\":3,\"AwayTeamId\":61,\"AwayTeamName\":\"Skovshoved IF\",\"AwayScore\":0,\"MatchStateId\":3,\"ShowResult\":true,\"HasResult\":true}");
+            // The match facts, asked for with the app's user and person (0 when logged out).
+            var (user, person) = host.Run(_ => { TALTENEX.Fodbold.BLL.DAL.SQLite.Entities.UserAccount.ReadUserAndPerson(out int u, out long p); return (u, p); });
+            host.Answer($"{App}GetLiveScoreAndComment/7101/301/{user}/3/0/0/{person}.xml",
+                "<LiveScoreInfo><Match><ID>7101</ID><HomeTeam>Hvidovre IF</HomeTeam><HomeTeamId>51</HomeTeamId><AwayTeam>Skovshoved IF</AwayTeam><AwayTeamId>61</AwayTeamId><PoolId>301</PoolId><RowId>11</RowId><StadiumLatitude>55.6</StadiumLatitude><StadiumLongitude>12.4</StadiumLongitude><AwayTeamPlayers/><HomeTeamPlayers/></Match>" +
+                "<AwayTeamMOM/><HomeTeamMOM/><HomeResult>3</HomeResult><AwayResult>0</AwayResult><MatchMinutes>90</MatchMinutes><ExtraMinutes>0</ExtraMinutes><ServerTime>2026-11-22T15:00:00</ServerTime><Person><ID>0</ID></Person><EventList/>" +
+                "<MatchLiveScores><MatchLiveScore><ID>71</ID><Created>2026-11-22T13:40:00</Created><EventName>Mål</EventName><GUID>4f1c2b7e-0000-4000-8000-000000007101</GUID><Minute>34</Minute><TeamID>51</TeamID><TeamName>Hvidovre IF</TeamName>" +
+                "<Person><ID>9201</ID><FirstName>Andreas</FirstName><LastName>Lund</LastName></Person><EventID>1</EventID></MatchLiveScore></MatchLiveScores></LiveScoreInfo>");
+
+            pool = host.Do("tap:Herre 1. division 1. division");
+            match = host.Do("tap:Skovshoved IF");
+            return host;
+        }
+
+        [Fact]
+        public void The_pools_match_program_opens_a_match_with_its_facts_and_the_match_opens_its_pool()
+        {
+            var host = ToMatchFromThePoolsProgram(out var pool, out var match);
+
+            Assert.Contains("MatchProgramTileView", pool);
+            Assert.Contains("FDKLabel \"Skovshoved IF\"", pool);
+            Assert.Contains("MatchPageHeaderView", match);
+            Assert.Contains("MatchEventListItemTileView", match);
+            Assert.Contains("FDKLabel \"Andreas Lund\"", match);
+            Assert.Contains("FDKLabel \"34. min\"", match);
+
+            // The match's "Vis pulje": the pool's own page (no team), its match program and teams.
+            host.Answer($"{Api}Match/GetMatchProgramPool@deviceId=7&poolId=301.json",
+                "[{\"MatchId\":7102,\"PoolId\":301,\"MatchDate\":\"2026-12-06T13:00:00\",\"MatchTime\":\"13:00\",\"HomeTeamName\":\"Fremad Amager\",\"AwayTeamName\":\"Vejle BK\",\"StadiumName\":\"Sundby Idrætspark\",\"ShowResult\":false,\"IsMatchPlayed\":false}]");
+            var poolOfMatch = host.Do("tap:Vis pulje");
+            Assert.Contains("PoolPageHeaderView", poolOfMatch);
+            Assert.Contains("FDKLabel \"Fremad Amager\"", poolOfMatch);
+            Assert.Contains("FDKLabel \"Vejle BK\"", poolOfMatch);
+        }
+
+        [Fact]
+        public void A_matchs_rules_button_opens_the_match_rules_of_its_row()
+        {
+            var host = ToMatchFromThePoolsProgram(out _, out var match);
+            host.Answer($"{App}GetMatchRules/11/True.xml",
+                "<RowExtraInfos><RowExtraInfo><ID>1</ID><Name>Spilletid</Name><Value>2 x 45 minutter</Value></RowExtraInfo><RowExtraInfo><ID>2</ID><Name>Udskiftninger</Name><Value>Rullende</Value></RowExtraInfo></RowExtraInfos>");
+            Assert.True(match.Contains("TextView \"Regler\""), match);
+
+            var rules = host.Do("tap:Regler");
+
+            Assert.Contains("FDKLabel \"MATCH RULES\"", rules);
+            Assert.Contains("FDKLabel \"Spilletid 2 x 45 minutter\"", rules);
+            Assert.Contains("FDKLabel \"Udskiftninger Rullende\"", rules);
+        }
+
+        [Fact]
+        public void A_matchs_line_ups_show_the_formation_and_a_team_opens_its_team_page()
+        {
+            var host = AppOnHost.Shared;
+            host.Answer($"{App}GetMatchTeamCardPlayerPerson.xml",
+                "<Result><IsSuccess>true</IsSuccess><Message></Message><m_Item1><MatchTeamCardPlayer><ID>1</ID><PersonId>9201</PersonId><PersonFirstName>Andreas</PersonFirstName><PersonLastName>Lund</PersonLastName><Number>9</Number></MatchTeamCardPlayer>" +
+                "<MatchTeamCardPlayer><ID>2</ID><PersonId>9202</PersonId><PersonFirstName>Jonas</PersonFirstName><PersonLastName>Krag</PersonLastName><Number>14</Number><IsSubstitute>true</IsSubstitute></MatchTeamCardPlayer></m_Item1><m_Item3></m_Item3></Result>");
+            host.Answer($"{App}GetMatchTeamCardFormation.xml",
+                "<MatchTeamCardFormation><Id>1</Id><Formation><Id>3</Id><Name>4-4-2</Name><Line1>1</Line1><Line2>4</Line2><Line3>4</Line3><Line4>2</Line4></Formation><lFormation/>" +
+                "<lFormationPosition><FormationPosition><Id>11</Id><Number>11</Number><posX>45</posX><posY>10</posY></FormationPosition></lFormationPosition>" +
+                "<lPlayerFormation><MatchTeamCardPlayerFormation><Id>1</Id><MatchTeamCardPlayer><ID>1</ID></MatchTeamCardPlayer><FormationNumber>11</FormationNumber></MatchTeamCardPlayerFormation></lPlayerFormation><TeamClothes/><FormationVisible>true</FormationVisible></MatchTeamCardFormation>");
+            host.Answer($"{App}GetTeamInfo/61/301.xml", "<TeamInfo><ClubID>7</ClubID><Name>Skovshoved IF</Name><PoolID>301</PoolID><TeamID>61</TeamID><RowID>11</RowID>" +
+                "<TeamStatistics><Matches>15</Matches><Goals>27</Goals><YellowCards>9</YellowCards><RedCards>0</RedCards><lForm><int>2</int></lForm></TeamStatistics>" +
+                "<TeamClothes><HomeShirt><Id>5</Id><Name>Gul</Name><HexValue>#FFD000</HexValue></HomeShirt></TeamClothes></TeamInfo>");
+
+            ToMatchFromThePoolsProgram(out _, out var match);
+
+            var lineups = match[match.IndexOf("TeamFormationListItemTileView")..];
+            Assert.Contains("FDKLabel \"Startopstilling (4-4-2)\"", lineups);
+            Assert.Contains("TeamFormationPlayerView", lineups);
+            Assert.Contains("FDKLabel \"Andreas Lund\"", lineups);
+            Assert.Contains("FDKLabel \"Jonas Krag\"", lineups);
+
+            // The header's away team opens the team's page in the pool, its info with statistics and kit.
+            var team = host.Do("tap:Skovshoved IF");
+            Assert.Contains("PoolPageHeaderView", team);
+            Assert.Contains("TextView #midText \"27\"", team);
+            Assert.Contains("TextView #clothesName \"GUL\"", team);
+        }
     }
 }
