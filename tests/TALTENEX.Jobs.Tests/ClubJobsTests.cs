@@ -200,7 +200,7 @@ namespace TALTENEX.Jobs.Tests
             Assert.Contains("MatchProgramTileView", pool);
             Assert.Contains("FDKLabel \"Skovshoved IF\"", pool);
             Assert.Contains("MatchPageHeaderView", match);
-            Assert.Contains("MatchEventListItemTileView", match);
+            Assert.True(match.Contains("MatchEventListItemTileView"), match);
             Assert.Contains("FDKLabel \"Andreas Lund\"", match);
             Assert.Contains("FDKLabel \"34. min\"", match);
 
@@ -256,6 +256,38 @@ namespace TALTENEX.Jobs.Tests
             Assert.Contains("PoolPageHeaderView", team);
             Assert.Contains("TextView #midText \"27\"", team);
             Assert.Contains("TextView #clothesName \"GUL\"", team);
+        }
+        [Fact]
+        public void A_national_team_matchs_facts_open_a_players_page_with_his_statistics()
+        {
+            var host = AppOnHost.Shared;
+            host.Answer($"{App}GetNationalTeamTeamTypes.xml", "<TeamTypes><TeamType><Id>330</Id><Name>A-landsholdet</Name></TeamType></TeamTypes>");
+            host.Answer($"{App}GetNationalTeamMatches.xml",
+                "<Result><m_Item1><Match><Id>9001</Id><MatchDate>2027-03-25T00:00:00</MatchDate><MatchTime>20:45</MatchTime><HomeTeam>Danmark</HomeTeam><AwayTeam>Skotland</AwayTeam>" +
+                "<StadiumName>Parken</StadiumName><StadiumCity>København</StadiumCity><MatchName>VM-kvalifikation</MatchName><PlacementId>1</PlacementId><lReferees/><lPlayers/><lEvents/></Match></m_Item1>" +
+                "<m_Item2>landshold.ics</m_Item2><m_Item3>https://calendar.example/landshold.ics</m_Item3></Result>");
+            host.Answer($"{App}GetNationalTeamMatchInfo.xml",
+                "<NationalTeamMatch><Id>9001</Id><MatchName>VM-kvalifikation</MatchName><MatchDate>2027-03-25T00:00:00</MatchDate><MatchTime>20:45</MatchTime><HomeTeam>Danmark</HomeTeam><AwayTeam>Skotland</AwayTeam><HomeScore>1</HomeScore><AwayScore>0</AwayScore><PlacementId>1</PlacementId>" +
+                "<StadiumName>Parken</StadiumName><lReferees/><lPlayers/><lEvents><MatchEvent><MatchTime>61</MatchTime><EventTypeId>974</EventTypeId><EventTypeName>Mål</EventTypeName><HomeScore>1</HomeScore><AwayScore>0</AwayScore>" +
+                "<Player><Id>577</Id><FirstName>Oskar</FirstName><LastName>Vinther</LastName></Player></MatchEvent></lEvents></NationalTeamMatch>");
+            host.Answer($"{App}GetNationalTeamPlayerInfo.xml",
+                "<Player><Id>577</Id><FirstName>Oskar</FirstName><LastName>Vinther</LastName><DateOfBirth>2000-08-14T00:00:00</DateOfBirth><Height>183</Height><ClubName>Silkeborg IF</ClubName><PositionName>Midtbane</PositionName>" +
+                "<lStatistics><PlayerStatistics><TeamTypeName>A-landsholdet</TeamTypeName><MatchCount>23</MatchCount><Goals>4</Goals><YellowCard>2</YellowCard><RedCard>0</RedCard></PlayerStatistics></lStatistics></Player>");
+
+            var menu = MenuWithClubJobs(host);
+            Assert.True(host.Do("tap:Landshold") != null, menu);
+            Assert.NotNull(host.Do("tap:Herrelandshold"));
+            var match = host.Do("tap:Danmark");
+            Assert.True(match.Contains("MatchEventListItemTileView"), match);
+            Assert.Contains("FDKLabel \"61. min\"", match);
+
+            var player = host.Do("tap:Oskar Vinther");
+
+            Assert.Contains("FDKLabel \"OSKAR VINTHER\"", player);
+            Assert.Contains("FDKLabel \"Silkeborg IF\"", player);
+            var statistics = player[player.IndexOf("NTeamPlayerStatisticsTileView")..];
+            Assert.Contains("FDKLabel \"A-landsholdet\"", statistics);
+            Assert.Contains("FDKLabel \"23\"", statistics);
         }
     }
 }
