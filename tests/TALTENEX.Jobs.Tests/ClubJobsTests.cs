@@ -289,5 +289,43 @@ namespace TALTENEX.Jobs.Tests
             Assert.Contains("FDKLabel \"A-landsholdet\"", statistics);
             Assert.Contains("FDKLabel \"23\"", statistics);
         }
+        // The views under a view, depth first.
+        static IEnumerable<Android.Views.View> Under(Android.Views.View view)
+        {
+            yield return view;
+            if (view is Android.Views.ViewGroup group)
+                for (var i = 0; i < group.ChildCount; i++)
+                    foreach (var child in Under(group.GetChildAt(i)))
+                        yield return child;
+        }
+
+        [Fact]
+        public void The_pools_standings_are_shared_through_the_share_chooser()
+        {
+            var host = ToClub("Hvidovre", 5, "Hvidovre IF");
+            host.Answer($"{App}GetPoolInfo/301.xml", "<PoolInfo><Id>301</Id><Name>1. division</Name><RowName>Herre 1. division</RowName><Union>Fodboldforbundet</Union><HasPosition>true</HasPosition><ShowProgram>true</ShowProgram><ShowTeams>true</ShowTeams></PoolInfo>");
+            host.Answer($"{App}GetTeamInfo/51/301.xml", "<TeamInfo><ClubID>5</ClubID><Name>Hvidovre IF</Name><PoolID>301</PoolID><TeamID>51</TeamID><RowID>11</RowID></TeamInfo>");
+            host.Answer($"{App}GetPoolTeamList.xml", "<TeamInfos><TeamInfo><ClubID>5</ClubID><Name>Hvidovre IF</Name><TeamID>51</TeamID></TeamInfo></TeamInfos>");
+            host.Answer($"{App}GetUrlComposer.xml", "<DBReturn><Value>1</Value><IsSuccess>true</IsSuccess><Message></Message><Data>https://share.example/stilling/301</Data></DBReturn>");
+            Assert.NotNull(host.Do("tap:Herre 1. division 1. division"));
+            Assert.NotNull(host.Do("tap:Stilling"));
+
+            var sharePage = host.Do("tap:Del stilling");
+            Assert.Contains("FDKLabel \"SHARE POSITION\"", sharePage);
+            // The page's done button (its header's right-hand icon, no text to tap by).
+            var sheet = host.Run(_ =>
+            {
+                var header = Under(Android.App.ActivityStack.Top.ContentParent).OfType<TALTENEX.Fodbold.Droid.AppUI.PageHeaders.SlimPageHeaderView>().Single();
+                Under(header).OfType<AlreTor.BLL.CurrentPlatform.Views.SSIconButtonView>().First().PerformClick();
+                AndroidHost.Host.Settle();
+                return AndroidHost.Host.Screen();
+            });
+            Assert.True(host.Posted("/GetUrlComposer").Any(body => body.Contains("<Type>SharePoolPosition</Type>") && body.Contains("<Pool>301</Pool>")), string.Join("\n", host.Posted("/GetUrlComposer")) + sheet);
+
+            Assert.True(host.Do("tap:Vis alle delingsmuligheder") != null, sheet);
+            var chooser = host.Run(_ => Android.App.ActivityStack.OtherApps.Last());
+            Assert.Equal(Android.Content.Intent.ActionChooser, chooser.Action);
+            Assert.Contains("https://share.example/stilling/301", chooser.Target.GetStringExtra(Android.Content.Intent.ExtraText));
+        }
     }
 }

@@ -11,7 +11,7 @@ namespace AlreTor.BLL.CurrentPlatform.Views
     /// The sides by their short names (for `using static`), applying the default set only when it
     /// changed, activation hooks for pagers and tab bars, and a few layout helpers.
     /// </summary>
-    public partial class SSConstraintLayout : IActivationAwareView, IReactiveObject
+    public partial class SSConstraintLayout : IActivationAwareView, IReactiveObject, IBaseView
     {
         public event System.ComponentModel.PropertyChangingEventHandler PropertyChanging;
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
@@ -54,6 +54,10 @@ namespace AlreTor.BLL.CurrentPlatform.Views
 
         /// <summary>Free slot for the caller's data; the layout does not read it.</summary>
         public object Attachment { get; set; }
+
+        public int IntrinsicWidth { get; set; }
+
+        public int IntrinsicHeight { get; set; }
 
         /// <summary>Applies the default set when an edit has marked it dirty since it was last applied.</summary>
         public void ApplyDefaultConstraintSetIfNeeded()
