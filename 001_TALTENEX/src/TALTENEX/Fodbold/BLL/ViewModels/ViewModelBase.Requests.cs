@@ -187,12 +187,11 @@ public partial class ViewModelBase
     #region Hooks the screen calls
 
     /// <summary>
-    /// The screen is built: the floating comment composer and, in Auto tracking mode, the screen
-    /// view are set up; each page builds its header items when its data allows.
+    /// The screen is built: in Auto tracking mode the screen view is tracked; each page builds its
+    /// header items when its data allows.
     /// </summary>
     public virtual void OnAssociatedViewStart()
     {
-        InitFloatingCommentComposerIfNeeded();
         if (AnalyticsScreenTrackingMode == AnalyticsScreenTrackingModes.Auto)
         {
             TrackAnalyticsScreen();
@@ -202,6 +201,9 @@ public partial class ViewModelBase
     public virtual void OnAssociatedViewResume(bool firstResume)
     {
         IsViewVisible = true;
+        // The floating comment composer is asked for once the resumed screen answers interactions.
+        if (firstResume)
+            InitFloatingCommentComposerIfNeeded();
     }
 
     public virtual void OnAssociatedViewPause()
@@ -595,11 +597,13 @@ public partial class ViewModelBase
     }
 
     /// <summary>
-    /// The screen shows the interaction's view and hands its answers back through it (the
-    /// library's view interaction, handled by the page in front).
+    /// The screen shows the interaction's view and hands its answers back through it.
     /// </summary>
     public void StartViewInteraction(RxViewInteractionConfiguration viewInteraction)
     {
+        ViewInteractionRequest = viewInteraction;
+        ViewInteractionRequest = null;
+        // The resumed screen gets it as a descriptor interaction (BeginRxViewInteraction).
         RxViewInteraction.Start(viewInteraction);
     }
 
@@ -685,10 +689,12 @@ public partial class ViewModelBase
 
     public ViewModelBase()
     {
+        CreateBaseCommands();
     }
 
     public ViewModelBase(object viewContext) : base(viewContext)
     {
+        CreateBaseCommands();
     }
 
     /// <summary>
@@ -697,6 +703,21 @@ public partial class ViewModelBase
     public ViewModelBase(bool fetchUserContent)
     {
         FetchUserContent = fetchUserContent;
+        CreateBaseCommands();
+    }
+
+    /// <summary>
+    /// The commands wrap the Impl methods, which also assign the bindable properties.
+    /// </summary>
+    void CreateBaseCommands()
+    {
+        GetSharedInformation = ReactiveCommand.CreateFromTask((System.Reactive.Unit _) => GetSharedInformationImpl());
+        GetSponsorBannerModels = ReactiveCommand.CreateFromTask((Sponsor.SponsorInfo x) => GetSponsorBannerModelsImpl(x));
+    }
+
+    protected async Task<List<Legacy.SponsorViewModel.SponsorBannerModel>> GetSponsorBannerModelsImpl(Sponsor.SponsorInfo sponsorInfo)
+    {
+        return SponsorBannerModels = await Sponsor.SponsorInfo.GetSponsorModels(sponsorInfo);
     }
 
     public bool FetchUserContent { get; }
@@ -848,7 +869,7 @@ public partial class ViewModelBase
     protected TALTENEX.Fodbold.BLL.ControlConfiguration.MultiColumnTextInputConfiguration CreateMultiColumnTextInputConfiguration(string identifier, TALTENEX.Fodbold.BLL.ControlConfiguration.TextInputConfiguration[] textInputs, float[] weights, string[] separators)
         => CreateMultiColumnTextInputConfiguration(identifier, textInputs, weights, separators, 0, true);
 
-    public ViewModelBase(bool suppressSync, bool customListRefresh = true)
+    public ViewModelBase(bool suppressSync, bool customListRefresh = true) : this()
     {
         SuppressSync = suppressSync;
     }
