@@ -88,11 +88,18 @@ namespace AndroidHost
             switch (verb)
             {
                 case "tap":
-                    var view = Front(top).FirstOrDefault(v => v.Visibility == ViewStates.Visible && TextOf(v)?.Replace("\n", " ") == arg);
-                    if (view == null)
+                    // The first view with the text that takes the tap (a dialog's title may repeat its button's text).
+                    var views = Front(top).Where(v => v.Visibility == ViewStates.Visible && TextOf(v)?.Replace("\r\n", "\n").Replace("\n", " ") == arg).ToList();
+                    if (views.Count == 0)
                         return false;
-                    while (view != null && !view.PerformClick() && !TapOverlay(view))
-                        view = view.Parent as View;
+                    foreach (var match in views)
+                    {
+                        var view = match;
+                        while (view != null && !view.PerformClick() && !TapOverlay(view))
+                            view = view.Parent as View;
+                        if (view != null)
+                            break;
+                    }
                     break;
                 case "type":
                     var parts = arg.Split('=', 2);
@@ -178,7 +185,7 @@ namespace AndroidHost
             if (IdName(view.Id) is { } id)
                 text.Append(" #").Append(id);
             if (TextOf(view) is { Length: > 0 } t)
-                text.Append(" \"").Append(t.Replace("\n", " ")).Append('"');
+                text.Append(" \"").Append(t.Replace("\r\n", "\n").Replace("\n", " ")).Append('"');
             text.Append('\n');
             if (view is ViewGroup group)
                 for (var i = 0; i < group.ChildCount; i++)
