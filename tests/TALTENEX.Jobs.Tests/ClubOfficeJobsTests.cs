@@ -121,6 +121,94 @@ namespace TALTENEX.Jobs.Tests
 
             Assert.Contains(host.Posted("/KlubOffice/ApproveClubAssignmentRequest"), body => body == "[4]");
         }
+        /// <summary>The club office's club and its areas, as the backend gives them.</summary>
+        static void ClubOfficeAreas(AppOnHost host, string areas)
+        {
+            host.Answer(Api + "KlubOffice/GetListClubAccess.json", "[{\"SystemAccountId\":61,\"ClubId\":\"3f2a6c1e-0b4d-4e8a-9f00-0000000000b1\",\"FodaClubId\":1201,\"ClubName\":\"Boldklubben Nord\",\"IsSelected\":true}]");
+            host.Answer(Api + "KlubOffice/GetListMenu.json", "[" + areas + "]");
+        }
+
+        [Fact]
+        public void Club_office_shows_a_match_movement_request_and_posts_its_rejection()
+        {
+            var host = LoggedIn();
+            ClubOfficeAreas(host, "{\"Id\":2,\"Name\":\"Kampflytning\",\"DisplayName\":\"Kampflytninger fra modstander\",\"PageName\":\"RequestsFromOpponentPage\",\"IconName\":\"MO_DummyIcon_80\",\"Priority\":2}");
+            var request = "{\"Id\":901,\"MatchId\":7301,\"PoolId\":301,\"HomeTeamName\":\"Boldklubben Nord\",\"AwayTeamName\":\"Vestby IF\",\"RowName\":\"U14 Drenge\",\"PoolName\":\"Pulje 2\",\"MatchDateTime\":\"2027-03-14T13:00:00\",\"OrgMatchDateTime\":\"2027-03-13T11:00:00\",\"StadiumName\":\"Nordparken 2\",\"OrgStadiumName\":\"Nordparken 1\",\"MatchChangeAmountName\":\"Gebyr 150 kr.\",\"CreatedBy\":{\"Id\":9300,\"FirstName\":\"Lars\",\"LastName\":\"Vest\"},\"Created\":\"2027-02-20T10:00:00\"}";
+            host.Answer(Api + "KlubOffice/GetListMatchMovementRequest.json", "[" + request + "]");
+            host.Answer(Api + "KlubOffice/GetMatchMovementRequest/901.json", request);
+            host.Answer(Api + "KlubOffice/ApproveRejectMatchMovementRequest/901.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"Anmodningen er afvist\"}");
+
+            FromMenu(host, "Klub", "Klubkontor");
+            Assert.Contains("Nyt spilletidspunkt: Søn d. 14. mar kl. 13:00", host.Do("tap:Kampflytning"));
+            var detail = host.Do("tap:Nyt spilletidspunkt: Søn d. 14. mar kl. 13:00");
+            Assert.Contains("FDKLabel \"Vestby IF\"", detail);
+            Assert.Contains("Spillested  Nordparken 2  Ændret fra: Nordparken 1", detail);
+            Assert.Contains("AFVIS ANMODNING", host.Do("tap:Reject"));
+            host.Do("type:=Banen er optaget");
+            Assert.Contains("Anmodningen er afvist", host.Do("tap:Reject"));
+            host.Do("back");
+
+            Assert.Contains(host.Posted("/KlubOffice/ApproveRejectMatchMovementRequest/901"), body => body == "\"Banen er optaget\"");
+        }
+
+        [Fact]
+        public void Club_office_rejects_a_new_member_and_posts_the_mail_to_the_member()
+        {
+            var host = LoggedIn();
+            ClubOfficeAreas(host, "{\"Id\":3,\"Name\":\"Indmeldelser\",\"DisplayName\":\"Nye medlemmer\",\"PageName\":\"NewMembersPage\",\"IconName\":\"MO_DummyIcon_80\",\"Priority\":3}");
+            host.Answer(Api + "KlubOffice/GetListClubAssignmentRequestStatus.json", "[{\"Id\":0,\"Name\":\"Afventer\"}]");
+            host.Answer(Api + "Club/GetListSportByKOClub.json", "[{\"ID\":1,\"Name\":\"Fodbold\"}]");
+            var member = "{\"MemberNewId\":611,\"FirstName\":\"Emil\",\"LastName\":\"Krogh\",\"BirthDate\":\"2014-05-03T00:00:00\",\"GenderId\":1,\"Address\":\"Skolevej 3\",\"Zip\":\"9000\",\"City\":\"Nordby\",\"Email\":\"emil@club.example\",\"Remark\":\"Vil gerne spille på U12\",\"SportName\":\"Fodbold\",\"DepartmentName\":\"Ungdom\",\"KOClubTeamList\":[{\"Id\":5501,\"Name\":\"U12 Drenge\"}],\"Created\":\"2026-12-11T09:00:00\"}";
+            host.Answer(Api + "KlubOffice/GetListNewMemberRequest.json", "[" + member + "]");
+            host.Answer(Api + "KlubOffice/GetNewMemberRequest/611.json", member);
+            host.Answer(Api + "KlubOffice/RejectNewMemberRequest/611.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"Medlemmet er afvist\"}");
+            host.Answer(Api + "KlubOffice/GetNewMemberMailRecievers.json", "{\"PersonList\":[],\"ClubAssignmentList\":[]}");
+            host.Answer(Api + "KlubOffice/GetListTemplateText.json", "[]");
+            host.Answer(Api + "KlubOffice/SendMailNewMemberRequest/611.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"Mailen er sendt\"}");
+
+            FromMenu(host, "Klub", "Klubkontor");
+            host.Do("tap:Indmeldelser");
+            var request = host.Do("tap:Emil Krogh Fødselsdato: 03-05-2014 Sport: Fodbold Afdeling: Ungdom Anmodet: Fredag d. 11. december 2026");
+            Assert.Contains("TextInputEditText #textinput \"Vil gerne spille på U12\"", request);
+            Assert.NotNull(host.Do("tap:Reject"));
+            Assert.Contains("FDKLabel \"INDMELDELSE\"", host.Do("tap:Afvis medlem"));
+            host.Do("type:Subject=Din indmeldelse");
+            host.Do("type:Message=Holdet er fuldt");
+            Assert.Contains("Mailen er sendt", host.Do("tap:Send email"));
+            host.Do("back");
+
+            Assert.NotEmpty(host.Posted("/KlubOffice/RejectNewMemberRequest/611"));
+            Assert.Contains(host.Posted("/KlubOffice/SendMailNewMemberRequest/611"), body => body.Contains("\"Subject\":\"Din indmeldelse\",\"BodyText\":\"Holdet er fuldt\""));
+        }
+
+        [Fact]
+        public void Team_activity_deposits_list_what_was_paid_out_and_post_a_new_request()
+        {
+            var host = LoggedIn();
+            host.Answer(AppService + "GetHOTeams/9001.xml",
+                "<Teams><Team><Id>5501</Id><Name>U12 Drenge</Name><ClubGUID>3f2a6c1e-0b4d-4e8a-9f00-0000000000b1</ClubGUID><ClubId>1201</ClubId><ClubName>Boldklubben Nord</ClubName><ContactPerson><ID>9001</ID><FirstName>Mette</FirstName><LastName>Holm</LastName></ContactPerson><Role>Coach</Role><TeamPerson><ID>7701</ID><TeamAssignmentName>Træner</TeamAssignmentName></TeamPerson><FodaGenderId>Male</FodaGenderId><SportId>1</SportId></Team></Teams>");
+            host.Answer(Api + "TeamActivity/GetTeamActivityList.json",
+                "[{\"Id\":9901,\"Name\":\"Træning tirsdag\",\"StartTime\":\"2027-01-12T17:00:00\",\"TypeId\":1,\"TeamId\":5501,\"ClubId\":\"3f2a6c1e-0b4d-4e8a-9f00-0000000000b1\",\"RoleId\":1,\"SignUpStatus\":{\"Id\":1,\"Name\":\"Tilmeldt\"},\"SignUpCountList\":[]}]");
+            host.Answer(Api + "TeamActivity/GetTeamActivityPerson.json",
+                "{\"Id\":null,\"SignUpStatusName\":\"Ikke svaret\",\"Created\":\"2026-12-01T10:00:00\",\"TeamActivity\":{\"Id\":9901,\"Name\":\"Træning tirsdag\",\"TypeId\":1,\"TypeName\":\"Træning\",\"StartTime\":\"2027-01-12T17:00:00\",\"EndTime\":\"2027-01-12T18:30:00\",\"TeamAlias\":\"U12 Drenge\",\"PaymentActivated\":true,\"Price\":150,\"SignUpCountList\":[],\"FileList\":[]},\"Buttons\":[]}");
+            host.Answer(Api + "TeamActivity/GetListTeamActivityDeposit.json",
+                "[{\"Id\":8801,\"Person\":{\"Id\":9001,\"FirstName\":\"Mette\",\"LastName\":\"Holm\"},\"StatusText\":\"Udbetalt\",\"Amount\":1200,\"AllowDelete\":false,\"Created\":\"2027-01-05T12:00:00\"}]");
+            host.Answer(Api + "TeamActivity/GetInitialTeamActivityDeposit.json", "{\"Text\":\"Beløbet udbetales til holdets konto\",\"BankRegNo\":\"1234\",\"BankAccountNo\":\"5678901\",\"IsRequestAvailable\":true}");
+            host.Answer(Api + "TeamActivity/InsertTeamActivityDeposit.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"Anmodningen er sendt\"}");
+
+            FromMenu(host, "Træner", "Holdaktiviteter");
+            host.Do("tap:Træning tirsdag");
+            var deposits = host.Do("tap:Gå til betalingsanmodninger");
+            Assert.Contains("Mette Holm Anmodet: 05-01-2027 Status: Udbetalt", deposits);
+            Assert.Contains("Udbetalt i alt: 1.200 kr.", deposits);
+            Assert.Contains("ANMOD OM UDBETALING", host.Do("tap:Anmod om udbetaling"));
+            host.Do("type:Besked til klubben=Til stævnet");
+            Assert.Contains("Anmodningen er sendt", host.Do("tap:Send"));
+            host.Do("back");
+
+            Assert.Contains(host.Backend.Requests, r => r.Path.Contains("/TeamActivity/InsertTeamActivityDeposit?activityId=9901&userId=501&bankRegNo=1234&bankAccountNo=5678901") && r.Body == "\"Til stævnet\"");
+        }
+
             [Fact]
         public void Team_activities_open_the_coachs_team_with_its_activities()
         {
