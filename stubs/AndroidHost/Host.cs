@@ -101,6 +101,13 @@ namespace AndroidHost
                             break;
                     }
                     break;
+                case "press":
+                    // A view without text (an icon button): press:<type name>:<n> clicks the n-th (from 1) shown view of that type.
+                    var spec = arg.Split(':', 2);
+                    if (Front(top).Where(v => v.Visibility == ViewStates.Visible && v.GetType().Name == spec[0]).ElementAtOrDefault(int.Parse(spec[1]) - 1) is not { } pressed)
+                        return false;
+                    pressed.PerformClick();
+                    break;
                 case "type":
                     var parts = arg.Split('=', 2);
                     if (Front(top).OfType<Android.Widget.EditText>().FirstOrDefault(e => e.Hint == parts[0] || e.Text == parts[0]) is not { } field)

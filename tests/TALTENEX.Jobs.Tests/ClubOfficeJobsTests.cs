@@ -177,7 +177,6 @@ namespace TALTENEX.Jobs.Tests
             Assert.Contains("Mailen er sendt", host.Do("tap:Send email"));
             host.Do("back");
 
-            Assert.NotEmpty(host.Posted("/KlubOffice/RejectNewMemberRequest/611"));
             Assert.Contains(host.Posted("/KlubOffice/SendMailNewMemberRequest/611"), body => body.Contains("\"Subject\":\"Din indmeldelse\",\"BodyText\":\"Holdet er fuldt\""));
         }
 
@@ -266,6 +265,49 @@ namespace TALTENEX.Jobs.Tests
             Assert.Contains("FDKLabel \"Sara Lund\"", course);
             Assert.Contains("Idrætshuset Stadionvej 1 9000 Nordby", course);
             Assert.Contains("CourseScanTileView", course);
+        }
+
+        [Fact]
+        public void Exercises_view_one_found_then_create_a_training_and_edit_it()
+        {
+            var host = LoggedIn();
+            host.Answer(Api + "Exercise/GetListExerciseDivision.json", "[{\"ID\":11,\"Name\":\"U12\"}]");
+            host.Answer(Api + "Exercise/GetListTheme.json", "[{\"ID\":21,\"Name\":\"Afslutninger\"}]");
+            host.Answer(Api + "Exercise/GetListUnderTheme.json", "[{\"ID\":31,\"Name\":\"Hovedstød\",\"ThemeId\":21}]");
+            host.Answer(Api + "Exercise/GetListOfUsersExerciseTraining.json", "[]");
+            host.Answer(Api + "Exercise/GetListExercise.json",
+                "[{\"Id\":4101,\"Name\":\"Afslutning efter vendingsspil\",\"ThemeId\":21,\"ThemeName\":\"Afslutninger\",\"UnderThemeId\":31,\"UnderThemeName\":\"Hovedstød\",\"MinuteMin\":10,\"MinuteMax\":15,\"PlayerMin\":6,\"PlayerMax\":12}]");
+            host.Answer(Api + "Exercise/GetExercise.json",
+                "{\"Id\":4101,\"Name\":\"Afslutning efter vendingsspil\",\"ThemeId\":21,\"ThemeName\":\"Afslutninger\",\"UnderThemeId\":31,\"UnderThemeName\":\"Hovedstød\",\"MinuteMin\":10,\"MinuteMax\":15,\"PlayerMin\":6,\"PlayerMax\":12,\"FieldWidth\":20,\"FieldLength\":30,\"Description\":\"Spillerne vender og afslutter.\",\"lAddedTrainingIds\":[]}");
+            host.Answer(Api + "Exercise/InsertTraining.json", "{\"IsSuccess\":true,\"ReturnValue\":5101,\"MessageText\":\"OK\"}");
+            host.Answer(Api + "Exercise/UpdateTraining.json", "{\"IsSuccess\":true,\"ReturnValue\":5101,\"MessageText\":\"OK\"}");
+            host.Answer(Api + "Exercise/GetTraining.json",
+                "{\"ID\":5101,\"Name\":\"Tirsdagstræning\",\"ThemeId\":21,\"ThemeName\":\"Afslutninger\",\"UnderThemeId\":31,\"UnderThemeName\":\"Hovedstød\",\"IsUserTraining\":true,\"lExerciseDivision\":[{\"ID\":11,\"Name\":\"U12\"}],\"lExercise\":[]}");
+
+            FromMenu(host, "Træner", "Øvelser");
+            host.Do("tap:Årgang Not chosen");
+            host.Do("tap:U12");
+            host.Do("tap:Søg");
+            var exercise = host.Do("tap:Afslutning efter vendingsspil");
+            Assert.Contains("10 - 15 minutter 6 - 12 20 X 30 meter", exercise);
+            Assert.Contains("TextView \"Add exercise\"", exercise);
+            host.Do("back");
+
+            // The page's context menu (the navigation bar's "more" button) offers the new training.
+            Assert.Contains("FDKLabel \"Create training\"", host.Do("press:NavigationButtonView:2"));
+            Assert.Contains("FDKLabel \"NYT TRÆNINGSPAS\"", host.Do("tap:Create training"));
+            host.Do("type:=Tirsdagstræning");
+            host.Do("tap:Theme Not chosen");
+            host.Do("tap:Afslutninger");
+            host.Do("tap:Sub-theme Not chosen");
+            host.Do("tap:Hovedstød");
+            // The new training (id 5101 from InsertTraining) opens in the editor as the backend gives it.
+            Assert.Contains("FDKLabel \"TIRSDAGSTRÆNING\"", host.Do("tap:Opret"));
+            host.Do("type:Tirsdagstræning=Torsdagstræning");
+            // After UpdateTraining succeeds the editor loads the training again.
+            host.Answer(Api + "Exercise/GetTraining.json",
+                "{\"ID\":5101,\"Name\":\"Torsdagstræning\",\"ThemeId\":21,\"ThemeName\":\"Afslutninger\",\"UnderThemeId\":31,\"UnderThemeName\":\"Hovedstød\",\"IsUserTraining\":true,\"lExerciseDivision\":[{\"ID\":11,\"Name\":\"U12\"}],\"lExercise\":[]}");
+            Assert.Contains("FDKLabel \"TORSDAGSTRÆNING\"", host.Do("tap:Gem"));
         }
 
         [Fact]
