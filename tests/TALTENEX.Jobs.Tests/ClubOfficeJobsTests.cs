@@ -55,7 +55,9 @@ namespace TALTENEX.Jobs.Tests
                 "{\"Id\":1803,\"Name\":\"Øvelser\",\"CategoryId\":18,\"CategoryName\":\"Træner\",\"CategoryPriority\":6,\"PageName\":\"ExercisesPage\",\"Priority\":3}",
                 "{\"Id\":2001,\"Name\":\"Klubkontor\",\"CategoryId\":20,\"CategoryName\":\"Klub\",\"CategoryPriority\":7,\"PageName\":\"KlubOfficeMenuPage\",\"Priority\":1}",
                 "{\"Id\":2002,\"Name\":\"Klubnyheder\",\"CategoryId\":20,\"CategoryName\":\"Klub\",\"CategoryPriority\":7,\"PageName\":\"ClubCMSNewsComposePage\",\"Priority\":2}",
-                "{\"Id\":2003,\"Name\":\"Kurser\",\"CategoryId\":20,\"CategoryName\":\"Klub\",\"CategoryPriority\":7,\"PageName\":\"FokusScannerPage\",\"Priority\":3}") + "]");
+                "{\"Id\":2003,\"Name\":\"Kurser\",\"CategoryId\":20,\"CategoryName\":\"Klub\",\"CategoryPriority\":7,\"PageName\":\"FokusScannerPage\",\"Priority\":3}",
+                "{\"Id\":62,\"Name\":\"Mit pas\",\"CategoryId\":6,\"CategoryName\":\"Mig\",\"CategoryPriority\":5,\"PageName\":\"PassportPage\",\"Priority\":2}",
+                "{\"Id\":104,\"Name\":\"Træningskampe\",\"CategoryId\":10,\"CategoryName\":\"Kamp\",\"CategoryPriority\":10,\"PageName\":\"PracticeMatchPage\",\"Priority\":6}") + "]");
             host.ToMainFeed();
             host.Run(_ =>
             {
@@ -308,6 +310,54 @@ namespace TALTENEX.Jobs.Tests
             host.Answer(Api + "Exercise/GetTraining.json",
                 "{\"ID\":5101,\"Name\":\"Torsdagstræning\",\"ThemeId\":21,\"ThemeName\":\"Afslutninger\",\"UnderThemeId\":31,\"UnderThemeName\":\"Hovedstød\",\"IsUserTraining\":true,\"lExerciseDivision\":[{\"ID\":11,\"Name\":\"U12\"}],\"lExercise\":[]}");
             Assert.Contains("FDKLabel \"TORSDAGSTRÆNING\"", host.Do("tap:Gem"));
+
+            var posted = host.Backend.Requests.Where(r => r.Method == "POST").Select(r => Uri.UnescapeDataString(r.Path)).ToList();
+            Assert.Contains(posted, p => p.Contains("/Exercise/InsertTraining?name=Tirsdagstræning&themeId=21&underThemeId=31&userId=501"));
+            Assert.Contains(posted, p => p.Contains("/Exercise/UpdateTraining?id=5101&name=Torsdagstræning&themeId=21&underThemeId=31"));
+        }
+
+        [Fact]
+        public void Club_membership_resignation_from_the_passport_posts_the_request()
+        {
+            var host = LoggedIn();
+            host.Answer(Api + "Person/GetPassport@UserID=501&DeviceID=7.json", "{\"UserID\":501,\"Person\":{\"ID\":9001,\"FirstName\":\"Mette\",\"LastName\":\"Holm\"}}");
+            host.Answer(Api + "Player/GetPlayerClubs@PersonID=9001&DeviceID=7.json",
+                "[{\"Id\":1201,\"Name\":\"Boldklubben Nord\",\"KOId\":\"3f2a6c1e-0b4d-4e8a-9f00-0000000000b1\",\"UnionId\":1,\"SportsType\":{\"ID\":1,\"Name\":\"Fodbold\"},\"MemberId\":\"8c1d2e3f-0000-4a5b-9c6d-000000000901\",\"StartDateTime\":\"2019-08-01T00:00:00\",\"AllowMemberResign\":true}]");
+            host.Answer(Api + "Player/GetPlayerClubSportsType.json", "[{\"ID\":1,\"Name\":\"Fodbold\"}]");
+            host.Answer(Api + "Player/ResignPlayerClub.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\"}");
+
+            FromMenu(host, "Mig", "Mit pas");
+            var membership = host.Do("tap:Medlem");
+            Assert.Contains("FDKLabel \"Boldklubben Nord Fodbold\"", membership);
+            var dialog = host.Do("tap:Membership termination");
+            Assert.Contains("FDKLabel \"ANMOD OM UDMELDELSE\"", dialog);
+            Assert.Contains("FormCheckboxView", dialog);
+            // The sport's checkbox (no text of its own), then the comment.
+            Assert.NotNull(host.Do("press:Checkbox:1"));
+            host.Do("type:=Flytter til Aarhus");
+            host.Do("tap:Send request");
+
+            Assert.Contains(host.Backend.Requests, r => r.Method == "POST" && Uri.UnescapeDataString(r.Path).Contains(
+                "/Player/ResignPlayerClub?KOID=3f2a6c1e-0b4d-4e8a-9f00-0000000000b1&SportId=1&MemberId=8c1d2e3f-0000-4a5b-9c6d-000000000901&PersonID=9001&Comment=Flytter til Aarhus"));
+        }
+
+        [Fact]
+        public void Club_assignment_request_from_the_friendly_match_editor_posts_the_request()
+        {
+            var host = LoggedIn();
+            host.Answer(Api + "PracticeMatch/GetList@userId=501&deviceId=7.json", "[]");
+            host.Answer(Api + "PracticeMatch/GetInitial.json",
+                "{\"ClubList\":[{\"Id\":1201,\"Name\":\"Boldklubben Nord\",\"KOId\":\"3f2a6c1e-0b4d-4e8a-9f00-0000000000b1\",\"UnionId\":1,\"SportsType\":{\"ID\":1,\"Name\":\"Fodbold\"},\"DisallowPracticeMatch\":true}],\"TeamList\":[],\"UnionList\":[],\"RefereeSettlementTypeList\":[],\"RowTournamentList\":[]}");
+            host.Answer(Api + "Person/InsertPersonClubAssignmentRequest.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"Din anmodning er sendt til klubben\"}");
+
+            FromMenu(host, "Kamp", "Træningskampe");
+            Assert.NotNull(host.Do("tap:Create friendly match"));
+            Assert.Contains("(Du mangler adgang. Vælg for at anmode klubben)", host.Do("tap:Club Vælg din klub"));
+            Assert.Contains("FDKLabel \"ANMOD OM HVERV\"", host.Do("tap:Boldklubben Nord (Du mangler adgang. Vælg for at anmode klubben)"));
+            Assert.Contains("Din anmodning er sendt til klubben", host.Do("tap:Send request"));
+            host.Do("tap:OK");
+
+            Assert.Contains(host.Backend.Requests, r => r.Method == "POST" && r.Path.Contains("/Person/InsertPersonClubAssignmentRequest?personId=9001&clubId=1201&clubAssignmentId=140"));
         }
 
         [Fact]

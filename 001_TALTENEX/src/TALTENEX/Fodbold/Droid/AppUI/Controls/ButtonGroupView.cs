@@ -399,8 +399,9 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls
                             if (x.Attachment == null)
                             {
                                 // Inside a list, the row's position is passed to ButtonClicked
-                                // instead of running the plain action.
-                                if (x.ListIndexPath != null)
+                                // instead of running the plain action (a button set up with a plain
+                                // action only runs that action).
+                                if (x.ListIndexPath != null && buttonConfiguration.ButtonClicked != null)
                                 {
                                     buttonConfiguration.ButtonClicked?.Invoke(x.ListIndexPath);
                                 }
