@@ -321,6 +321,11 @@ namespace TALTENEX.Jobs.Tests
         {
             var host = LoggedIn();
             host.Answer(Api + "Person/GetPassport@UserID=501&DeviceID=7.json", "{\"UserID\":501,\"Person\":{\"ID\":9001,\"FirstName\":\"Mette\",\"LastName\":\"Holm\"}}");
+            foreach (var route in new[] { "Player/GetPlayerCertificateList", "Person/GetPersonClubRelationsDistinctClubs", "Player/GetPlayerCertificateAdditional", "Person/GetPersonClubAssignments", "Person/GetPersonTeamAssignments" })
+                host.Answer(Api + route + "@PersonID=9001&DeviceID=7.json", "[]");
+            host.Answer(Api + "Player/GetPlayerCertificateRequestList@personId=9001&deviceId=7.json", "[]");
+            host.Answer(Api + "ImageAccept/GetPersonClubImages@DeviceID=7&PersonID=9001.json", "[]");
+            host.Answer(Api + "ImageAccept/GetDisplayPersonClubImageAcceptClubType@DeviceID=7&PersonID=9001.json", "false");
             host.Answer(Api + "Player/GetPlayerClubs@PersonID=9001&DeviceID=7.json",
                 "[{\"Id\":1201,\"Name\":\"Boldklubben Nord\",\"KOId\":\"3f2a6c1e-0b4d-4e8a-9f00-0000000000b1\",\"UnionId\":1,\"SportsType\":{\"ID\":1,\"Name\":\"Fodbold\"},\"MemberId\":\"8c1d2e3f-0000-4a5b-9c6d-000000000901\",\"StartDateTime\":\"2019-08-01T00:00:00\",\"AllowMemberResign\":true}]");
             host.Answer(Api + "Player/GetPlayerClubSportsType.json", "[{\"ID\":1,\"Name\":\"Fodbold\"}]");
@@ -358,6 +363,35 @@ namespace TALTENEX.Jobs.Tests
             host.Do("tap:OK");
 
             Assert.Contains(host.Backend.Requests, r => r.Method == "POST" && r.Path.Contains("/Person/InsertPersonClubAssignmentRequest?personId=9001&clubId=1201&clubAssignmentId=140"));
+        }
+
+        [Fact]
+        public void Selectable_list_picks_the_floating_menus_shortcut_and_posts_it()
+        {
+            var host = LoggedIn();
+            host.Answer(Api + "Menu/UpdateUserMenuMainItem.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\"}");
+
+            // The floating menu's third item (an icon: MY FOOTBALL), then its shortcut's Edit.
+            Assert.Contains("FDKLabel \"MIN SUPERGENVEJ\"", host.Do("press:SSMenuControlItemView:3"));
+            var list = host.Do("tap:Edit");
+            Assert.Contains("SUPERGENVEJ Vælg din hvide Supergenvej i den flydende menu", list);
+            Assert.Contains("FDKLabel \"Klubkontor\"", list);
+            host.Do("tap:Mit pas");
+
+            Assert.Contains(host.Backend.Requests, r => r.Method == "POST" && r.Path.Contains("/Menu/UpdateUserMenuMainItem?userId=501&menuId=62"));
+        }
+
+        [Fact]
+        public void Sandbox_wizard_test_page_opens_from_an_app_link()
+        {
+            var host = AppOnHost.Shared;
+            host.ToMainFeed();
+
+            // The one sandbox page with a registered page name (iOS/Sandbox/Wizardtest); the Droid/Sandbox and TileDev pages have none.
+            var page = host.Do("link:https://web.club.example/fodboldapp?page=WizardTestPage");
+            Assert.Contains("FDKLabel \"Formular 1\"", page);
+            Assert.Contains("FDKLabel \"Type Pick type\"", page);
+            host.Do("back");
         }
 
         [Fact]
