@@ -56,7 +56,7 @@ namespace TALTENEX.Jobs.Tests
                 "{\"Id\":2001,\"Name\":\"Klubkontor\",\"CategoryId\":20,\"CategoryName\":\"Klub\",\"CategoryPriority\":7,\"PageName\":\"KlubOfficeMenuPage\",\"Priority\":1}",
                 "{\"Id\":2002,\"Name\":\"Klubnyheder\",\"CategoryId\":20,\"CategoryName\":\"Klub\",\"CategoryPriority\":7,\"PageName\":\"ClubCMSNewsComposePage\",\"Priority\":2}",
                 "{\"Id\":2003,\"Name\":\"Kurser\",\"CategoryId\":20,\"CategoryName\":\"Klub\",\"CategoryPriority\":7,\"PageName\":\"FokusScannerPage\",\"Priority\":3}",
-                "{\"Id\":62,\"Name\":\"Mit pas\",\"CategoryId\":6,\"CategoryName\":\"Mig\",\"CategoryPriority\":5,\"PageName\":\"PassportPage\",\"Priority\":2}",
+                "{\"Id\":62,\"Name\":\"Mit pas\",\"CategoryId\":6,\"CategoryName\":\"Mig\",\"CategoryPriority\":5,\"IconName\":\"MO_Person_80\",\"PageName\":\"PassportPage\",\"Priority\":2}",
                 "{\"Id\":104,\"Name\":\"Træningskampe\",\"CategoryId\":10,\"CategoryName\":\"Kamp\",\"CategoryPriority\":10,\"PageName\":\"PracticeMatchPage\",\"Priority\":6}") + "]");
             host.ToMainFeed();
             host.Run(_ =>
