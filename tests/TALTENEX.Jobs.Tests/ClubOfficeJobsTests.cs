@@ -55,7 +55,9 @@ namespace TALTENEX.Jobs.Tests
                 "{\"Id\":1803,\"Name\":\"Øvelser\",\"CategoryId\":18,\"CategoryName\":\"Træner\",\"CategoryPriority\":6,\"PageName\":\"ExercisesPage\",\"Priority\":3}",
                 "{\"Id\":2001,\"Name\":\"Klubkontor\",\"CategoryId\":20,\"CategoryName\":\"Klub\",\"CategoryPriority\":7,\"PageName\":\"KlubOfficeMenuPage\",\"Priority\":1}",
                 "{\"Id\":2002,\"Name\":\"Klubnyheder\",\"CategoryId\":20,\"CategoryName\":\"Klub\",\"CategoryPriority\":7,\"PageName\":\"ClubCMSNewsComposePage\",\"Priority\":2}",
-                "{\"Id\":2003,\"Name\":\"Kurser\",\"CategoryId\":20,\"CategoryName\":\"Klub\",\"CategoryPriority\":7,\"PageName\":\"FokusScannerPage\",\"Priority\":3}") + "]");
+                "{\"Id\":2003,\"Name\":\"Kurser\",\"CategoryId\":20,\"CategoryName\":\"Klub\",\"CategoryPriority\":7,\"PageName\":\"FokusScannerPage\",\"Priority\":3}",
+                "{\"Id\":62,\"Name\":\"Mit pas\",\"CategoryId\":6,\"CategoryName\":\"Mig\",\"CategoryPriority\":5,\"IconName\":\"MO_Person_80\",\"PageName\":\"PassportPage\",\"Priority\":2}",
+                "{\"Id\":104,\"Name\":\"Træningskampe\",\"CategoryId\":10,\"CategoryName\":\"Kamp\",\"CategoryPriority\":10,\"PageName\":\"PracticeMatchPage\",\"Priority\":6}") + "]");
             host.ToMainFeed();
             host.Run(_ =>
             {
@@ -121,6 +123,93 @@ namespace TALTENEX.Jobs.Tests
 
             Assert.Contains(host.Posted("/KlubOffice/ApproveClubAssignmentRequest"), body => body == "[4]");
         }
+        /// <summary>The club office's club and its areas, as the backend gives them.</summary>
+        static void ClubOfficeAreas(AppOnHost host, string areas)
+        {
+            host.Answer(Api + "KlubOffice/GetListClubAccess.json", "[{\"SystemAccountId\":61,\"ClubId\":\"3f2a6c1e-0b4d-4e8a-9f00-0000000000b1\",\"FodaClubId\":1201,\"ClubName\":\"Boldklubben Nord\",\"IsSelected\":true}]");
+            host.Answer(Api + "KlubOffice/GetListMenu.json", "[" + areas + "]");
+        }
+
+        [Fact]
+        public void Club_office_shows_a_match_movement_request_and_posts_its_rejection()
+        {
+            var host = LoggedIn();
+            ClubOfficeAreas(host, "{\"Id\":2,\"Name\":\"Kampflytning\",\"DisplayName\":\"Kampflytninger fra modstander\",\"PageName\":\"RequestsFromOpponentPage\",\"IconName\":\"MO_DummyIcon_80\",\"Priority\":2}");
+            var request = "{\"Id\":901,\"MatchId\":7301,\"PoolId\":301,\"HomeTeamName\":\"Boldklubben Nord\",\"AwayTeamName\":\"Vestby IF\",\"RowName\":\"U14 Drenge\",\"PoolName\":\"Pulje 2\",\"MatchDateTime\":\"2027-03-14T13:00:00\",\"OrgMatchDateTime\":\"2027-03-13T11:00:00\",\"StadiumName\":\"Nordparken 2\",\"OrgStadiumName\":\"Nordparken 1\",\"MatchChangeAmountName\":\"Gebyr 150 kr.\",\"CreatedBy\":{\"Id\":9300,\"FirstName\":\"Lars\",\"LastName\":\"Vest\"},\"Created\":\"2027-02-20T10:00:00\"}";
+            host.Answer(Api + "KlubOffice/GetListMatchMovementRequest.json", "[" + request + "]");
+            host.Answer(Api + "KlubOffice/GetMatchMovementRequest/901.json", request);
+            host.Answer(Api + "KlubOffice/ApproveRejectMatchMovementRequest/901.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"Anmodningen er afvist\"}");
+
+            FromMenu(host, "Klub", "Klubkontor");
+            Assert.Contains("Nyt spilletidspunkt: Søn d. 14. mar kl. 13:00", host.Do("tap:Kampflytning"));
+            var detail = host.Do("tap:Nyt spilletidspunkt: Søn d. 14. mar kl. 13:00");
+            Assert.Contains("FDKLabel \"Vestby IF\"", detail);
+            Assert.Contains("Spillested  Nordparken 2  Ændret fra: Nordparken 1", detail);
+            Assert.Contains("AFVIS ANMODNING", host.Do("tap:Reject"));
+            host.Do("type:=Banen er optaget");
+            Assert.Contains("Anmodningen er afvist", host.Do("tap:Reject"));
+            host.Do("back");
+
+            Assert.Contains(host.Posted("/KlubOffice/ApproveRejectMatchMovementRequest/901"), body => body == "\"Banen er optaget\"");
+        }
+
+        [Fact]
+        public void Club_office_rejects_a_new_member_and_posts_the_mail_to_the_member()
+        {
+            var host = LoggedIn();
+            ClubOfficeAreas(host, "{\"Id\":3,\"Name\":\"Indmeldelser\",\"DisplayName\":\"Nye medlemmer\",\"PageName\":\"NewMembersPage\",\"IconName\":\"MO_DummyIcon_80\",\"Priority\":3}");
+            host.Answer(Api + "KlubOffice/GetListClubAssignmentRequestStatus.json", "[{\"Id\":0,\"Name\":\"Afventer\"}]");
+            host.Answer(Api + "Club/GetListSportByKOClub.json", "[{\"ID\":1,\"Name\":\"Fodbold\"}]");
+            var member = "{\"MemberNewId\":611,\"FirstName\":\"Emil\",\"LastName\":\"Krogh\",\"BirthDate\":\"2014-05-03T00:00:00\",\"GenderId\":1,\"Address\":\"Skolevej 3\",\"Zip\":\"9000\",\"City\":\"Nordby\",\"Email\":\"emil@club.example\",\"Remark\":\"Vil gerne spille på U12\",\"SportName\":\"Fodbold\",\"DepartmentName\":\"Ungdom\",\"KOClubTeamList\":[{\"Id\":5501,\"Name\":\"U12 Drenge\"}],\"Created\":\"2026-12-11T09:00:00\"}";
+            host.Answer(Api + "KlubOffice/GetListNewMemberRequest.json", "[" + member + "]");
+            host.Answer(Api + "KlubOffice/GetNewMemberRequest/611.json", member);
+            host.Answer(Api + "KlubOffice/RejectNewMemberRequest/611.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"Medlemmet er afvist\"}");
+            host.Answer(Api + "KlubOffice/GetNewMemberMailRecievers.json", "{\"PersonList\":[],\"ClubAssignmentList\":[]}");
+            host.Answer(Api + "KlubOffice/GetListTemplateText.json", "[]");
+            host.Answer(Api + "KlubOffice/SendMailNewMemberRequest/611.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"Mailen er sendt\"}");
+
+            FromMenu(host, "Klub", "Klubkontor");
+            host.Do("tap:Indmeldelser");
+            var request = host.Do("tap:Emil Krogh Fødselsdato: 03-05-2014 Sport: Fodbold Afdeling: Ungdom Anmodet: Fredag d. 11. december 2026");
+            Assert.Contains("TextInputEditText #textinput \"Vil gerne spille på U12\"", request);
+            Assert.NotNull(host.Do("tap:Reject"));
+            Assert.Contains("FDKLabel \"INDMELDELSE\"", host.Do("tap:Afvis medlem"));
+            host.Do("type:Subject=Din indmeldelse");
+            host.Do("type:Message=Holdet er fuldt");
+            Assert.Contains("Mailen er sendt", host.Do("tap:Send email"));
+            host.Do("back");
+
+            Assert.Contains(host.Posted("/KlubOffice/SendMailNewMemberRequest/611"), body => body.Contains("\"Subject\":\"Din indmeldelse\",\"BodyText\":\"Holdet er fuldt\""));
+        }
+
+        [Fact]
+        public void Team_activity_deposits_list_what_was_paid_out_and_post_a_new_request()
+        {
+            var host = LoggedIn();
+            host.Answer(AppService + "GetHOTeams/9001.xml",
+                "<Teams><Team><Id>5501</Id><Name>U12 Drenge</Name><ClubGUID>3f2a6c1e-0b4d-4e8a-9f00-0000000000b1</ClubGUID><ClubId>1201</ClubId><ClubName>Boldklubben Nord</ClubName><ContactPerson><ID>9001</ID><FirstName>Mette</FirstName><LastName>Holm</LastName></ContactPerson><Role>Coach</Role><TeamPerson><ID>7701</ID><TeamAssignmentName>Træner</TeamAssignmentName></TeamPerson><FodaGenderId>Male</FodaGenderId><SportId>1</SportId></Team></Teams>");
+            host.Answer(Api + "TeamActivity/GetTeamActivityList.json",
+                "[{\"Id\":9901,\"Name\":\"Træning tirsdag\",\"StartTime\":\"2027-01-12T17:00:00\",\"TypeId\":1,\"TeamId\":5501,\"ClubId\":\"3f2a6c1e-0b4d-4e8a-9f00-0000000000b1\",\"RoleId\":1,\"SignUpStatus\":{\"Id\":1,\"Name\":\"Tilmeldt\"},\"SignUpCountList\":[]}]");
+            host.Answer(Api + "TeamActivity/GetTeamActivityPerson.json",
+                "{\"Id\":null,\"SignUpStatusName\":\"Ikke svaret\",\"Created\":\"2026-12-01T10:00:00\",\"TeamActivity\":{\"Id\":9901,\"Name\":\"Træning tirsdag\",\"TypeId\":1,\"TypeName\":\"Træning\",\"StartTime\":\"2027-01-12T17:00:00\",\"EndTime\":\"2027-01-12T18:30:00\",\"TeamAlias\":\"U12 Drenge\",\"PaymentActivated\":true,\"Price\":150,\"SignUpCountList\":[],\"FileList\":[]},\"Buttons\":[]}");
+            host.Answer(Api + "TeamActivity/GetListTeamActivityDeposit.json",
+                "[{\"Id\":8801,\"Person\":{\"Id\":9001,\"FirstName\":\"Mette\",\"LastName\":\"Holm\"},\"StatusText\":\"Udbetalt\",\"Amount\":1200,\"AllowDelete\":false,\"Created\":\"2027-01-05T12:00:00\"}]");
+            host.Answer(Api + "TeamActivity/GetInitialTeamActivityDeposit.json", "{\"Text\":\"Beløbet udbetales til holdets konto\",\"BankRegNo\":\"1234\",\"BankAccountNo\":\"5678901\",\"IsRequestAvailable\":true}");
+            host.Answer(Api + "TeamActivity/InsertTeamActivityDeposit.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"Anmodningen er sendt\"}");
+
+            FromMenu(host, "Træner", "Holdaktiviteter");
+            host.Do("tap:Træning tirsdag");
+            var deposits = host.Do("tap:Gå til betalingsanmodninger");
+            Assert.Contains("Mette Holm Anmodet: 05-01-2027 Status: Udbetalt", deposits);
+            Assert.Contains("Udbetalt i alt: 1.200 kr.", deposits);
+            Assert.Contains("ANMOD OM UDBETALING", host.Do("tap:Anmod om udbetaling"));
+            host.Do("type:Besked til klubben=Til stævnet");
+            Assert.Contains("Anmodningen er sendt", host.Do("tap:Send"));
+            host.Do("back");
+
+            Assert.Contains(host.Backend.Requests, r => r.Path.Contains("/TeamActivity/InsertTeamActivityDeposit?activityId=9901&userId=501&bankRegNo=1234&bankAccountNo=5678901") && r.Body == "\"Til stævnet\"");
+        }
+
             [Fact]
         public void Team_activities_open_the_coachs_team_with_its_activities()
         {
@@ -178,6 +267,131 @@ namespace TALTENEX.Jobs.Tests
             Assert.Contains("FDKLabel \"Sara Lund\"", course);
             Assert.Contains("Idrætshuset Stadionvej 1 9000 Nordby", course);
             Assert.Contains("CourseScanTileView", course);
+        }
+
+        [Fact]
+        public void Exercises_view_one_found_then_create_a_training_and_edit_it()
+        {
+            var host = LoggedIn();
+            host.Answer(Api + "Exercise/GetListExerciseDivision.json", "[{\"ID\":11,\"Name\":\"U12\"}]");
+            host.Answer(Api + "Exercise/GetListTheme.json", "[{\"ID\":21,\"Name\":\"Afslutninger\"}]");
+            host.Answer(Api + "Exercise/GetListUnderTheme.json", "[{\"ID\":31,\"Name\":\"Hovedstød\",\"ThemeId\":21}]");
+            host.Answer(Api + "Exercise/GetListOfUsersExerciseTraining.json", "[]");
+            host.Answer(Api + "Exercise/GetListExercise.json",
+                "[{\"Id\":4101,\"Name\":\"Afslutning efter vendingsspil\",\"ThemeId\":21,\"ThemeName\":\"Afslutninger\",\"UnderThemeId\":31,\"UnderThemeName\":\"Hovedstød\",\"MinuteMin\":10,\"MinuteMax\":15,\"PlayerMin\":6,\"PlayerMax\":12}]");
+            host.Answer(Api + "Exercise/GetExercise.json",
+                "{\"Id\":4101,\"Name\":\"Afslutning efter vendingsspil\",\"ThemeId\":21,\"ThemeName\":\"Afslutninger\",\"UnderThemeId\":31,\"UnderThemeName\":\"Hovedstød\",\"MinuteMin\":10,\"MinuteMax\":15,\"PlayerMin\":6,\"PlayerMax\":12,\"FieldWidth\":20,\"FieldLength\":30,\"Description\":\"Spillerne vender og afslutter.\",\"lAddedTrainingIds\":[]}");
+            host.Answer(Api + "Exercise/InsertTraining.json", "{\"IsSuccess\":true,\"ReturnValue\":5101,\"MessageText\":\"OK\"}");
+            host.Answer(Api + "Exercise/UpdateTraining.json", "{\"IsSuccess\":true,\"ReturnValue\":5101,\"MessageText\":\"OK\"}");
+            host.Answer(Api + "Exercise/GetTraining.json",
+                "{\"ID\":5101,\"Name\":\"Tirsdagstræning\",\"ThemeId\":21,\"ThemeName\":\"Afslutninger\",\"UnderThemeId\":31,\"UnderThemeName\":\"Hovedstød\",\"IsUserTraining\":true,\"lExerciseDivision\":[{\"ID\":11,\"Name\":\"U12\"}],\"lExercise\":[]}");
+
+            FromMenu(host, "Træner", "Øvelser");
+            host.Do("tap:Årgang Not chosen");
+            host.Do("tap:U12");
+            host.Do("tap:Søg");
+            var exercise = host.Do("tap:Afslutning efter vendingsspil");
+            Assert.Contains("10 - 15 minutter 6 - 12 20 X 30 meter", exercise);
+            Assert.Contains("TextView \"Add exercise\"", exercise);
+            host.Do("back");
+
+            // The page's context menu (the navigation bar's "more" button) offers the new training.
+            Assert.Contains("FDKLabel \"Create training\"", host.Do("press:NavigationButtonView:2"));
+            Assert.Contains("FDKLabel \"NYT TRÆNINGSPAS\"", host.Do("tap:Create training"));
+            host.Do("type:=Tirsdagstræning");
+            host.Do("tap:Theme Not chosen");
+            host.Do("tap:Afslutninger");
+            host.Do("tap:Sub-theme Not chosen");
+            host.Do("tap:Hovedstød");
+            // The new training (id 5101 from InsertTraining) opens in the editor as the backend gives it.
+            Assert.Contains("FDKLabel \"TIRSDAGSTRÆNING\"", host.Do("tap:Opret"));
+            host.Do("type:Tirsdagstræning=Torsdagstræning");
+            // After UpdateTraining succeeds the editor loads the training again.
+            host.Answer(Api + "Exercise/GetTraining.json",
+                "{\"ID\":5101,\"Name\":\"Torsdagstræning\",\"ThemeId\":21,\"ThemeName\":\"Afslutninger\",\"UnderThemeId\":31,\"UnderThemeName\":\"Hovedstød\",\"IsUserTraining\":true,\"lExerciseDivision\":[{\"ID\":11,\"Name\":\"U12\"}],\"lExercise\":[]}");
+            Assert.Contains("FDKLabel \"TORSDAGSTRÆNING\"", host.Do("tap:Gem"));
+
+            var posted = host.Backend.Requests.Where(r => r.Method == "POST").Select(r => Uri.UnescapeDataString(r.Path)).ToList();
+            Assert.Contains(posted, p => p.Contains("/Exercise/InsertTraining?name=Tirsdagstræning&themeId=21&underThemeId=31&userId=501"));
+            Assert.Contains(posted, p => p.Contains("/Exercise/UpdateTraining?id=5101&name=Torsdagstræning&themeId=21&underThemeId=31"));
+        }
+
+        [Fact]
+        public void Club_membership_resignation_from_the_passport_posts_the_request()
+        {
+            var host = LoggedIn();
+            host.Answer(Api + "Person/GetPassport@UserID=501&DeviceID=7.json", "{\"UserID\":501,\"Person\":{\"ID\":9001,\"FirstName\":\"Mette\",\"LastName\":\"Holm\"}}");
+            foreach (var route in new[] { "Player/GetPlayerCertificateList", "Person/GetPersonClubRelationsDistinctClubs", "Player/GetPlayerCertificateAdditional", "Person/GetPersonClubAssignments", "Person/GetPersonTeamAssignments" })
+                host.Answer(Api + route + "@PersonID=9001&DeviceID=7.json", "[]");
+            host.Answer(Api + "Player/GetPlayerCertificateRequestList@personId=9001&deviceId=7.json", "[]");
+            host.Answer(Api + "ImageAccept/GetPersonClubImages@DeviceID=7&PersonID=9001.json", "[]");
+            host.Answer(Api + "ImageAccept/GetDisplayPersonClubImageAcceptClubType@DeviceID=7&PersonID=9001.json", "false");
+            host.Answer(Api + "Player/GetPlayerClubs@PersonID=9001&DeviceID=7.json",
+                "[{\"Id\":1201,\"Name\":\"Boldklubben Nord\",\"KOId\":\"3f2a6c1e-0b4d-4e8a-9f00-0000000000b1\",\"UnionId\":1,\"SportsType\":{\"ID\":1,\"Name\":\"Fodbold\"},\"MemberId\":\"8c1d2e3f-0000-4a5b-9c6d-000000000901\",\"StartDateTime\":\"2019-08-01T00:00:00\",\"AllowMemberResign\":true}]");
+            host.Answer(Api + "Player/GetPlayerClubSportsType.json", "[{\"ID\":1,\"Name\":\"Fodbold\"}]");
+            host.Answer(Api + "Player/ResignPlayerClub.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\"}");
+
+            FromMenu(host, "Mig", "Mit pas");
+            var membership = host.Do("tap:Medlem");
+            Assert.Contains("FDKLabel \"Boldklubben Nord Fodbold\"", membership);
+            var dialog = host.Do("tap:Membership termination");
+            Assert.Contains("FDKLabel \"ANMOD OM UDMELDELSE\"", dialog);
+            Assert.Contains("FormCheckboxView", dialog);
+            // The sport's checkbox (no text of its own), then the comment.
+            Assert.NotNull(host.Do("press:Checkbox:1"));
+            host.Do("type:=Flytter til Aarhus");
+            host.Do("tap:Send request");
+
+            Assert.Contains(host.Backend.Requests, r => r.Method == "POST" && Uri.UnescapeDataString(r.Path).Contains(
+                "/Player/ResignPlayerClub?KOID=3f2a6c1e-0b4d-4e8a-9f00-0000000000b1&SportId=1&MemberId=8c1d2e3f-0000-4a5b-9c6d-000000000901&PersonID=9001&Comment=Flytter til Aarhus"));
+        }
+
+        [Fact]
+        public void Club_assignment_request_from_the_friendly_match_editor_posts_the_request()
+        {
+            var host = LoggedIn();
+            host.Answer(Api + "PracticeMatch/GetList@userId=501&deviceId=7.json", "[]");
+            host.Answer(Api + "PracticeMatch/GetInitial.json",
+                "{\"ClubList\":[{\"Id\":1201,\"Name\":\"Boldklubben Nord\",\"KOId\":\"3f2a6c1e-0b4d-4e8a-9f00-0000000000b1\",\"UnionId\":1,\"SportsType\":{\"ID\":1,\"Name\":\"Fodbold\"},\"DisallowPracticeMatch\":true}],\"TeamList\":[],\"UnionList\":[],\"RefereeSettlementTypeList\":[],\"RowTournamentList\":[]}");
+            host.Answer(Api + "Person/InsertPersonClubAssignmentRequest.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"Din anmodning er sendt til klubben\"}");
+
+            FromMenu(host, "Kamp", "Træningskampe");
+            Assert.NotNull(host.Do("tap:Create friendly match"));
+            Assert.Contains("(Du mangler adgang. Vælg for at anmode klubben)", host.Do("tap:Club Vælg din klub"));
+            Assert.Contains("FDKLabel \"ANMOD OM HVERV\"", host.Do("tap:Boldklubben Nord (Du mangler adgang. Vælg for at anmode klubben)"));
+            Assert.Contains("Din anmodning er sendt til klubben", host.Do("tap:Send request"));
+            host.Do("tap:OK");
+
+            Assert.Contains(host.Backend.Requests, r => r.Method == "POST" && r.Path.Contains("/Person/InsertPersonClubAssignmentRequest?personId=9001&clubId=1201&clubAssignmentId=140"));
+        }
+
+        [Fact]
+        public void Selectable_list_picks_the_floating_menus_shortcut_and_posts_it()
+        {
+            var host = LoggedIn();
+            host.Answer(Api + "Menu/UpdateUserMenuMainItem.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\"}");
+
+            // The floating menu's third item (an icon: MY FOOTBALL), then its shortcut's Edit.
+            Assert.Contains("FDKLabel \"MIN SUPERGENVEJ\"", host.Do("press:SSMenuControlItemView:3"));
+            var list = host.Do("tap:Edit");
+            Assert.Contains("SUPERGENVEJ Vælg din hvide Supergenvej i den flydende menu", list);
+            Assert.Contains("FDKLabel \"Klubkontor\"", list);
+            host.Do("tap:Mit pas");
+
+            Assert.Contains(host.Backend.Requests, r => r.Method == "POST" && r.Path.Contains("/Menu/UpdateUserMenuMainItem?userId=501&menuId=62"));
+        }
+
+        [Fact]
+        public void Sandbox_wizard_test_page_opens_from_an_app_link()
+        {
+            var host = AppOnHost.Shared;
+            host.ToMainFeed();
+
+            // The one sandbox page with a registered page name (iOS/Sandbox/Wizardtest); the Droid/Sandbox and TileDev pages have none.
+            var page = host.Do("link:https://web.club.example/fodboldapp?page=WizardTestPage");
+            Assert.Contains("FDKLabel \"Formular 1\"", page);
+            Assert.Contains("FDKLabel \"Type Pick type\"", page);
+            host.Do("back");
         }
 
         [Fact]
