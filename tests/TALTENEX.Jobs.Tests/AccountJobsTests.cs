@@ -20,6 +20,7 @@ namespace TALTENEX.Jobs.Tests
             host.Answer(Api + "Menu/GetMenuList.json", "[" + string.Join(",",
                 "{\"Id\":61,\"Name\":\"Min profil\",\"CategoryId\":6,\"CategoryName\":\"Mig\",\"CategoryPriority\":6,\"PageName\":\"UserAccountPage\",\"Priority\":1}",
                 "{\"Id\":62,\"Name\":\"Mit pas\",\"CategoryId\":6,\"CategoryName\":\"Mig\",\"CategoryPriority\":6,\"PageName\":\"PassportPage\",\"Priority\":2}",
+                "{\"Id\":63,\"Name\":\"Kortholder\",\"CategoryId\":6,\"CategoryName\":\"Mig\",\"CategoryPriority\":6,\"PageName\":\"WalletPage\",\"Priority\":3}",
                 "{\"Id\":65,\"Name\":\"Beskedindstillinger\",\"CategoryId\":6,\"CategoryName\":\"Mig\",\"CategoryPriority\":6,\"PageName\":\"SettingsPage\",\"Priority\":5}") + "]");
         }
 
@@ -104,6 +105,24 @@ namespace TALTENEX.Jobs.Tests
 
             Assert.Contains("FDKLabel \"MESSAGES\"", screen);
             Assert.Contains("FDKLabel \"Træning flyttes til torsdag\"", screen);
+        }
+
+        [Fact]
+        public void The_card_wallet_shows_the_cards_the_backend_gave()
+        {
+            LogInIfNeeded();
+            // A club card (type 2) and a coach licence (type 3), in the app service's wallet list.
+            host.Answer("appservice.football-app.example/GetWalletCardList.xml", "<WalletCards>"
+                + "<WalletCard><Type>2</Type><Card><Id>11</Id><Number>55501</Number><Name>Medlemskort</Name><ClubName>Hvidovre IF</ClubName><PrimaryColor>#C8102E</PrimaryColor><SecondaryColor>#FFFFFF</SecondaryColor><NoSponsors>true</NoSponsors><Person><ID>90210</ID><FirstName>Anna</FirstName><LastName>Jensen</LastName><ClubMemberNumber>55501</ClubMemberNumber></Person></Card></WalletCard>"
+                + "<WalletCard><Type>3</Type><Card><Number>4321</Number><TypeName>UEFA B-licens</TypeName><IsValid>true</IsValid><ValidTo>2027-12-31T00:00:00</ValidTo><Person><ID>90210</ID><FirstName>Anna</FirstName><LastName>Jensen</LastName></Person></Card></WalletCard>"
+                + "</WalletCards>");
+
+            host.Do("tap:Mig");
+            var screen = host.Do("tap:Kortholder");
+
+            Assert.Contains("\"Medlemskort Hvidovre IF\"", screen);
+            Assert.Contains("\"ANNA JENSEN MEDLEMS NR. 55501\"", screen);
+            Assert.Contains("\"UEFA B-licens Anna Jensen\"", screen);
         }
 
         string LogIn(string password)
