@@ -1,6 +1,7 @@
 // Plain stand-in (stubs/) for AndroidX: a pager of pages. Its pages come from its adapter through
 // an inner recycler view (every page is made); the current page is kept and the page-change
-// callbacks are told when it changes. Nothing swipes or draws.
+// callbacks are told when it changes (and of the first page on the first layout, as ViewPager2 does).
+// Nothing swipes or draws.
 using System.Collections.Generic;
 
 namespace AndroidX.ViewPager2.Widget
@@ -25,8 +26,30 @@ namespace AndroidX.ViewPager2.Widget
         public AndroidX.RecyclerView.Widget.RecyclerView.Adapter Adapter
         {
             get => recyclerView.GetAdapter();
-            set => recyclerView.SetAdapter(value);
+            set
+            {
+                recyclerView.SetAdapter(value);
+                PostFirstSelected();
+            }
         }
+
+        bool selectedDispatched;
+
+        protected override void OnAttachedToWindow()
+        {
+            base.OnAttachedToWindow();
+            PostFirstSelected();
+        }
+
+        // The first layout with pages selects the current page: the callbacks hear of it once.
+        void PostFirstSelected() => Post(() =>
+        {
+            if (selectedDispatched || !IsAttachedToWindow || (Adapter?.ItemCount ?? 0) == 0)
+                return;
+            selectedDispatched = true;
+            foreach (var c in callbacks.ToArray())
+                c.OnPageSelected(CurrentItem);
+        });
 
         public int CurrentItem { get; private set; }
 
@@ -47,6 +70,7 @@ namespace AndroidX.ViewPager2.Widget
             if (item == CurrentItem)
                 return;
             CurrentItem = item;
+            selectedDispatched = true;
             foreach (var c in callbacks.ToArray())
             {
                 c.OnPageScrolled(item, 0f, 0);

@@ -177,6 +177,8 @@ public class DynamicHeaderView : ModuleView
 
     public void UpdatePageHeaderControlsAccess(List<IControlConfiguration> configurations)
     {
+        // A page's button group that the header does not show yet is added; a shown one is updated.
+        AddPageHeaderControls(configurations?.Where(x => x is ButtonGroupConfiguration g && !StackView.Children().Any(v => v is Controls.ButtonGroupView b && b.Configuration.Identifier == g.Identifier)).ToList());
         UpdatePageHeaderControls(configurations);
     }
     #endregion
