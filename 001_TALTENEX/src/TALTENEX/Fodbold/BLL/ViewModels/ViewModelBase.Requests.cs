@@ -600,6 +600,7 @@ public partial class ViewModelBase
     {
         ViewInteractionRequest = viewInteraction;
         ViewInteractionRequest = null;
+        RxViewInteraction.Start(viewInteraction);
     }
 
     #endregion
