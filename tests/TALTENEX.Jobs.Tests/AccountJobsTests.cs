@@ -125,6 +125,55 @@ namespace TALTENEX.Jobs.Tests
             Assert.Contains("\"UEFA B-licens Anna Jensen\"", screen);
         }
 
+        [Fact]
+        public void A_message_opens_from_the_inbox_and_the_reply_is_posted_to_its_sender()
+        {
+            LogInIfNeeded();
+            host.Answer(Api + "Message/GetMessageInboxList.json", "[{\"Id\":302,\"Subject\":\"Kampen flyttes\",\"MessageText\":\"Kampen spilles lørdag.\",\"Created\":\"2026-12-12T09:00:00\",\"SentFrom\":{\"FirstName\":\"Lars\",\"LastName\":\"Holm\"}}]");
+            // The message itself, fetched by its id when it opens; a user message (setting 10) can be answered.
+            host.Answer(Api + "Message/GetMessage.json", "{\"Id\":302,\"Subject\":\"Kampen flyttes\",\"MessageText\":\"Kampen spilles lørdag kl. 10 på bane 3.\",\"Created\":\"2026-12-12T09:00:00\",\"IsRead\":true,\"SentFrom\":{\"ID\":9050,\"FirstName\":\"Lars\",\"LastName\":\"Holm\"},\"NotificationSetting\":{\"Id\":10,\"Name\":\"Personlige beskeder\",\"CategoryName\":\"Beskeder\"}}");
+            host.Answer("appservice.football-app.example/InsertMessage.xml", "<DBReturn><Value>1</Value><IsSuccess>true</IsSuccess><Message>Beskeden er sendt</Message></DBReturn>");
+
+            host.Do("tap:3");
+            var screen = host.Do("tap:Kampen flyttes");
+
+            Assert.Contains("FDKLabel \"KAMPEN FLYTTES\"", screen);
+            Assert.Contains("Fra: Lars Holm", screen);
+            Assert.Contains(host.Run(_ => Views(Android.App.ActivityStack.Top?.ContentParent).OfType<Android.Webkit.WebView>().Select(w => w.Data).ToList()), html => html != null && html.Contains("Kampen spilles lørdag kl. 10 på bane 3."));
+
+            screen = host.Do("tap:Reply");
+            Assert.Contains("SSMaterialChip \"Lars Holm\"", screen);
+            Assert.Contains("\"SV: Kampen flyttes\"", screen);
+
+            // Send (the composer header's first button; the other closes it); the editor page answers its body script as the page would.
+            host.Run(_ =>
+            {
+                var header = Views(Android.App.ActivityStack.Top?.ContentParent).OfType<TALTENEX.Fodbold.Droid.AppUI.PageHeaders.SlimPageHeaderView>().First();
+                Views(header).OfType<AlreTor.BLL.CurrentPlatform.Views.SSIconButtonView>().First().PerformClick();
+                AndroidHost.Host.Settle();
+                var editor = Views(Android.App.ActivityStack.Top?.ContentParent).OfType<Android.Webkit.WebView>().Last(w => w.EvaluatedScripts.Count > 0);
+                editor.EvaluatedScripts.Last(x => x.Script.Contains("RE.getHtml()")).Callback.OnReceiveValue(new Java.Lang.String("\"Tak, jeg kommer.\""));
+                AndroidHost.Host.Settle();
+                return 0;
+            });
+
+            var posted = host.Posted("/InsertMessage");
+            Assert.Contains(posted, body => body.Contains("<ReplyMessage>302</ReplyMessage>") && body.Contains("<Person>9050</Person>") && body.Contains("Tak, jeg kommer.") && body.Contains("SV: Kampen flyttes"));
+            Assert.Contains("\"Beskeden er sendt\"", host.Screen());
+            host.Do("tap:OK");
+        }
+
+        static IEnumerable<Android.Views.View> Views(Android.Views.View root)
+        {
+            if (root == null)
+                yield break;
+            yield return root;
+            if (root is Android.Views.ViewGroup group)
+                for (var i = 0; i < group.ChildCount; i++)
+                    foreach (var v in Views(group.GetChildAt(i)))
+                        yield return v;
+        }
+
         string LogIn(string password)
         {
             host.ToMainFeed();

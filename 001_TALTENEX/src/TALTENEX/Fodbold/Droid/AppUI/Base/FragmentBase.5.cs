@@ -438,9 +438,9 @@ public abstract partial class FragmentBase : ReactiveFragmentBase<FrameLayout>
         // from the new page's DynamicButtonsIdentifier.
         PagerController.PagerDelegate.OnPageDidChange += (s, index)
         => {
-          // Pages that are not ReactiveFragmentBase leave the header buttons unchanged.
-          if (PagerController.SourceFragments[index] is not ReactiveFragmentBase fragment) return;
-          dvc.UpdateHeaderButtons(new List<IControlConfiguration> { BaseViewModel.GetButtonGroupConfiguration(fragment.DynamicButtonsIdentifier) });
+          // A page that is no ReactiveFragmentBase (a plain content page) names no group: it gets the page's default group.
+          var identifier = (PagerController.SourceFragments[index] as ReactiveFragmentBase)?.DynamicButtonsIdentifier ?? "";
+          dvc.UpdateHeaderButtons(new List<IControlConfiguration> { BaseViewModel.GetButtonGroupConfiguration(identifier) });
         };
       }
     }
