@@ -163,6 +163,22 @@ namespace TALTENEX.Jobs.Tests
             host.Do("tap:OK");
         }
 
+        [Fact]
+        public void The_profile_images_edit_button_asks_consent_and_opens_the_media_picker()
+        {
+            LogInIfNeeded();
+
+            host.Do("tap:Go to the profile page");
+            var screen = host.Do("tap:Redigér");
+            Assert.Contains("\"I consent to the use of my profile image\"", screen);
+
+            screen = host.Do("tap:Accept");
+            // The media picker's sources (the device's photo library and camera).
+            Assert.Contains("SSTextView \"Vælg i bibliotek\"", screen);
+            Assert.Contains("SSTextView \"Tag billede\"", screen);
+            host.Do("tap:Cancel");
+        }
+
         static IEnumerable<Android.Views.View> Views(Android.Views.View root)
         {
             if (root == null)
