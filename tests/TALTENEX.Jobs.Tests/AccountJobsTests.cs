@@ -21,7 +21,8 @@ namespace TALTENEX.Jobs.Tests
                 "{\"Id\":61,\"Name\":\"Min profil\",\"CategoryId\":6,\"CategoryName\":\"Mig\",\"CategoryPriority\":6,\"PageName\":\"UserAccountPage\",\"Priority\":1}",
                 "{\"Id\":62,\"Name\":\"Mit pas\",\"CategoryId\":6,\"CategoryName\":\"Mig\",\"CategoryPriority\":6,\"PageName\":\"PassportPage\",\"Priority\":2}",
                 "{\"Id\":63,\"Name\":\"Kortholder\",\"CategoryId\":6,\"CategoryName\":\"Mig\",\"CategoryPriority\":6,\"PageName\":\"WalletPage\",\"Priority\":3}",
-                "{\"Id\":65,\"Name\":\"Beskedindstillinger\",\"CategoryId\":6,\"CategoryName\":\"Mig\",\"CategoryPriority\":6,\"PageName\":\"SettingsPage\",\"Priority\":5}") + "]");
+                "{\"Id\":65,\"Name\":\"Beskedindstillinger\",\"CategoryId\":6,\"CategoryName\":\"Mig\",\"CategoryPriority\":6,\"PageName\":\"SettingsPage\",\"Priority\":5}",
+                "{\"Id\":1802,\"Name\":\"Klubaktiviteter\",\"CategoryId\":18,\"CategoryName\":\"Træner\",\"CategoryPriority\":7,\"PageName\":\"ClubActivityPage\",\"Priority\":2}") + "]");
         }
 
         // The next test (of any class) starts from the main feed, as the app started.
@@ -177,6 +178,26 @@ namespace TALTENEX.Jobs.Tests
             Assert.Contains("SSTextView \"Vælg i bibliotek\"", screen);
             Assert.Contains("SSTextView \"Tag billede\"", screen);
             host.Do("tap:Cancel");
+        }
+
+        [Fact]
+        public void Signing_up_for_a_club_activity_opens_its_payment_web_page()
+        {
+            LogInIfNeeded();
+            const string Activity = "<Id>702</Id><Name>Juleafslutning 2026</Name><ClubName>Hvidovre IF</ClubName><Location>Klubhuset</Location><StartDate>2026-12-20T15:00:00</StartDate><EndDate>2026-12-20T18:00:00</EndDate><SubscriptionDate>2026-12-18T00:00:00</SubscriptionDate><OpenForSignup>true</OpenForSignup><PriceText>Pris: 50 kr.</PriceText>";
+            host.Answer("appservice.football-app.example/GetClubActivityPersonList.xml", "<ClubActivities><ClubActivity>" + Activity + "</ClubActivity></ClubActivities>");
+            // The activity for this person, with the sign-up (payment) page's address.
+            host.Answer("appservice.football-app.example/GetClubActivityPerson.xml", "<ClubActivity>" + Activity + "<SignupUrl>https://pay.club.example/signup?activity=702</SignupUrl></ClubActivity>");
+            host.Answer("appservice.football-app.example/GetClubActivityOrderLinePersonList.xml", "<ClubActivityOrderLines></ClubActivityOrderLines>");
+
+            host.Do("tap:Træner");
+            host.Do("tap:Klubaktiviteter");
+            var screen = host.Do("tap:Juleafslutning 2026");
+            Assert.Contains("FDKLabel \"Pris: 50 kr.\"", screen);
+
+            screen = host.Do("tap:Tilmeld");
+            Assert.Contains("FDKLabel \"TILMELDING KLUBAKTIVITET\"", screen);
+            Assert.Contains("https://pay.club.example/signup?activity=702", host.Run(_ => Views(Android.App.ActivityStack.Top?.ContentParent).OfType<Android.Webkit.WebView>().Select(w => w.Url).ToList()));
         }
 
         static IEnumerable<Android.Views.View> Views(Android.Views.View root)

@@ -40,6 +40,9 @@ namespace Android.Views
         {
             if (child.Parent != null)
                 throw new Java.Lang.IllegalStateException("The specified child already has a parent. You must call removeView() on the child's parent first.");
+            // As Android does: layout params of another group's kind are turned into this group's kind.
+            if (child.LayoutParameters != null && !CheckLayoutParams(child.LayoutParameters))
+                child.LayoutParameters = GenerateLayoutParams(child.LayoutParameters);
             if (index < 0 || index > children.Count)
                 children.Add(child);
             else
@@ -48,6 +51,10 @@ namespace Android.Views
             if (IsAttachedToWindow)
                 child.DispatchAttachedToWindow();
         }
+
+        protected virtual bool CheckLayoutParams(LayoutParams p) => p != null;
+
+        protected virtual LayoutParams GenerateLayoutParams(LayoutParams p) => p;
 
         public virtual void AddView(View child, int index, LayoutParams @params)
         {

@@ -13,6 +13,10 @@ namespace Android.Widget
 
         public FrameLayout(Android.Content.Context context, Android.Util.IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr, defStyleRes) { }
     
+        protected override bool CheckLayoutParams(Android.Views.ViewGroup.LayoutParams p) => p is LayoutParams;
+
+        protected override Android.Views.ViewGroup.LayoutParams GenerateLayoutParams(Android.Views.ViewGroup.LayoutParams p) => new LayoutParams(p);
+
         public new partial class LayoutParams : MarginLayoutParams
         {
             public LayoutParams(int width, int height) : base(width, height) { }

@@ -140,7 +140,7 @@ namespace AlreTor.BLL.CurrentPlatform.Views
                 case WwwSourceType.HtmlText:
                     ViewModel = WebPageViewModel.CreateWithHtmlText(source, baseUrl);
                     break;
-                case WwwSourceType.Url:
+                case WwwSourceType.DirectUrl:
                     ViewModel = WebPageViewModel.CreateWithUrl(source, baseUrl);
                     break;
             }
@@ -161,7 +161,7 @@ namespace AlreTor.BLL.CurrentPlatform.Views
                     case WwwSourceType.HtmlText:
                         RenderFromHtml();
                         break;
-                    case WwwSourceType.Url:
+                    case WwwSourceType.DirectUrl:
                         RenderFromDirectUrl();
                         break;
                 }
