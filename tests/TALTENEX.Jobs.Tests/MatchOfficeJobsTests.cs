@@ -17,7 +17,11 @@ namespace TALTENEX.Jobs.Tests
             "{\"Id\":103,\"Name\":\"Livescore\",\"CategoryId\":10,\"CategoryName\":\"Kamp\",\"CategoryPriority\":10,\"PageName\":\"LivescorePage\",\"Priority\":3}," +
             "{\"Id\":102,\"Name\":\"Holdkort\",\"CategoryId\":10,\"CategoryName\":\"Kamp\",\"CategoryPriority\":10,\"PageName\":\"MatchTeamCardPage\",\"Priority\":2}," +
             "{\"Id\":104,\"Name\":\"Træningskampe\",\"CategoryId\":10,\"CategoryName\":\"Kamp\",\"CategoryPriority\":10,\"PageName\":\"PracticeMatchPage\",\"Priority\":4}," +
-            "{\"Id\":112,\"Name\":\"Fravær\",\"CategoryId\":11,\"CategoryName\":\"Dommer\",\"CategoryPriority\":11,\"PageName\":\"RefereeAbsencePage\",\"Priority\":2}]";
+            "{\"Id\":112,\"Name\":\"Fravær\",\"CategoryId\":11,\"CategoryName\":\"Dommer\",\"CategoryPriority\":11,\"PageName\":\"RefereeAbsencePage\",\"Priority\":2}," +
+            "{\"Id\":113,\"Name\":\"Tilgængelighed\",\"CategoryId\":11,\"CategoryName\":\"Dommer\",\"CategoryPriority\":11,\"PageName\":\"RefereeAvailabilityPage\",\"Priority\":9}," +
+            "{\"Id\":114,\"Name\":\"Dommerprogram\",\"CategoryId\":11,\"CategoryName\":\"Dommer\",\"CategoryPriority\":11,\"PageName\":\"RefereeMatchProgramPage\",\"Priority\":10}," +
+            "{\"Id\":115,\"Name\":\"Vælg dommerkamp\",\"CategoryId\":11,\"CategoryName\":\"Dommer\",\"CategoryPriority\":11,\"PageName\":\"RefereeMatchSelectPage\",\"Priority\":11}," +
+            "{\"Id\":116,\"Name\":\"Dommerdialog\",\"CategoryId\":11,\"CategoryName\":\"Dommer\",\"CategoryPriority\":11,\"PageName\":\"RefereeDialogMessageListPage\",\"Priority\":12}]";
 
         /// <summary>The main feed with this menu (for the user logged in, if any): the menu loads again as after a login (the app's reload message).</summary>
         static AppOnHost MainFeedWithMenu()
@@ -90,6 +94,18 @@ namespace TALTENEX.Jobs.Tests
             host.Answer(Service + "UpdateMatchResult.xml", "<DBReturn><Value>1</Value><IsSuccess>true</IsSuccess><Message>Resultatet er indberettet</Message><Data></Data></DBReturn>");
         }
 
+        /// <summary>The team-card matches of the user's team and the team card of match 7001.</summary>
+        static void AnswerTeamCard(AppOnHost host, long person)
+        {
+            host.Answer(Service + $"GetMatchTeamCardList/{person}/False.xml", host.Run(_ => File.ReadAllText(Path.Combine(host.DataFolder, Service, "GetResultList.xml")))
+                .Replace("<IsTeamCardAllow>", "<HomeTeamCard>true</HomeTeamCard><IsTeamCardAllow>"));
+            host.Answer(Service + "GetMatchTeamCard.xml",
+                "<MatchTeamCard><ID>0</ID><TeamId>11</TeamId><ClubId>1</ClubId><ClubGuid>00000000-0000-0000-0000-000000000000</ClubGuid><IsAccepted>false</IsAccepted><UserId>55</UserId><UserFirstName>Dorte</UserFirstName><UserLastName>Dommer</UserLastName><Created>2026-12-13T10:00:00</Created>" +
+                "<ListOfPlayers><MatchTeamCardPlayer><ID>1</ID><PersonId>1201</PersonId><PersonFirstName>Mads</PersonFirstName><PersonLastName>Kjær</PersonLastName><PersonBirthDate>2009-03-01T00:00:00</PersonBirthDate><Number>7</Number><IsSubstitute>false</IsSubstitute><HasDispensation>false</HasDispensation><HasDispensationToPlaySameDay>false</HasDispensationToPlaySameDay><IsSubstituteKeeper>false</IsSubstituteKeeper><ProfileImage></ProfileImage></MatchTeamCardPlayer></ListOfPlayers>" +
+                "<NewPlayerListMessage></NewPlayerListMessage><HasTeamOffice>false</HasTeamOffice><LatestMatchId>0</LatestMatchId><LatestMatchText></LatestMatchText><LatestPoolId>0</LatestPoolId><IsMatchTeamCardCanCopy>false</IsMatchTeamCardCanCopy><MatchTeamCardCopyText></MatchTeamCardCopyText><Updated>2026-12-13T10:00:00</Updated><UpdatedFirstName></UpdatedFirstName><UpdatedLastName></UpdatedLastName>" +
+                "<IsMatchTeamCardWarningOK>true</IsMatchTeamCardWarningOK><MatchTeamCardSameDayText></MatchTeamCardSameDayText><TeamCardMinCoach></TeamCardMinCoach><TeamCardMaxCoach></TeamCardMaxCoach><HasNoneRegisteredPerson>false</HasNoneRegisteredPerson><ShowWarnings>false</ShowWarnings><Warnings></Warnings><ShowOfficials>false</ShowOfficials><CopyNewTeamActivityPerson>false</CopyNewTeamActivityPerson><CopyNewTeamActivityPersonText></CopyNewTeamActivityPersonText></MatchTeamCard>");
+        }
+
         /// <summary>A menu item (one that needs a login: LoggedIn first).</summary>
         static string Open(AppOnHost host, string category, string item)
         {
@@ -148,13 +164,7 @@ namespace TALTENEX.Jobs.Tests
         {
             var (host, user, person) = LoggedIn();
             AnswerMatches(host, user, person);
-            host.Answer(Service + $"GetMatchTeamCardList/{person}/False.xml", host.Run(_ => File.ReadAllText(Path.Combine(host.DataFolder, Service, "GetResultList.xml")))
-                .Replace("<IsTeamCardAllow>", "<HomeTeamCard>true</HomeTeamCard><IsTeamCardAllow>"));
-            host.Answer(Service + "GetMatchTeamCard.xml",
-                "<MatchTeamCard><ID>0</ID><TeamId>11</TeamId><ClubId>1</ClubId><ClubGuid>00000000-0000-0000-0000-000000000000</ClubGuid><IsAccepted>false</IsAccepted><UserId>55</UserId><UserFirstName>Dorte</UserFirstName><UserLastName>Dommer</UserLastName><Created>2026-12-13T10:00:00</Created>" +
-                "<ListOfPlayers><MatchTeamCardPlayer><ID>1</ID><PersonId>1201</PersonId><PersonFirstName>Mads</PersonFirstName><PersonLastName>Kjær</PersonLastName><PersonBirthDate>2009-03-01T00:00:00</PersonBirthDate><Number>7</Number><IsSubstitute>false</IsSubstitute><HasDispensation>false</HasDispensation><HasDispensationToPlaySameDay>false</HasDispensationToPlaySameDay><IsSubstituteKeeper>false</IsSubstituteKeeper><ProfileImage></ProfileImage></MatchTeamCardPlayer></ListOfPlayers>" +
-                "<NewPlayerListMessage></NewPlayerListMessage><HasTeamOffice>false</HasTeamOffice><LatestMatchId>0</LatestMatchId><LatestMatchText></LatestMatchText><LatestPoolId>0</LatestPoolId><IsMatchTeamCardCanCopy>false</IsMatchTeamCardCanCopy><MatchTeamCardCopyText></MatchTeamCardCopyText><Updated>2026-12-13T10:00:00</Updated><UpdatedFirstName></UpdatedFirstName><UpdatedLastName></UpdatedLastName>" +
-                "<IsMatchTeamCardWarningOK>true</IsMatchTeamCardWarningOK><MatchTeamCardSameDayText></MatchTeamCardSameDayText><TeamCardMinCoach></TeamCardMinCoach><TeamCardMaxCoach></TeamCardMaxCoach><HasNoneRegisteredPerson>false</HasNoneRegisteredPerson><ShowWarnings>false</ShowWarnings><Warnings></Warnings><ShowOfficials>false</ShowOfficials><CopyNewTeamActivityPerson>false</CopyNewTeamActivityPerson><CopyNewTeamActivityPersonText></CopyNewTeamActivityPersonText></MatchTeamCard>");
+            AnswerTeamCard(host, person);
 
             var matches = Open(host, "Kamp", "Holdkort");
             Assert.Contains("\"TILGÆNGELIGE KAMPE Holdkort og startopstilling\"", matches);
@@ -244,6 +254,151 @@ namespace TALTENEX.Jobs.Tests
             Assert.Contains("BYDAY=MO", posted);
         }
 
+        [Fact]
+        public void Referee_dialogues_list_the_threads_open_one_and_post_a_reply()
+        {
+            var (host, user, person) = LoggedIn();
+            host.Answer(Api + $"Communication/GetThreadList@personId={person}&deviceId=7.json",
+                "[{\"Id\":501,\"UnionName\":\"DBU Jylland\",\"HasFiles\":false,\"MessageCount\":2,\"IsCreatedByPerson\":true,\"Created\":\"2026-12-10T09:00:00\",\"LastMessage\":{\"Id\":9001,\"MessageText\":\"Spørgsmål om offside\",\"PersonId\":900,\"PersonName\":\"Dorte Dommer\",\"IsRead\":true,\"Created\":\"2026-12-11T10:00:00\"}}]");
+            host.Answer(Api + $"Communication/GetThreadMessageList@threadId=501&personId={person}&deviceId=7.json",
+                "[{\"Id\":9000,\"MessageText\":\"Spørgsmål om offside\",\"PersonId\":900,\"PersonName\":\"Dorte Dommer\",\"IsRead\":true,\"Created\":\"2026-12-10T09:00:00\"}," +
+                "{\"Id\":9001,\"MessageText\":\"Vi vender tilbage\",\"PersonId\":300,\"PersonName\":\"Dommerafdelingen\",\"UnionName\":\"DBU Jylland\",\"IsRead\":true,\"Created\":\"2026-12-11T10:00:00\"}]");
+            host.Answer(Api + "Communication/InsertThreadMessage@deviceId=7.json", "{\"IsSuccess\":true,\"ReturnValue\":9002,\"MessageText\":\"OK\"}");
+
+            var list = Open(host, "Dommer", "Dommerdialog");
+            Assert.Contains("\"REFEREE DIALOGUES\"", list);
+            Assert.Contains("\"2 replies - latest 11. December 2026\"", list);
+
+            var thread = host.Do("tap:Dig: Spørgsmål om offside");
+            Assert.Contains("\"Dommerafdelingen - DBU Jylland\"", thread);
+            Assert.Contains("\"Vi vender tilbage\"", thread);
+
+            // The composer's send button is an icon (no text): the test clicks it.
+            host.Run(_ => { Views(Composer()).OfType<Android.Widget.EditText>().First().Text = "Tak for svaret"; return 0; });
+            host.Run(_ => { Views(Composer()).OfType<AlreTor.BLL.CurrentPlatform.Views.SSIconButtonView>().First(b => b.Parent == Composer()).PerformClick(); AndroidHost.Host.Settle(); return 0; });
+
+            Assert.Contains(host.Posted("/InsertThreadMessage"), p => p.Contains("Tak for svaret") && p.Contains("501"));
+        }
+
+        [Fact]
+        public void Referee_accessibility_shows_the_days_and_saves_a_ticked_day()
+        {
+            var (host, user, person) = LoggedIn();
+            host.Answer(Service + "GetRefAccesibility.xml",
+                "<RefAccesibility><Monday>false</Monday><Tuesday>true</Tuesday><Saturday>true</Saturday><SeniorSenior>true</SeniorSenior><NoDoubleMatch>true</NoDoubleMatch><ShowTALTENEX>false</ShowTALTENEX></RefAccesibility>");
+            host.Answer(Service + "InsertRefAccesibility.xml", "<DBReturn><Value>1</Value><IsSuccess>true</IsSuccess><Message>Gemt</Message><Data></Data></DBReturn>");
+
+            var page = Open(host, "Dommer", "Tilgængelighed");
+            Assert.Contains("\"ACCESSIBILITY\"", page);
+            Assert.Contains("\"Mandag\"", page);
+
+            host.Do("tap:Mandag");
+            host.Do("tap:Save");
+
+            var posted = host.Posted("/InsertRefAccesibility");
+            Assert.Contains(posted, p => p.Contains("<Monday>true</Monday>") && p.Contains("<Tuesday>true</Tuesday>") && p.Contains("<Saturday>true</Saturday>") && p.Contains($"<Person>{person}</Person>"));
+        }
+
+        [Fact]
+        public void The_referee_match_program_lists_the_referees_matches()
+        {
+            var (host, user, person) = LoggedIn();
+            host.Answer(Service + "GetRefMatchProgram.xml",
+                "<ArrayOfMatchProgram><MatchProgram><RefereeRound/><RefereeMatch><ID>7101</ID><DateTime>2026-12-19T14:00:00</DateTime><HomeTeamName>Aarhus Fremad</HomeTeamName><AwayTeamName>Lystrup IF</AwayTeamName><PoolId>51</PoolId><PoolName>Pulje 2</PoolName><RowId>61</RowId><RowName>Serie 1</RowName>" +
+                "<StadiumName>Riisvangen</StadiumName><FieldName>Bane 2</FieldName><MatchRefereeResult/><MatchTeamCardType/><MatchStateShortName>IS</MatchStateShortName></RefereeMatch><RefereeRoleIcon></RefereeRoleIcon><RefereeRoleName>Linjedommer</RefereeRoleName></MatchProgram></ArrayOfMatchProgram>");
+
+            var program = Open(host, "Dommer", "Dommerprogram");
+            Assert.Contains("\"MY MATCH PROGRAMME\"", program);
+            Assert.Contains("\"Riisvangen, Bane 2\"", program);
+            Assert.Contains("\"Linjedommer\"", program);
+            Assert.Contains(host.Posted("/GetRefMatchProgram"), p => p.Contains($"<Person>{person}</Person>"));
+        }
+
+        [Fact]
+        public void Referee_match_select_searches_the_matches_and_signs_up_for_one()
+        {
+            var (host, user, person) = LoggedIn();
+            host.Answer(Api + "Row/GetListRowGender@deviceId=7.json", "[{\"Id\":1,\"Name\":\"Herrer\"},{\"Id\":2,\"Name\":\"Damer\"}]");
+            host.Answer(Service + "GetDivisions.xml", "<Divisions><Division><ID>2</ID><Name>Herre senior</Name></Division></Divisions>");
+            host.Answer(Api + $"Referee/GetInitialRefereeMatchSelect@personId={person}&deviceId=7.json", "{\"MaxDistance\":150,\"DefaultDistance\":40,\"SpinnerText\":\"Søger\"}");
+            host.Answer(Api + "Referee/GetListRefereeMatchSelectSearch.json",
+                "[{\"MatchId\":7201,\"PoolId\":52,\"MatchDate\":\"2026-12-20T00:00:00\",\"MatchTime\":\"12:30\",\"HomeTeamName\":\"Viby IF\",\"AwayTeamName\":\"Brabrand IF\",\"RowName\":\"Serie 2\",\"Stadium\":{\"Id\":6,\"Name\":\"Viby Stadion\"},\"HasAbsence\":false,\"IsAccessible\":true,\"IsSelected\":false,\"DistanceToStadium\":6.5}]");
+            host.Answer(Api + "Referee/GetInitialRefereeMatchSelectCheck.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"Vil du påsættes kampen?\"}");
+            host.Answer(Api + "Referee/InsertRefereeMatchSelect.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"Du er påsat kampen\"}");
+
+            var form = Open(host, "Dommer", "Vælg dommerkamp");
+            Assert.Contains("\"MATCH SELECTION\"", form);
+            Assert.Contains("TextInputEditText #textinput \"40\"", form);
+
+            var result = host.Do("tap:Search");
+            Assert.Contains("\"Brabrand IF\"", result);
+
+            var dialog = host.Do("tap:Viby IF");
+            Assert.Contains("\"Vil du påsættes kampen?\"", dialog);
+            // The sign-up posts no body (its values are in the query): the insert's answer shows.
+            var signedUp = host.Do("tap:Ja, påsæt mig!");
+            Assert.Contains("\"Du er påsat kampen\"", signedUp);
+        }
+
+        [Fact]
+        public void The_practice_match_wish_editor_takes_its_choices_from_the_initial_data_and_posts_the_wish()
+        {
+            var (host, user, person) = LoggedIn();
+            host.Answer(Api + $"PracticeMatch/GetList@userId={user}&deviceId=7.json", "[]");
+            host.Answer(Api + "Row/GetListRowGender@deviceId=7.json", "[{\"Id\":1,\"Name\":\"Herrer\"},{\"Id\":2,\"Name\":\"Damer\"}]");
+            host.Answer(Api + $"PracticeMatch/GetInitial@personId={person}&deviceId=7.json",
+                "{\"ClubList\":[{\"Id\":1,\"Name\":\"Aarhus Fremad\",\"UnionId\":1}],\"TeamList\":[],\"UnionList\":[{\"Id\":1,\"Name\":\"DBU Jylland\"}],\"RefereeSettlementTypeList\":[]," +
+                "\"RowTournamentList\":[{\"UnionId\":1,\"Gender\":{\"Id\":1,\"Name\":\"Herrer\"},\"Division\":{\"Id\":17,\"Name\":\"U17\"},\"Level\":{\"Id\":2,\"Name\":\"A-niveau\"},\"FieldType\":{\"Id\":11,\"Name\":\"11-mands\"}}]}");
+            host.Answer(Api + "Club/GetListByUnion@unionId=1&deviceId=7.json", "[{\"Id\":2,\"Name\":\"Viby IF\",\"UnionId\":1}]");
+            host.Answer(Api + "Stadium/GetListByClub@clubId=1&deviceId=7.json", "[{\"Id\":5,\"Name\":\"Riisvangen\"}]");
+            host.Answer(Api + "PracticeMatch/InsertWish@deviceId=7.json", "{\"IsSuccess\":true,\"ReturnValue\":801,\"MessageText\":\"Sendt til godkendelse\"}");
+
+            Open(host, "Kamp", "Træningskampe");
+            var editor = host.Do("tap:Create friendly match");
+            Assert.Contains("\"Info om mit hold\"", editor);
+            foreach (var step in new[] { "Club Vælg din klub", "Aarhus Fremad", "Gender Vælg dit holds køn", "Herrer", "Age Vælg dit holds alder", "U17",
+                "Union Vælg modstanderholdets lokalunion", "DBU Jylland", "Club Vælg modstanderholdets klub", "Viby IF" })
+                Assert.NotNull(host.Do("tap:" + step));
+            host.Do("type:Angiv modstanderholdets holdnavn=Viby IF U17");
+            foreach (var step in new[] { "Gender Vælg modstanderholdets køn", "Herrer", "Age Vælg modstanderholdets alder", "U17",
+                "Level Angiv kampens niveau", "A-niveau", "Field type Vælg banetypen", "11-mands" })
+                Assert.NotNull(host.Do("tap:" + step));
+            // The date and time sheets have no text buttons: the test confirms them.
+            host.Do("tap:Date");
+            host.Run(_ => { ((Google.Android.Material.DatePicker.MaterialDatePicker)PickerSheet()).PerformPositive(); AndroidHost.Host.Settle(); return 0; });
+            host.Do("tap:Time");
+            host.Run(_ => { var t = (Google.Android.Material.TimePicker.MaterialTimePicker)PickerSheet(); t.Hour = 10; t.Minute = DateTime.Now.Minute == 30 ? 45 : 30; t.PerformPositive(); AndroidHost.Host.Settle(); return 0; });
+            host.Do("tap:Place Angiv spillested");
+            var form = host.Do("tap:Riisvangen");
+            Assert.Contains("\"Place Riisvangen\"", form);
+            Assert.Contains("\"Field type 11-mands\"", form);
+
+            var done = host.Do("tap:Create");
+            Assert.Contains("\"Sendt til godkendelse\"", done);
+            Assert.Contains(host.Posted("/InsertWish"), p => p.Contains("Viby IF U17") && p.Contains("Aarhus Fremad"));
+        }
+
+        [Fact]
+        public void Selecting_a_player_for_the_team_card_posts_the_player()
+        {
+            var (host, user, person) = LoggedIn();
+            AnswerMatches(host, user, person);
+            AnswerTeamCard(host, person);
+            host.Answer(Service + "GetPersonTeamCard.xml",
+                "<ArrayOfPersonTeamCard><PersonTeamCard><Person><ID>1202</ID><FirstName>Jonas</FirstName><LastName>Bech</LastName><BirthDate>2009-05-02T00:00:00</BirthDate></Person><ABList></ABList><ShirtNumber>9</ShirtNumber>" +
+                "<IsOnTeamCard>false</IsOnTeamCard><IsBlocked>false</IsBlocked><BlockedReason></BlockedReason><HasQuarantine>false</HasQuarantine><QuarantineText></QuarantineText></PersonTeamCard></ArrayOfPersonTeamCard>");
+            host.Answer(Service + "InsertMatchTeamCardPlayer2.xml", "<DBReturn><Value>1</Value><IsSuccess>true</IsSuccess><Message>OK</Message><Data></Data></DBReturn>");
+
+            Open(host, "Kamp", "Holdkort");
+            host.Do("tap:U17 Drenge, U17 Pulje 1");
+            host.Do("tap:Filtrer");
+            var players = host.Do("tap:Anvend");
+            Assert.Contains("\"Jonas Bech 05-2009\"", players);
+
+            host.Do("tap:Jonas Bech 05-2009");
+            Assert.Contains(host.Posted("/InsertMatchTeamCardPlayer2"), p => p.Contains("<Person>1202</Person>") && p.Contains("<Match>7001</Match>") && p.Contains("<Team>11</Team>"));
+        }
+
         static IEnumerable<View> Views(View root)
         {
             if (root == null)
@@ -261,6 +416,12 @@ namespace TALTENEX.Jobs.Tests
         static View DayBox(string day)
             => Views(Android.App.Dialog.Showing[^1].ContentView).OfType<TALTENEX.Fodbold.Droid.AppUI.Controls.FormElements.CheckBoxFormElement>()
                 .First(e => Views(e).OfType<Android.Widget.TextView>().Any(t => t.Text == day)).Checkbox;
+
+        static AndroidX.Fragment.App.Fragment PickerSheet()
+            => ((AndroidX.Fragment.App.FragmentActivity)Android.App.ActivityStack.Top).SupportFragmentManager.FindFragmentByTag("DatePicker");
+
+        static View Composer()
+            => Views(Android.App.ActivityStack.Top?.ContentParent).OfType<TALTENEX.Fodbold.Droid.AppUI.CommentStream.CommentStreamNewFloatingInputView>().First();
 
         static View SubmitButton()
             => Views(Android.App.Dialog.Showing[^1].ContentView).OfType<AlreTor.BLL.CurrentPlatform.Views.SSIconButtonView>().Last();

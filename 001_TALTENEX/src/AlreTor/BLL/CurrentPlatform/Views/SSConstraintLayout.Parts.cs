@@ -11,7 +11,7 @@ namespace AlreTor.BLL.CurrentPlatform.Views
     /// The sides by their short names (for `using static`), applying the default set only when it
     /// changed, activation hooks for pagers and tab bars, and a few layout helpers.
     /// </summary>
-    public partial class SSConstraintLayout : IActivationAwareView, IReactiveObject
+    public partial class SSConstraintLayout : IActivationAwareView, IReactiveObject, IBaseView
     {
         public event System.ComponentModel.PropertyChangingEventHandler PropertyChanging;
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
@@ -55,6 +55,10 @@ namespace AlreTor.BLL.CurrentPlatform.Views
         /// <summary>Free slot for the caller's data; the layout does not read it.</summary>
         public object Attachment { get; set; }
 
+        public int IntrinsicWidth { get; set; }
+
+        public int IntrinsicHeight { get; set; }
+
         /// <summary>Applies the default set when an edit has marked it dirty since it was last applied.</summary>
         public void ApplyDefaultConstraintSetIfNeeded()
         {
@@ -97,6 +101,29 @@ namespace AlreTor.BLL.CurrentPlatform.Views
 
         public virtual void TerminateView()
         {
+        }
+
+        public SSConstraintLayout(Android.Content.Context context, Android.Util.IAttributeSet attrs, int defStyleAttr, int defStyleRes) : base(context, attrs, defStyleAttr, defStyleRes)
+        {
+            AddDefaultConstraintSetIfNeeded();
+        }
+
+        /// <summary>Activates one constraint of this layout (made with its Constrain... helpers).</summary>
+        public void Activate(ANLayoutConstraint constraint) => constraint?.Activate();
+
+        /// <summary>A barrier below the referenced views; allowsGoneWidgets says whether gone views count.</summary>
+        public int AddBottomBarrier(string name, int margin, bool allowsGoneWidgets, params int[] referencedIds)
+        {
+            return AddBottomBarrier(name, margin, referencedIds);
+        }
+
+
+        public void SetSize(int width, int height)
+        {
+            ViewGroup.LayoutParams parameters = LayoutParameters ?? new ViewGroup.LayoutParams(width, height);
+            parameters.Width = width;
+            parameters.Height = height;
+            LayoutParameters = parameters;
         }
     }
 }
