@@ -1,4 +1,4 @@
-// Plain Android stand-in (stubs/): a frame layout, a plain view group.
+// Plain Android stand-in (stubs/): a frame layout, a plain view group (its children get its own kind of layout params).
 namespace Android.Widget
 {
     public partial class FrameLayout : Android.Views.ViewGroup
