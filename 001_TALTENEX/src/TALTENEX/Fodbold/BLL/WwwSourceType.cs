@@ -7,8 +7,7 @@ namespace AlreTor.BLL{
 		/// </summary>
 		DirectUrl,
 		ServiceProvided,
-		HtmlText,
-		Url
+		HtmlText
 
 	}
 
