@@ -20,7 +20,9 @@ namespace TALTENEX.Jobs.Tests
             host.Answer(Api + "Menu/GetMenuList.json", "[" + string.Join(",",
                 "{\"Id\":61,\"Name\":\"Min profil\",\"CategoryId\":6,\"CategoryName\":\"Mig\",\"CategoryPriority\":6,\"PageName\":\"UserAccountPage\",\"Priority\":1}",
                 "{\"Id\":62,\"Name\":\"Mit pas\",\"CategoryId\":6,\"CategoryName\":\"Mig\",\"CategoryPriority\":6,\"PageName\":\"PassportPage\",\"Priority\":2}",
-                "{\"Id\":65,\"Name\":\"Beskedindstillinger\",\"CategoryId\":6,\"CategoryName\":\"Mig\",\"CategoryPriority\":6,\"PageName\":\"SettingsPage\",\"Priority\":5}") + "]");
+                "{\"Id\":63,\"Name\":\"Kortholder\",\"CategoryId\":6,\"CategoryName\":\"Mig\",\"CategoryPriority\":6,\"PageName\":\"WalletPage\",\"Priority\":3}",
+                "{\"Id\":65,\"Name\":\"Beskedindstillinger\",\"CategoryId\":6,\"CategoryName\":\"Mig\",\"CategoryPriority\":6,\"PageName\":\"SettingsPage\",\"Priority\":5}",
+                "{\"Id\":1802,\"Name\":\"Klubaktiviteter\",\"CategoryId\":18,\"CategoryName\":\"Træner\",\"CategoryPriority\":7,\"PageName\":\"ClubActivityPage\",\"Priority\":2}") + "]");
         }
 
         // The next test (of any class) starts from the main feed, as the app started.
@@ -104,6 +106,109 @@ namespace TALTENEX.Jobs.Tests
 
             Assert.Contains("FDKLabel \"MESSAGES\"", screen);
             Assert.Contains("FDKLabel \"Træning flyttes til torsdag\"", screen);
+        }
+
+        [Fact]
+        public void The_card_wallet_shows_the_cards_the_backend_gave()
+        {
+            LogInIfNeeded();
+            // A club card (type 2) and a coach licence (type 3), in the app service's wallet list.
+            host.Answer("appservice.football-app.example/GetWalletCardList.xml", "<WalletCards>"
+                + "<WalletCard><Type>2</Type><Card><Id>11</Id><Number>55501</Number><Name>Medlemskort</Name><ClubName>Hvidovre IF</ClubName><PrimaryColor>#C8102E</PrimaryColor><SecondaryColor>#FFFFFF</SecondaryColor><NoSponsors>true</NoSponsors><Person><ID>90210</ID><FirstName>Anna</FirstName><LastName>Jensen</LastName><ClubMemberNumber>55501</ClubMemberNumber></Person></Card></WalletCard>"
+                + "<WalletCard><Type>3</Type><Card><Number>4321</Number><TypeName>UEFA B-licens</TypeName><IsValid>true</IsValid><ValidTo>2027-12-31T00:00:00</ValidTo><Person><ID>90210</ID><FirstName>Anna</FirstName><LastName>Jensen</LastName></Person></Card></WalletCard>"
+                + "</WalletCards>");
+
+            host.Do("tap:Mig");
+            var screen = host.Do("tap:Kortholder");
+
+            Assert.Contains("\"Medlemskort Hvidovre IF\"", screen);
+            Assert.Contains("\"ANNA JENSEN MEDLEMS NR. 55501\"", screen);
+            Assert.Contains("\"UEFA B-licens Anna Jensen\"", screen);
+        }
+
+        [Fact]
+        public void A_message_opens_from_the_inbox_and_the_reply_is_posted_to_its_sender()
+        {
+            LogInIfNeeded();
+            host.Answer(Api + "Message/GetMessageInboxList.json", "[{\"Id\":302,\"Subject\":\"Kampen flyttes\",\"MessageText\":\"Kampen spilles lørdag.\",\"Created\":\"2026-12-12T09:00:00\",\"SentFrom\":{\"FirstName\":\"Lars\",\"LastName\":\"Holm\"}}]");
+            // The message itself, fetched by its id when it opens; a user message (setting 10) can be answered.
+            host.Answer(Api + "Message/GetMessage.json", "{\"Id\":302,\"Subject\":\"Kampen flyttes\",\"MessageText\":\"Kampen spilles lørdag kl. 10 på bane 3.\",\"Created\":\"2026-12-12T09:00:00\",\"IsRead\":true,\"SentFrom\":{\"ID\":9050,\"FirstName\":\"Lars\",\"LastName\":\"Holm\"},\"NotificationSetting\":{\"Id\":10,\"Name\":\"Personlige beskeder\",\"CategoryName\":\"Beskeder\"}}");
+            host.Answer("appservice.football-app.example/InsertMessage.xml", "<DBReturn><Value>1</Value><IsSuccess>true</IsSuccess><Message>Beskeden er sendt</Message></DBReturn>");
+
+            host.Do("tap:3");
+            var screen = host.Do("tap:Kampen flyttes");
+
+            Assert.Contains("FDKLabel \"KAMPEN FLYTTES\"", screen);
+            Assert.Contains("Fra: Lars Holm", screen);
+            Assert.Contains(host.Run(_ => Views(Android.App.ActivityStack.Top?.ContentParent).OfType<Android.Webkit.WebView>().Select(w => w.Data).ToList()), html => html != null && html.Contains("Kampen spilles lørdag kl. 10 på bane 3."));
+
+            screen = host.Do("tap:Reply");
+            Assert.Contains("SSMaterialChip \"Lars Holm\"", screen);
+            Assert.Contains("\"SV: Kampen flyttes\"", screen);
+
+            // Send (the composer header's first button; the other closes it); the editor page answers its body script as the page would.
+            host.Run(_ =>
+            {
+                var header = Views(Android.App.ActivityStack.Top?.ContentParent).OfType<TALTENEX.Fodbold.Droid.AppUI.PageHeaders.SlimPageHeaderView>().First();
+                Views(header).OfType<AlreTor.BLL.CurrentPlatform.Views.SSIconButtonView>().First().PerformClick();
+                AndroidHost.Host.Settle();
+                var editor = Views(Android.App.ActivityStack.Top?.ContentParent).OfType<Android.Webkit.WebView>().Last(w => w.EvaluatedScripts.Count > 0);
+                editor.EvaluatedScripts.Last(x => x.Script.Contains("RE.getHtml()")).Callback.OnReceiveValue(new Java.Lang.String("\"Tak, jeg kommer.\""));
+                AndroidHost.Host.Settle();
+                return 0;
+            });
+
+            var posted = host.Posted("/InsertMessage");
+            Assert.Contains(posted, body => body.Contains("<ReplyMessage>302</ReplyMessage>") && body.Contains("<Person>9050</Person>") && body.Contains("Tak, jeg kommer.") && body.Contains("SV: Kampen flyttes"));
+            Assert.Contains("\"Beskeden er sendt\"", host.Screen());
+            host.Do("tap:OK");
+        }
+
+        [Fact]
+        public void The_profile_images_edit_button_asks_consent_and_opens_the_media_picker()
+        {
+            LogInIfNeeded();
+
+            host.Do("tap:Go to the profile page");
+            var screen = host.Do("tap:Redigér");
+            Assert.Contains("\"I consent to the use of my profile image\"", screen);
+
+            screen = host.Do("tap:Accept");
+            // The media picker's sources (the device's photo library and camera).
+            Assert.Contains("SSTextView \"Vælg i bibliotek\"", screen);
+            Assert.Contains("SSTextView \"Tag billede\"", screen);
+            host.Do("tap:Cancel");
+        }
+
+        [Fact]
+        public void Signing_up_for_a_club_activity_opens_its_payment_web_page()
+        {
+            LogInIfNeeded();
+            const string Activity = "<Id>702</Id><Name>Juleafslutning 2026</Name><ClubName>Hvidovre IF</ClubName><Location>Klubhuset</Location><StartDate>2026-12-20T15:00:00</StartDate><EndDate>2026-12-20T18:00:00</EndDate><SubscriptionDate>2026-12-18T00:00:00</SubscriptionDate><OpenForSignup>true</OpenForSignup><PriceText>Pris: 50 kr.</PriceText>";
+            host.Answer("appservice.football-app.example/GetClubActivityPersonList.xml", "<ClubActivities><ClubActivity>" + Activity + "</ClubActivity></ClubActivities>");
+            // The activity for this person, with the sign-up (payment) page's address.
+            host.Answer("appservice.football-app.example/GetClubActivityPerson.xml", "<ClubActivity>" + Activity + "<SignupUrl>https://pay.club.example/signup?activity=702</SignupUrl></ClubActivity>");
+            host.Answer("appservice.football-app.example/GetClubActivityOrderLinePersonList.xml", "<ClubActivityOrderLines></ClubActivityOrderLines>");
+
+            host.Do("tap:Træner");
+            host.Do("tap:Klubaktiviteter");
+            var screen = host.Do("tap:Juleafslutning 2026");
+            Assert.Contains("FDKLabel \"Pris: 50 kr.\"", screen);
+
+            screen = host.Do("tap:Tilmeld");
+            Assert.Contains("FDKLabel \"TILMELDING KLUBAKTIVITET\"", screen);
+            Assert.Contains("https://pay.club.example/signup?activity=702", host.Run(_ => Views(Android.App.ActivityStack.Top?.ContentParent).OfType<Android.Webkit.WebView>().Select(w => w.Url).ToList()));
+        }
+
+        static IEnumerable<Android.Views.View> Views(Android.Views.View root)
+        {
+            if (root == null)
+                yield break;
+            yield return root;
+            if (root is Android.Views.ViewGroup group)
+                for (var i = 0; i < group.ChildCount; i++)
+                    foreach (var v in Views(group.GetChildAt(i)))
+                        yield return v;
         }
 
         string LogIn(string password)
