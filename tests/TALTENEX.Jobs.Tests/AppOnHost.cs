@@ -110,6 +110,25 @@ namespace TALTENEX.Jobs.Tests
         /// <summary>One host step; the screen after it, or null when the step found no view.</summary>
         public string Do(string step) => Run(a => AndroidHost.Host.Do(a, step) ? AndroidHost.Host.Screen() : null);
 
+        /// <summary>The drawer header's first label: LOG IND, or the logged-in user's name.</summary>
+        public static string HeaderName(string screen)
+        {
+            var lines = screen.Split('\n');
+            var header = Array.FindIndex(lines, l => l.Contains("MainMenuHeaderView"));
+            var label = lines.Skip(header).First(l => l.Contains("FDKLabel \""));
+            return label[(label.IndexOf('"') + 1)..label.LastIndexOf('"')];
+        }
+
+        /// <summary>Opens a main-menu item from the drawer: its category first, when the item is not shown yet.</summary>
+        public string FromMenu(string category, string item)
+        {
+            if (!Screen().Contains($"TextView \"{item}\""))
+                Assert.NotNull(Do("tap:" + category));
+            var screen = Do("tap:" + item);
+            Assert.NotNull(screen);
+            return screen;
+        }
+
         /// <summary>The request bodies posted to a route (its path ends so) since the start.</summary>
         public List<string> Posted(string pathEnd) => Backend.Requests.Where(r => r.Path.Split('?')[0].EndsWith(pathEnd)).Select(r => r.Body).ToList();
 

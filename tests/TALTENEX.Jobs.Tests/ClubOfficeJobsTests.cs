@@ -9,7 +9,7 @@ namespace TALTENEX.Jobs.Tests
         public void Dispose()
         {
             var host = AppOnHost.Shared;
-            if (HeaderName(host.ToMainFeed()) == "METTE HOLM")
+            if (AppOnHost.HeaderName(host.ToMainFeed()) == "METTE HOLM")
             {
                 host.Do("tap:METTE HOLM");
                 host.Do("tap:Log out");
@@ -33,19 +33,19 @@ namespace TALTENEX.Jobs.Tests
             var screen = host.ToMainFeed();
             for (var i = 0; i < 5 && screen.Split('\n').Skip(1).Any(l => l.StartsWith('[')); i++)
                 screen = host.Do("back");
-            var user = HeaderName(screen);
+            var user = AppOnHost.HeaderName(screen);
             if (user != "LOG IND" && user != "METTE HOLM")
             {
                 Assert.NotNull(host.Do("tap:" + user));
                 Assert.NotNull(host.Do("tap:Log out"));
-                user = HeaderName(host.ToMainFeed());
+                user = AppOnHost.HeaderName(host.ToMainFeed());
             }
             if (user == "LOG IND")
             {
                 Assert.NotNull(host.Do("tap:LOG IND"));
                 host.Do("type:Username=traener");
                 host.Do("type:Password=hemmelig");
-                Assert.Equal("METTE HOLM", HeaderName(host.Do("tap:Log in")));
+                Assert.Equal("METTE HOLM", AppOnHost.HeaderName(host.Do("tap:Log in")));
             }
             // The drawer's menu with the coach's and club items, as the backend gives them; it loads again
             // (the app's reload message, as after a log-in).
@@ -68,25 +68,6 @@ namespace TALTENEX.Jobs.Tests
             return host;
         }
 
-        /// <summary>The drawer header's first label: LOG IND, or the logged-in user's name.</summary>
-        static string HeaderName(string screen)
-        {
-            var lines = screen.Split('\n');
-            var header = Array.FindIndex(lines, l => l.Contains("MainMenuHeaderView"));
-            var label = lines.Skip(header).First(l => l.Contains("FDKLabel \""));
-            return label[(label.IndexOf('"') + 1)..label.LastIndexOf('"')];
-        }
-
-        /// <summary>Opens a main-menu item from the drawer: its category first, when the item is not shown yet.</summary>
-        static string FromMenu(AppOnHost host, string category, string item)
-        {
-            if (!host.Screen().Contains($"TextView \"{item}\""))
-                Assert.NotNull(host.Do("tap:" + category));
-            var screen = host.Do("tap:" + item);
-            Assert.NotNull(screen);
-            return screen;
-        }
-
         [Fact]
         public void Club_activities_from_the_drawer_list_the_activities_the_backend_gave()
         {
@@ -94,7 +75,7 @@ namespace TALTENEX.Jobs.Tests
             host.Answer(AppService + "GetClubActivityPersonList.xml",
                 "<ClubActivities><ClubActivity><Id>701</Id><Name>Sommerfodboldskole 2027</Name><ClubName>Boldklubben Nord</ClubName><Location>Nordparken 4</Location><StartDate>2027-07-05T09:00:00</StartDate><EndDate>2027-07-09T15:00:00</EndDate><SubscriptionDate>2027-06-15T00:00:00</SubscriptionDate><OpenForSignup>true</OpenForSignup></ClubActivity></ClubActivities>");
 
-            var screen = FromMenu(host, "Træner", "Klubaktiviteter");
+            var screen = host.FromMenu("Træner", "Klubaktiviteter");
 
             Assert.Contains("FDKLabel \"KLUBAKTIVITETER\"", screen);
             Assert.Contains("FDKLabel \"Sommerfodboldskole 2027\"", screen);
@@ -114,7 +95,7 @@ namespace TALTENEX.Jobs.Tests
             host.Answer(Api + "Club/GetListUnionRelatedClubAssignment.json", "[{\"Id\":4,\"Name\":\"Træner\"}]");
             host.Answer(Api + "KlubOffice/ApproveClubAssignmentRequest.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\"}");
 
-            FromMenu(host, "Klub", "Klubkontor");
+            host.FromMenu("Klub", "Klubkontor");
             var list = host.Do("tap:Klubskifte");
             Assert.Contains("Jonas Berg Hverv: Holdleder", list);
             var request801 = host.Do("tap:Jonas Berg Hverv: Holdleder Anmodet: 10. december 2026");
@@ -140,7 +121,7 @@ namespace TALTENEX.Jobs.Tests
             host.Answer(Api + "KlubOffice/GetMatchMovementRequest/901.json", request);
             host.Answer(Api + "KlubOffice/ApproveRejectMatchMovementRequest/901.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"Anmodningen er afvist\"}");
 
-            FromMenu(host, "Klub", "Klubkontor");
+            host.FromMenu("Klub", "Klubkontor");
             Assert.Contains("Nyt spilletidspunkt: Søn d. 14. mar kl. 13:00", host.Do("tap:Kampflytning"));
             var detail = host.Do("tap:Nyt spilletidspunkt: Søn d. 14. mar kl. 13:00");
             Assert.Contains("FDKLabel \"Vestby IF\"", detail);
@@ -168,7 +149,7 @@ namespace TALTENEX.Jobs.Tests
             host.Answer(Api + "KlubOffice/GetListTemplateText.json", "[]");
             host.Answer(Api + "KlubOffice/SendMailNewMemberRequest/611.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"Mailen er sendt\"}");
 
-            FromMenu(host, "Klub", "Klubkontor");
+            host.FromMenu("Klub", "Klubkontor");
             host.Do("tap:Indmeldelser");
             var request = host.Do("tap:Emil Krogh Fødselsdato: 03-05-2014 Sport: Fodbold Afdeling: Ungdom Anmodet: Fredag d. 11. december 2026");
             Assert.Contains("TextInputEditText #textinput \"Vil gerne spille på U12\"", request);
@@ -197,7 +178,7 @@ namespace TALTENEX.Jobs.Tests
             host.Answer(Api + "TeamActivity/GetInitialTeamActivityDeposit.json", "{\"Text\":\"Beløbet udbetales til holdets konto\",\"BankRegNo\":\"1234\",\"BankAccountNo\":\"5678901\",\"IsRequestAvailable\":true}");
             host.Answer(Api + "TeamActivity/InsertTeamActivityDeposit.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"Anmodningen er sendt\"}");
 
-            FromMenu(host, "Træner", "Holdaktiviteter");
+            host.FromMenu("Træner", "Holdaktiviteter");
             host.Do("tap:Træning tirsdag");
             var deposits = host.Do("tap:Gå til betalingsanmodninger");
             Assert.Contains("Mette Holm Anmodet: 05-01-2027 Status: Udbetalt", deposits);
@@ -219,7 +200,7 @@ namespace TALTENEX.Jobs.Tests
             host.Answer(Api + "TeamActivity/GetTeamActivityList.json",
                 "[{\"Id\":9901,\"Name\":\"Træning tirsdag\",\"StartTime\":\"2027-01-12T17:00:00\",\"TypeId\":1,\"TeamId\":5501,\"ClubId\":\"3f2a6c1e-0b4d-4e8a-9f00-0000000000b1\",\"RoleId\":1,\"SignUpStatus\":{\"Id\":1,\"Name\":\"Tilmeldt\"},\"SignUpCountList\":[{\"SignUpStatus\":{\"Id\":1,\"Name\":\"Tilmeldt\"},\"Count\":8,\"Priority\":1}]}]");
 
-            var screen = FromMenu(host, "Træner", "Holdaktiviteter");
+            var screen = host.FromMenu("Træner", "Holdaktiviteter");
 
             Assert.Contains("FDKLabel \"U12 DRENGE\"", screen);
             Assert.Contains("FDKLabel \"Træning tirsdag\"", screen);
@@ -241,7 +222,7 @@ namespace TALTENEX.Jobs.Tests
             host.Answer(AppService + "GetClubCMSNewsInfo.xml",
                 "<CMSNewsInfo><CMSUserId>77</CMSUserId><Folders><CMSNewsFolder><Id>5</Id><Name>Seniornyheder</Name></CMSNewsFolder></Folders><Categories><CMSNewsCategory><Id>9</Id><Name>Senior</Name></CMSNewsCategory></Categories></CMSNewsInfo>");
 
-            FromMenu(host, "Klub", "Klubnyheder");
+            host.FromMenu("Klub", "Klubnyheder");
             var news = host.Do("tap:Boldklubben Nord https://bknord.club.example");
             Assert.Contains("Du ser nu nyheder for Boldklubben Nord", news);
             var composer = host.Do("tap:Create news item");
@@ -260,7 +241,7 @@ namespace TALTENEX.Jobs.Tests
             host.Answer(AppService + "GetCourseMemberList.xml",
                 "<CourseMembers><CourseMember><HasArrived>false</HasArrived><PersonId>9200</PersonId><PersonName>Sara Lund</PersonName><SettlementId>4401</SettlementId><PersonImage></PersonImage><Registered>2026-12-01T10:00:00</Registered><RegisteredBy></RegisteredBy></CourseMember></CourseMembers>");
 
-            var list = FromMenu(host, "Klub", "Kurser");
+            var list = host.FromMenu("Klub", "Kurser");
             Assert.Contains("DBU C-træner modul 1 C1-2027", list);
             var course = host.Do("tap:DBU C-træner modul 1 C1-2027");
 
@@ -286,7 +267,7 @@ namespace TALTENEX.Jobs.Tests
             host.Answer(Api + "Exercise/GetTraining.json",
                 "{\"ID\":5101,\"Name\":\"Tirsdagstræning\",\"ThemeId\":21,\"ThemeName\":\"Afslutninger\",\"UnderThemeId\":31,\"UnderThemeName\":\"Hovedstød\",\"IsUserTraining\":true,\"lExerciseDivision\":[{\"ID\":11,\"Name\":\"U12\"}],\"lExercise\":[]}");
 
-            FromMenu(host, "Træner", "Øvelser");
+            host.FromMenu("Træner", "Øvelser");
             host.Do("tap:Årgang Not chosen");
             host.Do("tap:U12");
             host.Do("tap:Søg");
@@ -331,7 +312,7 @@ namespace TALTENEX.Jobs.Tests
             host.Answer(Api + "Player/GetPlayerClubSportsType.json", "[{\"ID\":1,\"Name\":\"Fodbold\"}]");
             host.Answer(Api + "Player/ResignPlayerClub.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\"}");
 
-            FromMenu(host, "Mig", "Mit pas");
+            host.FromMenu("Mig", "Mit pas");
             var membership = host.Do("tap:Medlem");
             Assert.Contains("FDKLabel \"Boldklubben Nord Fodbold\"", membership);
             var dialog = host.Do("tap:Membership termination");
@@ -355,7 +336,7 @@ namespace TALTENEX.Jobs.Tests
                 "{\"ClubList\":[{\"Id\":1201,\"Name\":\"Boldklubben Nord\",\"KOId\":\"3f2a6c1e-0b4d-4e8a-9f00-0000000000b1\",\"UnionId\":1,\"SportsType\":{\"ID\":1,\"Name\":\"Fodbold\"},\"DisallowPracticeMatch\":true}],\"TeamList\":[],\"UnionList\":[],\"RefereeSettlementTypeList\":[],\"RowTournamentList\":[]}");
             host.Answer(Api + "Person/InsertPersonClubAssignmentRequest.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"Din anmodning er sendt til klubben\"}");
 
-            FromMenu(host, "Kamp", "Træningskampe");
+            host.FromMenu("Kamp", "Træningskampe");
             Assert.NotNull(host.Do("tap:Create friendly match"));
             Assert.Contains("(Du mangler adgang. Vælg for at anmode klubben)", host.Do("tap:Club Vælg din klub"));
             Assert.Contains("FDKLabel \"ANMOD OM HVERV\"", host.Do("tap:Boldklubben Nord (Du mangler adgang. Vælg for at anmode klubben)"));
@@ -405,7 +386,7 @@ namespace TALTENEX.Jobs.Tests
             host.Answer(Api + "Exercise/GetListExercise.json",
                 "[{\"Id\":4101,\"Name\":\"Afslutning efter vendingsspil\",\"ThemeId\":21,\"ThemeName\":\"Afslutninger\",\"UnderThemeId\":31,\"UnderThemeName\":\"Hovedstød\",\"MinuteMin\":10,\"MinuteMax\":15,\"PlayerMin\":6,\"PlayerMax\":12}]");
 
-            FromMenu(host, "Træner", "Øvelser");
+            host.FromMenu("Træner", "Øvelser");
             Assert.NotNull(host.Do("tap:Årgang Not chosen"));
             Assert.Contains("Årgang U12", host.Do("tap:U12"));
             var found = host.Do("tap:Søg");

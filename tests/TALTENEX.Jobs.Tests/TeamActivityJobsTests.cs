@@ -12,7 +12,7 @@ namespace TALTENEX.Jobs.Tests
             var screen = host.ToMainFeed();
             for (var i = 0; i < 5 && screen.Split('\n').Skip(1).Any(l => l.StartsWith('[')); i++)
                 screen = host.Do("back");
-            if (HeaderName(screen) == "METTE HOLM")
+            if (AppOnHost.HeaderName(screen) == "METTE HOLM")
             {
                 host.Do("tap:METTE HOLM");
                 host.Do("tap:Log out");
@@ -38,19 +38,19 @@ namespace TALTENEX.Jobs.Tests
             var screen = host.ToMainFeed();
             for (var i = 0; i < 5 && screen.Split('\n').Skip(1).Any(l => l.StartsWith('[')); i++)
                 screen = host.Do("back");
-            var user = HeaderName(screen);
+            var user = AppOnHost.HeaderName(screen);
             if (user != "LOG IND" && user != "METTE HOLM")
             {
                 Assert.NotNull(host.Do("tap:" + user));
                 Assert.NotNull(host.Do("tap:Log out"));
-                user = HeaderName(host.ToMainFeed());
+                user = AppOnHost.HeaderName(host.ToMainFeed());
             }
             if (user == "LOG IND")
             {
                 Assert.NotNull(host.Do("tap:LOG IND"));
                 host.Do("type:Username=traener");
                 host.Do("type:Password=hemmelig");
-                Assert.Equal("METTE HOLM", HeaderName(host.Do("tap:Log in")));
+                Assert.Equal("METTE HOLM", AppOnHost.HeaderName(host.Do("tap:Log in")));
             }
             host.Answer(Api + "Menu/GetMenuList@UserId=501&DeviceId=7.json",
                 "[{\"Id\":1801,\"Name\":\"Holdaktiviteter\",\"CategoryId\":18,\"CategoryName\":\"Træner\",\"CategoryPriority\":6,\"PageName\":\"HOPage\",\"Priority\":1}]");
@@ -62,25 +62,6 @@ namespace TALTENEX.Jobs.Tests
                 return 0;
             });
             return host;
-        }
-
-        /// <summary>The drawer header's first label: LOG IND, or the logged-in user's name.</summary>
-        static string HeaderName(string screen)
-        {
-            var lines = screen.Split('\n');
-            var header = Array.FindIndex(lines, l => l.Contains("MainMenuHeaderView"));
-            var label = lines.Skip(header).First(l => l.Contains("FDKLabel \""));
-            return label[(label.IndexOf('"') + 1)..label.LastIndexOf('"')];
-        }
-
-        /// <summary>Opens a main-menu item from the drawer: its category first, when the item is not shown yet.</summary>
-        static string FromMenu(AppOnHost host, string category, string item)
-        {
-            if (!host.Screen().Contains($"TextView \"{item}\""))
-                Assert.NotNull(host.Do("tap:" + category));
-            var screen = host.Do("tap:" + item);
-            Assert.NotNull(screen);
-            return screen;
         }
 
         /// <summary>The team U12 Drenge with its activity "Træning tirsdag", the person in the given role; the activity's page data.</summary>
@@ -101,7 +82,7 @@ namespace TALTENEX.Jobs.Tests
             TeamWithActivity(host);
             host.Answer(Api + "TeamActivity/InsertTeamActivityPerson.json", Ok);
 
-            FromMenu(host, "Træner", "Holdaktiviteter");
+            host.FromMenu("Træner", "Holdaktiviteter");
             var activity = host.Do("tap:Træning tirsdag");
             Assert.Contains("FDKLabel \"Husk drikkedunk\"", activity);
             Assert.Contains("FDKLabel \"Ikke svaret\"", activity);
@@ -124,7 +105,7 @@ namespace TALTENEX.Jobs.Tests
             host.Answer(Api + "TeamActivity/GetTeamActivitySignUpTypeList.json", "[{\"Id\":1,\"Name\":\"Tilmelding\"}]");
             host.Answer(Api + "TeamActivity/InsertTeamActivity.json", "{\"IsSuccess\":true,\"ReturnValue\":9902,\"MessageText\":\"Aktiviteten er oprettet\"}");
 
-            FromMenu(host, "Træner", "Holdaktiviteter");
+            host.FromMenu("Træner", "Holdaktiviteter");
             var create = host.Do("tap:Opret aktivitet");
             Assert.Contains("FDKLabel \"OPRET AKTIVITET\"", create);
             Assert.NotNull(host.Do("tap:Type Not chosen"));
@@ -158,7 +139,7 @@ namespace TALTENEX.Jobs.Tests
             host.Answer(Api + "TeamActivity/GetTeamActivitySignUpTypeList.json", "[{\"Id\":1,\"Name\":\"Tilmelding\"}]");
             host.Answer(Api + "TeamActivity/UpdateTeamActivity.json", Ok);
 
-            FromMenu(host, "Træner", "Holdaktiviteter");
+            host.FromMenu("Træner", "Holdaktiviteter");
             Assert.NotNull(host.Do("tap:Træning tirsdag"));
             // The coach lands on the participants; the activity tab shows the coach's header buttons.
             Assert.NotNull(host.Do("tap:Activity"));
@@ -181,7 +162,7 @@ namespace TALTENEX.Jobs.Tests
             host.Answer(Api + "Identity/GetColorList.json", "[{\"Id\":1,\"Name\":\"Rød\",\"HexValue\":\"#D0021B\"},{\"Id\":2,\"Name\":\"Blå\",\"HexValue\":\"#1F5FBF\"}]");
             host.Answer(Api + "TeamMember/InsertTeamMemberGroup.json", "{\"IsSuccess\":true,\"ReturnValue\":61,\"MessageText\":\"OK\"}");
 
-            FromMenu(host, "Træner", "Holdaktiviteter");
+            host.FromMenu("Træner", "Holdaktiviteter");
             Assert.Contains("SSTextView \"Rediger holdet\"", host.Do("tap:Mere"));
             var team = host.Do("tap:Rediger holdet");
             Assert.Contains("FDKLabel \"REDIGER HOLDET\"", team);
@@ -203,7 +184,7 @@ namespace TALTENEX.Jobs.Tests
             host.Answer(AppService + "GetHOCommentList/9901/9001/True.xml",
                 $"<TeamComments><TeamComment><Id>301</Id><TeamActivity><Id>9901</Id></TeamActivity><Person><ID>9001</ID><FirstName>Mette</FirstName><LastName>Holm</LastName></Person><Created>2026-12-10T18:00:00</Created><CreatedBy>{user}</CreatedBy><TeamPerson>7701</TeamPerson><Comment>Husk benskinner</Comment><IsPrivateComment>false</IsPrivateComment><CommentType>0</CommentType><SignUpStatusId>0</SignUpStatusId><UserPerson>{user}</UserPerson><ParentId>0</ParentId><IsDeletable>true</IsDeletable></TeamComment></TeamComments>");
 
-            FromMenu(host, "Træner", "Holdaktiviteter");
+            host.FromMenu("Træner", "Holdaktiviteter");
             Assert.NotNull(host.Do("tap:Træning tirsdag"));
             var comments = host.Do("tap:Comments");
 
@@ -236,7 +217,7 @@ namespace TALTENEX.Jobs.Tests
             host.Answer(Api + "TeamActivity/GetTeamActivityPersonPageNotification.json",
                 "{\"NotificationLevel\":2,\"Header\":\"Husk betaling\",\"Short\":\"Kontingent for foråret mangler\",\"Text\":\"<p>Betal kontingentet inden 1. februar.</p>\",\"Buttons\":[]}");
 
-            FromMenu(host, "Træner", "Holdaktiviteter");
+            host.FromMenu("Træner", "Holdaktiviteter");
             var activity = host.Do("tap:Træning tirsdag");
 
             Assert.Contains("PageNotificationListItemTileView", activity);
