@@ -80,9 +80,6 @@ public partial class ViewModelBase
     [Reactive]
     public bool? UpdateFloatingMenu { get; set; }
 
-    [Reactive]
-    public RxViewInteractionConfiguration ViewInteractionRequest { get; set; }
-
     #endregion
 
     #region Sheet results (set by the page, called by the screen)
@@ -601,8 +598,6 @@ public partial class ViewModelBase
     /// </summary>
     public void StartViewInteraction(RxViewInteractionConfiguration viewInteraction)
     {
-        ViewInteractionRequest = viewInteraction;
-        ViewInteractionRequest = null;
         // The resumed screen gets it as a descriptor interaction (BeginRxViewInteraction).
         RxViewInteraction.Start(viewInteraction);
     }
