@@ -187,6 +187,8 @@ namespace AndroidX.Fragment.App
 
         internal void MoveTo(Fragment f, State target)
         {
+            if (target > f.MaxState)
+                target = f.MaxState;
             var state = f.LifecycleState;
             while (state < target)
             {
@@ -357,5 +359,8 @@ namespace AndroidX.Fragment.App
     public partial class Fragment
     {
         internal FragmentManager.State LifecycleState { get; set; }
+
+        // The highest state the fragment may reach (a pager's page that is not the current one stays started).
+        internal FragmentManager.State MaxState { get; set; } = FragmentManager.State.Resumed;
     }
 }

@@ -1,5 +1,6 @@
 // Plain stand-in (stubs/) for AndroidX: pages that are fragments. Each page is a frame; its
 // fragment is made by CreateFragment and added into that frame through the fragment manager.
+// Only the pager's current page is resumed; the others stay started (as its max-lifecycle enforcer does).
 using System.Collections.Generic;
 
 namespace AndroidX.ViewPager2.Adapter
@@ -9,6 +10,19 @@ namespace AndroidX.ViewPager2.Adapter
         readonly AndroidX.Fragment.App.FragmentManager fragmentManager;
         readonly Dictionary<long, AndroidX.Fragment.App.Fragment> fragments = new Dictionary<long, AndroidX.Fragment.App.Fragment>();
         readonly Dictionary<long, int> containers = new Dictionary<long, int>();
+
+        int primary;
+
+        /// <summary>The pager's current page: it alone may be resumed.</summary>
+        internal void SetPrimary(int position)
+        {
+            primary = position;
+            foreach (var (id, f) in fragments)
+            {
+                f.MaxState = id == GetItemId(position) ? AndroidX.Fragment.App.FragmentManager.State.Resumed : AndroidX.Fragment.App.FragmentManager.State.Started;
+                f.FragmentManager?.MoveTo(f, f.FragmentManager.HostState);
+            }
+        }
 
         protected FragmentStateAdapter(AndroidX.Fragment.App.FragmentManager fragmentManager, AndroidX.Lifecycle.Lifecycle lifecycle)
         {
@@ -49,6 +63,7 @@ namespace AndroidX.ViewPager2.Adapter
                 return;
             }
             var fragment = CreateFragment(position);
+            fragment.MaxState = position == primary ? AndroidX.Fragment.App.FragmentManager.State.Resumed : AndroidX.Fragment.App.FragmentManager.State.Started;
             fragments[id] = fragment;
             containers[id] = holder.ItemView.Id;
             fragmentManager.BeginTransaction().Add(holder.ItemView.Id, fragment, "f" + id).CommitAllowingStateLoss();

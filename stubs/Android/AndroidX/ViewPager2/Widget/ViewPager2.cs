@@ -29,6 +29,7 @@ namespace AndroidX.ViewPager2.Widget
             set
             {
                 recyclerView.SetAdapter(value);
+                (value as AndroidX.ViewPager2.Adapter.FragmentStateAdapter)?.SetPrimary(CurrentItem);
                 PostFirstSelected();
             }
         }
@@ -70,6 +71,7 @@ namespace AndroidX.ViewPager2.Widget
             if (item == CurrentItem)
                 return;
             CurrentItem = item;
+            (Adapter as AndroidX.ViewPager2.Adapter.FragmentStateAdapter)?.SetPrimary(item);
             selectedDispatched = true;
             foreach (var c in callbacks.ToArray())
             {

@@ -138,11 +138,24 @@ public class MatchFragment : FragmentBase, IViewFor<MatchViewModel>
             TabFlag.Live => new MatchEventReportFragment(match, match.LiveScoreStatus == LiveScoreStatus.Live ? MatchEventReportType.Livescore : MatchEventReportType.MatchFact, true),
             TabFlag.TeamFormation => new TeamFormationFragment(PageMode.PagerChild, match),
             TabFlag.Contact => new MatchContactsFragment(PageMode.PagerChild, match.MatchId, match.PoolId, match.RowId, match.HomeTeamId.ToInt(), match.AwayTeamId.ToInt(), match.StadiumId.ToInt(), match.IsRefMatch),
-            TabFlag.HomeTeamCard => new TeamCardFragment(match, TeamSide.Home),
-            TabFlag.AwayTeamCard => new TeamCardFragment(match, TeamSide.Away),
+            TabFlag.HomeTeamCard => RefereeTeamCard(match, match.HomeTeamId.ToInt()),
+            TabFlag.AwayTeamCard => RefereeTeamCard(match, match.AwayTeamId.ToInt()),
             TabFlag.RefReport => new MatchEventReportFragment(match.RefMatch, false),
             _ => null
         };
+    }
+
+    /// <summary>
+    /// A referee's match (only it has the team card tabs): the team's card, whose players and officials the referee books.
+    /// </summary>
+    static iOS.AppUI.Match.MatchTeamCardFragment RefereeTeamCard(UnifiedMatch match, int teamId)
+    {
+        var refMatch = match.RefMatch.RefereeMatch;
+        var page = new iOS.AppUI.Match.MatchTeamCardFragment(match.MatchId, match.PoolId, teamId, refMatch.MatchTeamCardType?.Id ?? 0, refMatch.ShowOfficials);
+        page.ViewModel.RefIsBookingOpen = refMatch.IsBookingOpen;
+        page.ViewModel.RefIsBookingText = refMatch.IsBookingText;
+        page.ViewModel.RefIsTALTENEXBookingText = refMatch.IsTALTENEXBookingText;
+        return page;
     }
 
     class FlexibleDataSource(MatchFragment fragment) : FlexibleScrollDataSource(false)

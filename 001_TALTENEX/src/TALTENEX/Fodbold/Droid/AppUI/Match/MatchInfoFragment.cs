@@ -52,14 +52,21 @@ public class MatchInfoFragment : FragmentBase, IViewFor<MatchInfoViewModel>
     }
 
     /// <summary>
-    /// The list is shown at once and built again when the videos (and a referee's match info) are in.
+    /// The list is shown at once (a referee's match: once its match info is in, which the stadium tile reads)
+    /// and built again when the videos are in.
     /// </summary>
     protected override void OnFirstResume()
     {
-        ViewModel.InitTileModels();
-
-        ViewModel.GetMatchVideoList.Execute().Subscribe(_ => ViewModel.InitTileModels());
-
-        ViewModel.GetRefMatchInfo?.Execute().Subscribe(_ => ViewModel.InitTileModels());
+        if (ViewModel.GetRefMatchInfo == null)
+        {
+            ViewModel.InitTileModels();
+            ViewModel.GetMatchVideoList.Execute().Subscribe(_ => ViewModel.InitTileModels());
+        }
+        else
+            ViewModel.GetRefMatchInfo.Execute().Subscribe(_ =>
+            {
+                ViewModel.InitTileModels();
+                ViewModel.GetMatchVideoList.Execute().Subscribe(_ => ViewModel.InitTileModels());
+            });
     }
 }
