@@ -175,6 +175,58 @@ namespace TALTENEX.Jobs.Tests
             Assert.Contains(host.Posted("/GetMatchTeamCard"), p => p.Contains("<Match>7001</Match>") && p.Contains("<Team>11</Team>"));
         }
 
+        /// <summary>The players on a team card, as the team card service gives them (the own and the opponent's card).</summary>
+        const string TeamCardPlayersXml = "<Result><IsSuccess>true</IsSuccess><Message></Message><m_Item1><MatchTeamCardPlayer><ID>1</ID><PersonId>9101</PersonId><PersonFirstName>Mikkel</PersonFirstName><PersonLastName>Uhre</PersonLastName>" +
+            "<PersonBirthDate>2009-03-01T00:00:00</PersonBirthDate><Number>9</Number><IsSubstitute>false</IsSubstitute></MatchTeamCardPlayer></m_Item1><m_Item3></m_Item3></Result>";
+
+        [Fact]
+        public void Editing_a_player_on_the_Holdkort_tab_posts_the_player_attributes()
+        {
+            var (host, user, person) = LoggedIn();
+            AnswerMatches(host, user, person);
+            AnswerTeamCard(host, person);
+            host.Answer(Service + "GetMatchTeamCardPlayerPerson.xml", TeamCardPlayersXml);
+            host.Answer(Service + "UpdateMatchTeamCardPlayer2.xml", "<DBReturn><Value>1</Value><IsSuccess>true</IsSuccess><Message>OK</Message><Data></Data></DBReturn>");
+
+            Open(host, "Kamp", "Holdkort");
+            host.Do("tap:U17 Drenge, U17 Pulje 1");
+            Assert.Contains("\"Mikkel Uhre 03-2009\"", host.Do("tap:Holdkort"));
+
+            var edit = host.Do("tap:Mikkel Uhre 03-2009");
+            Assert.Contains("\"REDIGER SPILLER Mikkel Uhre\"", edit);
+            host.Do("tap:Substitute");
+            host.Do("tap:Save");
+
+            Assert.Contains(host.Posted("/UpdateMatchTeamCardPlayer2"), p => p.Contains("<ID>1</ID>") && p.Contains("<Number>9</Number>") && p.Contains("<IsSubstitute>true</IsSubstitute>") && p.Contains($"<User>{user}</User>"));
+        }
+
+        [Fact]
+        public void A_referee_books_a_player_from_the_team_card_of_his_match()
+        {
+            var (host, user, person) = LoggedIn();
+            host.Answer(Service + "GetRefMatchProgram.xml",
+                "<ArrayOfMatchProgram><MatchProgram><RefereeRound/><RefereeMatch><ID>7101</ID><DateTime>2026-12-19T14:00:00</DateTime><HomeTeamId>11</HomeTeamId><HomeTeamName>Aarhus Fremad</HomeTeamName><AwayTeamId>13</AwayTeamId><AwayTeamName>Lystrup IF</AwayTeamName><PoolId>51</PoolId><PoolName>Pulje 2</PoolName><RowId>61</RowId><RowName>Serie 1</RowName>" +
+                "<StadiumId>5</StadiumId><StadiumName>Riisvangen</StadiumName><FieldName>Bane 2</FieldName><IsBookingOpen>true</IsBookingOpen><ShowOfficials>false</ShowOfficials><MatchRefereeResult/><MatchTeamCardType/><MatchStateShortName>IS</MatchStateShortName></RefereeMatch><RefereeRoleIcon></RefereeRoleIcon><RefereeRoleName>Dommer</RefereeRoleName></MatchProgram></ArrayOfMatchProgram>");
+            host.Answer(Service + "GetRefMatchInfo.xml", "<RefMatchInfo><lReferee></lReferee><HomeClothes></HomeClothes><AwayClothes></AwayClothes><StadiumComment><Id>1</Id><Comment>Parkering bag klubhuset</Comment></StadiumComment><ShowConfirmButton>false</ShowConfirmButton><ShowRemoveButton>false</ShowRemoveButton><MatchConfirmed>2026-12-13T10:00:00</MatchConfirmed></RefMatchInfo>");
+            host.Answer(Service + "GetMatchTeamCardPlayerPerson.xml", TeamCardPlayersXml);
+            host.Answer(Api + "Booking/GetListBookingPerson.json", "[{\"Id\":1,\"Name\":\"Spiller\",\"IsPlayer\":true},{\"Id\":2,\"Name\":\"Leder\",\"IsPlayer\":false}]");
+            host.Answer(Api + "Booking/GetListBookingTypeCategory.json", "[{\"Id\":1,\"Name\":\"Advarsel\"}]");
+            host.Answer(Api + "Booking/GetListBookingType.json", "[{\"Id\":11,\"Name\":\"Usportslig optræden\",\"IsPlayer\":true,\"IsVictimRequired\":false,\"Category\":{\"Id\":1,\"Name\":\"Advarsel\"}}]");
+            host.Answer(Api + "Booking/InsertBooking@DeviceID=7.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\"}");
+
+            Open(host, "Dommer", "Dommerprogram");
+            host.Do("tap:Lystrup IF");
+            Assert.Contains("\"Mikkel Uhre\"", host.Do("tap:Team card h"));
+
+            var booking = host.Do("tap:Mikkel Uhre");
+            Assert.Contains("\"REPORT\"", booking);
+            // The questions' Yes/No boxes have no text: the 2nd, 4th and 6th box answer No.
+            foreach (var step in new[] { "type:=12", "press:Checkbox:2", "tap:Category Not chosen", "tap:Advarsel", "tap:Report type Not chosen", "tap:Usportslig optræden", "press:Checkbox:4", "press:Checkbox:6", "tap:Report" })
+                Assert.NotNull(host.Do(step));
+
+            Assert.Contains(host.Posted("/Booking/InsertBooking"), p => p.Contains("\"MatchId\":7101") && p.Contains("\"TeamId\":11") && p.Contains("\"PersonId\":9101") && p.Contains("\"BookingTypeId\":11") && p.Contains("\"Minute\":12"));
+        }
+
         [Fact]
         public void Practice_matches_list_the_approved_and_pending_wishes_and_open_the_wish_editor()
         {
@@ -397,6 +449,37 @@ namespace TALTENEX.Jobs.Tests
 
             host.Do("tap:Jonas Bech 05-2009");
             Assert.Contains(host.Posted("/InsertMatchTeamCardPlayer2"), p => p.Contains("<Person>1202</Person>") && p.Contains("<Match>7001</Match>") && p.Contains("<Team>11</Team>"));
+        }
+
+        [Fact]
+        public void An_elite_team_cards_player_needs_a_status_before_the_save()
+        {
+            var (host, user, person) = LoggedIn();
+            AnswerMatches(host, user, person);
+            AnswerTeamCard(host, person);
+            // A match with a team card type has an elite team card.
+            host.Answer(Service + $"GetMatchTeamCardList/{person}/False.xml", host.Run(_ => File.ReadAllText(Path.Combine(host.DataFolder, Service, $"GetMatchTeamCardList/{person}/False.xml")))
+                .Replace("<IsTeamCardAllow>", "<MatchTeamCardType><Id>2</Id><IsABList>false</IsABList><YoungAge>0</YoungAge><UseSubstituteKeeper>false</UseSubstituteKeeper><UseDispensation>false</UseDispensation></MatchTeamCardType><IsTeamCardAllow>"));
+            host.Answer(Service + "GetPersonTeamCard.xml",
+                "<ArrayOfPersonTeamCard><PersonTeamCard><Person><ID>1203</ID><FirstName>Oskar</FirstName><LastName>Lund</LastName><BirthDate>2009-06-02T00:00:00</BirthDate></Person><ABList></ABList><ShirtNumber>14</ShirtNumber>" +
+                "<IsOnTeamCard>false</IsOnTeamCard><IsBlocked>false</IsBlocked><BlockedReason></BlockedReason><HasQuarantine>false</HasQuarantine><QuarantineText></QuarantineText></PersonTeamCard></ArrayOfPersonTeamCard>");
+            host.Answer(Service + "InsertMatchTeamCardPlayer2.xml", "<DBReturn><Value>1</Value><IsSuccess>true</IsSuccess><Message>OK</Message><Data></Data></DBReturn>");
+
+            Open(host, "Kamp", "Holdkort");
+            host.Do("tap:U17 Drenge, U17 Pulje 1");
+            host.Do("tap:Filtrer");
+            host.Do("tap:Anvend");
+            var edit = host.Do("tap:Oskar Lund 06-2009");
+            Assert.Contains("\"REDIGER SPILLER Oskar Lund\"", edit);
+            Assert.Contains("\"Starter inde\"", edit);
+
+            Assert.Contains("\"Du mangler at sætte spillerens status\"", host.Do("tap:Save"));
+            Assert.DoesNotContain(host.Posted("/InsertMatchTeamCardPlayer2"), p => p.Contains("<Person>1203</Person>"));
+
+            host.Do("tap:OK");
+            host.Do("tap:Starter inde");
+            host.Do("tap:Save");
+            Assert.Contains(host.Posted("/InsertMatchTeamCardPlayer2"), p => p.Contains("<Person>1203</Person>") && p.Contains("<Number>14</Number>") && p.Contains("<IsSubstitute>false</IsSubstitute>"));
         }
 
         static IEnumerable<View> Views(View root)

@@ -360,7 +360,7 @@ namespace AndroidX.Fragment.App
     {
         internal FragmentManager.State LifecycleState { get; set; }
 
-        // The highest state the fragment may reach (a pager's page that is not the current one stays started).
+        // The highest state the fragment may reach (a pager page that is not the selected one stays started).
         internal FragmentManager.State MaxState { get; set; } = FragmentManager.State.Resumed;
     }
 }

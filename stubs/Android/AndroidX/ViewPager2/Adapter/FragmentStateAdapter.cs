@@ -1,6 +1,7 @@
 // Plain stand-in (stubs/) for AndroidX: pages that are fragments. Each page is a frame; its
 // fragment is made by CreateFragment and added into that frame through the fragment manager.
-// Only the pager's current page is resumed; the others stay started (as its max-lifecycle enforcer does).
+// Each page is resumed when made (nothing swipes here, so every page shows its data); once a page is
+// selected, only it stays resumed and the others pause (as ViewPager2's max-lifecycle enforcer does).
 using System.Collections.Generic;
 
 namespace AndroidX.ViewPager2.Adapter
@@ -11,14 +12,13 @@ namespace AndroidX.ViewPager2.Adapter
         readonly Dictionary<long, AndroidX.Fragment.App.Fragment> fragments = new Dictionary<long, AndroidX.Fragment.App.Fragment>();
         readonly Dictionary<long, int> containers = new Dictionary<long, int>();
 
-        int primary;
-
-        /// <summary>The pager's current page: it alone may be resumed.</summary>
+        /// <summary>The pager's selected page: it alone stays resumed.</summary>
         internal void SetPrimary(int position)
         {
-            primary = position;
             foreach (var (id, f) in fragments)
             {
+                if (f.FragmentManager == null)
+                    continue; // a page not added yet is resumed when made
                 f.MaxState = id == GetItemId(position) ? AndroidX.Fragment.App.FragmentManager.State.Resumed : AndroidX.Fragment.App.FragmentManager.State.Started;
                 f.FragmentManager?.MoveTo(f, f.FragmentManager.HostState);
             }
@@ -63,7 +63,6 @@ namespace AndroidX.ViewPager2.Adapter
                 return;
             }
             var fragment = CreateFragment(position);
-            fragment.MaxState = position == primary ? AndroidX.Fragment.App.FragmentManager.State.Resumed : AndroidX.Fragment.App.FragmentManager.State.Started;
             fragments[id] = fragment;
             containers[id] = holder.ItemView.Id;
             fragmentManager.BeginTransaction().Add(holder.ItemView.Id, fragment, "f" + id).CommitAllowingStateLoss();

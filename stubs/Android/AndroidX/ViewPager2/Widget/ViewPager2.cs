@@ -29,7 +29,6 @@ namespace AndroidX.ViewPager2.Widget
             set
             {
                 recyclerView.SetAdapter(value);
-                (value as AndroidX.ViewPager2.Adapter.FragmentStateAdapter)?.SetPrimary(CurrentItem);
                 PostFirstSelected();
             }
         }
