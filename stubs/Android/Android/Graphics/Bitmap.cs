@@ -23,6 +23,9 @@ namespace Android.Graphics
 
         public Config BitmapConfig { get; }
 
+        /// <summary>The encoded picture a loaded bitmap came from (its pixels are not decoded here); else null.</summary>
+        public byte[] Bytes { get; internal set; }
+
         public static Bitmap CreateBitmap(int width, int height, Config config) => new Bitmap(width, height, config);
 
         public static Bitmap CreateBitmap(int[] colors, int width, int height, Config config)
