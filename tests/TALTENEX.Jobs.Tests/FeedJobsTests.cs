@@ -105,6 +105,41 @@ namespace TALTENEX.Jobs.Tests
             finally { Done(host); }
         }
 
+        /// <summary>
+        /// The feed builds its banner once, at the app's start, so the answers must be in the start
+        /// data: `GetSponsorBanners.xml` as below, the picture `sponsor.football-app.example/banners/feed.png`.
+        /// </summary>
+        [Fact(Skip = "The main feed asks for its sponsor banner once, at the app's start: needs the two answers in AppOnHost's start data")]
+        public void Main_feed_shows_the_sponsor_banner_from_the_backend_and_its_tap_opens_the_sponsors_link()
+        {
+            // <SponsorBanners><SponsorBanner><ID>41</ID><ImageUrl>https://sponsor.football-app.example/banners/feed.png</ImageUrl>
+            // <Url>https://sponsor.example/kampagne</Url><Duration>10</Duration></SponsorBanner></SponsorBanners>
+            var host = AppOnHost.Shared;
+            var feed = AtMainFeed(host);
+            Assert.Contains("BannerView`1", feed);
+            var (picture, link) = host.Run(_ =>
+            {
+                var banner = Under(Android.App.ActivityStack.Top.ContentParent).OfType<TALTENEX.Fodbold.Droid.AppUI.Sponsor.BannerView<Android.Widget.RelativeLayout>>().Single();
+                var image = Under(banner).OfType<Android.Widget.ImageView>().Single();
+                var bitmap = ((Android.Graphics.Drawables.BitmapDrawable)image.Drawable).Bitmap;
+                image.PerformClick();
+                AndroidHost.Host.Settle();
+                return (bitmap.Bytes, Android.App.ActivityStack.OtherApps.Last());
+            });
+            Assert.Equal(File.ReadAllBytes(Path.Combine(host.DataFolder, "sponsor.football-app.example/banners/feed.png")), picture);
+            Assert.Equal(Android.Content.Intent.ActionView, link.Action);
+            Assert.Equal("https://sponsor.example/kampagne", link.Data.ToString());
+        }
+
+        static IEnumerable<Android.Views.View> Under(Android.Views.View view)
+        {
+            yield return view;
+            if (view is Android.Views.ViewGroup group)
+                for (var i = 0; i < group.ChildCount; i++)
+                    foreach (var child in Under(group.GetChildAt(i)))
+                        yield return child;
+        }
+
         [Fact]
         public void News_list_from_the_drawer_menu_and_the_news_settings_show_what_the_backend_gave()
         {
