@@ -457,7 +457,7 @@ public class KlubOfficePracticeMatchRequestViewModel : ViewModelBase
         // the stored name, so it must run after the club is picked.
         if (_requestDetails.TeamName != null)
         {
-            UpdateFormTextInputValue(_myInfoFormConfig, "teamname", _requestDetails.TeamName);
+            _textInputMyTeamName = UpdateFormTextInputValue(_myInfoFormConfig, "teamname", _requestDetails.TeamName);
         }
 
         HandleMyGenderPicked(genders?.SingleOrDefault(x => x.Id == requestDetails.GenderId));
