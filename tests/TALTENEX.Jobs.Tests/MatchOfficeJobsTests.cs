@@ -379,6 +379,48 @@ namespace TALTENEX.Jobs.Tests
         }
 
         [Fact]
+        public void The_club_office_opens_a_practice_match_request_filled_from_its_details_and_creates_the_match()
+        {
+            var (host, user, person) = LoggedIn();
+            // The club office in the menu (Klub, Klubkontor), its club and its practice match area.
+            var menu = Path.Combine(host.DataFolder, Api, $"Menu/GetMenuList@UserId={user}&DeviceId=7.json");
+            var items = Newtonsoft.Json.Linq.JArray.Parse(File.ReadAllText(menu));
+            if (!items.Any(i => (int)i["Id"] == 2001))
+                items.Add(Newtonsoft.Json.Linq.JObject.Parse("{\"Id\":2001,\"Name\":\"Klubkontor\",\"CategoryId\":20,\"CategoryName\":\"Klub\",\"CategoryPriority\":7,\"PageName\":\"KlubOfficeMenuPage\",\"Priority\":1}"));
+            host.Answer(Api + $"Menu/GetMenuList@UserId={user}&DeviceId=7.json", items.ToString());
+            host.Run(_ => { ReactiveUI.MessageBus.Current.SendMessage(true, "ReloadMainMenu"); AndroidHost.Host.Settle(); return 0; });
+            const string ko = "3f2a6c1e-0b4d-4e8a-9f00-0000000000b1";
+            host.Answer(Api + "KlubOffice/GetListClubAccess.json", $"[{{\"SystemAccountId\":61,\"ClubId\":\"{ko}\",\"FodaClubId\":1201,\"ClubName\":\"Boldklubben Nord\",\"IsSelected\":true}}]");
+            host.Answer(Api + "KlubOffice/GetListMenu.json", "[{\"Id\":4,\"Name\":\"Træningskampe\",\"DisplayName\":\"Anmodninger om træningskampe\",\"PageName\":\"PracticeMatchRequestPage\",\"IconName\":\"MO_DummyIcon_80\",\"Priority\":4}]");
+            host.Answer(Api + "KlubOffice/GetListPracticeMatchRequest.json",
+                "[{\"Id\":951,\"TeamName\":\"Boldklubben Nord U17\",\"OpponentTeamName\":\"Viby IF U17\",\"StadiumName\":\"Nordparken 1\",\"MatchDateTime\":\"2027-03-20T11:00:00\",\"Created\":\"2027-02-25T09:00:00\",\"LevelName\":\"A-niveau\"}]");
+            host.Answer(Api + "KlubOffice/GetPracticeMatchRequest/951.json",
+                "{\"ClubUnionId\":1,\"ClubId\":1201,\"KOTeamId\":11,\"TeamName\":\"Boldklubben Nord U17\",\"GenderId\":1,\"DivisionId\":17,\"OpponentClubUnionId\":1,\"OpponentClubId\":2,\"OpponentTeamName\":\"Viby IF U17\",\"OpponentGenderId\":1,\"OpponentDivisionId\":17," +
+                "\"LevelId\":2,\"FieldTypeId\":11,\"MatchDateTime\":\"2027-03-20T11:00:00\",\"StadiumId\":5,\"StadiumName\":\"Nordparken 1\",\"Remark\":\"Gerne formiddag\",\"CreatedBy\":{\"Id\":9300,\"FirstName\":\"Lars\",\"LastName\":\"Vest\"},\"Created\":\"2027-02-25T09:00:00\"}");
+            host.Answer(Api + "Union/GetListUnion.json", "[{\"Id\":1,\"Name\":\"DBU Jylland\"}]");
+            host.Answer(Api + "Person/GetListGender.json", "[{\"Id\":1,\"Name\":\"Mand\"}]");
+            host.Answer(Api + "Club/GetListByUnion@unionId=1&deviceId=7.json", $"[{{\"Id\":1201,\"Name\":\"Boldklubben Nord\",\"UnionId\":1,\"KOId\":\"{ko}\"}},{{\"Id\":2,\"Name\":\"Viby IF\",\"UnionId\":1}}]");
+            host.Answer(Api + "Team/GetListTeamsByClub.json", $"[{{\"Id\":11,\"Name\":\"Boldklubben Nord U17\",\"KOClubId\":\"{ko}\"}}]");
+            host.Answer(Api + "PracticeMatch/GetListPracticeMatchDivision.json", "[{\"Id\":17,\"Name\":\"U17\"}]");
+            host.Answer(Api + "PracticeMatch/GetListPracticeMatchLevel.json", "[{\"Id\":2,\"Name\":\"A-niveau\"}]");
+            host.Answer(Api + "PracticeMatch/GetListPracticeMatchFieldType.json", "[{\"Id\":11,\"Name\":\"11-mands\"}]");
+            host.Answer(Api + "PracticeMatch/GetListRefereeType.json", "[{\"Id\":1,\"Name\":\"Klubdommer\"}]");
+            host.Answer(Api + "KlubOffice/CreatePracticeMatch.json", "{\"IsSuccess\":true,\"ReturnValue\":952,\"MessageText\":\"Træningskampen er oprettet\"}");
+
+            Open(host, "Klub", "Klubkontor");
+            var list = host.Do("tap:Træningskampe");
+            Assert.Contains("\"Niveau: A-niveau Anmodningsdato: 25-02-2027\"", list);
+            var request = host.Do("tap:Viby IF U17");
+            Assert.Contains("\"Club Boldklubben Nord\"", request);
+            Assert.Contains("\"Lars Vest\"", request);
+            Assert.Contains("\"Field type 11-mands\"", request);
+            Assert.Contains("\"Place Nordparken 1\"", request);
+
+            Assert.Contains("\"Træningskampen er oprettet\"", host.Do("tap:Create"));
+            Assert.Contains(host.Posted("/KlubOffice/CreatePracticeMatch"), p => p.Contains("\"Id\":951") && p.Contains("\"TeamName\":\"Boldklubben Nord U17\"") && p.Contains("\"OpponentClubId\":2"));
+        }
+
+        [Fact]
         public void Selecting_a_player_for_the_team_card_posts_the_player()
         {
             var (host, user, person) = LoggedIn();
