@@ -137,6 +137,9 @@ namespace TALTENEX.Jobs.Tests
             Answer("appservice.football-app.example/UpdateDeviceData.xml",
                 "<Device><ID>7</ID><inserted>2026-12-01T10:00:00</inserted><NoExpire>0</NoExpire><SubscriptionDateTo>2027-12-01T00:00:00</SubscriptionDateTo><ForceVersionUpdate>false</ForceVersionUpdate><ClubSearchThrottle>650</ClubSearchThrottle><MaxImageUploadSizePx>1600</MaxImageUploadSizePx><MaxImageUploadCompression>80</MaxImageUploadCompression><AcceptNotification>true</AcceptNotification></Device>");
             Answer("webapi.club.example/api/Device/GetDidomiCmpEnabled.json", "false");
+            Answer("appservice.football-app.example/GetSponsorBanners.xml", "<SponsorBanners><SponsorBanner><ID>41</ID><ReferenceNumber>FEED-41</ReferenceNumber><ImageUrl>https://sponsor.football-app.example/banners/feed.png</ImageUrl><Url>https://sponsor.example/kampagne</Url><Duration>10</Duration></SponsorBanner></SponsorBanners>");
+            Directory.CreateDirectory(Path.Combine(DataFolder, "sponsor.football-app.example/banners"));
+            File.WriteAllBytes(Path.Combine(DataFolder, "sponsor.football-app.example/banners/feed.png"), Convert.FromHexString("89504e470d0a1a0a0000000d49484452000000040000000208060000007fa87d630000001249444154789c633821a0f71f1933a00b00000fcd1029dbbf367f0000000049454e44ae426082"));
             Answer("webapi.club.example/api/Device/GetGemiusEnabled.json", "false");
             Answer("webapi.club.example/api/News/GetFeedList.json",
                 "[" + string.Join(",", FeedHeadlines.Select((h, i) => $"{{\"Id\":{101 + i},\"Headline\":\"{h}\",\"PublishDate\":\"2026-12-1{2 - i}T18:00:00\",\"UnionId\":1,\"UnionName\":\"Fodboldforbundet\"}}")) + "]");

@@ -106,14 +106,12 @@ namespace TALTENEX.Jobs.Tests
         }
 
         /// <summary>
-        /// The feed builds its banner once, at the app's start, so the answers must be in the start
-        /// data: `GetSponsorBanners.xml` as below, the picture `sponsor.football-app.example/banners/feed.png`.
+        /// The feed builds its banner once, at the app's start: its answers (`GetSponsorBanners.xml`, the picture
+        /// `sponsor.football-app.example/banners/feed.png`) are in AppOnHost's start data.
         /// </summary>
-        [Fact(Skip = "The main feed asks for its sponsor banner once, at the app's start: needs the two answers in AppOnHost's start data")]
+        [Fact]
         public void Main_feed_shows_the_sponsor_banner_from_the_backend_and_its_tap_opens_the_sponsors_link()
         {
-            // <SponsorBanners><SponsorBanner><ID>41</ID><ImageUrl>https://sponsor.football-app.example/banners/feed.png</ImageUrl>
-            // <Url>https://sponsor.example/kampagne</Url><Duration>10</Duration></SponsorBanner></SponsorBanners>
             var host = AppOnHost.Shared;
             var feed = AtMainFeed(host);
             Assert.Contains("BannerView`1", feed);
