@@ -267,14 +267,49 @@ namespace TALTENEX.Jobs.Tests
                 "<Courses><Course><Id>301</Id><Name>DBU C-træner modul 1</Name><Number>C1-2027</Number><CourseDates>09.01.2027 09:00 - 17:00</CourseDates><DateFrom>2027-01-09T00:00:00</DateFrom><DateTo>2027-01-10T00:00:00</DateTo><Days>2</Days><Hours>16</Hours><LocationName>Idrætshuset</LocationName><LocationAddress>Stadionvej 1</LocationAddress><LocationCity>Nordby</LocationCity><LocationZipCode>9000</LocationZipCode><Settelment>Kursus</Settelment><SettlementId>4401</SettlementId><Status>Aktiv</Status><TimeFrom>09:00</TimeFrom><TimeTo>17:00</TimeTo><EvaluationDate>2027-01-20T00:00:00</EvaluationDate></Course></Courses>");
             host.Answer(AppService + "GetCourseMemberList.xml",
                 "<CourseMembers><CourseMember><HasArrived>false</HasArrived><PersonId>9200</PersonId><PersonName>Sara Lund</PersonName><SettlementId>4401</SettlementId><PersonImage></PersonImage><Registered>2026-12-01T10:00:00</Registered><RegisteredBy></RegisteredBy></CourseMember></CourseMembers>");
+            host.Answer(AppService + "SetCourseMemberArrival.xml", "<DBReturn><Value>1</Value><IsSuccess>true</IsSuccess><Message>Ankomst registreret</Message></DBReturn>");
 
-            var list = host.FromMenu("Klub", "Kurser");
-            Assert.Contains("DBU C-træner modul 1 C1-2027", list);
-            var course = host.Do("tap:DBU C-træner modul 1 C1-2027");
+            // The device's user has granted the camera, so the Scan tile builds its scanner.
+            AndroidX.Core.Content.ContextCompat.Granted.Add(Android.Manifest.Permission.Camera);
+            try
+            {
+                var list = host.FromMenu("Klub", "Kurser");
+                Assert.Contains("DBU C-træner modul 1 C1-2027", list);
+                var course = host.Do("tap:DBU C-træner modul 1 C1-2027");
 
-            Assert.Contains("FDKLabel \"Sara Lund\"", course);
-            Assert.Contains("Idrætshuset Stadionvej 1 9000 Nordby", course);
-            Assert.Contains("CourseScanTileView", course);
+                Assert.Contains("FDKLabel \"Sara Lund\"", course);
+                Assert.Contains("Idrætshuset Stadionvej 1 9000 Nordby", course);
+                Assert.Contains("CourseScanTileView", course);
+                Assert.Contains("ZXingSurfaceView", host.Do("tap:Scan"));
+
+                // The camera shows Sara Lund's ticket: a QR code of her PersonId.
+                var dialog = host.Run(_ =>
+                {
+                    var camera = Views(Android.App.ActivityStack.Top.ContentParent).OfType<ZXing.Mobile.ZXingSurfaceView>().Single();
+                    var (frame, width, height) = Nv21QrCode("9200");
+                    camera.OnPreviewFrame(frame, width, height);
+                    AndroidHost.Host.Settle();
+                    return AndroidHost.Host.Screen();
+                });
+                // The member's dialog: her name, and Close confirms her arrival.
+                Assert.Contains("TextView \"SARA LUND\"", dialog);
+                Assert.NotNull(host.Do("tap:Close"));
+                Assert.Contains(host.Posted("/SetCourseMemberArrival"), b => b.Contains("<Settlement>4401</Settlement><Person>9200</Person><Arrived>true</Arrived><User>501</User>"));
+            }
+            finally
+            {
+                AndroidX.Core.Content.ContextCompat.Granted.Remove(Android.Manifest.Permission.Camera);
+            }
+        }
+
+        /// <summary>A camera preview frame (NV21: the luminance plane, then the colour plane) holding a QR code of the text, drawn by ZXing.Net's writer.</summary>
+        static (byte[] Frame, int Width, int Height) Nv21QrCode(string text)
+        {
+            var image = new ZXing.BarcodeWriterPixelData { Format = ZXing.BarcodeFormat.QR_CODE, Options = new ZXing.Common.EncodingOptions { Width = 240, Height = 240 } }.Write(text);
+            var frame = new byte[image.Width * image.Height * 3 / 2];
+            for (int i = 0; i < image.Width * image.Height; i++)
+                frame[i] = image.Pixels[i * 4];
+            return (frame, image.Width, image.Height);
         }
 
         [Fact]

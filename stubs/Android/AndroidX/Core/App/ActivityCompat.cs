@@ -1,5 +1,6 @@
 // Plain stand-in (stubs/) for AndroidX Core: permission requests. The stand-in device grants
-// nothing by itself: a request is answered at once, denied, through the activity's result method.
+// nothing by itself: a request is answered at once, through the activity's result method, with
+// what the device's user has granted (ContextCompat.Granted; none unless a test grants one).
 using System.Linq;
 
 namespace AndroidX.Core.App
@@ -17,9 +18,12 @@ namespace AndroidX.Core.Content
 {
     public partial class ContextCompat : Java.Lang.Object
     {
-        /// <summary>Only what the app was granted is granted; the stand-in device grants nothing.</summary>
+        /// <summary>The permissions the device's user has granted: none unless a test grants one.</summary>
+        public static readonly System.Collections.Generic.HashSet<string> Granted = new();
+
+        /// <summary>Only what the app was granted is granted.</summary>
         public static Android.Content.PM.Permission CheckSelfPermission(Android.Content.Context context, string permission)
-            => Android.Content.PM.Permission.Denied;
+            => Granted.Contains(permission) ? Android.Content.PM.Permission.Granted : Android.Content.PM.Permission.Denied;
 
         public static Android.Graphics.Color GetColor(Android.Content.Context context, int id) => Android.Graphics.Color.Black;
 
