@@ -142,6 +142,21 @@ namespace AndroidHost
                         manager.Cancel(posted.Key);
                     (posted.Value.Actions.FirstOrDefault(a => a.Title == arg).Intent ?? posted.Value.ContentIntent)?.Send();
                     break;
+                case "grant":
+                    // The device's user allows a permission (as in the phone's settings), e.g. grant:android.permission.CAMERA.
+                    AndroidX.Core.Content.ContextCompat.Granted.Add(arg);
+                    break;
+                case "scan":
+                    // The camera sees a QR code of the text: each shown scanner view gets the preview frame (NV21).
+                    var cameras = Front(top).OfType<ZXing.Mobile.ZXingSurfaceView>().ToList();
+                    if (cameras.Count == 0)
+                        return false;
+                    var code = new ZXing.BarcodeWriterPixelData { Format = ZXing.BarcodeFormat.QR_CODE, Options = new ZXing.Common.EncodingOptions { Width = 240, Height = 240 } }.Write(arg);
+                    var frame = new byte[code.Width * code.Height * 3 / 2];
+                    for (int i = 0; i < code.Width * code.Height; i++)
+                        frame[i] = code.Pixels[i * 4];
+                    cameras.ForEach(c => c.OnPreviewFrame(frame, code.Width, code.Height));
+                    break;
                 default:
                     return false;
             }

@@ -270,7 +270,7 @@ namespace TALTENEX.Jobs.Tests
             host.Answer(AppService + "SetCourseMemberArrival.xml", "<DBReturn><Value>1</Value><IsSuccess>true</IsSuccess><Message>Ankomst registreret</Message></DBReturn>");
 
             // The device's user has granted the camera, so the Scan tile builds its scanner.
-            AndroidX.Core.Content.ContextCompat.Granted.Add(Android.Manifest.Permission.Camera);
+            host.Do("grant:" + Android.Manifest.Permission.Camera);
             try
             {
                 var list = host.FromMenu("Klub", "Kurser");
@@ -283,14 +283,7 @@ namespace TALTENEX.Jobs.Tests
                 Assert.Contains("ZXingSurfaceView", host.Do("tap:Scan"));
 
                 // The camera shows Sara Lund's ticket: a QR code of her PersonId.
-                var dialog = host.Run(_ =>
-                {
-                    var camera = Views(Android.App.ActivityStack.Top.ContentParent).OfType<ZXing.Mobile.ZXingSurfaceView>().Single();
-                    var (frame, width, height) = Nv21QrCode("9200");
-                    camera.OnPreviewFrame(frame, width, height);
-                    AndroidHost.Host.Settle();
-                    return AndroidHost.Host.Screen();
-                });
+                var dialog = host.Do("scan:9200");
                 // The member's dialog: her name, and Close confirms her arrival.
                 Assert.Contains("TextView \"SARA LUND\"", dialog);
                 Assert.NotNull(host.Do("tap:Close"));
@@ -300,16 +293,6 @@ namespace TALTENEX.Jobs.Tests
             {
                 AndroidX.Core.Content.ContextCompat.Granted.Remove(Android.Manifest.Permission.Camera);
             }
-        }
-
-        /// <summary>A camera preview frame (NV21: the luminance plane, then the colour plane) holding a QR code of the text, drawn by ZXing.Net's writer.</summary>
-        static (byte[] Frame, int Width, int Height) Nv21QrCode(string text)
-        {
-            var image = new ZXing.BarcodeWriterPixelData { Format = ZXing.BarcodeFormat.QR_CODE, Options = new ZXing.Common.EncodingOptions { Width = 240, Height = 240 } }.Write(text);
-            var frame = new byte[image.Width * image.Height * 3 / 2];
-            for (int i = 0; i < image.Width * image.Height; i++)
-                frame[i] = image.Pixels[i * 4];
-            return (frame, image.Width, image.Height);
         }
 
         [Fact]

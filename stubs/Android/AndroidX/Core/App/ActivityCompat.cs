@@ -1,6 +1,6 @@
 // Plain stand-in (stubs/) for AndroidX Core: permission requests. The stand-in device grants
 // nothing by itself: a request is answered at once, through the activity's result method, with
-// what the device's user has granted (ContextCompat.Granted; none unless a test grants one).
+// what the device's user has granted (ContextCompat.Granted; none unless a test or the host step grant: grants one).
 using System.Linq;
 
 namespace AndroidX.Core.App
@@ -18,7 +18,7 @@ namespace AndroidX.Core.Content
 {
     public partial class ContextCompat : Java.Lang.Object
     {
-        /// <summary>The permissions the device's user has granted: none unless a test grants one.</summary>
+        /// <summary>The permissions the device's user has granted: none unless a test or the host step grant: grants one.</summary>
         public static readonly System.Collections.Generic.HashSet<string> Granted = new();
 
         /// <summary>Only what the app was granted is granted.</summary>
