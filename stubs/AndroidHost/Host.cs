@@ -57,11 +57,12 @@ namespace AndroidHost
             return app;
         }
 
-        /// <summary>Runs the queued UI work until none has come for a while (replies from the backend included).</summary>
+        /// <summary>Runs the queued UI work until none has come for a while (replies from the backend included), or for at most 6 s (a running clock posts every second).</summary>
         public static void Settle(int quietMillis = 1500)
         {
             var quietSince = Environment.TickCount64;
-            while (Environment.TickCount64 - quietSince < quietMillis)
+            var until = quietSince + Math.Max(6000, quietMillis * 2);
+            while (Environment.TickCount64 - quietSince < quietMillis && Environment.TickCount64 < until)
             {
                 if (Android.OS.Looper.MainLooper.RunQueued() > 0)
                 {

@@ -9,6 +9,7 @@ namespace AndroidX.ViewPager2.Adapter
         readonly AndroidX.Fragment.App.FragmentManager fragmentManager;
         readonly Dictionary<long, AndroidX.Fragment.App.Fragment> fragments = new Dictionary<long, AndroidX.Fragment.App.Fragment>();
         readonly Dictionary<long, int> containers = new Dictionary<long, int>();
+        readonly Dictionary<long, Android.Widget.FrameLayout> frames = new Dictionary<long, Android.Widget.FrameLayout>();
 
         protected FragmentStateAdapter(AndroidX.Fragment.App.FragmentManager fragmentManager, AndroidX.Lifecycle.Lifecycle lifecycle)
         {
@@ -31,6 +32,7 @@ namespace AndroidX.ViewPager2.Adapter
         public override void OnBindViewHolder(AndroidX.RecyclerView.Widget.RecyclerView.ViewHolder holder, int position)
         {
             var id = GetItemId(position);
+            frames[id] = (Android.Widget.FrameLayout)holder.ItemView;
             // A page bound again (its rows re-laid) keeps its fragment, as Android does: the
             // fragment's view moves into the new frame, or its pending add goes to it.
             if (fragments.TryGetValue(id, out var kept) && (kept.IsAdded || !kept.IsRemoving))
@@ -49,9 +51,20 @@ namespace AndroidX.ViewPager2.Adapter
                 return;
             }
             var fragment = CreateFragment(position);
+            // The stand-in binds as soon as the adapter is set (the device waits for its first
+            // layout): a page whose fragment is not made yet stays empty until bound again.
+            if (fragment == null)
+                return;
             fragments[id] = fragment;
             containers[id] = holder.ItemView.Id;
             fragmentManager.BeginTransaction().Add(holder.ItemView.Id, fragment, "f" + id).CommitAllowingStateLoss();
+            // As ViewPager2 does, the page's view goes into its frame once made, also where the
+            // manager cannot find the frame (a pager in a dialog, with the activity's manager).
+            Android.OS.Looper.MainLooper.Enqueue(() =>
+            {
+                if (fragment.View != null && fragment.View.Parent == null)
+                    frames[id].AddView(fragment.View);
+            }, 0);
         }
 
         public sealed partial class FragmentViewHolder : AndroidX.RecyclerView.Widget.RecyclerView.ViewHolder
