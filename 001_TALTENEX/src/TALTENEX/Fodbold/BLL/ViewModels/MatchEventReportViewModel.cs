@@ -1716,7 +1716,7 @@ public class MatchEventReportViewModel : ViewModelBase
                                             _legacyLiveMatchViewModel.SyncLiveScoreEvents();
 
                                         })
-                                    { Event = _legacyLiveMatchViewModel.Info.Events.SingleOrDefault(x => x.ID == record.EventType) });
+                                    { Event = _legacyLiveMatchViewModel.Info.Events.SingleOrDefault(x => x.ID == record.EventType), InitialEditor = MatchEventEditViewModel.Editors.Person1 });
                                 break;
                         }
                     }
@@ -1753,7 +1753,7 @@ public class MatchEventReportViewModel : ViewModelBase
                                         _legacyLiveMatchViewModel.SyncLiveScoreEvents();
 
                                     })
-                                { Event = _legacyLiveMatchViewModel.Info.Events.SingleOrDefault(x => x.ID == record.EventType) });
+                                { Event = _legacyLiveMatchViewModel.Info.Events.SingleOrDefault(x => x.ID == record.EventType), InitialEditor = MatchEventEditViewModel.Editors.Person1 });
                                 break;
                         }
                     }

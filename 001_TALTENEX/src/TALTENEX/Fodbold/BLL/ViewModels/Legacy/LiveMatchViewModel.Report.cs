@@ -382,6 +382,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Legacy
                     player1?.PersonID ?? 0, player1?.PersonFirstName, player1?.PersonLastName, player1?.Number ?? 0,
                     player2?.PersonID ?? 0, player2?.PersonFirstName, player2?.PersonLastName, player2?.Number ?? 0,
                     unknownPerson2, e.TeamId, matchId);
+                // The edited event is sent again (the server takes it by its GUID).
+                LiveScoreLocalStore.UpdateSynced(new List<int> { e.Id }, DateTime.MinValue);
             }
             else
             {
