@@ -160,6 +160,49 @@ namespace TALTENEX.Jobs.Tests
         }
 
         [Fact]
+        public void The_live_report_lists_the_reporters_events_with_the_score_and_an_edited_event_is_sent_again()
+        {
+            var (host, user, person) = LoggedIn();
+            AnswerMatches(host, user, person);
+            // Match 7002 is live (LiveScoreStatus 2), its length is set (no MatchLengthInputText) and the user reports it.
+            var match = MatchXml.Replace("<ID>7001</ID>", "<ID>7002</ID>").Replace("2026-12-14T13:00:00", "2027-06-12T13:00:00").Replace("<PoolId>31</PoolId><PoolName>U17 Pulje 1</PoolName>", "<PoolId>32</PoolId><PoolName>U17 Pulje 2</PoolName>").Replace("<LiveScoreStatus>0</LiveScoreStatus>", "<LiveScoreStatus>2</LiveScoreStatus>");
+            host.Answer(Service + $"GetLiveScoreList/{person}.xml", "<Result><Data><m_Item1></m_Item1><m_Item2></m_Item2><m_Item3>" + match + "</m_Item3><m_Item4></m_Item4></Data><Message></Message></Result>");
+            string Player(int id, string first, string last, int number) => $"<MatchTeamCardPlayer><ID>{id}</ID><PersonId>{id}</PersonId><PersonFirstName>{first}</PersonFirstName><PersonLastName>{last}</PersonLastName><PersonBirthDate>2009-03-01T00:00:00</PersonBirthDate><Number>{number}</Number><IsSubstitute>false</IsSubstitute><HasDispensation>false</HasDispensation><HasDispensationToPlaySameDay>false</HasDispensationToPlaySameDay><IsSubstituteKeeper>false</IsSubstituteKeeper><ProfileImage></ProfileImage></MatchTeamCardPlayer>";
+            host.Answer(Service + $"GetLiveScoreInfo/7002/32/{user}/{person}.xml",
+                "<LiveScoreInfo>" + match.Replace("</Match>", "<AwayTeamPlayers/><HomeTeamPlayers>" + Player(1201, "Mads", "Kjær", 7) + Player(1202, "Jonas", "Bech", 9) + "</HomeTeamPlayers><lAwayTeamOfficals/><lHomeTeamOfficals/><lMatchReferee/></Match>") +
+                "<AwayTeamMOM/><HomeTeamMOM/><HomeResult>0</HomeResult><AwayResult>0</AwayResult><MatchMinutes>0</MatchMinutes><ExtraMinutes>0</ExtraMinutes><MatchLiveScoreMessage></MatchLiveScoreMessage><NoLiveScoreMessage></NoLiveScoreMessage>" +
+                $"<PublicUrl></PublicUrl><PublicUrlDescription></PublicUrlDescription><ServerTime>2027-06-12T12:40:00</ServerTime><Person><ID>{person}</ID><Name>Dorte Dommer</Name></Person><MatchLengthInputText></MatchLengthInputText>" +
+                "<EventList><MatchLiveScoreEvent><ID>3</ID><Name>Straffespark</Name><IsTeamEvent>true</IsTeamEvent></MatchLiveScoreEvent><MatchLiveScoreEvent><ID>7</ID><Name>Kampstart</Name><IsTeamEvent>false</IsTeamEvent></MatchLiveScoreEvent></EventList></LiveScoreInfo>");
+            host.Answer(Service + "InsertMatchLiveScore.xml", "<DBReturn><Value>1</Value><IsSuccess>true</IsSuccess><Message>OK</Message><Data></Data></DBReturn>");
+
+            Open(host, "Kamp", "Livescore");
+            host.Do("tap:U17 Drenge, U17 Pulje 2");
+            // The report's floating menu (icons): home team event, milestone, away team event.
+            host.Do("press:SSMenuControlItemView:2");
+            host.Do("tap:Start 1. halvleg");
+            host.Do("press:SSMenuControlItemView:1");
+            host.Do("tap:Straffespark");
+            var report = host.Do("tap:Mads Kjær 01.03.2009");
+            Assert.Contains("\"I gang\"", report);
+            Assert.Contains("\"Kampstart\"", report);
+            Assert.Contains("\"Mads Kjær\"", report);
+            Assert.Contains("\"Straffespark\"", report);
+            Assert.Contains("\"1 - 0\"", report); // the score the app counts from its events
+
+            host.Do("tap:Mads Kjær");
+            var editor = host.Do("tap:Edit");
+            Assert.Contains("\"REDIGER HÆNDELSE Skytte\"", editor);
+            report = host.Do("tap:Jonas Bech 01.03.2009");
+            Assert.Contains("\"Jonas Bech\"", report);
+            Assert.DoesNotContain("\"Mads Kjær\"", report);
+
+            var sent = host.Posted("/InsertMatchLiveScore").Where(p => p.Contains("<Match>7002</Match>") && p.Contains("<Event>3</Event>")).ToList();
+            Assert.Contains(sent, p => p.Contains("<Person>1201</Person>"));
+            var guid = System.Text.RegularExpressions.Regex.Match(sent.First(), "<GUID>(.*?)</GUID>").Groups[1].Value;
+            Assert.Contains(sent, p => p.Contains("<Person>1202</Person>") && p.Contains($"<GUID>{guid}</GUID>"));
+        }
+
+        [Fact]
         public void The_team_card_of_a_match_opens_from_the_team_card_match_select()
         {
             var (host, user, person) = LoggedIn();
