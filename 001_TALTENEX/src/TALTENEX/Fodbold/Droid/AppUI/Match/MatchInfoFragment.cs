@@ -52,11 +52,12 @@ public class MatchInfoFragment : FragmentBase, IViewFor<MatchInfoViewModel>
     }
 
     /// <summary>
-    /// The list is shown at once and built again when the videos (and a referee's match info) are in.
+    /// The list is shown at once (a referee's match waits for its match info, which its stadium tile
+    /// reads) and built again when the videos (and a referee's match info) are in.
     /// </summary>
     protected override void OnFirstResume()
     {
-        ViewModel.InitTileModels();
+        if (ViewModel.GetRefMatchInfo == null) ViewModel.InitTileModels();
 
         ViewModel.GetMatchVideoList.Execute().Subscribe(_ => ViewModel.InitTileModels());
 
