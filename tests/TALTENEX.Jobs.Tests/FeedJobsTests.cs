@@ -105,6 +105,39 @@ namespace TALTENEX.Jobs.Tests
             finally { Done(host); }
         }
 
+        /// <summary>
+        /// The feed builds its banner once, at the app's start: its answers (`GetSponsorBanners.xml`, the picture
+        /// `sponsor.football-app.example/banners/feed.png`) are in AppOnHost's start data.
+        /// </summary>
+        [Fact]
+        public void Main_feed_shows_the_sponsor_banner_from_the_backend_and_its_tap_opens_the_sponsors_link()
+        {
+            var host = AppOnHost.Shared;
+            var feed = AtMainFeed(host);
+            Assert.Contains("BannerView`1", feed);
+            var (picture, link) = host.Run(_ =>
+            {
+                var banner = Under(Android.App.ActivityStack.Top.ContentParent).OfType<TALTENEX.Fodbold.Droid.AppUI.Sponsor.BannerView<Android.Widget.RelativeLayout>>().Single();
+                var image = Under(banner).OfType<Android.Widget.ImageView>().Single();
+                var bitmap = ((Android.Graphics.Drawables.BitmapDrawable)image.Drawable).Bitmap;
+                image.PerformClick();
+                AndroidHost.Host.Settle();
+                return (bitmap.Bytes, Android.App.ActivityStack.OtherApps.Last());
+            });
+            Assert.Equal(File.ReadAllBytes(Path.Combine(host.DataFolder, "sponsor.football-app.example/banners/feed.png")), picture);
+            Assert.Equal(Android.Content.Intent.ActionView, link.Action);
+            Assert.Equal("https://sponsor.example/kampagne", link.Data.ToString());
+        }
+
+        static IEnumerable<Android.Views.View> Under(Android.Views.View view)
+        {
+            yield return view;
+            if (view is Android.Views.ViewGroup group)
+                for (var i = 0; i < group.ChildCount; i++)
+                    foreach (var child in Under(group.GetChildAt(i)))
+                        yield return child;
+        }
+
         [Fact]
         public void News_list_from_the_drawer_menu_and_the_news_settings_show_what_the_backend_gave()
         {
