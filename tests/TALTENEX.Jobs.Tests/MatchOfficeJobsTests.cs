@@ -195,6 +195,7 @@ namespace TALTENEX.Jobs.Tests
             report = host.Do("tap:Jonas Bech 01.03.2009");
             Assert.Contains("\"Jonas Bech\"", report);
             Assert.DoesNotContain("\"Mads Kjær\"", report);
+            host.Run(_ => { AndroidHost.Host.Settle(); return 0; }); // the edited event is sent after the list is shown again
 
             var sent = host.Posted("/InsertMatchLiveScore").Where(p => p.Contains("<Match>7002</Match>") && p.Contains("<Event>3</Event>")).ToList();
             Assert.Contains(sent, p => p.Contains("<Person>1201</Person>"));
