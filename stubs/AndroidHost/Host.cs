@@ -228,7 +228,8 @@ namespace AndroidHost
 
         static string TextOf(View view) => view is Android.Widget.TextView tv ? (tv.Text ?? tv.Hint) : null;
 
-        static IEnumerable<View> Views(View root)
+        /// <summary>The view and all views under it, depth first.</summary>
+        public static IEnumerable<View> Views(View root)
         {
             if (root == null)
                 yield break;

@@ -140,7 +140,7 @@ namespace TALTENEX.Jobs.Tests
 
             Assert.Contains("FDKLabel \"KAMPEN FLYTTES\"", screen);
             Assert.Contains("Fra: Lars Holm", screen);
-            Assert.Contains(host.Run(_ => Views(Android.App.ActivityStack.Top?.ContentParent).OfType<Android.Webkit.WebView>().Select(w => w.Data).ToList()), html => html != null && html.Contains("Kampen spilles lørdag kl. 10 på bane 3."));
+            Assert.Contains(host.Run(_ => AndroidHost.Host.Views(Android.App.ActivityStack.Top?.ContentParent).OfType<Android.Webkit.WebView>().Select(w => w.Data).ToList()), html => html != null && html.Contains("Kampen spilles lørdag kl. 10 på bane 3."));
 
             screen = host.Do("tap:Reply");
             Assert.Contains("SSMaterialChip \"Lars Holm\"", screen);
@@ -149,10 +149,10 @@ namespace TALTENEX.Jobs.Tests
             // Send (the composer header's first button; the other closes it); the editor page answers its body script as the page would.
             host.Run(_ =>
             {
-                var header = Views(Android.App.ActivityStack.Top?.ContentParent).OfType<TALTENEX.Fodbold.Droid.AppUI.PageHeaders.SlimPageHeaderView>().First();
-                Views(header).OfType<AlreTor.BLL.CurrentPlatform.Views.SSIconButtonView>().First().PerformClick();
+                var header = AndroidHost.Host.Views(Android.App.ActivityStack.Top?.ContentParent).OfType<TALTENEX.Fodbold.Droid.AppUI.PageHeaders.SlimPageHeaderView>().First();
+                AndroidHost.Host.Views(header).OfType<AlreTor.BLL.CurrentPlatform.Views.SSIconButtonView>().First().PerformClick();
                 AndroidHost.Host.Settle();
-                var editor = Views(Android.App.ActivityStack.Top?.ContentParent).OfType<Android.Webkit.WebView>().Last(w => w.EvaluatedScripts.Count > 0);
+                var editor = AndroidHost.Host.Views(Android.App.ActivityStack.Top?.ContentParent).OfType<Android.Webkit.WebView>().Last(w => w.EvaluatedScripts.Count > 0);
                 editor.EvaluatedScripts.Last(x => x.Script.Contains("RE.getHtml()")).Callback.OnReceiveValue(new Java.Lang.String("\"Tak, jeg kommer.\""));
                 AndroidHost.Host.Settle();
                 return 0;
@@ -197,18 +197,7 @@ namespace TALTENEX.Jobs.Tests
 
             screen = host.Do("tap:Tilmeld");
             Assert.Contains("FDKLabel \"TILMELDING KLUBAKTIVITET\"", screen);
-            Assert.Contains("https://pay.club.example/signup?activity=702", host.Run(_ => Views(Android.App.ActivityStack.Top?.ContentParent).OfType<Android.Webkit.WebView>().Select(w => w.Url).ToList()));
-        }
-
-        static IEnumerable<Android.Views.View> Views(Android.Views.View root)
-        {
-            if (root == null)
-                yield break;
-            yield return root;
-            if (root is Android.Views.ViewGroup group)
-                for (var i = 0; i < group.ChildCount; i++)
-                    foreach (var v in Views(group.GetChildAt(i)))
-                        yield return v;
+            Assert.Contains("https://pay.club.example/signup?activity=702", host.Run(_ => AndroidHost.Host.Views(Android.App.ActivityStack.Top?.ContentParent).OfType<Android.Webkit.WebView>().Select(w => w.Url).ToList()));
         }
 
         string LogIn(string password)

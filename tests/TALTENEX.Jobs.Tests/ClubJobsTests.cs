@@ -289,15 +289,6 @@ namespace TALTENEX.Jobs.Tests
             Assert.Contains("FDKLabel \"A-landsholdet\"", statistics);
             Assert.Contains("FDKLabel \"23\"", statistics);
         }
-        // The views under a view, depth first.
-        static IEnumerable<Android.Views.View> Under(Android.Views.View view)
-        {
-            yield return view;
-            if (view is Android.Views.ViewGroup group)
-                for (var i = 0; i < group.ChildCount; i++)
-                    foreach (var child in Under(group.GetChildAt(i)))
-                        yield return child;
-        }
 
         [Fact]
         public void The_pools_standings_are_shared_through_the_share_chooser()
@@ -315,8 +306,8 @@ namespace TALTENEX.Jobs.Tests
             // The page's done button (its header's right-hand icon, no text to tap by).
             var sheet = host.Run(_ =>
             {
-                var header = Under(Android.App.ActivityStack.Top.ContentParent).OfType<TALTENEX.Fodbold.Droid.AppUI.PageHeaders.SlimPageHeaderView>().Single();
-                Under(header).OfType<AlreTor.BLL.CurrentPlatform.Views.SSIconButtonView>().First().PerformClick();
+                var header = AndroidHost.Host.Views(Android.App.ActivityStack.Top.ContentParent).OfType<TALTENEX.Fodbold.Droid.AppUI.PageHeaders.SlimPageHeaderView>().Single();
+                AndroidHost.Host.Views(header).OfType<AlreTor.BLL.CurrentPlatform.Views.SSIconButtonView>().First().PerformClick();
                 AndroidHost.Host.Settle();
                 return AndroidHost.Host.Screen();
             });

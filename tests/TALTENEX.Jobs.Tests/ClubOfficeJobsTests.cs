@@ -236,7 +236,7 @@ namespace TALTENEX.Jobs.Tests
             Assert.NotNull(host.Do("tap:Udgiv"));
             host.Run(_ =>
             {
-                var editor = Views(Android.App.ActivityStack.Top?.ContentParent).OfType<Android.Webkit.WebView>().Last(w => w.EvaluatedScripts.Count > 0);
+                var editor = AndroidHost.Host.Views(Android.App.ActivityStack.Top?.ContentParent).OfType<Android.Webkit.WebView>().Last(w => w.EvaluatedScripts.Count > 0);
                 editor.EvaluatedScripts.Last(x => x.Script.Contains("RE.getHtml()")).Callback.OnReceiveValue(new Java.Lang.String("\"<p>Nord vandt 3-1.</p>\""));
                 AndroidHost.Host.Settle();
                 return 0;
@@ -245,18 +245,6 @@ namespace TALTENEX.Jobs.Tests
             host.Do("tap:Udgiv");
 
             Assert.Contains(host.Posted("/InsertClubCMSNews"), body => body.Contains(AlreTor.BLL.StringExtensions.ToBase64UrlEncoded("Sejr i derbyet")) && body.Contains("Nord vandt 3-1.") && body.Contains("<FolderId>5</FolderId>"));
-        }
-
-        /// <summary>The view and all views under it.</summary>
-        static IEnumerable<Android.Views.View> Views(Android.Views.View root)
-        {
-            if (root == null)
-                yield break;
-            yield return root;
-            if (root is Android.Views.ViewGroup group)
-                for (var i = 0; i < group.ChildCount; i++)
-                    foreach (var v in Views(group.GetChildAt(i)))
-                        yield return v;
         }
 
         [Fact]

@@ -117,8 +117,8 @@ namespace TALTENEX.Jobs.Tests
             Assert.Contains("BannerView`1", feed);
             var (picture, link) = host.Run(_ =>
             {
-                var banner = Under(Android.App.ActivityStack.Top.ContentParent).OfType<TALTENEX.Fodbold.Droid.AppUI.Sponsor.BannerView<Android.Widget.RelativeLayout>>().Single();
-                var image = Under(banner).OfType<Android.Widget.ImageView>().Single();
+                var banner = AndroidHost.Host.Views(Android.App.ActivityStack.Top.ContentParent).OfType<TALTENEX.Fodbold.Droid.AppUI.Sponsor.BannerView<Android.Widget.RelativeLayout>>().Single();
+                var image = AndroidHost.Host.Views(banner).OfType<Android.Widget.ImageView>().Single();
                 var bitmap = ((Android.Graphics.Drawables.BitmapDrawable)image.Drawable).Bitmap;
                 image.PerformClick();
                 AndroidHost.Host.Settle();
@@ -127,15 +127,6 @@ namespace TALTENEX.Jobs.Tests
             Assert.Equal(File.ReadAllBytes(Path.Combine(host.DataFolder, "sponsor.football-app.example/banners/feed.png")), picture);
             Assert.Equal(Android.Content.Intent.ActionView, link.Action);
             Assert.Equal("https://sponsor.example/kampagne", link.Data.ToString());
-        }
-
-        static IEnumerable<Android.Views.View> Under(Android.Views.View view)
-        {
-            yield return view;
-            if (view is Android.Views.ViewGroup group)
-                for (var i = 0; i < group.ChildCount; i++)
-                    foreach (var child in Under(group.GetChildAt(i)))
-                        yield return child;
         }
 
         [Fact]

@@ -199,7 +199,7 @@ namespace TALTENEX.Jobs.Tests
             {
                 var activity = (AndroidX.Fragment.App.FragmentActivity)Android.App.ActivityStack.Top;
                 var input = (AndroidX.Fragment.App.DialogFragment)activity.SupportFragmentManager.FindFragmentByTag("CommentStreamFloatingInputView_Dialog");
-                Descendants(input.Dialog.ContentView).OfType<AlreTor.BLL.CurrentPlatform.Views.SSIconButtonView>().First().PerformClick();
+                AndroidHost.Host.Views(input.Dialog.ContentView).OfType<AlreTor.BLL.CurrentPlatform.Views.SSIconButtonView>().First().PerformClick();
                 AndroidHost.Host.Settle();
                 return 0;
             });
@@ -222,15 +222,6 @@ namespace TALTENEX.Jobs.Tests
 
             Assert.Contains("PageNotificationListItemTileView", activity);
             Assert.Contains("FDKLabel \"Husk betaling Kontingent for foråret mangler\"", activity);
-        }
-
-        static IEnumerable<Android.Views.View> Descendants(Android.Views.View view)
-        {
-            yield return view;
-            if (view is Android.Views.ViewGroup group)
-                for (var i = 0; i < group.ChildCount; i++)
-                    foreach (var child in Descendants(group.GetChildAt(i)))
-                        yield return child;
         }
     }
 }
