@@ -195,9 +195,12 @@ namespace TALTENEX.Jobs.Tests
             report = host.Do("tap:Jonas Bech 01.03.2009");
             Assert.Contains("\"Jonas Bech\"", report);
             Assert.DoesNotContain("\"Mads Kjær\"", report);
-            host.Run(_ => { AndroidHost.Host.Settle(); return 0; }); // the edited event is sent after the list is shown again
+            // The edited event is sent after the list is shown again.
+            List<string> Sent() => host.Posted("/InsertMatchLiveScore").Where(p => p.Contains("<Match>7002</Match>") && p.Contains("<Event>3</Event>")).ToList();
+            for (var i = 0; i < 5 && !Sent().Any(p => p.Contains("<Person>1202</Person>")); i++)
+                host.Run(_ => { AndroidHost.Host.Settle(); return 0; });
 
-            var sent = host.Posted("/InsertMatchLiveScore").Where(p => p.Contains("<Match>7002</Match>") && p.Contains("<Event>3</Event>")).ToList();
+            var sent = Sent();
             Assert.Contains(sent, p => p.Contains("<Person>1201</Person>"));
             var guid = System.Text.RegularExpressions.Regex.Match(sent.First(), "<GUID>(.*?)</GUID>").Groups[1].Value;
             Assert.Contains(sent, p => p.Contains("<Person>1202</Person>") && p.Contains($"<GUID>{guid}</GUID>"));
