@@ -378,12 +378,13 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Legacy
             if (EditingLiveScoreEvent != null)
             {
                 var e = EditingLiveScoreEvent;
+                // The edited event is sent again (the server takes it by its GUID): it is marked not
+                // synced first, since Update saves the record as it reads it, without waiting.
+                LiveScoreLocalStore.UpdateSynced(new List<int> { e.Id }, DateTime.MinValue);
                 LiveScoreLocalStore.Update(e.GUID, NewEventType, name, e.Minute, e.ExtraMinute,
                     player1?.PersonID ?? 0, player1?.PersonFirstName, player1?.PersonLastName, player1?.Number ?? 0,
                     player2?.PersonID ?? 0, player2?.PersonFirstName, player2?.PersonLastName, player2?.Number ?? 0,
                     unknownPerson2, e.TeamId, matchId);
-                // The edited event is sent again (the server takes it by its GUID).
-                LiveScoreLocalStore.UpdateSynced(new List<int> { e.Id }, DateTime.MinValue);
             }
             else
             {
