@@ -86,7 +86,7 @@ public class MatchFragment : FragmentBase, IViewFor<MatchViewModel>
         PageTopBackgroundImageReference = new PageHeaderImageReference("MatchPage");
         AutoRevealPageTopBackgroundImage = true;
 
-        UIFeatures = new[] { UIFeature.FloatingMenu };
+        UIFeatures = viewModel.Match?.IsRefMatch == true ? new[] { UIFeature.FloatingMenu, UIFeature.ContextMenu } : new[] { UIFeature.FloatingMenu };
 
         viewModel.PageMode = Mode;
         viewModel.AssociatedUIFeatures = UIFeatures;
