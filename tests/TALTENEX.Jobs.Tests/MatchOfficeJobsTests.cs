@@ -275,6 +275,37 @@ namespace TALTENEX.Jobs.Tests
         }
 
         [Fact]
+        public void A_referee_approves_the_report_of_his_match_and_the_approval_is_posted()
+        {
+            var (host, user, person) = LoggedIn();
+            host.Answer(Service + "GetRefMatchProgram.xml",
+                "<ArrayOfMatchProgram><MatchProgram><RefereeRound/><RefereeMatch><ID>7102</ID><DateTime>2026-12-12T14:00:00</DateTime><HomeTeamId>14</HomeTeamId><HomeTeamName>Skovbakken</HomeTeamName><AwayTeamId>15</AwayTeamId><AwayTeamName>Brabrand IF</AwayTeamName><PoolId>51</PoolId><PoolName>Pulje 2</PoolName><RowId>61</RowId><RowName>Serie 1</RowName>" +
+                "<StadiumId>5</StadiumId><StadiumName>Riisvangen</StadiumName><IsBookingOpen>true</IsBookingOpen><ShowOfficials>false</ShowOfficials><MatchRefereeResult/><MatchTeamCardType><Id>1</Id></MatchTeamCardType><MatchStateShortName>S</MatchStateShortName></RefereeMatch><RefereeRoleIcon></RefereeRoleIcon><RefereeRoleName>Dommer</RefereeRoleName></MatchProgram></ArrayOfMatchProgram>");
+            host.Answer(Service + "GetRefMatchInfo.xml", "<RefMatchInfo><lReferee></lReferee><StadiumComment><Id>1</Id><Comment></Comment></StadiumComment><ShowConfirmButton>false</ShowConfirmButton><ShowRemoveButton>false</ShowRemoveButton></RefMatchInfo>");
+            host.Answer(Service + $"GetLiveScoreAndComment/7102/51/{user}/5/0/0/{person}.xml",
+                "<LiveScoreInfo><Match><ID>7102</ID><Number>7102</Number><Date>2026-12-12T14:00:00</Date><Time>14:00</Time><HomeTeam>Skovbakken</HomeTeam><HomeTeamId>14</HomeTeamId><HomeClubID>514</HomeClubID><AwayTeam>Brabrand IF</AwayTeam><AwayTeamId>15</AwayTeamId><AwayClubID>515</AwayClubID><PoolId>51</PoolId><PoolName>Serie 1 Pulje 2</PoolName><RowId>61</RowId><RowName>Serie 1</RowName><RowGender>Male</RowGender><StadiumId>5</StadiumId><StadiumName>Riisvangen</StadiumName><StadiumLatitude>56.15</StadiumLatitude><StadiumLongitude>10.20</StadiumLongitude><MatchPlayed>true</MatchPlayed><MatchResult>1-0</MatchResult><LiveScoreStatus>0</LiveScoreStatus><CupTournament>false</CupTournament><HasPosition>false</HasPosition><UnionID>1</UnionID><AwayTeamPlayers/><HomeTeamPlayers/><lAwayTeamOfficals/><lHomeTeamOfficals/><lMatchReferee/></Match><AwayTeamMOM/><HomeTeamMOM/><HomeResult>1</HomeResult><AwayResult>0</AwayResult><MatchMinutes>90</MatchMinutes><ExtraMinutes>0</ExtraMinutes><MatchLiveScoreMessage></MatchLiveScoreMessage><NoLiveScoreMessage></NoLiveScoreMessage><PublicUrl></PublicUrl><PublicUrlDescription></PublicUrlDescription><ServerTime>2026-12-12T16:00:00</ServerTime><Person><ID>0</ID></Person><MatchLengthInputText></MatchLengthInputText>" +
+                "<EventList><MatchLiveScoreEvent><ID>1</ID><Name>Mål</Name><IsTeamEvent>true</IsTeamEvent></MatchLiveScoreEvent><MatchLiveScoreEvent><ID>7</ID><Name>Kampstart</Name><IsTeamEvent>false</IsTeamEvent></MatchLiveScoreEvent><MatchLiveScoreEvent><ID>10</ID><Name>Kamp slut</Name><IsTeamEvent>false</IsTeamEvent></MatchLiveScoreEvent></EventList>" +
+                "<MatchLiveScores><MatchLiveScore><ID>203</ID><Created>2026-12-12T15:50:00</Created><EventName>Kamp slut</EventName><GUID>4f1c2b7e-0000-4000-8000-000000000203</GUID><Minute>90</Minute><ExtraMinute></ExtraMinute><TeamID>0</TeamID><TeamName></TeamName><Person><ID>0</ID></Person><EventID>10</EventID><IsEditable>true</IsEditable><IsLiveScore>false</IsLiveScore><BookingMisconductId>0</BookingMisconductId></MatchLiveScore><MatchLiveScore><ID>202</ID><Created>2026-12-12T14:25:00</Created><EventName>Mål</EventName><GUID>4f1c2b7e-0000-4000-8000-000000000202</GUID><Minute>23</Minute><ExtraMinute></ExtraMinute><TeamID>14</TeamID><TeamName>Skovbakken</TeamName><Person><ID>9101</ID><FirstName>Mikkel</FirstName><LastName>Uhre</LastName></Person><EventID>1</EventID><IsEditable>true</IsEditable><IsLiveScore>false</IsLiveScore><BookingMisconductId>0</BookingMisconductId></MatchLiveScore><MatchLiveScore><ID>201</ID><Created>2026-12-12T14:00:00</Created><EventName>Kampstart</EventName><GUID>4f1c2b7e-0000-4000-8000-000000000201</GUID><Minute>1</Minute><ExtraMinute></ExtraMinute><TeamID>0</TeamID><TeamName></TeamName><Person><ID>0</ID></Person><EventID>7</EventID><IsEditable>true</IsEditable><IsLiveScore>false</IsLiveScore><BookingMisconductId>0</BookingMisconductId></MatchLiveScore></MatchLiveScores></LiveScoreInfo>");
+            host.Answer(Service + "InsertRefMatchReportTALTENEX.xml", "<DBReturn><Value>7102</Value><IsSuccess>true</IsSuccess><Message>Indberetning modtaget</Message></DBReturn>");
+
+            Open(host, "Dommer", "Dommerprogram");
+            host.Do("tap:Brabrand IF");
+            var report = host.Do("tap:The match");
+            Assert.Contains("\"Kamp slut\"", report);
+            Assert.Contains("\"23. min\"", report);
+
+            // The match page's context menu (its second navigation button) sends the approval to the report.
+            host.Do("press:NavigationButtonView:2");
+            Assert.Contains("\"INDBERET RESULTAT\"", host.Do("tap:Report match"));
+            foreach (var step in new[] { "type:=1", "type:=0", "tap:Approve" })
+                Assert.NotNull(host.Do(step));
+            Assert.Contains("\"Indberetning modtaget\"", host.Do("tap:Confirm"));
+            host.Do("tap:OK");
+
+            Assert.Contains(host.Posted("/InsertRefMatchReportTALTENEX"), p => p.Contains("<Match>7102</Match>") && p.Contains("<OrdinaryHomeScore>1</OrdinaryHomeScore>") && p.Contains("<OrdinaryAwayScore>0</OrdinaryAwayScore>"));
+        }
+
+        [Fact]
         public void Practice_matches_list_the_approved_and_pending_wishes_and_open_the_wish_editor()
         {
             var (host, user, person) = LoggedIn();
