@@ -147,6 +147,13 @@ namespace AndroidHost
                     // The device's user allows a permission (as in the phone's settings), e.g. grant:android.permission.CAMERA.
                     AndroidX.Core.Content.ContextCompat.Granted.Add(arg);
                     break;
+                case "editor":
+                    // The rich text editor's page (no script engine here) answers the app's last request for its content with this HTML.
+                    var asked = Front(top).OfType<Android.Webkit.WebView>().SelectMany(w => w.EvaluatedScripts).LastOrDefault(x => x.Script.Contains("RE.getHtml()"));
+                    if (asked.Callback == null)
+                        return false;
+                    asked.Callback.OnReceiveValue(new Java.Lang.String("\"" + arg.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\""));
+                    break;
                 case "scan":
                     // The camera sees a QR code of the text: each shown scanner view gets the preview frame (NV21).
                     var cameras = Front(top).OfType<ZXing.Mobile.ZXingSurfaceView>().ToList();

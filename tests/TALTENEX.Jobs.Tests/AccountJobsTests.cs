@@ -152,11 +152,9 @@ namespace TALTENEX.Jobs.Tests
                 var header = AndroidHost.Host.Views(Android.App.ActivityStack.Top?.ContentParent).OfType<TALTENEX.Fodbold.Droid.AppUI.PageHeaders.SlimPageHeaderView>().First();
                 AndroidHost.Host.Views(header).OfType<AlreTor.BLL.CurrentPlatform.Views.SSIconButtonView>().First().PerformClick();
                 AndroidHost.Host.Settle();
-                var editor = AndroidHost.Host.Views(Android.App.ActivityStack.Top?.ContentParent).OfType<Android.Webkit.WebView>().Last(w => w.EvaluatedScripts.Count > 0);
-                editor.EvaluatedScripts.Last(x => x.Script.Contains("RE.getHtml()")).Callback.OnReceiveValue(new Java.Lang.String("\"Tak, jeg kommer.\""));
-                AndroidHost.Host.Settle();
                 return 0;
             });
+            host.Do("editor:Tak, jeg kommer.");
 
             var posted = host.Posted("/InsertMessage");
             Assert.Contains(posted, body => body.Contains("<ReplyMessage>302</ReplyMessage>") && body.Contains("<Person>9050</Person>") && body.Contains("Tak, jeg kommer.") && body.Contains("SV: Kampen flyttes"));

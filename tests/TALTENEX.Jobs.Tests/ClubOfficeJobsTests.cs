@@ -234,13 +234,7 @@ namespace TALTENEX.Jobs.Tests
             // Udgiv reads the body from the editor page by script; the page answers it as it would.
             host.Answer(AppService + "InsertClubCMSNews.xml", "<DBReturn><Value>1</Value><IsSuccess>true</IsSuccess><Message>Nyheden er udgivet</Message></DBReturn>");
             Assert.NotNull(host.Do("tap:Udgiv"));
-            host.Run(_ =>
-            {
-                var editor = AndroidHost.Host.Views(Android.App.ActivityStack.Top?.ContentParent).OfType<Android.Webkit.WebView>().Last(w => w.EvaluatedScripts.Count > 0);
-                editor.EvaluatedScripts.Last(x => x.Script.Contains("RE.getHtml()")).Callback.OnReceiveValue(new Java.Lang.String("\"<p>Nord vandt 3-1.</p>\""));
-                AndroidHost.Host.Settle();
-                return 0;
-            });
+            host.Do("editor:<p>Nord vandt 3-1.</p>");
             Assert.Contains("Udgiv nyheden?", host.Screen());
             host.Do("tap:Udgiv");
 
