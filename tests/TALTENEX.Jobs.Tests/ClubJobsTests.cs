@@ -70,6 +70,7 @@ namespace TALTENEX.Jobs.Tests
         {
             host.Answer(Api + route, "[" +
                 "{\"Id\":611,\"Name\":\"Søg klubber\",\"CategoryId\":61,\"CategoryName\":\"Søg\",\"CategoryPriority\":61,\"PageName\":\"ClubSearchPage\"}," +
+                "{\"Id\":612,\"Name\":\"Søg spillested\",\"CategoryId\":61,\"CategoryName\":\"Søg\",\"CategoryPriority\":61,\"PageName\":\"StadiumSearchPage\"}," +
                 "{\"Id\":621,\"Name\":\"Herrelandshold\",\"CategoryId\":62,\"CategoryName\":\"Landshold\",\"CategoryPriority\":62,\"PageName\":\"NTeamMalePage\"}," +
                 "{\"Id\":641,\"Name\":\"Mine kampe\",\"CategoryId\":64,\"CategoryName\":\"Min statistik\",\"CategoryPriority\":64,\"PageName\":\"PlayerMatchPage\"}]");
             host.ToMainFeed();
@@ -138,6 +139,31 @@ namespace TALTENEX.Jobs.Tests
             Assert.Contains("FDKLabel \"BRØNDBY IF\"", club);
             Assert.Contains("Stadionvej 1", club);
         }
+        [Fact]
+        public void The_stadium_search_from_the_main_menu_lists_the_stadiums_found()
+        {
+            var host = AppOnHost.Shared;
+            host.Answer($"{Api}Row/GetListRowGender@deviceId=7.json", "[{\"Id\":1,\"Name\":\"Herrer\"}]");
+            host.Answer($"{App}GetDivisions.xml", "<Divisions><Division><ID>2</ID><Name>Herre senior</Name></Division></Divisions>");
+            host.Answer($"{App}GetStadiumSearch/Parken.xml", "<Stadiums><Stadium><Adress>Per Henrik Lings Allé 2</Adress><City>København Ø</City><ID>12</ID><LocalCity></LocalCity><Mobile></Mobile><Name>Parken</Name><Number>1</Number><Phone1></Phone1><Phone2></Phone2><Zip>2100</Zip><Latitude>55.70</Latitude><Longitude>12.57</Longitude><IsArtificialTurf>false</IsArtificialTurf></Stadium></Stadiums>");
+            MenuWithClubJobs(host);
+            host.Do("tap:Søg");
+            host.Do("tap:Søg spillested");
+
+            // The stand-in's pager holds every form of the search page: the venue form is the last, its Søg the last one.
+            var found = host.Run(_ =>
+            {
+                var pager = AndroidHost.Host.Views(Android.App.ActivityStack.Top.ContentParent).OfType<AndroidX.ViewPager2.Widget.ViewPager2>().Single();
+                AndroidHost.Host.Views(pager).OfType<Android.Widget.EditText>().Last().Text = "Parken";
+                Android.Views.View search = AndroidHost.Host.Views(pager).OfType<Android.Widget.TextView>().Last(t => t.Text == "Søg");
+                while (!search.PerformClick())
+                    search = (Android.Views.View)search.Parent;
+                AndroidHost.Host.Settle();
+                return AndroidHost.Host.Screen();
+            });
+            Assert.Contains("FDKLabel \"Parken Per Henrik Lings Allé 2 2100 København Ø\"", found);
+        }
+
         [Fact]
         public void A_logged_in_players_matches_and_totals_show_from_the_main_menu()
         {
