@@ -493,11 +493,12 @@ namespace TALTENEX.Jobs.Tests
             foreach (var step in new[] { "Gender Vælg modstanderholdets køn", "Herrer", "Age Vælg modstanderholdets alder", "U17",
                 "Level Angiv kampens niveau", "A-niveau", "Field type Vælg banetypen", "11-mands" })
                 Assert.NotNull(host.Do("tap:" + step));
-            // The date and time sheets have no text buttons: the test confirms them.
-            host.Do("tap:Date");
-            host.Run(_ => { ((Google.Android.Material.DatePicker.MaterialDatePicker)PickerSheet()).PerformPositive(); AndroidHost.Host.Settle(); return 0; });
-            host.Do("tap:Time");
-            host.Run(_ => { var t = (Google.Android.Material.TimePicker.MaterialTimePicker)PickerSheet(); t.Hour = 10; t.Minute = DateTime.Now.Minute == 30 ? 45 : 30; t.PerformPositive(); AndroidHost.Host.Settle(); return 0; });
+            // The date sheet's OK takes today; the time sheet's hour and minute are typed (a time other than now).
+            Assert.NotNull(host.Do("tap:Date"));
+            Assert.NotNull(host.Do("tap:OK"));
+            Assert.NotNull(host.Do("tap:Time"));
+            Assert.NotNull(host.Do("type:Hour=" + (DateTime.Now.Hour == 10 ? 11 : 10)));
+            Assert.NotNull(host.Do("tap:OK"));
             host.Do("tap:Place Angiv spillested");
             var form = host.Do("tap:Riisvangen");
             Assert.Contains("\"Place Riisvangen\"", form);
@@ -619,9 +620,6 @@ namespace TALTENEX.Jobs.Tests
         static View DayBox(string day)
             => Views(Android.App.Dialog.Showing[^1].ContentView).OfType<TALTENEX.Fodbold.Droid.AppUI.Controls.FormElements.CheckBoxFormElement>()
                 .First(e => Views(e).OfType<Android.Widget.TextView>().Any(t => t.Text == day)).Checkbox;
-
-        static AndroidX.Fragment.App.Fragment PickerSheet()
-            => ((AndroidX.Fragment.App.FragmentActivity)Android.App.ActivityStack.Top).SupportFragmentManager.FindFragmentByTag("DatePicker");
 
         static View Composer()
             => Views(Android.App.ActivityStack.Top?.ContentParent).OfType<TALTENEX.Fodbold.Droid.AppUI.CommentStream.CommentStreamNewFloatingInputView>().First();

@@ -112,15 +112,9 @@ namespace TALTENEX.Jobs.Tests
             var picked = host.Do("tap:Træning");
             Assert.Contains("FDKLabel \"Sign-up type Tilmelding\"", picked);
             Assert.NotNull(host.Do("type:Headline=Ekstra træning"));
-            // The start date: the date picker sheet's OK (the sheet draws no button here).
+            // The start date: the date picker sheet's OK.
             Assert.NotNull(host.Do("tap:Date Not specified"));
-            host.Run(_ =>
-            {
-                var activity = (AndroidX.Fragment.App.FragmentActivity)Android.App.ActivityStack.Top;
-                ((Google.Android.Material.DatePicker.MaterialDatePicker)activity.SupportFragmentManager.FindFragmentByTag("DatePicker")).PerformPositive();
-                AndroidHost.Host.Settle();
-                return 0;
-            });
+            Assert.NotNull(host.Do("tap:OK"));
             Assert.NotNull(host.Do("tap:Continue"));
             Assert.NotNull(host.Do("tap:Continue"));
             Assert.NotNull(host.Do("tap:Create activity"));

@@ -1,6 +1,7 @@
 // Plain stand-in (stubs/) for Google's Material components: date and time picker sheets. Each is a
 // dialog fragment that keeps its selection and tells its listeners when it is chosen, cancelled or
-// closed (the listener part is shared in PickerSheet).
+// closed (the listener part and the sheet's view, its title and its Cancel and OK buttons, are
+// shared in PickerSheet; the time sheet adds its hour and minute fields, as its keyboard mode shows).
 using System.Collections.Generic;
 
 namespace Google.Android.Material.DatePicker
@@ -19,6 +20,27 @@ namespace Google.Android.Material.DatePicker
         public bool AddOnCancelListener(global::Android.Content.IDialogInterfaceOnCancelListener listener) { cancel.Add(listener); return true; }
 
         public bool AddOnDismissListener(global::Android.Content.IDialogInterfaceOnDismissListener listener) { dismiss.Add(listener); return true; }
+
+        /// <summary>The OK button: the listeners get the selection, then the sheet closes.</summary>
+        public abstract void PerformPositive();
+
+        /// <summary>The sheet's view: its title, its fields, its Cancel and OK buttons.</summary>
+        public override global::Android.Views.View OnCreateView(global::Android.Views.LayoutInflater inflater, global::Android.Views.ViewGroup container, global::Android.OS.Bundle savedInstanceState)
+        {
+            var root = new global::Android.Widget.LinearLayout(RequireContext()) { Orientation = global::Android.Widget.Orientation.Vertical };
+            if (TitleText != null)
+                root.AddView(new global::Android.Widget.TextView(RequireContext()) { Text = TitleText });
+            AddFields(root);
+            var cancelButton = new global::Android.Widget.Button(RequireContext()) { Text = "Cancel" };
+            cancelButton.Click += (s, e) => PerformNegative();
+            root.AddView(cancelButton);
+            var ok = new global::Android.Widget.Button(RequireContext()) { Text = "OK" };
+            ok.Click += (s, e) => PerformPositive();
+            root.AddView(ok);
+            return root;
+        }
+
+        protected virtual void AddFields(global::Android.Widget.LinearLayout root) { }
 
         public void PerformNegative()
         {
@@ -69,7 +91,7 @@ namespace Google.Android.Material.DatePicker
 
         public bool AddOnPositiveButtonClickListener(IMaterialPickerOnPositiveButtonClickListener listener) { positive.Add(listener); return true; }
 
-        public void PerformPositive()
+        public override void PerformPositive()
         {
             foreach (var l in positive.ToArray())
                 l.OnPositiveButtonClick(Selection);
@@ -134,11 +156,24 @@ namespace Google.Android.Material.TimePicker
 
         public bool AddOnPositiveButtonClickListener(global::Android.Views.View.IOnClickListener listener) { positive.Add(listener); return true; }
 
-        public void PerformPositive()
+        public override void PerformPositive()
         {
             foreach (var l in positive.ToArray())
                 l.OnClick(View);
             Dismiss();
+        }
+
+        /// <summary>The hour and minute fields, each with its label: what is typed there is the chosen time.</summary>
+        protected override void AddFields(global::Android.Widget.LinearLayout root)
+        {
+            var hour = new global::Android.Widget.EditText(RequireContext()) { Hint = "Hour", Text = Hour.ToString("00"), InputType = global::Android.Text.InputTypes.ClassNumber };
+            hour.TextChanged += (s, e) => { if (int.TryParse(hour.Text, out var h)) Hour = h; };
+            root.AddView(hour);
+            root.AddView(new global::Android.Widget.TextView(RequireContext()) { Text = "Hour" });
+            var minute = new global::Android.Widget.EditText(RequireContext()) { Hint = "Minute", Text = Minute.ToString("00"), InputType = global::Android.Text.InputTypes.ClassNumber };
+            minute.TextChanged += (s, e) => { if (int.TryParse(minute.Text, out var m)) Minute = m; };
+            root.AddView(minute);
+            root.AddView(new global::Android.Widget.TextView(RequireContext()) { Text = "Minute" });
         }
 
         public partial class Builder : Java.Lang.Object
