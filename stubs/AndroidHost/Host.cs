@@ -44,6 +44,8 @@ namespace AndroidHost
             ReactiveUI.RxApp.MainThreadScheduler = new System.Reactive.Concurrency.SynchronizationContextScheduler(SynchronizationContext.Current);
             var widgets = new WidgetObservables();
             Splat.Locator.CurrentMutable.Register(() => widgets, typeof(ReactiveUI.ICreatesObservableForProperty));
+            // The device's documents folder (the app's files folder on a phone) is always there.
+            Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments, Environment.SpecialFolderOption.Create);
             var app = new TALTENEX.Fodbold.Droid.App(IntPtr.Zero, Android.Runtime.JniHandleOwnership.DoNotTransfer);
             app.OnCreate();
             var launcher = typeof(TALTENEX.Fodbold.Droid.App).Assembly.GetTypes()
@@ -85,6 +87,8 @@ namespace AndroidHost
         public static bool Do(Android.App.Application app, string step)
         {
             var top = Android.App.ActivityStack.Top;
+            lock (Android.Widget.Toast.Shown)
+                toastsBefore = Android.Widget.Toast.Shown.ToList();
             var (verb, arg) = step.Contains(':') ? (step[..step.IndexOf(':')], step[(step.IndexOf(':') + 1)..]) : (step, "");
             switch (verb)
             {
@@ -172,7 +176,7 @@ namespace AndroidHost
             return true;
         }
 
-        /// <summary>The top activity's view tree: each shown view's type, id name and text, indented by depth.</summary>
+        /// <summary>The top activity's view tree: each shown view's type, id name and text, indented by depth; then each showing dialog's, the posted notifications and the toasts shown since the last step began.</summary>
         public static string Screen()
         {
             var top = Android.App.ActivityStack.Top;
@@ -188,8 +192,14 @@ namespace AndroidHost
             foreach (var (_, n) in Notifications((Android.App.NotificationManager)Android.App.Application.Context?.GetSystemService(Context.NotificationService)))
                 text.Append("(notification) \"").Append(n.Title).Append("\" \"").Append(n.Text).Append('"')
                     .Append(string.Concat(n.Actions.Select(a => " [" + a.Title + "]"))).Append('\n');
+            lock (Android.Widget.Toast.Shown)
+                foreach (var toast in Android.Widget.Toast.Shown.Except(toastsBefore))
+                    text.Append("(toast) \"").Append(toast.Text).Append("\"\n");
             return text.ToString();
         }
+
+        /// <summary>The toasts shown before the last step began.</summary>
+        static List<Android.Widget.Toast> toastsBefore = new();
 
         static List<KeyValuePair<int, Android.App.Notification>> Notifications(Android.App.NotificationManager manager)
         {
