@@ -146,18 +146,12 @@ namespace TALTENEX.Jobs.Tests
             Assert.Contains("SSMaterialChip \"Lars Holm\"", screen);
             Assert.Contains("\"SV: Kampen flyttes\"", screen);
 
-            // Send (the composer header's first button; the other closes it); the editor page answers its body script as the page would.
-            host.Run(_ =>
-            {
-                var header = AndroidHost.Host.Views(Android.App.ActivityStack.Top?.ContentParent).OfType<TALTENEX.Fodbold.Droid.AppUI.PageHeaders.SlimPageHeaderView>().First();
-                AndroidHost.Host.Views(header).OfType<AlreTor.BLL.CurrentPlatform.Views.SSIconButtonView>().First().PerformClick();
-                AndroidHost.Host.Settle();
-                return 0;
-            });
-            host.Do("editor:Tak, jeg kommer.");
+            // Send (the composer header's first icon; the other closes it); the editor page answers its body script as the page would.
+            Assert.NotNull(host.Do("press:SSIconButtonView:1"));
+            host.Do("editor:<p>Tak, jeg kommer.</p>");
 
             var posted = host.Posted("/InsertMessage");
-            Assert.Contains(posted, body => body.Contains("<ReplyMessage>302</ReplyMessage>") && body.Contains("<Person>9050</Person>") && body.Contains("Tak, jeg kommer.") && body.Contains("SV: Kampen flyttes"));
+            Assert.Contains(posted, body => body.Contains("<ReplyMessage>302</ReplyMessage>") && body.Contains("<Person>9050</Person>") && body.Contains("<MessageText><![CDATA[<p>Tak, jeg kommer.</p>]]></MessageText>") && body.Contains("SV: Kampen flyttes"));
             Assert.Contains("\"Beskeden er sendt\"", host.Screen());
             host.Do("tap:OK");
         }

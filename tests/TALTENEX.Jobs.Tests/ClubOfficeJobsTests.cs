@@ -238,7 +238,7 @@ namespace TALTENEX.Jobs.Tests
             Assert.Contains("Udgiv nyheden?", host.Screen());
             host.Do("tap:Udgiv");
 
-            Assert.Contains(host.Posted("/InsertClubCMSNews"), body => body.Contains(AlreTor.BLL.StringExtensions.ToBase64UrlEncoded("Sejr i derbyet")) && body.Contains("Nord vandt 3-1.") && body.Contains("<FolderId>5</FolderId>"));
+            Assert.Contains(host.Posted("/InsertClubCMSNews"), body => body.Contains(AlreTor.BLL.StringExtensions.ToBase64UrlEncoded("Sejr i derbyet")) && body.Contains("<Content><![CDATA[<p>Nord vandt 3-1.</p>]]></Content>") && body.Contains("<FolderId>5</FolderId>"));
         }
 
         [Fact]

@@ -13,7 +13,7 @@ namespace AlreTor.BLL.DAL.Remote.Service
     /// Named values posted to a service, in the order they were added (a name may repeat). The
     /// app service gets them as XML (one element per item under a Payload root), the web API as a
     /// JSON object. A string value holding XML elements (for example the result of ToNestedXml)
-    /// is embedded as elements, any other value as text.
+    /// or a CDATA section is embedded as those nodes, any other value as text.
     /// </summary>
     public class PostPayload
     {
@@ -137,7 +137,7 @@ namespace AlreTor.BLL.DAL.Remote.Service
                         try
                         {
                             var fragment = XElement.Parse("<fragment>" + text + "</fragment>");
-                            if (fragment.Elements().Any())
+                            if (fragment.Nodes().Any(x => x is XElement or XCData))
                             {
                                 return fragment.Nodes().ToList();
                             }
