@@ -312,12 +312,16 @@ namespace TALTENEX.Jobs.Tests
             AnswerMatches(host, user, person);
             host.Answer(Api + $"PracticeMatch/GetList@userId={user}&deviceId=7.json",
                 "[{\"MatchDate\":\"2026-12-19T00:00:00\",\"MatchTime\":\"11:00:00\",\"HomeTeamName\":\"Aarhus Fremad U17\",\"AwayTeamName\":\"Brabrand IF U17\",\"StadiumName\":\"Riisvangen\",\"IsApproved\":true}," +
-                "{\"MatchDate\":\"2026-12-21T00:00:00\",\"MatchTime\":\"10:00:00\",\"HomeTeamName\":\"Aarhus Fremad U17\",\"AwayTeamName\":\"Lystrup IF U17\",\"StadiumName\":\"Riisvangen\",\"IsApproved\":false}]");
+                "{\"MatchDate\":\"2026-12-21T00:00:00\",\"MatchTime\":\"10:00:00\",\"HomeTeamName\":\"Aarhus Fremad U17\",\"AwayTeamName\":\"Lystrup IF U17\",\"StadiumName\":\"Riisvangen\",\"IsApproved\":false,\"InfoTitle\":\"Afventer\",\"InfoText\":\"Klubben har endnu ikke godkendt kampen\"}]");
 
             var list = Open(host, "Kamp", "Træningskampe");
             Assert.Contains("\"FRIENDLY MATCHES\"", list);
             Assert.Contains("\"Brabrand IF U17\"", list);
             Assert.Contains("\"Lystrup IF U17\"", list);
+            var info = host.Do("tap:Lystrup IF U17");
+            Assert.Contains("TextView \"AFVENTER\"", info);
+            Assert.Contains("FDKLabel \"Klubben har endnu ikke godkendt kampen\"", info);
+            host.Do("tap:OK");
 
             var editor = host.Do("tap:Create friendly match");
             Assert.Contains("\"CREATE FRIENDLY MATCH\"", editor);

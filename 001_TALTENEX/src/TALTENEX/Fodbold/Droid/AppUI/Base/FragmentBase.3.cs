@@ -452,11 +452,11 @@ public abstract partial class FragmentBase : ReactiveFragmentBase<FrameLayout>
                 // Otherwise only title and message are passed.
                 if (x.Value.Item3.HasVisibleCharacters())
                 {
-                    FootballDialog.ShowAlert(Context, x.Value.Item1, x.Value.Item2, x.Value.Item3);
+                    FootballDialog.ShowAlert(Context, x.Value.Item2, x.Value.Item1, x.Value.Item3);
                 }
                 else
                 {
-                    FootballDialog.ShowAlert(Context, x.Value.Item1, x.Value.Item2);
+                    FootballDialog.ShowAlert(Context, x.Value.Item2, x.Value.Item1);
                 }
             }));
 
