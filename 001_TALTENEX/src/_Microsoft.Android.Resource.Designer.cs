@@ -167,6 +167,7 @@ namespace _Microsoft.Android.Resource.Designer
             public const int ic_arrow_up = 0x7f080023;
             public const int ic_attachment_flipped_36pt = 0x7f0800c1;
             public const int ic_autorenew_white_36pt = 0x7f0800c2;
+            public const int ic_baseline_unfold_more_black_36pt = 0x7f0800e2;
             public const int ic_check_circle_white_48pt = 0x7f0800c3;
             public const int ic_chevron = 0x7f080024;
             public const int ic_chevron_right = 0x7f080025;
