@@ -310,6 +310,7 @@ namespace TALTENEX.Jobs.Tests
             var player = host.Do("tap:Oskar Vinther");
 
             Assert.Contains("FDKLabel \"OSKAR VINTHER\"", player);
+            Assert.Contains("FDKLabel \"Information\"", player);
             Assert.Contains("FDKLabel \"Silkeborg IF\"", player);
             var statistics = player[player.IndexOf("NTeamPlayerStatisticsTileView")..];
             Assert.Contains("FDKLabel \"A-landsholdet\"", statistics);

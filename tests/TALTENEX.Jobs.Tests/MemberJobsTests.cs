@@ -73,6 +73,7 @@ namespace TALTENEX.Jobs.Tests
             Assert.NotNull(host.Do("tap:Valby BK"));
             var screen = host.Do("tap:Karantæner");
 
+            Assert.Contains("FDKLabel \"Jonas Berg\"", screen);
             Assert.Contains("FDKLabel \"Valby BK 2\"", screen);
             Assert.Contains("FDKLabel \"Pulje 7\"", screen);
             Assert.Contains("FDKLabel \"Karantænepoint\"", screen);

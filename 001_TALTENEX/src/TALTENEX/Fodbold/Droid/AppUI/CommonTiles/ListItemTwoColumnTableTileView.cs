@@ -27,6 +27,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CommonTiles
             {
                 _table.Spacing = (int)config.Spacing;
                 _table.Weights = (config.TextConfiguration.LeftWeight, config.TextConfiguration.RightWeight);
+                config.TextConfiguration.UpdateText = text => _table.Fill(text.LeftText, text.RightText);
             }
             StackView.Add(_table);
             _table.SetLinearLayoutParameters(LP.MatchParent, LP.WrapContent);
@@ -34,6 +35,11 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CommonTiles
             {
                 FillTextRows(config.LeftTextRows, config.RightTextRows);
             }
+        }
+
+        public override void UpdateTile(string title, string subtitle, object data)
+        {
+            UpdateTile(title, subtitle, data, null);
         }
 
         /// <summary>Replaces the table's rows (the table clears its old ones); a missing side counts as no rows.</summary>
