@@ -175,7 +175,7 @@ namespace TALTENEX.Jobs.Tests
                 "{\"Id\":null,\"SignUpStatusName\":\"Ikke svaret\",\"Created\":\"2026-12-01T10:00:00\",\"TeamActivity\":{\"Id\":9901,\"Name\":\"Træning tirsdag\",\"TypeId\":1,\"TypeName\":\"Træning\",\"StartTime\":\"2027-01-12T17:00:00\",\"EndTime\":\"2027-01-12T18:30:00\",\"TeamAlias\":\"U12 Drenge\",\"PaymentActivated\":true,\"Price\":150,\"SignUpCountList\":[],\"FileList\":[]},\"Buttons\":[]}");
             host.Answer(Api + "TeamActivity/GetListTeamActivityDeposit.json",
                 "[{\"Id\":8801,\"Person\":{\"Id\":9001,\"FirstName\":\"Mette\",\"LastName\":\"Holm\"},\"StatusText\":\"Udbetalt\",\"Amount\":1200,\"AllowDelete\":false,\"Created\":\"2027-01-05T12:00:00\"}]");
-            host.Answer(Api + "TeamActivity/GetInitialTeamActivityDeposit.json", "{\"Text\":\"Beløbet udbetales til holdets konto\",\"BankRegNo\":\"1234\",\"BankAccountNo\":\"5678901\",\"IsRequestAvailable\":true}");
+            host.Answer(Api + "TeamActivity/GetInitialTeamActivityDeposit.json", "{\"Text\":\"Beløbet udbetales til holdets konto\",\"IsRequestAvailable\":true}");
             host.Answer(Api + "TeamActivity/InsertTeamActivityDeposit.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"Anmodningen er sendt\"}");
 
             host.FromMenu("Træner", "Holdaktiviteter");
@@ -185,10 +185,12 @@ namespace TALTENEX.Jobs.Tests
             Assert.Contains("Udbetalt i alt: 1.200 kr.", deposits);
             Assert.Contains("ANMOD OM UDBETALING", host.Do("tap:Anmod om udbetaling"));
             host.Do("type:Besked til klubben=Til stævnet");
+            host.Do("type:Reg. nr=4321");
+            host.Do("type:Kontonr.=1234567");
             Assert.Contains("Anmodningen er sendt", host.Do("tap:Send"));
             host.Do("back");
 
-            Assert.Contains(host.Backend.Requests, r => r.Path.Contains("/TeamActivity/InsertTeamActivityDeposit?activityId=9901&userId=501&bankRegNo=1234&bankAccountNo=5678901") && r.Body == "\"Til stævnet\"");
+            Assert.Contains(host.Backend.Requests, r => r.Path.Contains("/TeamActivity/InsertTeamActivityDeposit?activityId=9901&userId=501&bankRegNo=4321&bankAccountNo=1234567") && r.Body == "\"Til stævnet\"");
         }
 
             [Fact]

@@ -13,7 +13,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls;
 
 /// <summary>
 /// A vertical stack of form controls made from their configurations (text fields, check boxes,
-/// buttons, button groups, segmented controls, dropdowns, two-column text rows, status labels, group headers, dropdown pairs), with the form spacing between them.
+/// buttons, button groups, segmented controls, dropdowns, text fields side by side, two-column text rows, status labels, group headers, dropdown pairs), with the form spacing between them.
 /// </summary>
 public class FormControlStackView : LinearLayout
 {
@@ -61,6 +61,14 @@ public class FormControlStackView : LinearLayout
 				case TextInputConfiguration configuration:
 					var field = configuration.IsMultiline ? TextFieldFactory.AddMultiline(this, configuration) : TextFieldFactory.AddSingleLine(this, configuration);
 					configuration.SetTextAction = text => field.SetTextSilent(text, configuration.EditMode == TextInputConfiguration.EditModes.Inline);
+					break;
+				case MultiColumnTextInputConfiguration configuration:
+					var columns = new LinearLayout(Context) { Orientation = Android.Widget.Orientation.Horizontal };
+					AddView(columns);
+					for (var i = 0; i < configuration.TextInputs.Length; i++)
+					{
+						TextFieldFactory.AddSingleLine(columns, configuration.TextInputs[i]).SetLinearLayoutParameters(0, LP.WrapContent, configuration.Weights[i]);
+					}
 					break;
 				case DoubleDropdownButtonConfiguration configuration:
 					var pair = new LinearLayout(Context) { Orientation = Android.Widget.Orientation.Horizontal };
