@@ -164,6 +164,34 @@ namespace TALTENEX.Jobs.Tests
         }
 
         [Fact]
+        public void Club_office_shows_the_player_of_a_player_certificate_request_and_of_an_additional_permission_request()
+        {
+            var host = LoggedIn();
+            ClubOfficeAreas(host, "{\"Id\":5,\"Name\":\"Spillercertifikater\",\"DisplayName\":\"Anmodninger om spillercertifikat\",\"PageName\":\"PlayerCertificatePage\",\"IconName\":\"MO_DummyIcon_80\",\"Priority\":5}," +
+                "{\"Id\":6,\"Name\":\"Ekstra spilletilladelser\",\"DisplayName\":\"Anmodninger om ekstra spilletilladelse\",\"PageName\":\"AdditionalPermissionPage\",\"IconName\":\"MO_DummyIcon_80\",\"Priority\":6}");
+            host.Answer(Api + "KlubOffice/GetListClubAssignmentRequestStatus.json", "[{\"Id\":0,\"Name\":\"Afventer\"}]");
+            host.Answer(Api + "KlubOffice/GetListPlayerCertificateRequest.json", "[{\"Id\":701,\"PlayerName\":\"Oliver Dahl\",\"SportName\":\"Fodbold\",\"ClubName\":\"Vestby IF\",\"Created\":\"2026-12-09T10:00:00\"}]");
+            host.Answer(Api + "KlubOffice/GetPlayerCertificateRequest/701.json", "{\"Id\":701,\"MemberId\":\"5d1e7c2a-0000-4000-8000-000000000701\",\"Person\":{\"Id\":9100,\"FirstName\":\"Oliver\",\"LastName\":\"Dahl\",\"Address\":\"Nordvej 4\"},\"PrimaryTeamName\":\"U14 Drenge\"}");
+            host.Answer(Api + "KlubOffice/GetListPlayerCertificateAdditionalPermissionStatus.json", "[{\"Id\":0,\"Name\":\"Afventer\"}]");
+            var permission = "{\"Id\":801,\"Person\":{\"Id\":9110,\"FirstName\":\"Sofie\",\"LastName\":\"Lund\",\"Address\":\"Skovvej 12\"},\"MotherClubName\":\"Vestby IF\",\"CategoryName\":\"Dobbelt spilletilladelse\"}";
+            host.Answer(Api + "KlubOffice/GetListPlayerCertificateAdditionalPermission.json", "[" + permission + "]");
+            host.Answer(Api + "KlubOffice/GetPlayerCertificateAdditionalPermission/801.json", permission);
+
+            host.FromMenu("Klub", "Klubkontor");
+            Assert.NotNull(host.Do("tap:Spillercertifikater"));
+            var request = host.Do("tap:Oliver Dahl Sport: Fodbold Klub: Vestby IF Anmodet: Onsdag d. 9. december 2026");
+            Assert.Contains("FDKLabel \"Nordvej 4\"", request);
+            Assert.Contains("FDKLabel \"U14 Drenge\"", request);
+
+            host.ToMainFeed();
+            host.FromMenu("Klub", "Klubkontor");
+            Assert.NotNull(host.Do("tap:Ekstra spilletilladelser"));
+            var additional = host.Do("tap:Sofie Lund Moderklub: Vestby IF Type: Dobbelt spilletilladelse");
+            Assert.Contains("FDKLabel \"Skovvej 12\"", additional);
+            Assert.Contains("FDKLabel \"Dobbelt spilletilladelse\"", additional);
+        }
+
+        [Fact]
         public void Team_activity_deposits_list_what_was_paid_out_and_post_a_new_request()
         {
             var host = LoggedIn();
