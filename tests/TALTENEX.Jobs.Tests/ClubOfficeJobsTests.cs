@@ -164,6 +164,34 @@ namespace TALTENEX.Jobs.Tests
         }
 
         [Fact]
+        public void Club_office_shows_the_player_of_a_player_certificate_request_and_of_an_additional_permission_request()
+        {
+            var host = LoggedIn();
+            ClubOfficeAreas(host, "{\"Id\":5,\"Name\":\"Spillercertifikater\",\"DisplayName\":\"Anmodninger om spillercertifikat\",\"PageName\":\"PlayerCertificatePage\",\"IconName\":\"MO_DummyIcon_80\",\"Priority\":5}," +
+                "{\"Id\":6,\"Name\":\"Ekstra spilletilladelser\",\"DisplayName\":\"Anmodninger om ekstra spilletilladelse\",\"PageName\":\"AdditionalPermissionPage\",\"IconName\":\"MO_DummyIcon_80\",\"Priority\":6}");
+            host.Answer(Api + "KlubOffice/GetListClubAssignmentRequestStatus.json", "[{\"Id\":0,\"Name\":\"Afventer\"}]");
+            host.Answer(Api + "KlubOffice/GetListPlayerCertificateRequest.json", "[{\"Id\":701,\"PlayerName\":\"Oliver Dahl\",\"SportName\":\"Fodbold\",\"ClubName\":\"Vestby IF\",\"Created\":\"2026-12-09T10:00:00\"}]");
+            host.Answer(Api + "KlubOffice/GetPlayerCertificateRequest/701.json", "{\"Id\":701,\"MemberId\":\"5d1e7c2a-0000-4000-8000-000000000701\",\"Person\":{\"Id\":9100,\"FirstName\":\"Oliver\",\"LastName\":\"Dahl\",\"Address\":\"Nordvej 4\"},\"PrimaryTeamName\":\"U14 Drenge\"}");
+            host.Answer(Api + "KlubOffice/GetListPlayerCertificateAdditionalPermissionStatus.json", "[{\"Id\":0,\"Name\":\"Afventer\"}]");
+            var permission = "{\"Id\":801,\"Person\":{\"Id\":9110,\"FirstName\":\"Sofie\",\"LastName\":\"Lund\",\"Address\":\"Skovvej 12\"},\"MotherClubName\":\"Vestby IF\",\"CategoryName\":\"Dobbelt spilletilladelse\"}";
+            host.Answer(Api + "KlubOffice/GetListPlayerCertificateAdditionalPermission.json", "[" + permission + "]");
+            host.Answer(Api + "KlubOffice/GetPlayerCertificateAdditionalPermission/801.json", permission);
+
+            host.FromMenu("Klub", "Klubkontor");
+            Assert.NotNull(host.Do("tap:Spillercertifikater"));
+            var request = host.Do("tap:Oliver Dahl Sport: Fodbold Klub: Vestby IF Anmodet: Onsdag d. 9. december 2026");
+            Assert.Contains("FDKLabel \"Nordvej 4\"", request);
+            Assert.Contains("FDKLabel \"U14 Drenge\"", request);
+
+            host.ToMainFeed();
+            host.FromMenu("Klub", "Klubkontor");
+            Assert.NotNull(host.Do("tap:Ekstra spilletilladelser"));
+            var additional = host.Do("tap:Sofie Lund Moderklub: Vestby IF Type: Dobbelt spilletilladelse");
+            Assert.Contains("FDKLabel \"Skovvej 12\"", additional);
+            Assert.Contains("FDKLabel \"Dobbelt spilletilladelse\"", additional);
+        }
+
+        [Fact]
         public void Team_activity_deposits_list_what_was_paid_out_and_post_a_new_request()
         {
             var host = LoggedIn();
@@ -175,7 +203,7 @@ namespace TALTENEX.Jobs.Tests
                 "{\"Id\":null,\"SignUpStatusName\":\"Ikke svaret\",\"Created\":\"2026-12-01T10:00:00\",\"TeamActivity\":{\"Id\":9901,\"Name\":\"Træning tirsdag\",\"TypeId\":1,\"TypeName\":\"Træning\",\"StartTime\":\"2027-01-12T17:00:00\",\"EndTime\":\"2027-01-12T18:30:00\",\"TeamAlias\":\"U12 Drenge\",\"PaymentActivated\":true,\"Price\":150,\"SignUpCountList\":[],\"FileList\":[]},\"Buttons\":[]}");
             host.Answer(Api + "TeamActivity/GetListTeamActivityDeposit.json",
                 "[{\"Id\":8801,\"Person\":{\"Id\":9001,\"FirstName\":\"Mette\",\"LastName\":\"Holm\"},\"StatusText\":\"Udbetalt\",\"Amount\":1200,\"AllowDelete\":false,\"Created\":\"2027-01-05T12:00:00\"}]");
-            host.Answer(Api + "TeamActivity/GetInitialTeamActivityDeposit.json", "{\"Text\":\"Beløbet udbetales til holdets konto\",\"BankRegNo\":\"1234\",\"BankAccountNo\":\"5678901\",\"IsRequestAvailable\":true}");
+            host.Answer(Api + "TeamActivity/GetInitialTeamActivityDeposit.json", "{\"Text\":\"Beløbet udbetales til holdets konto\",\"IsRequestAvailable\":true}");
             host.Answer(Api + "TeamActivity/InsertTeamActivityDeposit.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"Anmodningen er sendt\"}");
 
             host.FromMenu("Træner", "Holdaktiviteter");
@@ -185,10 +213,12 @@ namespace TALTENEX.Jobs.Tests
             Assert.Contains("Udbetalt i alt: 1.200 kr.", deposits);
             Assert.Contains("ANMOD OM UDBETALING", host.Do("tap:Anmod om udbetaling"));
             host.Do("type:Besked til klubben=Til stævnet");
+            host.Do("type:Reg. nr=4321");
+            host.Do("type:Kontonr.=1234567");
             Assert.Contains("Anmodningen er sendt", host.Do("tap:Send"));
             host.Do("back");
 
-            Assert.Contains(host.Backend.Requests, r => r.Path.Contains("/TeamActivity/InsertTeamActivityDeposit?activityId=9901&userId=501&bankRegNo=1234&bankAccountNo=5678901") && r.Body == "\"Til stævnet\"");
+            Assert.Contains(host.Backend.Requests, r => r.Path.Contains("/TeamActivity/InsertTeamActivityDeposit?activityId=9901&userId=501&bankRegNo=4321&bankAccountNo=1234567") && r.Body == "\"Til stævnet\"");
         }
 
             [Fact]
@@ -238,7 +268,7 @@ namespace TALTENEX.Jobs.Tests
             Assert.Contains("Udgiv nyheden?", host.Screen());
             host.Do("tap:Udgiv");
 
-            Assert.Contains(host.Posted("/InsertClubCMSNews"), body => body.Contains(AlreTor.BLL.StringExtensions.ToBase64UrlEncoded("Sejr i derbyet")) && body.Contains("Nord vandt 3-1.") && body.Contains("<FolderId>5</FolderId>"));
+            Assert.Contains(host.Posted("/InsertClubCMSNews"), body => body.Contains(AlreTor.BLL.StringExtensions.ToBase64UrlEncoded("Sejr i derbyet")) && body.Contains("<Content><![CDATA[<p>Nord vandt 3-1.</p>]]></Content>") && body.Contains("<FolderId>5</FolderId>"));
         }
 
         [Fact]
