@@ -24,7 +24,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.UserAccount
             BottomContentBackgroundColor = StyleManager.AppColor.BackgroundGray.Color;
             StatusBarStyle = VisualAppearance.Light;
             Mode = PageMode.Normal;
-            UIFeatures = new[] { UIFeature.SlimPageHeader, UIFeature.FlatListView };
+            UIFeatures = new[] { UIFeature.SlimPageHeader, UIFeature.SectionedListView };
 
             ViewModel = new CreateTALTENEXAccountViewModel(type) { PageMode = Mode, AssociatedUIFeatures = UIFeatures };
             ViewModel.ViewTitle = "OPRET TALTENEX PROFIL";
@@ -44,6 +44,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.UserAccount
             base.OnFirstStart();
             SetDefaultNavigationBarButtons();
             SetupRX();
+            ViewModel.InitPageHeadersIfNeeded();
             // The form is built once the role's help text has arrived.
             ViewModel.GetHelpAndContinue();
         }
