@@ -88,6 +88,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.UserAccount
             base.ViewDidLoad();
             SetDefaultNavigationBarButtons();
             SetupRX();
+            ViewModel.InitPageHeadersIfNeeded();
         }
 
         public override void OnDestroyView()
