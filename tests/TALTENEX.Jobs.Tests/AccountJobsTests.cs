@@ -6,7 +6,7 @@ namespace TALTENEX.Jobs.Tests
     public class AccountJobsTests : IDisposable
     {
         const string Api = "webapi.club.example/api/";
-        const string LoggedIn = "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\",\"ExtraReturnObj\":{\"UserId\":4711,\"UserName\":\"anna.jensen\",\"PersonId\":90210,\"FirstName\":\"Anna\",\"LastName\":\"Jensen\",\"Gender\":2,\"DOB\":\"1990-04-12T00:00:00\",\"Address\":\"Stadionvej 1\",\"Zip\":\"2605\",\"City\":\"Brøndby\",\"CountryId\":45,\"Email\":\"anna@example.dk\",\"Mobile\":\"20304050\",\"ShowValidationPrompt\":false}}";
+        const string LoggedIn = "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\",\"ExtraReturnObj\":{\"UserId\":4711,\"UserName\":\"anna.jensen\",\"PersonId\":90210,\"FirstName\":\"Anna\",\"LastName\":\"Jensen\",\"Gender\":1,\"DOB\":\"1990-04-12T00:00:00\",\"Address\":\"Stadionvej 1\",\"Zip\":\"2605\",\"City\":\"Brøndby\",\"CountryId\":45,\"Email\":\"anna@example.dk\",\"Mobile\":\"20304050\",\"ShowValidationPrompt\":false}}";
 
         readonly AppOnHost host = AppOnHost.Shared;
 
@@ -14,13 +14,14 @@ namespace TALTENEX.Jobs.Tests
         {
             host.Answer(Api + "User/GetUserByCredentials@deviceId=7.json", LoggedIn);
             host.Answer(Api + "User/LogoutUser.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\"}");
-            host.Answer(Api + "Person/GetListGender.json", "[{\"Id\":1,\"Name\":\"Mand\"},{\"Id\":2,\"Name\":\"Kvinde\"}]");
+            host.Answer(Api + "Person/GetListGender.json", "[{\"Id\":0,\"Name\":\"Mand\"},{\"Id\":1,\"Name\":\"Kvinde\"}]");
             host.Answer("appservice.football-app.example/GetCountries.xml", "<Countries><Country><ID>45</ID><Name>Danmark</Name><Shorten>DK</Shorten></Country></Countries>");
             host.Answer(Api + "Message/GetUnReadMessageCount.json", "3");
             host.Answer(Api + "Menu/GetMenuList.json", "[" + string.Join(",",
                 "{\"Id\":61,\"Name\":\"Min profil\",\"CategoryId\":6,\"CategoryName\":\"Mig\",\"CategoryPriority\":6,\"PageName\":\"UserAccountPage\",\"Priority\":1}",
                 "{\"Id\":62,\"Name\":\"Mit pas\",\"CategoryId\":6,\"CategoryName\":\"Mig\",\"CategoryPriority\":6,\"PageName\":\"PassportPage\",\"Priority\":2}",
                 "{\"Id\":63,\"Name\":\"Kortholder\",\"CategoryId\":6,\"CategoryName\":\"Mig\",\"CategoryPriority\":6,\"PageName\":\"WalletPage\",\"Priority\":3}",
+                "{\"Id\":64,\"Name\":\"Notifikationer\",\"CategoryId\":6,\"CategoryName\":\"Mig\",\"CategoryPriority\":6,\"PageName\":\"NotificationsPage\",\"Priority\":4}",
                 "{\"Id\":65,\"Name\":\"Beskedindstillinger\",\"CategoryId\":6,\"CategoryName\":\"Mig\",\"CategoryPriority\":6,\"PageName\":\"SettingsPage\",\"Priority\":5}",
                 "{\"Id\":1802,\"Name\":\"Klubaktiviteter\",\"CategoryId\":18,\"CategoryName\":\"Træner\",\"CategoryPriority\":7,\"PageName\":\"ClubActivityPage\",\"Priority\":2}") + "]");
         }
@@ -75,6 +76,87 @@ namespace TALTENEX.Jobs.Tests
             Assert.Contains("\"Vælg hvem der må skrive til dig\"", screen);
             Assert.Contains("\"U19 Drenge Brøndby IF\"", screen);
             Assert.Contains("FDKLabel \"U13\"", screen);
+        }
+
+        [Fact]
+        public void Ticking_App_for_a_message_type_posts_the_setting_when_the_device_accepts_notifications()
+        {
+            LogInIfNeeded();
+            host.Answer(Api + "Message/GetMessageSetting.json", "{\"HeaderText\":\"Vælg hvem der må skrive til dig\"}");
+            host.Answer("appservice.football-app.example/GetHOTeams/90210.xml", "<HOTeams></HOTeams>");
+            host.Answer(Api + "Message/GetNotificationSettingList.json", "[{\"Id\":10,\"Name\":\"Personlige beskeder\",\"CategoryName\":\"Beskeder\",\"TypeList\":[{\"CommunicationId\":3,\"CommunicationName\":\"App\",\"IsEditable\":true}]}]");
+            // The device as the app service knows it: it accepts notifications.
+            host.Answer("appservice.football-app.example/GetDevice/7.xml", "<Device><ID>7</ID><AcceptNotification>true</AcceptNotification></Device>");
+            host.Answer(Api + "Message/InsertNotificationSettingCommunication.json", "{\"IsSuccess\":true,\"ReturnValue\":71,\"MessageText\":\"OK\"}");
+
+            host.Do("tap:Mig");
+            host.Do("tap:Beskedindstillinger");
+            Assert.Contains("FDKLabel \"App\"", host.Do("tap:Fra beskedcenteret"));
+            host.Do("press:Checkbox:1");
+
+            Assert.Contains(host.Backend.Requests, r => r.Method == "POST" && r.Path.Contains("/Message/InsertNotificationSettingCommunication?id=10&communicationTypeId=3&userId=4711"));
+        }
+
+        [Fact]
+        public void A_team_row_of_the_message_settings_opens_the_teams_settings_and_a_change_is_posted()
+        {
+            LogInIfNeeded();
+            host.Answer(Api + "Message/GetMessageSetting.json", "{\"HeaderText\":\"Vælg hvem der må skrive til dig\",\"HOTeamList\":[{\"TeamId\":77,\"TeamName\":\"U19 Drenge\",\"ClubId\":\"5b0c6f43-1b7e-4a51-9d3c-1f0a2b3c4d5e\",\"ClubName\":\"Brøndby IF\"}]}");
+            host.Answer("appservice.football-app.example/GetHOTeams/90210.xml", "<HOTeams></HOTeams>");
+            host.Answer(Api + "Message/GetMessageSettingHOTeamList.json", "{\"OnlyMessageOnSignUp\":false,\"OnlyMessageOnSignUpHeaderText\":\"Tilmelding\",\"OnlyMessageOnSignUpInfoText\":\"Kun beskeder om aktiviteter, jeg er tilmeldt\"}");
+            host.Answer(Api + "Message/UpdateHOTeamOnlyMessageOnSignUp.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\"}");
+
+            host.Do("tap:Mig");
+            host.Do("tap:Beskedindstillinger");
+            var screen = host.Do("tap:U19 Drenge Brøndby IF");
+            Assert.Contains("FDKLabel \"U19 DRENGE\"", screen);
+            Assert.Contains("FDKLabel \"Kun beskeder om aktiviteter, jeg er tilmeldt\"", screen);
+
+            host.Do("press:Checkbox:1");
+            Assert.Contains(host.Backend.Requests, r => r.Method == "POST" && r.Path.Contains("/Message/UpdateHOTeamOnlyMessageOnSignUp?teamId=77&clubId=5b0c6f43-1b7e-4a51-9d3c-1f0a2b3c4d5e&isChecked=True"));
+        }
+
+        [Fact]
+        public void The_notification_settings_show_the_followed_team_and_a_change_is_posted()
+        {
+            LogInIfNeeded();
+            host.Answer("appservice.football-app.example/GetUserNotificationNews.xml", "<OrderNewsList></OrderNewsList>");
+            host.Answer("appservice.football-app.example/GetUserTeamList/4711.xml", "<UserTeams><UserTeam><Id>1</Id><TeamId>11</TeamId><TeamName>Hvidovre IF</TeamName><RowName>2. division</RowName><PoolId>301</PoolId><PoolName>Pulje 1</PoolName></UserTeam></UserTeams>");
+            host.Answer("appservice.football-app.example/GetUserNotificationTeams.xml", "<OrderTeams><OrderTeam><Team>11</Team><Pool>301</Pool><Changes>true</Changes></OrderTeam></OrderTeams>");
+            host.Answer("appservice.football-app.example/UpdateUserNotificationTeam.xml", "<DBReturn><Value>1</Value><IsSuccess>true</IsSuccess><Message>OK</Message></DBReturn>");
+
+            host.Do("tap:Mig");
+            var screen = host.Do("tap:Notifikationer");
+            Assert.Contains("FDKLabel \"NOTIFIKATIONER\"", screen);
+            Assert.Contains("FDKLabel \"Hvidovre IF, 2. division (Pulje 1)\"", screen);
+
+            host.Do("tap:Kampstart");
+            Assert.Contains(host.Posted("/UpdateUserNotificationTeam"), body => body.Contains("<Team>11</Team><Pool>301</Pool><Changes>true</Changes><Result>false</Result><Start>true</Start>"));
+        }
+
+        [Fact]
+        public void Creating_a_profile_from_the_login_dialog_posts_what_was_typed()
+        {
+            LogOutIfLoggedIn();
+            // The role's help text is asked by platform (2, Android), app version and page.
+            host.Answer($"appservice.football-app.example/GetHelpContent/2/{AlreTor.BLL.Global.AppVersion}/UserNewFan.xml", "<HelpContent><BaseUrl>https://www.football-union.example/</BaseUrl><Content>&lt;p&gt;Som fan får du nyheder fra dine hold.&lt;/p&gt;</Content><DBReturn><Value>1</Value><IsSuccess>true</IsSuccess></DBReturn></HelpContent>");
+            host.Answer(Api + "User/CheckEmailExists.json", "{\"IsSuccess\":false,\"ReturnValue\":0,\"MessageText\":\"Der er ingen profil med denne e-mailadresse.\"}");
+            host.Answer(Api + "User/InsertUser.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"Din profil er oprettet.\"}");
+
+            host.Do("tap:LOG IND");
+            host.Do("tap:Create profile");
+            Assert.Contains("FDKLabel \"Send\"", host.Do("tap:Fan"));
+            host.Do("type:=sofie@example.dk");
+            Assert.Contains("\"Vi fandt ikke din e-mailadresse i vores system.\"", host.Do("tap:Send"));
+            host.Do("tap:Opret profil");
+            foreach (var step in new[] { "type:Fornavn=Sofie", "type:Efternavn=Lund", "tap:Køn", "tap:Female", "tap:Date of birth Not chosen", "date:2001-05-17",
+                "type:Adresse=Vestergade 3", "type:Postnr=8000", "type:By=Aarhus C", "tap:Land", "tap:Danmark", "type:Mobil=30405060", "type:Brugernavn=sofie.lund", "type:Password=hemmelig1", "press:Checkbox:1" })
+                Assert.NotNull(host.Do(step));
+
+            Assert.Contains("\"Din profil er oprettet.\"", host.Do("tap:Create user"));
+            Assert.Contains(host.Posted("/InsertUser"), body => body.Contains("\"UserName\":\"sofie.lund\",\"Password\":\"hemmelig1\",\"FirstName\":\"Sofie\",\"LastName\":\"Lund\",\"GenderId\":1")
+                && body.Contains("\"Address\":\"Vestergade 3\",\"Zip\":\"8000\",\"City\":\"Aarhus C\",\"CountryId\":45,\"Email\":\"sofie@example.dk\",\"Mobile\":\"30405060\""));
+            host.Do("tap:OK");
         }
 
         [Fact]
