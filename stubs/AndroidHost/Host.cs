@@ -5,7 +5,6 @@
 //   back         the back button                     link:<url>   open a link (the app's link activity)
 //   push:<key=value&...>   a push message to the app's messaging service
 //   notification:<title, text or action>   tap a posted notification or one of its action buttons
-//   date:<yyyy-MM-dd>   pick that day in the showing date picker sheet and confirm it
 using System.Reflection;
 using System.Text;
 using Android.Content;
@@ -158,13 +157,6 @@ namespace AndroidHost
                     if (asked.Callback == null)
                         return false;
                     asked.Callback.OnReceiveValue(new Java.Lang.String("\"" + arg.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\""));
-                    break;
-                case "date":
-                    // The date picker sheet's user picks the day (yyyy-MM-dd) and OK: the selection is that day's UTC midnight, as the picker gives it.
-                    if ((top as AndroidX.Fragment.App.FragmentActivity)?.SupportFragmentManager.Fragments.OfType<Google.Android.Material.DatePicker.MaterialDatePicker>().LastOrDefault() is not { } picker)
-                        return false;
-                    picker.Selection = new Java.Lang.Long(new DateTimeOffset(DateTime.ParseExact(arg, "yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture), TimeSpan.Zero).ToUnixTimeMilliseconds());
-                    picker.PerformPositive();
                     break;
                 case "scan":
                     // The camera sees a QR code of the text: each shown scanner view gets the preview frame (NV21).

@@ -149,7 +149,7 @@ namespace TALTENEX.Jobs.Tests
             host.Do("type:=sofie@example.dk");
             Assert.Contains("\"Vi fandt ikke din e-mailadresse i vores system.\"", host.Do("tap:Send"));
             host.Do("tap:Opret profil");
-            foreach (var step in new[] { "type:Fornavn=Sofie", "type:Efternavn=Lund", "tap:Køn", "tap:Female", "tap:Date of birth Not chosen", "date:2001-05-17",
+            foreach (var step in new[] { "type:Fornavn=Sofie", "type:Efternavn=Lund", "tap:Køn", "tap:Female", "tap:Date of birth Not chosen", "type:Date=2001-05-17", "tap:OK",
                 "type:Adresse=Vestergade 3", "type:Postnr=8000", "type:By=Aarhus C", "tap:Land", "tap:Danmark", "type:Mobil=30405060", "type:Brugernavn=sofie.lund", "type:Password=hemmelig1", "press:Checkbox:1" })
                 Assert.NotNull(host.Do(step));
 

@@ -1,7 +1,7 @@
 // Plain stand-in (stubs/) for Google's Material components: date and time picker sheets. Each is a
 // dialog fragment that keeps its selection and tells its listeners when it is chosen, cancelled or
 // closed (the listener part and the sheet's view, its title and its Cancel and OK buttons, are
-// shared in PickerSheet; the time sheet adds its hour and minute fields, as its keyboard mode shows).
+// shared in PickerSheet; the date sheet adds its date field, the time sheet its hour and minute fields, as their keyboard modes show).
 using System.Collections.Generic;
 
 namespace Google.Android.Material.DatePicker
@@ -96,6 +96,22 @@ namespace Google.Android.Material.DatePicker
             foreach (var l in positive.ToArray())
                 l.OnPositiveButtonClick(Selection);
             Dismiss();
+        }
+
+        /// <summary>A single date's field (yyyy-MM-dd), as the sheet's keyboard mode shows: the day typed is the selection, its UTC midnight.</summary>
+        protected override void AddFields(global::Android.Widget.LinearLayout root)
+        {
+            if (IsRange)
+                return;
+            var day = Selection is Java.Lang.Long millis ? System.DateTimeOffset.FromUnixTimeMilliseconds(millis.LongValue()).UtcDateTime : System.DateTime.UtcNow.Date;
+            var date = new global::Android.Widget.EditText(RequireContext()) { Hint = "Date", Text = day.ToString("yyyy-MM-dd"), InputType = global::Android.Text.InputTypes.ClassDatetime };
+            date.TextChanged += (s, e) =>
+            {
+                if (System.DateTime.TryParseExact(date.Text, "yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out var typed))
+                    Selection = new Java.Lang.Long(new System.DateTimeOffset(typed, System.TimeSpan.Zero).ToUnixTimeMilliseconds());
+            };
+            root.AddView(date);
+            root.AddView(new global::Android.Widget.TextView(RequireContext()) { Text = "Date" });
         }
 
         public partial class Builder : Java.Lang.Object
