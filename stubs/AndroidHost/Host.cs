@@ -74,12 +74,29 @@ namespace AndroidHost
             }
         }
 
-        /// <summary>The device lays the screen out after its UI work: here, each list lays out its rows (a pager's own list keeps its pages).</summary>
+        /// <summary>
+        /// The device lays the screen out after its UI work: the top activity's content is measured at
+        /// the screen's size and laid out, and so is each dialog's content at its window's size (at
+        /// most the screen's when the window wraps). A list lays out the rows its adapter has then.
+        /// </summary>
         static void LayoutPass()
         {
             var top = Android.App.ActivityStack.Top;
-            foreach (var list in Views(top?.ContentParent).Concat(Dialogs(top).SelectMany(d => d.AddedContentViews.Prepend(d.ContentView)).SelectMany(Views)).OfType<AndroidX.RecyclerView.Widget.RecyclerView>().Where(l => l.Parent is not AndroidX.ViewPager2.Widget.ViewPager2).ToList())
-                list.Layout(list.Left, list.Top, list.Right, list.Bottom);
+            var screen = Android.Content.Res.Resources.System.DisplayMetrics;
+            int Spec(int size, int screenSize) => size >= 0 ? View.MeasureSpec.MakeMeasureSpec(size, MeasureSpecMode.Exactly)
+                : View.MeasureSpec.MakeMeasureSpec(screenSize, size == ViewGroup.LayoutParams.MatchParent ? MeasureSpecMode.Exactly : MeasureSpecMode.AtMost);
+            void Lay(View root, int width, int height)
+            {
+                if (root == null)
+                    return;
+                root.Measure(Spec(width, screen.WidthPixels), Spec(height, screen.HeightPixels));
+                root.Layout(0, 0, root.MeasuredWidth, root.MeasuredHeight);
+            }
+            if (top != null)
+                Lay(top.ContentParent, ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent);
+            foreach (var dialog in Dialogs(top))
+                foreach (var view in dialog.AddedContentViews.Prepend(dialog.ContentView))
+                    Lay(view, dialog.Window.LayoutWidth, dialog.Window.LayoutHeight);
         }
 
         public static bool Do(Android.App.Application app, string step)

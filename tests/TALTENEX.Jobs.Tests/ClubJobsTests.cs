@@ -167,7 +167,33 @@ namespace TALTENEX.Jobs.Tests
         [Fact]
         public void A_logged_in_players_matches_and_totals_show_from_the_main_menu()
         {
+            var screen = ToMyMatches(AppOnHost.Shared);
+
+            Assert.Contains("FDKLabel \"MINE KAMPE\"", screen);
+            Assert.Contains("PlayerMatchTotalTileView", screen);
+            Assert.Contains("FDKLabel \"Kolding IF\"", screen);
+            Assert.Contains("FDKLabel \"3\"", screen);
+        }
+
+        [Fact]
+        public void A_players_matches_are_shared_as_a_picture()
+        {
             var host = AppOnHost.Shared;
+            ToMyMatches(host);
+            host.Do("grant:android.permission.READ_MEDIA_IMAGES");
+            var before = host.Run(_ => Android.App.ActivityStack.OtherApps.Count);
+
+            Assert.NotNull(host.Do("tap:Del søgeresultat"));
+
+            var chooser = host.Run(_ => Android.App.ActivityStack.OtherApps.Skip(before).Single());
+            Assert.Equal(Android.Content.Intent.ActionChooser, chooser.Action);
+            Assert.Equal("image/png", chooser.Target.Type);
+            Assert.EndsWith("/Mine%20kampe.png", chooser.Target.Extras.Get(Android.Content.Intent.ExtraStream).ToString());
+        }
+
+        // Logged in from the drawer, the player's MINE KAMPE page from the user's menu.
+        static string ToMyMatches(AppOnHost host)
+        {
             host.Answer($"{Api}User/GetUserByCredentials.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\",\"ExtraReturnObj\":{\"UserId\":4711,\"UserName\":\"anna.jensen\",\"PersonId\":90210,\"FirstName\":\"Anna\",\"LastName\":\"Jensen\",\"Gender\":2,\"CountryId\":45,\"ShowValidationPrompt\":false}}");
             host.Answer($"{Api}Person/GetListGender.json", "[{\"Id\":1,\"Name\":\"Mand\"},{\"Id\":2,\"Name\":\"Kvinde\"}]");
             host.Answer($"{App}GetCountries.xml", "<Countries><Country><ID>45</ID><Name>Danmark</Name><Shorten>DK</Shorten></Country></Countries>");
@@ -186,12 +212,7 @@ namespace TALTENEX.Jobs.Tests
             var menu = MenuWithClubJobs(host, "Menu/GetMenuList@UserId=4711&DeviceId=7.json");
 
             Assert.True(host.Do("tap:Min statistik") != null, menu);
-            var screen = host.Do("tap:Mine kampe");
-
-            Assert.Contains("FDKLabel \"MINE KAMPE\"", screen);
-            Assert.Contains("PlayerMatchTotalTileView", screen);
-            Assert.Contains("FDKLabel \"Kolding IF\"", screen);
-            Assert.Contains("FDKLabel \"3\"", screen);
+            return host.Do("tap:Mine kampe");
         }
         // The club's team's pool page (Kampprogram first) with one played match of the team, then
         // that match opened from its tile: the match page's screen.

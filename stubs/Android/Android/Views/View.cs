@@ -54,10 +54,10 @@ namespace Android.Views
 
         public int Id { get; set; }
 
-        /// <summary>Nothing lays out, so a view is as big as its layout params ask in pixels (0 for match or wrap).</summary>
-        public int Width => System.Math.Max(0, LayoutParameters?.Width ?? 0);
+        /// <summary>The view's size: its bounds from its last layout (0 until it is laid out).</summary>
+        public int Width => Right - Left;
 
-        public int Height => System.Math.Max(0, LayoutParameters?.Height ?? 0);
+        public int Height => Bottom - Top;
 
         public void GetLocationInWindow(int[] outLocation)
         {
@@ -256,22 +256,47 @@ namespace Android.Views
 
         public virtual void SetMinimumHeight(int minHeight) => minimumHeight = minHeight;
 
-        /// <summary>Nothing measures: the measured size is the size the layout params ask in pixels, at least the minimum.</summary>
-        public int MeasuredWidth => System.Math.Max(MinimumWidth, Width);
+        int measuredWidth, measuredHeight;
 
-        public int MeasuredHeight => System.Math.Max(MinimumHeight, Height);
+        /// <summary>The size the last measure gave.</summary>
+        public int MeasuredWidth => measuredWidth;
+
+        public int MeasuredHeight => measuredHeight;
+
+        protected void SetMeasuredDimension(int measuredWidth, int measuredHeight)
+        {
+            this.measuredWidth = measuredWidth;
+            this.measuredHeight = measuredHeight;
+        }
 
         public void Measure(int widthMeasureSpec, int heightMeasureSpec) => OnMeasure(widthMeasureSpec, heightMeasureSpec);
 
-        protected virtual void OnMeasure(int widthMeasureSpec, int heightMeasureSpec) { }
+        /// <summary>As Android's view: the size the parent gives, or the minimum when unspecified.</summary>
+        protected virtual void OnMeasure(int widthMeasureSpec, int heightMeasureSpec)
+            => SetMeasuredDimension(GetDefaultSize(MinimumWidth, widthMeasureSpec), GetDefaultSize(MinimumHeight, heightMeasureSpec));
 
+        public static int GetDefaultSize(int size, int measureSpec)
+            => MeasureSpec.GetMode(measureSpec) == MeasureSpecMode.Unspecified ? size : MeasureSpec.GetSize(measureSpec);
+
+        /// <summary>The content's size, within what the spec allows: the spec's size when exact, at most it when at-most.</summary>
+        public static int ResolveSize(int size, int measureSpec) => MeasureSpec.GetMode(measureSpec) switch
+        {
+            MeasureSpecMode.Exactly => MeasureSpec.GetSize(measureSpec),
+            MeasureSpecMode.AtMost => System.Math.Min(size, MeasureSpec.GetSize(measureSpec)),
+            _ => size,
+        };
+
+        /// <summary>Gives the view its bounds (in its parent); a new size is told to OnSizeChanged, then the view lays out its children.</summary>
         public void Layout(int l, int t, int r, int b)
         {
             var changed = l != Left || t != Top || r != Right || b != Bottom;
+            int oldWidth = Width, oldHeight = Height;
             Left = l;
             Top = t;
             Right = r;
             Bottom = b;
+            if (Width != oldWidth || Height != oldHeight)
+                OnSizeChanged(Width, Height, oldWidth, oldHeight);
             OnLayout(changed, l, t, r, b);
         }
 

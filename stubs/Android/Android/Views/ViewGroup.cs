@@ -1,4 +1,5 @@
-// Plain Android stand-in (stubs/): a view group keeps its children in order; a child added to a
+// Plain Android stand-in (stubs/): a view group keeps its children in order (a layout pass measures
+// them and places them in its top left corner, unless its kind lays them out otherwise); a child added to a
 // group in a window comes into the window too.
 using System.Collections.Generic;
 using System.Linq;
@@ -157,6 +158,59 @@ namespace Android.Views
             base.DispatchAttachedToWindow();
             foreach (var child in children.ToArray())
                 child.DispatchAttachedToWindow();
+        }
+
+        /// <summary>As Android's: the spec a child gets from its parent's spec, the parent's padding (and space used) and the child's layout size.</summary>
+        public static int GetChildMeasureSpec(int spec, int padding, int childDimension)
+        {
+            var mode = MeasureSpec.GetMode(spec);
+            var size = System.Math.Max(0, MeasureSpec.GetSize(spec) - padding);
+            if (childDimension >= 0)
+                return MeasureSpec.MakeMeasureSpec(childDimension, MeasureSpecMode.Exactly);
+            if (mode == MeasureSpecMode.Unspecified)
+                return MeasureSpec.MakeMeasureSpec(0, MeasureSpecMode.Unspecified);
+            return MeasureSpec.MakeMeasureSpec(size, childDimension == LayoutParams.MatchParent ? mode : MeasureSpecMode.AtMost);
+        }
+
+        /// <summary>The size a child without layout params takes in this group.</summary>
+        protected virtual LayoutParams GenerateDefaultLayoutParams() => new LayoutParams(LayoutParams.WrapContent, LayoutParams.WrapContent);
+
+        /// <summary>Measures the child within this group's specs, less the padding, its margins and the space already used.</summary>
+        protected void MeasureChildWithMargins(View child, int parentWidthMeasureSpec, int widthUsed, int parentHeightMeasureSpec, int heightUsed)
+        {
+            var lp = child.LayoutParameters ?? GenerateDefaultLayoutParams();
+            var m = lp as MarginLayoutParams;
+            child.Measure(
+                GetChildMeasureSpec(parentWidthMeasureSpec, PaddingLeft + PaddingRight + (m?.LeftMargin ?? 0) + (m?.RightMargin ?? 0) + widthUsed, lp.Width),
+                GetChildMeasureSpec(parentHeightMeasureSpec, PaddingTop + PaddingBottom + (m?.TopMargin ?? 0) + (m?.BottomMargin ?? 0) + heightUsed, lp.Height));
+        }
+
+        /// <summary>The children that take space (not gone).</summary>
+        protected IEnumerable<View> LaidOutChildren => children.Where(c => c.Visibility != ViewStates.Gone).ToList();
+
+        /// <summary>A plain group stacks its children in its top left corner (as a frame layout): wrapped, it is as big as its biggest child.</summary>
+        protected override void OnMeasure(int widthMeasureSpec, int heightMeasureSpec)
+        {
+            int width = 0, height = 0;
+            foreach (var child in LaidOutChildren)
+            {
+                MeasureChildWithMargins(child, widthMeasureSpec, 0, heightMeasureSpec, 0);
+                var m = child.LayoutParameters as MarginLayoutParams;
+                width = System.Math.Max(width, child.MeasuredWidth + (m?.LeftMargin ?? 0) + (m?.RightMargin ?? 0));
+                height = System.Math.Max(height, child.MeasuredHeight + (m?.TopMargin ?? 0) + (m?.BottomMargin ?? 0));
+            }
+            SetMeasuredDimension(ResolveSize(System.Math.Max(width + PaddingLeft + PaddingRight, MinimumWidth), widthMeasureSpec),
+                ResolveSize(System.Math.Max(height + PaddingTop + PaddingBottom, MinimumHeight), heightMeasureSpec));
+        }
+
+        protected override void OnLayout(bool changed, int l, int t, int r, int b)
+        {
+            foreach (var child in LaidOutChildren)
+            {
+                var m = child.LayoutParameters as MarginLayoutParams;
+                int left = PaddingLeft + (m?.LeftMargin ?? 0), top = PaddingTop + (m?.TopMargin ?? 0);
+                child.Layout(left, top, left + child.MeasuredWidth, top + child.MeasuredHeight);
+            }
         }
 
         public partial class LayoutParams : Java.Lang.Object

@@ -44,6 +44,12 @@ namespace Android.Widget
         public virtual void SetImageBitmap(Android.Graphics.Bitmap bm)
             => SetImageDrawable(bm == null ? null : new Android.Graphics.Drawables.BitmapDrawable(Context?.Resources, bm));
 
+        /// <summary>The image's own size (none without a drawable that has one), within what the spec allows.</summary>
+        protected override void OnMeasure(int widthMeasureSpec, int heightMeasureSpec)
+            => SetMeasuredDimension(
+                ResolveSize(System.Math.Max(System.Math.Max(0, Drawable?.IntrinsicWidth ?? 0) + PaddingLeft + PaddingRight, MinimumWidth), widthMeasureSpec),
+                ResolveSize(System.Math.Max(System.Math.Max(0, Drawable?.IntrinsicHeight ?? 0) + PaddingTop + PaddingBottom, MinimumHeight), heightMeasureSpec));
+
         public ScaleType GetScaleType() => scaleType;
 
         public void SetScaleType(ScaleType scaleType) => this.scaleType = scaleType;

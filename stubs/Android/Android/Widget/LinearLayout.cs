@@ -1,4 +1,6 @@
-// Plain Android stand-in (stubs/): a linear layout keeps its orientation.
+// Plain Android stand-in (stubs/): a linear layout keeps its orientation and lays its children out one after another.
+using System.Linq;
+
 namespace Android.Widget
 {
     public partial class LinearLayout : Android.Views.ViewGroup
@@ -33,6 +35,76 @@ namespace Android.Widget
         public float WeightSum { get; set; }
 
         public bool BaselineAligned { get; set; } = true;
+
+        bool Vertical => Orientation == Orientation.Vertical;
+
+        protected override Android.Views.ViewGroup.LayoutParams GenerateDefaultLayoutParams()
+            => new LayoutParams(Vertical ? LayoutParams.MatchParent : LayoutParams.WrapContent, LayoutParams.WrapContent);
+
+        /// <summary>
+        /// The children one after another along the orientation: each takes what it asks, then the
+        /// space left (when the layout's size is set) is shared by weight.
+        /// </summary>
+        protected override void OnMeasure(int widthMeasureSpec, int heightMeasureSpec)
+        {
+            var children = LaidOutChildren.ToList();
+            int along = 0, across = 0;
+            foreach (var child in children)
+            {
+                MeasureChildWithMargins(child, widthMeasureSpec, Vertical ? 0 : along, heightMeasureSpec, Vertical ? along : 0);
+                along += Along(child);
+            }
+            var spec = Vertical ? heightMeasureSpec : widthMeasureSpec;
+            var weightSum = WeightSum > 0 ? WeightSum : children.Sum(c => (c.LayoutParameters as LayoutParams)?.Weight ?? 0);
+            if (weightSum > 0 && MeasureSpec.GetMode(spec) != Android.Views.MeasureSpecMode.Unspecified)
+            {
+                var left = MeasureSpec.GetSize(spec) - (Vertical ? PaddingTop + PaddingBottom : PaddingLeft + PaddingRight) - along;
+                along = 0;
+                foreach (var child in children)
+                {
+                    if ((child.LayoutParameters as LayoutParams)?.Weight is float weight && weight > 0)
+                    {
+                        var share = System.Math.Max(0, (Vertical ? child.MeasuredHeight : child.MeasuredWidth) + (int)(left * weight / weightSum));
+                        var exactly = MeasureSpec.MakeMeasureSpec(share, Android.Views.MeasureSpecMode.Exactly);
+                        var m = (LayoutParams)child.LayoutParameters;
+                        if (Vertical)
+                            child.Measure(GetChildMeasureSpec(widthMeasureSpec, PaddingLeft + PaddingRight + m.LeftMargin + m.RightMargin, m.Width), exactly);
+                        else
+                            child.Measure(exactly, GetChildMeasureSpec(heightMeasureSpec, PaddingTop + PaddingBottom + m.TopMargin + m.BottomMargin, m.Height));
+                    }
+                    along += Along(child);
+                }
+            }
+            foreach (var child in children)
+            {
+                var m = child.LayoutParameters as MarginLayoutParams;
+                across = System.Math.Max(across, Vertical ? child.MeasuredWidth + (m?.LeftMargin ?? 0) + (m?.RightMargin ?? 0) : child.MeasuredHeight + (m?.TopMargin ?? 0) + (m?.BottomMargin ?? 0));
+            }
+            int width = Vertical ? across : along, height = Vertical ? along : across;
+            SetMeasuredDimension(ResolveSize(System.Math.Max(width + PaddingLeft + PaddingRight, MinimumWidth), widthMeasureSpec),
+                ResolveSize(System.Math.Max(height + PaddingTop + PaddingBottom, MinimumHeight), heightMeasureSpec));
+        }
+
+        int Along(Android.Views.View child)
+        {
+            var m = child.LayoutParameters as MarginLayoutParams;
+            return Vertical ? child.MeasuredHeight + (m?.TopMargin ?? 0) + (m?.BottomMargin ?? 0) : child.MeasuredWidth + (m?.LeftMargin ?? 0) + (m?.RightMargin ?? 0);
+        }
+
+        protected override void OnLayout(bool changed, int l, int t, int r, int b)
+        {
+            int x = PaddingLeft, y = PaddingTop;
+            foreach (var child in LaidOutChildren)
+            {
+                var m = child.LayoutParameters as MarginLayoutParams;
+                int left = x + (m?.LeftMargin ?? 0), top = y + (m?.TopMargin ?? 0);
+                child.Layout(left, top, left + child.MeasuredWidth, top + child.MeasuredHeight);
+                if (Vertical)
+                    y = top + child.MeasuredHeight + (m?.BottomMargin ?? 0);
+                else
+                    x = left + child.MeasuredWidth + (m?.RightMargin ?? 0);
+            }
+        }
 
         public new partial class LayoutParams : MarginLayoutParams
         {

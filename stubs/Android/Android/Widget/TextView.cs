@@ -183,6 +183,25 @@ namespace Android.Widget
 
         public Android.Text.Layout Layout => null;
 
+        /// <summary>
+        /// The text's size, estimated: as wide as the paint measures it, wrapped to the width the
+        /// view may take, each line a line high (between the least and most lines).
+        /// </summary>
+        protected override void OnMeasure(int widthMeasureSpec, int heightMeasureSpec)
+        {
+            var paragraphs = (Text.Length > 0 ? Text : Hint ?? "").Split('\n');
+            int textWidth = 0;
+            foreach (var paragraph in paragraphs)
+                textWidth = Math.Max(textWidth, (int)Math.Ceiling(Paint.MeasureText(paragraph)));
+            var width = ResolveSize(Math.Max(textWidth + PaddingLeft + PaddingRight, MinimumWidth), widthMeasureSpec);
+            var room = Math.Max(1, width - PaddingLeft - PaddingRight);
+            int lines = 0;
+            foreach (var paragraph in paragraphs)
+                lines += Math.Max(1, (int)Math.Ceiling(Paint.MeasureText(paragraph) / room));
+            lines = Math.Max(MinLines, Math.Min(MaxLines, lines));
+            SetMeasuredDimension(width, ResolveSize(Math.Max(lines * LineHeight + PaddingTop + PaddingBottom, MinimumHeight), heightMeasureSpec));
+        }
+
         public float LetterSpacing { get; set; }
 
         public bool AllCaps { get; private set; }

@@ -11,6 +11,14 @@ namespace AndroidX.Core.Widget
 
         public bool FillViewport { get; set; }
 
+        /// <summary>The content is as tall as it wants (the view scrolls it); the scroll view takes the size it is given.</summary>
+        protected override void OnMeasure(int widthMeasureSpec, int heightMeasureSpec)
+        {
+            base.OnMeasure(widthMeasureSpec, heightMeasureSpec);
+            foreach (var child in LaidOutChildren)
+                MeasureChildWithMargins(child, widthMeasureSpec, 0, MeasureSpec.MakeMeasureSpec(0, global::Android.Views.MeasureSpecMode.Unspecified), 0);
+        }
+
         public bool NestedScrollingEnabled { get; set; } = true;
     }
 }

@@ -1,6 +1,7 @@
 // Plain stand-in (stubs/) for AndroidX: a recycler view asks its adapter for all of its rows (one
 // holder per row, created and bound by the adapter) and holds their views as children; a change
-// notice from the adapter rebuilds them, and so does the first layout pass after the adapter is set. Nothing scrolls or draws.
+// notice from the adapter rebuilds them, and so does the first layout pass after the adapter is set; a layout pass
+// lays the rows out one after another. Nothing scrolls or draws.
 using System;
 using System.Collections.Generic;
 
@@ -154,11 +155,49 @@ namespace AndroidX.RecyclerView.Widget
 
         public ViewHolder GetChildViewHolder(Android.Views.View child) => holders.Find(h => h.ItemView == child);
 
-        /// <summary>A layout pass lays out the rows the adapter has by then (rows given before the first layout show without a notify).</summary>
+        /// <summary>
+        /// A layout pass lays out the rows the adapter has by then (rows given before the first layout
+        /// show without a notify; a pager's own list keeps its pages), one after another along the
+        /// list: as a layout manager measures them, a row that matches the list along it takes the
+        /// list's size, any other is as long as it wants (the list scrolls).
+        /// </summary>
+        protected override void OnMeasure(int widthMeasureSpec, int heightMeasureSpec)
+        {
+            if (adapter != null && adapter.ItemCount != holders.Count && Parent is not AndroidX.ViewPager2.Widget.ViewPager2)
+                Rebuild();
+            var horizontal = layoutManager?.CanScrollHorizontally() == true;
+            int along = 0, across = 0;
+            foreach (var child in LaidOutChildren)
+            {
+                var lp = child.LayoutParameters ?? GenerateDefaultLayoutParams();
+                var m = lp as MarginLayoutParams;
+                var free = MeasureSpec.MakeMeasureSpec(0, Android.Views.MeasureSpecMode.Unspecified);
+                if (horizontal)
+                    MeasureChildWithMargins(child, lp.Width == LayoutParams.MatchParent ? widthMeasureSpec : free, 0, heightMeasureSpec, 0);
+                else
+                    MeasureChildWithMargins(child, widthMeasureSpec, 0, lp.Height == LayoutParams.MatchParent ? heightMeasureSpec : free, 0);
+                int width = child.MeasuredWidth + (m?.LeftMargin ?? 0) + (m?.RightMargin ?? 0), height = child.MeasuredHeight + (m?.TopMargin ?? 0) + (m?.BottomMargin ?? 0);
+                along += horizontal ? width : height;
+                across = System.Math.Max(across, horizontal ? height : width);
+            }
+            SetMeasuredDimension(ResolveSize(System.Math.Max((horizontal ? along : across) + PaddingLeft + PaddingRight, MinimumWidth), widthMeasureSpec),
+                ResolveSize(System.Math.Max((horizontal ? across : along) + PaddingTop + PaddingBottom, MinimumHeight), heightMeasureSpec));
+        }
+
         protected override void OnLayout(bool changed, int l, int t, int r, int b)
         {
-            if (adapter != null && adapter.ItemCount != holders.Count)
-                Rebuild();
+            var horizontal = layoutManager?.CanScrollHorizontally() == true;
+            int x = PaddingLeft, y = PaddingTop;
+            foreach (var child in LaidOutChildren)
+            {
+                var m = child.LayoutParameters as MarginLayoutParams;
+                int left = x + (m?.LeftMargin ?? 0), top = y + (m?.TopMargin ?? 0);
+                child.Layout(left, top, left + child.MeasuredWidth, top + child.MeasuredHeight);
+                if (horizontal)
+                    x = left + child.MeasuredWidth + (m?.RightMargin ?? 0);
+                else
+                    y = top + child.MeasuredHeight + (m?.BottomMargin ?? 0);
+            }
         }
 
         /// <summary>The rows again from the adapter: each row's holder is created and bound anew.</summary>

@@ -18,7 +18,7 @@ namespace AndroidX.ViewPager2.Widget
 
         public ViewPager2(Android.Content.Context context) : base(context)
         {
-            recyclerView = new AndroidX.RecyclerView.Widget.RecyclerView(context) { Id = GenerateViewId() };
+            recyclerView = new AndroidX.RecyclerView.Widget.RecyclerView(context) { Id = GenerateViewId(), LayoutParameters = new LayoutParams(LayoutParams.MatchParent, LayoutParams.MatchParent) };
             recyclerView.SetLayoutManager(new AndroidX.RecyclerView.Widget.LinearLayoutManager(context, AndroidX.RecyclerView.Widget.LinearLayoutManager.Horizontal, false));
             AddView(recyclerView);
         }
