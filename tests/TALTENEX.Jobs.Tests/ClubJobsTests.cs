@@ -165,6 +165,26 @@ namespace TALTENEX.Jobs.Tests
         }
 
         [Fact]
+        public void The_row_search_lists_the_rows_found_and_a_row_opens_its_pool()
+        {
+            var host = AppOnHost.Shared;
+            host.Answer($"{Api}Row/GetListRowGender@deviceId=7.json", "[{\"Id\":1,\"Name\":\"Herrer\"}]");
+            host.Answer($"{App}GetDivisions.xml", "<Divisions><Division><ID>2</ID><Name>Herre senior</Name></Division></Divisions>");
+            host.Answer($"{Api}Row/GetListSeason@deviceId=7.json", "[{\"Id\":2027,\"Name\":\"2026/2027\"}]");
+            host.Answer($"{App}GetRows/1/0/2/-1/2027.xml", "<Rows><Row><ID>30</ID><Name>Herre 2. division</Name></Row></Rows>");
+            host.Answer($"{App}GetPools/30.xml", "<Pools><Pool><ID>302</ID><Name>Pulje 2</Name></Pool></Pools>");
+            host.Answer($"{App}GetPoolInfo/302.xml", "<PoolInfo><Id>302</Id><Name>Pulje 2</Name><RowName>Herre 2. division</RowName></PoolInfo>");
+            MenuWithClubJobs(host);
+            host.Do("tap:Søg");
+            host.Do("tap:Søg klubber");
+            Assert.Contains("FDKLabel \"Sæson 2026/2027\"", host.Do("tap:Række"));
+
+            // The pager holds every form: the row form's Søg is the fourth button (after the club form's two).
+            Assert.Contains("FDKLabel \"Herre 2. division\"", host.Do("press:FDKButton:4"));
+            Assert.Contains("FDKLabel \"HERRE 2. DIVISION\"", host.Do("tap:Herre 2. division"));
+        }
+
+        [Fact]
         public void A_logged_in_players_matches_and_totals_show_from_the_main_menu()
         {
             var host = AppOnHost.Shared;
