@@ -70,9 +70,9 @@ namespace TALTENEX.Jobs.Tests
             host.Answer(AppService + "GetHOTeams/9001.xml",
                 $"<Teams><Team><Id>5501</Id><Name>U12 Drenge</Name><ClubGUID>3f2a6c1e-0b4d-4e8a-9f00-0000000000b1</ClubGUID><ClubId>1201</ClubId><ClubName>Boldklubben Nord</ClubName><ContactPerson><ID>9001</ID><FirstName>Mette</FirstName><LastName>Holm</LastName></ContactPerson><Role>{role}</Role><TeamPerson><ID>7701</ID><TeamAssignmentName>Træner</TeamAssignmentName></TeamPerson><FodaGenderId>Male</FodaGenderId><SportId>1</SportId></Team></Teams>");
             host.Answer(Api + "TeamActivity/GetTeamActivityList.json",
-                "[{\"Id\":9901,\"Name\":\"Træning tirsdag\",\"StartTime\":\"2027-01-12T17:00:00\",\"TypeId\":1,\"TeamId\":5501,\"ClubId\":\"3f2a6c1e-0b4d-4e8a-9f00-0000000000b1\",\"RoleId\":1,\"SignUpStatus\":{\"Id\":1,\"Name\":\"Tilmeldt\"},\"SignUpCountList\":[{\"SignUpStatus\":{\"Id\":1,\"Name\":\"Tilmeldt\"},\"Count\":8,\"Priority\":1}]}]");
+                "[{\"Id\":9901,\"Name\":\"Træning tirsdag\",\"StartTime\":\"2027-01-12T17:00:00\",\"TypeId\":1,\"TeamId\":5501,\"ClubId\":\"3f2a6c1e-0b4d-4e8a-9f00-0000000000b1\",\"RoleId\":1,\"SignUpStatus\":{\"Id\":2,\"Name\":\"Tilmeldt\"},\"SignUpCountList\":[{\"SignUpStatus\":{\"Id\":2,\"Name\":\"Tilmeldt\"},\"Count\":8,\"Priority\":1}]}]");
             host.Answer(Api + "TeamActivity/GetTeamActivityPerson.json",
-                "{\"Id\":null,\"SignUpStatusId\":null,\"SignUpStatusName\":\"Ikke svaret\",\"Created\":\"2026-12-01T10:00:00\",\"TeamActivity\":{\"Id\":9901,\"Name\":\"Træning tirsdag\",\"TypeId\":1,\"TypeName\":\"Træning\",\"Description\":\"Husk drikkedunk\",\"StartTime\":\"2027-01-12T17:00:00\",\"EndTime\":\"2027-01-12T18:30:00\",\"MeetingPlace\":\"Bane 2\",\"TeamAlias\":\"U12 Drenge\",\"IsOpenForSignup\":true,\"IsOpenForSignoff\":true,\"SignUpCountList\":[],\"FileList\":[]},\"lButtons\":[{\"SignupStatusButtonId\":1,\"ButtonText\":\"Tilmeld\"},{\"SignupStatusButtonId\":2,\"ButtonText\":\"Afmeld\"}]}");
+                "{\"Id\":null,\"SignUpStatusId\":null,\"SignUpStatusName\":\"Ikke svaret\",\"Created\":\"2026-12-01T10:00:00\",\"TeamActivity\":{\"Id\":9901,\"Name\":\"Træning tirsdag\",\"TypeId\":1,\"TypeName\":\"Træning\",\"Description\":\"Husk drikkedunk\",\"StartTime\":\"2027-01-12T17:00:00\",\"EndTime\":\"2027-01-12T18:30:00\",\"MeetingPlace\":\"Bane 2\",\"TeamAlias\":\"U12 Drenge\",\"IsOpenForSignup\":true,\"IsOpenForSignoff\":true,\"SignUpCountList\":[],\"FileList\":[]},\"lButtons\":[{\"SignupStatusButtonId\":2,\"ButtonText\":\"Tilmeld\"},{\"SignupStatusButtonId\":1,\"ButtonText\":\"Afmeld\"}]}");
         }
 
         [Fact]
@@ -93,7 +93,7 @@ namespace TALTENEX.Jobs.Tests
             Assert.NotNull(host.Do("tap:Tilmeld"));
 
             Assert.Contains(host.Posted("/TeamActivity/InsertTeamActivityPerson"), body =>
-                body.Contains("\"ActivityId\":9901") && body.Contains("\"SignUpStatusId\":1") && body.Contains("\"Comment\":\"Jeg kommer\""));
+                body.Contains("\"ActivityId\":9901") && body.Contains("\"SignUpStatusId\":2") && body.Contains("\"Comment\":\"Jeg kommer\""));
         }
 
         [Fact]
