@@ -27,7 +27,7 @@ namespace TALTENEX.Jobs.Tests
             host.Answer(Api + "Match/GetMatchProgramLiveScoreUser.json",
                 "[{\"MatchId\":9001,\"PoolId\":300,\"MatchDate\":\"2026-12-13T19:00:00\",\"MatchTime\":\"19:00\",\"HomeTeamId\":11,\"HomeTeamName\":\"Brøndby IF\",\"HomeScore\":2,\"AwayTeamId\":12,\"AwayTeamName\":\"FC Midtjylland\",\"AwayScore\":1,\"RowId\":1,\"RowName\":\"Superliga\",\"PoolName\":\"Superligaen\",\"Minute\":67}]");
             host.Answer(Api + "Match/GetMatchExtended@deviceId=7&matchId=9001&poolId=300.json",
-                "{\"Id\":9001,\"MatchDate\":\"2026-12-13T19:00:00\",\"MatchTime\":\"19:00\",\"PoolId\":300,\"PoolName\":\"Superligaen\",\"RowId\":1,\"RowName\":\"Superliga\",\"HomeTeamId\":11,\"HomeTeamName\":\"Brøndby IF\",\"HomeScore\":2,\"AwayTeamId\":12,\"AwayTeamName\":\"FC Midtjylland\",\"AwayScore\":1,\"MatchStateName\":\"I gang\"," +
+                "{\"Id\":9001,\"MatchDate\":\"2026-12-13T19:00:00\",\"MatchTime\":\"19:00\",\"PoolId\":300,\"PoolName\":\"Superligaen\",\"RowId\":1,\"RowName\":\"Superliga\",\"HomeTeamId\":11,\"HomeTeamName\":\"Brøndby IF\",\"HomeScore\":2,\"AwayTeamId\":12,\"AwayTeamName\":\"FC Midtjylland\",\"AwayScore\":1,\"MatchStateName\":\"I gang\",\"LiveScoreStatusId\":2,\"LiveScoreHomeScore\":2,\"LiveScoreAwayScore\":1," +
                 "\"Stadium\":{\"Id\":12,\"Name\":\"Brøndby Stadion\",\"Address\":\"Brøndby Stadion 30\",\"Zip\":\"2605\",\"City\":\"Brøndby\"},\"ShowResult\":true,\"HasResult\":true,\"OrganizerName\":\"Brøndby IF\",\"HasMatchVideo\":true}");
             host.Answer(Service + "GetMatchVideoList.xml",
                 "<MatchVideos><MatchVideo><Id>77</Id><ImageUrl></ImageUrl><Url>https://video.example/9001.mp4</Url><TypeId>1</TypeId><TypeName>Højdepunkter</TypeName></MatchVideo></MatchVideos>");
@@ -158,6 +158,10 @@ namespace TALTENEX.Jobs.Tests
             try
             {
                 MainFeedReloaded(host);
+                // The live match's Live tab shows the events of its live score info (logged out: user and person 0).
+                host.Answer(Service + "GetLiveScoreInfo/9001/300/0/0.xml",
+                    "<LiveScoreInfo><Match><ID>9001</ID><PoolId>300</PoolId><LiveScoreStatus>2</LiveScoreStatus></Match><AwayTeamMOM/><HomeTeamMOM/><HomeResult>2</HomeResult><AwayResult>1</AwayResult><Person><ID>0</ID></Person><EventList/>" +
+                    "<MatchLiveScores><MatchLiveScore><ID>91</ID><EventName>Mål</EventName><Minute>23</Minute><TeamID>11</TeamID><Person><ID>9101</ID><FirstName>Mikkel</FirstName><LastName>Uhre</LastName></Person><EventID>1</EventID></MatchLiveScore></MatchLiveScores></LiveScoreInfo>");
 
                 var match = host.Do("tap:Brøndby IF");
                 Assert.StartsWith("[FragmentHostActivity]", match);
@@ -166,6 +170,7 @@ namespace TALTENEX.Jobs.Tests
                 Assert.Contains("FDKLabel \"Kampinformation\"", match);
                 Assert.Contains("FDKLabel \"ARRANGØR\"", match);
                 Assert.Contains(host.Posted("/GetMatchVideoList"), body => body.Contains("<Match>9001</Match>"));
+                Assert.Contains("FDKLabel \"Mikkel Uhre\"", host.Do("tap:Live"));
             }
             finally { Done(host); }
         }
