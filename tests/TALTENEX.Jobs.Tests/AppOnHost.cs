@@ -135,7 +135,7 @@ namespace TALTENEX.Jobs.Tests
         void WriteStartData()
         {
             Answer("appservice.football-app.example/UpdateDeviceData.xml",
-                "<Device><ID>7</ID><inserted>2026-12-01T10:00:00</inserted><NoExpire>0</NoExpire><SubscriptionDateTo>2027-12-01T00:00:00</SubscriptionDateTo><ForceVersionUpdate>false</ForceVersionUpdate><ClubSearchThrottle>650</ClubSearchThrottle><MaxImageUploadSizePx>1600</MaxImageUploadSizePx><MaxImageUploadCompression>80</MaxImageUploadCompression><AcceptNotification>true</AcceptNotification></Device>");
+                "<Device><ID>7</ID><inserted>2026-12-01T10:00:00</inserted><NoExpire>0</NoExpire><SubscriptionDateTo>2026-06-01T00:00:00</SubscriptionDateTo><ForceVersionUpdate>false</ForceVersionUpdate><ClubSearchThrottle>650</ClubSearchThrottle><MaxImageUploadSizePx>1600</MaxImageUploadSizePx><MaxImageUploadCompression>80</MaxImageUploadCompression><AcceptNotification>true</AcceptNotification></Device>");
             Answer("webapi.club.example/api/Device/GetDidomiCmpEnabled.json", "false");
             Answer("appservice.football-app.example/GetSponsorBanners.xml", "<SponsorBanners><SponsorBanner><ID>41</ID><ReferenceNumber>FEED-41</ReferenceNumber><ImageUrl>https://sponsor.football-app.example/banners/feed.png</ImageUrl><Url>https://sponsor.example/kampagne</Url><Duration>10</Duration></SponsorBanner></SponsorBanners>");
             Directory.CreateDirectory(Path.Combine(DataFolder, "sponsor.football-app.example/banners"));
