@@ -100,6 +100,26 @@ namespace TALTENEX.Jobs.Tests
         }
 
         [Fact]
+        public void The_front_pages_team_delighter_opens_the_team_statistics_and_its_player_tile_the_players_stats()
+        {
+            var host = AppOnHost.Shared;
+            host.ToMainFeed();
+            host.Answer($"{Api}Feed/GetListDelighters.json", "[{\"Text\":\"Hvidovre IF har scoret flest mål\",\"ButtonText\":\"Se holdets stats\",\"Emojicode\":\"U+26BD\",\"TeamId\":51,\"eTypeId\":3}]");
+            host.Answer($"{App}GetPersonTeamsStatistics.xml", "<ArrayOfPersonTeamsStatistics><PersonTeamsStatistics><TeamId>51</TeamId><TeamName>Hvidovre IF</TeamName><PoolId>301</PoolId><PoolName>1. division</PoolName></PersonTeamsStatistics></ArrayOfPersonTeamsStatistics>");
+            host.Answer($"{App}GetTeamStatistics.xml", "<TeamStatistics><Matches>10</Matches><Wons>7</Wons><lTopPlayers><TeamProfilesStatistics><Person><FirstName>Jonas</FirstName><LastName>Bech</LastName></Person><HeaderText>Topscorer</HeaderText><StatsCount>9</StatsCount></TeamProfilesStatistics></lTopPlayers></TeamStatistics>");
+            host.Answer($"{App}GetPlayerStatistics/51/301.xml", "<ArrayOfPlayerStatistics><PlayerStatistics><Person><FirstName>Jonas</FirstName><LastName>Bech</LastName><User/></Person><Matches>10</Matches></PlayerStatistics></ArrayOfPlayerStatistics>");
+            // The front page loads again when the user comes back to it (here from the unions page).
+            host.Do("tap:Contact");
+            host.ToMainFeed();
+
+            var stats = host.Do("tap:Se holdets stats");
+            Assert.Contains("FDKLabel \"Vundne: 7\"", stats);
+            Assert.Contains("FDKLabel \"Topscorer: Jonas Bech 9\"", stats);
+            Assert.Single(host.Posted("/GetTeamStatistics"));
+            Assert.Contains("FDKLabel \"Jonas Bech\"", host.Do("tap:Spillerstats"));
+        }
+
+        [Fact]
         public void The_national_team_from_the_main_menu_shows_its_matches()
         {
             var host = AppOnHost.Shared;

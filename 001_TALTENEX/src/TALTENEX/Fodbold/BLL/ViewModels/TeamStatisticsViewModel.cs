@@ -311,7 +311,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 // Loading statistics before any team is known first loads the team list. That load
                 // also picks a default team and starts GetTeamStatistics again, so one call can
                 // lead to two statistics requests.
-                if (availableTeams.NullOrEmpty() || selectedTeam == null)
+                if (AvailableTeams.NullOrEmpty() || selectedTeam == null)
                 {
                     await GetAvailableTeamsImpl();
                 }
@@ -951,7 +951,6 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
         }
 
         private GenericListItem<TALTENEX.Fodbold.BLL.DAL.AppService.DTO.PersonTeamsStatisticsDTO> selectedTeam;
-        private List<GenericListItem<TALTENEX.Fodbold.BLL.DAL.AppService.DTO.PersonTeamsStatisticsDTO>> availableTeams;
 
         /// <summary>
         /// Choose from a list of played teams

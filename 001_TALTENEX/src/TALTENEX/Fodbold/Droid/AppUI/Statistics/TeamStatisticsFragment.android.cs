@@ -127,6 +127,14 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Statistics
             ViewModel.GetAvailableTeams.Execute().Subscribe();
         }
 
+        protected override void OnListItemSelected(ListItemModel listItem)
+        {
+            if (listItem.Data is TALTENEX.Fodbold.BLL.TeamStatistics.TeamProfilesStatsModel m)
+            {
+                new TeamStatisticsTeamProfilesFragment(m.TeamId, m.PoolId, m.Club, m.Person, m.TeamLogo).Push();
+            }
+        }
+
         private TeamStatisticsShareView shareImage;
         public FlexibleScrollHeaderFragment header;
 

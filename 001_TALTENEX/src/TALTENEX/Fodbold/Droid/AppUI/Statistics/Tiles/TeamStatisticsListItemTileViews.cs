@@ -148,7 +148,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Statistics.Tiles
             if (model is not TeamProfilesStatsModel m || m.TeamProfiles == null)
                 yield break;
             foreach (var p in m.TeamProfiles)
-                yield return (p.HeaderText, p.StatsCount.ToString());
+                yield return (p.HeaderText, $"{p.Person.FullName} {p.StatsCount}");
         }
     }
 }
