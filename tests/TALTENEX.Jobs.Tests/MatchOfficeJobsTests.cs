@@ -140,7 +140,7 @@ namespace TALTENEX.Jobs.Tests
             AnswerMatches(host, user, person);
             host.Answer(Service + $"GetLiveScoreList/{person}.xml", host.Run(_ => File.ReadAllText(Path.Combine(host.DataFolder, Service, "GetResultList.xml"))));
             host.Answer(Service + $"GetLiveScoreInfo/7001/31/{user}/{person}.xml",
-                "<LiveScoreInfo>" + MatchXml.Replace("</Match>", "<AwayTeamPlayers/><HomeTeamPlayers/><lAwayTeamOfficals/><lHomeTeamOfficals/><lMatchReferee/></Match>") +
+                "<LiveScoreInfo>" + MatchXml.Replace("</Match>", "<MatchLengthOrdinary>40</MatchLengthOrdinary><MatchHalfTime>40</MatchHalfTime><AwayTeamPlayers/><HomeTeamPlayers/><lAwayTeamOfficals/><lHomeTeamOfficals/><lMatchReferee/></Match>") +
                 "<AwayTeamMOM/><HomeTeamMOM/><HomeResult>0</HomeResult><AwayResult>0</AwayResult><MatchMinutes>0</MatchMinutes><ExtraMinutes>0</ExtraMinutes><MatchLiveScoreMessage></MatchLiveScoreMessage><NoLiveScoreMessage></NoLiveScoreMessage>" +
                 $"<PublicUrl></PublicUrl><PublicUrlDescription></PublicUrlDescription><ServerTime>2026-12-14T12:40:00</ServerTime><Person><ID>{person}</ID><Name>Dorte Dommer</Name></Person><MatchLengthInputText>Kamplængde</MatchLengthInputText>" +
                 "<EventList><MatchLiveScoreEvent><ID>1</ID><Name>Mål</Name><IsTeamEvent>true</IsTeamEvent></MatchLiveScoreEvent></EventList></LiveScoreInfo>");
@@ -152,7 +152,8 @@ namespace TALTENEX.Jobs.Tests
             Assert.Contains("\"Aarhus Fremad U17\"", report);
             Assert.Contains("\"Kamplængde\"", report);
 
-            host.Do("type:0=45");
+            // The match is stored as one half of 40: the field shows 40, and the typed 45 is the whole match.
+            host.Do("type:40=45");
             host.Do("tap:Save");
 
             var posted = host.Posted("/InsertMatchLiveScoreMatchLength");

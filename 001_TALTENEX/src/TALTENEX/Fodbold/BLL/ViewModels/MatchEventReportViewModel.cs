@@ -1149,8 +1149,8 @@ public class MatchEventReportViewModel : ViewModelBase
                 ViewTitle = "Kamptid",
                 MatchLengthInputText = _legacyLiveMatchViewModel.Info.MatchLengthInputText,
                 ShowExtraTime = _legacyLiveMatchViewModel.Info.Match.ShowLiveScoreExtraTime,
-                OrdinaryTotalLength = _legacyLiveMatchViewModel.Info.Match.MatchLengthOrdinary,
                 HalfLength = _legacyLiveMatchViewModel.Info.Match.MatchHalfTime,
+                OrdinaryTotalLength = _legacyLiveMatchViewModel.Info.Match.MatchLengthOrdinary,
                 ExtraTimeTotalLength = _legacyLiveMatchViewModel.Info.Match.MatchExtraTime,
                 Save = () => InsertMatchLiveScoreMatchLength(_matchLengthViewInteraction.OrdinaryTotalLength, _matchLengthViewInteraction.HalfLength,
                     _matchLengthViewInteraction.ExtraTimeTotalLength)
