@@ -89,8 +89,9 @@ namespace AndroidHost
             switch (verb)
             {
                 case "tap":
-                    // The first view with the text that takes the tap (a dialog's title may repeat its button's text).
-                    var views = Front(top).Where(v => v.Visibility == ViewStates.Visible && TextOf(v)?.Replace("\r\n", "\n").Replace("\n", " ") == arg).ToList();
+                    // The first view with the text that takes the tap (a dialog's title may repeat its button's text);
+                    // a view shown (as printed) before one in a hidden layer (another tile's hidden layer).
+                    var views = Front(top).Where(v => v.Visibility == ViewStates.Visible && TextOf(v)?.Replace("\r\n", "\n").Replace("\n", " ") == arg).OrderBy(v => !Shown(v)).ToList();
                     if (views.Count == 0)
                         return false;
                     foreach (var match in views)
@@ -231,6 +232,15 @@ namespace AndroidHost
                 if (parent.GetChildAt(i) is { Visibility: ViewStates.Visible } over && over is not Android.Widget.TextView && !(over is ViewGroup g && g.ChildCount > 0) && over.PerformClick())
                     return true;
             return false;
+        }
+
+        /// <summary>The view and each view it is in are visible (as printed).</summary>
+        static bool Shown(View view)
+        {
+            for (var v = view; v != null; v = v.Parent as View)
+                if (v.Visibility != ViewStates.Visible)
+                    return false;
+            return true;
         }
 
         static string TextOf(View view) => view is Android.Widget.TextView tv ? (tv.Text ?? tv.Hint) : null;

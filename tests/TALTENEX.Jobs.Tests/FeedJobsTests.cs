@@ -87,7 +87,7 @@ namespace TALTENEX.Jobs.Tests
         }
 
         [Fact]
-        public void Main_feed_shows_the_live_matches_and_a_tapped_news_tile_opens_the_news_item()
+        public void Main_feed_shows_the_live_matches_with_the_see_more_tile_and_a_tapped_news_tile_opens_the_news_item()
         {
             var host = WithFeedData();
             try
@@ -101,6 +101,11 @@ namespace TALTENEX.Jobs.Tests
                 var item = host.Do($"tap:{AppOnHost.FeedHeadlines[0]}");
                 Assert.StartsWith("[FragmentHostActivity]", item);
                 Assert.Contains("FDKLabel \"FINALEN SPILLES I PARKEN\"", item);
+
+                // The tile after the live matches: its button opens the search on its Live form.
+                host.Answer(Api + "Row/GetListRowGender@deviceId=7.json", "[{\"Id\":1,\"Name\":\"Herrer\"}]");
+                host.ToMainFeed();
+                Assert.Contains("FDKLabel \"SØG\"", host.Do("tap:Find flere livekampe"));
             }
             finally { Done(host); }
         }

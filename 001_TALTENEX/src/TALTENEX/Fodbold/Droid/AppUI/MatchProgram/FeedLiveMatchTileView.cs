@@ -183,9 +183,9 @@ namespace TALTENEX.Fodbold.Droid.AppUI.MatchProgram
             // Data must be a MatchProgramLiveScoreDTO; any other type throws InvalidCastException.
             MatchProgramLiveScoreDTO dto = (MatchProgramLiveScoreDTO)data;
 
-            // The see-more and livescore layers both fill ContentView and are toggled by Alpha,
-            // not Visibility, so both keep their layout; seeMoreView starts Gone, so the Alpha set
-            // here only shows once its Visibility is changed to Visible.
+            // The see-more and livescore layers both fill ContentView and are toggled by Alpha;
+            // seeMoreView starts Gone and is shown only on the see-more tile.
+            ((View)seeMoreView).Visibility = dto.IsSeeMoreLiveMatchesTile ? ViewStates.Visible : ViewStates.Gone;
             if (dto.IsSeeMoreLiveMatchesTile)
             {
                 ((View)seeMoreView).Alpha = 100;
