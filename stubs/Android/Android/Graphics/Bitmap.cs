@@ -103,8 +103,54 @@ namespace Android.Graphics
             return result;
         }
 
-        /// <summary>There are no image encoders on the stand-in: nothing is written.</summary>
-        public bool Compress(CompressFormat format, int quality, System.IO.Stream stream) => false;
+        /// <summary>PNG is written from the pixels (8-bit RGBA, no filter); there is no JPEG or WebP encoder on the stand-in: nothing is written for those.</summary>
+        public bool Compress(CompressFormat format, int quality, System.IO.Stream stream)
+        {
+            if (format != CompressFormat.Png)
+                return false;
+            var rows = new System.IO.MemoryStream();
+            using (var zlib = new System.IO.Compression.ZLibStream(rows, System.IO.Compression.CompressionLevel.Optimal, true))
+                for (int y = 0; y < Height; y++)
+                {
+                    zlib.WriteByte(0);
+                    for (int x = 0; x < Width; x++)
+                    {
+                        var c = pixels[y * Width + x];
+                        zlib.Write(new[] { (byte)(c >> 16), (byte)(c >> 8), (byte)c, (byte)(c >> 24) });
+                    }
+                }
+            stream.Write(new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A });
+            var header = new byte[13];
+            System.Buffers.Binary.BinaryPrimitives.WriteInt32BigEndian(header, Width);
+            System.Buffers.Binary.BinaryPrimitives.WriteInt32BigEndian(header.AsSpan(4), Height);
+            header[8] = 8;
+            header[9] = 6;
+            WriteChunk(stream, "IHDR", header);
+            WriteChunk(stream, "IDAT", rows.ToArray());
+            WriteChunk(stream, "IEND", Array.Empty<byte>());
+            return true;
+        }
+
+        static void WriteChunk(System.IO.Stream stream, string type, byte[] data)
+        {
+            var chunk = new byte[data.Length + 4];
+            System.Text.Encoding.ASCII.GetBytes(type, 0, 4, chunk, 0);
+            data.CopyTo(chunk, 4);
+            uint crc = 0xFFFFFFFF;
+            foreach (var b in chunk)
+            {
+                crc ^= b;
+                for (int k = 0; k < 8; k++)
+                    crc = (crc & 1) != 0 ? (crc >> 1) ^ 0xEDB88320 : crc >> 1;
+            }
+            var length = new byte[4];
+            System.Buffers.Binary.BinaryPrimitives.WriteInt32BigEndian(length, data.Length);
+            stream.Write(length);
+            stream.Write(chunk);
+            var sum = new byte[4];
+            System.Buffers.Binary.BinaryPrimitives.WriteUInt32BigEndian(sum, ~crc);
+            stream.Write(sum);
+        }
 
         public sealed partial class CompressFormat : Java.Lang.Enum
         {
