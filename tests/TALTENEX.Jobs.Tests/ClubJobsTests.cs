@@ -120,6 +120,20 @@ namespace TALTENEX.Jobs.Tests
         }
 
         [Fact]
+        public void MY_FOOTBALLs_stats_shortcut_opens_the_team_statistics()
+        {
+            var host = AppOnHost.Shared;
+            host.Answer($"{Api}Menu/GetFavoriteList@userId=4711&deviceId=7&showAll=False.json", "[{\"Id\":70,\"Name\":\"Holdstatistik\",\"CategoryId\":4,\"CategoryName\":\"Statistik\",\"PageName\":\"TeamStatisticsPage\",\"IconName\":\"Stats_80\",\"Selected\":true}]");
+            host.Answer($"{App}GetPersonTeamsStatistics.xml", "<ArrayOfPersonTeamsStatistics><PersonTeamsStatistics><TeamId>51</TeamId><TeamName>Hvidovre IF</TeamName><PoolId>301</PoolId><PoolName>1. division</PoolName></PersonTeamsStatistics></ArrayOfPersonTeamsStatistics>");
+            host.Answer($"{App}GetTeamStatistics.xml", "<TeamStatistics><Matches>10</Matches><Wons>7</Wons></TeamStatistics>");
+            LogIn(host);
+            host.ToMainFeed();
+
+            Assert.True(host.Do("press:SSMenuControlItemView:3") != null);
+            Assert.Contains("FDKLabel \"Vundne: 7\"", host.Do("tap:Holdstatistik"));
+        }
+
+        [Fact]
         public void The_national_team_from_the_main_menu_shows_its_matches()
         {
             var host = AppOnHost.Shared;
@@ -234,14 +248,22 @@ namespace TALTENEX.Jobs.Tests
         // Logged in from the drawer, the player's MINE KAMPE page from the user's menu.
         static string ToMyMatches(AppOnHost host)
         {
-            host.Answer($"{Api}User/GetUserByCredentials.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\",\"ExtraReturnObj\":{\"UserId\":4711,\"UserName\":\"anna.jensen\",\"PersonId\":90210,\"FirstName\":\"Anna\",\"LastName\":\"Jensen\",\"Gender\":2,\"CountryId\":45,\"ShowValidationPrompt\":false}}");
-            host.Answer($"{Api}Person/GetListGender.json", "[{\"Id\":1,\"Name\":\"Mand\"},{\"Id\":2,\"Name\":\"Kvinde\"}]");
-            host.Answer($"{App}GetCountries.xml", "<Countries><Country><ID>45</ID><Name>Danmark</Name><Shorten>DK</Shorten></Country></Countries>");
             host.Answer($"{Api}Player/GetIsNationalPlayer@personId=90210&deviceId=7.json", "false");
             host.Answer($"{Api}Player/GetPlayerMatchSearchFilter@personId=90210&deviceId=7.json", "{\"SeasonList\":[2026],\"RowList\":[{\"Id\":11,\"Name\":\"Herre 1. division\",\"Season\":2026}]}");
             host.Answer($"{Api}Player/GetListPlayerMatch@personId=90210&deviceId=7.json",
                 "[{\"MatchId\":7001,\"RowId\":11,\"MatchDate\":\"2026-11-29T14:00:00\",\"RowName\":\"Herre 1. division\",\"HomeTeamName\":\"Hvidovre IF\",\"AwayTeamName\":\"Kolding IF\",\"HomeResult\":2,\"AwayResult\":1,\"Goals\":3,\"Assists\":1,\"MOMs\":1}]");
-            // The app's own log-in from the drawer (its menu then is the user's).
+            LogIn(host);
+            var menu = MenuWithClubJobs(host, "Menu/GetMenuList@UserId=4711&DeviceId=7.json");
+
+            Assert.True(host.Do("tap:Min statistik") != null, menu);
+            return host.Do("tap:Mine kampe");
+        }
+        // The app's own log-in from the drawer (its menu then is the user's).
+        static void LogIn(AppOnHost host)
+        {
+            host.Answer($"{Api}User/GetUserByCredentials.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\",\"ExtraReturnObj\":{\"UserId\":4711,\"UserName\":\"anna.jensen\",\"PersonId\":90210,\"FirstName\":\"Anna\",\"LastName\":\"Jensen\",\"Gender\":2,\"CountryId\":45,\"ShowValidationPrompt\":false}}");
+            host.Answer($"{Api}Person/GetListGender.json", "[{\"Id\":1,\"Name\":\"Mand\"},{\"Id\":2,\"Name\":\"Kvinde\"}]");
+            host.Answer($"{App}GetCountries.xml", "<Countries><Country><ID>45</ID><Name>Danmark</Name><Shorten>DK</Shorten></Country></Countries>");
             if (host.ToMainFeed().Contains("FDKLabel \"LOG IND\""))
             {
                 host.Do("tap:LOG IND");
@@ -249,10 +271,6 @@ namespace TALTENEX.Jobs.Tests
                 host.Do("type:Password=hemmelig");
                 host.Do("tap:Log in");
             }
-            var menu = MenuWithClubJobs(host, "Menu/GetMenuList@UserId=4711&DeviceId=7.json");
-
-            Assert.True(host.Do("tap:Min statistik") != null, menu);
-            return host.Do("tap:Mine kampe");
         }
         // The club's team's pool page (Kampprogram first) with one played match of the team, then
         // that match opened from its tile: the match page's screen.

@@ -249,7 +249,7 @@ namespace TALTENEX.Jobs.Tests
         }
 
         [Fact]
-        public void A_referee_books_a_player_from_the_team_card_of_his_match()
+        public void A_referee_books_a_player_from_the_team_card_of_his_match_and_from_its_context_menu_the_team_shown()
         {
             var (host, user, person) = LoggedIn();
             host.Answer(Service + "GetRefMatchProgram.xml",
@@ -273,6 +273,14 @@ namespace TALTENEX.Jobs.Tests
                 Assert.NotNull(host.Do(step));
 
             Assert.Contains(host.Posted("/Booking/InsertBooking"), p => p.Contains("\"MatchId\":7101") && p.Contains("\"TeamId\":11") && p.Contains("\"PersonId\":9101") && p.Contains("\"BookingTypeId\":11") && p.Contains("\"Minute\":12"));
+
+            // The context menu's booking (no person chosen) is for the team whose card tab is shown.
+            host.Do("press:NavigationButtonView:2");
+            Assert.Contains("\"REPORT Aarhus Fremad\"", host.Do("tap:Create report"));
+            host.Do("back");
+            host.Do("tap:Team card a");
+            host.Do("press:NavigationButtonView:2");
+            Assert.Contains("\"REPORT Lystrup IF\"", host.Do("tap:Create report"));
         }
 
         [Fact]

@@ -652,14 +652,13 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Match
                 return;
             }
 
-            // Page index 2 selects the home team; any other index selects the away team. With a
-            // report tab, the tabs run Info, RefReport, HomeTeamCard, AwayTeamCard, Contact, so
-            // the home card sits at index 2.
-            var teamId = FlexiblePageIndex==2 
+            // The home team card's tab selects the home team; any other tab selects the away team.
+            // The home card sits at index 1, or at index 2 after a report tab.
+            var teamId = FlexiblePageIndex == TabFlags.IndexOf(TabFlag.HomeTeamCard)
                     ? Match.HomeTeamId.ToInt() 
                     : Match.AwayTeamId.ToInt();
 
-            var teamName = FlexiblePageIndex==2 
+            var teamName = FlexiblePageIndex == TabFlags.IndexOf(TabFlag.HomeTeamCard)
                     ? Match.HomeTeamName
                     : Match.AwayTeamName;
 

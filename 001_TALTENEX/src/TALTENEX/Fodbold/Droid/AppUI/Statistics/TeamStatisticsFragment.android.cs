@@ -56,7 +56,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Statistics
         /// A parameterless constructor is kept so the fragment can be created without arguments. It
         /// uses no team and the non-referee mode.
         /// </summary>
-        public TeamStatisticsFragment() : this(null)
+        public TeamStatisticsFragment() : this(null, false)
         {
         }
 
