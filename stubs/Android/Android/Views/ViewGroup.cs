@@ -213,6 +213,22 @@ namespace Android.Views
             }
         }
 
+        /// <summary>Lays the children out one after the other, down or across, each with its margins.</summary>
+        protected void LayoutInLine(bool vertical)
+        {
+            int x = PaddingLeft, y = PaddingTop;
+            foreach (var child in LaidOutChildren)
+            {
+                var m = child.LayoutParameters as MarginLayoutParams;
+                int left = x + (m?.LeftMargin ?? 0), top = y + (m?.TopMargin ?? 0);
+                child.Layout(left, top, left + child.MeasuredWidth, top + child.MeasuredHeight);
+                if (vertical)
+                    y = top + child.MeasuredHeight + (m?.BottomMargin ?? 0);
+                else
+                    x = left + child.MeasuredWidth + (m?.RightMargin ?? 0);
+            }
+        }
+
         public partial class LayoutParams : Java.Lang.Object
         {
             public const int MatchParent = -1;

@@ -91,20 +91,7 @@ namespace Android.Widget
             return Vertical ? child.MeasuredHeight + (m?.TopMargin ?? 0) + (m?.BottomMargin ?? 0) : child.MeasuredWidth + (m?.LeftMargin ?? 0) + (m?.RightMargin ?? 0);
         }
 
-        protected override void OnLayout(bool changed, int l, int t, int r, int b)
-        {
-            int x = PaddingLeft, y = PaddingTop;
-            foreach (var child in LaidOutChildren)
-            {
-                var m = child.LayoutParameters as MarginLayoutParams;
-                int left = x + (m?.LeftMargin ?? 0), top = y + (m?.TopMargin ?? 0);
-                child.Layout(left, top, left + child.MeasuredWidth, top + child.MeasuredHeight);
-                if (Vertical)
-                    y = top + child.MeasuredHeight + (m?.BottomMargin ?? 0);
-                else
-                    x = left + child.MeasuredWidth + (m?.RightMargin ?? 0);
-            }
-        }
+        protected override void OnLayout(bool changed, int l, int t, int r, int b) => LayoutInLine(Vertical);
 
         public new partial class LayoutParams : MarginLayoutParams
         {

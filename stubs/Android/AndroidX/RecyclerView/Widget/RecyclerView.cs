@@ -184,21 +184,7 @@ namespace AndroidX.RecyclerView.Widget
                 ResolveSize(System.Math.Max((horizontal ? across : along) + PaddingTop + PaddingBottom, MinimumHeight), heightMeasureSpec));
         }
 
-        protected override void OnLayout(bool changed, int l, int t, int r, int b)
-        {
-            var horizontal = layoutManager?.CanScrollHorizontally() == true;
-            int x = PaddingLeft, y = PaddingTop;
-            foreach (var child in LaidOutChildren)
-            {
-                var m = child.LayoutParameters as MarginLayoutParams;
-                int left = x + (m?.LeftMargin ?? 0), top = y + (m?.TopMargin ?? 0);
-                child.Layout(left, top, left + child.MeasuredWidth, top + child.MeasuredHeight);
-                if (horizontal)
-                    x = left + child.MeasuredWidth + (m?.RightMargin ?? 0);
-                else
-                    y = top + child.MeasuredHeight + (m?.BottomMargin ?? 0);
-            }
-        }
+        protected override void OnLayout(bool changed, int l, int t, int r, int b) => LayoutInLine(layoutManager?.CanScrollHorizontally() != true);
 
         /// <summary>The rows again from the adapter: each row's holder is created and bound anew.</summary>
         internal void Rebuild()
