@@ -25,6 +25,8 @@ namespace Android.Widget
 
             public LayoutParams(int width, int height) : base(width, height) { }
 
+            public LayoutParams(LayoutParams source) : base(source) { foreach (var rule in source.Rules) Rules[rule.Key] = rule.Value; }
+
             /// <summary>Each rule with its anchor view id (-1, "true", for rules without one).</summary>
             public Dictionary<LayoutRules, int> Rules { get; } = new Dictionary<LayoutRules, int>();
 

@@ -209,11 +209,11 @@ public static class AndroidViewExtensions {
     public static void Fade(this View v, float alphaFrom, float alphaTo, long durationMS) {
         // Cancels any running view animation so two fades don't overlap.
         v.ClearAnimation();
-        v.SetAlpha(alphaFrom);
+        v.SetAlpha(1.0f);
         AlphaAnimation animation = new AlphaAnimation(alphaFrom, alphaTo);
         animation.Duration = durationMS;
         // AlphaAnimation only changes what is drawn. FillAfter keeps the final alpha on screen,
-        // while the View.Alpha property stays at alphaFrom.
+        // while the View.Alpha property stays at 1.
         animation.FillAfter = true;
         v.StartAnimation(animation);
     }
@@ -571,7 +571,7 @@ public static class AndroidViewExtensions {
         long duration,
         System.Action animationEndAction
     ) {
-        // The translation starts from the view's current Left and Top values. The end layout moves
+        // The translation runs by the delta from the view's current position. The end layout moves
         // every edge by the delta, for example Left 100 with deltaX 20 ends at Left 120.
         var fromX = v.Left;
         var fromY = v.Top;
@@ -585,13 +585,13 @@ public static class AndroidViewExtensions {
 
         TranslateAnimation animation = new TranslateAnimation(
             Dimension.Absolute,
-            fromX,
+            0f,
             Dimension.Absolute,
-            toX,
+            deltaX,
             Dimension.Absolute,
-            fromY,
+            0f,
             Dimension.Absolute,
-            toY
+            deltaY
         ) {
             Duration = duration,
             FillEnabled = true,
@@ -855,7 +855,10 @@ public static class AndroidViewExtensions {
     }
 
     public static void Expand(this View v) {
-        v.Measure(LP.MatchParent, LP.WrapContent);
+        int parentWidth = (v.Parent as View)?.Width ?? 0;
+        v.Measure(
+            View.MeasureSpec.MakeMeasureSpec(parentWidth, parentWidth > 0 ? MeasureSpecMode.Exactly : MeasureSpecMode.Unspecified),
+            View.MeasureSpec.MakeMeasureSpec(0, MeasureSpecMode.Unspecified));
         int finalHeight = v.MeasuredHeight;
         HeightAnimation animation = new HeightAnimation(v, finalHeight, HeightAnimation.Mode.Expand);
         // The duration is about 1 ms per dp of height. For example, 300 px at density 3 gives 100
@@ -960,14 +963,14 @@ public static class AndroidViewExtensions {
         // Only LinearLayout and RelativeLayout parents are supported. For other parents, null is
         // returned and the view's alpha is left unchanged.
         if (parent is LinearLayout) {
-            // The parameters object is the one v already uses, so the 25-px size is written onto
-            // it before it is given to the spinner.
-            var lp = (LinearLayout.LayoutParams)v.LayoutParameters;
+            // The spinner gets a copy of v's parameters, and the 25-px size is written onto the
+            // copy so v keeps its own size.
+            var lp = new LinearLayout.LayoutParams((LinearLayout.LayoutParams)v.LayoutParameters);
             lp.Width = 25.Pixels();
             lp.Height = 25.Pixels();
             spv.LayoutParameters = lp;
         } else if (parent is RelativeLayout) {
-            var lp = (RelativeLayout.LayoutParams)v.LayoutParameters;
+            var lp = new RelativeLayout.LayoutParams((RelativeLayout.LayoutParams)v.LayoutParameters);
             lp.Width = 25.Pixels();
             lp.Height = 25.Pixels();
             spv.LayoutParameters = lp;
