@@ -35,11 +35,10 @@ namespace AlreTor.BLL.CurrentPlatform
                 //now, which is bigger?
                 //auto adjust
                 float ratio;
-                // Width is fitted only when it is the larger side and over the limit. In every
-                // other case height is fitted, so a tall image over only its width limit can still
-                // come out wider than destWidth.
-                if (imgWidth > imgHeight &&
-                    imgWidth > destWidth)
+                // The side needing the stronger reduction is fitted, so neither side ends up
+                // over its limit.
+                if ((float)destWidth / imgWidth <
+                    (float)destHeight / imgHeight)
                 {
                     ratio = (float)destWidth / imgWidth;
                     // The derived side is truncated toward zero, so a very thin image can end up
