@@ -57,7 +57,7 @@ namespace AlreTor.BLL.CurrentPlatform.Charts
 
                 var barGraph = new SSBarGraphView(Context);
                 barGraph.BarThickness = BarThickness;
-                barGraph.ViewModel.ShowValueText = false;
+                barGraph.ViewModel.ShowValueText = ShowBarGraphValueText;
                 barGraph.ViewModel.StackingStyle = StackingStyle;
                 // Needs an id before it is added, because the constraint set below refers to views
                 // by id.
