@@ -49,7 +49,7 @@ namespace AlreTor.BLL.CurrentPlatform.Dialogs
                 //  This could mainly happen when the keyboard comes into view
                 InitView();
             }
-            else if (DidInit)
+            else if (DidInit && !hasFocus)
             {
                 OnFocusLost();
             }
