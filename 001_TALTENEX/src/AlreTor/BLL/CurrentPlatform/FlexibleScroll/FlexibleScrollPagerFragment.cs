@@ -106,7 +106,7 @@ namespace AlreTor.BLL.CurrentPlatform.FlexibleScroll
 
             // The adapter reads SourceFragments.Length live, so the array must be sized before the
             // pager lays out.
-            var adapter = new PagerAdapter(this, Activity.SupportFragmentManager, Lifecycle);
+            var adapter = new PagerAdapter(this, ChildFragmentManager, Lifecycle);
 
             Pager.Adapter = adapter;
             if (InitialOffscreenPageLimit > 0)
