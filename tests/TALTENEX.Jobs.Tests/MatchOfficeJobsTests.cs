@@ -374,6 +374,23 @@ namespace TALTENEX.Jobs.Tests
         }
 
         [Fact]
+        public void The_time_the_absence_time_picker_opens_on_is_saved_when_confirmed()
+        {
+            var host = MainFeedWithMenu();
+            AnswerReferee(host);
+            host.Do("tap:Dommer");
+            host.Do("tap:Fravær");
+            host.Do("tap:Tilføj fravær");
+
+            // The picker opens on the time now; OK takes it as it is.
+            host.Do("tap:Tid --:--");
+            host.Do("tap:OK");
+            host.Do("tap:Save");
+
+            Assert.Contains("<TimeFrom>", host.Posted("/InsertRefAbsence")[^1]);
+        }
+
+        [Fact]
         public void The_recurrence_editor_sets_a_weekly_rule_that_the_absence_is_saved_with()
         {
             var host = MainFeedWithMenu();

@@ -74,13 +74,9 @@ public static class FragmentExtensions
 		picker.Show(fragment.Activity!.SupportFragmentManager, "DatePicker");
 		picker.AddOnPositiveButtonClickListener(new OnClickListener(() =>
 		{
-			var currentHour = DateTime.Now.Hour;
-			var currentMinute = DateTime.Now.Minute;
-
-			// The change is reported only when the chosen time differs from the current clock
-			// time, not from the initial value.
-			if ((picker.Hour != currentHour) || (picker.Minute != currentMinute))
-				valueChanged?.Invoke(pickerTime.Time(picker.Hour, picker.Minute));
+			// The chosen time is reported on every confirm, as the date picker does, so a time
+			// shown as a fallback (the initial value) can be confirmed too.
+			valueChanged?.Invoke(pickerTime.Time(picker.Hour, picker.Minute));
 		}));
 		picker.AddOnNegativeButtonClickListener(new OnClickListener(() => { cancelled = true; }));
 		picker.AddOnCancelListener(new DialogCancelListener(() => { cancelled = true; }));
@@ -141,8 +137,8 @@ public static class FragmentExtensions
 
 
 	/// <summary>
-	/// This overload shows the sheet but never wires valueChanged or dismissed, so neither callback
-	/// is called.
+	/// This overload shows the sheet and reports value changes and dismissal through valueChanged
+	/// and dismissed.
 	/// </summary>
 	public static void ShowNumericRangePickerSheet(
 		this Fragment fragment,
@@ -167,7 +163,22 @@ public static class FragmentExtensions
 			preSelectedEndValue,
 			closeButtonText,
 			includeNotChosenItem);
-		BottomSheet.ShowView(fragment.Activity, v);
+
+		v.StartValueChanged = y =>
+		{
+			preSelectedStartValue = y;
+			valueChanged?.Invoke(preSelectedStartValue, preSelectedEndValue);
+		};
+
+		v.EndValueChanged = y =>
+		{
+			preSelectedEndValue = y;
+			valueChanged?.Invoke(preSelectedStartValue, preSelectedEndValue);
+		};
+
+		// ShowView sets the view's close request to close the sheet, so dismissal is reported
+		// through the sheet's dismiss callback.
+		BottomSheet.ShowView(fragment.Activity, v, () => dismissed?.Invoke());
 	}
 
 
@@ -204,11 +215,9 @@ public static class FragmentExtensions
 			valueChanged?.Invoke(startValue, endValue);
 		};
 
-		// Closing the sheet from the view reports dismissal; picked values were already reported
-		// as they changed.
-		v.CloseSheetRequested = () => dismissed?.Invoke();
-
-		BottomSheet.ShowView(fragment.Activity!, v);
+		// Closing the sheet reports dismissal; picked values were already reported as they
+		// changed.
+		BottomSheet.ShowView(fragment.Activity!, v, () => dismissed?.Invoke());
 	}
 
 
