@@ -198,12 +198,12 @@ namespace AlreTor.BLL.CurrentPlatform.Helpers
             {
                 // Nothing was missing, so the callback gets null instead of an array and callers
                 // must handle null.
+                CleanUp();
+
                 if (grantResultsAction != null)
                 {
                     grantResultsAction(null);
                 }
-
-                CleanUp();
             }
         }
 
@@ -247,13 +247,12 @@ namespace AlreTor.BLL.CurrentPlatform.Helpers
             // Already granted: grantedAction runs synchronously, and no prompt appears.
             if (HasPermission(activity, permission, out shouldShowRequestPermissionRationale))
             {
+                CleanUp();
 
                 if (grantedAction != null)
                 {
                     grantedAction();
                 }
-
-                CleanUp();
             }
             else
             {
@@ -303,34 +302,39 @@ namespace AlreTor.BLL.CurrentPlatform.Helpers
                 // grantResultsAction.
                 if (this.reqCode == RequestCodes.MultiplePermissions || grantResults.Length > 1)
                 {
-                    if (grantResultsAction != null)
-                    {
-                        grantResultsAction(grantResults);
-                    }
+                    var pendingGrantResultsAction = grantResultsAction;
 
                     CleanUp();
+
+                    if (pendingGrantResultsAction != null)
+                    {
+                        pendingGrantResultsAction(grantResults);
+                    }
                 }
                 else
                 {
+                    var pendingDeniedAction = deniedAction;
+                    var pendingGrantedAction = grantedAction;
+
+                    CleanUp();
+
                     // Android uses 0 for granted and -1 for denied, so a negative value means
                     // denied.
                     if ((int)grantResults[0] < 0)
                     {
-                        if (deniedAction != null)
+                        if (pendingDeniedAction != null)
                         {
-                            deniedAction();
+                            pendingDeniedAction();
                         }
 
                     }
                     else
                     {
-                        if (grantedAction != null)
+                        if (pendingGrantedAction != null)
                         {
-                            grantedAction();
+                            pendingGrantedAction();
                         }
                     }
-
-                    CleanUp();
                 }
             }
         }
