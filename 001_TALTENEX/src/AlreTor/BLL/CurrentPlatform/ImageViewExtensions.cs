@@ -27,6 +27,9 @@ namespace AlreTor.BLL.CurrentPlatform
 {
     public static class ImageViewExtensions
     {
+        private static readonly HashSet<object> heldTargets = new HashSet<object>();
+        private static Square.Picasso.Picasso protocolPicasso;
+
         public static bool HasImage(this ImageView iv)
         {
             return iv.Drawable != null;
@@ -185,7 +188,6 @@ namespace AlreTor.BLL.CurrentPlatform
                 return null;
             }
 
-            using (iv)
             {
                 using (Android.Graphics.Bitmap Bitmap = iv.GetBitmap())
                 {
@@ -503,14 +505,14 @@ namespace AlreTor.BLL.CurrentPlatform
                         Square.Picasso.Picasso.Get()
                                 .Load(uri)
                                 .CenterCrop()
-                                .Into(v);
+                                .Into(v, onSuccess, onError);
                     }
                     else if (scaleType == ImageView.ScaleType.CenterInside)
                     {
                         Square.Picasso.Picasso.Get()
                                 .Load(uri)
                                 .CenterInside()
-                                .Into(v);
+                                .Into(v, onSuccess, onError);
                     }
                     else
                     {
@@ -523,6 +525,7 @@ namespace AlreTor.BLL.CurrentPlatform
             catch (Exception ex)
             {
                 Console.WriteLine("Exception ({0}) in ImageViewExtensions.LoadFromUri -> {1}", ex.GetType().Name, ex.Message);
+                onError?.Invoke(ex);
             }
         }
 
@@ -1775,6 +1778,16 @@ namespace AlreTor.BLL.CurrentPlatform
 
         public static void LoadFromUriInBackground(this ImageView v, Context context, Android.Net.Uri uri, GeometricDimension autoSize, bool noCaching, Action<bool> onComplete, Action<Exception> onException)
         {
+            AlreTor.BLL.CurrentPlatform.PicassoLib.PicassoTarget target = null;
+            bool done = false;
+            var complete = onComplete;
+            onComplete = (loaded) =>
+            {
+                done = true;
+                heldTargets.Remove(target);
+                complete?.Invoke(loaded);
+            };
+
             try
             {
                 switch (autoSize)
@@ -1786,7 +1799,7 @@ namespace AlreTor.BLL.CurrentPlatform
                                 .Load(uri)
                                 .Resize(0, v.Height)
                                 .MemoryPolicy(Square.Picasso.MemoryPolicy.NoCache, Square.Picasso.MemoryPolicy.NoStore)
-                                .Into(new AlreTor.BLL.CurrentPlatform.PicassoLib.PicassoTarget((Bitmap bmp, Square.Picasso.Picasso.LoadedFrom loadedFrom) =>
+                                .Into(target = new AlreTor.BLL.CurrentPlatform.PicassoLib.PicassoTarget((Bitmap bmp, Square.Picasso.Picasso.LoadedFrom loadedFrom) =>
                                      {
                                          if(null != bmp)
                                          {
@@ -1811,7 +1824,7 @@ namespace AlreTor.BLL.CurrentPlatform
                             Square.Picasso.Picasso.Get()
                                 .Load(uri)
                                 .Resize(0, v.Height)
-                                .Into(new AlreTor.BLL.CurrentPlatform.PicassoLib.PicassoTarget((Bitmap bmp, Square.Picasso.Picasso.LoadedFrom loadedFrom) =>
+                                .Into(target = new AlreTor.BLL.CurrentPlatform.PicassoLib.PicassoTarget((Bitmap bmp, Square.Picasso.Picasso.LoadedFrom loadedFrom) =>
                                      {
                                          if (null != bmp)
                                          {
@@ -1839,7 +1852,7 @@ namespace AlreTor.BLL.CurrentPlatform
                                 .Load(uri)
                                 .Resize(v.Width, 0)
                                 .MemoryPolicy(Square.Picasso.MemoryPolicy.NoCache, Square.Picasso.MemoryPolicy.NoStore)
-                                .Into(new AlreTor.BLL.CurrentPlatform.PicassoLib.PicassoTarget((Bitmap bmp, Square.Picasso.Picasso.LoadedFrom loadedFrom) =>
+                                .Into(target = new AlreTor.BLL.CurrentPlatform.PicassoLib.PicassoTarget((Bitmap bmp, Square.Picasso.Picasso.LoadedFrom loadedFrom) =>
                                      {
                                          if (null != bmp)
                                          {
@@ -1864,7 +1877,7 @@ namespace AlreTor.BLL.CurrentPlatform
                             Square.Picasso.Picasso.Get()
                                 .Load(uri)
                                 .Resize(v.Width, 0)
-                                .Into(new AlreTor.BLL.CurrentPlatform.PicassoLib.PicassoTarget((Bitmap bmp, Square.Picasso.Picasso.LoadedFrom loadedFrom) =>
+                                .Into(target = new AlreTor.BLL.CurrentPlatform.PicassoLib.PicassoTarget((Bitmap bmp, Square.Picasso.Picasso.LoadedFrom loadedFrom) =>
                                      {
                                          if (null != bmp)
                                          {
@@ -1886,6 +1899,11 @@ namespace AlreTor.BLL.CurrentPlatform
                         }
                         break;
                 }
+
+                if (!done)
+                {
+                    heldTargets.Add(target);
+                }
             }
             catch (Exception ex)
             {
@@ -1901,13 +1919,18 @@ namespace AlreTor.BLL.CurrentPlatform
         {
             try
             {
-                var client = new Square.OkHttp3.OkHttpClient.Builder()
-                                                    .Protocols(new List<Square.OkHttp3.Protocol> { Square.OkHttp3.Protocol.Http11 })
-                                                    .Build();
+                if (null == protocolPicasso)
+                {
+                    var client = new Square.OkHttp3.OkHttpClient.Builder()
+                                                        .Protocols(new List<Square.OkHttp3.Protocol> { Square.OkHttp3.Protocol.Http11 })
+                                                        .Build();
 
-                var picasso = new Square.Picasso.Picasso.Builder(context)
-                                                .Downloader(new Square.Picasso.OkHttp3Downloader(client))
-                                                .Build();
+                    protocolPicasso = new Square.Picasso.Picasso.Builder(context)
+                                                    .Downloader(new Square.Picasso.OkHttp3Downloader(client))
+                                                    .Build();
+                }
+
+                var picasso = protocolPicasso;
 
 
                 if (fit)
