@@ -29,6 +29,9 @@ namespace Android.Widget
 
         public int Count => adapter?.Count ?? 0;
 
+        /// <summary>Every row is a child from the first on, so the first one shown is row 0.</summary>
+        public int FirstVisiblePosition => 0;
+
         void Rebuild()
         {
             RemoveAllViews();

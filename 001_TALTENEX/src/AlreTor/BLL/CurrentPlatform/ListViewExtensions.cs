@@ -18,9 +18,8 @@ namespace AlreTor.BLL.CurrentPlatform
                 return true;
             }
 
-            // Only checks the top edge of the first visible child; a list scrolled down by whole
-            // rows with a child at Top 0 also returns true.
-            return listView.GetChildAt(0).Top == 0;
+            // The first row must be visible and its top edge must sit at the top of the list.
+            return listView.FirstVisiblePosition == 0 && listView.GetChildAt(0).Top == 0;
         }
     }
 }
