@@ -468,6 +468,7 @@ namespace AlreTor.BLL.CurrentPlatform.Media
                 if (_videoReference.UseNativePlayer)
                     GetNativePlayer()?.With(x =>
                     {
+                        _thumbnailImageView?.Hide();
                         x.player.Play();
                         HideOverlayPlayControl();
                     });
