@@ -264,7 +264,7 @@ namespace AlreTor.BLL.CurrentPlatform.Navigation
             {
                 if (IsRootNavigationController && (RootBarTitleItem != null))
                 {
-                    ShowNavigationBarLeftButton();
+                    RootBarTitleItem.Apply();
                 }
                 else
                 { 
