@@ -63,9 +63,9 @@ namespace AlreTor.BLL.CurrentPlatform.Net
                 // "b=2", and the trailing ';' is trimmed below.
                 foreach (var cp in cs.Split(' ').Where(cp => cp.Contains("=")))
                 {
-                    // RemoveEmptyEntries together with taking only kvp[1] means that a value
-                    // containing '=' is cut at its first '='; for example "t=ab=c" yields "ab".
-                    var kvp = cp.Split(new char[] { '=' }, StringSplitOptions.RemoveEmptyEntries);
+                    // Only the first '=' separates name and value, so a value containing '='
+                    // is kept whole; for example "t=ab=c" yields "ab=c".
+                    var kvp = cp.Split(new char[] { '=' }, 2, StringSplitOptions.RemoveEmptyEntries);
 
                     if (kvp.Length >= 2)
                     {
