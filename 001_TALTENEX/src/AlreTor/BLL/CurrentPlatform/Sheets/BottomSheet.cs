@@ -91,9 +91,8 @@ public class BottomSheet : BottomSheetDialogFragment {
     public override void OnViewCreated(View view, Bundle savedInstanceState) {
         base.OnViewCreated(view, savedInstanceState);
 
-        // Uses the shared slot rather than this instance, so it assumes this fragment is the most
-        // recently shown sheet.
-        SheetBehavior.With(x => {
+        // Uses this instance's own dialog, so it also works for a fragment rebuilt by the system.
+        ((BottomSheetDialog) Dialog).Behavior.With(x => {
             x.Draggable = IsDraggable;
             x.DisableShapeAnimations();
 
