@@ -260,8 +260,9 @@ namespace AlreTor.BLL.CurrentPlatform.Sheets
             _numPicker1.WrapSelectorWheel = false;
             _numPicker1.SetDisplayedValues(numPicker1Values.ToArray());
             // Only the wheel is positioned here, and this assignment does not raise ValueChanged.
-            // StartValue stays 0 until the user moves the wheel, even with a preselected value.
+            // StartValue is therefore set from the preselected value directly.
             _numPicker1.Value = selectedIndex1;
+            this.StartValue = _startValue;
 
             _numPicker1.ValueChanged += (s, e) =>
             {
@@ -274,10 +275,9 @@ namespace AlreTor.BLL.CurrentPlatform.Sheets
                     this.StartValueChanged?.Invoke(_feedStartValues[pos]);
                 } else
                 {
-                    // On the "not chosen" entry e.NewVal is 0, so listeners get 0 here rather than
-                    // NotChosenItemData.
-                    this.StartValue = e.NewVal;
-                    this.StartValueChanged?.Invoke(e.NewVal);
+                    // On the "not chosen" entry listeners get NotChosenItemData.
+                    this.StartValue = NotChosenItemData;
+                    this.StartValueChanged?.Invoke(NotChosenItemData);
                 }
                 
             };
@@ -294,6 +294,7 @@ namespace AlreTor.BLL.CurrentPlatform.Sheets
             _numPicker2.WrapSelectorWheel = false;
             _numPicker2.SetDisplayedValues(numPicker2Values.ToArray());
             _numPicker2.Value = selectedIndex2;
+            this.EndValue = _endValue;
 
             _numPicker2.ValueChanged += (s, e) =>
             {
@@ -306,9 +307,9 @@ namespace AlreTor.BLL.CurrentPlatform.Sheets
                 }
                 else
                 {
-                    // As with the start wheel, "not chosen" reports 0, not NotChosenItemData.
-                    this.EndValue = e.NewVal;
-                    this.EndValueChanged?.Invoke(e.NewVal);
+                    // As with the start wheel, "not chosen" reports NotChosenItemData.
+                    this.EndValue = NotChosenItemData;
+                    this.EndValueChanged?.Invoke(NotChosenItemData);
                 }
 
             };
