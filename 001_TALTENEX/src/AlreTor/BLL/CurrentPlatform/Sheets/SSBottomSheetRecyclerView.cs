@@ -45,6 +45,7 @@ namespace AlreTor.BLL.CurrentPlatform.Sheets
         private readonly List<RecyclerViewHolderModel> _items;
         private int _renderHeight;
         private List<RecyclerViewHolderModel> _filteredItems;
+        private RecyclerViewAdapter _clickHookedAdapter;
 
         public bool AllowsMultipleSelection { get; set; }
         private int _initiallySelectedIndex;
@@ -146,7 +147,7 @@ namespace AlreTor.BLL.CurrentPlatform.Sheets
         {
             var itemBaseHeight = 50.Px();
             var calcHeight = DisplayHelper.SharedInstance.StatusBarHeight;
-            _items.ForEach(x =>
+            _items?.ForEach(x =>
             {
                 if (x.DetailText is not null)
                 {
@@ -214,8 +215,11 @@ namespace AlreTor.BLL.CurrentPlatform.Sheets
         private void FillRecyclerView(List<RecyclerViewHolderModel> items)
         {
             var adapter = (RecyclerViewAdapter)_recyclerView.GetAdapter();
-            // A new handler is added on every fill, including every search, so earlier handlers
-            // also fire on one tap and ItemSelected can run more than once.
+            // The handler is added once per adapter, so repeated fills and searches do not stack
+            // handlers and one tap runs ItemSelected once.
+            if (_clickHookedAdapter != adapter)
+            {
+            _clickHookedAdapter = adapter;
             adapter.ItemClick += (sender, position) =>
             {
                 adapter.SelectedIndex = position;
@@ -248,6 +252,7 @@ namespace AlreTor.BLL.CurrentPlatform.Sheets
                 }, 100);
 
             };
+            }
             adapter.Items = items;
             if (this.AllowsMultipleSelection)
             {
