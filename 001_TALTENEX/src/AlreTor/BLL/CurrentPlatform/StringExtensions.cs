@@ -167,14 +167,17 @@ namespace AlreTor.BLL.CurrentPlatform
                 {
                     InJustDecodeBounds = true
                 };
-                // Only the last options take effect: a full decode with no sampling, followed by a
-                // resize to width and height divided by sizeDivider.
-                options.InSampleSize = 1;
+                // The bounds are read first; the decode is then sampled down by sizeDivider and
+                // resized to the original width and height divided by sizeDivider.
+                BitmapFactory.DecodeFile(fileName, options);
+                int width = options.OutWidth;
+                int height = options.OutHeight;
+                options.InSampleSize = sizeDivider;
                 options.InJustDecodeBounds = false;
 
                 Bitmap bmp = BitmapFactory.DecodeFile(fileName, options);
                 // A sizeDivider of 0 throws here, and the catch turns it into null.
-                return bmp.Downsize((bmp.Width / sizeDivider), bmp.Height / sizeDivider);
+                return bmp.Downsize((width / sizeDivider), height / sizeDivider);
             }
             catch (Exception)
             {
