@@ -32,7 +32,7 @@ namespace AlreTor.BLL.CurrentPlatform.Text
         {
             // Compares the whole inserted text with single characters. Only an insertion that is
             // exactly one blocked character is dropped.
-            if ((source != null) && _blockedChars.Contains(source.ToString()))
+            if ((source != null) && _blockedChars.Contains(source.ToString().Substring(start, end - start)))
             {
                 // An empty result rejects the insertion, and null keeps it unchanged.
                 return Android.Runtime.CharSequence.ArrayFromStringArray(new string[] { "" })[0];
