@@ -35,7 +35,7 @@ namespace AlreTor.BLL.CurrentPlatform.Text
             // Without a paint, as in the six-argument overload, the height is used as raw pixels.
             if(paint != null)
             {
-                size *= paint.Density.ToInt();
+                size = (size * paint.Density).RoundedInt();
             }
 
             // A line shorter than the target grows upward only.
