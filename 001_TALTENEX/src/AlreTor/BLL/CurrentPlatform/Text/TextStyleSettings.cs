@@ -36,7 +36,7 @@ namespace AlreTor.BLL.CurrentPlatform.Text
 
         public TypefaceStyle TypefaceStyle { 
             get {
-                return this.Bold ? TypefaceStyle.Bold : TypefaceStyle.Normal;
+                return this.Bold ? (this.Italic ? TypefaceStyle.BoldItalic : TypefaceStyle.Bold) : (this.Italic ? TypefaceStyle.Italic : TypefaceStyle.Normal);
             }
         }
 
@@ -74,7 +74,7 @@ namespace AlreTor.BLL.CurrentPlatform.Text
         {
             // This overload uses Size, not SizeRaw.
             this.RelativeSizeProportion = (((float)this.Size) / baseSize);
-            this.Size = (this.Size * this.RelativeSizeProportion).Ceilinged().ToInt();
+            this.Size = (baseSize * this.RelativeSizeProportion).Ceilinged().ToInt();
 
             this.SizeSpan = new RelativeSizeSpan(this.RelativeSizeProportion);
         }
