@@ -55,9 +55,9 @@ namespace AlreTor.BLL.CurrentPlatform.Utilities
         {
             try
             {
-                // The URL is concatenated without encoding, so any query string of its own merges
-                // into the viewer URL.
-                await Browser.Default.OpenAsync("https://docs.google.com/viewer?url=" + url, BrowserLaunchMode.SystemPreferred);
+                // The URL is encoded, so any query string of its own stays inside the viewer's
+                // url parameter.
+                await Browser.Default.OpenAsync("https://docs.google.com/viewer?url=" + Uri.EscapeDataString(url), BrowserLaunchMode.SystemPreferred);
             }
             catch (Exception ex)
             {
@@ -76,7 +76,7 @@ namespace AlreTor.BLL.CurrentPlatform.Utilities
             {
                 // This is the same viewer URL as LaunchPreferredBrowserWithDocument, but opened
                 // outside the app.
-                await Browser.Default.OpenAsync("https://docs.google.com/viewer?url=" + url, BrowserLaunchMode.External);
+                await Browser.Default.OpenAsync("https://docs.google.com/viewer?url=" + Uri.EscapeDataString(url), BrowserLaunchMode.External);
             }
             catch (Exception ex)
             {
