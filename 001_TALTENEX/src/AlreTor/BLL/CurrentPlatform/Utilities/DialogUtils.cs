@@ -359,8 +359,8 @@ public static class DialogUtils
         var dialogContent = new AlertDialogContent(caption, message);
         var builder = new AlertDialog.Builder(context);
         builder.SetMessage(dialogContent.Message);
-        // Cancelable is always set to true here, whatever isCancelable holds.
-        builder.SetCancelable(true);
+        // Cancelable follows isCancelable.
+        builder.SetCancelable(isCancelable);
         if (dialogContent.Caption.HasVisibleCharacters())
             builder.SetTitle(dialogContent.Caption);
         // okAction must not be null, since its Name is read while the dialog is built.
@@ -385,7 +385,7 @@ public static class DialogUtils
         var dialogContent = new AlertDialogContent(caption, message);
         var builder = new AlertDialog.Builder(context);
         builder.SetMessage(dialogContent.Message);
-        builder.SetCancelable(true);
+        builder.SetCancelable(isCancelable);
         if (dialogContent.Caption.HasVisibleCharacters())
             builder.SetTitle(dialogContent.Caption);
 
@@ -500,15 +500,15 @@ public static class DialogUtils
             }
             else
             {
-                // With the check off, the button is still enabled only while the text has visible
-                // characters, so an empty prompt cannot be confirmed either way.
+                // With the check off, the button stays enabled whatever the text holds, so an
+                // empty prompt can be confirmed.
                 var button = dialog.GetButton((int)DialogButtonType.Positive);
                 if (button != null)
                 {
-                    button.Enabled = txt.Text.HasVisibleCharacters();
+                    button.Enabled = true;
                     txt.TextChanged += (s, e) =>
                     {
-                        button.Enabled = e.Text.ToString().HasVisibleCharacters();
+                        button.Enabled = true;
                     };
                 }
             }
