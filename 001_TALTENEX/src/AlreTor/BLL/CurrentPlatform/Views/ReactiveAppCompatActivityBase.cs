@@ -101,7 +101,7 @@ namespace AlreTor.BLL.CurrentPlatform.Views
 
         protected TContentLayout ContentLayout
         {
-            get => (TContentLayout)Convert.ChangeType(contentLayout, typeof(TContentLayout));
+            get => (TContentLayout)contentLayout;
             set => contentLayout = value;
         }
 
@@ -522,8 +522,8 @@ namespace AlreTor.BLL.CurrentPlatform.Views
                             break;
                         case Command.InteractionTypes.Descriptor:
                             // Subclasses answer descriptor interactions through
-                            // HandleRxInteraction; the output is set here and again after the
-                            // switch.
+                            // HandleRxInteraction; the output is set here and not again after
+                            // the switch.
                             recoveryOption = await HandleRxInteraction(interaction);
                             interaction.SetOutput(recoveryOption);
                             break;
@@ -539,7 +539,10 @@ namespace AlreTor.BLL.CurrentPlatform.Views
 
 
                     // Every path ends here so the interaction always receives an output.
-                    interaction.SetOutput(recoveryOption);
+                    if (!interaction.IsHandled)
+                    {
+                        interaction.SetOutput(recoveryOption);
+                    }
                 });
             }
         }
