@@ -512,6 +512,11 @@ namespace AlreTor.BLL.CurrentPlatform.Views
         public override void OnShow() // OnShow is called when "tab" or page is brought to foreground. A page can be loaded and not shown.
         {
             base.OnShow();
+            IsRunning = true;
+
+            if ( reactiveInteractionEnabled )
+                RegisterInteractions();
+
             NavigationController?.Resume();
         }
 
@@ -520,8 +525,8 @@ namespace AlreTor.BLL.CurrentPlatform.Views
             base.OnResume();
             IsRunning = true;
 
-            // Handlers exist only between OnResume and OnPause, so only resumed pages answer
-            // interactions.
+            // Handlers exist only between OnResume (or OnShow) and OnPause, so only resumed or
+            // shown pages answer interactions.
             if ( reactiveInteractionEnabled )
                 RegisterInteractions();
 
@@ -569,7 +574,7 @@ namespace AlreTor.BLL.CurrentPlatform.Views
             {
                 // The stored view is converted to TContentLayout on every read, so it must be of
                 // that type or assignable to it.
-                return (TContentLayout)Convert.ChangeType(contentLayout, typeof(TContentLayout));
+                return (TContentLayout)contentLayout;
             }
 
             set
@@ -754,6 +759,8 @@ namespace AlreTor.BLL.CurrentPlatform.Views
                                             });
                                         }
                                     }));
+
+                            interaction.SetOutput(RxInteraction.Command.RecoveryOption.None);
                             break;
                         case RxInteraction.Command.InteractionTypes.MediaPicker:
                             {
