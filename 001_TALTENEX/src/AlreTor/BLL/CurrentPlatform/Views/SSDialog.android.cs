@@ -236,6 +236,7 @@ namespace AlreTor.BLL.CurrentPlatform.Views
             _closeButton.Add(closeImage);
             closeImage.SetRelativeLayoutParameters(22.Px(), new LayoutRuleInfo(LayoutRules.CenterInParent));
 
+            (ContentView.Parent as ViewGroup)?.RemoveView(ContentView);
             _dialogView.AddView(ContentView);
             // Content width matches the dialog window width.
             ContentView.SetRelativeLayoutParameters(_actualWidth, LP.WrapContent, new LayoutRuleInfo(LayoutRules.Below, dialogDelimiter));
