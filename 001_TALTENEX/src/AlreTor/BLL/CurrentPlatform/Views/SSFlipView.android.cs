@@ -190,12 +190,13 @@ namespace AlreTor.BLL.CurrentPlatform.Views
             SetClipChildren(false);
             SetClipToPadding(false);
             LoadAnimations();
+            InitGestureDetector();
             _didInit = true;
         }
 
         /// <summary>
         /// Resolving the children again here covers views added by code or by inflation.
-        /// SetupInitializations then hides the back so the card starts on its front.
+        /// SetupInitializations then hides the back while the card is on its front.
         /// </summary>
         protected override void OnAttachedToWindow()
         {
@@ -320,7 +321,10 @@ namespace AlreTor.BLL.CurrentPlatform.Views
 
         private void SetupInitializations()
         {
-            _cardBackLayout.Visibility = ViewStates.Gone;
+            if (_cardBackLayout != null && _flipState == FlipState.Front)
+            {
+                _cardBackLayout.Visibility = ViewStates.Gone;
+            }
         }
 
         private GestureDetectorCompat _gestureDetector = null;
@@ -620,11 +624,11 @@ namespace AlreTor.BLL.CurrentPlatform.Views
         {
             var result = false;
             
-            // While a detector exists, every touch goes to it and is not dispatched to the
-            // children. Java exceptions are rethrown wrapped.
+            // While flip on touch is on, every touch goes to the detector and is not dispatched
+            // to the children. Java exceptions are rethrown wrapped.
             try
             {
-                if (_gestureDetector != null)
+                if (_flipOnTouch && _gestureDetector != null)
                 {
                     result = _gestureDetector.OnTouchEvent(e);
                 }
