@@ -210,6 +210,8 @@ namespace AlreTor.BLL.CurrentPlatform.Views
             _hudView.AddViewWithId(topView);
 
             _spinnerImageView = CreateSpinnerImage(Context, SpinnerColor, SpinnerAlpha.Value);
+            if (!IsSpinner && GetMessageImage(MessageType) is Drawable messageImage)
+                _spinnerImageView.SetImageDrawable(messageImage);
             _hudView.AddViewWithId(_spinnerImageView);
             if(IsSpinner)
                 _spinnerImageView.RotateInfinite(SpinnerRotationDuration);
