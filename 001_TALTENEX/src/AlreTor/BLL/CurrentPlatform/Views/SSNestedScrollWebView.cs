@@ -49,8 +49,8 @@ namespace AlreTor.BLL.CurrentPlatform.Views
         {
             bool result = false;
 
-            // Copy of the event that takes the parent offsets; it is recycled only on Move, so
-            // copies from other actions are not returned to the pool.
+            // Copy of the event; the parent offsets go to the event itself. The copy is recycled
+            // only on Move, so copies from other actions are not returned to the pool.
             MotionEvent trackedEvent = MotionEvent.Obtain(e);
             MotionEventActions actionMasked = (MotionEventActions)MotionEventCompat.GetActionMasked(e);
             // A new gesture starts with no accumulated parent shift.
@@ -85,7 +85,7 @@ namespace AlreTor.BLL.CurrentPlatform.Views
                         // The parent consumed part of the drag first, so only the remainder is
                         // left for the WebView.
                         deltaY -= mScrollConsumed[1];
-                        trackedEvent.OffsetLocation(0, mScrollOffset[1]);
+                        e.OffsetLocation(0, mScrollOffset[1]);
                         mNestedYOffset += mScrollOffset[1];
                     }
 
@@ -104,7 +104,7 @@ namespace AlreTor.BLL.CurrentPlatform.Views
                     if (DispatchNestedScroll(0, dyConsumed, 0, dyUnconsumed, mScrollOffset))
                     {
                         mLastMotionY -= mScrollOffset[1];
-                        trackedEvent.OffsetLocation(0, mScrollOffset[1]);
+                        e.OffsetLocation(0, mScrollOffset[1]);
                         mNestedYOffset += mScrollOffset[1];
                     }
 
