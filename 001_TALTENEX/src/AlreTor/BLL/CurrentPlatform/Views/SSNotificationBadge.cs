@@ -85,7 +85,7 @@ public class SSNotificationBadge : RelativeLayout
         // BaseSize 20 gives radius 10.
         this.Background = StrokeWidth > 0 ? ShapeFactory.RoundedRect.CreateDrawable(BadgeColor, StrokeColor, StrokeWidth, (BaseSize / 2f).CeilingedInt()) : ShapeFactory.RoundedRect.CreateDrawable(BadgeColor, (BaseSize / 2f).CeilingedInt());
         var labelFactory = new AlreTor.BLL.CurrentPlatform.Factories.TextViewFactory<RelativeLayout.LayoutParams>();
-        label = labelFactory.Create(this.Context, "", 0, 0, 0, TextColor, TextSize, false, GravityFlags.Center, false);
+        label = labelFactory.Create(this.Context, text ?? "", 0, 0, 0, TextColor, TextSize, false, GravityFlags.Center, false);
         this.AddView(label);
         label.SetRelativeLayoutParameters(LP.WrapContent, LP.MatchParent);
         label.SetPaddingHorizontal(5.Px());
