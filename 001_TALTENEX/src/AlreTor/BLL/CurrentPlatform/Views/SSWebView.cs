@@ -58,6 +58,7 @@ namespace AlreTor.BLL.CurrentPlatform.Views
         private bool _touchSessionInProgress = false;
         private bool _touchSessionDidMove = false;
         private PointF _touchSessionBeginPosition;
+        private string _authHost = null;
 
         public SSWebView(Context context) : this(context, null)
         {
@@ -139,8 +140,8 @@ namespace AlreTor.BLL.CurrentPlatform.Views
                 {
                     // With OpenLinksExternally off, the link is loaded in place through LoadUrl.
                     // This does not pass through ShouldOverrideUrlLoading, so it does not loop
-                    // back here.
-                    LoadUrl(link);
+                    // back here. A tapped link does not become the credentials host.
+                    base.LoadUrl(link);
                 }
             };
 
@@ -232,6 +233,19 @@ namespace AlreTor.BLL.CurrentPlatform.Views
 
         public void Unload() => LoadUrl("about:blank");
 
+        /// <summary>
+        /// A page the app loads by URL sets the host that gets the app's HTTP credentials; a
+        /// javascript: URL keeps it.
+        /// </summary>
+        public override void LoadUrl(string url)
+        {
+            if (url?.StartsWith("javascript:", StringComparison.Ordinal) != true)
+            {
+                _authHost = global::Android.Net.Uri.Parse(url ?? "")?.Host;
+            }
+            base.LoadUrl(url);
+        }
+
         private void HandleMailTo(string url)
         {
             // opens up native email program
@@ -313,7 +327,7 @@ namespace AlreTor.BLL.CurrentPlatform.Views
             public override void OnReceivedHttpAuthRequest(WebView webView, HttpAuthHandler handler, string host, string realm)
             {
                 NetworkCredential credential = AppResources.GetHttpAuthRequestCredentials();
-                if (credential != null)
+                if (credential != null && host != null && string.Equals(host, _webView._authHost, StringComparison.OrdinalIgnoreCase))
                 {
                     handler.Proceed(credential.UserName, credential.Password);
                 }
