@@ -192,9 +192,9 @@ namespace AlreTor.BLL.CurrentPlatform.Views
                     backgroundImage.Background = backgroundSelectedDrawable;
                 }
 
-                // In the default style with iconRes of zero no icon view exists, so a highlight
-                // colour there would fail on a null iconImage.
-                if (highlightColor.HasValue)
+                // In the default style with iconRes of zero, or a title-only bottom tab, no icon
+                // view exists, so the highlight colour is skipped there.
+                if (highlightColor.HasValue && null != iconImage)
                 {
                     iconImage.SetColorFilter(highlightColor.Value);
                 }
@@ -213,7 +213,7 @@ namespace AlreTor.BLL.CurrentPlatform.Views
                     backgroundImage.Background = backgroundNormalDrawable;
                 }
 
-                if (normalColor.HasValue)
+                if (normalColor.HasValue && null != iconImage)
                 {
                     iconImage.SetColorFilter(normalColor.Value);
                 }
