@@ -178,8 +178,8 @@ namespace AlreTor.BLL.CurrentPlatform.Views
                 return true;
 
             // webView is created only on the first resume. A back press before that, or after
-            // CreateWebView failed, dereferences null unless blocking is suppressed.
-            if (RouteNavigationToWebView && webView.CanGoBack())
+            // CreateWebView failed, falls through to the default back navigation.
+            if (RouteNavigationToWebView && webView != null && webView.CanGoBack())
             {
                 webView.GoBack();
                 // Returning false blocks the screen's back navigation because the web view
@@ -207,7 +207,7 @@ namespace AlreTor.BLL.CurrentPlatform.Views
                 // Is the URL a file to be loadedd via docs.google.com/viewer?
                 if (ViewModel.Source.IsPdfPath() || ViewModel.Source.IsExcelPath())
                 {
-                    webView.LoadUrl("https://docs.google.com/viewer?url=" + ViewModel.Source);
+                    webView.LoadUrl("https://docs.google.com/viewer?url=" + System.Uri.EscapeDataString(ViewModel.Source));
                 }
                 else if (ViewModel.RequestHttpHeaders.NotNullAndAny())
                 {
@@ -359,9 +359,9 @@ namespace AlreTor.BLL.CurrentPlatform.Views
 
                 // Matching is on the scheme exactly, or on the host ignoring case. Returning true
                 // stops the web view from loading the mobile pay URL and leaves the hand-off to
-                // the app. uri.Host can be null for URLs without a host, which makes Contains
-                // throw.
-                if (uri.Scheme == _mobilePayString || uri.Host.Contains(_mobilePayString, StringComparison.OrdinalIgnoreCase))
+                // the app. uri.Host can be null for URLs without a host, which then do not match
+                // on the host.
+                if (uri.Scheme == _mobilePayString || uri.Host?.Contains(_mobilePayString, StringComparison.OrdinalIgnoreCase) == true)
                 {
                     MobilePayStarted?.Invoke();
                     return true;
