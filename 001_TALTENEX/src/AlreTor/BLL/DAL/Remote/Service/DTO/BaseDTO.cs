@@ -299,9 +299,9 @@ namespace AlreTor.BLL.DAL.Remote.Service.DTO
                 serviceMethod = string.Format("Get{0}", GetType().Name);
             }
 
-            // The request always asks for XML, but the reply is parsed according to the
-            // outputFormat field. A DTO set to Json gets ParseJson on an XML-format request.
-            Request request = new Request(service, serviceMethod, ServiceOutputFormat.Xml, outputType, parameters, httpHeaders);
+            // The request asks for the format in the outputFormat field, and the reply is parsed
+            // according to that same field.
+            Request request = new Request(service, serviceMethod, outputFormat, outputType, parameters, httpHeaders);
             request.OnComplete += delegate (object rc_sender, RequestEventArgs rc_e)
             {
                 // If outputFormat matches neither case, nothing is parsed and no event is raised,
