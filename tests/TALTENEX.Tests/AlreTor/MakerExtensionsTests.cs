@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using AlreTor.BLL;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.KlubOffice;
+using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.Message;
 using Xunit;
 
 namespace TALTENEX.Tests.AlreTor
@@ -47,6 +48,34 @@ namespace TALTENEX.Tests.AlreTor
 
             Assert.Equal("first", pages.PickFirst());
             Assert.Equal(new[] { "second" }, pages);
+        }
+
+        [Fact]
+        public void Grouped_items_get_their_row_in_the_group_and_the_group_as_section()
+        {
+            var settings = new List<NotificationSetting>
+            {
+                new NotificationSetting { CategoryName = "Beskeder" },
+                new NotificationSetting { CategoryName = "Beskeder" },
+                new NotificationSetting { CategoryName = "Mig" },
+            };
+
+            global::AlreTor.BLL.DAL.Remote.Service.DTO.BaseGroupableDTO.GroupBy(settings, "CategoryName");
+
+            Assert.Equal(new global::AlreTor.BLL.DataSet.IndexPath(1, 0), settings[1].IndexPath);
+            Assert.Equal(new global::AlreTor.BLL.DataSet.IndexPath(0, 1), settings[2].IndexPath);
+        }
+
+        [Fact]
+        public void A_download_that_fails_for_good_raises_OnFailed()
+        {
+            var failed = new System.Threading.Tasks.TaskCompletionSource<bool>();
+            var downloader = new global::AlreTor.BLL.Net.DataDownloader("http://127.0.0.1:1/pin_red.png");
+            downloader.OnFailed += (sender, e) => failed.TrySetResult(true);
+
+            downloader.Start();
+
+            Assert.True(failed.Task.Wait(TimeSpan.FromSeconds(10)));
         }
     }
 }

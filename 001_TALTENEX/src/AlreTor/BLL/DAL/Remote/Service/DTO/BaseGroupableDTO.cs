@@ -32,6 +32,7 @@ namespace AlreTor.BLL.DAL.Remote.Service.DTO
                 List<List<TGroupable>> result = new List<List<TGroupable>>();
                 List<string> names = new List<string>();
                 string currentGroup = "";
+                TGroupable previous = null;
 
                 for (int i = 0; i < rawList.Count; i++)
                 {
@@ -55,19 +56,20 @@ namespace AlreTor.BLL.DAL.Remote.Service.DTO
                     int groupIndex = result.Count - 1;
                     var eventGroup = result[groupIndex];
 
-                    // A new, still empty group means the previous raw item closed its group. The
+                    // A new, still empty group means the previous grouped item closed its group. The
                     // last item overall is never marked as last in its group.
-                    if (i > 0 && eventGroup.Count == 0)
+                    if (previous != null && eventGroup.Count == 0)
                     {
-                        rawList[i - 1].IsLastInGroup = true;
+                        previous.IsLastInGroup = true;
                     }
 
                     eventGroup.Add(item);
 
                     item.GroupIndex = groupIndex;
                     item.IsFirstInGroup = eventGroup.Count == 1;
-                    // Both IndexPath arguments equal the group index.
-                    item.IndexPath = new IndexPath(result.Count - 1, groupIndex);
+                    // IndexPath section is the group index, row is the position in the group.
+                    item.IndexPath = new IndexPath(eventGroup.Count - 1, groupIndex);
+                    previous = item;
                 }
 
                 return result;
