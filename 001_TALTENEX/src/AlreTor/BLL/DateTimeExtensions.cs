@@ -21,7 +21,7 @@ namespace AlreTor.BLL
         }
         public static DateTime FromJavaMillis(this long microSec)
         {
-            var sec = microSec / 1000;
+            var sec = microSec;
             var origin = new DateTime(1970, 01, 01); // Unix start time = 0
             var targetDateTime = TimeSpan.FromMilliseconds(sec);
             return origin.Add(targetDateTime);
