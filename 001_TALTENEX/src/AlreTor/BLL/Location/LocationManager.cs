@@ -138,9 +138,9 @@ namespace AlreTor.BLL.Location
 		{
 			get
 			{
-				// Counts a location only when both coordinates are above zero. A point at 0,0, or
-				// with any negative latitude or longitude, reports false.
-				return Location != null && Location.Latitude > 0 && Location.Longitude > 0;
+				// Counts a location only when both coordinates are non-zero. A point with a
+				// latitude or longitude of exactly zero reports false.
+				return Location != null && Location.Latitude != 0 && Location.Longitude != 0;
 			}
 		}
 
