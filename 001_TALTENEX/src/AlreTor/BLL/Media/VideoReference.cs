@@ -111,6 +111,12 @@ namespace AlreTor.BLL.Media
             // off.
             UseNativePlayer = urlIOS != null && CommonVideoUtils.IsKnownVideoFormat(urlIOS);
 
+            if (Settings is YouTubeVideoSettings)
+            {
+                Settings = null;
+                InitialDisplay = VideoDisplayMode.Image;
+            }
+
             var url = Reference as string;
             if (url != null)
             {
@@ -123,8 +129,8 @@ namespace AlreTor.BLL.Media
                     return;
                 }
 
-                // Unrecognized URLs and non-string references keep the Settings they had before,
-                // which may be stale after a reassignment.
+                // Unrecognized URLs and non-string references keep any non-YouTube Settings they
+                // had before.
                 if (CommonVideoUtils.IsStandardVideo(url))
                 {
                     Settings = StandardVideoSettings.Default;
