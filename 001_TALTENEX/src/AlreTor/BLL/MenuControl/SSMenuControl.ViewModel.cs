@@ -16,7 +16,12 @@ namespace AlreTor.BLL.MenuControl
         public ObservableCollection<SSMenuControlItemModel> ItemModels
         {
             get => itemModels;
-            set => this.RaiseAndSetIfChanged(ref itemModels, value);
+            set
+            {
+                if (itemModels != null) itemModels.CollectionChanged -= ItemModels_CollectionChanged;
+                this.RaiseAndSetIfChanged(ref itemModels, value);
+                if (itemModels != null) itemModels.CollectionChanged += ItemModels_CollectionChanged;
+            }
         }
 
         private bool? itemModelsChanged;
@@ -89,8 +94,8 @@ namespace AlreTor.BLL.MenuControl
 
         public SSMenuControlViewModel()
         {
-            // The handler is attached only to the collection built here, so a collection assigned
-            // later through ItemModels is never watched or renumbered.
+            // The handler is attached to the collection built here; the ItemModels setter moves it
+            // to any collection assigned later.
             itemModels.CollectionChanged += ItemModels_CollectionChanged;
             // The app resource decides the indicator shape; only a rect marker takes its size from
             // the resource stroke thickness, otherwise the 5 px default stays.
@@ -131,7 +136,7 @@ namespace AlreTor.BLL.MenuControl
         {
             base.CleanUp();
 
-            // Detaches from the same collection the constructor subscribed to.
+            // Detaches from the collection currently watched.
             itemModels.CollectionChanged -= ItemModels_CollectionChanged;
         }
 
