@@ -273,6 +273,7 @@ namespace AlreTor.BLL.Net
                 {
                     error = e.Error;
                     failed = true;
+                    RaiseOnFailed();
                 }
                 else
                 {
@@ -328,8 +329,15 @@ namespace AlreTor.BLL.Net
                 var client = HttpClientPool.Instance.GetClient(out string clientId);
                 Console.WriteLine("Downloading data using client " + clientId);
 
-                var resp = await client.GetByteArrayAsync(rawUrl);
-                HttpClientPool.Instance.ReleaseClient(client);
+                byte[] resp;
+                try
+                {
+                    resp = await client.GetByteArrayAsync(rawUrl);
+                }
+                finally
+                {
+                    HttpClientPool.Instance.ReleaseClient(client);
+                }
 
                 if (resp != null)
                 {
