@@ -28,7 +28,7 @@ namespace AlreTor.BLL.Net
 
         #region " Initialisation "
 
-        public ManagedHttpClient(HttpClientHandler handler) : base(handler, false)
+        public ManagedHttpClient(HttpClientHandler handler) : base(handler, true)
         {
             this.handler = handler;
             this.Timeout = TimeSpan.FromSeconds(10);
@@ -131,6 +131,11 @@ namespace AlreTor.BLL.Net
                     }
 
                     client.DefaultRequestHeaders.ConnectionClose = true;
+
+                    if (timeout > TimeSpan.Zero)
+                    {
+                        client.Timeout = timeout;
+                    }
 
                     Console.WriteLine("[ServiceProxy][HttpClientPool] ## Client created");
                 }
