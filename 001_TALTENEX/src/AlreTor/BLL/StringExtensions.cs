@@ -713,8 +713,8 @@ namespace AlreTor.BLL
         }
 
         /// <summary>
-        /// Replaces the first head element with a fixed style head. The doubled braces are written
-        /// out literally, because this string is never passed through string.Format. When
+        /// Replaces the first head element with a fixed style head. The braces are written single,
+        /// because this string is passed to string.Format only as an argument. When
         /// "&lt;head&gt;" is missing, startIndex is -1 and Substring throws.
         /// </summary>
         public static string ReplaceNCNewsItemHtmlHead(this string str)
@@ -722,7 +722,7 @@ namespace AlreTor.BLL
             var head =
                 "<head>" +
                 "<style type=\"text/css\">" +
-                "body {{font-family: helvetica; font-size: 12;}}" +
+                "body {font-family: helvetica; font-size: 12;}" +
                 "</style>" +
                 "</head>";
 
@@ -870,12 +870,11 @@ namespace AlreTor.BLL
             {
                 var hashed = string.Format("#{0}", word);
                 // Words already present get a leading '#'. Missing words are appended, separated
-                // by a space. The check ignores case, but ReplaceWholeWords is called
-                // case-sensitively, so a word present only in another case is neither replaced nor
-                // appended.
+                // by a space. The check ignores case, and so does ReplaceWholeWords, so a word
+                // present only in another case is still hash-tagged.
                 if (res.ContainsWholeWord(word, true))
                 {
-                    res = res.ReplaceWholeWords(word, hashed);
+                    res = res.ReplaceWholeWords(word, hashed, true);
                 }
                 else
                 {
@@ -904,7 +903,7 @@ namespace AlreTor.BLL
             //would both return true, with this method "catheter" will NOT be true
 
             var replaced = ignoreCase ?
-                Regex.Replace(str.ToLower(), string.Format(@"\b{0}\b", word.ToLower()), replacement) :
+                Regex.Replace(str, string.Format(@"\b{0}\b", word), replacement, RegexOptions.IgnoreCase) :
                 Regex.Replace(str, string.Format(@"\b{0}\b", word), replacement);
 
             return replaced;
@@ -1344,15 +1343,15 @@ namespace AlreTor.BLL
 
             if (stripped.Contains("<script>", StringComparison.OrdinalIgnoreCase))
             {
-                // The Contains check ignores case but Replace is ordinal, so "<SCRIPT>" sets the
-                // flag while staying in the text.
-                stripped = stripped.Replace("<script>", replacement);
+                // Both the Contains check and Replace ignore case, so "<SCRIPT>" is removed as
+                // well.
+                stripped = stripped.Replace("<script>", replacement, StringComparison.OrdinalIgnoreCase);
                 containsScriptTags = true;
             }
 
             if (stripped.Contains("</script>", StringComparison.OrdinalIgnoreCase))
             {
-                stripped = stripped.Replace("</script>", replacement);
+                stripped = stripped.Replace("</script>", replacement, StringComparison.OrdinalIgnoreCase);
                 containsScriptTags = true;
             }
 
