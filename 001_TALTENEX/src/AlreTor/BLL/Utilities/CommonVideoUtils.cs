@@ -171,12 +171,15 @@ public static class CommonVideoUtils
             return true;
         }
 
-        var uri = new Uri(url);
+        if (!Uri.TryCreate(url, UriKind.Absolute, out var uri))
+        {
+            return false;
+        }
+
         var query = uri.Query;
 
-        // Split on 'v' and '=' takes the text after the first 'v' or '='; it counts only when that
-        // piece is 11 characters long.
-        if (query != null && query.Contains("v=") && query.Split('v', '=')[1].Length == 11)
+        // The "v" query value counts only when it is 11 characters long.
+        if (query != null && query.Contains("v=") && HttpUtility.ParseQueryString(query)["v"]?.Length == 11)
         {
             return true;
         }
