@@ -75,10 +75,9 @@ namespace AlreTor.BLL.ViewModels
 
         public void GetTarget()
         {
-            // Coordinates count only when both are strictly positive; a point on the equator, on
-            // the prime meridian, or in the southern or western hemisphere is never used directly
-            // and goes on to the text search.
-            if (_model.Latitude > 0 && _model.Longitude > 0)
+            // Coordinates count unless both are zero; a model with 0,0 is treated as having no
+            // coordinates and goes on to the text search.
+            if (_model.Latitude != 0 || _model.Longitude != 0)
             {
                 _model.TargetGeoPoint = new GeoCoding.GeoPoint(_model.Latitude, _model.Longitude);
                 return;
@@ -158,14 +157,14 @@ namespace AlreTor.BLL.ViewModels
         
 
         /// <summary>
-        /// Creates the target pin only once, and only for strictly positive coordinates.
+        /// Creates the target pin only once, and only when the coordinates are not both zero.
         /// </summary>
         public void PrepareTargetPinIfNeeded()
         {
             if (_model.TargetPin != null)
                 return;
 
-            if(_model.Latitude > 0 && _model.Longitude > 0)
+            if(_model.Latitude != 0 || _model.Longitude != 0)
             {
                 _model.TargetPin = new AlreTor.BLL.Maps.MapPinModel(_model.Latitude, _model.Longitude, _model.LocationName)
                 {
