@@ -829,6 +829,7 @@ namespace System
         public WebViewSource(string htmlText, string baseUrl, bool editable)
         {
             this.Data = htmlText;
+            this.BaseUrl = baseUrl;
             this.Type = WwwSourceType.HtmlText;
             this.Editable = editable;
         }
