@@ -141,6 +141,7 @@ namespace TALTENEX.Fodbold.BLL.Auth
 						localUser.ClearTable();
 						new UserType().ClearTable();
 						localUser = null;
+						AuthorizationUtils.localUser = null;
 						localPerson = null;
 
 						MessageBus.Current.SendMessage<bool>(true, "LocalUser_LoggedOut");
