@@ -217,19 +217,26 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.API.FDK
         /// <returns>List of PlayerBooking</returns>
         public static async Task<Response<List<PlayerBooking>>> GetTransferredPlayerBooking(int genderId)
         {
-            // This method has no try/catch, unlike its siblings, so exceptions reach the caller.
-            ServiceProxy<string> service = new ServiceProxy<string>(ApiMethod(@"GetTransferredPlayerBooking"), Lib.TaltenexWebApi);
-            // The key is spelled "DeviceId" here, where the other booking calls use "DeviceID".
-            service.AddQueryStringParameter(@"DeviceId", Lib.AppResources.GetDevice().ID);
-            service.AddQueryStringParameter(@"GenderId", genderId);
-            string responseString = await service.Get();
-            Response<List<PlayerBooking>> response = new Response<List<PlayerBooking>>(service.ParseResponse<List<PlayerBooking>>(responseString));
-
-            if (response.Parsed)
+            // Like its siblings, exceptions are returned as an error Response.
+            try
             {
-                return response;
+                ServiceProxy<string> service = new ServiceProxy<string>(ApiMethod(@"GetTransferredPlayerBooking"), Lib.TaltenexWebApi);
+                // The key is spelled "DeviceId" here, where the other booking calls use "DeviceID".
+                service.AddQueryStringParameter(@"DeviceId", Lib.AppResources.GetDevice().ID);
+                service.AddQueryStringParameter(@"GenderId", genderId);
+                string responseString = await service.Get();
+                Response<List<PlayerBooking>> response = new Response<List<PlayerBooking>>(service.ParseResponse<List<PlayerBooking>>(responseString));
+
+                if (response.Parsed)
+                {
+                    return response;
+                }
+                return new Response<List<PlayerBooking>>(new ServiceResponseException());
             }
-            return new Response<List<PlayerBooking>>(new ServiceResponseException());
+            catch (Exception ex)
+            {
+                return new Response<List<PlayerBooking>>(ex);
+            }
         }
     }
 }
