@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using System.Globalization;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK;
 using TALTENEX.Fodbold.BLL.DAL.AppService.API.FDK;
 using AlreTor.BLL.DAL.Remote.Service;
@@ -68,10 +69,10 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.API.FDK
                 service.AddQueryStringParameter("genderId", genderId != null ? genderId.ToString() : null); // query param    // 14_02_2022 premier league has no genderId / divisionids
                 // Same -1 sentinel as maxDistance: -1 means no division filter.
                 service.AddQueryStringParameter("divisionId", divisionId == -1 ? null : divisionId.ToString());
-                // DateTime.ToString() uses the current culture's format, so the text sent depends
+                // Dates are formatted with the invariant culture, so the text sent does not depend
                 // on the device locale.
-                service.AddQueryStringParameter("dateFrom", dateFrom.ToString());
-                service.AddQueryStringParameter("dateTo", dateTo.ToString());
+                service.AddQueryStringParameter("dateFrom", dateFrom.ToString(CultureInfo.InvariantCulture));
+                service.AddQueryStringParameter("dateTo", dateTo.ToString(CultureInfo.InvariantCulture));
                 // Ticks of 0 (default(DateTime)) means no time bound. Any other value is sent only
                 // as hours and minutes, so the date part of timeFrom/timeTo is ignored.
                 service.AddQueryStringParameter("timeFrom", timeFrom.Ticks > 0 ? timeFrom.FormatTimeHHMM(true) : null);                          // query param
