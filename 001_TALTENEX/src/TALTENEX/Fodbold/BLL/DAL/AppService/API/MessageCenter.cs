@@ -356,8 +356,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.API
             {
                 try
                 {
-                    // Receivers are only checked for emptiness and are never added to this
-                    // payload, so the request carries no recipients.
+                    // An empty receiver list is rejected before anything is sent.
                     if (receivers.NullOrEmpty())
                     {
                         return DBReturnDTO.LocalErrorMessage(TXT.Get("server_client_error_message"));
@@ -372,6 +371,18 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.API
                     payload.AddItem("MessageText", messageText);
                     payload.AddItem("CreatedByUser", createdByUserID);
                     payload.AddItem("CreatedByPerson", createdByPersonID);
+
+                    //Add receiver
+                    receivers.ForEach(x =>
+                    {
+                        string reciever = $"<Person>{x.Person}</Person>";
+                        if (x.Player > 0)
+                        {
+                            reciever += $"<Player>{x.Player}</Player>";
+                        }
+
+                        payload.AddItem("Recievers", reciever);
+                    });
 
                     var json = await proxy.Post(payload);
                     Console.WriteLine(json);
