@@ -35,9 +35,9 @@ public static partial class ServiceAPI
             }
             catch (Exception e)
             {
-                // On any exception the full, unfiltered sample list comes back, whatever the
-                // search word or build.
-                return FoldboldLawTestData();
+                // In dev builds any exception gives the full, unfiltered sample list, whatever the
+                // search word; elsewhere no list is returned.
+                return AlreTor.BLL.Global.IsDev ? FoldboldLawTestData() : null;
             }
         }
 
