@@ -36,8 +36,10 @@ public static partial class ServiceAPI
             }
             catch (Exception e)
             {
-                // Any exception returns the full sample list without the search filter, in every
-                // build, so a failure looks like a result.
+                // In a dev build any exception returns the full sample list without the search
+                // filter. In other builds it returns null.
+                if (!AlreTor.BLL.Global.IsDev)
+                    return null;
                 return FutsalTestData();
             }
         }
