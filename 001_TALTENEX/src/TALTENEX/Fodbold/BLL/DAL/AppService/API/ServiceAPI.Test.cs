@@ -23,9 +23,9 @@ public static partial class ServiceAPI
                 ServiceProxy<string> service;
 
                 service = new ServiceProxy<string>(ApiMethod("Test", "SendEmail"), Lib.TaltenexWebApi);
-                // The recipient is added as given, while subject and content are URL-encoded
+                // The recipient, subject and content are URL-encoded
                 // first.
-                service.AddQueryStringParameter("emailTo", recipient);
+                service.AddQueryStringParameter("emailTo", recipient.ToUrlEncoded());
                 service.AddQueryStringParameter("subject", subject.ToUrlEncoded());
                 service.AddQueryStringParameter("content", content.ToUrlEncoded());
 
