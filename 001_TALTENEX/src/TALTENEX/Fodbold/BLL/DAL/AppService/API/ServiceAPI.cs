@@ -89,7 +89,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.API
                     payload.AddItem("Message", message ?? "Push-notifikation sendt fra app");
                     
                     if (deepLinkUrl.HasVisibleCharacters())
-                        payload.AddItem("Collection", $"<Key>DeepLinkUrl</Key><Value>{deepLinkUrl}</Value>");
+                        payload.AddItem("Collection", $"<Key>DeepLinkUrl</Key><Value>{System.Security.SecurityElement.Escape(deepLinkUrl)}</Value>");
 
                     return new DBReturnDTO(await service.Post(payload));
                 }
