@@ -71,7 +71,9 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
             {
                 XDocument xdoc = XDocument.Parse(xml);
                 XElement xroot = xdoc.Root.StripNameSpaces();
-                return new ServiceResult<ClubActivityOrderLineDTO>(ClubActivityOrderLineDTO.GetSingle(xroot));
+                ClubActivityOrderLineDTO item = ClubActivityOrderLineDTO.GetSingle(xroot);
+                if (item == null || !item.ParseItemXElement(xroot)) throw new FormatException("The order line could not be read.");
+                return new ServiceResult<ClubActivityOrderLineDTO>(item);
             }
             catch (Exception e)
             {
