@@ -67,8 +67,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
         }
 
         /// <summary>
-        /// Base parsing runs first. Exceptions return false without raising failure, so a listener
-        /// gets no callback when parsing throws.
+        /// Base parsing runs first. Exceptions raise failure and return false.
         /// </summary>
         private bool ParseListXml(string xml)
         {
@@ -95,6 +94,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
             }
             catch (Exception ex)
             {
+                RaiseOnFailure(ex, "Parsing error");
                 return false;
             }
         }
