@@ -69,7 +69,7 @@ public class FormationPositionDTO : BaseDTO
             {
                 Id = xc.Element("Id").GetInt(),
                 Number = xc.Element("Number").GetInt(),
-                PosX = xc.Element("posX").GetDecimal() + 5.5M,
+                PosX = xc.Element("posX").GetDecimal(),
 
                 PosY = xc.Element("posY").GetDecimal()
             };
