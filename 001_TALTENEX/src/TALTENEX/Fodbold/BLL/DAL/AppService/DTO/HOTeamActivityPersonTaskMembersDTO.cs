@@ -125,6 +125,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
             }
             catch (Exception)
             {
+                RaiseOnFailure("Parsing error");
                 return false;
             }
         }
