@@ -18,9 +18,8 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
 
         #region Local variables
         /// <summary>
-        /// This is static and captured once when the type is first used, so it is shared by every
-        /// instance. ParseList can overwrite it for all later parses, including ones from
-        /// GetHOTeamMemberList.
+        /// This is static, so it is shared by every instance. GetHOTeamMemberList refreshes it from
+        /// the view model before parsing, and ParseList can overwrite it for later parses.
         /// </summary>
         private static HOTeamDTO.TeamRole _teamRole = (HOTeamDTO.TeamRole)HOViewModel.Instance.TeamRole;
         #endregion
@@ -111,6 +110,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
             AddRequestParameter(teamId.ToString());
             RunGetRequest((serviceResponse) =>
             {
+                _teamRole = (HOTeamDTO.TeamRole)HOViewModel.Instance.TeamRole;
                 ParseListXml(serviceResponse);
             }, (ex, description) =>
             {
@@ -150,8 +150,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
         #region Parsing list
         bool ParseListXml(string xml)
         {
-            // Unlike HOTeamDTO, an exception here raises no failure event, so listeners get
-            // neither completion nor failure.
+            // An exception while parsing raises a failure event for listeners.
             base.ParseXml(xml);
 
             try
@@ -170,8 +169,9 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
 
                 return true;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                RaiseOnFailure(ex, "Parsing error");
                 return false;
             }
         }
