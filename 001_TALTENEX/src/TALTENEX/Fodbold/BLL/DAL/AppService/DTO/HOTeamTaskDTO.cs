@@ -134,8 +134,9 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
 
                 return true;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                RaiseOnFailure(ex, "Parsing error");
                 return false;
             }
         }
