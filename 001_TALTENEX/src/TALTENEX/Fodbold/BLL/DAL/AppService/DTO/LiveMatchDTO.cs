@@ -436,7 +436,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
                     TeamName = xe.Element("TeamName").GetString(""),
                     Team2Id = xe.Element("Team2ID").GetInt(0),
                     Team2Name = xe.Element("Team2Name").GetString(""),
-                    ShowSecondTeamAndPerson = xe.Element("Team2Name").GetBoolean(),
+                    ShowSecondTeamAndPerson = xe.Element("ShowSecondTeamAndPerson").GetBoolean(),
                     Type = (MatchEventType)xe.Element("EventID").GetInt(0),
                     ID = xe.Element("ID").GetInt(0),
                     User = new UserViewDTO(xe.Element("User")),
