@@ -984,10 +984,11 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
                 StadiumNumber = xe.Element("StadiumNumber").GetString();
                 StadiumZip = xe.Element("StadiumZip").GetString();
                 // The coordinates are parsed with the invariant culture, so "55.6761" reads the
-                // same on a device whose culture uses a comma as the decimal separator. A value
-                // that is not a number throws, and ParseXElement then returns false.
-                StadiumLatitude = Double.Parse(xe.Element("StadiumLatitude").GetString(), System.Globalization.CultureInfo.InvariantCulture);
-                StadiumLongitude = Double.Parse(xe.Element("StadiumLongitude").GetString(), System.Globalization.CultureInfo.InvariantCulture);
+                // same on a device whose culture uses a comma as the decimal separator. A missing or
+                // empty value gives 0; any other value that is not a number throws, and
+                // ParseXElement then returns false.
+                StadiumLatitude = xe.Element("StadiumLatitude").GetString().HasVisibleCharacters() ? Double.Parse(xe.Element("StadiumLatitude").GetString(), System.Globalization.CultureInfo.InvariantCulture) : default(double);
+                StadiumLongitude = xe.Element("StadiumLongitude").GetString().HasVisibleCharacters() ? Double.Parse(xe.Element("StadiumLongitude").GetString(), System.Globalization.CultureInfo.InvariantCulture) : default(double);
                 StadiumArtificialGrass = xe.Element("StadiumIsArtificialTurf").GetBoolean();
                 StadiumPublicNotice = xe.Element("StadiumPublicNotice").GetString();
                 Time = xe.Element("Time").GetString();
