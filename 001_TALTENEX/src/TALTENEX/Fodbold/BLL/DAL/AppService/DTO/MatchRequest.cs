@@ -298,7 +298,7 @@ public class MatchResponseDTO
                 Status = PracticeResponseStatusDTO.GetSingle(xc.Element("Status")),
                 Created = xc.Element("Created").GetDateTime(),
                 CreatedBy = new UserViewDTO(xc.Element("CreatedBy")),
-                UpdatedBy = new UserViewDTO(xc.Element("CreatedBy")),
+                UpdatedBy = new UserViewDTO(xc.Element("UpdatedBy")),
                 TeamPoolRowTournamentId = xc.Element("TeamPoolRowTournamentId").GetInt()
             };
         }
