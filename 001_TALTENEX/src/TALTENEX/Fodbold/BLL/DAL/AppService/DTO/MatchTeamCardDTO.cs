@@ -98,13 +98,15 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
             }
 
             /// <summary>
-            /// Needs a first name of at least one character, because Substring(0, 1) throws on an
-            /// empty string. "Anna" and "Hansen" give "A. Hansen".
+            /// Without a visible first name only the last name is returned. "Anna" and "Hansen"
+            /// give "A. Hansen".
             /// </summary>
             public string TeamLineupName
             {
                 get
                 {
+                    if (!PersonFirstName.HasVisibleCharacters())
+                        return PersonLastName;
                     return string.Format("{0}. {1}", PersonFirstName.Substring(0, 1), PersonLastName);
                 }
             }
@@ -219,6 +221,8 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
                 {
                     Team = KOClub.GetList(xe.Element("Team"));
                     Department = KOClub.GetList(xe.Element("Department"));
+                    if (Team == null || Department == null)
+                        return false;
 
                     return true;
                 }
