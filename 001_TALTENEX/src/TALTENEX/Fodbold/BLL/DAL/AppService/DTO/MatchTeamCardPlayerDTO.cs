@@ -187,8 +187,12 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
         {
             get
             {
-                // Takes the first letter of the first name, so an empty or null first name throws
-                // here.
+                // Takes the first letter of the first name; without a first name only the last
+                // name is used.
+                if (String.IsNullOrEmpty(PersonFirstName))
+                {
+                    return PersonLastName ?? String.Empty;
+                }
                 return String.Format("{0}. {1}", PersonFirstName.Substring(0, 1), PersonLastName);
             }
         }
