@@ -74,9 +74,9 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
                 e.MinNoOfYoungPlayersText = xc.Element("MinNoOfYoungPlayersText").GetString();
                 e.MaxNoOfficials = xc.Element("MaxNoOfficials").GetNullableInt();
                 e.IsABList = xc.Element("IsABList").GetBoolean();
-                // YoungAge is read with GetInt, not GetNullableInt, so it is never null after
-                // parsing.
-                e.YoungAge = xc.Element("YoungAge").GetInt();
+                // YoungAge is read with GetNullableInt, so it stays null when the type has no
+                // age limit.
+                e.YoungAge = xc.Element("YoungAge").GetNullableInt();
                 e.UseSubstituteKeeper = xc.Element("UseSubstituteKeeper").GetBoolean();
                 e.UseDispensation = xc.Element("UseDispensation").GetBoolean();
 
