@@ -173,11 +173,12 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
                     RaiseOnFailure("Parsing error");
                 }
                 // True means an event was raised, either success or failure. False means
-                // XDocument.Parse or something earlier threw, and no event was raised.
+                // XDocument.Parse or something earlier threw, and a failure event was raised.
                 return true;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                RaiseOnFailure(ex, "Parsing error");
                 return false;
             }
         }
