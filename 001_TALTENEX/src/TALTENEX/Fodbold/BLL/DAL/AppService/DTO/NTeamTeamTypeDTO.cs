@@ -118,8 +118,9 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
 
                 return true;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                this.RaiseOnFailure(ex, "Parsing error");
                 return false;
             }
         }
