@@ -166,16 +166,8 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
                     payLoad,
                     serviceResponse =>
                     {
-                        // ParseDBReturnResponse already raises OnComplete or OnFailure itself, so
-                        // a single insert can raise both events twice.
-                        if (this.ParseDBReturnResponse(serviceResponse))
-                        {
-                            this.RaiseOnComplete();
-                        }
-                        else
-                        {
-                            this.RaiseOnFailure("Parsing error");
-                        }
+                        // ParseDBReturnResponse raises OnComplete or OnFailure itself.
+                        this.ParseDBReturnResponse(serviceResponse);
                     },
                     (ex, des) =>
                     {
