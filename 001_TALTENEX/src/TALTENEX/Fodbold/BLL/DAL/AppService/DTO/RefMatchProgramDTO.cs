@@ -117,11 +117,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
 
 			RunPostRequest(postXml, (serviceResponse) =>
 			{
-				if(ParseListXml(serviceResponse))
-				{
-					RaiseOnComplete();
-				}
-				else
+				if(!ParseListXml(serviceResponse))
 				{
 					RaiseOnFailure("Parsing error");
 				}
@@ -154,8 +150,8 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
 
 
 		/// <summary>
-		/// Raises completion or failure itself, and the request callback raises again on the
-		/// returned true, so a successful list fires completion twice.
+		/// Raises completion or failure itself; the request callback raises failure only on a
+		/// returned false.
 		/// </summary>
 		public bool ParseListXml(string xml)
 		{
