@@ -103,6 +103,11 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
                 if (response != null)
                 {
                     SharedInformation newItem = new SharedInformation(response);
+                    // The last field is only set when the parse got that far without failing.
+                    if (newItem.SelfHostedYouTubeVideoFrameBaseUrl == null)
+                    {
+                        return null;
+                    }
                     return newItem;
                 }
             }
