@@ -94,9 +94,9 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
                 PageImageUrl = xe.Element("PageImageUrl").GetString("");
                 PageUrl = xe.Element("PageUrl").GetString("");
 
-                // Throws if Sponsors is missing, which makes the whole element fail to parse; when
+                // A missing Sponsors element is skipped and leaves Sponsors null; when
                 // it is present but empty, Sponsors stays null.
-                if (xe.Element("Sponsors").Value.HasCharacters())
+                if (xe.Element("Sponsors") != null && xe.Element("Sponsors").Value.HasCharacters())
                 {
                     Sponsors = SponsorDTO.GetList(xe.Element("Sponsors"));
                 }
