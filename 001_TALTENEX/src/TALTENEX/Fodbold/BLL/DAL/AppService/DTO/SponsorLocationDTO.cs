@@ -108,12 +108,12 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
                     RaiseOnFailure("Parsing error");
                 }
 
-                // False means the XML could not be read, and in that case neither completion nor
-                // failure is raised.
+                // False means the XML could not be read, and in that case failure is raised.
                 return true;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                RaiseOnFailure(ex, "Parsing error");
             }
             return false;
         }
