@@ -20,16 +20,15 @@ namespace TALTENEX.Tests.DAL
         }
 
         [Fact]
-        public void Stadiums_ReadInvariantCoordinates_AndAnIncompleteOneStaysAsNull()
+        public void Stadiums_ReadInvariantCoordinates_AndAnIncompleteOneIsSkipped()
         {
             var full = "<Stadium><Adress>Vej 1</Adress><City>Odense</City><ID>7</ID><LocalCity>Bolbro</LocalCity><Mobile /><Name>Stadion</Name>"
                 + "<Number>1</Number><Phone1 /><Phone2 /><Zip>5000</Zip><Latitude>55.39</Latitude><Longitude>10.38</Longitude><IsArtificialTurf>true</IsArtificialTurf></Stadium>";
 
             var result = Stadium.ParseList("<ArrayOfStadium>" + full + "<Stadium><ID>8</ID></Stadium></ArrayOfStadium>");
 
-            Assert.Equal(2, result.List.Count);
+            Assert.Single(result.List);
             Assert.Equal(("7", 55.39, 10.38, true), (result.List[0].Id, result.List[0].Latitude, result.List[0].Longitude, result.List[0].ArtificialTurf));
-            Assert.Null(result.List[1]);
         }
     }
 }

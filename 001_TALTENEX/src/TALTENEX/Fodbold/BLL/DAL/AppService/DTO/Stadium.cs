@@ -75,12 +75,11 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
         }
 
         /// <summary>
-        /// The request is always made for XML, yet the reply is dispatched on this object's own
-        /// outputFormat field.
+        /// The request asks for this object's own outputFormat, and the reply is dispatched on it.
         /// </summary>
         private void RunListRequest()
         {
-            Request request = new Request(Service, serviceMethod, Request.ServiceOutputFormat.Xml, outputType, parameters, httpHeaders);
+            Request request = new Request(Service, serviceMethod, outputFormat, outputType, parameters, httpHeaders);
             request.OnComplete += (rc_sender, rc_e) =>
             {
                 switch (outputFormat)
@@ -230,9 +229,12 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
                 List<Stadium> list = new List<Stadium>();
                 foreach (XElement e in xe.Descendants("Stadium"))
                 {
-                    // Unlike ParseXml, failed items are added as null entries here, so the list
-                    // can contain nulls.
-                    list.Add(GetSingle(e));
+                    // As in ParseXml, failed items come back null and are skipped.
+                    Stadium item = GetSingle(e);
+                    if (item != null)
+                    {
+                        list.Add(item);
+                    }
                 }
                 return list;
             }
