@@ -220,6 +220,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
             }
             catch (Exception ex)
             {
+                RaiseOnFailure(ex, "Parsing error");
                 return false;
             }
         }
