@@ -100,12 +100,12 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
             try
             {
                 //Primary format
-                this.HomeShirt = new ColorCodeDTO(xe.Element("HomeShirt"));
-                this.HomeTrousers = new ColorCodeDTO(xe.Element("HomeTrouses"));
-                this.HomeSocks = new ColorCodeDTO(xe.Element("HomeSocks"));
-                this.AwayShirt = new ColorCodeDTO(xe.Element("AwayShirt"));
-                this.AwayTrousers = new ColorCodeDTO(xe.Element("AwayTrouses"));
-                this.AwaySocks = new ColorCodeDTO(xe.Element("AwaySocks"));
+                this.HomeShirt = xe.Element("HomeShirt") != null ? new ColorCodeDTO(xe.Element("HomeShirt")) : null;
+                this.HomeTrousers = xe.Element("HomeTrouses") != null ? new ColorCodeDTO(xe.Element("HomeTrouses")) : null;
+                this.HomeSocks = xe.Element("HomeSocks") != null ? new ColorCodeDTO(xe.Element("HomeSocks")) : null;
+                this.AwayShirt = xe.Element("AwayShirt") != null ? new ColorCodeDTO(xe.Element("AwayShirt")) : null;
+                this.AwayTrousers = xe.Element("AwayTrouses") != null ? new ColorCodeDTO(xe.Element("AwayTrouses")) : null;
+                this.AwaySocks = xe.Element("AwaySocks") != null ? new ColorCodeDTO(xe.Element("AwaySocks")) : null;
 
                 //Fallback format
                 if (this.HomeShirt == null)
