@@ -182,7 +182,8 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO {
                 // Once a Result has been built, true is returned even when failure was raised.
                 return true;
             }
-            catch (Exception) {
+            catch (Exception ex) {
+                RaiseOnFailure(ex, "Parsing error");
                 return false;
             }
 
