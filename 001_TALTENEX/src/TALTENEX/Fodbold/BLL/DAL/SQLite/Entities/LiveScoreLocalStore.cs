@@ -139,7 +139,8 @@ namespace TALTENEX.Fodbold.BLL.DAL.SQLite.Entities
                 });
                 // Save runs after With has set every field, so the row is written complete in one
                 // step.
-                record.Save();
+                var saved = record;
+                Task.Run(() => saved.Save()).GetAwaiter().GetResult();
 
                 Console.WriteLine("Livescore event saved locally");
 
@@ -185,7 +186,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.SQLite.Entities
                     r.Person2PlayerNumber = person2PlayerNumber;
                     r.TeamId = teamId;
                     r.UnknownPerson2 = unknownPerson2; 
-                    r.Save();
+                    Task.Run(() => r.Save()).GetAwaiter().GetResult();
                 });
 
                 Console.WriteLine("Livescore event saved locally");
@@ -614,7 +615,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.SQLite.Entities
             try
             {
                 var updated = 0;
-                var sql = $"SELECT * FROM LiveScoreLocalStore WHERE Syncing = 1";
+                var sql = $"SELECT * FROM LiveScoreLocalStore WHERE Syncing = 1 AND Synced = 0";
                 var connection = AlreTor.LocalDB.SQLite.DB.Instance.GetConnection();                
                 var records = connection.CreateCommand(sql, AlreTor.LocalDB.SQLite.DB.DefaultCommandParams).ExecuteQuery<LiveScoreLocalStore>();
                 records.ForEach(x => { x.Syncing = 0; x.Synced = 0; updated++; });
