@@ -117,8 +117,9 @@ namespace TALTENEX.Fodbold.BLL.LiveMatch
             {
                 if (this.Person == null) return "";
                 var unknownPlayer = "Ukendt spiller";
-                // Short form uses the first initial, for example "J. Hansen"; an empty first name
-                // makes Substring throw, and that is not caught here.
+                // Short form uses the first initial, for example "J. Hansen"; without a first name
+                // only the last name is used.
+                if (String.IsNullOrEmpty(this.Person.FirstName) && this.Person.ID != 0) return this.Person.LastName ?? "";
                 return this.Person.FirstName == unknownPlayer || this.Person.ID == 0 ? unknownPlayer : $"{this.Person.FirstName.Substring(0, 1)}. {this.Person.LastName}";
             }
         }
@@ -279,9 +280,8 @@ namespace TALTENEX.Fodbold.BLL.LiveMatch
             TeamName = xe.Element("TeamName").GetString();
             Team2Id = xe.Element("Team2ID").GetInt();
             Team2Name = xe.Element("Team2Name").GetString();
-            // Reads Team2Name as a boolean with false as the default, so its value depends on how
-            // GetBoolean treats a name.
-            ShowSecondTeamAndPerson = xe.Element("Team2Name").GetBoolean(false);
+            // Reads the flag as a boolean with false as the default.
+            ShowSecondTeamAndPerson = xe.Element("ShowSecondTeamAndPerson").GetBoolean(false);
 			Type = (MatchEventType)xe.Element("EventID").GetInt();
 			ID = xe.Element("ID").GetInt();
             User = new UserViewDTO(xe.Element("User"));
