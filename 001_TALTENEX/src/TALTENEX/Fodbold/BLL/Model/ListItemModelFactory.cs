@@ -519,8 +519,7 @@ public static class ListItemModelFactory
                 var sectionList = sourceList[i];
                 var sectionTitle = "";
                 // Source sections past the end of sectionTitles get an empty title. If the very
-                // first title is empty, no section is opened, returnList[-1] throws, and the
-                // method returns null.
+                // first title is empty, a section is still opened for it.
                 if (i < sectionTitles.Length)
                 {
                     sectionTitle = sectionTitles[i];
@@ -530,7 +529,7 @@ public static class ListItemModelFactory
                 // indexes can differ from source indexes. Example: titles X, X for two source
                 // lists give one section holding both, while IndexPath still uses the source
                 // section i.
-                if (sectionTitle != lastSectionTitle)
+                if (sectionTitle != lastSectionTitle || returnList.Count == 0)
                 {
                     returnList.Add(new List<ListItemModel>());
                     lastSectionTitle = sectionTitle;
