@@ -182,8 +182,7 @@ namespace TALTENEX.Fodbold.BLL.Model
         public int? AwayScore
         {
             // Prefers the explicitly set score. Otherwise it parses the part of MatchResult after
-            // the first '-', so "3 - 1" gives 1. A result with no '-' makes index 1 go out of
-            // range and throw.
+            // the first '-', so "3 - 1" gives 1. A result with no '-' gives null.
             get
             {
                 if (_awayScore.HasValue)
@@ -192,7 +191,8 @@ namespace TALTENEX.Fodbold.BLL.Model
                 }
                 else if (MatchResult.HasVisibleCharacters())
                 {
-                    return MatchResult.Split('-')[1].Trim().ToNullableInt();
+                    var parts = MatchResult.Split('-');
+                    return parts.Length > 1 ? parts[1].Trim().ToNullableInt() : null;
                 }
                 return null;
             }
@@ -618,8 +618,8 @@ namespace TALTENEX.Fodbold.BLL.Model
         }
 
         /// <summary>
-        /// This maps each item inline rather than calling the single-item overload. It leaves out
-        /// MatchNumber and HasResult, so HasResult stays false.
+        /// This maps each item inline rather than calling the single-item overload. It sets the
+        /// same fields, including MatchNumber and HasResult.
         /// </summary>
         public static List<UnifiedMatch> From(List<MatchProgram> matchProgramList)
         {
@@ -635,6 +635,7 @@ namespace TALTENEX.Fodbold.BLL.Model
                     LiveScoreImgUrl = match.LiveScoreImgUrl,
                     MatchDate = match.MatchDate,
                     MatchId = match.MatchId,
+                    MatchNumber = match.MatchId.ToString(),
                     MatchPlayed = match.IsMatchPlayed,
                     MatchStateShort = match.MatchStateShort,
                     MatchTime = match.MatchTime,
@@ -647,7 +648,8 @@ namespace TALTENEX.Fodbold.BLL.Model
                     HomeTeamLogoUrl = match.HomeTeamLogoUrl,
                     AwayTeamLogoUrl = match.AwayTeamLogoUrl,
                     HasMatchVideo = match.HasMatchVideo,
-                    MatchVideoImgUrl = match.MatchVideoImgUrl
+                    MatchVideoImgUrl = match.MatchVideoImgUrl,
+                    HasResult = match.MatchResult.HasVisibleCharacters()
                 };
                 matchList.Add(newMatch);
             }
@@ -808,8 +810,8 @@ namespace TALTENEX.Fodbold.BLL.Model
                     StadiumZipCity = match.RefereeMatch.StadiumZipCity,
                     FieldName = match.RefereeMatch.FieldName,
                     ShowResult = true,
-                    _homeScore = match.RefereeMatch.MatchRefereeResult.OrdinaryHomeScore,
-                    _awayScore = match.RefereeMatch.MatchRefereeResult.OrdinaryAwayScore,
+                    _homeScore = match.RefereeMatch.MatchRefereeResult?.OrdinaryHomeScore,
+                    _awayScore = match.RefereeMatch.MatchRefereeResult?.OrdinaryAwayScore,
                 };
 
                 // This runs after the initializer, so HomeScore and AwayScore already see the
@@ -929,20 +931,20 @@ namespace TALTENEX.Fodbold.BLL.Model
 
             um.Round = match.Round;
 
-            // Stadium, Latitude and Longitude must all be non-null here, or this throws. The
-            // MatchExtended overload falls back to null and 0 instead.
-            um.StadiumId = match.Stadium.Id.ToString();
-            um.StadiumName = match.Stadium.Name;
-            um.StadiumAddress = match.Stadium.Address;
-            um.StadiumLocalCity = match.Stadium.LocalCity;
-            um.StadiumZip = match.Stadium.Zip;
-            um.StadiumCity = match.Stadium.City;
-            um.StadiumLatitude = (double)match.Stadium.Latitude.Value;
-            um.StadiumLongitude = (double)match.Stadium.Longitude.Value;
-            um.StadiumArtificialGrass = match.Stadium.IsArtificialTurf;
-            um.StadiumImages = match.Stadium.ImageList;
+            // A missing stadium or coordinate falls back to null and 0, as in the MatchExtended
+            // overload.
+            um.StadiumId = match.Stadium?.Id.ToString();
+            um.StadiumName = match.Stadium?.Name;
+            um.StadiumAddress = match.Stadium?.Address;
+            um.StadiumLocalCity = match.Stadium?.LocalCity;
+            um.StadiumZip = match.Stadium?.Zip;
+            um.StadiumCity = match.Stadium?.City;
+            um.StadiumLatitude = (double)(match.Stadium?.Latitude ?? 0);
+            um.StadiumLongitude = (double)(match.Stadium?.Longitude ?? 0);
+            um.StadiumArtificialGrass = match.Stadium?.IsArtificialTurf ?? false;
+            um.StadiumImages = match.Stadium?.ImageList;
 
-            um.StadiumPublicNotice = match.Stadium.PublicNotice;
+            um.StadiumPublicNotice = match.Stadium?.PublicNotice;
 
             um.FieldName = match.FieldName;
 
