@@ -134,7 +134,6 @@ public class FootballNotificationCenter : SSNotificationCenter {
 
                     pageRequest = new PageRequest<(int? teamId, bool isReferee)>("TeamStatistics",
                         (teamId <= 0 ? null : teamId, isReferee)) { AllowUpdate = false };
-                    ConfirmAndInvoke(deepLink, page, alert, confirmationAlert, confirmationCaption, action);
                     deepLink.CurrentState = SSDeepLink.State.Finished;
                     handled = true;
                     break;
