@@ -9,11 +9,11 @@ namespace TALTENEX.Fodbold.BLL
     {
         public static void FillFromLocalUser(this PersonDTO p, UserAccount user, bool matchPersonId)
         {
-            if (matchPersonId)
+            if (!matchPersonId || p.ID == user.PersonId)
             {
-                // Fields are copied only when matchPersonId is set and the ids agree; otherwise p
+                // Fields are copied when matchPersonId is unset, or when the ids agree; otherwise p
                 // is left unchanged.
-                if (p.ID == user.PersonId)
+                if (!matchPersonId || p.ID == user.PersonId)
                 {
                     p.FirstName = user.FirstName;
                     p.LastName = user.LastName;
