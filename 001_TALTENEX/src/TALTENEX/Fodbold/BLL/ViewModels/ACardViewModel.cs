@@ -177,8 +177,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 {
                     ret = await svc.Post(payload);
                     // A failed post or a response that is not valid XML falls back to the cached
-                    // file, or to an empty list when there is no cache; IsBusy stays true on this
-                    // path.
+                    // file, or to an empty list when there is no cache.
                     xDoc = XDocument.Parse(ret);
                 }
                 catch (Exception ex)
@@ -193,6 +192,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                     {
                         ACards = new List<ACardDTO>();
                     }
+                    IsBusy = false;
                     return false;
                 }
 
@@ -265,6 +265,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 {
                     ACards = list;
                 }
+                IsBusy = false;
                 return false;
             }
             return true;
@@ -507,10 +508,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
         {
             try
             {
-                // The index refers to the full ACards list, not to ValidACards, so positions taken
-                // from the filtered list can select a different card; an out-of-range index
-                // returns false.
-                CoreSettings.SetSelectedACardID(this.aCards[index].Id);
+                // The index refers to ValidACards, matching GetSelectedACardIndex; an out-of-range
+                // index returns false.
+                CoreSettings.SetSelectedACardID(this.ValidACards[index].Id);
                 return true;
             }
             catch
@@ -522,7 +522,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
         /// A card counts as valid when it is not expired and it is either not shared or shared to
         /// this user by someone else; cards the user has lent out are left out.
         /// </summary>
-        public List<ACardDTO> ValidACards => this.ACards.Where(x => (x.IsExpired == false) && (x.IsShared() == false  || this.IsCardOwner(x) == false)).ToList();
+        public List<ACardDTO> ValidACards => this.ACards?.Where(x => (x.IsExpired == false) && (x.IsShared() == false  || this.IsCardOwner(x) == false)).ToList();
         /// <summary>
         /// The expiry check runs last, so an expired card always reports the expiry reason even
         /// when it is also lent out; this throws if no card is selected.
