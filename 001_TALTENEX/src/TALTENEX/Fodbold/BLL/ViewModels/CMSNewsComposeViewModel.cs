@@ -185,8 +185,8 @@ public class CMSNewsComposeViewModel : ViewModelBase
     }
 
     /// <summary>
-    /// Categories are rebuilt from the selected flags on each save, so a save before NewsInfo loads
-    /// stores null categories.
+    /// Categories are rebuilt from the selected flags on each save; a save before NewsInfo loads
+    /// keeps the draft's stored categories.
     /// </summary>
     private async Task<DBReturnDTO> SaveWorkingItemImpl()
     {
@@ -199,10 +199,10 @@ public class CMSNewsComposeViewModel : ViewModelBase
             {
                 NewsInfo.Categories.Where(x => x.IsSelected)
                     .ForEach(x => categoryIDs.Add(x.Id));
+                // No selected categories are stored as null, not as an empty array.
+                WorkingItem.Categories = categoryIDs.Any() ? categoryIDs.ToArray() : null;
             }
 
-            // No selected categories are stored as null, not as an empty array.
-            WorkingItem.Categories = categoryIDs.Any() ? categoryIDs.ToArray() : null;
             UpdateSelectedCategoriesDisplay();
             return AppFileAPI.ClubCMS.SaveNewsDraft(workingItem);
         }
@@ -303,6 +303,7 @@ public class CMSNewsComposeViewModel : ViewModelBase
         }
         catch (Exception ex)
         {
+            DismissHud();
             PublishResult = DBReturnDTO.FromException(ex);
         }
 
@@ -397,7 +398,14 @@ public class CMSNewsComposeViewModel : ViewModelBase
     public void PickCategory()
     {
         var items = new List<PickerSheetListItemModel>();
-        // Needs NewsInfo loaded; unlike PickFolder there is no null check here.
+        // Needs NewsInfo loaded, as in PickFolder.
+        if (NewsInfo is null ||
+            NewsInfo.Categories.NullOrEmpty())
+        {
+            ShowAlertDialog("Ingen emneord tilgængelige", TXT.Info, TXT.Ok);
+            return;
+        }
+
         var cats = NewsInfo.Categories;
         cats.ForEach(x =>
         {
@@ -409,9 +417,7 @@ public class CMSNewsComposeViewModel : ViewModelBase
                 {
                     var category = (CMSNewsCategoryDTO)((ListItemModel)a).Payload;
                     category.IsSelected = !category.IsSelected;
-                    // The display shows only the last tapped name until
-                    // UpdateSelectedCategoriesDisplay runs again.
-                    SelectedCategoriesDisplay = category.Name;
+                    UpdateSelectedCategoriesDisplay();
                 }
             });
         });
