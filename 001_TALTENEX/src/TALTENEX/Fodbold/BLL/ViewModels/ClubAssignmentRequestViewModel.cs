@@ -203,8 +203,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 		}
 		catch
 		{
-			// Any exception yields null rather than an empty list, and IsBusyGettingClubs keeps
-			// whatever value it had when the exception was thrown.
+			// Any exception yields null rather than an empty list, and IsBusyGettingClubs is
+			// cleared.
+			IsBusyGettingClubs = false;
 			return null;
 		}
 	}
@@ -244,7 +245,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 		catch (Exception ex)
 		{
 			// Errors are returned as a result value rather than thrown, so the command itself does
-			// not fault. If an exception occurs after IsBusy is set, IsBusy stays true.
+			// not fault. IsBusy is cleared on any exception.
+			IsBusy = false;
 			return AlreTor.BLL.DAL.Remote.Service.DTO.DBReturnDTO.FromException(ex);
 		}
 	}
