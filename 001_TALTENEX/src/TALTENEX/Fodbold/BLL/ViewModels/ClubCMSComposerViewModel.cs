@@ -214,11 +214,10 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
         {
           // Convert checked categories to Ids to be sent to API on update and save
           NewsInfo.Categories.Where(x => x.IsSelected).ForEach(x => categoryIDs.Add(x.Id));
+
+          // ASSIGN WORKING ITEM PROP-VALUES (kept as stored while NewsInfo is missing)
+          WorkingItem.Categories = categoryIDs.Any() ? categoryIDs.ToArray() : null;
         }
-
-
-        // ASSIGN WORKING ITEM PROP-VALUES
-        WorkingItem.Categories = categoryIDs.Any() ? categoryIDs.ToArray() : null;
 
 
         // UPDATE SELECTED CATEGORY DISPLAY
@@ -355,6 +354,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
       }
       catch (Exception e)
       {
+        this.DismissHud();
+
         PublishResult = DBReturnDTO.FromException(e);
       }
 
@@ -460,7 +461,12 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
     {
       var categoryPickerSheetItems = new List<PickerSheetListItemModel>();
 
-      // Unlike the folder picker, this has no check for NewsInfo or its categories being null.
+      // Nothing is shown when NewsInfo or its categories are missing.
+      if (NewsInfo == null || NewsInfo.Categories.NullOrEmpty())
+      {
+        return;
+      }
+
       var categories = NewsInfo.Categories;
 
       categories.ForEach(x => categoryPickerSheetItems.Add(new PickerSheetListItemModel
@@ -475,7 +481,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
           category.IsSelected = !category.IsSelected;
 
           // Show display
-          SelectedCategoriesDisplay = category.Name;
+          UpdateSelectedCategoriesDisplay();
         }
       }));
 
