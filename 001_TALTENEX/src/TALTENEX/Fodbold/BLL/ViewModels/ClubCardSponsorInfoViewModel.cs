@@ -107,20 +107,19 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
 				List<ClubCardSponsorDTO> sponsorList = new List<ClubCardSponsorDTO>();
 
-				// The fetched list is returned, but the sponsor is re-read from
-				// CardModel.Sponsors, so the refreshed sponsor reflects the card model rather than
-				// this response.
+				// The fetched list is returned, and the sponsor is re-read from it, so the
+				// refreshed sponsor reflects this response.
 				sponsorList = new List<ClubCardSponsorDTO>(await ServiceAPI.ClubCard.GetClubCardSponsorList(CardModel.Id, false, sponsor.IsTALTENEX, cardModel.Person.ID));
 
 				if (raise)
 				{
 					// First throws when the sponsor is no longer on the card; the catch then
 					// returns null.
-					Sponsor = CardModel.Sponsors.Where(x => x.Id == sponsor.Id).First();
+					Sponsor = sponsorList.Where(x => x.Id == sponsor.Id).First();
 				}
 				else
 				{
-					sponsor = CardModel.Sponsors.Where(x => x.Id == sponsor.Id).First();
+					sponsor = sponsorList.Where(x => x.Id == sponsor.Id).First();
 				}
 
 				IsBusy = false;
