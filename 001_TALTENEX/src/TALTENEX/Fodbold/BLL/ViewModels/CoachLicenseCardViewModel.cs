@@ -140,10 +140,13 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                         }
                         return null;
                     }
-                    // When SharedInformation is missing, it is fetched and the upload then goes
-                    // ahead without asking for consent.
+                    // When SharedInformation is missing, it is fetched and consent is then asked
+                    // for. Without it, nothing is uploaded.
                     await GetSharedInformationImpl();
-                    UpdateUserProfileImageImpl(imageData, true);
+                    if (SharedInformation != null)
+                    {
+                        UpdateUserProfileImageImpl(imageData, false);
+                    }
                     return null;
 
                 }
@@ -158,8 +161,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 payload.AddItem("ProfileImageExt", "jpg");
 
 
-                // IsBusy is reset only on the normal path. An exception from the post leaves it
-                // set to true.
+                // IsBusy is reset on the normal path and in the catch block.
                 IsBusy = true;
 
                 var rd = await fn.Post(payload);
@@ -190,6 +192,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             }
             catch (Exception ex)
             {
+                IsBusy = false;
                 RxInteraction.Command.ShowAlertDialog(TXT.Get("insert_error_message"), TXT.Get("error"), TXT.Get("ok"));
                 return new DBReturnDTO(false, -1, TXT.Get("insert_error_message"), ex);
             }
