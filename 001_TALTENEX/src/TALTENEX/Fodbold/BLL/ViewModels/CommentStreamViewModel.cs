@@ -330,7 +330,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
         {
             // This dereferences TileConfiguration without a null check, so every long-pressed item
             // needs one.
-            if (listItem.TileConfiguration.TileIdentifier == TileIdentifier.CommentStreamCommentListItem)
+            if (listItem.TileConfiguration.TileIdentifier == TileIdentifier.CommentStreamCommentListItem
+                && CanDelete((CommentModel)listItem.Payload))
             {
                 BeginDeleteComment((CommentModel)listItem.Payload);
             }
