@@ -317,6 +317,10 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
         private void TextChanged(string textInput)
         {
             // CourseMembers is null until the first load has finished.
+            if (CourseMembers == null)
+            {
+                return;
+            }
             SortListAndShow(CourseMembers, textInput);
         }
     }
