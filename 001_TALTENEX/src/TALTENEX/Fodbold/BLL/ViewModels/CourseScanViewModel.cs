@@ -195,9 +195,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             {
                 if (result.IsSuccess)
                 {
-                    // Assumes MemberList has been loaded. SingleOrDefault throws if two members
+                    // Yields null when MemberList has not been loaded. SingleOrDefault throws if two members
                     // share the same PersonId.
-                    var person = MemberList!.SingleOrDefault(m => m.PersonId == data.Item1);
+                    var person = MemberList?.SingleOrDefault(m => m.PersonId == data.Item1);
                     if (person is not null)
                     {
                         person.HasArrived = true;
