@@ -230,8 +230,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Exercise
                     }
                     else
                     {
-                        // If the fetch fails, IsBusy stays true, even though the training was
+                        // If the fetch fails, IsBusy is cleared, even though the training was
                         // already created.
+                        IsBusy = false;
                         RxInteraction.Command.ShowToast(result.Error.Message);
                     }
                 }
@@ -301,14 +302,16 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Exercise
                 }
                 else
                 {
-                    // On a failed parse IsBusy is not cleared here, so callers that set it stay
-                    // busy.
+                    // On a failed parse IsBusy is cleared here as well, so callers that set it do
+                    // not stay busy.
+                    IsBusy = false;
                     RxInteraction.Command.ShowToast(result.Error.Message);
                 }
                 return _exerciseTraining;
             }
             catch
             {
+                IsBusy = false;
                 return new ExerciseTrainingDTO();
             }
         }
