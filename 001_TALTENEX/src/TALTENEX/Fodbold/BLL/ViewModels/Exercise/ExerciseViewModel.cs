@@ -99,9 +99,8 @@ public class ExerciseViewModel : ViewModelBase
                     control.Info.OnUpdated?.Invoke(control.Info);
                 }
 
-                // The check is only for null, so a sub-theme picked under an earlier theme stays
-                // selected after the theme changes.
-                if (SelectedExerciseSubTheme == null)
+                // A sub-theme that does not belong to the new theme is replaced by "not chosen".
+                if (SelectedExerciseSubTheme == null || SelectedExerciseSubTheme.ThemeId != value.ID)
                 {
                     ExerciseSubThemeDTO defaultValue = new()
                     {
@@ -312,10 +311,10 @@ public class ExerciseViewModel : ViewModelBase
                         selectedID = _coreSettings.LastSucceededExerciseSearchThemeID;
                     }
                 }
-                // Same rule as divisions: an ID missing from the fetched themes gives null to the
-                // setter, which reads value.ID and value.Name. Setting the theme here also enables
+                // Unlike divisions, an ID missing from the fetched themes falls back to the first
+                // picker value, since the setter reads value.ID and value.Name. Setting the theme here also enables
                 // or disables the sub-theme button and may seed a "not chosen" sub-theme.
-                SelectedExerciseTheme = selectedID > 0 ? ExerciseThemes.Find(x => x.ID == selectedID) : ExerciseThemePickervalues.First();
+                SelectedExerciseTheme = selectedID > 0 ? ExerciseThemes.Find(x => x.ID == selectedID) ?? ExerciseThemePickervalues.First() : ExerciseThemePickervalues.First();
 
             }
             else
