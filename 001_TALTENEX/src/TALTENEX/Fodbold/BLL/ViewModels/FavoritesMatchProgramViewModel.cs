@@ -105,16 +105,24 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
         DateTime _endDate;
         List<SegmentFlag> _segments;
         SegmentFlag _currentSegment;
+        int _loadGeneration;
 
         #endregion
         #region Methods
 
         private async Task<List<UnifiedMatch>> GetFavoritMatchprogramImpl()
         {
+            var generation = ++_loadGeneration;
             IsBusy = true;
             // Ticks of local DateTime values are sent, and the segment is sent as its flag
             // integer.
             var result = await ServiceAPI.MatchProgram.GetMatchProgramUser(AuthorizationUtils.LocalUser.UserID, StartDate.Ticks, EndDate.Ticks,(int)CurrentSegment);
+
+            // A newer load has started; its result and busy state take precedence.
+            if (generation != _loadGeneration)
+            {
+                return null;
+            }
 
             IsBusy = false;
 
