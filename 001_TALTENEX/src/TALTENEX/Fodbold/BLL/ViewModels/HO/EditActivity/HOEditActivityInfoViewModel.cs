@@ -372,7 +372,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.HO.EditActivity
             {
                 // Shown only for OnInfo sign-up. UpdateControls applies the same rule on later
                 // changes.
-                confirmSelectionCheckboxConfig.InitiallyHidden = SelectedSignupType.Id != (int)SignUpType.OnInfo;
+                confirmSelectionCheckboxConfig.InitiallyHidden = SelectedSignupType?.Id != (int)SignUpType.OnInfo;
             }
             
             var maxParticipantsConfirmedTextInputConfig = _activityFormConfig.GetControlConfiguration<TextInputConfiguration>("maxParticipantsConfirmedInput");
@@ -380,7 +380,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.HO.EditActivity
             {
                 // The max-confirmed field needs both OnInfo sign-up and a confirmed selection,
                 // matching UpdateControls.
-                maxParticipantsConfirmedTextInputConfig.InitiallyHidden = SelectedSignupType.Id != (int)SignUpType.OnInfo || ActivityVM.Activity.ConfirmSelection == false;
+                maxParticipantsConfirmedTextInputConfig.InitiallyHidden = SelectedSignupType?.Id != (int)SignUpType.OnInfo || ActivityVM.Activity.ConfirmSelection == false;
             }
 
             return ListItemModelFactory.Create(TileIdentifier.FormListItem, _activityFormConfig);
@@ -492,12 +492,12 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.HO.EditActivity
                 // This list of types must stay identical to showStadiumVenueTextInput in
                 // UpdateControls, negated here.
                 stadiumTextInputConfig.InitiallyHidden =
-                    SelectedType.Id != (int)TeamActivityTypeEnum.Training &&
-                    SelectedType.Id != (int)TeamActivityTypeEnum.Match &&
-                    SelectedType.Id != (int)TeamActivityTypeEnum.SeasonEvent &&
-                    SelectedType.Id != (int)TeamActivityTypeEnum.TrainingMeeting &&
-                    SelectedType.Id != (int)TeamActivityTypeEnum.BirthdayTreat &&
-                    SelectedType.Id != (int)TeamActivityTypeEnum.SeasonTrainingCampDuringEffort;
+                    SelectedType?.Id != (int)TeamActivityTypeEnum.Training &&
+                    SelectedType?.Id != (int)TeamActivityTypeEnum.Match &&
+                    SelectedType?.Id != (int)TeamActivityTypeEnum.SeasonEvent &&
+                    SelectedType?.Id != (int)TeamActivityTypeEnum.TrainingMeeting &&
+                    SelectedType?.Id != (int)TeamActivityTypeEnum.BirthdayTreat &&
+                    SelectedType?.Id != (int)TeamActivityTypeEnum.SeasonTrainingCampDuringEffort;
             }
 
             return ListItemModelFactory.Create(TileIdentifier.FormListItem, _timeAndPlaceFormConfig);
@@ -571,7 +571,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.HO.EditActivity
                     CreateDropdownButtonConfiguration("subscriptionDeadlineTimePicker", TXT.Get("time"),
                         FormatTimeDisplay(ActivityVM.Activity.SubscriptionDeadline), PickSubscriptionDeadlineTime)),
                 CreateCheckboxConfiguration("useReminderSettingsFromActivityTypeCheckbox",
-                    "Anvend påmindelsesindstillinger fra aktivitetstypen", false, x =>
+                    "Anvend påmindelsesindstillinger fra aktivitetstypen", ActivityVM.Activity.UseReminderSettingsFromActivityType == true, x =>
                     {
                         ActivityVM.Activity.UseReminderSettingsFromActivityType = x.isChecked;
                         UpdateFormCheckboxChecked(_visibilityFormConfig, "useReminderSettingsFromActivityTypeCheckbox", x.isChecked);
@@ -676,33 +676,36 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.HO.EditActivity
             // This must match the InitiallyEnabled rule in GetPaymentFormTile. When it is false,
             // payment and price are both reset, so a saved activity never carries a price without
             // payment.
-            var editableConditions = KOTeam.AllowPayment && SelectedSignupType != null &&
-                                     (SelectedSignupType.Id == (int)SignUpType.OnList ||
-                                      (SelectedSignupType.Id == (int)SignUpType.OnInfo &&
-                                       ActivityVM.Activity.ConfirmSelection));
+            if (KOTeam != null)
+            {
+                var editableConditions = KOTeam.AllowPayment && SelectedSignupType != null &&
+                                         (SelectedSignupType.Id == (int)SignUpType.OnList ||
+                                          (SelectedSignupType.Id == (int)SignUpType.OnInfo &&
+                                           ActivityVM.Activity.ConfirmSelection));
 
-            UpdateFormCheckboxEnabled(_paymentFormConfig, "paymentActivatedCheckbox", editableConditions);
-            if (editableConditions == false)
-            {
-                UpdateFormCheckboxChecked(_paymentFormConfig, "paymentActivatedCheckbox", false);
-                ActivityVM.Activity.PaymentActivated = false;
-                UpdateFormTextInputValue(_paymentFormConfig, "priceInput", null);
-                ActivityVM.Activity.Price = null;
-            }
+                UpdateFormCheckboxEnabled(_paymentFormConfig, "paymentActivatedCheckbox", editableConditions);
+                if (editableConditions == false)
+                {
+                    UpdateFormCheckboxChecked(_paymentFormConfig, "paymentActivatedCheckbox", false);
+                    ActivityVM.Activity.PaymentActivated = false;
+                    UpdateFormTextInputValue(_paymentFormConfig, "priceInput", null);
+                    ActivityVM.Activity.Price = null;
+                }
 
-            // The price, fee and total show only while payment is on. The total is recomputed here
-            // because the price may just have changed.
-            UpdateFormControlVisibility(_paymentFormConfig, "priceInput", ActivityVM.Activity.PaymentActivated);
-            UpdateFormControlVisibility(_paymentFormConfig, "administrationFeeText", ActivityVM.Activity.PaymentActivated);
-            UpdateFormControlVisibility(_paymentFormConfig, "totalPriceText", ActivityVM.Activity.PaymentActivated);
-            if (ActivityVM.Activity.PaymentActivated)
-            {
-                UpdateFormText(_paymentFormConfig, "totalPriceText", GetTotalPriceTextRows());
-            }
-            else
-            {
-                UpdateFormTextInputValue(_paymentFormConfig, "priceInput", null);
-                ActivityVM.Activity.Price = null;
+                // The price, fee and total show only while payment is on. The total is recomputed here
+                // because the price may just have changed.
+                UpdateFormControlVisibility(_paymentFormConfig, "priceInput", ActivityVM.Activity.PaymentActivated);
+                UpdateFormControlVisibility(_paymentFormConfig, "administrationFeeText", ActivityVM.Activity.PaymentActivated);
+                UpdateFormControlVisibility(_paymentFormConfig, "totalPriceText", ActivityVM.Activity.PaymentActivated);
+                if (ActivityVM.Activity.PaymentActivated)
+                {
+                    UpdateFormText(_paymentFormConfig, "totalPriceText", GetTotalPriceTextRows());
+                }
+                else
+                {
+                    UpdateFormTextInputValue(_paymentFormConfig, "priceInput", null);
+                    ActivityVM.Activity.Price = null;
+                }
             }
             
             if (SelectedType != null)
@@ -812,7 +815,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.HO.EditActivity
             // there is no price. Example: fee 5 and price 100 give 105.
             var totalPrice = ActivityVM.Activity.Price == null
                 ? KOTeam.AdministrationFee.ToDanishCurrency()
-                : (KOTeam.AdministrationFee + ActivityVM.Activity.Price.Value).ToDanishCurrency();
+                : (KOTeam.AdministrationFee.GetValueOrDefault() + ActivityVM.Activity.Price.Value).ToDanishCurrency();
             
             return new List<TextRow>
             {
