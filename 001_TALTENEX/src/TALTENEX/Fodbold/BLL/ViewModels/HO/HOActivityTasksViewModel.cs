@@ -68,6 +68,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.HO
         /// counter that leaves out the seat tile.
         /// </summary>
         private List<string> sectionTitles = new List<string>();
+
+        private int coachTilesVersion;
         
         public List<HOTeamTaskDTO> HOTeamTaskList
         {
@@ -361,7 +363,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.HO
                 // The titles in sectionTitles must be set before InitCoachTiles runs, because it
                 // indexes them by group.
                 CoachTeamActivityTaskModels = activityPersonTaskMembersGrouped;
-                InitCoachTiles();
+                await InitCoachTiles();
                 
                 IsBusy = false;
                 return response;
@@ -1059,10 +1061,10 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.HO
                     // activity is open for task sign-up. Otherwise the flag stays None.
                     if (HOTeamActivity.IsOpenForTaskSignup)
                     {
-                        // The comparison always uses the team's contact person ID. The red and
+                        // The comparison uses the acting person's ID from GetPerson. The red and
                         // orange branches in GetButtonColorFlag for own task persons depend on
                         // that ID matching.
-                        colorFlag = GetButtonColorFlag(item.Data, HOTeam.ContactPerson.ID);
+                        colorFlag = GetButtonColorFlag(item.Data, GetPerson().ID);
                     }
                     
                     switch (colorFlag)
@@ -1104,8 +1106,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.HO
             SectionedListItems = sections;
         }
         
-        private async void InitCoachTiles()
+        private async Task InitCoachTiles()
         {
+            var version = ++coachTilesVersion;
             var sections = new List<List<ListItemModel>>();
             int sectionId = 0;
 
@@ -1377,6 +1380,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.HO
                 sections = ListItemModelFactory.NoDataDescription.SectionedList("Ingen data fundet");
             }
 
+            if (version != coachTilesVersion)
+                return;
+
             SectionedListItems = sections;
         }
 
@@ -1599,10 +1605,10 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.HO
                     new ImageReference(imageName, ImageReference.ReferenceType.EmbeddedResource, imgColor),
                     listItem, i =>
                     {
-                        // Every coach button goes through UpdateTaskAssignmentByCoach without
-                        // coachDelete. That method decides between picking a task, accepting a bid
-                        // and removing an assignment.
-                        UpdateTaskAssignmentByCoach(item);
+                        // Every coach button goes through UpdateTaskAssignmentByCoach, with
+                        // coachDelete set for the red button. That method decides between picking
+                        // a task, accepting a bid and removing an assignment.
+                        UpdateTaskAssignmentByCoach(item, colorFlag == ColorFlag.Red);
                     }));
             }
 
