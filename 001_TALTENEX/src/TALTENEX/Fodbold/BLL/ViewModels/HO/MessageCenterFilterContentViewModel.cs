@@ -104,7 +104,10 @@ public class MessageCenterFilterContentViewModel : ViewModelBase
 
         var selectedIndexs = new List<int>();
         // An id not found in source gives -1, which is passed on to the picker as is.
-        SelectedNotificationSettings.ForEach(x => selectedIndexs.Add(Array.FindIndex(source.ToArray(), setting => setting.Id == x.Id)));
+        if (source != null)
+        {
+            SelectedNotificationSettings.ForEach(x => selectedIndexs.Add(Array.FindIndex(source.ToArray(), setting => setting.Id == x.Id)));
+        }
 
         RequestMultipleSelectionPickerSheet(
             new SheetCaptionInfo(TXT.Pick, TXT.Apply),
