@@ -97,6 +97,20 @@ namespace TALTENEX.Jobs.Tests
         }
 
         [Fact]
+        public void Team_activity_with_a_price_and_no_fee_shows_the_price_as_its_total()
+        {
+            var host = LoggedIn();
+            TeamWithActivity(host);
+            host.Answer(Api + "TeamActivity/GetTeamActivityPerson.json",
+                "{\"Id\":null,\"SignUpStatusId\":null,\"SignUpStatusName\":\"Ikke svaret\",\"Created\":\"2026-12-01T10:00:00\",\"TeamActivity\":{\"Id\":9901,\"Name\":\"Træning tirsdag\",\"TypeId\":1,\"TypeName\":\"Træning\",\"StartTime\":\"2027-01-12T17:00:00\",\"EndTime\":\"2027-01-12T18:30:00\",\"PaymentActivated\":true,\"Price\":150,\"SignUpCountList\":[],\"FileList\":[]},\"lButtons\":[]}");
+
+            host.FromMenu("Træner", "Holdaktiviteter");
+            var activity = host.Do("tap:Træning tirsdag");
+            Assert.Contains("Pris i alt", activity);
+            Assert.Equal(2, activity.Split("150 kr.").Length - 1);
+        }
+
+        [Fact]
         public void Team_activity_create_posts_the_new_activity()
         {
             var host = LoggedIn();

@@ -522,7 +522,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 			// The total is the sum of the two amounts, for example 150 + 10 = 160.
 			if (HOTeamActivity.Price != null || HOTeamActivity.AdministrationFee != null)
 			{
-				configurations.Add(CreateDetailRowConfig(3, TXT.TotalPrice, (HOTeamActivity.Price + HOTeamActivity.AdministrationFee).ToDanishCurrency(), true));
+				configurations.Add(CreateDetailRowConfig(3, TXT.TotalPrice, (HOTeamActivity.Price + HOTeamActivity.AdministrationFee ?? HOTeamActivity.Price ?? HOTeamActivity.AdministrationFee).ToDanishCurrency(), true));
 			}
 
 			if (HOTeamActivityPerson.HasPayment)
@@ -1458,14 +1458,14 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 		/// </summary>
 		private async void NegativeButtonClicked(StatusButtonConfigurations.Configuration buttonConfiguration, TeamActivityPersonModel activity)
 		{
-			HOTeamActivityPerson = await HoUtils.GetTeamActivityPerson(HOTeamActivity.Id, HOTeam);
+			HOTeamActivityPerson = await HoUtils.GetTeamActivityPerson(HOTeamActivity.Id, HOTeam) ?? HOTeamActivityPerson;
 
 			buttonConfiguration.OnActivityReloaded.Invoke();
 		}
 
 		public async void PositiveButtonClicked(StatusButtonConfigurations.Configuration buttonConfiguration, TeamActivityPersonModel activity)
 		{
-			HOTeamActivityPerson = await HoUtils.GetTeamActivityPerson(HOTeamActivity.Id, HOTeam);
+			HOTeamActivityPerson = await HoUtils.GetTeamActivityPerson(HOTeamActivity.Id, HOTeam) ?? HOTeamActivityPerson;
 
 			buttonConfiguration.OnActivityReloaded.Invoke();
 		}
@@ -1822,8 +1822,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 			RequestMap(new MapModel
 			{
 				LocationName = HOTeamActivity.Match.Stadium.Name,
-				Latitude = (double)HOTeamActivity.Match.Stadium.Latitude.Value,
-				Longitude = (double)HOTeamActivity.Match.Stadium.Longitude.Value,
+				Latitude = (double)HOTeamActivity.Match.Stadium.Latitude.GetValueOrDefault(),
+				Longitude = (double)HOTeamActivity.Match.Stadium.Longitude.GetValueOrDefault(),
 				Address = HOTeamActivity.Match.Stadium.Address,
 				City = HOTeamActivity.Match.Stadium.City,
 				Zip = HOTeamActivity.Match.Stadium.Zip
@@ -1835,8 +1835,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 			RequestMap(new MapModel
 			{
 				LocationName = competition.Stadium.Name,
-				Latitude = (double)competition.Stadium.Latitude.Value,
-				Longitude = (double)competition.Stadium.Longitude.Value,
+				Latitude = (double)competition.Stadium.Latitude.GetValueOrDefault(),
+				Longitude = (double)competition.Stadium.Longitude.GetValueOrDefault(),
 				Address = competition.Stadium.Address,
 				City = competition.Stadium.City,
 				Zip = competition.Stadium.Zip
