@@ -113,13 +113,14 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
         private async Task<List<TeamActivityListModel>> GetAllActivitiesImpl()
         {
-            // Also decides in LoadFilters whether the stored filters are read; that happens only
-            // on the first load, so in-memory selections win afterwards.
+            // Counts loads; LoadFilters reads the stored filters only until a selection exists,
+            // so in-memory selections win afterwards.
             _dataVersion += 1;
+            var isFirstLoad = _dataVersion == 1;
 
             // Only the first load shows the busy indicator; later refreshes on resume update the
             // list quietly.
-            if (_dataVersion == 1) IsBusy = true;
+            if (isFirstLoad) IsBusy = true;
 
             var pid = AuthorizationUtils.LocalPerson.ID;
 
@@ -140,7 +141,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 Activities = [];
             }
 
-            if (_dataVersion == 1) IsBusy = false;
+            if (isFirstLoad) IsBusy = false;
 
             return Activities;
         }
@@ -285,7 +286,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             }
 
             // Init selected filters from store
-            if (_dataVersion == 1)
+            if (_selectedFilters == null)
             {
                 List<string> filterPayloadStrings = Storagetil.GetStoredFilterPayloads();
                 List<TagModel> selectedFilters = new();
