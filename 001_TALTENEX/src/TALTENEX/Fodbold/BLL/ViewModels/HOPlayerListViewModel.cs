@@ -294,9 +294,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 x.Title = person.Person.FullName;
 
                 var rightSideAccessories = new List<ListItemAccessoryConfiguration>();
-                // Compares against the full date, including the year, so the flag appears only
-                // when BirthDate equals today's date.
-                if (person.Person.BirthDate == DateTime.Today)
+                // Compares month and day only, so the flag appears on the birthday in any year.
+                if (person.Person.BirthDate is DateTime birthDate && birthDate.Month == DateTime.Today.Month && birthDate.Day == DateTime.Today.Day)
                 {
                     rightSideAccessories.Add(
                         ListItemAccessoryConfiguration.ImageAccessory(
