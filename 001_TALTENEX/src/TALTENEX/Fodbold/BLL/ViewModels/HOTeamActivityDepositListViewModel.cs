@@ -471,6 +471,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 // submitting would fail validation.
                 _depositRequestBankAccount = (_depositInitial.BankRegNo, _depositInitial.BankAccountNo);
             }
+            _depositRequestRemark = null;
             
             var contents = new List<IControlConfiguration>(2)
             {
