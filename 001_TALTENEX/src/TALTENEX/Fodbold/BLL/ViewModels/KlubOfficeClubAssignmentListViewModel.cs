@@ -260,7 +260,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
     void ResetForm()
     {
       // Reset only changes the selection; the list is reloaded when "Anvend" is pressed.
-      HandleRequestStatusPicked(RequestStatusList.FirstOrDefault());
+      HandleRequestStatusPicked(RequestStatusList?.FirstOrDefault());
     }
 
     void PickRequestStatus()
