@@ -115,6 +115,11 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
             // Load data
             await GetClubAssignmentRequest.Execute(ItemId);
+            if (ClubAssignmentRequest == null)
+            {
+                RequestCloseView();
+                return;
+            }
             // This must run after the request has loaded, because the lookup reads
             // ClubAssignmentRequest.ClubAssignmentId.
             await GetListUnionRelatedClubAssignment.Execute();
