@@ -126,12 +126,14 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             if (_mailConfiguration.HasFeature_SendCopyToAssignment && _mailConfiguration.MailRecievers != null && _mailConfiguration.MailRecievers.ClubAssignmentList != null)
             {
                 // The cloud is added only if at least one non-null assignment exists. The ForEach
-                // below still visits null entries, however, and reads x.Name on them.
+                // below skips null entries.
                 if (_mailConfiguration.MailRecievers.ClubAssignmentList.Where(x => x != null).NotNullAndAny())
                 {
                     List<TagModel> inputTags = new List<TagModel>();
                     _mailConfiguration.MailRecievers.ClubAssignmentList.ForEach(x =>
                     {
+                        if (x == null)
+                            return;
                         // Every tag starts selected, but AssignmentRecipients is set only by the
                         // tag-cloud callback, not here.
                         inputTags.Add(new TagModel(x.Name, true, x));
@@ -156,9 +158,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 			{
 				additionalConfigs.Add(CreateMultilineTextInputConfiguration(@"body_text", "", TXT.Message, true, false, (input) =>
 				{
-					// The callback belongs to the "body_text" control but writes the value under
-					// the "body" key.
-					_viewInteraction.MailBodyInputText = UpdateFormTextInputValue(_formConfig, @"body", input);
+					// The callback belongs to the "body_text" control and writes the value under
+					// the same key.
+					_viewInteraction.MailBodyInputText = UpdateFormTextInputValue(_formConfig, @"body_text", input);
 				}));
 
 				var mailBodyWebViewConfiguration = CreateWebViewConfiguration(@"body_web", null);
