@@ -506,6 +506,12 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 			await throttle.Finalize();
 			interaction.SubmissionDidEnd?.Invoke();
 
+			if(result is null)
+			{
+				ShowAlertDialog(TXT.UpdateErrorMessage, TXT.Error, TXT.Ok);
+				return;
+			}
+
 			// Only a successful send closes the dialog, after the user has acknowledged the info
 			// alert; on failure the dialog stays open for another try.
 			if(result.IsSuccess)
