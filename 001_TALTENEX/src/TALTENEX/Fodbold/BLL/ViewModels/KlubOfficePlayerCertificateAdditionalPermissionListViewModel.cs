@@ -22,6 +22,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
         private List<RequestStatusModel> _availableRequestStatuses = null;
         private RequestStatusModel _selectedRequestStatus = null;
+        private RequestStatusModel _appliedRequestStatus = null;
 
         private List<PlayerCertificateAdditionalPermissionModel> _playerCertificateAdditionalPermissionList = null;
         #endregion Fields
@@ -60,16 +61,16 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
             if (payload != null)
             {
-                // The check uses the status picked in the filter rather than the item's own
+                // The check uses the status the list was last loaded with rather than the item's own
                 // status, because the list holds only requests fetched for that status. Ids 3 and
                 // 4 match the "already rejected" and "already approved" alerts, and those requests
                 // are not opened.
-                if(_selectedRequestStatus.Id == 3)
+                if(_appliedRequestStatus?.Id == 3)
                 {
                     ShowAlertDialog("Anmodningen er allerede afvist", TXT.Info, TXT.Ok);
                     return;
                 }
-                if (_selectedRequestStatus.Id == 4)
+                if (_appliedRequestStatus?.Id == 4)
                 {
                     ShowAlertDialog("Anmodningen er allerede godkendt", TXT.Info, TXT.Ok);
                     return;
@@ -142,7 +143,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
         {
             // Reset goes back to the first status (null if there is none). It only changes the
             // dropdown, and the list is not reloaded until the filters are applied.
-            HandleRequestStatusPicked(_availableRequestStatuses.FirstOrDefault());
+            HandleRequestStatusPicked(_availableRequestStatuses?.FirstOrDefault());
         }
 
         /// <summary>
@@ -240,7 +241,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
             RequestPickerSheet(TXT.Get("pick", "status"),
                                items.ToArray(),
-                               Array.FindIndex(_availableRequestStatuses.ToArray(), x => x.Id == _selectedRequestStatus?.Id).Clamp(-1, int.MaxValue));
+                               Array.FindIndex(_availableRequestStatuses?.ToArray() ?? new RequestStatusModel[0], x => x.Id == _selectedRequestStatus?.Id).Clamp(-1, int.MaxValue));
         }
         private void HandleRequestStatusPicked(RequestStatusModel status)
         {
@@ -289,7 +290,11 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 await GetRequestStatuses();
             }
 
-            var response = await ServiceAPI.KlubOffice.GetListPlayerCertificateAdditionalPermission(_clubAccess.FodaClubId, _selectedRequestStatus.Id);
+            _appliedRequestStatus = _selectedRequestStatus;
+
+            var response = _selectedRequestStatus == null
+                ? null
+                : await ServiceAPI.KlubOffice.GetListPlayerCertificateAdditionalPermission(_clubAccess.FodaClubId, _selectedRequestStatus.Id);
 
             if (throttle != null)
             {
