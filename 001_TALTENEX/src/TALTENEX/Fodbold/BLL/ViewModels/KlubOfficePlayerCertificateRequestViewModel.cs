@@ -1021,7 +1021,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 {
                     // The member id and last match date from the server replace the values just
                     // set from the picker, and FillForms then reveals the member forms.
-                    _certificateRequest.MemberId = _request.MemberId.Value;
+                    _certificateRequest.MemberId = _request.MemberId ?? member.MemberId;
                     _certificateRequest.LastMatchDate = _request.LastPlayedMatch;
                     FillForms();
                 }
