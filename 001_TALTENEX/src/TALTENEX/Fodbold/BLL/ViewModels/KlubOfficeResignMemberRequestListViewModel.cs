@@ -346,6 +346,11 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 			// still calls BuildList, which then shows whatever list is already held.
 			if (_selectedSportsType == null || _selectedRequestStatus == null)
 			{
+				if (throttle != null)
+				{
+					await throttle.Finalize();
+				}
+				IsBusy = false;
 				return null;
 			}
 
