@@ -123,8 +123,11 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 _resignMemberModel.MemberId = _requestDetail.MemberId ?? default;
                 _resignMemberModel.SportId = _requestDetail.SportId;
                 // The date is stored as DateTime ticks and defaults to today. Running this again
-                // after a member is picked resets any date chosen before back to today.
-                _resignMemberModel.ResignDate = DateTime.Today.Ticks;
+                // after a member is picked keeps any date chosen before.
+                if (_resignMemberModel.ResignDate <= 0)
+                {
+                    _resignMemberModel.ResignDate = DateTime.Today.Ticks;
+                }
                 _resignMemberModel.ClubId = ClubAccess.ClubId;
                 _resignMemberModel.UserId = _userId;
             }
@@ -788,7 +791,11 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
             interaction.SubmissionDidEnd?.Invoke();
 
-            if (result.IsSuccess)
+            if (result == null)
+            {
+                ShowAlertDialog(TXT.UpdateErrorMessage, TXT.Error, TXT.Ok);
+            }
+            else if (result.IsSuccess)
             {
                 // The dialog is dismissed only after the user closes the success alert.
                 await AwaitAlertDialog(result.MessageText, TXT.Info, true);
@@ -814,9 +821,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
                     if (IsTextRequest)
                     {
-                        // Details are fetched only on the first valid pick for a text request.
-                        // Picking another member afterwards keeps the details already loaded.
-                        if (_requestDetail == null)
+                        // Details are fetched on the first valid pick for a text request, and
+                        // again when a different member is picked afterwards.
+                        if (_requestDetail == null || _requestDetail.MemberId != _member?.MemberId)
                         {
                             // This is a TextRequest
                             if (_member != null && _member.MemberId != Guid.Empty)
@@ -826,8 +833,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                         }
                     }
 
-                    // FillResignModel here also resets ResignDate to today, while the date label
-                    // keeps any date picked earlier.
+                    // FillResignModel here keeps any ResignDate picked earlier, matching the date
+                    // label.
                     if (_requestDetail != null)
                     {
                         UpdateFormWithMember();
