@@ -227,7 +227,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
         {
             // Reset only restores the default status and its label. The list reloads only when the
             // apply button runs LoadList.
-            HandleRequestStatusPicked(RequestStatusList.FirstOrDefault());
+            HandleRequestStatusPicked(RequestStatusList?.FirstOrDefault());
         }
 
         private void PickRequestStatus()
@@ -251,7 +251,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             RequestPickerSheet(
                 TXT.Get(new[] { "pick", "status" }),
                 items.ToArray(),
-                Array.FindIndex(RequestStatusList.ToArray(), x => x.Id == SelectedRequestStatus?.Id).Clamp(-1, int.MaxValue)
+                (RequestStatusList?.FindIndex(x => x.Id == SelectedRequestStatus?.Id) ?? -1).Clamp(-1, int.MaxValue)
             );
         }
 
