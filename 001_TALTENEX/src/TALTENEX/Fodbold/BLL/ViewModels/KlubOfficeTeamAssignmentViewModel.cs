@@ -262,13 +262,23 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
             await GetTeamAssignmentRequest.Execute(ItemId);
 
+            // Without a request there is nothing to show, so the user sees an error and the view
+            // closes.
+            if (TeamAssignmentRequest == null)
+            {
+                await AwaitAlertDialog(TXT.DefaultErrorMessage, TXT.Error);
+
+                RequestCloseView();
+                return;
+            }
+
             await GetListClubAssignmentByKOClub.Execute();
 
             // A default id that is not in the list leaves ClubAssignment null. The first list
             // entry is used only when the request has no default at all.
             if (TeamAssignmentRequest.DefaultClubAssignmentId != null)
             {
-                ClubAssignment = ClubAssignmentList.FirstOrDefault(x => x.Id == TeamAssignmentRequest.DefaultClubAssignmentId);
+                ClubAssignment = ClubAssignmentList?.FirstOrDefault(x => x.Id == TeamAssignmentRequest.DefaultClubAssignmentId);
             }
             else if (ClubAssignmentList.NotNullAndAny())
             {
