@@ -100,10 +100,11 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
         async Task<List<LawsOfTheGameItemDTO>> GetFootballLawImpl()
         {
             IsBusy = true;
-            List<LawsOfTheGameItemDTO> listResult = await ServiceAPI.LawsOfTheGame_Football.GetFoldboldLaw(searchString);
+            string requestedSearch = searchString;
+            List<LawsOfTheGameItemDTO> listResult = await ServiceAPI.LawsOfTheGame_Football.GetFoldboldLaw(requestedSearch);
             // IsBusy is reset only when the call returns; if it throws, IsBusy stays true.
             IsBusy = false;
-            if (listResult != null)
+            if (listResult != null && requestedSearch == searchString)
             {
                 // A null result leaves the current list in place, while an empty list shows the
                 // no-hits row.
@@ -115,9 +116,10 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
         async Task<List<LawsOfTheGameItemDTO>> GetFutsalLawImpl()
         {
             IsBusy = true;
-            List<LawsOfTheGameItemDTO> listResult = await ServiceAPI.LawsOfTheGame_Futsal.GetFutsalLaw(searchString);
+            string requestedSearch = searchString;
+            List<LawsOfTheGameItemDTO> listResult = await ServiceAPI.LawsOfTheGame_Futsal.GetFutsalLaw(requestedSearch);
             IsBusy = false;
-            if (listResult != null)
+            if (listResult != null && requestedSearch == searchString)
             {
                 WrapAndPrepare(listResult);
             }
