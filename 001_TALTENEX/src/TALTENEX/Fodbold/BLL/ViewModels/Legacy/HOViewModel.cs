@@ -346,7 +346,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Legacy
 
             // Inserts when the member has no record yet or its id is unset; otherwise the existing
             // record is updated.
-            if (activityMember.TeamActivityPerson == null|| activityMember.TeamActivityPerson.Id.IsNullOrDefault())
+            if (activityMember?.TeamActivityPerson == null|| activityMember.TeamActivityPerson.Id.IsNullOrDefault())
             {
                 response = await ServiceAPI.HOTeamActivity.InsertTeamActivityPerson(payload);
             }
