@@ -615,9 +615,19 @@ public class LegacyMatchTeamCardViewModel : LegacyBaseViewModel
     public void DeleteTeamCardPlayer(int playerId, Action<string> completeAction, Action<Exception, string> failureAction)
     {
         _ = Task.Run<DBReturnDTO>(async () => {
-            // The task is fire-and-forget: callbacks run on a worker thread, not on the main
-            // thread, and any exception is lost.
-            return await DeleteTeamCardPlayerAsync(playerId, completeAction, failureAction);
+            // The task is fire-and-forget: callbacks are marshalled to the main thread, and any
+            // exception is passed to failureAction.
+            try
+            {
+                return await DeleteTeamCardPlayerAsync(playerId,
+                    message => MainThread.BeginInvokeOnMainThread(() => completeAction?.Invoke(message)),
+                    (ex, description) => MainThread.BeginInvokeOnMainThread(() => failureAction?.Invoke(ex, description)));
+            }
+            catch (Exception ex)
+            {
+                MainThread.BeginInvokeOnMainThread(() => failureAction?.Invoke(ex, ex.Message));
+                return null;
+            }
         });
     }
     public async Task<DBReturnDTO> DeleteTeamCardPlayerAsync(int playerId, Action<string> completeAction, Action<Exception, string> failureAction)
@@ -682,9 +692,9 @@ public class LegacyMatchTeamCardViewModel : LegacyBaseViewModel
             KOClubInfo = result.Single;
 
             // The "no choice" entry with ID 0 is put in front of both the team and department
-            // lists only when the first team has a positive ID, so it is not added twice if the
-            // list already starts with such an entry.
-            if (KOClubInfo.Team[0].ID > 0)
+            // lists only when the team list is empty or its first team has a positive ID, so it is
+            // not added twice if the list already starts with such an entry.
+            if (KOClubInfo.Team.Count == 0 || KOClubInfo.Team[0].ID > 0)
             {
                 KOClubInfo.Team.Insert(0, GetNoChoiceKOClub());
                 KOClubInfo.Department.Insert(0, GetNoChoiceKOClub());
