@@ -11,6 +11,7 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.DAL.SQLite.Entities;
 using AlreTor.BLL.Utilities;
 using System.Runtime.CompilerServices;
+using System.Threading;
 
 namespace TALTENEX.Fodbold.BLL.ViewModels.Legacy
 { 
@@ -171,12 +172,12 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Legacy
                 {
                     System.Console.WriteLine("Fetching sponsor locations");
                     
-                    // The request goes through a new instance, so the callback's viewModel is that
-                    // instance and not this one; the result is still stored on
-                    // this.SponsorLocations.
+                    // The request goes through a new instance; the callback's viewModel is set to
+                    // this one, and the result is stored on this.SponsorLocations.
                     var sponsorLocationsVM = new SponsorViewModel();
 					sponsorLocationsVM.GetSponsorLocation(delegate(SponsorViewModel viewModel, SponsorLocationDTO dto)
 					{
+						viewModel = this;
 						try
 						{
 							SponsorLocations = dto.ListOutput.ToSponsorLocationModelList();
@@ -194,6 +195,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Legacy
 							} else
 							{
 								string url;
+								int pending = 0;
 								Action func = delegate
 								{
 									// Works on the head of the shared queue; each pass of the loop
@@ -205,23 +207,24 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Legacy
 									var key = "LocationPinImage_" + Path.GetFileNameWithoutExtension(url);
 									var downloader = new FileDownloader(url, key);
 									// A pin already on disk is dequeued with no download.
-									// completeAction fires here only if that emptied the queue.
+									// completeAction fires here only if that emptied the queue
+									// and no download is still running.
 									if (File.Exists(downloader.LocalPath))
 									{
 										SponsorViewModel.locationPinImageUrls.Remove(downloader.Source);
-										if (SponsorViewModel.locationPinImageUrls.Empty())
+										if (SponsorViewModel.locationPinImageUrls.Empty() && Volatile.Read(ref pending) == 0)
 										{
 											completeAction(viewModel);
 										}
 									} else
 									{
 										// Failed and saved downloads both finish the same way:
-										// completeAction fires only if the queue is empty when the
-										// event arrives.
+										// completeAction fires only if the queue is empty and this
+										// was the last running download when the event arrives.
 										downloader.OnFailed += delegate(object sender, EventArgs e)
 										{
 											Console.WriteLine("FileDownloader OnFailed");
-											if (SponsorViewModel.locationPinImageUrls.Empty())
+											if (Interlocked.Decrement(ref pending) == 0 && SponsorViewModel.locationPinImageUrls.Empty())
 											{
 												completeAction(viewModel);
 											}
@@ -229,7 +232,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Legacy
 										downloader.OnLocalFileSaved += delegate(object sender, EventArgs e)
 										{
 											Console.WriteLine("FileDownloader OnLocalFileSaved");
-											if (SponsorViewModel.locationPinImageUrls.Empty())
+											if (Interlocked.Decrement(ref pending) == 0 && SponsorViewModel.locationPinImageUrls.Empty())
 											{
 												completeAction(viewModel);
 											}
@@ -237,12 +240,12 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Legacy
 										// Dequeued before Start() so the while loop moves on
 										// without waiting for the download.
 										SponsorViewModel.locationPinImageUrls.Remove(downloader.Source);
+										Interlocked.Increment(ref pending);
 										downloader.Start();
 									}
 								};
 								// Drains the whole queue at once, so every download is started
-								// before any finishes. By the time the handlers run the queue is
-								// usually empty, and each handler that sees it empty calls
+								// before any finishes. Only the last download to finish calls
 								// completeAction.
 								while (SponsorViewModel.locationPinImageUrls.Any())
 								{
