@@ -1247,7 +1247,16 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             if (refActivities.NotNullAndAny())
             {
                 var timespan = new DateTimeSpan(refActivities.First().ActivityDateTime, refActivities.Last().ActivityDateTime);
-                var result = await ServiceAPI.Referee.GetRefMatchProgram(AuthorizationUtils.LocalPerson.ID, timespan.From, timespan.To);
+                ServiceResult<RefMatchProgramDTO> result;
+                try
+                {
+                    result = await ServiceAPI.Referee.GetRefMatchProgram(AuthorizationUtils.LocalPerson.ID, timespan.From, timespan.To);
+                }
+                catch (Exception ex)
+                {
+                    // A failed request counts as a failed parse, so the rest of the feed still loads.
+                    result = new ServiceResult<RefMatchProgramDTO>(ex);
+                }
                 if (result.Parsed == false || result.List.NullOrEmpty())
                 {
                     RefMatches = new List<UnifiedMatch>();
@@ -1257,8 +1266,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                     RefMatches = UnifiedMatch.From(result.List);
                 }
 
-                // IsBusy is cleared on both paths. Exceptions are not caught here and go to
-                // GetAllDataImpl's catch, which leaves IsBusy as set.
+                // IsBusy is cleared on both paths.
                 IsBusy = false;
 
                 return Unit.Default;
@@ -2019,9 +2027,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 filters.ForEach(x =>
                 {
                     // This runs only after OpenFilterPicker or a selection change has assigned the
-                    // picker selection. If it is still null, Exists would throw here.
-                    if (_pickerSheetSelectedFilters
-                            .Exists(y => y.Payload.ToString() == x.Payload.ToString()))
+                    // picker selection. If it is still null, no tag is selected.
+                    if (_pickerSheetSelectedFilters?
+                            .Exists(y => y.Payload.ToString() == x.Payload.ToString()) == true)
                         selectedTags.Add(x);
                 });
 
