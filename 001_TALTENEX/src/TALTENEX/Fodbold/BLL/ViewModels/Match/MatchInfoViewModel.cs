@@ -356,10 +356,10 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Match
 						firstSection.Add(GetTeamClothesTile(clothes));
                     }
 				}
-				else if (Match.IsRefMatch)
+				else if (Match.IsRefMatch && refMatchInfo != null)
 				{
-					// Reads the field directly. RefMatchInfo must already be loaded before this
-					// runs for a referee match.
+					// Reads the field directly. Nothing is added until RefMatchInfo has loaded
+					// for a referee match.
 					var clothes = refMatchInfo.TeamClothes;
                     if (clothes.AnyClothes())
                     {
@@ -639,7 +639,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Match
 					textRows.Add(new TextRow(Match.RefMatch.RefereeMatch.RefDressingRoom));
 				}
 
-                var hasComment = RefMatchInfo.StadiumComment != null && RefMatchInfo.StadiumComment.Comment.HasVisibleCharacters();
+                var hasComment = RefMatchInfo != null && RefMatchInfo.StadiumComment != null && RefMatchInfo.StadiumComment.Comment.HasVisibleCharacters();
 				// The comment heading is always shown to referees. "Ingen kommentar" stands in
 				// when there is no text.
 				textRows.Add(new TextRow("KOMMENTAR OM SPILLESTED") { TextSize = 12, TextFontWeight = SystemFontWeight.SemiBold, LineSpacing = 15 });
