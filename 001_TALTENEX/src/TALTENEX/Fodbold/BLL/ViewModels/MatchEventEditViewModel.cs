@@ -175,6 +175,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 					{
 						if (Editor == Editors.Person1)
 						{
+							ViewInteraction.Official = null;
+							ViewInteraction.Player1 = null;
+
 							if (teamCardItemModel.MatchTeamCardOfficial != null)
 							{
 								ViewInteraction.Official = teamCardItemModel.MatchTeamCardOfficial;
