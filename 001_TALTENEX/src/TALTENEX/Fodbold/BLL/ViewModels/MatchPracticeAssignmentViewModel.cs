@@ -98,7 +98,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             {
 
                 // Any exception ends the command with null instead of a list, and GettingClubs is
-                // not reset on this path.
+                // reset on this path.
+                GettingClubs = false;
                 return null;
             }
         }
@@ -115,7 +116,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
                 IsBusy = true;
                 var result = await ServiceAPI.Club.SavePersonClubAssignmentRequest(SelectedClub.ID, personId, "MatchPractice");
-                // IsBusy is cleared only on success; the catch path leaves it as it was.
+                // IsBusy is cleared on success here and on failure in the catch path.
                 IsBusy = false;
                 // The server's message is shown whether the save succeeded or not.
                 RxInteraction.Command.ShowAlertDialog(result.Message);
@@ -126,6 +127,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 // Exceptions are turned into a DBReturnDTO, so callers receive a result object
                 // rather than a faulted command.
                 var dReturn = DBReturnDTO.FromException(e);
+                IsBusy = false;
+                RxInteraction.Command.ShowAlertDialog(dReturn.Message);
                 return dReturn;
             }
         }
