@@ -87,8 +87,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             } 
             catch
             {
-                // Failures are swallowed and yield null instead of a list; IsBusy is not reset on
-                // this path, so it stays true after an exception.
+                // Failures are swallowed and yield null instead of a list; IsBusy is reset on
+                // this path as well.
+                IsBusy = false;
                 return null;
             }
         }
