@@ -263,12 +263,13 @@ public class MatchPracticeEditRequestViewModel : ViewModelBase
                     // Set primary team (if unambiguous)
                     if (allTeams.NotNullAndAny())
                     {
-                        // Picks the only team when allTeams holds exactly one. Otherwise it keeps
-                        // the current team only if its Id is found in allTeams, and clears it if
-                        // not. SingleOrDefault throws if two teams share that Id.
-                        Request.Team = allTeams.Count == 1
-                            ? allTeams.First()
-                            : allTeams?.SingleOrDefault(y => y.Id == Request.Team?.Id);
+                        // Picks the only team when the selected club has exactly one. Otherwise it
+                        // keeps the current team only if its Id is found among the club's teams,
+                        // and clears it if not. SingleOrDefault throws if two teams share that Id.
+                        var clubTeams = allTeams.Where(y => y.ClubGUID == x.ClubGUID).ToList();
+                        Request.Team = clubTeams.Count == 1
+                            ? clubTeams.First()
+                            : clubTeams.SingleOrDefault(y => y.Id == Request.Team?.Id);
                     }
 
                     // Set PracticeMatchRowTournaments
@@ -287,7 +288,7 @@ public class MatchPracticeEditRequestViewModel : ViewModelBase
                     // Set requested stadium
                     if (initializing && sourceRequest.Stadium != null)
                     {
-                        Request.Stadium = Stadiums.SingleOrDefault(y => y.Id == sourceRequest.Stadium.Id);
+                        Request.Stadium = Stadiums?.SingleOrDefault(y => y.Id == sourceRequest.Stadium.Id);
                     }
 
                     // Cleared only after the first club load finishes. Until then the Team,
@@ -311,7 +312,7 @@ public class MatchPracticeEditRequestViewModel : ViewModelBase
             .Subscribe(x =>
             {
                 if (x != null) GetTeamPracticeMatchTimes.Execute().Subscribe();
-                if (initializing && Request.TeamPoolRowTournamentId > 0 && x.TeamPoolRowTournaments.NotNullAndAny())
+                if (initializing && Request.TeamPoolRowTournamentId > 0 && x != null && x.TeamPoolRowTournaments.NotNullAndAny())
                 {
                     SelectedTeamPoolRowTournament = x.TeamPoolRowTournaments.SingleOrDefault(y => y.Id == sourceRequest.TeamPoolRowTournamentId);
                 }
@@ -456,8 +457,10 @@ public class MatchPracticeEditRequestViewModel : ViewModelBase
             IsBusy = false;
             return (Clubs, allTeams);
         }
-        catch
+        catch (Exception e)
         {
+            IsBusy = false;
+            Console.WriteLine(e.Message);
             return (new List<ClubDTO>(), new List<HOTeamDTO>());
         }
     }
