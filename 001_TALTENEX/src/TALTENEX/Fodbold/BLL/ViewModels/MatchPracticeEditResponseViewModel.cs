@@ -229,12 +229,12 @@ namespace TALTENEX.Fodbold.BLL.ViewModels //Name space from folder
             GetDivisions = ReactiveCommand.CreateFromTask(async _ => await GetDivisionsImpl());
             SaveResponse = ReactiveCommand.CreateFromTask(async _ => await SaveResponseImpl());
 
-            // Teams are loaded before divisions, off the UI thread; the subscriptions in SetupRX
+            // Divisions are loaded before teams, off the UI thread; the subscriptions in SetupRX
             // are attached while these loads are still running.
             _ = Task.Run(async () =>
             {
-                await GetClubsAndTeamsImpl();
                 await GetDivisionsImpl();
+                await GetClubsAndTeamsImpl();
             }
             );
             SetupRX();
@@ -404,9 +404,12 @@ namespace TALTENEX.Fodbold.BLL.ViewModels //Name space from folder
 
                 return Divisions;
             }
-            catch
+            catch (Exception ex)
             {
-                return new List<DivisionDTO>();
+                Console.WriteLine(ex.Message);
+                Divisions = new List<DivisionDTO>();
+                IsBusyGettingDivisions = false;
+                return Divisions;
             }
         }
 
@@ -469,8 +472,10 @@ namespace TALTENEX.Fodbold.BLL.ViewModels //Name space from folder
                 }
                 return res;
             }
-            catch
+            catch (Exception ex)
             {
+                IsBusy = false;
+                Command.ShowAlertDialog(ex.Message, TXT.Get("error"), TXT.Get("ok"));
                 return null;
             }
         }
