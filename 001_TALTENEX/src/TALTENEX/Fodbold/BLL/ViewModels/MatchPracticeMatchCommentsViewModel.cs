@@ -65,8 +65,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                     CreatedBy = x.CreatedBy
                 }));
 
-                // IsBusy is reset only on success; an exception from the service call skips this
-                // line and leaves it set.
+                // An exception from the service call skips this line; the catch block resets
+                // IsBusy instead.
                 IsBusy = false;
 
                 Comments = models;
@@ -75,6 +75,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             }
             catch
             {
+                IsBusy = false;
                 return null;
             }
         }
