@@ -60,20 +60,22 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
                 Info = info;
 
-                // A null result shows an unavailable message, while a thrown exception returns
-                // null without setting it.
+                // A null result shows an unavailable message; a thrown exception shows the same
+                // message and returns null.
                 UserContentError = info == null ? new ErrorInfo() { Message = "Kampinfo er ikke tilgængelig" } : null;
 
                 return info;
             }
             catch
             {
+                IsBusy = false;
+                UserContentError = new ErrorInfo() { Message = "Kampinfo er ikke tilgængelig" };
                 return null;
             }            
         }
 
         /// <summary>
-        /// IsBusy is cleared only on success; a thrown call leaves it set and returns null.
+        /// IsBusy is cleared on success and on failure; a thrown call returns null.
         /// </summary>
         private async Task<DBReturnDTO> DeleteResponseImpl(int id)
         {
@@ -89,6 +91,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             }
             catch
             {
+                IsBusy = false;
                 return null;
             }
         }
