@@ -128,7 +128,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
             // The same sample matches are used for every tab; they are grouped into month-and-year
             // sections by Date.
-            ListItemModelFactory.Wrap(new List<MatchPracticeDTO>()
+            var sections = ListItemModelFactory.Wrap(new List<MatchPracticeDTO>()
             {
                 new MatchPracticeDTO(){ HomeTeamName = "Hold 1", AwayTeamName = "Hold 2", Date = DateTime.Now.AddMonths(-1), Time = new TimeSpan(12, 30, 0) },
                 new MatchPracticeDTO(){ HomeTeamName = "Hold 1", AwayTeamName = "Hold 2", Date = DateTime.Now.AddDays(-8), Time = new TimeSpan(15, 00, 0) }
@@ -139,8 +139,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             },
             new ListItemModelFactory.WrappingDataSource<DateTime>(ListItemModelFactory.WrappingDataSource.SectionTitleDateTimeFormatting.MonthYear));
 
-            // The sectioned list is replaced by a single empty section after the wrap call.
-            SectionedListItems = new List<List<ListItemModel>> { new List<ListItemModel>() };
+            // The sectioned list is set to the result of the wrap call.
+            SectionedListItems = sections;
 
             // All three commands always return null rather than a list.
             return null;
