@@ -99,6 +99,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             }
             catch
             {
+                IsBusy = false;
                 return null;
             }
         }
@@ -121,6 +122,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             }
             catch
             {
+                IsBusy = false;
                 return null;
             }
         }
@@ -139,6 +141,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             }
             catch
             {
+                IsBusy = false;
                 return null;
             }
         }
