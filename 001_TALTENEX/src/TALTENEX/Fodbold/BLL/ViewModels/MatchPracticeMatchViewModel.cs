@@ -80,8 +80,19 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 				}
 
 				// Run without awaiting so the constructor returns at once; Request is set later
-				// from a background thread, and exceptions in the task are not observed.
-				Task.Run(LoadAndNotify);
+				// from a background thread, and an exception clears IsBusy and shows an error.
+				Task.Run(async () =>
+				{
+					try
+					{
+						await LoadAndNotify();
+					}
+					catch (Exception)
+					{
+						IsBusy = false;
+						RxInteraction.Command.ShowInlineView($"Hovsa!{Environment.NewLine}{Environment.NewLine}{TXT.Get("data_transfer_error_message")}");
+					}
+				});
 			}
 			else if (responseId > 0)
 			{
@@ -120,7 +131,18 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 					}
 				}
 
-				Task.Run(LoadAndNotify);
+				Task.Run(async () =>
+				{
+					try
+					{
+						await LoadAndNotify();
+					}
+					catch (Exception)
+					{
+						IsBusy = false;
+						RxInteraction.Command.ShowInlineView($"Hovsa!{Environment.NewLine}{Environment.NewLine}{TXT.Get("data_transfer_error_message")}");
+					}
+				});
 			}
 		}
 
