@@ -98,7 +98,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             }
             catch
             {
-                // On failure the command yields null and IsBusy stays true.
+                // On failure the command yields null and IsBusy is cleared.
+                IsBusy = false;
                 return null;
             }
         }
