@@ -85,7 +85,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             }
             catch
             {
-                // An exception returns null without resetting IsBusy.
+                // An exception resets IsBusy and returns null.
+                IsBusy = false;
                 return null;
             }
         }
@@ -96,7 +97,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             {
                 IsBusy = true;
 
-                // IsBusy is reset only when this call completes without throwing.
+                // IsBusy is reset whether or not this call throws.
                 var result = await ServiceAPI.MatchPractice.DeleteTeamPracticeMatchResponse(id);
 
                 IsBusy = false;
@@ -105,6 +106,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             }
             catch
             {
+                IsBusy = false;
                 return null;
             }
         }
