@@ -178,7 +178,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
         public DateTime? SelctedDateTo
         {
-            get => _dateFrom;
+            get => _dateTo;
             // A null end date is stored as default(DateTime). Its Ticks are 0, so
             // FormatDateDisplay shows it as "not_specified".
             set { this.RaiseAndSetIfChanged(ref _dateTo, value ?? default); UpdateDateConfig(); }
@@ -245,7 +245,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
         {
             get
             {
-                var list = _distances.ToList();
+                var list = _distances?.ToList();
                 if (list.NullOrEmpty())
                 {
                     Command.ShowToast(TXT.Get("none_available", "distances"));
@@ -626,7 +626,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
         private void ResetRowForm()
         {
             SelectedGender = SelectedGender;
-            SelectedDistance = this.DistancePickerValues[0];
+            var distances = this.DistancePickerValues;
+            if (distances != null)
+                SelectedDistance = distances[0];
             SelectedDivision = this.DivisionPickerValues[0];
             SelctedDateFrom = DateTime.Now;
             SelctedDateTo = null;
@@ -637,6 +639,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             var items = new List<PickerSheetListItemModel>();
 
             var dataSource = DistancePickerValues;
+            if (dataSource == null)
+                return;
 
             dataSource.ForEach(x => items.Add(new PickerSheetListItemModel { Title = x.Name, Payload = x,
                 ItemSelected = _ =>
@@ -667,6 +671,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                     SelectedDistance = (PracticeDistanceDTO)item.Payload;
                 }
             }));
+
+            if (zipCodeList == null)
+                return;
 
             // Request the native UI to show picker
             RequestNumericRangePickerSheet("Start zip", "End zip", zipCodeList.ToArray(), zipCodeList.ToArray(), SelectedZipFrom.Item3, SelectedZipTo.Item3, "close");
