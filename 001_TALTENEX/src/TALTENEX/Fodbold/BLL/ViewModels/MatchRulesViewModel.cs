@@ -38,7 +38,7 @@ public class MatchRulesViewModel : ViewModelBase
     {
         get
         {
-            if (!_matchRulesURL.Contains("https"))
+            if (_matchRulesURL != null && !_matchRulesURL.Contains("https"))
             {
                 _matchRulesURL = _matchRulesURL.Replace("http", "https");
             }
