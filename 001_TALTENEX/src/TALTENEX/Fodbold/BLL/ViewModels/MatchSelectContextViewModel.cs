@@ -236,9 +236,8 @@ public class MatchSelectContextViewModel : ViewModelBase
     {
         switch (this.SearchPageContext)
         {
-            // Only these contexts reload on a coop change; the result list picks up the new flag
-            // on the next fetch.
-            case MatchSelectViewModel.SearchContext.Livescore:
+            // Only these contexts reload on a coop change; live score ignores the flag.
+            case MatchSelectViewModel.SearchContext.MatchResult:
             case MatchSelectViewModel.SearchContext.MatchTeamCard:
                 this.GetMatches?.Execute().Subscribe();
                 break;
@@ -336,8 +335,9 @@ public class MatchSelectContextViewModel : ViewModelBase
         }
         catch (Exception ex)
         {
-            // On failure the list shows the error tile, IsBusy stays as it was, and callers get an
+            // On failure the list shows the error tile, IsBusy is cleared, and callers get an
             // empty list.
+            this.IsBusy = false;
             ShowErrorTile();
 
             return [];
