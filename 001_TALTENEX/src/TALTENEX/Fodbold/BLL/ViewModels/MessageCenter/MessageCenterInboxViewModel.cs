@@ -238,8 +238,8 @@ public class MessageCenterInboxViewModel : ViewModelBase
         _dateFrom = DateTime.Now.AddMonths(-3);
         _dateTo = DateTime.Now;
 
-        // The window end is fixed at construction, so messages arriving later appear only if the
-        // end is moved.
+        // The window end is moved to the current time on each pull or dirty refresh, so messages
+        // arriving later appear once the list is refreshed; a filter's end date is kept until then.
         ConfigureListRefresh(true, true);
         ListRefresh.ForwardTitle = "Hent 14 dage længere tilbage";
         ListRefresh.BackwardTitle = "Slip for at opdatere";
@@ -273,6 +273,7 @@ public class MessageCenterInboxViewModel : ViewModelBase
         if (IsDirty)
         {
             IsDirty = false;
+            _dateTo = DateTime.Now;
             RefreshList();
         }
     }
@@ -280,9 +281,10 @@ public class MessageCenterInboxViewModel : ViewModelBase
     public override void OnAssociatedListRefresh((DateTime, DateTime) dateTimes, ListRefreshState.RefreshDirection direction, Action endRefresh)
     {
         // Pulling is ignored while selecting, so the list is not rebuilt under the user's
-        // selection; endRefresh is then never called.
+        // selection; only the pull indicator is ended.
         if (IsSelectorVisible)
         {
+            endRefresh?.Invoke();
             return;
         }
 
@@ -293,6 +295,7 @@ public class MessageCenterInboxViewModel : ViewModelBase
             _dateFrom = _dateFrom.AddDays(-14);
         }
 
+        _dateTo = DateTime.Now;
         RefreshList();
         // Called without awaiting RefreshList, so the pull indicator ends before the data arrives.
         endRefresh?.Invoke();
