@@ -214,6 +214,7 @@ public class MessageCenterMessageViewModel : ViewModelBase
         }
         catch
         {
+            IsBusy = false;
             return false;
         }
     }
@@ -239,6 +240,7 @@ public class MessageCenterMessageViewModel : ViewModelBase
         }
         catch
         {
+            IsBusy = false;
             return false;
         }
     }
@@ -275,6 +277,11 @@ public class MessageCenterMessageViewModel : ViewModelBase
         }
         catch (Exception ex)
         {
+            IsBusy = false;
+            if (SetMessageArchivedResultUserMessageEnabled)
+            {
+                RxInteraction.Command.ShowAlertDialog(ex.Message, TXT.Get("error"), TXT.Get("ok"));
+            }
             return DBReturnStatus.FromException(ex);
         }
     }
@@ -300,6 +307,8 @@ public class MessageCenterMessageViewModel : ViewModelBase
         }
         catch (Exception ex)
         {
+            IsBusy = false;
+            DeleteSuccess = false;
             return DBReturnStatus.FromException(ex);
         }
     }
