@@ -239,6 +239,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             }
             catch
             {
+                IsBusyGettingMessageReceiverList = false;
+                RxMessageBus.SendMessage(false, "MessageCenterSearchRecipients_IsBusyGettingMessageReceiverList");
                 return new List<MessageReceiverDTO>();
             }
         }
@@ -326,6 +328,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             }
             catch
             {
+                IsBusy = false;
                 return null;
             }
         }
@@ -443,6 +446,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             }
             catch (Exception ex)
             {
+                IsBusySendingMessage = false;
                 // Exceptions come back as a result instead of being thrown, so callers must check
                 // IsSuccess.
                 return DBReturnDTO.FromException(ex);
