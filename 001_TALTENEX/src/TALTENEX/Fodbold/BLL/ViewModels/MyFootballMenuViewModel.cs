@@ -47,8 +47,8 @@ public class MyFootballMenuViewModel : ViewModelBase
     public MyFootballMenuViewModel(System.Action profileImageAction)
     {
         _profileImageAction = profileImageAction;
-        // Login state is taken once at construction and afterwards only changed to true by a
-        // successful login callback.
+        // Login state is taken once at construction, afterwards set to true by a successful
+        // login callback and cleared when the content is refilled after the user logged out.
         _loggedIn = AuthorizationUtils.IsUserLoggedIn();
         Subscribe_LocalUserLoggedIn();
         Subscribe_LocalUserLoggedOut();
@@ -124,6 +124,7 @@ public class MyFootballMenuViewModel : ViewModelBase
 
     public void FillContent()
     {
+        _loggedIn = _loggedIn && AuthorizationUtils.IsUserLoggedIn();
         FillContent(_loggedIn);
     }
 
