@@ -70,12 +70,19 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.NTeam
                 if (_loadList)
                 {
                     IsBusy = true;
-                    var r = await ServiceAPI.NTeam.Search(_yearFrom, _yearTo, Gender, TeamType.Id);
-                    IsBusy = false;
-                    if (r.Parsed)
-                        _matches = r.List;
-                    else
-                        _matches = new List<NTeamMatchDTO>();
+                    try
+                    {
+                        var r = await ServiceAPI.NTeam.Search(_yearFrom, _yearTo, Gender, TeamType.Id);
+                        IsBusy = false;
+                        if (r.Parsed)
+                            _matches = r.List;
+                        else
+                            _matches = new List<NTeamMatchDTO>();
+                    }
+                    finally
+                    {
+                        IsBusy = false;
+                    }
                 }
                 // After the first run every later run reloads, so refreshes pick up the widened
                 // year range.

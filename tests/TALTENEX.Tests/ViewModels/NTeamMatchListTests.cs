@@ -1,0 +1,51 @@
+using System.Reactive.Linq;
+using System.Reactive.Threading.Tasks;
+using AlreTor.BLL;
+using AlreTor.BLL.DAL.Remote.Service;
+using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
+using TALTENEX.Fodbold.BLL.ViewModels.NTeam;
+using TALTENEX.Tests.AlreTor;
+using Xunit;
+
+namespace TALTENEX.Tests.ViewModels
+{
+    [Collection("Backend")]
+    public class NTeamMatchListTests : IDisposable
+    {
+        readonly ServiceProxyTests.TestServer server = new ServiceProxyTests.TestServer();
+        readonly string savedBackend = Environment.GetEnvironmentVariable(ServiceProxy.BackendSettingName);
+        readonly ServiceInfo savedService = ServiceInfo.DefaultService;
+        readonly bool savedIsTest = ServiceInfo.IsTest;
+
+        public NTeamMatchListTests()
+        {
+            Environment.SetEnvironmentVariable(ServiceProxy.BackendSettingName, server.Url);
+            ServiceInfo.IsTest = false;
+            ServiceInfo.DefaultService = new ServiceInfo("https://appservice.football-app.example");
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable(ServiceProxy.BackendSettingName, savedBackend);
+            ServiceInfo.DefaultService = savedService;
+            ServiceInfo.IsTest = savedIsTest;
+            server.Dispose();
+        }
+
+        [Fact]
+        public async Task After_a_failed_load_the_national_team_match_list_loads_again()
+        {
+            // The first load gets an empty reply, which the match search cannot read.
+            server.Replies.Enqueue((200, ""));
+            server.Replies.Enqueue((200, "<Result><m_Item1><Match><Id>9001</Id><MatchDate>2027-03-25T00:00:00</MatchDate><MatchTime>20:45</MatchTime><HomeTeam>Danmark</HomeTeam><AwayTeam>Skotland</AwayTeam><PlacementId>1</PlacementId><lReferees/><lPlayers/><lEvents/></Match></m_Item1></Result>"));
+
+            var vm = new NTeamMatchListViewModel(Gender.Male, new NTeamTeamTypeDTO { Id = 330, Name = "A-landsholdet" }, 2027, 2028);
+            for (var i = 0; i < 500 && server.Requests.Count == 0; i++) await Task.Delay(20);
+            await vm.GetMatches.IsExecuting.Where(x => !x).FirstAsync().ToTask().WaitAsync(TimeSpan.FromSeconds(10));
+
+            var again = await vm.GetMatches.Execute().ToTask().WaitAsync(TimeSpan.FromSeconds(10));
+
+            Assert.Equal(9001, Assert.Single(again).Id);
+        }
+    }
+}
