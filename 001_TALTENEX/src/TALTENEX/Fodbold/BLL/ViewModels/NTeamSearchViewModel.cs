@@ -191,9 +191,11 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             }
             catch (Exception ex)
             {
-                // An exception yields an empty result without a toast, and teamTypes keeps its
-                // previous list.
-                return new();
+                // An exception yields an empty result with a toast, and teamTypes is cleared so
+                // the picker does not keep the other gender's team types.
+                teamTypes = new();
+                RxInteraction.Command.ShowToast(ex.Message);
+                return teamTypes;
             }
         }
 
