@@ -144,11 +144,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                     var allnewsUnion = new List<NewsUnionDTO>(NewsUnionListPickerValues);
                     var index = allnewsUnion.FindIndex(x => x == SelectedUnion);
 
-                    // The index found is shifted up by one whenever local subscriptions exist or
-                    // nothing matched. A miss (-1) becomes 0, and with subscriptions a match at 2
-                    // is returned as 3. Any exception while building the index is swallowed and
-                    // yields 0.
-                    if (LocalSubscriptions.NotNullAndAny() || index == -1)
+                    // A miss (-1) becomes 0, which selects the personal feed. Any exception while
+                    // building the index is swallowed and yields 0.
+                    if (index == -1)
                     {
                         index++;
 
@@ -517,10 +515,10 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             if (unionCode == "")
             {
                 // SingleOrDefault yields null for a subscription whose union is missing from the
-                // picker list, and reading Name on it then throws.
+                // picker list, and such subscriptions are skipped.
                 var personalStreamUnionCodesUsedForMultipleFetch = LocalSubscriptions.Select(x =>
                         NewsUnionListPickerValues.SingleOrDefault(y =>
-                        y.UrlCode == x.UnionId).Name).ToArray();
+                        y.UrlCode == x.UnionId)?.Name).Where(n => n != null).ToArray();
 
                 if (personalStreamUnionCodesUsedForMultipleFetch.NotNullAndAny())
                     UnionsTrackString = string.Join(", ", personalStreamUnionCodesUsedForMultipleFetch);
