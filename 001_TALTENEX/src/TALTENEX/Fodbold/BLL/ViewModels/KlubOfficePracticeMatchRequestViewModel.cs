@@ -363,7 +363,11 @@ public class KlubOfficePracticeMatchRequestViewModel : ViewModelBase
         
         // On success the user must dismiss the alert before the dialogs close. On failure the
         // dialog stays open so the user can try again.
-        if (result.IsSuccess)
+        if (result is null)
+        {
+            ShowAlertDialog(TXT.UpdateErrorMessage, TXT.Error, TXT.Ok);
+        }
+        else if (result.IsSuccess)
         {
             await AwaitAlertDialog(result.MessageText, TXT.Info);
             DismissMailDialog(interaction);
