@@ -67,10 +67,9 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
                 }
                 return true;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                // Malformed XML raises neither completion nor failure, so listeners get no
-                // notification.
+                RaiseOnFailure(ex, "Parsing error");
                 return false;
             }
         } 

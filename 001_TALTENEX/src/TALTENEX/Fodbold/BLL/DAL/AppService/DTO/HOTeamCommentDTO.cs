@@ -147,8 +147,9 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
                 // the XML threw.
                 return true;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                RaiseOnFailure(ex, "Parsing error");
                 return false;
             }
         }

@@ -94,12 +94,13 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
                 }
 
                 // The method returns true even after a failure has been raised. Only an exception
-                // from XDocument.Parse or StripNameSpaces returns false, and then no event is
+                // from XDocument.Parse or StripNameSpaces returns false, and then failure is
                 // raised.
                 return true;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                this.RaiseOnFailure(ex, "Parsing error");
                 return false;
             }
         }

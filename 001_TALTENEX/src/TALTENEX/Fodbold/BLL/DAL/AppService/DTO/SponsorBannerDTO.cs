@@ -164,8 +164,9 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
                 // the XML could not be read.
                 return true;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                RaiseOnFailure(ex, "Parsing error");
             }
 
             return false;
