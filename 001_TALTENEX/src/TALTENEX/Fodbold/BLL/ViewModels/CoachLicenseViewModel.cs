@@ -76,7 +76,7 @@ public class CoachLicenseViewModel : ViewModelBase {
         get {
             // Entries without a person are skipped before IsLicenseOwner, which reads Person.ID
             // without a null check.
-            var result = CoachLicenses.Where(x => x.Person != null && IsLicenseOwner(x));
+            var result = CoachLicenses?.Where(x => x.Person != null && IsLicenseOwner(x));
             return result.NotNullAndAny() ? result.ToList() : [];
         }
     }
@@ -256,10 +256,9 @@ public class CoachLicenseViewModel : ViewModelBase {
 
     public bool SetSelectedACardFromIndex(int index) {
         try {
-            // The index is applied to the full list, not ActiveLicenses, so it only matches the
-            // index from GetSelectedCoachLicenseIndex when both lists line up. Out-of-range
-            // indexes return false.
-            CoreSettings.SetSelectedCoachLicenseNumber(coachLicenses[index].Number);
+            // The index refers to ActiveLicenses, matching GetSelectedCoachLicenseIndex.
+            // Out-of-range indexes return false.
+            CoreSettings.SetSelectedCoachLicenseNumber(ActiveLicenses[index].Number);
             return true;
         } catch {
             return false;
