@@ -129,9 +129,10 @@ namespace AlreTor.BLL.CurrentPlatform.Views
                 }
                 else
                 {
-                    // Direction comes from the first event only. The stop timer is not armed here,
-                    // so a single-event scroll stays marked as scrolling until the next change.
+                    // Direction comes from the first event only. The stop timer is armed here too,
+                    // so a single-event scroll is also marked as stopped after 150 ms.
                     HandleScrollStarted(t > oldt ? Direction.Down : Direction.Up);
+                    _scrollStoppeHandler.PostDelayed(HandleScrollStopped, 150);
                 }
             }
         }
@@ -221,16 +222,17 @@ namespace AlreTor.BLL.CurrentPlatform.Views
 
             // Bottom padding is moved into a coloured view at the end of the stack, so the padded
             // area shows the fill colour.
-            if (PaddingBottom > 0)
+            if (PaddingBottom > 0 || _bottomFillPaddingReplacement != null)
             {
+                var replacementHeight = PaddingBottom > 0 ? PaddingBottom : _bottomFillPaddingReplacement.LayoutParameters.Height;
                 _bottomFillPaddingReplacement?.RemoveFromSuperview();
                 _bottomFillPaddingReplacement = _bottomFillPaddingReplacement ?? new View(Context);
                 _bottomFillPaddingReplacement.SetBackgroundColor(color);
-                _bottomFillPaddingReplacement.SetLinearLayoutParameters(LP.MatchParent, PaddingBottom);
+                _bottomFillPaddingReplacement.SetLinearLayoutParameters(LP.MatchParent, replacementHeight);
                 StackView.AddView(_bottomFillPaddingReplacement);
 
-                // Padding is zeroed after being moved, so a later call skips this branch and
-                // removes the replacement.
+                // Padding is zeroed after being moved, so a later call reuses the replacement at
+                // its existing height.
                 SetPadding(PaddingLeft, PaddingTop, PaddingRight, 0);
             }
             else if (_bottomFillPaddingReplacement != null && _bottomFillPaddingReplacement.Parent != null)
