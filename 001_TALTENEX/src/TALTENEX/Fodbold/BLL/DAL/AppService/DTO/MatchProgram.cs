@@ -81,10 +81,10 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
             serviceMethod = "GetNearestMatches";
 
             Request rc = new Request(
-                this.Service, this.serviceMethod, Request.ServiceOutputFormat.Xml, this.outputType,
+                this.Service, this.serviceMethod, this.outputFormat, this.outputType,
                 this.parameters, this.httpHeaders);
-            // The request always asks for XML, but parsing follows outputFormat; a value other
-            // than Xml or Json parses nothing and raises neither event.
+            // The request asks for outputFormat and parsing follows it; a value other than Xml
+            // or Json parses nothing and raises neither event.
             rc.OnComplete += (rc_sender, rc_e) =>
             {
                 switch (this.outputFormat)
@@ -117,7 +117,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
             AddRequestParameter(endDate.Ticks);
 
             Request rc = new Request(
-                this.Service, this.serviceMethod, Request.ServiceOutputFormat.Xml, this.outputType,
+                this.Service, this.serviceMethod, this.outputFormat, this.outputType,
                 this.parameters, this.httpHeaders);
             rc.OnComplete += (rc_sender, rc_e) =>
             {
@@ -474,7 +474,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
             AddRequestParameter(type);
 
             Request rc = new Request(
-                this.Service, this.serviceMethod, Request.ServiceOutputFormat.Xml, this.outputType,
+                this.Service, this.serviceMethod, this.outputFormat, this.outputType,
                 this.parameters, this.httpHeaders);
             rc.OnComplete += (rc_sender, rc_e) =>
             {
