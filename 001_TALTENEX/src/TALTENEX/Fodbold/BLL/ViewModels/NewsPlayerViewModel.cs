@@ -159,9 +159,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 					}
 					else
 					{
-						// Coordinates are sent only when a location exists and both values are
-						// above zero.
-						if (GlobalApp.Instance.LocationManager != null && GlobalApp.Instance.LocationManager.HasLocation && GlobalApp.Instance.LocationManager.Location.Latitude > 0 && GlobalApp.Instance.LocationManager.Location.Longitude > 0)
+						// Coordinates are sent only when a location exists.
+						if (GlobalApp.Instance.LocationManager != null && GlobalApp.Instance.LocationManager.HasLocation)
 						{
 							// Replaces a comma decimal separator so the service always receives a
 							// dot.
