@@ -196,7 +196,7 @@ public static class ImageUtils
       float num;
       // Scales by whichever side limits; e.g. 4000x3000 into 1280x1280 gives factor 0.32 and
       // 1280x960.
-      if (width > height && width > destWidth)
+      if ((float) destWidth / (float) width < (float) destHeight / (float) height)
       {
         num = (float) destWidth / (float) width;
         destHeight = (int) ((float) height * num);
@@ -259,10 +259,18 @@ public static class ImageUtils
   {
     try
     {
-      Bitmap bitmap = ImageUtils.LoadBitmap(fileName);
+      // The bounds are read first, so the decode is sampled down by sizeDivider instead of
+      // loading the full image.
+      BitmapFactory.Options options = new BitmapFactory.Options() { InJustDecodeBounds = true };
+      BitmapFactory.DecodeFile(fileName, options);
+      int width = options.OutWidth;
+      int height = options.OutHeight;
+      options.InSampleSize = sizeDivider;
+      options.InJustDecodeBounds = false;
+      Bitmap bitmap = BitmapFactory.DecodeFile(fileName, options);
       // The divider shrinks both sides, e.g. 4000x3000 with divider 4 gives 1000x750. A divider of
       // 0, or a failed load, ends in the catch and returns null.
-      return ImageUtils.ResizeBitmap(bitmap, bitmap.Width / sizeDivider, bitmap.Height / sizeDivider);
+      return ImageUtils.ResizeBitmap(bitmap, width / sizeDivider, height / sizeDivider);
     }
     catch (Exception ex)
     {
