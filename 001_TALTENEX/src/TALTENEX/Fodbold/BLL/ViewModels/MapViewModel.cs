@@ -58,9 +58,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
         public void GetTarget()
         {
-            // Zero or negative coordinates count as missing and trigger geocoding, so a point with
-            // negative latitude or longitude is never used directly.
-            if (MapModel.Latitude > 0 && MapModel.Longitude > 0)
+            // Coordinates count unless both are zero; 0,0 counts as missing and triggers geocoding.
+            if (MapModel.Latitude != 0 || MapModel.Longitude != 0)
                 TargetGeoPoint = new GeoPoint(MapModel.Latitude, MapModel.Longitude);
             else if (MapModel.GeoLocateSearchString.HasVisibleCharacters() || MapModel.LocationName.HasVisibleCharacters())
                 LocateTarget(MapModel.GeoLocateSearchString.HasVisibleCharacters() ? MapModel.GeoLocateSearchString : MapModel.LocationName);
