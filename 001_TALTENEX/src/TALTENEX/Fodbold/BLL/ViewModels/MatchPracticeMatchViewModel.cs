@@ -79,20 +79,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 					}
 				}
 
-				// Run without awaiting so the constructor returns at once; Request is set later
-				// from a background thread, and an exception clears IsBusy and shows an error.
-				Task.Run(async () =>
-				{
-					try
-					{
-						await LoadAndNotify();
-					}
-					catch (Exception)
-					{
-						IsBusy = false;
-						RxInteraction.Command.ShowInlineView($"Hovsa!{Environment.NewLine}{Environment.NewLine}{TXT.Get("data_transfer_error_message")}");
-					}
-				});
+				RunLoad(LoadAndNotify);
 			}
 			else if (responseId > 0)
 			{
@@ -131,19 +118,28 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 					}
 				}
 
-				Task.Run(async () =>
-				{
-					try
-					{
-						await LoadAndNotify();
-					}
-					catch (Exception)
-					{
-						IsBusy = false;
-						RxInteraction.Command.ShowInlineView($"Hovsa!{Environment.NewLine}{Environment.NewLine}{TXT.Get("data_transfer_error_message")}");
-					}
-				});
+				RunLoad(LoadAndNotify);
 			}
+		}
+
+		/// <summary>
+		/// Runs without awaiting so the constructor returns at once; Request is set later from a
+		/// background thread, and an exception clears IsBusy and shows an error.
+		/// </summary>
+		void RunLoad(Func<Task> load)
+		{
+			Task.Run(async () =>
+			{
+				try
+				{
+					await load();
+				}
+				catch (Exception)
+				{
+					IsBusy = false;
+					RxInteraction.Command.ShowInlineView($"Hovsa!{Environment.NewLine}{Environment.NewLine}{TXT.Get("data_transfer_error_message")}");
+				}
+			});
 		}
 
 		/// <summary>
