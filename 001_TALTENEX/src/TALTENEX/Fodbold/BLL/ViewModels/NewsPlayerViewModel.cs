@@ -294,6 +294,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
 		public void SkipItem()
 		{
+			if (NewsList.NullOrEmpty() || currentIndex == null)
+				return;
 			AbortPlayCall();
 			Console.WriteLine("NewsPlayer skipped item / {0}", currentIndex);
 			NextItem();
