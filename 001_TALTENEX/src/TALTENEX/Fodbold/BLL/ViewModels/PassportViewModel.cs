@@ -221,6 +221,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             }
             catch (Exception e)
             {
+                IsBusy = false;
                 UserContentError = new AlreTor.BLL.ErrorHandling.ErrorInfo(e);
                 return false;
             }
