@@ -83,7 +83,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Person
         /// The command can run only while EmailInput passes ValidateEmailInput, so empty or
         /// malformed input disables it.
         /// </summary>
-        public ReactiveCommand<Unit, DBReturnStatus> SendContactPersonMail => ReactiveCommand.CreateFromTask(_ => SendContactPersonMailImpl(), this.WhenAnyValue(x => x.EmailInput, x => ValidateEmailInput(x)));
+        private ReactiveCommand<Unit, DBReturnStatus> sendContactPersonMail;
+        public ReactiveCommand<Unit, DBReturnStatus> SendContactPersonMail => sendContactPersonMail ?? (sendContactPersonMail = ReactiveCommand.CreateFromTask(_ => SendContactPersonMailImpl(), this.WhenAnyValue(x => x.EmailInput, x => ValidateEmailInput(x))));
         #endregion
     }
 }
