@@ -232,6 +232,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             {
                 // persons is assigned only after a successful parse, so this returns null and
                 // leaves ContactPersons unchanged.
+                GettingContactPersons = false;
                 return persons;
             }
 
@@ -285,6 +286,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             }
             catch
             {
+                GettingPerson = false;
                 return null;
             }
 
@@ -322,6 +324,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             catch
             {
                 // NotificationSettings keeps its previous value on failure.
+                GettingNotificationSettings = false;
                 return settings;
             }
 
