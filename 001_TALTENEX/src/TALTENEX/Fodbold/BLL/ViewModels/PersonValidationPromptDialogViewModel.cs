@@ -124,6 +124,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 // On failure, UpdateType becomes -1, and an error result with the type in Data is
                 // published through UpdatePersonValidationResult. The command itself returns null.
                 UpdateType = -1;
+                IsBusy = false;
                 var result = DBReturnDTO.FromException(ex, TXT.Get("update_error"));
                 result.Data = type.ToString();
                 UpdatePersonValidationResult = result;
