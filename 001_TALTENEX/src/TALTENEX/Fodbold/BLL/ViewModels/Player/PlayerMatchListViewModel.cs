@@ -547,32 +547,31 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Player
 
         void HandleGoalsChanged(string text)
         {
-            // Blank input and "0" both mean no goals filter. The value and the field are cleared,
-            // so a zero count is never sent as a filter.
-            if (text.HasNoVisibleCharacters() || text.Trim() == "0")
+            // Blank input and "0" both mean no goals filter, as does text that is not a whole
+            // number. The value and the field are cleared, so a zero count is never sent as a filter.
+            if (text.HasNoVisibleCharacters() || text.Trim() == "0" || !int.TryParse(text, out var goals))
             {
                 this.Goals = null;
                 this.UpdateFormTextInputValue(this.ListFilterConfiguration, "goals", null);
                 return;
             }
 
-            // The text is converted with Convert.ToInt32, which throws on non-numeric input or
-            // values outside the Int32 range.
-            this.Goals = System.Convert.ToInt32(text);
+            // The text has already been parsed as a whole number within the Int32 range.
+            this.Goals = goals;
             this.UpdateFormTextInputValue(this.ListFilterConfiguration, "goals", text);
         }
 
         void HandleAssistsChanged(string text)
         {
             // Same rule as goals: blank input or "0" clears the assists filter.
-            if (text.HasNoVisibleCharacters() || text.Trim() == "0")
+            if (text.HasNoVisibleCharacters() || text.Trim() == "0" || !int.TryParse(text, out var assists))
             {
                 this.Assists = null;
                 this.UpdateFormTextInputValue(this.ListFilterConfiguration, "assists", null);
                 return;
             }
 
-            this.Assists = System.Convert.ToInt32(text);
+            this.Assists = assists;
             this.UpdateFormTextInputValue(this.ListFilterConfiguration, "assists", text);
         }
 
