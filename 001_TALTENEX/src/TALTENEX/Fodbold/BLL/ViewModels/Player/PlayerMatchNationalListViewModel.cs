@@ -334,7 +334,11 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Player
         private void PickType()
         {
             var items = new List<PickerSheetListItemModel>();
-            // TeamTypes is null until the first load ends, and ForEach on it would then throw.
+            // TeamTypes is null until the first load ends, so no picker is shown until then.
+            if (this.TeamTypes == null)
+            {
+                return;
+            }
             this.TeamTypes.ForEach(x => items.Add(new PickerSheetListItemModel()
             {
                 Title = x.Name,
