@@ -206,7 +206,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 		public async void OpenPoolPositionInBrowser()
 		{
 			var info = await SharedInformation.Get(RowPoolTeam.PoolId.ToString(), RowPoolTeam.TeamId.ToString());
-			RequestBrowser(info.PositionURL);
+			if (info != null) {
+				RequestBrowser(info.PositionURL);
+			}
 		}
 
 		/// <summary>
