@@ -567,9 +567,13 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                     UserContentError = Utils.ErrorHandlingUtils.ServiceError(ps);
                 }
             }
-            catch
+            catch (Exception e)
             {
+                e.WriteToConsole();
+
                 IsBusy = false;
+
+                UserContentError = Utils.ErrorHandlingUtils.ServiceError(e);
             }
 
             return PoolInfo;
@@ -608,9 +612,15 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                     ShowAlertDialog("Der skete en fejl");
                 }
             }
-            catch
+            catch (Exception e)
             {
+                e.WriteToConsole();
+
                 IsBusy = false;
+
+                DismissHud();
+
+                ShowAlertDialog("Der skete en fejl");
             }
 
             return false;
