@@ -1202,7 +1202,8 @@ public class PracticeMatchWishEditorViewModel : ViewModelBase
                     || _availableRefereeTypes.NotNullAndAny(x => x.Id > 0);
         
         UpdateFormControlVisibility(_levelFormConfig, "referee_usage", show);
-        UpdateFormControlVisibility(_levelFormConfig, "referee_usage_footnote_only_local_ref", true);
+        UpdateFormControlVisibility(_levelFormConfig, "referee_usage_footnote_only_local_ref",
+            _selectedMyPrimaryTeam is { OnlyCreatePracticeMatchWithLocalRef: true } && !HasRefereeTypeInfoText);
 
         // A hidden dropdown must not keep a stale choice, so the selection is reset.
         if (!show) { HandleRefereeTypePicked(null); }
