@@ -259,6 +259,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             Console.WriteLine(s);
             if (s.IsNullEmptyOrWhiteSpace())
             {
+                MarkGroupHeaders(SavedMemberList);
                 MemberList = SavedMemberList;
                 return;
             }
@@ -269,6 +270,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             List<CourseMemberDTO> membersNotArrived = new List<CourseMemberDTO>();
             personResult.ForEach(x =>
             {
+                x.IsFirstInGroup = false;
                 if (x.HasArrived)
                 {
                     membersArrived.Add(x);
@@ -280,15 +282,16 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             });
             if (membersArrived.Any())
             {
-                // The same member objects as in SavedMemberList are flagged here, so a header flag
-                // set during filtering stays on that object afterwards. GroupIndex is not changed
-                // here.
+                // The same member objects as in SavedMemberList are flagged here; blank text
+                // resets the header flags on the saved split.
                 membersArrived.First().IsFirstInGroup = true;
+                membersArrived.First().GroupIndex = 0;
             }
 
             if (membersNotArrived.Any())
             {
                 membersNotArrived.First().IsFirstInGroup = true;
+                membersNotArrived.First().GroupIndex = 1;
             }
 
             var list = new List<List<CourseMemberDTO>>();
@@ -297,6 +300,22 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             Console.WriteLine(membersArrived.Count);
             Console.WriteLine(membersNotArrived.Count);
             MemberList = list;
+        }
+
+        private static void MarkGroupHeaders(List<List<CourseMemberDTO>> groups)
+        {
+            if (groups == null)
+            {
+                return;
+            }
+
+            foreach (var group in groups)
+            {
+                for (int i = 0; i < group.Count; i++)
+                {
+                    group[i].IsFirstInGroup = i == 0;
+                }
+            }
         }
     }
 }
