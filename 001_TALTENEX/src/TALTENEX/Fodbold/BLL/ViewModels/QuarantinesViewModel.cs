@@ -61,11 +61,12 @@ public class QuarantinesViewModel : ViewModelBase
     public string FooterDescription { get; private set; }
 
     /// <summary>
-    /// This overload stores only the scope, so the club and pool ids stay 0.
+    /// This overload stores only the scope and the flag, so the club and pool ids stay 0.
     /// </summary>
     public QuarantinesViewModel(QuarantineScope scope, bool isTALTENEX)
     {
         _scope = scope;
+        _isTALTENEX = isTALTENEX;
 
         GetBookings = ReactiveUI.ReactiveCommand.CreateFromTask(_ => GetBookingsImpl());
 
