@@ -130,6 +130,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Questionnaire
                     _questionListItemModels.Add(listItems[^1]);
                 }
 
+                var itemCountBeforeQuestion = listItems.Count;
+
                 switch (_questionInfo.Question.AnswerTypeId)
                 {
                     case 1: //QuestionAnswerType.RadioButtons:
@@ -147,12 +149,19 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Questionnaire
                         break;
 
                     case 4: //QuestionAnswerType.Text
+                        listItems.Add(
+                            GetInputFormTile_MultilineText(
+                                _questionInfo.Question.Text,
+                                _questionInfo.Question.FreeTextOptionText));
                         break;
                 }
 
-                // Question/preset controls
-                listItems[^1].TileConfiguration.InitiallyHidden = questionsInitiallyHidden;
-                _questionListItemModels.Add(listItems[^1]);
+                if (listItems.Count > itemCountBeforeQuestion)
+                {
+                    // Question/preset controls
+                    listItems[^1].TileConfiguration.InitiallyHidden = questionsInitiallyHidden;
+                    _questionListItemModels.Add(listItems[^1]);
+                }
             }
 
             if (ParentViewModel.ViewInteraction != null)
