@@ -47,7 +47,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Questionnaire
             if (ViewInteraction != null)
             {
                 // The delegates are wired only when ViewInteraction is set at start; the resume
-                // handler below dereferences it without a null check.
+                // handler below wires Exit under the same condition.
                 ViewInteraction.NextAdditionalFormPage = () => ShowNextAdditionalFormPage();
                 ViewInteraction.AddAdditionalFormPage = AddAdditionalFormPage;
                 ViewInteraction.ShowNextPageButton = () =>
@@ -62,7 +62,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Questionnaire
 
         public override async void OnAssociatedViewResume(bool firstResume)
         {
-            ViewInteraction.Exit = () => RequestCloseView();
+            if (ViewInteraction != null) ViewInteraction.Exit = () => RequestCloseView();
 
             // Only the first resume of an empty wizard loads question 0, so resuming after a
             // rotation or background does not fetch again.
@@ -164,8 +164,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Questionnaire
             // quickly.
             var t = Throttle.Initialize(500);
             // The chosen option id is passed only for radio answers; other answer types send 0.
-            // First() requires at least one selection here.
-            var requestQuestion = await GetQuestion(pageIndex + 1, qInfo.Question.Id, qInfo.IsRadioSelectAnswer ? qInfo.SelectedOptions.First().Id : 0);
+            // An empty selection also sends 0.
+            var requestQuestion = await GetQuestion(pageIndex + 1, qInfo.Question.Id, qInfo.IsRadioSelectAnswer ? qInfo.SelectedOptions?.FirstOrDefault()?.Id ?? 0 : 0);
             await t.Finalize();
 
             DismissHud();
@@ -185,9 +185,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Questionnaire
             {
                 HandledQuestions.ForEach(qi =>
                 {
-                    // The trigger text is shown if any handled question has an answer option
-                    // flagged for it, whether or not that option was chosen.
-                    if (qi.Question is { AnswerOptionList: not null } && qi.Question.AnswerOptionList.Exists(aol => aol.ShowTriggerText))
+                    // The trigger text is shown if any handled question has a chosen answer
+                    // option flagged for it.
+                    if (qi.Question is { AnswerOptionList: not null } && qi.Question.AnswerOptionList.Exists(aol => aol.ShowTriggerText && qi.SelectedOptions != null && qi.SelectedOptions.Any(so => so.Id == aol.Id)))
                     {
                         shouldShow = true;
                     }
