@@ -184,7 +184,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Referee
             set
             {
                 this.RaiseAndSetIfChanged(ref _selectedDivision, value);
-                UpdateSearchFormDropdownButtonLabelText("division", _selectedDivision.Name);
+                UpdateSearchFormDropdownButtonLabelText("division", _selectedDivision?.Name);
             }
         }
 
@@ -448,7 +448,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Referee
             EndTime = new DateTime().Time(0, 0, 0, 0);
             SearchDistance = _defaultSearchDistance;
             SelectedGender = _availableGenders[0];
-            SelectedDivision = _availableDivisions[0];
+            SelectedDivision = _availableDivisions?.FirstOrDefault();
             OnlyAccessible = false;
             OnlyNoAbsence = false;
 
@@ -507,8 +507,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Referee
 
                     // Stored ids are matched against the lists loaded in this session, not stored
                     // objects. SingleOrDefault gives null when no entry has the stored id.
-                    SelectedGender = _availableGenders.SingleOrDefault(x => x.Id == state.Gender);
-                    SelectedDivision = _availableDivisions.SingleOrDefault(x => x.Id == state.SelectedDivision);
+                    SelectedGender = _availableGenders.SingleOrDefault(x => x.Id == state.Gender) ?? SelectedGender;
+                    SelectedDivision = _availableDivisions?.SingleOrDefault(x => x.Id == state.SelectedDivision) ?? SelectedDivision;
 
                     OnlyAccessible = state.OnlyAccessible;
                     OnlyNoAbsence = state.OnlyNoAbsence;
@@ -731,9 +731,11 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Referee
             }
             catch (Exception ex)
             {
-                // The exception is rethrown out of an async void method, so it is not caught by
+                // The exception is handled here, as an async void method cannot pass it to
                 // the caller that triggered the submit.
-                throw ex;
+                ex.WriteToConsole();
+                DismissHud();
+                ShowAlertDialog(TXT.ErrorRetryLaterMessage, TXT.Error, TXT.Ok);
             }
         }
 
@@ -761,7 +763,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Referee
             }
             catch (Exception ex)
             {
-                throw ex;
+                ex.WriteToConsole();
+                DismissHud();
+                ShowAlertDialog(TXT.ErrorRetryLaterMessage, TXT.Error, TXT.Ok);
             }
         }
 
@@ -862,6 +866,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Referee
             }
             catch
             {
+                _searchSpinnerViewModel?.Dismiss();
+                _searchSpinnerViewModel = null;
                 return new();
             }
         }
