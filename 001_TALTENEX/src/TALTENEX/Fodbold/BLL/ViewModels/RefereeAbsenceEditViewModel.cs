@@ -192,6 +192,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             this.dateTo = this.workingItem.DateTo;
             this.timeFrom = this.workingItem.TimeFrom;
             this.timeTo = this.workingItem.TimeTo;
+            this.description = this.workingItem.Description;
             // An absence with neither a start nor an end time opens as all-day. The field is set
             // directly here, so the TimeEnabled side effect of the AllDay setter does not run;
             // TimeEnabled keeps its initial true.
@@ -219,6 +220,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             workingItem.AllDay = this.AllDay;
             workingItem.UnionId = unionId;
             workingItem.UnionName = unionName;
+            workingItem.Description = description;
             workingItem.IsRefExaminer = IsRefExaminer;
 
             // if vælg afdeling not yet selected - return
