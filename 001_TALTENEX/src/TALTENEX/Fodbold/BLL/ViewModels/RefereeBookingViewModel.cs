@@ -452,8 +452,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
             // Offences are limited to the current player flag and the chosen category. The
             // comparison uses the backing field, so for a known person it is the flag from the
-            // person data, and the category must already be set.
-            var types = _types.Where(x => x.IsPlayer == _isPlayer && x.Category.Id == SelectedTypeCategory.Id).ToList();
+            // person data; with no category chosen the list is empty.
+            var types = _types.Where(x => x.IsPlayer == _isPlayer && SelectedTypeCategory != null && x.Category.Id == SelectedTypeCategory.Id).ToList();
             types?.ForEach(x =>
             {
                 items.Add(new PickerSheetListItemModel()
@@ -492,8 +492,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             });
 
             // Only specifications belonging to the currently selected offence are offered;
-            // SelectedType must not be null at this point.
-            var specifications = _specifications.Where(x => x.BookingTypeId == SelectedType.Id).ToList();
+            // with no offence selected the list is empty.
+            var specifications = _specifications.Where(x => SelectedType != null && x.BookingTypeId == SelectedType.Id).ToList();
             specifications?.ForEach(x =>
             {
                 items.Add(new PickerSheetListItemModel()
