@@ -111,6 +111,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 _searchStringObserver = this.WhenAnyValue(vm => vm.SearchString)
                     .SkipWhile(x => x.IsNullEmptyOrWhiteSpace())
                     .Throttle(TimeSpan.FromMilliseconds(ThrottleDuration))
+                    .ObserveOn(RxApp.MainThreadScheduler)
                     .Subscribe(x =>
                     {
                         // With MinSearchStringLength 2, "a" is ignored and "ab" is published, 650
