@@ -956,7 +956,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
                 if (_coreSettings.SearchRowSeason > 0)
                 {
-                    var season = _availableSeasons.FirstOrDefault(x => x.Id == _coreSettings.SearchRowSeason);
+                    var season = _availableSeasons?.FirstOrDefault(x => x.Id == _coreSettings.SearchRowSeason);
                     if (season != null)
                     {
                         SelectedSeason = season;
@@ -1242,7 +1242,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             // flat result is wrapped as a single section.
             if (Global.AppPlatform.IsIOS())
             {
-                ShowMultiSearchResult(new List<List<ListItemModel>> { resultItems });
+                ShowMultiSearchResult(resultItems.NotNullAndAny()
+                    ? new List<List<ListItemModel>> { resultItems }
+                    : ListItemModelFactory.NoDataDescription.SectionedList(_noDataDescriptionText, backgroundColor: StyleManager.AppColor.BackgroundRed.ColorInfo));
                 return;
             }
 
@@ -1451,6 +1453,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             }
             catch
             {
+                IsBusy = false;
                 return new List<ClubDTO>();
             }
         }
@@ -1559,6 +1562,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             }
             catch
             {
+                IsBusy = false;
                 RxInteraction.Command.ShowAlertDialog("Fejl");
                 return new List<Row>();
             }
@@ -1709,6 +1713,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             }
             catch
             {
+                IsBusy = false;
+                RxInteraction.Command.ShowAlertDialog("Fejl");
                 return new List<UnifiedMatch>();
             }
         }
@@ -1788,6 +1794,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             }
             catch
             {
+                IsBusy = false;
                 return new List<UnifiedMatch>();
             }
         }
@@ -1834,6 +1841,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             }
             catch
             {
+                IsBusy = false;
                 return null;
             }
         }
@@ -1925,6 +1933,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             }
             catch
             {
+                IsBusy = false;
                 return new List<Stadium>();
             }
         }
@@ -2022,7 +2031,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 });
             });
 
-            RequestPickerSheet(TXT.Get("pick", "age_group"), items.ToArray(), availableList.FindIndex(x => x == _selectedDivision));
+            RequestPickerSheet(TXT.Get("pick", "age_group"), items.ToArray(), availableList?.FindIndex(x => x == _selectedDivision) ?? -1);
         }
 
         private void PickSeason()
@@ -2030,7 +2039,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             List<PickerSheetListItemModel> items = new();
 
             var availableList = _availableSeasons;
-            availableList.ForEach(x =>
+            availableList?.ForEach(x =>
             {
                 items.Add(new PickerSheetListItemModel()
                 {
@@ -2056,7 +2065,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 });
             });
 
-            RequestPickerSheet(TXT.Get("pick", "season"), items.ToArray(), Array.FindIndex(availableList, x => x == _selectedSeason));
+            RequestPickerSheet(TXT.Get("pick", "season"), items.ToArray(), availableList != null ? Array.FindIndex(availableList, x => x == _selectedSeason) : -1);
         }
 
         private void PickDistance()
