@@ -153,9 +153,8 @@ public class MessageSettingsHOTeamItemViewModel : ViewModelBase
 		{
 			IsBusy = false;
 		}
-		// Here an exception makes the command return null, unlike a null response, which becomes a
-		// status object.
-		return null;
+		// Here an exception also makes the command return a status object, as a null response does.
+		return DBReturnStatus.FromNullResponse();
 	}
 
 	/// <summary>
@@ -184,7 +183,7 @@ public class MessageSettingsHOTeamItemViewModel : ViewModelBase
 			IsBusy = false;
 		}
 
-		return null;
+		return DBReturnStatus.FromNullResponse();
 	}
 
 
