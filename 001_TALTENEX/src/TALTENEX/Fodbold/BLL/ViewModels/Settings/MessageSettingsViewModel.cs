@@ -127,7 +127,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Settings
             catch
             {
                 IsBusy = false;
-                return null;
+                return DBReturnStatus.FromNullResponse();
             }
         }
 
