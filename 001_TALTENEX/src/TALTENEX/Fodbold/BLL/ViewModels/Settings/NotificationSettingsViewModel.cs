@@ -405,7 +405,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Settings
                     PendingCommunicationType = communicationType;
                     ShowEmailDialog = true;
                 }
-                else if (CoreSettings.Get().IsNotificationEnabled == 0)
+                else if (communicationType.IsAppNotification() && CoreSettings.Get().IsNotificationEnabled == 0)
                 {
                     NotifyAppNotificationsDisabled = true;
                     UpdateTiles();
