@@ -89,6 +89,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 catch (Exception e)
                 {
                     System.Console.WriteLine(e.Message);
+                    IsBusy = false;
                     return false;
                 }
 
