@@ -622,7 +622,8 @@ public class TeamCardDisplayViewModel : ViewModelBase
                     }
                     else if (countYoungPlayers < _minNoOfYoungPlayers)
                     {
-                        WarningMessage = null;
+                        WarningMessage = string.Format(_minNoOfYoungPlayersWarning, _minNoOfYoungPlayers,
+                            _minNoOfYoungPlayers - countYoungPlayers);
                     }
                     else
                     {
@@ -670,7 +671,7 @@ public class TeamCardDisplayViewModel : ViewModelBase
             didLoadOpponentCounts = true;
             // If the call fails to parse or returns no value, both counts become 0 rather than
             // throwing.
-            var opPlayers = opponentResult.Parsed && opponentResult.Single != null ? opponentResult.Single.Value.Item2.Count : 0;
+            var opPlayers = opponentResult.Parsed && opponentResult.Single != null ? opponentResult.Single.Value.Item2?.Count ?? 0 : 0;
             var opOfficials = opponentResult.Parsed && opponentResult.Single != null ? opponentResult.Single.Value.Item3?.Count ?? 0 : 0;
             RxMessageBus.SendMessage(opPlayers, "TeamCardOpponentPlayersChanged");
             RxMessageBus.SendMessage(opOfficials, "TeamCardOpponentOfficialsChanged");
@@ -687,7 +688,7 @@ public class TeamCardDisplayViewModel : ViewModelBase
     {
         // This runs in the background without being awaited. UpdateInfo is only replaced when a
         // result comes back, so a failed fetch keeps the old text.
-        Task task = new Task(async () =>
+        Func<Task> task = async () =>
         {
             var t = await GlobalApp.GetMatchTeamCardViewModel().GetTeamUpdateInfo();
             if (t != null)
@@ -698,8 +699,8 @@ public class TeamCardDisplayViewModel : ViewModelBase
                     $"{t.Item2.FirstName} {t.Item2.LastName}"
                 ];
             }
-        });
-        task.Start();
+        };
+        _ = task();
     }
 
     private async Task<ServiceResult<DBReturnDTO>> UpdatePlayerImpl(TeamCardItemModel item)
@@ -789,7 +790,7 @@ public class TeamCardDisplayViewModel : ViewModelBase
                     // The number is reset to 0 on both the loaded player and the cached card
                     // before the list is reloaded.
                     teamCardPlayer.Number = 0;
-                    var teamCardPlayerDto = TeamCard.Players.SingleOrDefault(x => x.ID == teamCardPlayer.ID);
+                    var teamCardPlayerDto = TeamCard.Players?.SingleOrDefault(x => x.ID == teamCardPlayer.ID);
                     if (teamCardPlayerDto != null)
                     {
                         teamCardPlayerDto.Number = 0;
