@@ -985,9 +985,9 @@ public class TeamCardSelectPersonsViewModel : ViewModelBase
             TeamCardVM.TeamCard.Warnings = tuple.Item4;
             RxMessageBus.SendMessage(TeamCardVM.TeamCard.Warnings, "TeamCardWarningsUpdated");
         }
-        // An empty officials list leaves TeamCardOfficials at its previous value and sends no
+        // A missing officials list leaves TeamCardOfficials at its previous value and sends no
         // change message.
-        if (tuple.Item3.NotNullAndAny())
+        if (tuple.Item3 != null)
         {
             TeamCardOfficials = tuple.Item3;
                     
@@ -1043,7 +1043,8 @@ public class TeamCardSelectPersonsViewModel : ViewModelBase
 
         // IsOnTeamCard is cleared before the post whether the call inserts or deletes; the list is
         // rebuilt from the service by PrepareOfficialData only on success, so on failure the row
-        // keeps this cleared value.
+        // gets its earlier value back.
+        var wasOnTeamCard = official.IsOnTeamCard;
         official.IsOnTeamCard = false;
         // The pair (person ID, assignment ID) is held in ModifyingItems while the post runs and
         // removed once it returns, parsed or not.
@@ -1065,6 +1066,8 @@ public class TeamCardSelectPersonsViewModel : ViewModelBase
             else
             {
                 RequestHapticFeedback(HapticFeedbackTypes.Error);
+                official.IsOnTeamCard = wasOnTeamCard;
+                listItem?.ActivityIndicator.Off("checkbox");
                 if (result.Message.HasVisibleCharacters())
                     RxInteraction.Command.ShowAlertDialog(result.Message, TXT.Get("info"), TXT.Get("ok"));
             }
@@ -1076,10 +1079,11 @@ public class TeamCardSelectPersonsViewModel : ViewModelBase
         }
 
         RequestHapticFeedback(HapticFeedbackTypes.Error);
+        official.IsOnTeamCard = wasOnTeamCard;
         var item = ModifyingItems.FirstOrDefault(x => (x.Item1 == official.Person.ID && x.Item2 == official.AssignmentId));
         if (item != null) ModifyingItems.Remove(item);
-        // Only the unparsed-response path turns the spinner off here; on a parsed response the
-        // list is rebuilt or left for the reload to reset.
+        // Failed responses turn the spinner off here; on a successful response the list is
+        // rebuilt.
         listItem?.ActivityIndicator.Off("checkbox");
         return null;
     }
