@@ -1217,9 +1217,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 RxMessageBus.SendMessage(TeamCardVM.TeamCard.Warnings, "TeamCardWarningsUpdated");
             }
 
-            // An empty or null officials list keeps the previous TeamCardOfficials, so the delete
-            // lookup in UpdateOfficialImpl can still find people who are no longer on the card.
-            if (item.Item3.NotNullAndAny())
+            // A null officials list keeps the previous TeamCardOfficials, so the delete lookup in
+            // UpdateOfficialImpl still has the last known people on the card.
+            if (item.Item3 != null)
             {
                 TeamCardOfficials = item.Item3;
                 RxMessageBus.SendMessage(TeamCardOfficials.Count, "TeamCardOfficialsChanged");
@@ -1278,6 +1278,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             // The item is marked off before the request in both the insert and the delete case;
             // the reload through PrepareOfficialData after a success sets the shown state again,
             // so this value is not the final result.
+            var wasOnTeamCard = official.IsOnTeamCard;
             official.IsOnTeamCard = false;
             // The pair of person ID and assignment ID is kept here while the request runs, and it
             // is removed again on both the parsed and the unparsed path below.
@@ -1306,6 +1307,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 else
                 {
                     RequestHapticFeedback(HapticFeedbackTypes.Error);
+                    official.IsOnTeamCard = wasOnTeamCard;
+                    listItem.ActivityIndicator.Off("checkbox");
                     if (result.Message.HasVisibleCharacters()) AlreTor.BLL.RxUI.RxInteraction.Command.ShowAlertDialog(result.Message, TXT.Get("info"), TXT.Get("ok"));
                 }
 
@@ -1315,9 +1318,10 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 return result;
             }
 
-            // An unparsed response ends here. This is the only path that turns the spinner off
-            // itself; on the parsed path the list is rebuilt instead.
+            // An unparsed response ends here. Like a rejected reply, it turns the spinner off
+            // itself; after a success the list is rebuilt instead.
             RequestHapticFeedback(HapticFeedbackTypes.Error);
+            official.IsOnTeamCard = wasOnTeamCard;
 
             var removeItem = ModifyingItems.FirstOrDefault(x => x.Item1 == official.Person.ID && x.Item2 == official.AssignmentId);
             if (removeItem != null) ModifyingItems.Remove(removeItem);
