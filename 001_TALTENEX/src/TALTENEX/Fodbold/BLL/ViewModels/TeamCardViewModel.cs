@@ -136,9 +136,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             {
                 // In dev debug builds this only shows a toast and carries on loading. Other builds
                 // close the view.
-                if (!Match.HomeTeamCard && !Match.AwayTeamCard || (Team.ClubGuid == null || Team.TeamID == null))
+                if (!Match.HomeTeamCard && !Match.AwayTeamCard || (Team == null || Team.ClubGuid == null || Team.TeamID == null))
                 {
-                    if (Global.IsDevDebug)
+                    if (Global.IsDevDebug && Team != null)
                     {
                         Command.ShowToast("Holdkort kan ikke redigeres.");
                     }
