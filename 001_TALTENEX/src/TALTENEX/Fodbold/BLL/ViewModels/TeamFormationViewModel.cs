@@ -589,6 +589,11 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 }
             }));
 
+            if (items.Count == 0)
+            {
+                return;
+            }
+
             // Set first [= 'Ikke valgt']
             items[0].IsNotChosenItem = true;
 
@@ -1206,6 +1211,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
             DBReturnDTO<String> result = null;
 
+            bool saveFailed = false;
+
             try
             {
                 var teamCardFormation = this.GetTeamCardFormation(teamSide);
@@ -1263,13 +1270,15 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 Console.WriteLine(ex.Message);
 
                 result = new DBReturnDTO<string>(false, 0, TXT.Get("update_error"), ex);
+
+                saveFailed = true;
             }
 
             this.IsUpdatingMatchTeamCardFormation = false;
 
-            // Only a missing or unparsed reply is null here. The catch above builds a non-null
-            // result.
-            if (result == null)
+            // A missing or unparsed reply is null here. The catch above builds a non-null
+            // result, so a failure there is tracked separately.
+            if (result == null || saveFailed)
             {
                 RxInteraction.Command.ShowToast(TXT.Get("update_error"));
             }
@@ -1584,7 +1593,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
         /// </summary>
         private string GetFormationSectionHeaderTitle(FormationDTO formation)
         {
-            return formation.Name.HasVisibleCharacters() ? $"Startopstilling ({formation.Name})" : "Startopstilling";
+            return formation != null && formation.Name.HasVisibleCharacters() ? $"Startopstilling ({formation.Name})" : "Startopstilling";
         }
 
         public string GetFormationPlayerDisplayName(MatchTeamCardPlayerDTO teamCardPlayer, TeamSide teamSide)
@@ -1977,6 +1986,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
         private void HandleAndroidSegmentedControlItemSelected(SSMenuControlItemModel model, TeamSide teamSide)
         {
+            this._currentTeamSide = teamSide;
+
             switch (teamSide)
             {
                 case TeamSide.Home:
