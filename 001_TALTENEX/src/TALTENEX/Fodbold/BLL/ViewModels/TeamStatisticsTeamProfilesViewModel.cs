@@ -197,6 +197,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 			}
 			catch
 			{
+				this.IsBusy = false;
 				return null;
 			}
 		}
