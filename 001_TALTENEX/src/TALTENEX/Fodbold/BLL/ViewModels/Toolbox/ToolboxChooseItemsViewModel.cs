@@ -227,7 +227,13 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Toolbox
 
         public override void OnAssociatedListItemSelected(ListItemModel listItem)
         {
-            var item = (MenuUser) listItem.Payload;
+            var item = listItem.Payload as MenuUser;
+            if (item == null)
+            {
+                base.OnAssociatedListItemSelected(listItem);
+                return;
+            }
+
             if (!item.Selected)
             {
                 // Same toggle rule as the eye button: insert when unselected, delete when
