@@ -113,6 +113,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Toolbox
             }
             catch
             {
+                IsBusy = false;
                 ShowAlertDialog("Der skete en fejl");
                 return null;
             }
@@ -152,7 +153,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Toolbox
                 MenuItems.Remove(team);
                 // Subtracts one for the info tile at row 0; dropping on row 3 places the item at
                 // index 2.
-                MenuItems.Insert(To.Row - 1, team);
+                MenuItems.Insert(System.Math.Max(To.Row - 1, 0), team);
             }
             
             // Saves even when no item matched, resending the unchanged order.
