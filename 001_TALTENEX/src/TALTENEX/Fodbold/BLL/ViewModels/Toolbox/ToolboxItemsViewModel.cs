@@ -229,6 +229,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Toolbox
             }
             catch
             {
+                IsBusy = false;
                 ShowAlertDialog("Der skete en fejl");
                 return null;
             }
@@ -238,7 +239,12 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Toolbox
         
         public override void OnAssociatedListItemSelected(ListItemModel listItem)
         {
-            var model = (MenuUser) listItem.Payload;
+            var model = listItem.Payload as MenuUser;
+            if (model == null)
+            {
+                base.OnAssociatedListItemSelected(listItem);
+                return;
+            }
             
             if (!model.Selected)
             {
