@@ -108,11 +108,12 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Toolbox
                    await MenuAPI.UpdateUserMenu(AuthorizationUtils.LocalUser.UserID, menuItems[i].Id, i);
                 }
 
-                // IsBusy is only cleared on success; after a failure it stays true.
+                // IsBusy is cleared on success here and on failure in the catch below.
                 IsBusy = false;
             }
             catch
             {
+                IsBusy = false;
                 ShowAlertDialog("Der skete en fejl");
                 return null;
             }
