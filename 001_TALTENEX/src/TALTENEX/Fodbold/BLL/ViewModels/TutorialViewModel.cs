@@ -128,8 +128,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 			}
 			catch (Exception ex)
 			{
-				// Any failure, downloads included, yields false; the spinner dismiss after the
-				// loop is skipped.
+				// Any failure, downloads included, yields false and dismisses the spinner.
+				DismissHud();
 				IsBusy = false;
 
 				return false;
