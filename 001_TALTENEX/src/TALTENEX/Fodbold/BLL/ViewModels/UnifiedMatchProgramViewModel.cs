@@ -192,7 +192,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
         
         public override void OnAssociatedViewPause()
         {
-            base.OnAssociatedViewFinish();
+            base.OnAssociatedViewPause();
 			// Clearing the selection on pause means picking the same match again later still
 			// counts as a change and raises a notification.
 			SelectedMatch = null;
