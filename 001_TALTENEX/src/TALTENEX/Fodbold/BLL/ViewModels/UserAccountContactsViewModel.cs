@@ -307,7 +307,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             {
                 // The checkbox exists only on iOS; other platforms get a spacer in its place, so
                 // the layout below keeps the same spacing.
-                addContactPasswordInput.UpdateIsSecure(showPassword.showPassword);
+                addContactPasswordInput.UpdateIsSecure(!showPassword.showPassword);
             });
 
             // Fill config
