@@ -271,8 +271,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             {
                 uaDB.FirstName = _firstName;
                 uaDB.LastName = _lastName;
-                // SelectedGender is dereferenced without a null check; validation reads .Id the
-                // same way first.
+                // SelectedGender is dereferenced without a null check; validation has already
+                // rejected a missing gender.
                 uaDB.Gender = SelectedGender.Id.ToString();
                 uaDB.Birthday = _birthDay.Ticks;
                 uaDB.Address = _adresseText;
@@ -398,7 +398,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             }
 
             // Catches the -1 marker that is set when a new account is created.
-            if (SelectedGender.Id == -1)
+            if (SelectedGender == null || SelectedGender.Id == -1)
             {
                 RxInteraction.Command.ShowAlertDialog("Du mangler at angive et køn");
                 return false;
