@@ -33,9 +33,9 @@ public class UserInfoMentionViewModel : ViewModelBase
             // The stored birthday is read as a tick count; only zero or negative values count as
             // "no birthday".
             var bD = new DateTime(birthDay);
-            // Only the date is compared against today, so the time of day in the stored value is
-            // ignored.
-            IsBirthday = bD.Date == DateTime.Today;
+            // Only the month and day are compared against today, so the year and time of day in the
+            // stored value are ignored.
+            IsBirthday = bD.Month == DateTime.Today.Month && bD.Day == DateTime.Today.Day;
         }
         else
             IsBirthday = false;
