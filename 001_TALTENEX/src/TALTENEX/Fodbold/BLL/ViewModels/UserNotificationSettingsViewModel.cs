@@ -288,6 +288,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                         {
                             var unionInfo = GlobalApp.Instance.NewsUnionInfoList.SingleOrDefault
                                             (x => x.Id == subscription.UnionId);
+                            if (unionInfo == null)
+                                continue;
 
                             var unionName = unionInfo?.DisplayName;
 
