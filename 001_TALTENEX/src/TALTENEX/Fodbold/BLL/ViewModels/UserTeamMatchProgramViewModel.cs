@@ -186,13 +186,12 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 				{
 					case "OnComplete":
 						{
-							// An empty result clears the backing fields directly, so no change
-							// notification is raised. Any list already shown stays bound until the
-							// next notification.
+							// An empty result clears the properties and raises change
+							// notifications, so any list already shown is removed.
 							if (dto.ListOutput.NullOrEmpty())
 							{
-								matches = null;
-								matchProgram = null;
+								Matches = null;
+								MatchProgram = null;
 
 								if (UserMessageConfig.InlineEnabled)
 								{
