@@ -91,9 +91,9 @@ public partial class ViewModelBase : ReactiveViewModelBase
         get => _sectionedListItems;
         set
         {
-            // An empty outer list gives false here and skips the collapsible path. The value is
-            // used before any null check, so a null value fails at this line.
-            bool anySectionCollapsible = value.Flatten().Exists(x => x.Section is not null && x.Section.Collapsible);
+            // An empty outer list gives false here and skips the collapsible path. A null value
+            // also gives false.
+            bool anySectionCollapsible = value is not null && value.Flatten().Exists(x => x.Section is not null && x.Section.Collapsible);
             if (anySectionCollapsible && _sectionedListItemsOrigin is not null)
             {
                 // The open or closed state of each section is saved from the previous list before
@@ -130,9 +130,9 @@ public partial class ViewModelBase : ReactiveViewModelBase
             }
 
             // When a new list is set, the refresh item is appended to the last section, so it
-            // always sits at the bottom. The value passed in is changed. An empty outer list makes
-            // value.Count - 1 equal -1, and the Add fails.
-            if (ListRefresh is not null && ListRefresh.OverallEnabled && ListRefresh.ForwardEnabled)
+            // always sits at the bottom. The value passed in is changed. A null or empty outer
+            // list gets no refresh item.
+            if (ListRefresh is not null && ListRefresh.OverallEnabled && ListRefresh.ForwardEnabled && value is not null && value.Count > 0)
             {
                 var identifier = TileIdentifier.ListRefreshForwardListItem;
                 var configuration = new Fodbold.BLL.ControlConfiguration.ListItemTileConfiguration(TileIdentifier.ListRefreshForwardListItem);
@@ -166,7 +166,7 @@ public partial class ViewModelBase : ReactiveViewModelBase
             this.RaiseAndSetIfChanged(ref _sectionedListItems, filteredList);
 
             //cleanup if no item specific identifier has been used
-            if (ListRefresh is not null && ListRefresh.ListLengthRefreshDiff > 0 && ListRefresh.ListLengthRefreshDiff < newList.Count) {
+            if (ListRefresh is not null && ListRefresh.ListLengthRefreshDiff > 0 && ListRefresh.ListLengthRefreshDiff < newList?.Count) {
                 newList[ListRefresh.ListLengthRefreshDiff].With(x => {
                     ListRefresh.ListBackwardRefreshRecalculatedStartIndexPath = x.IndexPath;
                     ListRefresh.ListBackwardRefreshRecalculatedStartIndex = x.Index;
@@ -191,8 +191,8 @@ public partial class ViewModelBase : ReactiveViewModelBase
             }
 
             // The refresh item is added to the caller's list, so it must not already contain one.
-            // When value is null, this line fails.
-            if (ListRefresh is not null && ListRefresh.OverallEnabled && ListRefresh.ForwardEnabled)
+            // When value is null, no refresh item is added.
+            if (ListRefresh is not null && ListRefresh.OverallEnabled && ListRefresh.ForwardEnabled && value is not null)
             {
                 var identifier = TileIdentifier.ListRefreshForwardListItem;
                 var configuration = new Fodbold.BLL.ControlConfiguration.ListItemTileConfiguration(TileIdentifier.ListRefreshForwardListItem);
@@ -223,7 +223,7 @@ public partial class ViewModelBase : ReactiveViewModelBase
             this.RaiseAndSetIfChanged(ref _flatListItems, value);
 
             //cleanup if no item specific identifier has been used
-            if (ListRefresh is not null && ListRefresh.ListLengthRefreshDiff > 0 && ListRefresh.ListLengthRefreshDiff < value.Count) {
+            if (ListRefresh is not null && ListRefresh.ListLengthRefreshDiff > 0 && ListRefresh.ListLengthRefreshDiff < value?.Count) {
                 _flatListItems[ListRefresh.ListLengthRefreshDiff].With(x => {
                     ListRefresh.ListBackwardRefreshRecalculatedStartIndexPath = x.IndexPath;
                     ListRefresh.ListBackwardRefreshRecalculatedStartIndex = x.Index;
