@@ -37,19 +37,25 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
 		private async Task<WeatherDTO> GetWeatherByMatchAndPoolImpl(int matchId, int poolId)
 		{
-			// IsBusy is not reset if the service call throws, because there is no try/finally.
+			// IsBusy is reset in a finally block, so it also clears if the service call throws.
 			IsBusy = true;
-			var result = await ServiceAPI.Weather.GetWeatherByMatchAndPool(matchId, poolId);
-			IsBusy = false;
-
-			if (result != null)
+			try
 			{
-				// The result is published only through the Weather property; the command always
-				// emits null, so subscribers must observe Weather instead.
-				Weather = result.Single;
-			}
+				var result = await ServiceAPI.Weather.GetWeatherByMatchAndPool(matchId, poolId);
 
-			return null;
+				if (result != null)
+				{
+					// The result is published only through the Weather property; the command always
+					// emits null, so subscribers must observe Weather instead.
+					Weather = result.Single;
+				}
+
+				return null;
+			}
+			finally
+			{
+				IsBusy = false;
+			}
 		}
 	}
 }
