@@ -95,21 +95,22 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.Factory
             control.AnimateChangesEnabled = false;
             configuration.ItemModels.ForEach(x =>
             {
-                control.AddItem(new SSMenuControlItemModel()
+                var itemModel = new SSMenuControlItemModel()
                     .SetIdentifier(x.Identifier)
                     .SetTitle(x.Title)
                     .SetTitleFont(AppResources.GetSegmentedControlFont())
                     .SetTitleColor(StyleManager.AppColor.FootballBlack.ColorInfo)
                     .SetData(x.Data)
                     .SetItemClicked(x.ItemClicked)
-                    .SetItemDidShow(x.ItemDidShow));
+                    .SetItemDidShow(x.ItemDidShow);
+                control.AddItem(itemModel);
                 
                 // Preserve specific indexPath
                 if (x.IndexPath != null)
                 {
-                    // Reapplies the item's own row and section so an index path set in the
-                    // configuration is kept.
-                    x.SetIndexPath(x.IndexPath.Row, x.IndexPath.Section);
+                    // Applies the configured row and section to the added item so an index path
+                    // set in the configuration is kept.
+                    itemModel.SetIndexPath(x.IndexPath.Row, x.IndexPath.Section);
                 }
             });
 
