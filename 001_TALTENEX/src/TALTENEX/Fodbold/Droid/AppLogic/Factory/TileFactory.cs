@@ -107,7 +107,7 @@ public static class TileFactory
                 // switches the tint as well.
                 var isRedColorInfo =
                 (
-                    model.CellBackgroundColor.R == backgroundRedColorInfo.R && model.CellBackgroundColor.G == backgroundRedColorInfo.G && model.CellBackgroundColor.B == backgroundRedColorInfo.B
+                    model.CellBackgroundColor is not null && model.CellBackgroundColor.R == backgroundRedColorInfo.R && model.CellBackgroundColor.G == backgroundRedColorInfo.G && model.CellBackgroundColor.B == backgroundRedColorInfo.B
                 );
 
                 // On the red background the illustration and text are tinted white. Every other
@@ -186,7 +186,7 @@ public static class TileFactory
             listItemRightAccessories = listItemModelAccessories.RightAccessories;
         }
 
-        ListItemModel itemModel = (ListItemModel)tileModel;
+        ListItemModel itemModel = tileModel as ListItemModel;
 
         // Most branches follow the same pattern: create the view only when the cell is empty, then
         // always refresh it with the model's data. A recycled cell therefore keeps the view built
@@ -768,7 +768,7 @@ public static class TileFactory
                     var backgroundRedColorInfo = StyleManager.AppColor.BackgroundRed.ColorInfo;
                     var isRedColorInfo =
                     (
-                        tileModel.CellBackgroundColor.R == backgroundRedColorInfo.R && tileModel.CellBackgroundColor.G == backgroundRedColorInfo.G && tileModel.CellBackgroundColor.B == backgroundRedColorInfo.B
+                        tileModel.CellBackgroundColor is not null && tileModel.CellBackgroundColor.R == backgroundRedColorInfo.R && tileModel.CellBackgroundColor.G == backgroundRedColorInfo.G && tileModel.CellBackgroundColor.B == backgroundRedColorInfo.B
                     );
 
                     if (isRedColorInfo)
