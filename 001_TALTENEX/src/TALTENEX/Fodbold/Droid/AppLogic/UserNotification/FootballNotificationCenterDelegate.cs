@@ -118,9 +118,9 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.UserNotification
 
 					notificationActionIntent.SetAction(NotificationActionReceiver.NotificationActionIntentFilter);
 
-					// All action buttons share request code 0 and the same action string with
-					// UpdateCurrent, so the extras of the last built button replace earlier ones.
-					var actionPendingIntent = PendingIntent.GetBroadcast(context, 0, notificationActionIntent, PendingIntentFlags.UpdateCurrent | PendingIntentFlags.Mutable);
+					// Each action button gets a request code from its identifier, so buttons with
+					// different identifiers keep their own PendingIntent and extras.
+					var actionPendingIntent = PendingIntent.GetBroadcast(context, x.Identifier?.GetHashCode() ?? 0, notificationActionIntent, PendingIntentFlags.UpdateCurrent | PendingIntentFlags.Mutable);
 
 					NotificationCompat.Action action = new NotificationCompat.Action.Builder(0, x.Title, actionPendingIntent).Build();
 
@@ -272,7 +272,7 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.UserNotification
 						else
 						{
 							// form partner deepLinkUrl
-							string deepLinkUrl = $"https://web.taltenex.example/fodboldapp?forwardUrlExt={externalLinkUrl}";
+							string deepLinkUrl = $"https://web.taltenex.example/fodboldapp?forwardUrlExt={Uri.EscapeDataString(externalLinkUrl)}";
 							SSNotificationCenter.Current.AddDeepLink(deepLinkUrl, AppFocusManager.Instance.IsAppInForeground);
 						}
 					}
@@ -437,14 +437,14 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.UserNotification
 
 				// When the notification has no message text, nothing is shown, even if a Type was
 				// set above.
-				if (response.Notification.Message.HasVisibleCharacters())
+				if (notification.Message.HasVisibleCharacters())
 				{
 					string btnText = "";
 					string caption = "";
 
-					if (response.Notification.Title.HasVisibleCharacters())
+					if (notification.Title.HasVisibleCharacters())
 					{
-						caption = response.Notification.Title;
+						caption = notification.Title;
 					}
 					else
 					{
