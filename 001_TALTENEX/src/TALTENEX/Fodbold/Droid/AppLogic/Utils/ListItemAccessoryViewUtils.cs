@@ -159,7 +159,7 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.Utils
                  userImage.SetImageReference(x.Image);
                  userImage.Id = nextControlId++;
                  container.AddView(userImage);
-                 userImage.SetRelativeLayoutParameters(x.ImageAccessorySize.RoundedInt(), LP.MatchParent);
+                 userImage.SetLinearLayoutParameters(accessoryWidth, LP.MatchParent);
              }
              if (x.ImageAccessoryMargins.Right > 0)
              {
