@@ -429,9 +429,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Base
                         var pageOpened = false;
                         if (pageType != null)
                         {
-                            // Only Present builds a fragment here; pageOpened stays false on this
-                            // path, so in dev builds the alert below is shown even after a
-                            // fragment has been constructed, and the fragment is never attached.
+                            // Only Present builds a fragment here; it is presented as a dialog
+                            // fragment and pageOpened is set once it is shown.
                             if (x.PresentationMode == PagePresentationMode.Present)
                             {
                                 // Determine wich kind of constructor we're calling depending on PageRequest subclass or not
@@ -503,6 +502,12 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Base
                                     }
 
                                     pageFragment = finalFragment;
+                                }
+
+                                if (pageFragment != null)
+                                {
+                                    pageFragment.Present();
+                                    pageOpened = true;
                                 }
                             }
                             else
