@@ -300,7 +300,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Base
 			// Requires the pager to exist, meaning UIFeature.PagerControl was set and ViewDidLoad
 			// has run. After notifying the adapter, it scrolls to the new last page with
 			// animation.
-			_viewPager.Adapter.NotifyItemInserted(PagerSourceFragments.Length - 1);
+			if (PagerSourceFragments.Length == 1) _viewPager.Adapter.NotifyItemChanged(0);
+			else _viewPager.Adapter.NotifyItemInserted(PagerSourceFragments.Length - 1);
 			_viewPager.SetCurrentItem(PagerSourceFragments.Length - 1, true);
         }
 
