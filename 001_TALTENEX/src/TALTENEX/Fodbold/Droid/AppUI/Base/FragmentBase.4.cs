@@ -607,12 +607,12 @@ public abstract partial class FragmentBase : ReactiveFragmentBase<FrameLayout>
             {
                 // Same 2500 ms fade, started after a 500 ms delay.
                 PageTopBackgroundImage.FadeTo(1f, 2500, 500);
-                _topBackgroundImageGradientLayer.FadeTo(1f, 2500, 500);
+                _topBackgroundImageGradientLayer?.FadeTo(1f, 2500, 500);
             }
             else
             {
                 PageTopBackgroundImage.FadeTo(1f, 2500);
-                _topBackgroundImageGradientLayer.FadeTo(1f, 2500);
+                _topBackgroundImageGradientLayer?.FadeTo(1f, 2500);
             }
         }
     }
