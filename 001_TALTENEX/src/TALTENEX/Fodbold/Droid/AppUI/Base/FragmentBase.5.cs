@@ -570,7 +570,8 @@ public abstract partial class FragmentBase : ReactiveFragmentBase<FrameLayout>
   
   protected virtual void OnFlexiblePageDidChange(int pageIndex)
   {
-    PagerController.CurrentFragment = PagerController.SourceFragments[pageIndex];
+    if (PagerController is not null)
+      PagerController.CurrentFragment = PagerController.SourceFragments[pageIndex];
     if (BaseViewModel is not null && PagerController is not null && PagerController.CurrentFragment is not null)
       BaseViewModel.FlexiblePageName = PagerController.CurrentFragment!.GetType().Name.RemoveEnding("Fragment");
   }
