@@ -108,7 +108,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Base
             {
                 // A pager child with no refresh control of its own hands the call to the hosting
                 // page fragment.
-                App.CurrentPageFragment?.EndRefreshControl();
+                if (App.CurrentPageFragment != this) App.CurrentPageFragment?.EndRefreshControl();
             }
         }
 
@@ -529,7 +529,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Base
                 // allowed by the flag.
                 if (firstRender)
                 {
-                    BaseViewModel.OnAssociatedListFirstRender();
+                    BaseViewModel?.OnAssociatedListFirstRender();
                 }
             }
 
