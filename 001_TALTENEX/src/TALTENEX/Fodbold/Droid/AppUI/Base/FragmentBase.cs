@@ -768,6 +768,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Base
                 {
                     ViewDidLoad();
                 }
+
+                FromSavedInstanceState = false;
             }
             else
             {
