@@ -94,7 +94,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Base
 
 						// If we have cell grouping style set, add extra top or bottom margins to ensure the UITableView grouping look (based on the CellSpacing property)
 						if (tileViewBase is ListItemTileView ulv &&
-							ulv.Configuration.CellGroupStyle != CellGroupStyle.None)
+							ulv.Configuration != null && ulv.Configuration.CellGroupStyle != CellGroupStyle.None)
 						{
 							// Grouped cells lose their spacing and get only outer padding, so
 							// consecutive Top, Middle and Bottom cells join into one block with a
