@@ -202,6 +202,9 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.AccessCard
 
             HODialog<ACardShareDialog> shareDialog;
 
+            IDisposable walletUpdatedSubscription;
+            IDisposable sharingResultSubscription;
+
             public FrontSideView(Context c, AccesCardInfoView parentView, bool fullscreen) : base(c)
             {
                 this.fullscreen = fullscreen;
@@ -210,25 +213,50 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.AccessCard
 
                 viewModel = new ACardViewModel();
 
+                SubscribeToBus();
+
+                Render();
+            }
+
+            protected override void OnAttachedToWindow()
+            {
+                base.OnAttachedToWindow();
+
+                if (walletUpdatedSubscription == null)
+                {
+                    SubscribeToBus();
+                }
+            }
+
+            protected override void OnDetachedFromWindow()
+            {
+                walletUpdatedSubscription?.Dispose();
+                walletUpdatedSubscription = null;
+                sharingResultSubscription?.Dispose();
+                sharingResultSubscription = null;
+
+                base.OnDetachedFromWindow();
+            }
+
+            private void SubscribeToBus()
+            {
                 // Any wallet refresh rebuilds the front side from the current CardModel. ObserveOn
-                // marshals back to the context captured in the constructor, so the view is built
+                // marshals back to the context captured when subscribing, so the view is built
                 // on the thread where that context belongs.
-                MessageBus.Current.Listen<object>("WalletcardsUpdated").ObserveOn(SynchronizationContext.Current).Subscribe(dbReturn =>
+                walletUpdatedSubscription = MessageBus.Current.Listen<object>("WalletcardsUpdated").ObserveOn(SynchronizationContext.Current).Subscribe(dbReturn =>
                 {
                     UpdateCard();
                 });
 
                 // The share dialog closes only when the sharing result both parsed and reported
                 // success. On failure it stays open so the user can retry.
-                MessageBus.Current.Listen<DBReturnDTO>("ACard_UpdateSharingResult").ObserveOn(SynchronizationContext.Current).Subscribe(dbReturn =>
+                sharingResultSubscription = MessageBus.Current.Listen<DBReturnDTO>("ACard_UpdateSharingResult").ObserveOn(SynchronizationContext.Current).Subscribe(dbReturn =>
                 {
                     if (dbReturn.Parsed && dbReturn.IsSuccess)
                     {
                         CloseShareDialog();
                     }
                 });
-
-                Render();
             }
 
             void Render()
