@@ -171,8 +171,9 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.AccessCard
             }
 
             contentLayout = layout.FindViewById<RelativeLayout>(Resource.Id.content_layout); // bottom content
-            // A content view can have only one parent, so calling Show a second time adds the same
-            // view to a new layout while it is still attached to the old one.
+            // A content view can have only one parent, so it is detached from the layout of any
+            // earlier Show before being added to this one.
+            (ContentView.Parent as ViewGroup)?.RemoveView(ContentView);
             contentLayout.AddView(ContentView);
             ContentView.SetRelativeLayoutParameters(CurrentPlatform.LP.WrapContent, CurrentPlatform.LP.WrapContent, new Margins(0, 0, 0, 20.Pixels()), new LayoutRuleInfo(LayoutRules.CenterHorizontal));
 
@@ -217,7 +218,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.AccessCard
         /// </summary>
         protected int PreviousControlId()
         {
-            return controlId - 1;
+            return controlId;
         }
     }
 
