@@ -64,8 +64,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet
 
 		/// <summary>
 		/// Shrinks the card until its height fits in 80% of the screen height. The result is built
-		/// with the height as the first argument, so Width carries the card height and Height
-		/// carries the card width.
+		/// with the width as the first argument, so Width carries the card width and Height
+		/// carries the card height.
 		/// </summary>
 		public static System.Drawing.Size GetOpenCardSize()
 		{
@@ -80,7 +80,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet
 				cardWidth = cardWidth.Percent(98);
 				cardHeight = cardWidth * SizeFormat.CreditCard.AspectRatio();
 			}
-			return new System.Drawing.Size(cardHeight.RoundedInt(), cardWidth);
+			return new System.Drawing.Size(cardWidth, cardHeight.RoundedInt());
 		}
 		#endregion
 	}
