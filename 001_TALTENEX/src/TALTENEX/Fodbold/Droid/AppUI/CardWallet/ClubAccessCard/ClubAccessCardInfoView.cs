@@ -75,11 +75,11 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.ClubAccessCard
             InitRightSideView();
             ShowRightSideView();
 
-            InitBottomView();
-            // The bottom background is created after InitBottomView has already run, so the null
-            // check there skips it and no constraints are set for it in that pass; it is added
-            // last and so draws above the bottom view.
+            // The bottom background is created before InitBottomView runs, so the null check there
+            // finds it and sets its constraints; it is added first and so draws below the bottom
+            // view.
             InitBottomBackgroundView(new ColorInfo(CardModel.SecondaryColor).ToColor());
+            InitBottomView();
             ShowBottomView();
 
             // Applies every constraint collected above, including the right side view's, which
@@ -254,6 +254,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.ClubAccessCard
 
         public override void ShowDisplayedContent()
         {
+            ShowTopView();
+            ShowRightSideView();
             ShowBottomView();
         }
 
