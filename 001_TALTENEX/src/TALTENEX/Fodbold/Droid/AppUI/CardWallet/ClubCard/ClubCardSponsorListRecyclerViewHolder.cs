@@ -44,6 +44,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.ClubCard
 		private RelativeLayout _discountView;
 		private TextView _discountLabel;
 		private ImageView _badgeIconView;
+		private ClubCardSponsorDTO _boundVerticalItem;
 
 		/// <summary>
 		/// These events hide the base class events with 'new'. Handlers subscribed through the base
@@ -275,6 +276,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.ClubCard
 			// The IsTALTENEX check comes first, so those sponsors always get the built-in logo
 			// whatever clubLogoUrl holds. A club URL that is not HTTP falls back to the dummy club
 			// image.
+			_badgeIconView.Visibility = ViewStates.Visible;
 			if (item.IsTALTENEX)
             {
 				_badgeIconView.SetImageResource(Resource.Drawable.default_logo_small);
@@ -314,13 +316,14 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.ClubCard
 			var partnerLogoTopMargin = 0;
 			var partnerLogoSize = 0;
 			var mainView = ((SSConstraintLayout)MainView);
+			_boundVerticalItem = item;
 
 			// The logo constraints are applied only inside the load callbacks, so the row stays
 			// invisible until loading succeeds or fails. builder() reads the locals when it runs,
 			// not when Load is called.
 			PicassoLib.PicassoTarget.Load(MainView.Context, item.LogoImageUrl.ToUri(), (bmp, from) =>
 			{
-				if (bmp != null)
+				if (bmp != null && _boundVerticalItem == item)
 				{
 					// The logo is scaled to a fixed 80px height and its width keeps the bitmap's
 					// aspect ratio. For example, a 200x100 bitmap has a ratio of 2 and gets a
@@ -338,7 +341,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.ClubCard
 				// When loading fails, builder() still runs so the row becomes visible. The logo
 				// keeps a 0x0 size in that case.
 				System.SSLogger.Log("");
-				builder();
+				if (_boundVerticalItem == item)
+					builder();
 			});
 
 			_label.TextFormatted = (new SpannableTextBuilder())
@@ -354,6 +358,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.ClubCard
 			{
 				partnerLogoSize = 60.Px();
 				partnerLogoTopMargin = 20.Px();
+				_partnerLogoImageView.Visible();
 			}
 			else
 			{
