@@ -36,6 +36,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.ClubCard
         TextView _descriptionLabel;
         TextView _discountLabel;
         FDKButton _linkButton;
+        string _currentImageUrl;
 
         public ClubCardSponsorTileView(Context context, ListItemTileConfiguration configuration) : base(context, configuration)
         {
@@ -154,13 +155,16 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.ClubCard
         public void UpdateCell(ClubCardSponsorDTO item)
         {
             var targetImageUrl = item.DetailImageUrl.HasVisibleCharacters() ? item.DetailImageUrl : item.LogoImageUrl;
+            _currentImageUrl = targetImageUrl;
+            _largeTopImageViewContainer.Gone();
+            _largeTopImageView.SetImageBitmap(null);
             // The detail image is preferred; the logo URL is used only when the detail URL has no
             // visible characters.
             PicassoLib.PicassoTarget.Load(Context, targetImageUrl.ToUri(), (bmp, from) =>
             {
                 // The image container stays gone until a bitmap arrives, so a failed or empty load
                 // leaves no blank white band in the tile.
-                if (bmp != null)
+                if (bmp != null && targetImageUrl == _currentImageUrl)
                 {
                     // Width follows the bitmap's aspect ratio at a fixed 70 px base, e.g. a
                     // 400x200 bitmap gives ratio 2 and a width of 140 px.
