@@ -284,7 +284,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.CoachLicense
 
         public void CardReadyForShare()
         {
-            // OnRendered fires only after both the front image and the profile image have loaded;
+            // OnRendered fires only after the front image has loaded and the profile image has loaded or is absent;
             // each load callback calls this, so whichever finishes last triggers it. The load
             // error callbacks do nothing, so a failed load never raises it.
             if (!_BackgroundRendered || !_profileImageRendered)
@@ -407,6 +407,11 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.CoachLicense
                 {
                     RenderInfoOverlayView();
                 }
+                else
+                {
+                    ParentView._profileImageRendered = true;
+                    ParentView.CardReadyForShare();
+                }
 
                 // Added after the info overlay so that the expired band draws on top of it.
                 if (!ParentView.CardModel.IsValid)
@@ -514,6 +519,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.CoachLicense
                 else
                 {
                     profilePictureContainerView.Click += (sender, e) => ParentView.OnProfileImageTapped?.Invoke();
+                    ParentView._profileImageRendered = true;
+                    ParentView.CardReadyForShare();
                 }
 
                 AddInfoBlock("Navn", "Name", ParentView.CardModel.Person?.FullName, infoTitlesContainer, infoValuesContainer, boldValue: true);
