@@ -153,12 +153,13 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.CompanyCard
 
                 // Any change to the wallet cards rebuilds this front side from the parent's
                 // current CardModel.
+                _parentView.ValueObservables.AddMany(
                 MessageBus.Current.Listen<object>("WalletcardsUpdated")
                           .ObserveOn(SynchronizationContext.Current)
                           .Subscribe(dbReturn =>
                           {
                               UpdateCard();
-                          });
+                          }),
 
                 MessageBus.Current.Listen<DBReturnDTO>("ACard_UpdateSharingResult")
                              .ObserveOn(SynchronizationContext.Current)
@@ -170,7 +171,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.CompanyCard
                                  {
                                      CloseShareDialog();
                                  }
-                             }); ;
+                             }));
 
 
                 Render();
