@@ -457,6 +457,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.CompanyCard {
             private FDKLabel _genuinenessText;
             private CompanyCardView _parent;
             private long _genuinenessAnimationdDuration = 1750;
+            private bool _animationStopped;
             public GenuinenessView(Context context, CompanyCardView parent) : base(context)
             {
                 _parent = parent;
@@ -467,6 +468,23 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.CompanyCard {
                 InitGenuineness();
 
                 this.SetBackgroundColor(StyleManager.AppColor.TaltenexRed.Color);
+            }
+
+            protected override void OnAttachedToWindow()
+            {
+                base.OnAttachedToWindow();
+                if (_animationStopped)
+                {
+                    _animationStopped = false;
+                    GenuinenessAnimateIn();
+                }
+            }
+
+            protected override void OnDetachedFromWindow()
+            {
+                _animationStopped = true;
+                _textContainer.Animate().SetListener(null).Cancel();
+                base.OnDetachedFromWindow();
             }
 
             private void InitGenuineness()
@@ -510,7 +528,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.CompanyCard {
 
                 _textContainer.SetY(endpos);
                 // Slide in with deceleration, then the listener starts the slide out; in and out
-                // call each other, so the banner keeps moving for as long as this view exists.
+                // call each other, so the banner keeps moving for as long as this view is attached.
                 _textContainer.Animate().Y(midpos).SetDuration(_genuinenessAnimationdDuration).SetInterpolator(new DecelerateInterpolator()).SetListener(new AnimatorListener((animator) =>
                 {
                     GenuinenessAnimateOut();
