@@ -185,11 +185,11 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.RefereeIDCard
         }
 
         /// <summary>
-        /// Only the bottom part fades back in here; the top view stays at whatever opacity
-        /// HideDisplayedContent left it.
+        /// Both the top view and the bottom part fade back in here.
         /// </summary>
         public override void ShowDisplayedContent()
         {
+            ShowTopView();
             ShowBottomView();
         }
 
