@@ -170,8 +170,9 @@ public class ClubAssignmentRequestView : FootballDialogContentViewBase, IViewFor
                              _button.SetActivityInProgress(true);
 
                              // Sends the role selected at click time; with no dropdown this is the
-                             // preselected role.
-                             var response = await ViewModel.RequestPersonClubAssignment.Execute((_interaction.Club, _interaction.SelectedAssignment));
+                             // preselected role, or else the only selectable role.
+                             var assignment = _interaction.SelectedAssignment ?? (_assignmentDropdown == null ? _interaction.SelectableAssignments?.FirstOrDefault() : null);
+                             var response = await ViewModel.RequestPersonClubAssignment.Execute((_interaction.Club, assignment));
 
                              _button.SetActivityInProgress(false);
 
