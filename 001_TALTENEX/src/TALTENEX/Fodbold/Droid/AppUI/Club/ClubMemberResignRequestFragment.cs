@@ -119,11 +119,12 @@ public class ClubMemberResignRequestFragment : EditPageFragmentBase, IViewFor<Cl
   }
 
   /// <summary>
-  /// Appends every control to the scroll view without clearing it first, so each call adds another
-  /// full copy of the form.
+  /// Clears the scroll view and the checkbox list first, so each call builds the one form anew.
   /// </summary>
   public void Render() {
 
+    ScrollView.RemoveAllStackedSubviews();
+    checkboxViews.Clear();
     dialogMessageBox = new InfoBoxView(Context, false);
     dialogMessageBox.SetLinearLayoutParameters(LP.MatchParent, LP.WrapContent, new Margins(10.Px(), 0, 10.Px(), 0));
     dialogMessageBox.Build();
