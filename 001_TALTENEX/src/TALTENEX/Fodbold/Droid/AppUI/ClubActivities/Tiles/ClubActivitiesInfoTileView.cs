@@ -224,7 +224,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.ClubActivities.Tiles
             }
             else
             {
-                // This branch does not call ResetAll first, unlike the "<br>" branch.
+                // This branch also calls ResetAll first, like the "<br>" branch.
+                placeView.ValueLabel.ResetAll();
                 placeView.ValueLabel.AddAttributedText(data.Location, StyleManager.AppFont.Regular(), 15, StyleManager.AppColor.FootballBlack.Color);
                 placeView.ValueLabel.RenderAttributedText();
             }
