@@ -168,7 +168,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.ClubActivities.Tiles
 
             // Update left side date
             UpdateDateView(
-                DateHelper.DanishDayNamesShort[(int)Configuration.LeftSideDate.DayOfWeek],
+                DateHelper.DanishDayNamesShort[(int)activity.StartDate.DayOfWeek],
                 activity.StartDate.Day.ToString()
             );
 
