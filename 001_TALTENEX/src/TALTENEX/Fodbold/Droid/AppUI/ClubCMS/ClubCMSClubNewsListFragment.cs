@@ -107,9 +107,9 @@ public class ClubCMSClubNewsListFragment : FragmentBase, IViewFor<CMSNewsListVie
                 ViewModel.ClubCMSNewsModel = null;
             }));
 
-        // This subscription is not added to valueObservables, unlike the others, so it is not
-        // disposed along with them.
-        MessageBus.Current.Listen<ClubCMSComposerViewModel>("UpdateCMSNewsList")
+        // This subscription is added to valueObservables, like the others, so it is disposed
+        // along with them.
+        valueObservables.Add(MessageBus.Current.Listen<ClubCMSComposerViewModel>("UpdateCMSNewsList")
             .ObserveOn(SynchronizationContext.Current!)
             .Subscribe(cMSNewsComposeViewModel =>
             {
@@ -154,7 +154,7 @@ public class ClubCMSClubNewsListFragment : FragmentBase, IViewFor<CMSNewsListVie
                             }));
                     });
                 }
-            });
+            }));
 
         valueObservables.Add(ViewModel.WhenAnyValue(vm => vm.CreateItemResult)
             .Where(x => x != null)
