@@ -242,6 +242,12 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CommentStream
 
             public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
             {
+                if (_inputView == null)
+                {
+                    DismissAllowingStateLoss();
+                    return null;
+                }
+
                 _dialogView = new RelativeLayout(Context);
 
                 _dialogView.Add(_inputView);
