@@ -347,7 +347,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CommentStream
 			_inputField?.Dispose();
 			_inputField = null;
 
-			_pageRootLayout.Add(this);
+			_pageRootLayout.RemoveView(this);
 			_pageRootLayout = null;
 		}
 
