@@ -438,8 +438,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CommentStream
             _commentLabel.LinksClickable = false;
             _commentLabel.SetLinkTextColor(StyleManager.AppColor.FootballBlack.Color.ToColorStateList());
 
-            // Replies hide all message-only parts. The delete bin under a reply is not touched in
-            // this branch.
+            // Replies hide all message-only parts. The delete bin under a reply is shown only to
+            // the reply's author.
             if (configuration.IsComment)
             {
                 _phoneButton.Hide();
@@ -453,6 +453,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CommentStream
                 _commentCountIcon.Hide();
                 _commentCountLabel.Hide();
                 _deleteButton.Show();
+                _deleteCommentButton.Hidden(!isFullTeamPerson);
                 _commentSpacer.Show();
                 _commentBottomSpacer.Show();
               
