@@ -429,6 +429,10 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CommonTiles
             else
             {
                 Update();
+                new[]
+                {
+                    StackView.ConstrainWrapHeight()
+                }.Activate();
                 TransitionExtensions.BeginDelayedTransition(Parent as ViewGroup ?? this);
             }
 
