@@ -293,7 +293,7 @@ public class InfoBoxTileView : ListItemTileView
 
                     _actionButtonsStackView.Visibility = ViewStates.Visible;
 
-                    _actionButtonsStackView.SetLinearLayoutParameters(LP.MatchParent, buttonHeight,
+                    _actionButtonsStackView.SetLinearLayoutParameters(LP.MatchParent, LP.WrapContent,
                         new Margins(StyleManager.Dimension.TileInnerSpacing, 0, StyleManager.Dimension.TileInnerSpacing, StyleManager.Dimension.TileOuterPadding));
                     break;
             }
