@@ -25,15 +25,14 @@ public class ListCollapsedSectionTileView : ListItemTileView
         _configuration = (ListDividerConfiguration)Configuration;
 
         EstimatedCellViewHeight = _configuration.LineThickness.Px();
-        // This sets a static padding, so it affects every tile that reads BaseCellPadding
-        // afterwards.
-        TileViewBase.BaseCellPadding = new Margins(20.Px(), 0, 20.Px(), 0);
+        // This tile's own padding; the shared BaseCellPadding of other tiles is left as it is.
+        CellPadding = new Margins(20.Px(), 0, 20.Px(), 0);
         CellViewCornerRadius = 0;
         ContentView.SetBackgroundColor(StyleManager.AppColor.Transparent.Color);
         (ContentView.Parent as Android.Views.View)!.SetBackgroundColor(StyleManager.AppColor.Transparent.Color);
 
         // The line spans the screen width minus 20 px on each side.
-        var width = Screen.Width - (TileViewBase.BaseCellPadding.Left + TileViewBase.BaseCellPadding.Right);
+        var width = Screen.Width - (CellPadding.Left + CellPadding.Right);
 
         // Line view
         _lineView = _configuration.IsDashed
