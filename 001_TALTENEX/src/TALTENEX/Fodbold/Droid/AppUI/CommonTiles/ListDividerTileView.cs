@@ -22,13 +22,13 @@ public class ListDividerTileView : TileViewBase
         // The cell height equals the line thickness, and the line is pinned 1 px below the top.
         EstimatedCellViewHeight = configuration.LineThickness.Px();
         CellSpacing = 0;
-        // Static padding, shared with every tile that reads it after this point.
-        TileViewBase.BaseCellPadding = new Margins(20.Px(), 0, 20.Px(), 0);
+        // This tile's own padding; the shared BaseCellPadding of other tiles is left as it is.
+        CellPadding = new Margins(20.Px(), 0, 20.Px(), 0);
         CellViewCornerRadius = 0;
         ContentView.SetBackgroundColor(StyleManager.AppColor.Transparent.Color);
         (ContentView.Parent as Android.Views.View)!.SetBackgroundColor(StyleManager.AppColor.Transparent.Color);
 
-        var width = Screen.Width - (TileViewBase.BaseCellPadding.Left + TileViewBase.BaseCellPadding.Right);
+        var width = Screen.Width - (CellPadding.Left + CellPadding.Right);
 
         // Line view
         _lineView = _configuration.IsDashed
