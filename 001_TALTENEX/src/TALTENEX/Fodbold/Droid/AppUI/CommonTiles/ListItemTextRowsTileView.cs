@@ -175,7 +175,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CommonTiles
             TextDetailRowViewAt(0).With(x =>
             {
                 x.LeftTextView.ResetAll();
-                Configuration.LeftTextRows.ForEach(y =>
+                Configuration.LeftTextRows?.ForEach(y =>
                 {
                     if (y == null) return;
 
@@ -194,7 +194,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CommonTiles
                 x.LeftTextView.RenderAttributedText();
 
                 x.RightTextView.ResetAll();
-                Configuration.RightTextRows.ForEach(y =>
+                Configuration.RightTextRows?.ForEach(y =>
                 {
                     if (y == null) return;
 
