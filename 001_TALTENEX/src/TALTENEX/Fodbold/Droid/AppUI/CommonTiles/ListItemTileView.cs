@@ -86,6 +86,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CommonTiles
 
 		private IDisposable _listSelectorObservable, _selectorSelectedObservable;
 		private ListItemModel _selectorListItemModel;
+		private FDKLabel _htmlBodyLabel;
+		private SSConstraintLayout _htmlPaddingView;
 
 		public ButtonGroupView BottomAnchoredButtonGroup { get; protected set; }
 		protected FrameLayout LeftSideSquare { get; set; }
@@ -926,8 +928,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CommonTiles
 		}
 
 		/// <summary>
-		/// Each call adds a new body label and a new padding view to ContentView. Any view added by
-		/// an earlier call is not removed.
+		/// Each call adds a new body label and a new padding view to ContentView. The views added by
+		/// an earlier call are removed first.
 		/// </summary>
 		public override void UpdateTile(string title, string html)
 		{
@@ -935,7 +937,10 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CommonTiles
 			Label.ResetAll();
 			Label.AddAttributedText(title, TitleFont, TitleFontSize, TitleTextColor);
 			Label.RenderAttributedText();
+			_htmlBodyLabel?.RemoveFromSuperview();
+			_htmlPaddingView?.RemoveFromSuperview();
 			var bodyLabel = LabelFactory.Create(Context, true);
+			_htmlBodyLabel = bodyLabel;
 			bodyLabel.SetLineSpacingMultiplier(1);
 			bodyLabel.Clickable = true;
 			bodyLabel.MovementMethod = new Android.Text.Method.LinkMovementMethod();
@@ -962,6 +967,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CommonTiles
 				bodyLabel.ConstrainWrapHeight(),
 			}.Activate();
 			var paddingView = new SSConstraintLayout(Context);
+			_htmlPaddingView = paddingView;
 			ContentView.Add(paddingView);
 			new ANLayoutConstraint[]
 			{
