@@ -29,7 +29,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Communication
                     StyleManager.Dimension.Images.PersonList, true, Configuration.LeftSideImageInspectionEnabled, Configuration.LeftSideImageInspectionTitle, false);
             leftSideImageView.SetImageReference(Configuration.LeftSideImage);
             // AddViewWithId gives the view an id, which constraints against other views need;
-            // sendImageView is added with Add instead.
+            // sendImageView is added the same way.
             ContentView.AddViewWithId(leftSideImageView);
 
             SSConstraintLayout messageInputContainer = new SSConstraintLayout(base.Context);
@@ -46,7 +46,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Communication
 
             ImageView sendImageView = new ImageView(this.Context);
             sendImageView.SetImageReference(new ImageReference("Send_80", ImageReference.ReferenceType.EmbeddedResource, StyleManager.AppColor.Gray.ColorInfo));
-            ContentView.Add(sendImageView);
+            ContentView.AddViewWithId(sendImageView);
 
             // The avatar and send icon are centred on the input field, so the field's 40px height
             // and 10px top inset fix the row's vertical layout.
