@@ -260,6 +260,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls
             {
                 InitExpandedContent();
             }
+            ExpandedContentView.Visibility = ViewStates.Visible;
 
             if (_presumedExpandedHeight == 0)
             {
@@ -400,6 +401,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls
 			        
 			        if (ExpandedContentView != null)
 			        {
+				        UpdateExpandedContent();
 				        // Collapsing counts as closed here, so a row rebound while mid-collapse
 				        // shows no content.
 				        ExpandedContentView.Visibility = ViewModel.Model.ExpandableState == ExpandableState.Collapsed ||
@@ -407,8 +409,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls
 					        ? ViewStates.Invisible
 					        : ViewStates.Visible;
 				        ShowChevron(ExpandedContentView.Visibility == ViewStates.Visible
-					        ? Direction.Down
-					        : Direction.Up);
+					        ? Direction.Up
+					        : Direction.Down);
 			        }
 			        break;
 	        }
