@@ -55,6 +55,7 @@ public class AccordionScrollView : AccordionView, ReactiveUI.IViewFor<TALTENEX.F
             CellSpacing = 5,
             CellPadding = new Margins(20.Px(), 0, 20.Px(), 0),
         };
+        view._accordionNumber = 2;
         view.InitView();
         return view;
     }
