@@ -527,9 +527,10 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls
                 x.IntrinsicHeight = buttonHeight;
             });
             
-            // Row is the index of the last child in the outer stack and Section the index of the
-            // last child in the current row, both counted after this button's views were added.
-            buttonConfiguration.GroupIndexPath = IndexPath.FromRowSection(_outerStackView.ChildCount - 1, CurrentRow.ChildCount - 1);
+            // Row is the index of the last child in the outer stack and Section the index of this
+            // button's view (or its container) in the current row, not of the spacer after it.
+            buttonConfiguration.GroupIndexPath = IndexPath.FromRowSection(_outerStackView.ChildCount - 1,
+                CurrentRow.ChildCount - (buttonConfiguration.WidthValue != 0 && Configuration.Orientation == Orientation.Vertical && !isLast ? 2 : 1));
 
             return buttonView;
         }
