@@ -26,6 +26,7 @@ public class Checkbox : SSConstraintLayout
     private readonly string? _labelText;
     private readonly float _labelTextSize = 16;
     private bool _isClickable = true;
+    private FrameLayout? _invisibleButton;
     private ColorInfo? _tintColor;
     private bool _isChecked;
 
@@ -242,12 +243,10 @@ public class Checkbox : SSConstraintLayout
 
             var invisibleButton = new FrameLayout(Context);
             AddViewWithId(invisibleButton);
-            // Clickability is read once here; changing IsClickable later does not add or remove
-            // this handler.
-            if (_isClickable)
-            {
-                invisibleButton.Click += (s, e) => PerformClick();
-            }
+            // The handler is attached once; IsClickable decides on every render whether the
+            // overlay takes taps.
+            invisibleButton.Click += (s, e) => PerformClick();
+            _invisibleButton = invisibleButton;
             
             DefaultConstraintSet.With(cs =>
             {
@@ -276,6 +275,11 @@ public class Checkbox : SSConstraintLayout
             });
             
             _rendered = true;
+        }
+
+        if (_invisibleButton is not null)
+        {
+            _invisibleButton.Clickable = _isClickable;
         }
         
         // Runs on every call, including the first, so the initial state is drawn right after the
