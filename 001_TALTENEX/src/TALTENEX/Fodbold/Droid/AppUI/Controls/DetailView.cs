@@ -129,9 +129,9 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls
         {
             Background = ShapeFactory.RoundedRect.CreateDrawable(StyleManager.AppColor.BackgroundGray.Color, 5.Px());
 
-            // club.Name is read here before the null check below, so a null club throws at this
-            // line, and the check only guards the text and image setup.
-            LogoImageView = new FDKCircularImageView(base.Context, 25.Px(), false, true, club.Name, false);
+            // A null club gives the logo an empty title; the null check below guards the text
+            // and image setup.
+            LogoImageView = new FDKCircularImageView(base.Context, 25.Px(), false, true, club?.Name ?? "", false);
             AddViewWithId(LogoImageView);
             TextLabel = new FDKLabel(context, true);
             AddViewWithId(TextLabel);
@@ -173,8 +173,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls
         {
             Background = ShapeFactory.RoundedRect.CreateDrawable(StyleManager.AppColor.BackgroundGray.Color, 5.Px());
 
-            // team.Name is read before the null check below, so a null team throws here.
-            LogoImageView = new FDKCircularImageView(base.Context, 25.Px(), false, true, team.Name, false);
+            // A null team gives the logo an empty title; the null check below guards the rest.
+            LogoImageView = new FDKCircularImageView(base.Context, 25.Px(), false, true, team?.Name ?? "", false);
             AddViewWithId(LogoImageView);
             TextLabel = new FDKLabel(context, true);
             AddViewWithId(TextLabel);
