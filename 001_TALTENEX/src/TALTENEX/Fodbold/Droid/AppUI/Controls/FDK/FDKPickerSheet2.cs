@@ -167,11 +167,16 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls.FDK
         }
 
         /// <summary>
-        /// The data argument is the adapter item itself, not its Data value, so the default row
-        /// always shows its type name. A string Data only shows through an overriding delegate.
+        /// The data argument is the adapter item itself, not its Data value. The default row
+        /// unwraps the item and shows its Data.
         /// </summary>
         public virtual void BindViewHolder(FDKPickerSheetRecyclerViewHolder holder, object data, bool selected)
         {
+            if (data is FDKPickerSheetAdapterItem adapterItem && adapterItem.Data != null)
+            {
+                data = adapterItem.Data;
+            }
+
             if (data is string)
             {
                 string strData = (string)data;
