@@ -252,9 +252,9 @@ public class FDKTextField : FrameLayout
 
         if (secure)
         {
-            // Replaces the whole input type after InitView, dropping the text class bit that
+            // Replaces the whole input type after InitView, keeping the text class bit that
             // UpdateInputType set.
-            textField.TextField.InputType = InputTypes.TextVariationPassword;
+            textField.TextField.InputType = InputTypes.ClassText | InputTypes.TextVariationPassword;
         }
 
         return textField;
@@ -280,7 +280,7 @@ public class FDKTextField : FrameLayout
 
         if (secure)
         {
-            textField.TextField.InputType = InputTypes.TextVariationPassword;
+            textField.TextField.InputType = InputTypes.ClassText | InputTypes.TextVariationPassword;
         }
 
         return textField;
@@ -509,6 +509,8 @@ public class FDKTextField : FrameLayout
                 // key-up fires once per press.
                 TextField.KeyPress += (s, e) =>
                 {
+                    e.Handled = false;
+
                     // Only the key-up phase is handled, so one backspace press removes at most one
                     // chip.
                     if (e.Event.Action == KeyEventActions.Up)
@@ -574,6 +576,7 @@ public class FDKTextField : FrameLayout
     {
         if (editable)
         {
+            TextField.InputType = Android.Text.InputTypes.ClassText;
             UpdateInputType();
             TextLayout.Visible();
         }
@@ -627,7 +630,7 @@ public class FDKTextField : FrameLayout
             // Email sets ForcedInputType permanently; clearing IsEmail later does not remove it.
             if (ControlConfiguration.IsEmail)
             {
-                ForcedInputType = InputTypes.TextVariationEmailAddress;
+                ForcedInputType = InputTypes.ClassText | InputTypes.TextVariationEmailAddress;
             }
         }
 
@@ -661,7 +664,7 @@ public class FDKTextField : FrameLayout
             {
                 if (IsNumeric == true)
                 {
-                    TextField.InputType = InputTypes.NumberVariationPassword;
+                    TextField.InputType = InputTypes.ClassNumber | InputTypes.NumberVariationPassword;
                 }
                 else
                 {
