@@ -182,8 +182,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls
             public FootballAlertDialogContentView(Context context, string message) : base(context)
             {
                 _message = message.ParseHtmlBreakTags();
-                // This configuration carries the already parsed message, because InitView renders
-                // _config.Message rather than _message.
+                // This configuration carries the already parsed message, matching _message.
                 _config = new FootballDialogConfiguration() { Message = _message  };
 
 
@@ -213,7 +212,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls
                 }.Activate();
               
                     messageLabel.AddAttributedText(
-                 _config.Message,
+                 _message,
                  TALTENEX.Fodbold.BLL.Lib.AppResources.GetFont(_config.MessageFontWeight),
                  StyleManager.AppFont.BodyLarge.Size,
                  StyleManager.AppColor.FootballBlack.Color,
