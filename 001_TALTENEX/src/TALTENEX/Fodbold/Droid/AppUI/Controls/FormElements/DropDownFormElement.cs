@@ -76,6 +76,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls.FormElements
             
             // The layout params are cast without a check, so the button needs RelativeLayout
             // params before this runs.
+            this.contentLayout.AddView(this.ComboButton);
+            this.ComboButton.LayoutParameters = new RelativeLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent);
             RelativeLayout.LayoutParams layoutParams    = (RelativeLayout.LayoutParams)this.ComboButton.LayoutParameters;
             layoutParams.RightMargin = 10.Px();
             layoutParams.AddRule(LayoutRules.CenterVertical);
