@@ -26,9 +26,9 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls
         public ImageInspectionDialogContentView(Context context, ImageReference imageReference, bool roundedImage = true, bool waistUpPortrait = false) : base(context)
         {
             ImageRef = imageReference;
-            // The roundedImage argument is ignored here, so the image is always built unrounded;
+            // The roundedImage argument decides whether the image is built rounded;
             // set RoundedImage before InitView runs for it to matter.
-            RoundedImage = false;
+            RoundedImage = roundedImage;
             WaistUpPortrait = waistUpPortrait;
             // InitView reads ImageRef, RoundedImage and WaistUpPortrait, so all three must be
             // assigned before this call.
