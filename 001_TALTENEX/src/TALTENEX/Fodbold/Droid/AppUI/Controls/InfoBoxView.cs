@@ -110,12 +110,15 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls
         }
 
         /// <summary>
-        /// This constructor is used when the runtime rebuilds the view from a Java handle. It must
-        /// inflate too, so the fields are set on every construction path.
+        /// This constructor is used when the runtime rebuilds the view from a Java handle. The
+        /// layout is already inflated, so it only looks up the fields.
         /// </summary>
         public InfoBoxView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
         {
-            InflateLayout();
+            textView = FindViewById<TextView>(Resource.Id.textField);
+            BottomRightButton = FindViewById<FrameLayout>(Resource.Id.FDKInfoBox_BottomRightButton);
+            infoBoxButtonTextView = FindViewById<TextView>(Resource.Id.FDKInfoBox_ButtonFont);
+            actionButtonContainer = FindViewById<RelativeLayout>(Resource.Id.FDKInfoBox_ActionContainer);
         }
 
         public InfoBoxView(Context context, IAttributeSet attrs) : base(context, attrs)
@@ -134,7 +137,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls
         }
 
         /// <summary>
-        /// Every constructor calls this, so the fields are assigned before any property is used.
+        /// The other constructors call this, so the fields are assigned before any property is used.
         /// </summary>
         private void InflateLayout()
         {
@@ -163,10 +166,13 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls
             bottomRightButtonAction = buttonClickAction;
 
             BottomRightButton.Visible();
-            this.BottomRightButton.Click += (sender, e) =>
-            {
-                bottomRightButtonAction?.Invoke();
-            };
+            this.BottomRightButton.Click -= OnBottomRightButtonClick;
+            this.BottomRightButton.Click += OnBottomRightButtonClick;
+        }
+
+        private void OnBottomRightButtonClick(object sender, EventArgs e)
+        {
+            bottomRightButtonAction?.Invoke();
         }
 
         public void AddActionButton(string title, HOButtonColorScheme colorScheme, Action buttonClickAction)
