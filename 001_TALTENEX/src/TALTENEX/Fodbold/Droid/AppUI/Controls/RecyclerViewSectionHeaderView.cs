@@ -102,7 +102,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls
 				{
 					_iconImageView.SetResourceImageWithTint(value, _textColor);
 					DefaultConstraintSet.ConstrainWidth(_iconImageView, _iconSize);
-					DefaultConstraintSet.ConstrainLeft(_titleLabel, 8.Px());
+					DefaultConstraintSet.Constrain(_titleLabel, ConstraintAnchor.Left, _iconImageView, ConstraintAnchor.Right);
 				}
 				else
 				{
