@@ -131,17 +131,29 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls
 				{
 					this.SetImage(url.ToUri(), true, GetScaleType(), _placeholder, (bool success) =>
 					{
-						OnDidSetImage?.Invoke(success);
+						OnStillImageSet(success);
 					});
 				}
 				else
 				{
 					this.SetImage(url.ToUri(), true, GetScaleType(), (bool success) =>
 					{
-						OnDidSetImage?.Invoke(success);
+						OnStillImageSet(success);
 					});
 				}
 			}
+		}
+
+		private void OnStillImageSet(bool success)
+		{
+			var drawable = this.Drawable;
+			if (success && drawable != null && drawable.IntrinsicWidth > 0 && drawable.IntrinsicHeight > 0)
+			{
+				StaticImageAspectRatio = MathUtils.AspectRatio(drawable.IntrinsicHeight, drawable.IntrinsicWidth);
+				OnStaticImageAspectRatioCalculated?.Invoke(StaticImageAspectRatio);
+			}
+
+			OnDidSetImage?.Invoke(success);
 		}
 
 		public void StopAnimation()
@@ -184,9 +196,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls
 						}
 					}
 
-					// After a failed download for a new URL this still holds the previous URL's
-					// bytes.
-					bytes = _gifCacheSingle.data;
+					// After a failed download for a new URL no bytes are used.
+					bytes = _gifCacheSingle.url == url ? _gifCacheSingle.data : null;
 				}
 				else if (GifCaching == GifCachingStrategy.CacheAll)
 				{
