@@ -177,7 +177,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls
             _inputField.SetMaxLines(1);
             _inputField.SetLines(1);
             _inputField.Gravity = GravityFlags.CenterVertical | GravityFlags.Left;
-            _inputField.InputType = InputTypes.TextFlagCapSentences;
+            _inputField.InputType = InputTypes.ClassText | InputTypes.TextFlagCapSentences;
             _inputField.ImeOptions = ImeAction.Search;
             _inputField.Typeface = AppResources.GetFont(MontserratFontWeight.Light);
             _inputField.SetTextSize(Android.Util.ComplexUnitType.Sp, 14);
@@ -301,7 +301,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls
             HandleLegacyFocusGlitch();
         }
 
-        public SearchBarView(Context context, VisualAppearance appearance, SizeCategory sizeCategory, string hintText) : this(context, VisualAppearance.Light, sizeCategory, hintText, 20.Px())
+        public SearchBarView(Context context, VisualAppearance appearance, SizeCategory sizeCategory, string hintText) : this(context, appearance, sizeCategory, hintText, 20.Px())
         {
         }
 
