@@ -130,6 +130,7 @@ public class SliderView : View
         {
             case MotionEventActions.Down:
                 _isDragging = true;
+                _currentX = _initialX;
                 break;
             case MotionEventActions.Move:
                 if (_isDragging)
