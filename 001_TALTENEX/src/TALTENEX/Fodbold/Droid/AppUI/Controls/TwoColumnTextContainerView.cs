@@ -500,7 +500,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls
                 for (int i = 0; i < left.Length; i++)
                 {
                     AttributedTextItem leftItem = left[i];
-                    AttributedTextItem rightItem = right[i];
+                    AttributedTextItem rightItem = i < right.Length ? right[i] : null;
 
                     TextRow leftRow = null;
                     TextRowExtended leftRowExtended = null;
