@@ -118,10 +118,9 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Course.CourseItem
 
             if (IsVisible)
             {
-                // Assumes the scanner tile's holder at position 1 is laid out; if it is not, the
-                // cast or the call throws.
-                var tileView = (CourseScanTileView)((ListCellBase)RecyclerView?.FindViewHolderForAdapterPosition(1)).CellView;
-                tileView.ResumeScanning();
+                // Acts only when the scanner tile's holder at position 1 is laid out.
+                var tileView = (CourseScanTileView)((ListCellBase)RecyclerView?.FindViewHolderForAdapterPosition(1))?.CellView;
+                tileView?.ResumeScanning();
             }
         }
 
@@ -131,8 +130,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Course.CourseItem
 
             if (IsVisible)
             {
-                var tileView = (CourseScanTileView)((ListCellBase)RecyclerView?.FindViewHolderForAdapterPosition(1)).CellView;
-                tileView.PauseScanning();
+                var tileView = (CourseScanTileView)((ListCellBase)RecyclerView?.FindViewHolderForAdapterPosition(1))?.CellView;
+                tileView?.PauseScanning();
             }
         }
 
@@ -142,14 +141,14 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Course.CourseItem
             // Page index 2 is the scan page; any other page pauses the camera.
             if (index == 2)
             {
-                var tileView = (CourseScanTileView)((ListCellBase)RecyclerView?.FindViewHolderForAdapterPosition(1)).CellView;
-                tileView.OnControllingPagerDidChangePage();
+                var tileView = (CourseScanTileView)((ListCellBase)RecyclerView?.FindViewHolderForAdapterPosition(1))?.CellView;
+                tileView?.OnControllingPagerDidChangePage();
                 ViewModel.UpdateInfoBoxText();
             }
             else
             {
-                var tileView = (CourseScanTileView)((ListCellBase)RecyclerView?.FindViewHolderForAdapterPosition(1)).CellView;
-                tileView.PauseScanning();
+                var tileView = (CourseScanTileView)((ListCellBase)RecyclerView?.FindViewHolderForAdapterPosition(1))?.CellView;
+                tileView?.PauseScanning();
             }
         }
 
