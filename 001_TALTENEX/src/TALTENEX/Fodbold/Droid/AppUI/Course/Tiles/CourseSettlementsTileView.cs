@@ -107,8 +107,9 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Course.Tiles
 
         public override void UpdateTile(object data)
         {
-            // The title is appended to the label's attributed text without a reset first, unlike
-            // the date and time labels.
+            // The title label is reset before its attributed text is added, like the date and time
+            // labels.
+            _titleLabel.ResetAll();
             _titleLabel.AddAttributedText("Afviklinger", StyleManager.AppFont.ListItemTitle.Font, StyleManager.AppFont.ListItemTitle.Size, StyleManager.AppColor.FootballBlack.Color);
             _titleLabel.RenderAttributedText();
             
