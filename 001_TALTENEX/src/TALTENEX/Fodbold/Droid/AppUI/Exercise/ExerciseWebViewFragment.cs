@@ -94,10 +94,10 @@ public class ExerciseWebViewFragment : FragmentBase, IViewFor<FlexibleWebPageVie
     }
 
     /// <summary>
-    /// Parameterless constructor used when the fragment is recreated. It leaves the view model, url
-    /// and title unset.
+    /// Parameterless constructor used when the fragment is recreated. It creates the view model and
+    /// leaves the url and title unset.
     /// </summary>
-    public ExerciseWebViewFragment()
+    public ExerciseWebViewFragment() : this(null, null)
     {
         
     }
