@@ -53,7 +53,10 @@ public class FootballGoogleAdsView : SSConstraintLayout
         // load completes.
         _adView = GoogleAdsUtils.GetBannerView(Context, success =>
         {
-            _adView.FadeAlphaTo(1f);
+            if (_adView == null)
+            {
+                return;
+            }
 
             if (success)
             {
@@ -151,6 +154,11 @@ public class FootballGoogleAdsView : SSConstraintLayout
                 // After recreation the new view has no unit ID, so the ID and size below are set
                 // on the fresh instance.
                 RecreateAdView();
+
+                if (_adView == null)
+                {
+                    return;
+                }
             }
             
             _adView.AdUnitId = ad.AdUnitId;
