@@ -132,8 +132,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.HO.Dialogs
                                                                                    .SetAutocorrection(true));
 
       // Setting InputType replaces the whole value, including any flags the factory set. Only
-      // sentence capitalisation and autocorrect remain afterwards.
-      _commentInput.TextField.InputType = InputTypes.TextFlagCapSentences | InputTypes.TextFlagAutoCorrect;
+      // multiline text, sentence capitalisation and autocorrect remain afterwards.
+      _commentInput.TextField.InputType = InputTypes.ClassText | InputTypes.TextFlagMultiLine | InputTypes.TextFlagCapSentences | InputTypes.TextFlagAutoCorrect;
 
       AddViewWithId(_commentInput);
 
