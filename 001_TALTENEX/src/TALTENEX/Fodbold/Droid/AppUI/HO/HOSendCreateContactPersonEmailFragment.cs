@@ -158,11 +158,6 @@ namespace TALTENEX.Fodbold.Droid.AppUI.HO
             
             // Event handlers
             commentField.TextField.TextChanged += (s, e) => { ViewModel.EmailInput = e.Text.ToString(); };
-            // Execute is cold, so Subscribe is needed to actually start the send.
-            submitButton.Click += (s, e) => 
-            {
-                ViewModel.SendContactPersonMail.Execute().Subscribe();
-            };
             // Add spacing at the bottom
             ScrollView.AddStackedSpacer(20);
         }
