@@ -119,20 +119,22 @@ namespace TALTENEX.Fodbold.Droid.AppUI.HO.Tiles
                 // takes numeric input only.
                 DialogUtils.ShowPrompt(Context, 2131558707, 2131362273, "Kørsel", "Angiv antal pladser", minCarSeats.GetValueOrDefault().ToString(), TXT.Ok, TXT.Cancel, false, (alert, input) =>
                 {
-                    // Empty input keeps the old number on screen, but the lines below still run,
-                    // so the raw empty text reaches minCarSeats and the callback.
+                    // Empty input keeps the old number on screen and leaves minCarSeats and the
+                    // callback untouched.
                     if (string.IsNullOrEmpty(input))
+                    {
                         countNumber.Text = minCarSeats.GetValueOrDefault().ToString();
+                        return;
+                    }
                     else
                     {
                         countNumber.Text = input;
                         // Once set, this flag stops UpdateTile from writing the model's count over
-                        // what the user typed. Nothing shown resets it, so it lasts for the life
-                        // of this tile.
+                        // what the user typed. Binding the tile to a different task resets it.
                         _didSelectedCarSeatAmount = true;
                     }
 
-                    // Assigned in both branches, so the next prompt opens with this value.
+                    // Assigned only for non-empty input, so the next prompt opens with this value.
                     minCarSeats = input.ToInt();
                     // Passes the raw text, not the parsed number; the receiver parses it itself.
                     countValueChanged?.Invoke(input);
@@ -197,6 +199,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.HO.Tiles
 
             if (data is TeamTasksModel teamTask)
             {
+                if (itemId != teamTask.Id)
+                    _didSelectedCarSeatAmount = false;
                 itemId = teamTask.Id;
                 minCarSeats = teamTask.MinCarSeats;
 
