@@ -53,7 +53,7 @@ public class KlubOfficeMatchMovementRejectDialogContentView : FootballDialogCont
 			})
 			.SetAutocorrection(true)
 		);
-		(_commentInput.TextField as Android.Widget.TextView).InputType = Android.Text.InputTypes.TextFlagAutoCorrect | Android.Text.InputTypes.TextFlagCapSentences;
+		(_commentInput.TextField as Android.Widget.TextView).InputType = Android.Text.InputTypes.ClassText | Android.Text.InputTypes.TextFlagMultiLine | Android.Text.InputTypes.TextFlagAutoCorrect | Android.Text.InputTypes.TextFlagCapSentences;
 		AddViewWithId(_commentInput);
 
 		// The remark field is at least 60 px tall and grows with the text.
