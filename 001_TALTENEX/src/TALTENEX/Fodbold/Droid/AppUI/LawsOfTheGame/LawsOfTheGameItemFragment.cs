@@ -65,13 +65,14 @@ public class LawsOfTheGameItemFragment : FragmentBase, IViewFor<LawsOfTheGameVie
     protected override void SetupRXValueObservables() {
         base.SetupRXValueObservables();
 
-        // Each non-null PageHeaderItems value runs InitView again, which adds another header and
-        // web view to SafeView on top of those added in ViewDidLoad.
+        // A non-null PageHeaderItems value runs InitView only when the view has not been built yet,
+        // so no second header or web view is added to SafeView.
         valueObservables.Add(ViewModel!.WhenAnyValue(vm => vm.PageHeaderItems)
            .Where(x => x != null)
            .ObserveOn(SynchronizationContext.Current!)
            .Subscribe(x => {
-               InitView();
+               if (_contentViewHeader == null)
+                   InitView();
            }));
     }
 
