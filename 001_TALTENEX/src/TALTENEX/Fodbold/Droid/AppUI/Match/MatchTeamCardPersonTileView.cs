@@ -178,6 +178,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Match
         // Only month and year of the birth date are shown, for example a birth date of 14 March
         // 2011 reads "03-2011".
         detailsLabel.Text = topScorerDto.PersonBirthDate.ToString("MM-yyyy");
+        detailsLabel.Visible();
 
         // Flags
         dispensationView.VisibleOrGone(topScorerDto.HasDispensation);
