@@ -88,8 +88,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.MatchEvent
             radioLayout.AddViewWithId(_radio1);
             _radio1.Click += (s, e) =>
             {
-                // Both buttons are built with the same radio id, 1, so updateCheckBoxes checks
-                // both of them on any click. The clicked value is still stored in NumberOfHalfs.
+                // Each button is built with its own radio id, so updateCheckBoxes checks only
+                // the clicked one. The clicked value is stored in NumberOfHalfs.
                 updateCheckBoxes((s as Checkbox)!.RadioButtonId);
                 // The number of halves is written immediately on click, unlike the text fields,
                 // which are only applied in Save.
@@ -102,7 +102,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.MatchEvent
             label11.SetTextColor(StyleManager.AppColor.FootballBlack.Color);
             radioLayout.AddViewWithId(label11);
 
-            _radio2 = new RadioButton(Context!, Checkbox.PreferredSize, _interaction.NumberOfHalfs == 2, 1);
+            _radio2 = new RadioButton(Context!, Checkbox.PreferredSize, _interaction.NumberOfHalfs == 2, 2);
             radioLayout.AddViewWithId(_radio2);
             _radio2.Click += (s, e) =>
             {
