@@ -73,8 +73,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.MatchProgram
         {
             base.InitTile();
             seeMoreView = new SSConstraintLayout(Context);
-            // Starts as Gone, while UpdateTile only changes Alpha. Alpha alone never brings this
-            // layer back into view.
+            // Starts as Gone; UpdateTile makes this layer visible when a see-more item is bound.
             seeMoreView.Visibility = ViewStates.Gone;
             ContentView.Add(seeMoreView);
             seeMoreView.ConstrainFilled();
@@ -242,11 +241,13 @@ namespace TALTENEX.Fodbold.Droid.AppUI.MatchProgram
             // whatever the recycled tile last showed under the hidden layer.
             if (matchData.IsSeeMoreLiveMatchesTile)
             {
+                seeMoreView.Visibility = ViewStates.Visible;
                 seeMoreView.Alpha = 100;
                 livescoreView.Alpha = 0;
                 return;
             }
 
+            seeMoreView.Visibility = ViewStates.Gone;
             seeMoreView.Alpha = 0;
             livescoreView.Alpha = 100;
 
