@@ -70,8 +70,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.MatchRules
 		{
 			base.SetupRXValueObservables();
 
-			// Every non-null PageHeaderItems value runs InitView again, which adds another header
-			// and web view to SafeView.
+			// Every non-null PageHeaderItems value runs InitView, which builds the header
+			// and web view only once per loaded view.
 			valueObservables.Add(
 				ViewModel.WhenAnyValue(vm => vm.PageHeaderItems)
 				.WhereNotNull()
@@ -88,6 +88,9 @@ namespace TALTENEX.Fodbold.Droid.AppUI.MatchRules
 
 			SetDefaultNavigationBarButtons();
 
+			_contentViewHeader = null;
+			_detailsWebView = null;
+
 			// Subscriptions are set up before the first InitView, so a value already present may
 			// also trigger the observer.
 			SetupRX();
@@ -97,7 +100,10 @@ namespace TALTENEX.Fodbold.Droid.AppUI.MatchRules
 
 		private void InitView()
 		{
-			// The header and web view are created anew on each call instead of being reused.
+			// The header and web view are created once per loaded view and then reused.
+			if (_contentViewHeader != null)
+				return;
+
 			_contentViewHeader = ContentViewHeaderFactory.Create(Context, StyleManager.AppColor.White.Color);
 			SafeView.Add(_contentViewHeader);
 
