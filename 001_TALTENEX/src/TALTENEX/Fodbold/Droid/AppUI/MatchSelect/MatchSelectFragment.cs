@@ -289,6 +289,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.MatchSelect
 			   .SetStyle(ButtonConfiguration.ColorStyle.DarkGray)
 			   .SetButtonAction(ip =>
 			   {
+				   ViewModel.IncludeCoopTeams = true;
+
 				   // Only pages that already exist get the flag; pages built later read
 				   // IncludeCoopTeams from this view model in GetPage.
 				   PagerController.SourceFragments.ForEach(x =>
