@@ -166,7 +166,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Menu
                 item.SetEnabled(x.Enabled);
                 // The clicked row is mapped back to its item view model. Setting SelectedItem then
                 // starts the dismiss through the observable.
-                item.Click += (sender, e) => { ViewModel.SelectedItem = (sender as ContextMenuItem).ViewModel; };
+                item.Click += (sender, e) => { if ((sender as ContextMenuItem).IsEnabled) ViewModel.SelectedItem = (sender as ContextMenuItem).ViewModel; };
             });
 
             //wait until the animations are ready to play
@@ -219,10 +219,11 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Menu
             // Dismiss. The supplied action always runs before Dismissed is raised.
             new Handler(Looper.MainLooper).PostDelayed(() =>
             {
+                var selectedItem = ViewModel.SelectedItem;
                 dismissedAction?.Invoke();
                 // Delayed is always true here. DismissActionSupplied is false for a tap outside
                 // the card, which passes null.
-                Dismissed?.Invoke(this, new ContextMenuDismissedEventArgs(delayed: true, dismissedAction != null, ViewModel.SelectedItem));
+                Dismissed?.Invoke(this, new ContextMenuDismissedEventArgs(delayed: true, dismissedAction != null, selectedItem));
                 IsOpen = false;
             }, 250);
         }
