@@ -49,13 +49,14 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Menu
                 .ObserveOn(global::System.Threading.SynchronizationContext.Current)
                 .Subscribe(x =>
                 {
-                    _searchBar.DeleteAllText();
+                    _searchBar?.DeleteAllText();
                 }));
             ValueObservables.Add(MessageBus.Current.Listen<object>("DissmissSearchBarKeyboard")
                 .ObserveOn(global::System.Threading.SynchronizationContext.Current)
                 .Subscribe(x =>
                 {
-                    KeyboardUtils.OnScreenKeyboard.Hide(Context, _searchBar);
+                    if (_searchBar != null)
+                        KeyboardUtils.OnScreenKeyboard.Hide(Context, _searchBar);
                 }));
             // The bool payload is ignored; any "ReloadMainMenu" message refreshes the name, photo
             // and link text for the current sign-in state.
@@ -63,7 +64,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Menu
                 .ObserveOn(global::System.Threading.SynchronizationContext.Current)
                 .Subscribe(x =>
                 {
-                    Reload();
+                    if (_headerInfoLabel != null)
+                        Reload();
                 }));
         }
 
