@@ -428,14 +428,14 @@ public class MainMenuView : SSConstraintLayout, IViewFor<MainMenuViewModel>
         // The menu is hidden only after the fade finishes, so the search list underneath gets
         // touches without a jump in the animation.
         _menuView.FadeTo(0, 300, 0, () => _menuView.Hide());
-        _unionInfoView.FadeTo(0);
+        _unionInfoView?.FadeTo(0);
     }
 
     void HideSearchResult()
     {
         isShowingSearchResult = false;
         _menuView.FadeTo(1, 300, 0, () => _menuView.Show());
-        _unionInfoView.FadeTo(1);
+        _unionInfoView?.FadeTo(1);
     }
 
     void ShowSpinner()
