@@ -165,7 +165,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.MessageCenter
                     .Subscribe(x => InitMessageTemplates()));
 
                 valueObservables.Add(ViewModel.WhenAnyValue(vm => vm.MessageTemplateRawText)
-                    .SkipWhile(x => x == null)
+                    .Where(x => x != null)
                     .ObserveOn(SynchronizationContext.Current)
                     .Subscribe(x =>
                     {
