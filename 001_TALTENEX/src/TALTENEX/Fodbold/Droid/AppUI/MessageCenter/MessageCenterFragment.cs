@@ -232,7 +232,7 @@ public class MessageCenterFragment : FragmentBase, IViewFor<MessageCenterViewMod
                         break;
                 }
 
-                if (page is FragmentBase pageBase)
+                if (page is FragmentBase pageBase && _fragment != null)
                 {
                     pageBase.FloatingMenuInitialized += _fragment.HandleChildPageFloatingMenuInitialized;
                 }
