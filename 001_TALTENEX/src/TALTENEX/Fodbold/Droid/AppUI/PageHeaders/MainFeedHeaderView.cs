@@ -280,6 +280,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PageHeaders
                 _filterText?.RemoveFromSuperview();
                 _filterText?.Dispose();
                 _filterText = null;
+                _didSubscribePersonActivityClicks = false;
 
             }
         }
@@ -339,6 +340,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PageHeaders
                 _livescoreContainer?.RemoveFromSuperview();
                 _livescoreContainer.Dispose();
                 _livescoreContainer = null;
+                _liveMatchesRecyclerView = null;
+                _didSubscribeLiveMatchClicks = false;
             }
         }
         
