@@ -205,9 +205,12 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PageHeaders
                 TopLogoImageView.Inspectable = false;
                 TopLogoImageView.SetImageReference(new ImageReference(_placeholderImageResource, ImageReference.ReferenceType.EmbeddedResource));
             }
-            // UpdateImage then sets the image again from _imageUrl with the placeholder as
-            // fallback, so an explicit URL set here takes effect.
-            UpdateImage();
+            // When an explicit URL is set, UpdateImage sets the image again from _imageUrl with the
+            // placeholder as fallback, so an explicit URL set here takes effect.
+            if (_imageUrl.HasVisibleCharacters())
+            {
+                UpdateImage();
+            }
             UpdateTexts();
         }
 
