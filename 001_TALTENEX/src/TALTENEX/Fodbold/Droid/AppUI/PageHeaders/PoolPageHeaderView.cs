@@ -71,8 +71,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PageHeaders
         }
         
         /// <summary>
-        /// Fill creates and adds a new subtitle label on each call, so it relies on Pool changing
-        /// once after the first non-null value.
+        /// Fill creates and adds the subtitle label, spacer and header controls on its first call
+        /// only; later calls just refresh the texts.
         /// </summary>
         private void Fill()
         {
@@ -82,6 +82,12 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PageHeaders
 	        {
 		        TopLogoImageView.SetScaleType(ImageView.ScaleType.CenterInside);
 		        TopLogoImageView.SetResourceImage("taltenex_logo_red_80_pad");
+	        }
+	        
+	        if (_subtitleLabel != null)
+	        {
+		        UpdateTexts();
+		        return;
 	        }
 	        
 	        // The subtitle must exist before UpdateTexts, otherwise the null-conditional calls
