@@ -95,8 +95,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PageHeaders
 	            .ObserveOn(SynchronizationContext.Current)
 	            .Subscribe(x =>
 	            {
-		            // imageView is only checked here and never assigned in this class, so when it
-		            // is null these handlers change nothing.
+		            // imageView holds the circular accessory image once it is built; while it is
+		            // null these handlers change nothing.
 		            if (imageView != null)
 		            {
 			            imageView.InnerImageView.SetImageReference(new ImageReference("MO_Person_80", ImageReference.ReferenceType.EmbeddedResource));
@@ -327,6 +327,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PageHeaders
 						        x.ImageInspectionEnabled, x.ImageInspectionTitle);
 					        circularImageView.InnerImageView.SetScaleType(ImageView.ScaleType.CenterCrop);
 					        circularImageView.SetBackgroundColor(StyleManager.AppColor.Transparent.Color);
+					        imageView = circularImageView;
 
 					        // A border is set only for widths above zero.
 					        if (x.CircularImageBorderWidth > 0)
