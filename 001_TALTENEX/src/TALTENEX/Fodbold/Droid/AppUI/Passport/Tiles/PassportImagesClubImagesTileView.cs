@@ -64,8 +64,8 @@ public class PassportImagesClubImagesTileView : ListItemTileView
     }
 
     /// <summary>
-    /// Rows are added to _imageStackView without clearing it first, so each call appends to the
-    /// rows already there.
+    /// _imageStackView is cleared before rows are added, so each call replaces the rows already
+    /// there.
     /// </summary>
     public override void UpdateTile(string title, object data)
     {
@@ -78,6 +78,7 @@ public class PassportImagesClubImagesTileView : ListItemTileView
         Label.ResetAll();
         Label.AddAttributedText(title, StyleManager.AppFont.ListItemTitle.Font, 17, StyleManager.AppColor.FootballBlack.Color);
         Label.RenderAttributedText();
+        _imageStackView.RemoveAllViews();
         
         _clubImages?.ForEach((x) =>
         {
