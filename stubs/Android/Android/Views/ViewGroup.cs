@@ -77,6 +77,12 @@ namespace Android.Views
 
         public virtual void RemoveViewAt(int index) => RemoveView(GetChildAt(index));
 
+        public virtual void RemoveViews(int start, int count)
+        {
+            foreach (var child in children.GetRange(start, count))
+                RemoveView(child);
+        }
+
         public virtual void RemoveAllViews()
         {
             foreach (var child in children.ToArray())

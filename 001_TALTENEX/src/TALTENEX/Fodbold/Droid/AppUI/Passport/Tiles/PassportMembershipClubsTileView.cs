@@ -32,12 +32,18 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Passport.Tiles
 			var config = (PassportMembershipClubsTileConfiguration)Configuration;
 		}
 
+		int clubViewsStartIndex = -1;
+
 		/// <summary>
-		/// Club panels are appended to StackView on every call and are never removed here.
+		/// Club panels are appended to StackView on every call, after the panels of the previous call are removed.
 		/// </summary>
 		public override void UpdateTile(string title, object data)
 		{
 			base.UpdateTile(title, data);
+
+			if (clubViewsStartIndex >= 0 && StackView.ChildCount > clubViewsStartIndex)
+				StackView.RemoveViews(clubViewsStartIndex, StackView.ChildCount - clubViewsStartIndex);
+			clubViewsStartIndex = StackView.ChildCount;
 
 			var configuration = ((PassportMembershipClubsTileConfiguration)Configuration);
 
