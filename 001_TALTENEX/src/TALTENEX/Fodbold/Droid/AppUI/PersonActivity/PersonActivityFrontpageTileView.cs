@@ -840,6 +840,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PersonActivity
                         _nameLabel.Text = tilmeldtTekst;
                     }
 
+                    _nameDetailsLabel.Text = "";
+
                     // Club activities always show a status, derived only from HasSignedUp.
                     _statusLabel.SetActivityPersonStatus(action.HasSignedUp ? HOTeamActivitySignUpStatusDTO.StatusKind.Subscribed : HOTeamActivitySignUpStatusDTO.StatusKind.Undefined);
 
