@@ -92,8 +92,14 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PersonActivity
 
             // Setting FilterVisible after firstLoad is true makes the FilterVisible subscription
             // run ToogleFilterVisible on its first-load path, which collapses the filter and
-            // reveals the list.
+            // reveals the list. When it is already false no change fires, so the toggle is posted
+            // directly.
+            var filterAlreadyHidden = this.ViewModel.FilterVisible == false;
             this.ViewModel.FilterVisible = false;
+            if (filterAlreadyHidden)
+            {
+                SynchronizationContext.Current!.Post(_ => this.ToogleFilterVisible(), null);
+            }
 
             // Whenever PageHeaderItems becomes non-null, InitView runs again, so the header, the
             // list and the first-load state are all rebuilt. Selecting a row only records its
