@@ -174,7 +174,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Player
 
 							shareBitmap.Dispose();
 
-							SafeView.RemoveView(shareImage);
+							FlexibleControllerPageCoordinator.RemoveView(shareImage);
 							shareImage.Dispose();
 							shareImage = null;
 
@@ -193,6 +193,13 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Player
 							// stay in place; only the spinner is dismissed.
 							DialogUtils.Hud.Dismiss(Context);
 						});
+					}
+					else
+					{
+						FlexibleControllerPageCoordinator.RemoveView(shareImage);
+						shareImage.Dispose();
+						shareImage = null;
+						DialogUtils.Hud.Dismiss(Context);
 					}
 				};
 
