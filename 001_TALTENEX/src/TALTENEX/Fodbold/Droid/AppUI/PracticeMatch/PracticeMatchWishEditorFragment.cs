@@ -155,6 +155,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PracticeMatch
                 // The scroll view is assigned before the view model's InitView, so that tiles
                 // produced during initialisation have a container with the correct spacing.
                 var view = FootballFlexibleContentFragment.CreateScrollViewFragment(Context, out NestedScrollViewExtended scrollView);
+                if (_fragment == null)
+                    return SetIndexedPage(view, index);
                 _fragment.ScrollView = scrollView;
                 _fragment.ScrollView.StackViewSpacing = StyleManager.Dimension.TileInnerSpacing;
                 _fragment.ViewModel.InitView();
