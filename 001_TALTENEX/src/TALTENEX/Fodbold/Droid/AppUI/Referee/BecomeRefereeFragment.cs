@@ -72,9 +72,10 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Referee
             // marshalled to the UI thread's context, because InitView touches views.
             valueObservables.Add(ViewModel.WhenAnyValue(vm => vm.PageHeaderItems).Where(x => x != null).ObserveOn(SynchronizationContext.Current).Subscribe(x =>
             {
-                // Each call adds a new header and web view to SafeView on top of the ones already
-                // there.
-                InitView();
+                // The header and web view are only built when they do not exist yet, so SafeView
+                // never holds more than one of each.
+                if (_contentViewHeader == null)
+                    InitView();
             }));
         }
 
