@@ -70,6 +70,8 @@ public class MainFeedFragment : FragmentBase, IViewFor<MainFeedViewModel> {
     private RecyclerViewWithIndicatorsView? _nationalTeamMatchesView;
     private RecyclerViewWithIndicatorsView? _birthdaysView;
     private LinearLayout? _bannerContainerView;
+    private List<ListItemModel>? _favoriteMatchesItems;
+    private List<ListItemModel>? _klubOfficeAssignmentsItems;
     private LinearLayout? _versionView;
     private RelativeLayout? _bottomGraphicView;
     private View? _bottomFiller;
@@ -176,7 +178,7 @@ public class MainFeedFragment : FragmentBase, IViewFor<MainFeedViewModel> {
             ViewModel.GetMessageCount.Execute().Subscribe();
             // A link the app was opened with while the feed was already shown (AppLinkInterceptionActivity).
             SSNotificationCenter.Current.BeginInvokeDeepLink();
-            (_bannerContainerView!.FindFirstSubview<BannerView<RelativeLayout>>())?.Resume();
+            _bannerContainerView?.FindFirstSubview<BannerView<RelativeLayout>>()?.Resume();
             _googleAdsView?.AdView?.Resume();
         }
 
@@ -187,7 +189,7 @@ public class MainFeedFragment : FragmentBase, IViewFor<MainFeedViewModel> {
 
     public override void OnPause() {
         base.OnPause();
-        _bannerContainerView!.FindFirstSubview<BannerView<RelativeLayout>>()?.Suspend();
+        _bannerContainerView?.FindFirstSubview<BannerView<RelativeLayout>>()?.Suspend();
         _googleAdsView?.AdView?.Pause();
     }
 
@@ -345,7 +347,7 @@ public class MainFeedFragment : FragmentBase, IViewFor<MainFeedViewModel> {
 
     private void HandleMatchTaskClicked(Task task) {
         // Busy is cleared again in each completion or failure handler; MatchSelect opens a screen
-        // directly, so busy stays set for that case.
+        // directly, so busy is cleared before that screen is pushed.
         ViewModel.IsBusy = true;
         var dto = new MatchDTO();
         switch (task.eTypeId) {
@@ -417,6 +419,7 @@ public class MainFeedFragment : FragmentBase, IViewFor<MainFeedViewModel> {
                 break;
 
             case Task.eType.MatchSelect:
+                ViewModel.IsBusy = false;
                 new MatchSelectFragment(MatchSelectViewModel.SearchContext.PersonAllMatches, 0, 2).Push();
                 break;
         }
@@ -424,15 +427,17 @@ public class MainFeedFragment : FragmentBase, IViewFor<MainFeedViewModel> {
 
     private void UpdateFavoriteMatchesListView(List<ListItemModel> items) {
         var viewHeight = GetHRecyclerViewHeight(items, _favoriteMatchesViewHeight);
-        // The click handler captures the items list of the first call, so later clicks index into
-        // that list even after newer data was pushed with UpdateData.
+        // The click handler indexes the items list last pushed with UpdateData.
         _favoriteMatchesView ??= CreateHRecyclerView(items, viewHeight,
-            index => HandleFavoriteMatchClicked(items[index].Payload),
+            index => HandleFavoriteMatchClicked(_favoriteMatchesItems![index].Payload),
             peekLeft: StyleManager.Dimension.TileOuterPadding, peekRight: StyleManager.Dimension.TileOuterPadding,
             startIndex: ViewModel.FeedFavoriteMatchesFocusIndex);
         if (!_favoriteMatchesView.HasParentView()) AddToScrollView(_favoriteMatchesView, viewHeight);
 
-        if (items.NotNullAndAny()) _favoriteMatchesView.UpdateData(items, ViewModel.ResetFeedListPositionsOnReload);
+        if (items.NotNullAndAny()) {
+            _favoriteMatchesItems = items;
+            _favoriteMatchesView.UpdateData(items, ViewModel.ResetFeedListPositionsOnReload);
+        }
     }
 
     /// <summary>
@@ -453,11 +458,14 @@ public class MainFeedFragment : FragmentBase, IViewFor<MainFeedViewModel> {
     private void UpdateKlubOfficeAssignmentListView(List<ListItemModel> items) {
         var viewHeight = GetHRecyclerViewHeight(items, _klubOfficeAssignmentsViewHeight);
         _klubOfficeAssignmentsView ??= CreateHRecyclerView(items, viewHeight,
-            index => HandleKlubOfficeAssignmentClicked(items[index].TileConfiguration),
+            index => HandleKlubOfficeAssignmentClicked(_klubOfficeAssignmentsItems![index].TileConfiguration),
             peekLeft: StyleManager.Dimension.TileOuterPadding, peekRight: StyleManager.Dimension.TileOuterPadding);
         if (!_klubOfficeAssignmentsView.HasParentView()) AddToScrollView(_klubOfficeAssignmentsView, viewHeight);
 
-        if (items.NotNullAndAny()) _klubOfficeAssignmentsView.UpdateData(items, ViewModel.ResetFeedListPositionsOnReload);
+        if (items.NotNullAndAny()) {
+            _klubOfficeAssignmentsItems = items;
+            _klubOfficeAssignmentsView.UpdateData(items, ViewModel.ResetFeedListPositionsOnReload);
+        }
     }
 
     private static void HandleKlubOfficeAssignmentClicked(TileConfigurationBase? tileConfig) {
