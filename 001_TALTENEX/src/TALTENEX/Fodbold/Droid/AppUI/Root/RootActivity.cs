@@ -169,9 +169,9 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root
                     }
 
                     //Hide logo/sponsor while dialog open
-                    _taltenexLogo.Invisible();
-                    _sponsorLogo.Invisible();
-                    _splashImageView.Invisible();
+                    _taltenexLogo?.Invisible();
+                    _sponsorLogo?.Invisible();
+                    _splashImageView?.Invisible();
 
                     //Show dialog picker for live or test
                     _isLiveTestDialogOpen = true;
