@@ -132,14 +132,15 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root.Tiles
                 // stock black-and-white stadium image as the fallback.
                 _backgroundImage.SetImageReference(new AlreTor.BLL.Media.ImageReference(_backgroundImageRef, AlreTor.BLL.Media.ImageReference.ReferenceType.EmbeddedResource, "StadiumView_TileBackground_BW"));
 
-                // The icon drawable is only replaced when a reference is given; otherwise the
-                // previous drawable stays on a reused tile.
+                // The icon drawable is replaced when a reference is given; otherwise the
+                // drawable is cleared.
                 if (_iconBundleRef.NotNullAndAny())
                 {
                     _icon.SetImageDrawable(_iconBundleRef.GetImageDrawable());
                 }
                 else
                 {
+                    _icon.SetImageDrawable(null);
                     // Without an icon the description is also pinned to the bottom. This
                     // constraint is added on each such update and never removed, so a reused tile
                     // that later gets an icon keeps it.
