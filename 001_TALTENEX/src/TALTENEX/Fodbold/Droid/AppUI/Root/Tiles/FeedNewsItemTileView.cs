@@ -144,10 +144,12 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root.Tiles
 			// Throws InvalidCastException if the data is not a News item.
 			BLL.DAL.AppService.DTO.News item = (BLL.DAL.AppService.DTO.News)data;
 
-			// With no image URL the image is left unchanged, so a recycled tile can still show the
+			// With no image URL the image is cleared, so a recycled tile does not show the
 			// previous item's picture.
 			if (item.ImageUrl.HasCharacters ())
 				image.SetImage (item.ImageUrl.ToString ().ToUri ());
+			else
+				image.SetImageDrawable (null);
 
 			botLbl.Text = item.UnionName;
 			title.Text = item.Headline;
