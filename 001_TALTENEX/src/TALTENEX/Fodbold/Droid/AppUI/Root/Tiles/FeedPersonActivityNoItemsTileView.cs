@@ -83,7 +83,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root.Tiles
 			// data leaves the previous text in place.
 			if (data is System.Runtime.CompilerServices.ITuple t && t.Length == 2 &&
 				t [0] is string title && t [1] is string subtitle) {
-				(string, string) item = ((string, string))data;
+				(string, string) item = (title, subtitle);
 				_titleLabel.Text = item.Item1;
 				_subtitleLabel.Text = item.Item2;
 
