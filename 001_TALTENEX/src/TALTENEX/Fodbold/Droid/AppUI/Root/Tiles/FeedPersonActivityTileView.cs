@@ -730,6 +730,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root.Tiles
             _subtitleView.Visibility = ViewStates.Gone;
             _personImage.Visibility = ViewStates.Gone;
             _nameLabel.Visibility = ViewStates.Gone;
+            _nameDetailsLabel.Text = "";
+            _nameDetailsLabel.SetTextColor(TextColor);
 
             // Status visibility goes through a constraint, matching how the update code shows it.
             // A direct Visibility change could be overridden when constraints are applied.
