@@ -299,6 +299,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root.Tiles
                 timeView.Alpha = 0;
                 dateLbl.Text = "";
                 _matchView.Alpha = 100;
+                _matchView.Visibility = ViewStates.Visible;
                 _otherMatchesView.Alpha = 0;
             }
             else
@@ -332,6 +333,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root.Tiles
 						MessageBus.Current.SendMessage(task, "TaskClicked");
 					});
 		            _matchView.Alpha = 0;
+		            _matchView.Visibility = ViewStates.Invisible;
 		            _otherMatchesView.Alpha = 100;
 	            }
 	            else
@@ -383,6 +385,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root.Tiles
 				        MessageBus.Current.SendMessage(task, "TaskClicked");
 			        });
 			        _matchView.Alpha = 100;
+			        _matchView.Visibility = ViewStates.Visible;
 			        _otherMatchesView.Alpha = 0;
 	            }
 	            
