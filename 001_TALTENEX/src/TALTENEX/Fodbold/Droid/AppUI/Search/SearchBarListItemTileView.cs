@@ -79,7 +79,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Search
             // does not have focus right now.
             if (Global.StickyFocusControlID == config.Identifier && config.StickyFocus && !_searchBar.InputField.HasFocus)
             {
-                _searchBar.InputField.ClearFocus();
+                _searchBar.InputField.RequestFocus();
             }
         }
 
