@@ -128,14 +128,14 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Settings
 
         /// <summary>
         /// Back-references held by the data source and pager are cut before the base teardown so
-        /// they do not keep this fragment alive after its view is gone. This assumes InitView has
-        /// run, otherwise the data source is null here.
+        /// they do not keep this fragment alive after its view is gone. If InitView has not run,
+        /// the data source and pager are null and there is nothing to cut.
         /// </summary>
         public override void OnDestroyView()
         {
-            _flexibleDataSource!.CleanUp();
+            _flexibleDataSource?.CleanUp();
             _flexibleDataSource = null;
-            (PagerController as PagerFragment)!.CleanUp();
+            (PagerController as PagerFragment)?.CleanUp();
             base.OnDestroyView();
         }
 
