@@ -216,7 +216,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Statistics
                             // attached until the next share replaces the reference.
                             shareBitmap.Dispose();
 
-                            this.SafeView.RemoveView(shareImage);
+                            FlexibleControllerPageCoordinator.RemoveView(shareImage);
                             shareImage.Dispose();
                             shareImage = null;
 
@@ -233,6 +233,11 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Statistics
                             DialogUtils.ShowAlert(Context, "Forespørgsel om tilladelse til at bruge extern lager blev afvist! Deling af billede kunne derfor ikke fuldføres.", "Info");
                             DialogUtils.Hud.Dismiss(Context);
                         });
+                    }
+                    else
+                    {
+                        FlexibleControllerPageCoordinator.RemoveView(shareImage);
+                        DialogUtils.Hud.Dismiss(Context);
                     }
                 };
                 // The callback is attached before rendering starts so that a render finishing
