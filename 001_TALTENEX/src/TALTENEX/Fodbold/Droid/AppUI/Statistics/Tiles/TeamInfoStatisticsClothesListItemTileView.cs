@@ -25,7 +25,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Statistics.Tiles
     /// </summary>
     public class TeamInfoStatisticsClothesListItemTileView : ListItemTileView
     {
-        readonly bool rendered;
+        bool rendered;
 
         SSConstraintLayout homeClothes;
         SSConstraintLayout awayClothes;
@@ -100,8 +100,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Statistics.Tiles
         }
 
         /// <summary>
-        /// Fills both kits from a TeamClothesDTO. Stripes are only ever made visible and never
-        /// hidden again, so a later call with fewer colours keeps earlier stripes.
+        /// Fills both kits from a TeamClothesDTO. Only the first call with a payload renders;
+        /// later calls leave the kits as they are.
         /// </summary>
         public override void UpdateTile(object data)
         {
@@ -113,6 +113,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Statistics.Tiles
             // the cast above, before this check.
             if (!rendered && TeamClothes != null)
             {
+                rendered = true;
                 if (TeamClothes.AnyHome())
                 {
                     // A team name is shown as given. The localised fallback is upper-cased.
