@@ -47,13 +47,16 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.HO
         /// <summary>
         /// Kommando-property der bruges når der skal sendes kontaktpersonmail
         /// </summary>
+        private ReactiveCommand<Unit, DBReturnDTO> sendContactPersonMail;
+
         public ReactiveCommand<Unit, DBReturnDTO> SendContactPersonMail
         {
             get
             {
-                // A new command is built on every get. It can run only while ValidateEmailInput
-                // returns true, and that is re-checked on every change to EmailInput.
-                return ReactiveCommand.CreateFromTask (_ => SendContactPersonMailImpl (), this.WhenAnyValue (x => x.EmailInput, x => ValidateEmailInput (x)));
+                // The command is built on the first get and kept. It can run only while
+                // ValidateEmailInput returns true, and that is re-checked on every change to
+                // EmailInput.
+                return sendContactPersonMail ?? (sendContactPersonMail = ReactiveCommand.CreateFromTask (_ => SendContactPersonMailImpl (), this.WhenAnyValue (x => x.EmailInput, x => ValidateEmailInput (x))));
             }
         }
 
