@@ -131,7 +131,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.UserAccount
             emailField = FDKTextField.CreateMOTextField(Context, "E-mailadresse", 15, MontserratFontWeight.SemiBold);
             ScrollView.AddStackedSubview(emailField);
             emailField.TextField.Tag = 1;
-            emailField.ForcedInputType = InputTypes.TextVariationEmailAddress;
+            emailField.ForcedInputType = InputTypes.ClassText | InputTypes.TextVariationEmailAddress;
             emailField.TextField.ImeOptions = ImeAction.Done;
             // Spaces are blocked as they are typed, so the bound Email value never contains one.
             emailField.TextField.SetFilters(new IInputFilter[] { new InputFilterCharacterBlock(' ') });

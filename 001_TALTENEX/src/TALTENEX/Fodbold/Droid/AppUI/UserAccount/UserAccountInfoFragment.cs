@@ -428,7 +428,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.UserAccount
             // SelectedCountry observable keeps the dropdown text in sync afterwards.
             _countryDropDown = AddDropDown("Land", ViewModel.SelectedCountry?.Name, false, ViewModel.PickCountry);
             _emailTextField = AddTextField("E-mail", doesUserExist ? ViewModel.EmailText : user.Email);
-            _emailTextField.ForcedInputType = Android.Text.InputTypes.TextVariationEmailAddress;       
+            _emailTextField.ForcedInputType = Android.Text.InputTypes.ClassText | Android.Text.InputTypes.TextVariationEmailAddress;       
             _mobileTextField = AddTextField("Mobil", doesUserExist ? "" : user.Mobile);
             _mobileTextField.ForcedInputType = Android.Text.InputTypes.ClassPhone;
             _userNameTextField = AddTextField("Brugernavn", doesUserExist ? "" : user.Username);    

@@ -922,7 +922,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.ClubCMS.Composer
             
             if (forcedFirstLetterCap)
             {
-                baseView.ForcedInputType = InputTypes.TextFlagCapSentences;
+                baseView.ForcedInputType = InputTypes.ClassText | InputTypes.TextFlagCapSentences;
             }
 
             this._innerContentView.AddStackedSubview(baseView);
