@@ -73,9 +73,9 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root.Tiles
 
             // Only a two-string tuple updates the labels. Any other data, including null, leaves
             // the previous text in place.
-            if (data is (string _, string _))
+            if (data is (string title, string subtitle))
             {
-                var valueTuple = ((string, string))data;
+                var valueTuple = (title, subtitle);
                 _titleLabel.Text = valueTuple.Item1;
                 _subtitleLabel.Text = valueTuple.Item2;
             }
