@@ -98,6 +98,26 @@ namespace TALTENEX.Jobs.Tests
         }
 
         [Fact]
+        public void Ticking_E_mail_for_a_message_type_posts_the_setting_when_the_device_refuses_notifications()
+        {
+            LogInIfNeeded();
+            host.Answer(Api + "Message/GetMessageSetting.json", "{\"HeaderText\":\"Vælg hvem der må skrive til dig\"}");
+            host.Answer("appservice.football-app.example/GetHOTeams/90210.xml", "<HOTeams></HOTeams>");
+            host.Answer(Api + "Message/GetNotificationSettingList.json", "[{\"Id\":10,\"Name\":\"Personlige beskeder\",\"CategoryName\":\"Beskeder\",\"TypeList\":[{\"CommunicationId\":2,\"CommunicationName\":\"E-mail\",\"IsEditable\":true}]}]");
+            // The app's notifications are off; an e-mail setting does not depend on them.
+            host.Answer("appservice.football-app.example/GetDevice/7.xml", "<Device><ID>7</ID><AcceptNotification>false</AcceptNotification></Device>");
+            host.Answer(Api + "Message/InsertNotificationSettingCommunication.json", "{\"IsSuccess\":true,\"ReturnValue\":72,\"MessageText\":\"OK\"}");
+
+            host.Do("tap:Mig");
+            host.Do("tap:Beskedindstillinger");
+            Assert.Contains("FDKLabel \"E-mail\"", host.Do("tap:Fra beskedcenteret"));
+            host.Do("press:Checkbox:1");
+            host.Answer("appservice.football-app.example/GetDevice/7.xml", "<Device><ID>7</ID><AcceptNotification>true</AcceptNotification></Device>");
+
+            Assert.Contains(host.Backend.Requests, r => r.Method == "POST" && r.Path.Contains("/Message/InsertNotificationSettingCommunication?id=10&communicationTypeId=2&userId=4711"));
+        }
+
+        [Fact]
         public void A_team_row_of_the_message_settings_opens_the_teams_settings_and_a_change_is_posted()
         {
             LogInIfNeeded();
@@ -272,6 +292,26 @@ namespace TALTENEX.Jobs.Tests
             screen = host.Do("tap:Tilmeld");
             Assert.Contains("FDKLabel \"TILMELDING KLUBAKTIVITET\"", screen);
             Assert.Contains("https://pay.club.example/signup?activity=702", host.Run(_ => AndroidHost.Host.Views(Android.App.ActivityStack.Top?.ContentParent).OfType<Android.Webkit.WebView>().Select(w => w.Url).ToList()));
+        }
+
+        [Fact]
+        public void A_club_activitys_fee_order_line_shows_without_a_price_column()
+        {
+            LogInIfNeeded();
+            const string Activity = "<Id>703</Id><Name>Vinterskole 2027</Name><ClubName>Hvidovre IF</ClubName><Location>Klubhuset</Location><StartDate>2027-02-15T09:00:00</StartDate><EndDate>2027-02-19T15:00:00</EndDate><SubscriptionDate>2027-02-01T00:00:00</SubscriptionDate><OpenForSignup>true</OpenForSignup><PriceText>Pris: 500 kr.</PriceText>";
+            host.Answer("appservice.football-app.example/GetClubActivityPersonList.xml", "<ClubActivities><ClubActivity>" + Activity + "</ClubActivity></ClubActivities>");
+            host.Answer("appservice.football-app.example/GetClubActivityPerson.xml", "<ClubActivity>" + Activity + "</ClubActivity>");
+            // A fee line gets no price rows (RightTextRows null), only its left column.
+            host.Answer("appservice.football-app.example/GetClubActivityOrderLinePersonList.xml", "<ClubActivityOrderLines>"
+                + "<ClubActivityOrderLine><Text>Administrationsgebyr</Text><Quantity>1</Quantity><Price>25</Price><IsFee>true</IsFee><Created>2026-12-01T10:00:00</Created><TotalPrice>25</TotalPrice></ClubActivityOrderLine>"
+                + "</ClubActivityOrderLines>");
+
+            host.Do("tap:Træner");
+            host.Do("tap:Klubaktiviteter");
+            var screen = host.Do("tap:Vinterskole 2027");
+
+            Assert.Contains("FDKLabel \"Administrationsgebyr\"", screen);
+            Assert.Contains("FDKLabel \"Number of : 1\"", screen);
         }
 
         string LogIn(string password)

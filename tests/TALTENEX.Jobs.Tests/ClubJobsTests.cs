@@ -274,7 +274,7 @@ namespace TALTENEX.Jobs.Tests
         }
         // The club's team's pool page (Kampprogram first) with one played match of the team, then
         // that match opened from its tile: the match page's screen.
-        static AppOnHost ToMatchFromThePoolsProgram(out string pool, out string match)
+        static AppOnHost ToMatchFromThePoolsProgram(out string pool, out string match, string matchFields = "")
         {
             var host = ToClub("Hvidovre", 5, "Hvidovre IF");
             host.Answer($"{App}GetPoolInfo/301.xml", "<PoolInfo><Id>301</Id><Name>1. division</Name><RowName>Herre 1. division</RowName><HasPosition>true</HasPosition><ShowProgram>true</ShowProgram><ShowTeams>true</ShowTeams></PoolInfo>");
@@ -283,7 +283,7 @@ namespace TALTENEX.Jobs.Tests
             host.Answer($"{Api}Match/GetMatchProgramTeam@deviceId=7&poolId=301&teamId=51.json",
                 "[{\"MatchId\":7101,\"PoolId\":301,\"MatchDate\":\"2026-11-22T13:00:00\",\"MatchTime\":\"13:00\",\"HomeTeamName\":\"Hvidovre IF\",\"AwayTeamName\":\"Skovshoved IF\",\"StadiumName\":\"Hvidovre Stadion\",\"ShowResult\":true,\"MatchResult\":\"3-0\",\"IsMatchPlayed\":true,\"RowName\":\"Herre 1. division\",\"PoolName\":\"1. division\"}]");
             host.Answer($"{Api}Match/GetMatchExtended@deviceId=7&matchId=7101&poolId=301.json",
-                "{\"Id\":7101,\"MatchDate\":\"2026-11-22T00:00:00\",\"MatchTime\":\"13:00\",\"PoolId\":301,\"PoolName\":\"1. division\",\"RowId\":11,\"RowName\":\"Herre 1. division\",\"HomeTeamId\":51,\"HomeTeamName\":\"Hvidovre IF\",\"HomeScore\":3,\"AwayTeamId\":61,\"AwayTeamName\":\"Skovshoved IF\",\"AwayScore\":0,\"MatchStateId\":3,\"ShowResult\":true,\"HasResult\":true}");
+                "{\"Id\":7101,\"MatchDate\":\"2026-11-22T00:00:00\",\"MatchTime\":\"13:00\",\"PoolId\":301,\"PoolName\":\"1. division\",\"RowId\":11,\"RowName\":\"Herre 1. division\",\"HomeTeamId\":51,\"HomeTeamName\":\"Hvidovre IF\",\"HomeScore\":3,\"AwayTeamId\":61,\"AwayTeamName\":\"Skovshoved IF\",\"AwayScore\":0,\"MatchStateId\":3,\"ShowResult\":true,\"HasResult\":true" + matchFields + "}");
             // The match facts, asked for with the app's user and person (0 when logged out).
             var (user, person) = host.Run(_ => { TALTENEX.Fodbold.BLL.DAL.SQLite.Entities.UserAccount.ReadUserAndPerson(out int u, out long p); return (u, p); });
             host.Answer($"{App}GetLiveScoreAndComment/7101/301/{user}/3/0/0/{person}.xml",
@@ -331,6 +331,18 @@ namespace TALTENEX.Jobs.Tests
             Assert.Contains("FDKLabel \"MATCH RULES\"", rules);
             Assert.Contains("FDKLabel \"Spilletid 2 x 45 minutter\"", rules);
             Assert.Contains("FDKLabel \"Udskiftninger Rullende\"", rules);
+        }
+
+        [Fact]
+        public void A_row_without_rules_opens_the_match_rules_link_in_one_web_view()
+        {
+            var host = ToMatchFromThePoolsProgram(out _, out _, ",\"MatchRuleLink\":\"https://rules.example/11\"");
+            host.Answer($"{App}GetMatchRules/11/True.xml", "<RowExtraInfos/>");
+
+            var details = host.Do("tap:Regler");
+
+            // The page's header and web view are built once, not again when its header items come.
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(details, "SSWebView"));
         }
 
         [Fact]

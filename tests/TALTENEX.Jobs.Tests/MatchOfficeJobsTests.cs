@@ -17,6 +17,7 @@ namespace TALTENEX.Jobs.Tests
             "{\"Id\":103,\"Name\":\"Livescore\",\"CategoryId\":10,\"CategoryName\":\"Kamp\",\"CategoryPriority\":10,\"PageName\":\"LivescorePage\",\"Priority\":3}," +
             "{\"Id\":102,\"Name\":\"Holdkort\",\"CategoryId\":10,\"CategoryName\":\"Kamp\",\"CategoryPriority\":10,\"PageName\":\"MatchTeamCardPage\",\"Priority\":2}," +
             "{\"Id\":104,\"Name\":\"Træningskampe\",\"CategoryId\":10,\"CategoryName\":\"Kamp\",\"CategoryPriority\":10,\"PageName\":\"PracticeMatchPage\",\"Priority\":4}," +
+            "{\"Id\":111,\"Name\":\"Bliv dommer\",\"CategoryId\":11,\"CategoryName\":\"Dommer\",\"CategoryPriority\":11,\"PageName\":\"RefereeBecomePage\",\"Priority\":7}," +
             "{\"Id\":112,\"Name\":\"Fravær\",\"CategoryId\":11,\"CategoryName\":\"Dommer\",\"CategoryPriority\":11,\"PageName\":\"RefereeAbsencePage\",\"Priority\":2}," +
             "{\"Id\":113,\"Name\":\"Tilgængelighed\",\"CategoryId\":11,\"CategoryName\":\"Dommer\",\"CategoryPriority\":11,\"PageName\":\"RefereeAvailabilityPage\",\"Priority\":9}," +
             "{\"Id\":114,\"Name\":\"Dommerprogram\",\"CategoryId\":11,\"CategoryName\":\"Dommer\",\"CategoryPriority\":11,\"PageName\":\"RefereeMatchProgramPage\",\"Priority\":10}," +
@@ -284,6 +285,31 @@ namespace TALTENEX.Jobs.Tests
         }
 
         [Fact]
+        public void A_referees_report_type_picker_opened_before_a_category_offers_only_not_chosen()
+        {
+            var (host, user, person) = LoggedIn();
+            host.Answer(Service + "GetRefMatchProgram.xml",
+                "<ArrayOfMatchProgram><MatchProgram><RefereeRound/><RefereeMatch><ID>7101</ID><DateTime>2026-12-19T14:00:00</DateTime><HomeTeamId>11</HomeTeamId><HomeTeamName>Aarhus Fremad</HomeTeamName><AwayTeamId>13</AwayTeamId><AwayTeamName>Lystrup IF</AwayTeamName><PoolId>51</PoolId><PoolName>Pulje 2</PoolName><RowId>61</RowId><RowName>Serie 1</RowName>" +
+                "<StadiumId>5</StadiumId><StadiumName>Riisvangen</StadiumName><FieldName>Bane 2</FieldName><IsBookingOpen>true</IsBookingOpen><ShowOfficials>false</ShowOfficials><MatchRefereeResult/><MatchTeamCardType/><MatchStateShortName>IS</MatchStateShortName></RefereeMatch><RefereeRoleIcon></RefereeRoleIcon><RefereeRoleName>Dommer</RefereeRoleName></MatchProgram></ArrayOfMatchProgram>");
+            host.Answer(Service + "GetRefMatchInfo.xml", "<RefMatchInfo><lReferee></lReferee><HomeClothes></HomeClothes><AwayClothes></AwayClothes><StadiumComment><Id>1</Id><Comment>Parkering bag klubhuset</Comment></StadiumComment><ShowConfirmButton>false</ShowConfirmButton><ShowRemoveButton>false</ShowRemoveButton><MatchConfirmed>2026-12-13T10:00:00</MatchConfirmed></RefMatchInfo>");
+            host.Answer(Service + "GetMatchTeamCardPlayerPerson.xml", TeamCardPlayersXml);
+            host.Answer(Api + "Booking/GetListBookingPerson.json", "[{\"Id\":1,\"Name\":\"Spiller\",\"IsPlayer\":true},{\"Id\":2,\"Name\":\"Leder\",\"IsPlayer\":false}]");
+            host.Answer(Api + "Booking/GetListBookingTypeCategory.json", "[{\"Id\":1,\"Name\":\"Advarsel\"}]");
+            host.Answer(Api + "Booking/GetListBookingType.json", "[{\"Id\":11,\"Name\":\"Usportslig optræden\",\"IsPlayer\":true,\"IsVictimRequired\":false,\"Category\":{\"Id\":1,\"Name\":\"Advarsel\"}}]");
+
+            Open(host, "Dommer", "Dommerprogram");
+            host.Do("tap:Lystrup IF");
+            host.Do("tap:Team card h");
+            Assert.Contains("\"REPORT\"", host.Do("tap:Mikkel Uhre"));
+
+            // No category yet: the offences of no category are offered, so only "Not chosen".
+            var picker = host.Do("tap:Report type Not chosen");
+            Assert.Contains("[BottomSheetDialog]", picker);
+            Assert.Contains("SSTextView \"Not chosen\"", picker);
+            Assert.DoesNotContain("Usportslig optræden", picker);
+        }
+
+        [Fact]
         public void A_referee_approves_the_report_of_his_match_and_the_approval_is_posted()
         {
             var (host, user, person) = LoggedIn();
@@ -438,6 +464,13 @@ namespace TALTENEX.Jobs.Tests
             host.Run(_ => { Views(Composer()).OfType<AlreTor.BLL.CurrentPlatform.Views.SSIconButtonView>().First(b => b.Parent == Composer()).PerformClick(); AndroidHost.Host.Settle(); return 0; });
 
             Assert.Contains(host.Posted("/InsertThreadMessage"), p => p.Contains("Tak for svaret") && p.Contains("501"));
+        }
+
+        [Fact]
+        public void The_become_a_referee_page_shows_its_header_and_web_view_once()
+        {
+            var page = Open(MainFeedWithMenu(), "Dommer", "Bliv dommer");
+            Assert.Equal(1, page.Split("SSWebView").Length - 1);
         }
 
         [Fact]
@@ -600,6 +633,30 @@ namespace TALTENEX.Jobs.Tests
 
             host.Do("tap:Jonas Bech 05-2009");
             Assert.Contains(host.Posted("/InsertMatchTeamCardPlayer2"), p => p.Contains("<Person>1202</Person>") && p.Contains("<Match>7001</Match>") && p.Contains("<Team>11</Team>"));
+        }
+
+        [Fact]
+        public void A_refused_official_can_be_tapped_again_and_is_posted_again()
+        {
+            var (host, user, person) = LoggedIn();
+            AnswerMatches(host, user, person);
+            AnswerTeamCard(host, person);
+            // A team card with officials; the club's one official is not on it yet.
+            host.Answer(Service + "GetMatchTeamCard.xml", host.Run(_ => File.ReadAllText(Path.Combine(host.DataFolder, Service, "GetMatchTeamCard.xml")))
+                .Replace("<ShowOfficials>false</ShowOfficials>", "<ShowOfficials>true</ShowOfficials>"));
+            host.Answer(Service + "GetSearchPersonTeamAssignment.xml",
+                "<ArrayOfPersonTeamAssignment><PersonTeamAssignment><TeamId>11</TeamId><AssignmentId>3</AssignmentId><AssignmentName>Træner</AssignmentName><Person><ID>1301</ID><FirstName>Lars</FirstName><LastName>Lind</LastName></Person>" +
+                "<IsOnTeamCard>false</IsOnTeamCard><IsBlocked>false</IsBlocked><BlockedReason></BlockedReason></PersonTeamAssignment></ArrayOfPersonTeamAssignment>");
+            host.Answer(Service + "InsertMatchTeamCardPerson.xml", "<DBReturn><Value>0</Value><IsSuccess>false</IsSuccess><Message>Holdkortet er låst</Message><Data></Data></DBReturn>");
+
+            Open(host, "Kamp", "Holdkort");
+            host.Do("tap:U17 Drenge, U17 Pulje 1");
+            Assert.Contains("\"Lars Lind Træner\"", host.Do("tap:Officials"));
+
+            Assert.Contains("\"Holdkortet er låst\"", host.Do("tap:Lars Lind Træner"));
+            host.Do("tap:OK");
+            host.Do("tap:Lars Lind Træner");
+            Assert.Equal(2, host.Posted("/InsertMatchTeamCardPerson").Count(p => p.Contains("<Person>1301</Person>")));
         }
 
         [Fact]

@@ -23,6 +23,21 @@ namespace TALTENEX.Jobs.Tests
         }
 
         [Fact]
+        public void A_commercial_push_dialog_shows_its_message_with_the_break_tags_as_line_breaks()
+        {
+            var host = AppOnHost.Shared;
+            ToFeed(host);
+
+            Assert.NotNull(host.Do("push:Title=Tilbud&Message=Se tilbuddet&Commercial_Dialog=1&Commercial_Dialog_Title=Sommertilbud&Commercial_Dialog_Message=Linje et<br/>Linje to&Commercial_Dialog_ImageUrl=https://sponsor.football-app.example/banners/feed.png&Commercial_Dialog_ButtonText=Se mere&Commercial_Dialog_ButtonUrl=https://sponsor.example/kampagne&Commercial_Dialog_MessageTekstAlignment=left"));
+            var screen = host.Do("notification:Tilbud");
+
+            Assert.Contains("TextView \"SOMMERTILBUD\"", screen);
+            Assert.Contains("FDKLabel \"Linje et Linje to\"", screen);
+            Assert.DoesNotContain("<br/>", screen);
+            host.Do("back");
+        }
+
+        [Fact]
         public void A_notification_action_button_reaches_its_receiver_which_starts_the_app_with_the_action()
         {
             var host = AppOnHost.Shared;
@@ -42,6 +57,19 @@ namespace TALTENEX.Jobs.Tests
             var started = host.Run(_ => Android.App.ActivityStack.Activities.OfType<TALTENEX.Fodbold.Droid.AppUI.Root.RootActivity>().Last().Intent);
             Assert.Equal("show_item", started.GetStringExtra("action_identifier"));
             Assert.Equal(1, started.GetIntExtra("NotificationAction", 0));
+            ToFeed(host);
+        }
+
+        [Fact]
+        public void A_push_message_with_an_external_link_opens_the_whole_link_query_included()
+        {
+            var host = AppOnHost.Shared;
+            ToFeed(host);
+
+            host.Do("push:Title=Tilbud&Message=Se tilbuddet&ExternalLinkUrl=" + Uri.EscapeDataString("https://sponsor.example/kampagne?a=1&b=2"));
+            host.Do("notification:Tilbud");
+
+            Assert.Contains(new Uri("https://sponsor.example/kampagne?a=1&b=2"), Microsoft.Maui.ApplicationModel.Browser.Opened);
             ToFeed(host);
         }
 
@@ -130,6 +158,37 @@ namespace TALTENEX.Jobs.Tests
                 Assert.Contains("FDKLabel \"Anmodning om spillercertifikat\"", screen);
                 Assert.Contains("FDKLabel \"Har spilleren spillet i en anden klub i år?\"", screen);
                 Assert.Contains("FDKLabel \"Nej\"", screen);
+            }
+            finally { LogOut(host); }
+        }
+
+        [Fact]
+        public void A_questionnaires_text_question_gives_a_field_to_write_the_answer_in()
+        {
+            var host = AppOnHost.Shared;
+            ToFeed(host);
+            LogIn(host);
+            try
+            {
+                const string person = "PersonID=9001&DeviceID=7";
+                foreach (var route in new[] { "Player/GetPlayerCertificateList", "Person/GetPersonClubRelationsDistinctClubs", "Player/GetPlayerClubs", "Player/GetPlayerCertificateAdditional", "Person/GetPersonClubAssignments", "Person/GetPersonTeamAssignments" })
+                    host.Answer($"webapi.club.example/api/{route}@{person}.json", "[]");
+                host.Answer("webapi.club.example/api/ImageAccept/GetPersonClubImages@DeviceID=7&PersonID=9001.json", "[]");
+                host.Answer("webapi.club.example/api/ImageAccept/GetDisplayPersonClubImageAcceptClubType@DeviceID=7&PersonID=9001.json", "false");
+                host.Answer("webapi.club.example/api/Person/GetPassport@UserID=501&DeviceID=7.json", "{\"UserID\":501,\"Person\":{\"ID\":9001,\"FirstName\":\"Anna\",\"LastName\":\"Holm\"}}");
+                host.Answer("webapi.club.example/api/Player/GetPlayerCertificateRequestList@personId=9001&deviceId=7.json",
+                    "[{\"Id\":71,\"ClubName\":\"Valby BK\",\"PlayerName\":\"Lars Holm\",\"SportName\":\"Fodbold\",\"StatusName\":\"Afventer\",\"Created\":\"2026-12-10T10:00:00\",\"HasQuestionnaire\":true,\"QuestionnaireId\":3,\"Club\":{\"Id\":8,\"Name\":\"Valby BK\"}}]");
+                host.Answer("webapi.club.example/api/Questionnaire/GetQuestionnaire@id=3&deviceId=7.json", "{\"Id\":3,\"IntroText\":\"Svar på spørgsmålene\",\"ButtonText\":\"Send svar\"}");
+                // A text question (AnswerTypeId 4) has no answer options: the answer is written.
+                host.Answer("webapi.club.example/api/Questionnaire/GetNextQuestion@questionnaireId=3&deviceId=7.json",
+                    "{\"Id\":32,\"AnswerTypeId\":4,\"Text\":\"Hvorfor skifter spilleren klub?\",\"IsRequired\":false,\"FreeTextOptionText\":\"Skriv begrundelsen\"}");
+
+                Assert.Contains("FDKLabel \"Valby BK\"", host.Do("link:https://web.club.example/fodboldapp?page=Passport&subpath=Player"));
+                var screen = host.Do("tap:Godkend / afvis anmodning");
+
+                // The question's form, with the text field under its title.
+                Assert.Contains("FDKLabel \"Hvorfor skifter spilleren klub?\"", screen);
+                Assert.Contains("TextInputEditText #textinput", screen.Substring(screen.IndexOf("Hvorfor skifter spilleren klub?")));
             }
             finally { LogOut(host); }
         }

@@ -24,6 +24,16 @@ namespace TALTENEX.Tests.ViewModels
             Assert.Null(vm.PageRequest);
             Assert.Same(seen[0], vm.PageRequestOrigin);
         }
+
+        [Fact]
+        public void An_empty_sectioned_list_with_forward_refresh_is_shown_empty()
+        {
+            var vm = new ViewModelBase { ListRefresh = new TALTENEX.Fodbold.BLL.ListRefresh.ListRefreshState(DateTime.Today, DateTime.Today) { ForwardEnabled = true } };
+
+            vm.SectionedListItems = new List<List<TALTENEX.Fodbold.BLL.Model.ListItemModel>>();
+
+            Assert.Empty(vm.SectionedListItems);
+        }
     }
 
     [Collection("Backend")]
