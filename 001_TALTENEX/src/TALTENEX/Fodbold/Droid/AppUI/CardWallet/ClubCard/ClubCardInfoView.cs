@@ -346,6 +346,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.ClubCard
 
         public override void ShowDisplayedContent()
         {
+            ShowTopView();
             ShowBottomView();
         }
 
