@@ -223,6 +223,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.TeamFormation
 		void FillView()
 		{
 			var teamCardFormationDTO = ViewModel.GetTeamCardFormation(_teamSide);
+			if (teamCardFormationDTO == null)
+				return;
 
 			var filled = false;
 
