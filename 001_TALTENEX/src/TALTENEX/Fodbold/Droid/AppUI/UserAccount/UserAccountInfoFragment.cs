@@ -218,9 +218,10 @@ namespace TALTENEX.Fodbold.Droid.AppUI.UserAccount
                 ViewModel.LogOutUserWithError();
             }));
 
-            // Every non-null change of ActiveTALTENEXUser runs FillView again, and FillView adds
-            // the tiles and fields to the scroll view and calls SetupRXBindings each time.
+            // The value current at subscription is skipped: InitContentView has just run FillView,
+            // which adds the tiles and fields to the scroll view and calls SetupRXBindings.
             valueObservables.Add(ViewModel.WhenAnyValue(vm => vm.ActiveTALTENEXUser)
+                                 .Skip(1)
                                  .ObserveOn(SynchronizationContext.Current)
             .WhereNotNull()
                                  .Subscribe(x =>
@@ -409,7 +410,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.UserAccount
             }
             else
             {
-                AddDropDown("Fornavn", user.FirstName, !ViewModel.IsNewAccount, () => {});
+                AddDropDown("Fornavn", doesUserExist ? "" : user.FirstName, !ViewModel.IsNewAccount, () => {});
             }
             
             _lastNameTextField = AddTextField("Efternavn", doesUserExist ? "" : user.LastName);
