@@ -211,11 +211,9 @@ namespace AlreTor.RichTextEditor
             {
                 base.OnPageStarted (view, url, favicon);
                 var view1 = (RichTextEditorCore)view;
-                // Only the bundled asset page sets isReady, and it is set on start as well as
-                // finish, so queued commands can run before the page has finished loading.
-                if (url.Equals (assetHtml)) {
-                    view1.isReady = true;
-                }
+                // isReady is cleared whenever a page starts, so queued commands wait until the
+                // new page has finished loading.
+                view1.isReady = false;
                 view1.PageStarted?.Invoke ();
             }
 
@@ -223,8 +221,8 @@ namespace AlreTor.RichTextEditor
             {
                 base.OnPageFinished (view, url);
                 var view1 = (RichTextEditorCore)view;
+                view1.isReady = true;
                 if (url.Equals (assetHtml)) {
-                    view1.isReady = true;
                     // OnInitialized fires only for the asset page, never for LoadHtml or
                     // LoadFromUrl pages.
                     view1.OnInitialized?.Invoke (true);
