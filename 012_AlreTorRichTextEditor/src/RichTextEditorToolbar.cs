@@ -51,9 +51,10 @@ namespace AlreTor.RichTextEditor
         protected override void OnAttachedToWindow ()
         {
             base.OnAttachedToWindow ();
-            // Buttons are built on attach, so Delegate must be set before the toolbar is added to
-            // a window.
-            InitView ();
+            // Buttons are built on the first attach, so Delegate must be set before the toolbar is
+            // added to a window.
+            if (scrollView == null)
+                InitView ();
         }
 
         void InitView ()
