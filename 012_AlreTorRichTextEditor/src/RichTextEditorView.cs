@@ -29,7 +29,9 @@ namespace AlreTor.RichTextEditor
         protected override void OnAttachedToWindow ()
         {
             base.OnAttachedToWindow ();
-            InitView ();
+            if (Toolbar == null) {
+                InitView ();
+            }
         }
 
         void InitView ()
