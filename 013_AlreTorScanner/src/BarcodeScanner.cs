@@ -30,6 +30,9 @@ namespace AlreTor.Scanner
                 // not an error.
                 barcodes.ForEach(x => results.Add(new ScanResult(x.RawValue)));
                 scanResult?.Invoke(results.ToArray());
+            }, delegate (Exception ex)
+            {
+                scanResult?.Invoke(new ScanResult[] { new ScanResult(ex) });
             }));
             task.AddOnFailureListener(new ScannerFailureListener(delegate (Exception ex)
             {
