@@ -111,7 +111,7 @@ namespace AlreTor.Scanner
 
         public void StopScanning()
         {
-            if (!IsScanning)
+            if (!IsScanning && !IsPaused)
                 return;
 
             _zxingView.StopScanning();
@@ -120,8 +120,7 @@ namespace AlreTor.Scanner
         }
 
         /// <summary>
-        /// Paused counts as not scanning, so StopScanning after a pause returns early without
-        /// stopping the ZXing view.
+        /// Paused counts as not scanning; StopScanning after a pause still stops the ZXing view.
         /// </summary>
         public void PauseScanning()
         {
