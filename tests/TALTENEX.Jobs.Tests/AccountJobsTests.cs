@@ -78,20 +78,26 @@ namespace TALTENEX.Jobs.Tests
             Assert.Contains("FDKLabel \"U13\"", screen);
         }
 
-        [Fact]
-        public void Ticking_App_for_a_message_type_posts_the_setting_when_the_device_accepts_notifications()
+        /// <summary>Logged in, opens "Fra beskedcenteret" with one message type that has the one communication type given.</summary>
+        void OpenMessageTypeSetting(int communicationId, string communicationName, bool acceptNotification)
         {
             LogInIfNeeded();
             host.Answer(Api + "Message/GetMessageSetting.json", "{\"HeaderText\":\"Vælg hvem der må skrive til dig\"}");
             host.Answer("appservice.football-app.example/GetHOTeams/90210.xml", "<HOTeams></HOTeams>");
-            host.Answer(Api + "Message/GetNotificationSettingList.json", "[{\"Id\":10,\"Name\":\"Personlige beskeder\",\"CategoryName\":\"Beskeder\",\"TypeList\":[{\"CommunicationId\":3,\"CommunicationName\":\"App\",\"IsEditable\":true}]}]");
-            // The device as the app service knows it: it accepts notifications.
-            host.Answer("appservice.football-app.example/GetDevice/7.xml", "<Device><ID>7</ID><AcceptNotification>true</AcceptNotification></Device>");
+            host.Answer(Api + "Message/GetNotificationSettingList.json", $"[{{\"Id\":10,\"Name\":\"Personlige beskeder\",\"CategoryName\":\"Beskeder\",\"TypeList\":[{{\"CommunicationId\":{communicationId},\"CommunicationName\":\"{communicationName}\",\"IsEditable\":true}}]}}]");
+            host.Answer("appservice.football-app.example/GetDevice/7.xml", $"<Device><ID>7</ID><AcceptNotification>{(acceptNotification ? "true" : "false")}</AcceptNotification></Device>");
             host.Answer(Api + "Message/InsertNotificationSettingCommunication.json", "{\"IsSuccess\":true,\"ReturnValue\":71,\"MessageText\":\"OK\"}");
 
             host.Do("tap:Mig");
             host.Do("tap:Beskedindstillinger");
-            Assert.Contains("FDKLabel \"App\"", host.Do("tap:Fra beskedcenteret"));
+            Assert.Contains($"FDKLabel \"{communicationName}\"", host.Do("tap:Fra beskedcenteret"));
+        }
+
+        [Fact]
+        public void Ticking_App_for_a_message_type_posts_the_setting_when_the_device_accepts_notifications()
+        {
+            // The device as the app service knows it: it accepts notifications.
+            OpenMessageTypeSetting(3, "App", acceptNotification: true);
             host.Do("press:Checkbox:1");
 
             Assert.Contains(host.Backend.Requests, r => r.Method == "POST" && r.Path.Contains("/Message/InsertNotificationSettingCommunication?id=10&communicationTypeId=3&userId=4711"));
@@ -100,17 +106,8 @@ namespace TALTENEX.Jobs.Tests
         [Fact]
         public void Ticking_E_mail_for_a_message_type_posts_the_setting_when_the_device_refuses_notifications()
         {
-            LogInIfNeeded();
-            host.Answer(Api + "Message/GetMessageSetting.json", "{\"HeaderText\":\"Vælg hvem der må skrive til dig\"}");
-            host.Answer("appservice.football-app.example/GetHOTeams/90210.xml", "<HOTeams></HOTeams>");
-            host.Answer(Api + "Message/GetNotificationSettingList.json", "[{\"Id\":10,\"Name\":\"Personlige beskeder\",\"CategoryName\":\"Beskeder\",\"TypeList\":[{\"CommunicationId\":2,\"CommunicationName\":\"E-mail\",\"IsEditable\":true}]}]");
             // The app's notifications are off; an e-mail setting does not depend on them.
-            host.Answer("appservice.football-app.example/GetDevice/7.xml", "<Device><ID>7</ID><AcceptNotification>false</AcceptNotification></Device>");
-            host.Answer(Api + "Message/InsertNotificationSettingCommunication.json", "{\"IsSuccess\":true,\"ReturnValue\":72,\"MessageText\":\"OK\"}");
-
-            host.Do("tap:Mig");
-            host.Do("tap:Beskedindstillinger");
-            Assert.Contains("FDKLabel \"E-mail\"", host.Do("tap:Fra beskedcenteret"));
+            OpenMessageTypeSetting(2, "E-mail", acceptNotification: false);
             host.Do("press:Checkbox:1");
             host.Answer("appservice.football-app.example/GetDevice/7.xml", "<Device><ID>7</ID><AcceptNotification>true</AcceptNotification></Device>");
 

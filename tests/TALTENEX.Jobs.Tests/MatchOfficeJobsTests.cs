@@ -249,10 +249,9 @@ namespace TALTENEX.Jobs.Tests
             Assert.Contains(host.Posted("/UpdateMatchTeamCardPlayer2"), p => p.Contains("<ID>1</ID>") && p.Contains("<Number>9</Number>") && p.Contains("<IsSubstitute>true</IsSubstitute>") && p.Contains($"<User>{user}</User>"));
         }
 
-        [Fact]
-        public void A_referee_books_a_player_from_the_team_card_of_his_match_and_from_its_context_menu_the_team_shown()
+        /// <summary>The referee's match 7101 with its team card and the booking form's lists.</summary>
+        static void AnswerBookingMatch(AppOnHost host)
         {
-            var (host, user, person) = LoggedIn();
             host.Answer(Service + "GetRefMatchProgram.xml",
                 "<ArrayOfMatchProgram><MatchProgram><RefereeRound/><RefereeMatch><ID>7101</ID><DateTime>2026-12-19T14:00:00</DateTime><HomeTeamId>11</HomeTeamId><HomeTeamName>Aarhus Fremad</HomeTeamName><AwayTeamId>13</AwayTeamId><AwayTeamName>Lystrup IF</AwayTeamName><PoolId>51</PoolId><PoolName>Pulje 2</PoolName><RowId>61</RowId><RowName>Serie 1</RowName>" +
                 "<StadiumId>5</StadiumId><StadiumName>Riisvangen</StadiumName><FieldName>Bane 2</FieldName><IsBookingOpen>true</IsBookingOpen><ShowOfficials>false</ShowOfficials><MatchRefereeResult/><MatchTeamCardType/><MatchStateShortName>IS</MatchStateShortName></RefereeMatch><RefereeRoleIcon></RefereeRoleIcon><RefereeRoleName>Dommer</RefereeRoleName></MatchProgram></ArrayOfMatchProgram>");
@@ -261,6 +260,13 @@ namespace TALTENEX.Jobs.Tests
             host.Answer(Api + "Booking/GetListBookingPerson.json", "[{\"Id\":1,\"Name\":\"Spiller\",\"IsPlayer\":true},{\"Id\":2,\"Name\":\"Leder\",\"IsPlayer\":false}]");
             host.Answer(Api + "Booking/GetListBookingTypeCategory.json", "[{\"Id\":1,\"Name\":\"Advarsel\"}]");
             host.Answer(Api + "Booking/GetListBookingType.json", "[{\"Id\":11,\"Name\":\"Usportslig optræden\",\"IsPlayer\":true,\"IsVictimRequired\":false,\"Category\":{\"Id\":1,\"Name\":\"Advarsel\"}}]");
+        }
+
+        [Fact]
+        public void A_referee_books_a_player_from_the_team_card_of_his_match_and_from_its_context_menu_the_team_shown()
+        {
+            var (host, user, person) = LoggedIn();
+            AnswerBookingMatch(host);
             host.Answer(Api + "Booking/InsertBooking@DeviceID=7.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\"}");
 
             Open(host, "Dommer", "Dommerprogram");
@@ -288,14 +294,7 @@ namespace TALTENEX.Jobs.Tests
         public void A_referees_report_type_picker_opened_before_a_category_offers_only_not_chosen()
         {
             var (host, user, person) = LoggedIn();
-            host.Answer(Service + "GetRefMatchProgram.xml",
-                "<ArrayOfMatchProgram><MatchProgram><RefereeRound/><RefereeMatch><ID>7101</ID><DateTime>2026-12-19T14:00:00</DateTime><HomeTeamId>11</HomeTeamId><HomeTeamName>Aarhus Fremad</HomeTeamName><AwayTeamId>13</AwayTeamId><AwayTeamName>Lystrup IF</AwayTeamName><PoolId>51</PoolId><PoolName>Pulje 2</PoolName><RowId>61</RowId><RowName>Serie 1</RowName>" +
-                "<StadiumId>5</StadiumId><StadiumName>Riisvangen</StadiumName><FieldName>Bane 2</FieldName><IsBookingOpen>true</IsBookingOpen><ShowOfficials>false</ShowOfficials><MatchRefereeResult/><MatchTeamCardType/><MatchStateShortName>IS</MatchStateShortName></RefereeMatch><RefereeRoleIcon></RefereeRoleIcon><RefereeRoleName>Dommer</RefereeRoleName></MatchProgram></ArrayOfMatchProgram>");
-            host.Answer(Service + "GetRefMatchInfo.xml", "<RefMatchInfo><lReferee></lReferee><HomeClothes></HomeClothes><AwayClothes></AwayClothes><StadiumComment><Id>1</Id><Comment>Parkering bag klubhuset</Comment></StadiumComment><ShowConfirmButton>false</ShowConfirmButton><ShowRemoveButton>false</ShowRemoveButton><MatchConfirmed>2026-12-13T10:00:00</MatchConfirmed></RefMatchInfo>");
-            host.Answer(Service + "GetMatchTeamCardPlayerPerson.xml", TeamCardPlayersXml);
-            host.Answer(Api + "Booking/GetListBookingPerson.json", "[{\"Id\":1,\"Name\":\"Spiller\",\"IsPlayer\":true},{\"Id\":2,\"Name\":\"Leder\",\"IsPlayer\":false}]");
-            host.Answer(Api + "Booking/GetListBookingTypeCategory.json", "[{\"Id\":1,\"Name\":\"Advarsel\"}]");
-            host.Answer(Api + "Booking/GetListBookingType.json", "[{\"Id\":11,\"Name\":\"Usportslig optræden\",\"IsPlayer\":true,\"IsVictimRequired\":false,\"Category\":{\"Id\":1,\"Name\":\"Advarsel\"}}]");
+            AnswerBookingMatch(host);
 
             Open(host, "Dommer", "Dommerprogram");
             host.Do("tap:Lystrup IF");
