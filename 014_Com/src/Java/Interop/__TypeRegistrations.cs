@@ -8,11 +8,11 @@ namespace Java.Interop {
 			// The two arrays pair by index: each package prefix is served by the converter at the
 			// same position, so reorder them together.
 			global::Java.Interop.TypeManager.RegisterPackages (new[] {
-				"com/caldetra",
-				"com/caldetra/xamarin",
+				"com/uxcam",
+				"com/uxcam/xamarin",
 			}, new[] {
-				new global::System.Converter<string, global::System.Type> (lookup_com_caldetra_package),
-				new global::System.Converter<string, global::System.Type> (lookup_com_caldetra_xamarin_package),
+				new global::System.Converter<string, global::System.Type> (lookup_com_uxcam_package),
+				new global::System.Converter<string, global::System.Type> (lookup_com_uxcam_xamarin_package),
 			});
 		}
 		
@@ -25,26 +25,26 @@ namespace Java.Interop {
 			return assemblyQualifiedName == null ? null : global::System.Type.GetType (assemblyQualifiedName);
 		}
 		
-		static string[] package_com_caldetra_mappings;
+		static string[] package_com_uxcam_mappings;
 		[global::System.Runtime.Versioning.SupportedOSPlatformAttribute ("android21.0")]
-		static global::System.Type lookup_com_caldetra_package (string klass)
+		static global::System.Type lookup_com_uxcam_package (string klass)
 		{
 			// Built on first lookup without a lock; racing callers only rebuild an identical
 			// array.
-			if (package_com_caldetra_mappings == null) {
-				package_com_caldetra_mappings = new string[]{            "com/caldetra/CaldeTra:Com.internals.CaldeTra.CaldeTra",            "com/caldetra/CaldeTraKtxInternal:Com.internals.CaldeTra.CaldeTraKtxInternal",        };
+			if (package_com_uxcam_mappings == null) {
+				package_com_uxcam_mappings = new string[]{            "com/uxcam/UXCam:Com.internals.UXCam.UXCam",            "com/uxcam/UXCamKtxInternal:Com.internals.UXCam.UXCamKtxInternal",        };
 			}
-			return Lookup (package_com_caldetra_mappings, klass);
+			return Lookup (package_com_uxcam_mappings, klass);
 		}
 
-		static string[] package_com_caldetra_xamarin_mappings;
+		static string[] package_com_uxcam_xamarin_mappings;
 		[global::System.Runtime.Versioning.SupportedOSPlatformAttribute ("android21.0")]
-		static global::System.Type lookup_com_caldetra_xamarin_package (string klass)
+		static global::System.Type lookup_com_uxcam_xamarin_package (string klass)
 		{
-			if (package_com_caldetra_xamarin_mappings == null) {
-				package_com_caldetra_xamarin_mappings = new string[]{            "com/caldetra/xamarin/XamarinAPI:Com.internals.CaldeTra.UXXam",        };
+			if (package_com_uxcam_xamarin_mappings == null) {
+				package_com_uxcam_xamarin_mappings = new string[]{            "com/uxcam/xamarin/XamarinAPI:Com.internals.UXCam.UXXam",        };
 			}
-			return Lookup (package_com_caldetra_xamarin_mappings, klass);
+			return Lookup (package_com_uxcam_xamarin_mappings, klass);
 		}
 	}
 }

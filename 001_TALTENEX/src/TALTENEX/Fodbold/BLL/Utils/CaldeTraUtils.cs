@@ -6,7 +6,7 @@ using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using AlreTor.Analytics.Core;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
-using Com.CaldeTra;
+using Com.Uxcam;
 
 namespace TALTENEX.Fodbold.BLL.Utils
 {
@@ -54,7 +54,7 @@ namespace TALTENEX.Fodbold.BLL.Utils
         public static void Stop()
         {
             if (!s_running) { return; }
-            CaldeTra.StopSessionAndUploadData();
+            UXCam.StopSessionAndUploadData();
             s_userId = 0;
             s_running = false;
         }
@@ -62,13 +62,13 @@ namespace TALTENEX.Fodbold.BLL.Utils
         public static void TrackScreen(string tagName)
         {
             if (!s_running) { return; }
-            CaldeTra.TagScreenName(tagName);
+            UXCam.TagScreenName(tagName);
         }
 
         public static void TrackScreen()
         {
             if (!s_running) { return; }
-            CaldeTra.StopSessionAndUploadData();
+            UXCam.StopSessionAndUploadData();
             s_userId = 0;
             s_running = false;
         }
@@ -131,7 +131,7 @@ namespace TALTENEX.Fodbold.BLL.Utils
 
             if (uxEvent.Properties != null)
             {
-                CaldeTra.LogEvent(uxEvent.PublishName, uxEvent.Properties.ToOrgJsonObject());
+                UXCam.LogEvent(uxEvent.PublishName, uxEvent.Properties.ToOrgJsonObject());
 
                 SSLogger.Log($"CaldeTra ## Event logged: {uxEvent.PublishName}");
 
@@ -148,7 +148,7 @@ namespace TALTENEX.Fodbold.BLL.Utils
             }
             else
             {
-                CaldeTra.LogEvent(uxEvent.PublishName);
+                UXCam.LogEvent(uxEvent.PublishName);
                 SSLogger.Log($"CaldeTra ## Event logged: {uxEvent.PublishName}");
             }
         }
@@ -177,13 +177,13 @@ namespace TALTENEX.Fodbold.BLL.Utils
         /// </summary>
         private static void StartTracker()
         {
-            CaldeTra.SetAutomaticScreenNameTagging(false);
-            CaldeTra.AddScreenNamesToIgnore(new List<string> { "FragmentHostActivity", "MainFeedFragmentHostActivity" });
-            CaldeTra.DisableCrashHandling(true);
-            CaldeTra.StartWithKey(s_key);
-            CaldeTra.SetUserIdentity(s_tracking.Code);
+            UXCam.SetAutomaticScreenNameTagging(false);
+            UXCam.AddScreenNamesToIgnore(new List<string> { "FragmentHostActivity", "MainFeedFragmentHostActivity" });
+            UXCam.DisableCrashHandling(true);
+            UXCam.StartWithKey(s_key);
+            UXCam.SetUserIdentity(s_tracking.Code);
             // An empty or null Roles value is sent as "none" so the user property is never blank.
-            CaldeTra.SetUserProperty("Roles", s_tracking.Roles.NotNullAndAny() ? s_tracking.Roles : "none");
+            UXCam.SetUserProperty("Roles", s_tracking.Roles.NotNullAndAny() ? s_tracking.Roles : "none");
             s_running = true;
         }
 

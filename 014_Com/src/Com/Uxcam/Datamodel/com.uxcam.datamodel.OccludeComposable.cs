@@ -4,12 +4,12 @@ using Java.Interop;
 
 #pragma warning disable 1591
 
-namespace Com.Caldetra.Datamodel {
-	// Metadata.xml XPath class reference: path="/api/package[@name='com.caldetra.datamodel']/class[@name='OccludeComposable']"
-	[global::Android.Runtime.Register ("com/caldetra/datamodel/OccludeComposable", DoNotGenerateAcw=true)]
+namespace Com.Uxcam.Datamodel {
+	// Metadata.xml XPath class reference: path="/api/package[@name='com.uxcam.datamodel']/class[@name='OccludeComposable']"
+	[global::Android.Runtime.Register ("com/uxcam/datamodel/OccludeComposable", DoNotGenerateAcw=true)]
 	public partial class OccludeComposable : global::Java.Lang.Object {
 
-		// Metadata.xml XPath field reference: path="/api/package[@name='com.caldetra.datamodel']/class[@name='OccludeComposable']/field[@name='x']"
+		// Metadata.xml XPath field reference: path="/api/package[@name='com.uxcam.datamodel']/class[@name='OccludeComposable']/field[@name='x']"
 		[Register ("x")]
 		public float X {
 			get {
@@ -25,7 +25,7 @@ namespace Com.Caldetra.Datamodel {
 			}
 		}
 
-		// Metadata.xml XPath field reference: path="/api/package[@name='com.caldetra.datamodel']/class[@name='OccludeComposable']/field[@name='y']"
+		// Metadata.xml XPath field reference: path="/api/package[@name='com.uxcam.datamodel']/class[@name='OccludeComposable']/field[@name='y']"
 		[Register ("y")]
 		public float Y {
 			get {
@@ -41,7 +41,7 @@ namespace Com.Caldetra.Datamodel {
 		/// All field and method lookups in this class resolve against this Java class name and the
 		/// member signatures given below.
 		/// </summary>
-		static readonly global::Java.Interop.JniPeerMembers _members = new global::Android.Runtime.XAPeerMembers ("com/caldetra/datamodel/OccludeComposable", typeof (OccludeComposable));
+		static readonly global::Java.Interop.JniPeerMembers _members = new global::Android.Runtime.XAPeerMembers ("com/uxcam/datamodel/OccludeComposable", typeof (OccludeComposable));
 
 		/// <summary>
 		/// Hides any inherited class_ref so that it returns this class's JNI reference.
@@ -99,12 +99,12 @@ namespace Com.Caldetra.Datamodel {
 		{
 			// DoNotTransfer: the native this reference is owned by the JNI caller. It resolves to
 			// the managed subclass instance so its override runs.
-			global::Com.Caldetra.Datamodel.OccludeComposable __this = global::Java.Lang.Object.GetObject<global::Com.Caldetra.Datamodel.OccludeComposable> (jnienv, native__this, global::Android.Runtime.JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Uxcam.Datamodel.OccludeComposable __this = global::Java.Lang.Object.GetObject<global::Com.Uxcam.Datamodel.OccludeComposable> (jnienv, native__this, global::Android.Runtime.JniHandleOwnership.DoNotTransfer)!;
 			return __this.Bottom;
 		}
 #pragma warning restore 0169
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='com.caldetra.datamodel']/class[@name='OccludeComposable']/method[@name='getBottom' and count(parameter)=0]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='com.uxcam.datamodel']/class[@name='OccludeComposable']/method[@name='getBottom' and count(parameter)=0]"
 		public virtual unsafe float Bottom {
 			[Register ("getBottom", "()F", "GetGetBottomHandler")]
 			get {
@@ -131,13 +131,13 @@ namespace Com.Caldetra.Datamodel {
 
 		static IntPtr n_GetIdentifier (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Com.Caldetra.Datamodel.OccludeComposable __this = global::Java.Lang.Object.GetObject<global::Com.Caldetra.Datamodel.OccludeComposable> (jnienv, native__this, global::Android.Runtime.JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Uxcam.Datamodel.OccludeComposable __this = global::Java.Lang.Object.GetObject<global::Com.Uxcam.Datamodel.OccludeComposable> (jnienv, native__this, global::Android.Runtime.JniHandleOwnership.DoNotTransfer)!;
 			// Hands Java a new local reference; a null Identifier becomes a null Java reference.
 			return JNIEnv.ToLocalJniHandle (__this.Identifier);
 		}
 #pragma warning restore 0169
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='com.caldetra.datamodel']/class[@name='OccludeComposable']/method[@name='getIdentifier' and count(parameter)=0]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='com.uxcam.datamodel']/class[@name='OccludeComposable']/method[@name='getIdentifier' and count(parameter)=0]"
 		public virtual unsafe global::Java.Lang.Object? Identifier {
 			[Register ("getIdentifier", "()Ljava/lang/Object;", "GetGetIdentifierHandler")]
 			get {
@@ -163,12 +163,12 @@ namespace Com.Caldetra.Datamodel {
 
 		static float n_GetParentX (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Com.Caldetra.Datamodel.OccludeComposable __this = global::Java.Lang.Object.GetObject<global::Com.Caldetra.Datamodel.OccludeComposable> (jnienv, native__this, global::Android.Runtime.JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Uxcam.Datamodel.OccludeComposable __this = global::Java.Lang.Object.GetObject<global::Com.Uxcam.Datamodel.OccludeComposable> (jnienv, native__this, global::Android.Runtime.JniHandleOwnership.DoNotTransfer)!;
 			return __this.ParentX;
 		}
 #pragma warning restore 0169
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='com.caldetra.datamodel']/class[@name='OccludeComposable']/method[@name='getParentX' and count(parameter)=0]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='com.uxcam.datamodel']/class[@name='OccludeComposable']/method[@name='getParentX' and count(parameter)=0]"
 		public virtual unsafe float ParentX {
 			[Register ("getParentX", "()F", "GetGetParentXHandler")]
 			get {
@@ -193,12 +193,12 @@ namespace Com.Caldetra.Datamodel {
 
 		static float n_GetParentY (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Com.Caldetra.Datamodel.OccludeComposable __this = global::Java.Lang.Object.GetObject<global::Com.Caldetra.Datamodel.OccludeComposable> (jnienv, native__this, global::Android.Runtime.JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Uxcam.Datamodel.OccludeComposable __this = global::Java.Lang.Object.GetObject<global::Com.Uxcam.Datamodel.OccludeComposable> (jnienv, native__this, global::Android.Runtime.JniHandleOwnership.DoNotTransfer)!;
 			return __this.ParentY;
 		}
 #pragma warning restore 0169
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='com.caldetra.datamodel']/class[@name='OccludeComposable']/method[@name='getParentY' and count(parameter)=0]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='com.uxcam.datamodel']/class[@name='OccludeComposable']/method[@name='getParentY' and count(parameter)=0]"
 		public virtual unsafe float ParentY {
 			[Register ("getParentY", "()F", "GetGetParentYHandler")]
 			get {
@@ -222,12 +222,12 @@ namespace Com.Caldetra.Datamodel {
 
 		static float n_GetRight (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Com.Caldetra.Datamodel.OccludeComposable __this = global::Java.Lang.Object.GetObject<global::Com.Caldetra.Datamodel.OccludeComposable> (jnienv, native__this, global::Android.Runtime.JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Uxcam.Datamodel.OccludeComposable __this = global::Java.Lang.Object.GetObject<global::Com.Uxcam.Datamodel.OccludeComposable> (jnienv, native__this, global::Android.Runtime.JniHandleOwnership.DoNotTransfer)!;
 			return __this.Right;
 		}
 #pragma warning restore 0169
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='com.caldetra.datamodel']/class[@name='OccludeComposable']/method[@name='getRight' and count(parameter)=0]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='com.uxcam.datamodel']/class[@name='OccludeComposable']/method[@name='getRight' and count(parameter)=0]"
 		public virtual unsafe float Right {
 			[Register ("getRight", "()F", "GetGetRightHandler")]
 			get {
@@ -253,12 +253,12 @@ namespace Com.Caldetra.Datamodel {
 
 		static float n_GetTop (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Com.Caldetra.Datamodel.OccludeComposable __this = global::Java.Lang.Object.GetObject<global::Com.Caldetra.Datamodel.OccludeComposable> (jnienv, native__this, global::Android.Runtime.JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Uxcam.Datamodel.OccludeComposable __this = global::Java.Lang.Object.GetObject<global::Com.Uxcam.Datamodel.OccludeComposable> (jnienv, native__this, global::Android.Runtime.JniHandleOwnership.DoNotTransfer)!;
 			return __this.Top;
 		}
 #pragma warning restore 0169
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='com.caldetra.datamodel']/class[@name='OccludeComposable']/method[@name='getTop' and count(parameter)=0]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='com.uxcam.datamodel']/class[@name='OccludeComposable']/method[@name='getTop' and count(parameter)=0]"
 		public virtual unsafe float Top {
 			[Register ("getTop", "()F", "GetGetTopHandler")]
 			get {
@@ -282,14 +282,14 @@ namespace Com.Caldetra.Datamodel {
 
 		static IntPtr n_GetView (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Com.Caldetra.Datamodel.OccludeComposable __this = global::Java.Lang.Object.GetObject<global::Com.Caldetra.Datamodel.OccludeComposable> (jnienv, native__this, global::Android.Runtime.JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Uxcam.Datamodel.OccludeComposable __this = global::Java.Lang.Object.GetObject<global::Com.Uxcam.Datamodel.OccludeComposable> (jnienv, native__this, global::Android.Runtime.JniHandleOwnership.DoNotTransfer)!;
 			// Same ownership handling as Identifier: a new local reference passes to the Java
 			// caller.
 			return JNIEnv.ToLocalJniHandle (__this.View);
 		}
 #pragma warning restore 0169
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='com.caldetra.datamodel']/class[@name='OccludeComposable']/method[@name='getView' and count(parameter)=0]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='com.uxcam.datamodel']/class[@name='OccludeComposable']/method[@name='getView' and count(parameter)=0]"
 		public virtual unsafe global::Java.Lang.Ref.WeakReference? View {
 			[Register ("getView", "()Ljava/lang/ref/WeakReference;", "GetGetViewHandler")]
 			get {
@@ -315,14 +315,14 @@ namespace Com.Caldetra.Datamodel {
 
 		static float n_GetX (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Com.Caldetra.Datamodel.OccludeComposable __this = global::Java.Lang.Object.GetObject<global::Com.Caldetra.Datamodel.OccludeComposable> (jnienv, native__this, global::Android.Runtime.JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Uxcam.Datamodel.OccludeComposable __this = global::Java.Lang.Object.GetObject<global::Com.Uxcam.Datamodel.OccludeComposable> (jnienv, native__this, global::Android.Runtime.JniHandleOwnership.DoNotTransfer)!;
 			// Calls the GetX method, not the X field property, so a managed override of GetX
 			// answers Java's getX().
 			return __this.GetX ();
 		}
 #pragma warning restore 0169
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='com.caldetra.datamodel']/class[@name='OccludeComposable']/method[@name='getX' and count(parameter)=0]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='com.uxcam.datamodel']/class[@name='OccludeComposable']/method[@name='getX' and count(parameter)=0]"
 		[Register ("getX", "()F", "GetGetXHandler")]
 		public virtual unsafe float GetX ()
 		{
@@ -347,13 +347,13 @@ namespace Com.Caldetra.Datamodel {
 
 		static float n_GetY (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Com.Caldetra.Datamodel.OccludeComposable __this = global::Java.Lang.Object.GetObject<global::Com.Caldetra.Datamodel.OccludeComposable> (jnienv, native__this, global::Android.Runtime.JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Uxcam.Datamodel.OccludeComposable __this = global::Java.Lang.Object.GetObject<global::Com.Uxcam.Datamodel.OccludeComposable> (jnienv, native__this, global::Android.Runtime.JniHandleOwnership.DoNotTransfer)!;
 			// Like n_GetX, this routes to GetY(), not the Y field.
 			return __this.GetY ();
 		}
 #pragma warning restore 0169
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='com.caldetra.datamodel']/class[@name='OccludeComposable']/method[@name='getY' and count(parameter)=0]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='com.uxcam.datamodel']/class[@name='OccludeComposable']/method[@name='getY' and count(parameter)=0]"
 		[Register ("getY", "()F", "GetGetYHandler")]
 		public virtual unsafe float GetY ()
 		{

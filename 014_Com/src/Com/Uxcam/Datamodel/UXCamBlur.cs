@@ -2,13 +2,13 @@ using System;
 using Android.Runtime;
 using Java.Interop;
 
-namespace Com.Caldetra.Datamodel
+namespace Com.Uxcam.Datamodel
 {
-	// Metadata.xml XPath class reference: path="/api/package[@name='com.caldetra.datamodel']/class[@name='CaldeTraBlur']"
-	[Register("com/caldetra/datamodel/CaldeTraBlur", DoNotGenerateAcw = true)]
-	public class CaldeTraBlur : Java.Lang.Object, IUXCamOcclusion
+	// Metadata.xml XPath class reference: path="/api/package[@name='com.uxcam.datamodel']/class[@name='UXCamBlur']"
+	[Register("com/uxcam/datamodel/UXCamBlur", DoNotGenerateAcw = true)]
+	public class UXCamBlur : Java.Lang.Object, IUXCamOcclusion
 	{
-		// Metadata.xml XPath field reference: path="/api/package[@name='com.caldetra.datamodel']/class[@name='CaldeTraBlur']/field[@name='a']"
+		// Metadata.xml XPath field reference: path="/api/package[@name='com.uxcam.datamodel']/class[@name='UXCamBlur']/field[@name='a']"
 		[Register("a")]
 		public int BlurRadiusValue {
 			get {
@@ -19,7 +19,7 @@ namespace Com.Caldetra.Datamodel
 			}
 		}
 
-		// Metadata.xml XPath field reference: path="/api/package[@name='com.caldetra.datamodel']/class[@name='CaldeTraBlur']/field[@name='b']"
+		// Metadata.xml XPath field reference: path="/api/package[@name='com.uxcam.datamodel']/class[@name='UXCamBlur']/field[@name='b']"
 		[Register("b")]
 		public bool ExcludeMentionedScreensValue {
 			get {
@@ -33,7 +33,7 @@ namespace Com.Caldetra.Datamodel
 			}
 		}
 
-		// Metadata.xml XPath field reference: path="/api/package[@name='com.caldetra.datamodel']/class[@name='CaldeTraBlur']/field[@name='c']"
+		// Metadata.xml XPath field reference: path="/api/package[@name='com.uxcam.datamodel']/class[@name='UXCamBlur']/field[@name='c']"
 		[Register("c")]
 		public global::System.Collections.IList ScreensValue {
 			get {
@@ -58,7 +58,7 @@ namespace Com.Caldetra.Datamodel
 			}
 		}
 
-		// Metadata.xml XPath field reference: path="/api/package[@name='com.caldetra.datamodel']/class[@name='CaldeTraBlur']/field[@name='d']"
+		// Metadata.xml XPath field reference: path="/api/package[@name='com.uxcam.datamodel']/class[@name='UXCamBlur']/field[@name='d']"
 		[Register("d")]
 		public bool WithoutGestureValue {
 			get {
@@ -109,14 +109,14 @@ namespace Com.Caldetra.Datamodel
 
 		/// <summary>
 		/// The runtime calls this to wrap a Java instance it already has. Removing it breaks any
-		/// path that returns an existing CaldeTraBlur from Java.
+		/// path that returns an existing UXCamBlur from Java.
 		/// </summary>
-		protected CaldeTraBlur (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
+		protected UXCamBlur (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
 		{
 		}
-		// Metadata.xml XPath constructor reference: path="/api/package[@name='com.caldetra.datamodel']/class[@name='CaldeTraBlur']/constructor[@name='CaldeTraBlur' and count(parameter)=1 and parameter[1][@type='com.caldetra.datamodel.CaldeTraBlur.Builder']]"
-		[Register (".ctor", "(Lcom/caldetra/datamodel/CaldeTraBlur$Builder;)V", "")]
-		public unsafe CaldeTraBlur (global::Com.Caldetra.Datamodel.CaldeTraBlur.Builder p0) : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
+		// Metadata.xml XPath constructor reference: path="/api/package[@name='com.uxcam.datamodel']/class[@name='UXCamBlur']/constructor[@name='UXCamBlur' and count(parameter)=1 and parameter[1][@type='com.uxcam.datamodel.UXCamBlur.Builder']]"
+		[Register (".ctor", "(Lcom/uxcam/datamodel/UXCamBlur$Builder;)V", "")]
+		public unsafe UXCamBlur (global::Com.Uxcam.Datamodel.UXCamBlur.Builder p0) : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 		{
 			// A handle is already set when a subclass or the runtime has created the Java object,
 			// so creating another here would produce a second, orphaned Java instance.
@@ -129,11 +129,11 @@ namespace Com.Caldetra.Datamodel
 				__args [0] = new JniArgumentValue (p0 == null ? IntPtr.Zero : ((global::Java.Lang.Object) p0).Handle);
 				// GetType() rather than this class lets a managed subclass get an instance of its
 				// own Java callable wrapper instead of the plain bound class.
-				var __r = _members.InstanceMethods.StartCreateInstance ("(Lcom/caldetra/datamodel/CaldeTraBlur$Builder;)V", this.GetType (), __args);
+				var __r = _members.InstanceMethods.StartCreateInstance ("(Lcom/uxcam/datamodel/UXCamBlur$Builder;)V", this.GetType (), __args);
 				// The handle is stored before FinishCreateInstance so that any callback the Java
 				// constructor makes into managed code can find this peer.
 				SetHandle (__r.Handle, JniHandleOwnership.TransferLocalRef);
-				_members.InstanceMethods.FinishCreateInstance ("(Lcom/caldetra/datamodel/CaldeTraBlur$Builder;)V", this, __args);
+				_members.InstanceMethods.FinishCreateInstance ("(Lcom/uxcam/datamodel/UXCamBlur$Builder;)V", this, __args);
 			} finally {
 				// Only the raw handle of p0 crosses into Java, so p0 must stay reachable until the
 				// call returns or its finalizer could release the Java object mid-call.
@@ -163,12 +163,12 @@ namespace Com.Caldetra.Datamodel
 		{
 			// Java calls this only when a managed subclass overrides the getter. DoNotTransfer is
 			// used because the JNI frame, not this code, owns native__this.
-			global::Com.Caldetra.Datamodel.CaldeTraBlur __this = global::Java.Lang.Object.GetObject<global::Com.Caldetra.Datamodel.CaldeTraBlur> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Uxcam.Datamodel.UXCamBlur __this = global::Java.Lang.Object.GetObject<global::Com.Uxcam.Datamodel.UXCamBlur> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			return __this.ExcludeMentionedScreens;
 		}
 #pragma warning restore 0169
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='com.caldetra.datamodel']/class[@name='CaldeTraBlur']/method[@name='getExcludeMentionedScreens' and count(parameter)=0]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='com.uxcam.datamodel']/class[@name='UXCamBlur']/method[@name='getExcludeMentionedScreens' and count(parameter)=0]"
 		public virtual unsafe bool ExcludeMentionedScreens {
 			[Register ("getExcludeMentionedScreens", "()Z", "GetGetExcludeMentionedScreensHandler")]
 			get {
@@ -187,12 +187,12 @@ namespace Com.Caldetra.Datamodel
 
 		static bool n_IsWithoutGesture (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Com.Caldetra.Datamodel.CaldeTraBlur __this = global::Java.Lang.Object.GetObject<global::Com.Caldetra.Datamodel.CaldeTraBlur> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Uxcam.Datamodel.UXCamBlur __this = global::Java.Lang.Object.GetObject<global::Com.Uxcam.Datamodel.UXCamBlur> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			return __this.IsWithoutGesture;
 		}
 #pragma warning restore 0169
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='com.caldetra.datamodel']/class[@name='CaldeTraBlur']/method[@name='isWithoutGesture' and count(parameter)=0]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='com.uxcam.datamodel']/class[@name='UXCamBlur']/method[@name='isWithoutGesture' and count(parameter)=0]"
 		public virtual unsafe bool IsWithoutGesture {
 			[Register ("isWithoutGesture", "()Z", "GetIsWithoutGestureHandler")]
 			get {
@@ -211,13 +211,13 @@ namespace Com.Caldetra.Datamodel
 
 		static IntPtr n_GetScreens (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Com.Caldetra.Datamodel.CaldeTraBlur __this = global::Java.Lang.Object.GetObject<global::Com.Caldetra.Datamodel.CaldeTraBlur> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Uxcam.Datamodel.UXCamBlur __this = global::Java.Lang.Object.GetObject<global::Com.Uxcam.Datamodel.UXCamBlur> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			// Java receives a new local reference that it owns, so nothing here deletes it.
 			return global::Android.Runtime.JavaList.ToLocalJniHandle (__this.Screens);
 		}
 #pragma warning restore 0169
 
-		// Metadata.xml XPath method reference: path="/api/package[@name='com.caldetra.datamodel']/class[@name='CaldeTraBlur']/method[@name='getScreens' and count(parameter)=0]"
+		// Metadata.xml XPath method reference: path="/api/package[@name='com.uxcam.datamodel']/class[@name='UXCamBlur']/method[@name='getScreens' and count(parameter)=0]"
 		public virtual unsafe global::System.Collections.IList Screens {
 			[Register ("getScreens", "()Ljava/util/List;", "GetGetScreensHandler")]
 			get {
@@ -231,10 +231,10 @@ namespace Com.Caldetra.Datamodel
 		/// The JNI class name must match the Java binary name; nested classes use $, as in the
 		/// Builder's entry below.
 		/// </summary>
-		static readonly JniPeerMembers _members = new XAPeerMembers ("com/caldetra/datamodel/CaldeTraBlur", typeof (CaldeTraBlur));
+		static readonly JniPeerMembers _members = new XAPeerMembers ("com/uxcam/datamodel/UXCamBlur", typeof (UXCamBlur));
 
-		// Metadata.xml XPath class reference: path="/api/package[@name='com.caldetra.datamodel']/class[@name='CaldeTraBlur.Builder']"
-		[global::Android.Runtime.Register ("com/caldetra/datamodel/CaldeTraBlur$Builder", DoNotGenerateAcw=true)]
+		// Metadata.xml XPath class reference: path="/api/package[@name='com.uxcam.datamodel']/class[@name='UXCamBlur.Builder']"
+		[global::Android.Runtime.Register ("com/uxcam/datamodel/UXCamBlur$Builder", DoNotGenerateAcw=true)]
 		public class Builder : global::Java.Lang.Object
 		{
 
@@ -271,7 +271,7 @@ namespace Com.Caldetra.Datamodel
 			protected Builder (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
 			{
 			}
-			// Metadata.xml XPath constructor reference: path="/api/package[@name='com.caldetra.datamodel']/class[@name='CaldeTraBlur.Builder']/constructor[@name='CaldeTraBlur.Builder' and count(parameter)=0]"
+			// Metadata.xml XPath constructor reference: path="/api/package[@name='com.uxcam.datamodel']/class[@name='UXCamBlur.Builder']/constructor[@name='UXCamBlur.Builder' and count(parameter)=0]"
 			[Register (".ctor", "()V", "")]
 			public unsafe Builder () : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 			{
@@ -294,22 +294,22 @@ namespace Com.Caldetra.Datamodel
 
 			static IntPtr n_BlurRadius_I (IntPtr jnienv, IntPtr native__this, int p0)
 			{
-				global::Com.Caldetra.Datamodel.CaldeTraBlur.Builder __this = global::Java.Lang.Object.GetObject<global::Com.Caldetra.Datamodel.CaldeTraBlur.Builder> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+				global::Com.Uxcam.Datamodel.UXCamBlur.Builder __this = global::Java.Lang.Object.GetObject<global::Com.Uxcam.Datamodel.UXCamBlur.Builder> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 				return JNIEnv.ToLocalJniHandle (__this.BlurRadius (p0));
 			}
 #pragma warning restore 0169
 
-			// Metadata.xml XPath method reference: path="/api/package[@name='com.caldetra.datamodel']/class[@name='CaldeTraBlur.Builder']/method[@name='blurRadius' and count(parameter)=1 and parameter[1][@type='int']]"
-			[Register ("blurRadius", "(I)Lcom/caldetra/datamodel/CaldeTraBlur$Builder;", "GetBlurRadius_IHandler")]
-			public virtual unsafe global::Com.Caldetra.Datamodel.CaldeTraBlur.Builder BlurRadius (int p0)
+			// Metadata.xml XPath method reference: path="/api/package[@name='com.uxcam.datamodel']/class[@name='UXCamBlur.Builder']/method[@name='blurRadius' and count(parameter)=1 and parameter[1][@type='int']]"
+			[Register ("blurRadius", "(I)Lcom/uxcam/datamodel/UXCamBlur$Builder;", "GetBlurRadius_IHandler")]
+			public virtual unsafe global::Com.Uxcam.Datamodel.UXCamBlur.Builder BlurRadius (int p0)
 			{
-				const string __id = "blurRadius.(I)Lcom/caldetra/datamodel/CaldeTraBlur$Builder;";
+				const string __id = "blurRadius.(I)Lcom/uxcam/datamodel/UXCamBlur$Builder;";
 				JniArgumentValue* __args = stackalloc JniArgumentValue [1];
 				__args [0] = new JniArgumentValue (p0);
 				var __rm = _members.InstanceMethods.InvokeVirtualObjectMethod (__id, this, __args);
 				// Every Builder setter returns whatever object the Java method returns. GetObject
 				// reuses the managed peer when that object is already wrapped.
-				return global::Java.Lang.Object.GetObject<global::Com.Caldetra.Datamodel.CaldeTraBlur.Builder>(__rm.Handle, JniHandleOwnership.TransferLocalRef)!;
+				return global::Java.Lang.Object.GetObject<global::Com.Uxcam.Datamodel.UXCamBlur.Builder>(__rm.Handle, JniHandleOwnership.TransferLocalRef)!;
 			}
 
 			static Delegate cb_build;
@@ -323,20 +323,20 @@ namespace Com.Caldetra.Datamodel
 
 			static IntPtr n_Build (IntPtr jnienv, IntPtr native__this)
 			{
-				global::Com.Caldetra.Datamodel.CaldeTraBlur.Builder __this = global::Java.Lang.Object.GetObject<global::Com.Caldetra.Datamodel.CaldeTraBlur.Builder> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+				global::Com.Uxcam.Datamodel.UXCamBlur.Builder __this = global::Java.Lang.Object.GetObject<global::Com.Uxcam.Datamodel.UXCamBlur.Builder> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 				return JNIEnv.ToLocalJniHandle (__this.Build ());
 			}
 #pragma warning restore 0169
 
-			// Metadata.xml XPath method reference: path="/api/package[@name='com.caldetra.datamodel']/class[@name='CaldeTraBlur.Builder']/method[@name='build' and count(parameter)=0]"
-			[Register ("build", "()Lcom/caldetra/datamodel/CaldeTraBlur;", "GetBuildHandler")]
-			public virtual unsafe global::Com.Caldetra.Datamodel.CaldeTraBlur Build ()
+			// Metadata.xml XPath method reference: path="/api/package[@name='com.uxcam.datamodel']/class[@name='UXCamBlur.Builder']/method[@name='build' and count(parameter)=0]"
+			[Register ("build", "()Lcom/uxcam/datamodel/UXCamBlur;", "GetBuildHandler")]
+			public virtual unsafe global::Com.Uxcam.Datamodel.UXCamBlur Build ()
 			{
-				const string __id = "build.()Lcom/caldetra/datamodel/CaldeTraBlur;";
+				const string __id = "build.()Lcom/uxcam/datamodel/UXCamBlur;";
 				var __rm = _members.InstanceMethods.InvokeVirtualObjectMethod (__id, this, null);
-				// Build calls the Java build method, which passes the Builder to the CaldeTraBlur
+				// Build calls the Java build method, which passes the Builder to the UXCamBlur
 				// constructor above.
-				return global::Java.Lang.Object.GetObject<global::Com.Caldetra.Datamodel.CaldeTraBlur>(__rm.Handle, JniHandleOwnership.TransferLocalRef)!;
+				return global::Java.Lang.Object.GetObject<global::Com.Uxcam.Datamodel.UXCamBlur>(__rm.Handle, JniHandleOwnership.TransferLocalRef)!;
 			}
 
 			static Delegate cb_excludeMentionedScreens_Z;
@@ -350,20 +350,20 @@ namespace Com.Caldetra.Datamodel
 
 			static IntPtr n_ExcludeMentionedScreens_Z (IntPtr jnienv, IntPtr native__this, bool p0)
 			{
-				global::Com.Caldetra.Datamodel.CaldeTraBlur.Builder __this = global::Java.Lang.Object.GetObject<global::Com.Caldetra.Datamodel.CaldeTraBlur.Builder> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+				global::Com.Uxcam.Datamodel.UXCamBlur.Builder __this = global::Java.Lang.Object.GetObject<global::Com.Uxcam.Datamodel.UXCamBlur.Builder> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 				return JNIEnv.ToLocalJniHandle (__this.ExcludeMentionedScreens (p0));
 			}
 #pragma warning restore 0169
 
-			// Metadata.xml XPath method reference: path="/api/package[@name='com.caldetra.datamodel']/class[@name='CaldeTraBlur.Builder']/method[@name='excludeMentionedScreens' and count(parameter)=1 and parameter[1][@type='boolean']]"
-			[Register ("excludeMentionedScreens", "(Z)Lcom/caldetra/datamodel/CaldeTraBlur$Builder;", "GetExcludeMentionedScreens_ZHandler")]
-			public virtual unsafe global::Com.Caldetra.Datamodel.CaldeTraBlur.Builder ExcludeMentionedScreens (bool p0)
+			// Metadata.xml XPath method reference: path="/api/package[@name='com.uxcam.datamodel']/class[@name='UXCamBlur.Builder']/method[@name='excludeMentionedScreens' and count(parameter)=1 and parameter[1][@type='boolean']]"
+			[Register ("excludeMentionedScreens", "(Z)Lcom/uxcam/datamodel/UXCamBlur$Builder;", "GetExcludeMentionedScreens_ZHandler")]
+			public virtual unsafe global::Com.Uxcam.Datamodel.UXCamBlur.Builder ExcludeMentionedScreens (bool p0)
 			{
-				const string __id = "excludeMentionedScreens.(Z)Lcom/caldetra/datamodel/CaldeTraBlur$Builder;";
+				const string __id = "excludeMentionedScreens.(Z)Lcom/uxcam/datamodel/UXCamBlur$Builder;";
 				JniArgumentValue* __args = stackalloc JniArgumentValue [1];
 				__args [0] = new JniArgumentValue (p0);
 				var __rm = _members.InstanceMethods.InvokeVirtualObjectMethod (__id, this, __args);
-				return global::Java.Lang.Object.GetObject<global::Com.Caldetra.Datamodel.CaldeTraBlur.Builder>(__rm.Handle, JniHandleOwnership.TransferLocalRef)!;
+				return global::Java.Lang.Object.GetObject<global::Com.Uxcam.Datamodel.UXCamBlur.Builder>(__rm.Handle, JniHandleOwnership.TransferLocalRef)!;
 			}
 
 			static Delegate cb_screens_Ljava_util_List_;
@@ -377,7 +377,7 @@ namespace Com.Caldetra.Datamodel
 
 			static IntPtr n_Screens_Ljava_util_List_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
 			{
-				global::Com.Caldetra.Datamodel.CaldeTraBlur.Builder __this = global::Java.Lang.Object.GetObject<global::Com.Caldetra.Datamodel.CaldeTraBlur.Builder> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+				global::Com.Uxcam.Datamodel.UXCamBlur.Builder __this = global::Java.Lang.Object.GetObject<global::Com.Uxcam.Datamodel.UXCamBlur.Builder> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 				// The list reference belongs to the calling JNI frame, so the wrapper must not
 				// delete it.
 				global::System.Collections.IList p0 = global::Android.Runtime.JavaList.FromJniHandle (native_p0, JniHandleOwnership.DoNotTransfer)!;
@@ -385,17 +385,17 @@ namespace Com.Caldetra.Datamodel
 			}
 #pragma warning restore 0169
 
-			// Metadata.xml XPath method reference: path="/api/package[@name='com.caldetra.datamodel']/class[@name='CaldeTraBlur.Builder']/method[@name='screens' and count(parameter)=1 and parameter[1][@type='java.util.List']]"
-			[Register ("screens", "(Ljava/util/List;)Lcom/caldetra/datamodel/CaldeTraBlur$Builder;", "GetScreens_Ljava_util_List_Handler")]
-			public virtual unsafe global::Com.Caldetra.Datamodel.CaldeTraBlur.Builder Screens (global::System.Collections.IList p0)
+			// Metadata.xml XPath method reference: path="/api/package[@name='com.uxcam.datamodel']/class[@name='UXCamBlur.Builder']/method[@name='screens' and count(parameter)=1 and parameter[1][@type='java.util.List']]"
+			[Register ("screens", "(Ljava/util/List;)Lcom/uxcam/datamodel/UXCamBlur$Builder;", "GetScreens_Ljava_util_List_Handler")]
+			public virtual unsafe global::Com.Uxcam.Datamodel.UXCamBlur.Builder Screens (global::System.Collections.IList p0)
 			{
-				const string __id = "screens.(Ljava/util/List;)Lcom/caldetra/datamodel/CaldeTraBlur$Builder;";
+				const string __id = "screens.(Ljava/util/List;)Lcom/uxcam/datamodel/UXCamBlur$Builder;";
 				var native_p0 = global::Android.Runtime.JavaList.ToLocalJniHandle (p0);
 				try {
 					JniArgumentValue* __args = stackalloc JniArgumentValue [1];
 					__args [0] = new JniArgumentValue (native_p0);
 					var __rm = _members.InstanceMethods.InvokeVirtualObjectMethod (__id, this, __args);
-					return global::Java.Lang.Object.GetObject<global::Com.Caldetra.Datamodel.CaldeTraBlur.Builder>(__rm.Handle, JniHandleOwnership.TransferLocalRef)!;
+					return global::Java.Lang.Object.GetObject<global::Com.Uxcam.Datamodel.UXCamBlur.Builder>(__rm.Handle, JniHandleOwnership.TransferLocalRef)!;
 				} finally {
 					// native_p0 is a local reference created just for this call and is released
 					// even if the Java method throws.
@@ -417,23 +417,23 @@ namespace Com.Caldetra.Datamodel
 
 			static IntPtr n_WithoutGesture_Z (IntPtr jnienv, IntPtr native__this, bool p0)
 			{
-				global::Com.Caldetra.Datamodel.CaldeTraBlur.Builder __this = global::Java.Lang.Object.GetObject<global::Com.Caldetra.Datamodel.CaldeTraBlur.Builder> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+				global::Com.Uxcam.Datamodel.UXCamBlur.Builder __this = global::Java.Lang.Object.GetObject<global::Com.Uxcam.Datamodel.UXCamBlur.Builder> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 				return JNIEnv.ToLocalJniHandle (__this.WithoutGesture (p0));
 			}
 #pragma warning restore 0169
 
-			// Metadata.xml XPath method reference: path="/api/package[@name='com.caldetra.datamodel']/class[@name='CaldeTraBlur.Builder']/method[@name='withoutGesture' and count(parameter)=1 and parameter[1][@type='boolean']]"
-			[Register ("withoutGesture", "(Z)Lcom/caldetra/datamodel/CaldeTraBlur$Builder;", "GetWithoutGesture_ZHandler")]
-			public virtual unsafe global::Com.Caldetra.Datamodel.CaldeTraBlur.Builder WithoutGesture (bool p0)
+			// Metadata.xml XPath method reference: path="/api/package[@name='com.uxcam.datamodel']/class[@name='UXCamBlur.Builder']/method[@name='withoutGesture' and count(parameter)=1 and parameter[1][@type='boolean']]"
+			[Register ("withoutGesture", "(Z)Lcom/uxcam/datamodel/UXCamBlur$Builder;", "GetWithoutGesture_ZHandler")]
+			public virtual unsafe global::Com.Uxcam.Datamodel.UXCamBlur.Builder WithoutGesture (bool p0)
 			{
-				const string __id = "withoutGesture.(Z)Lcom/caldetra/datamodel/CaldeTraBlur$Builder;";
+				const string __id = "withoutGesture.(Z)Lcom/uxcam/datamodel/UXCamBlur$Builder;";
 				JniArgumentValue* __args = stackalloc JniArgumentValue [1];
 				__args [0] = new JniArgumentValue (p0);
 				var __rm = _members.InstanceMethods.InvokeVirtualObjectMethod (__id, this, __args);
-				return global::Java.Lang.Object.GetObject<global::Com.Caldetra.Datamodel.CaldeTraBlur.Builder>(__rm.Handle, JniHandleOwnership.TransferLocalRef)!;
+				return global::Java.Lang.Object.GetObject<global::Com.Uxcam.Datamodel.UXCamBlur.Builder>(__rm.Handle, JniHandleOwnership.TransferLocalRef)!;
 			}
 
-			static readonly JniPeerMembers _members = new XAPeerMembers ("com/caldetra/datamodel/CaldeTraBlur$Builder", typeof (CaldeTraBlur.Builder));
+			static readonly JniPeerMembers _members = new XAPeerMembers ("com/uxcam/datamodel/UXCamBlur$Builder", typeof (UXCamBlur.Builder));
 		}
 	}
 }

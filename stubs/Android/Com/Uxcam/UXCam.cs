@@ -1,10 +1,10 @@
-// Plain Android stand-in (stubs/): the CaldeTra analytics SDK's entry class. Nothing is sent; the
+// Plain Android stand-in (stubs/): the UXCam analytics SDK's entry class. Nothing is sent; the
 // calls keep what was set so the session state can be read back.
 using System.Collections.Generic;
 
-namespace Com.CaldeTra
+namespace Com.Uxcam
 {
-    public static partial class CaldeTra
+    public static partial class UXCam
     {
         public static string AppKey { get; private set; }
         public static bool IsSessionRunning { get; private set; }

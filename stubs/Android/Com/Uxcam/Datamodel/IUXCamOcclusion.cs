@@ -1,9 +1,9 @@
-// Plain stand-in (stubs/) for the layout library's occlusion interface
-// (com/caldetra/datamodel/CaldeTraOcclusion), which part 014 implements and invokes but does not hold.
+// Plain stand-in (stubs/) for UXCam's occlusion interface
+// (com/uxcam/datamodel/UXCamOcclusion), which part 014 implements and invokes but does not hold.
 using System.Collections;
 using Android.Runtime;
 
-namespace Com.Caldetra.Datamodel
+namespace Com.Uxcam.Datamodel
 {
     public partial interface IUXCamOcclusion : IJavaObject
     {

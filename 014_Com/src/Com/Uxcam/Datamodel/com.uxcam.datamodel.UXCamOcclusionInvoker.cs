@@ -4,15 +4,15 @@ using Java.Interop;
 
 #pragma warning disable 1591
 
-namespace Com.Caldetra.Datamodel {
-	// Metadata.xml XPath interface reference: path="/api/package[@name='com.caldetra.datamodel']/interface[@name='CaldeTraOcclusion']"
-	[global::Android.Runtime.Register ("com/caldetra/datamodel/CaldeTraOcclusion", DoNotGenerateAcw=true)]
-	internal class IUXCamOcclusionInvoker : global::Java.Lang.Object, global::Com.Caldetra.Datamodel.IUXCamOcclusion {
+namespace Com.Uxcam.Datamodel {
+	// Metadata.xml XPath interface reference: path="/api/package[@name='com.uxcam.datamodel']/interface[@name='UXCamOcclusion']"
+	[global::Android.Runtime.Register ("com/uxcam/datamodel/UXCamOcclusion", DoNotGenerateAcw=true)]
+	internal class IUXCamOcclusionInvoker : global::Java.Lang.Object, global::Com.Uxcam.Datamodel.IUXCamOcclusion {
 		/// <summary>
 		/// Peer members are bound to the Java interface name. java_class_ref below is that
 		/// interface's class, and it is used only to validate handles.
 		/// </summary>
-		static readonly global::Java.Interop.JniPeerMembers _members = new global::Android.Runtime.XAPeerMembers ("com/caldetra/datamodel/CaldeTraOcclusion", typeof (IUXCamOcclusionInvoker));
+		static readonly global::Java.Interop.JniPeerMembers _members = new global::Android.Runtime.XAPeerMembers ("com/uxcam/datamodel/UXCamOcclusion", typeof (IUXCamOcclusionInvoker));
 		nint class_ref;
 
 		static nint java_class_ref {
@@ -48,9 +48,9 @@ namespace Com.Caldetra.Datamodel {
 		}
 #pragma warning restore CS0414, CS0169, CS1998
 
-		public static global::Com.Caldetra.Datamodel.IUXCamOcclusion? GetObject (nint handle, global::Android.Runtime.JniHandleOwnership transfer)
+		public static global::Com.Uxcam.Datamodel.IUXCamOcclusion? GetObject (nint handle, global::Android.Runtime.JniHandleOwnership transfer)
 		{
-			return global::Java.Lang.Object.GetObject<global::Com.Caldetra.Datamodel.IUXCamOcclusion> (handle, transfer);
+			return global::Java.Lang.Object.GetObject<global::Com.Uxcam.Datamodel.IUXCamOcclusion> (handle, transfer);
 		}
 
 		/// <summary>
@@ -62,7 +62,7 @@ namespace Com.Caldetra.Datamodel {
 			if (!global::Android.Runtime.JNIEnv.IsInstanceOf (handle, java_class_ref))
 				throw new global::System.InvalidCastException (string.Format ("Unable to convert instance of type '{0}' to type '{1}'.",
 						global::Android.Runtime.JNIEnv.GetClassNameFromInstance (handle),
-						"com.caldetra.datamodel.CaldeTraOcclusion"));
+						"com.uxcam.datamodel.UXCamOcclusion"));
 			return handle;
 		}
 
@@ -102,7 +102,7 @@ namespace Com.Caldetra.Datamodel {
 		{
 			// DoNotTransfer: the native this reference belongs to the JNI caller and must not be
 			// released here.
-			global::Com.Caldetra.Datamodel.IUXCamOcclusion __this = global::Java.Lang.Object.GetObject<global::Com.Caldetra.Datamodel.IUXCamOcclusion> (jnienv, native__this, global::Android.Runtime.JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Uxcam.Datamodel.IUXCamOcclusion __this = global::Java.Lang.Object.GetObject<global::Com.Uxcam.Datamodel.IUXCamOcclusion> (jnienv, native__this, global::Android.Runtime.JniHandleOwnership.DoNotTransfer)!;
 			return __this.ExcludeMentionedScreens;
 		}
 #pragma warning restore 0169
@@ -129,7 +129,7 @@ namespace Com.Caldetra.Datamodel {
 
 		static bool n_IsWithoutGesture (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Com.Caldetra.Datamodel.IUXCamOcclusion __this = global::Java.Lang.Object.GetObject<global::Com.Caldetra.Datamodel.IUXCamOcclusion> (jnienv, native__this, global::Android.Runtime.JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Uxcam.Datamodel.IUXCamOcclusion __this = global::Java.Lang.Object.GetObject<global::Com.Uxcam.Datamodel.IUXCamOcclusion> (jnienv, native__this, global::Android.Runtime.JniHandleOwnership.DoNotTransfer)!;
 			return __this.IsWithoutGesture;
 		}
 #pragma warning restore 0169
@@ -156,7 +156,7 @@ namespace Com.Caldetra.Datamodel {
 
 		static IntPtr n_GetScreens (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Com.Caldetra.Datamodel.IUXCamOcclusion __this = global::Java.Lang.Object.GetObject<global::Com.Caldetra.Datamodel.IUXCamOcclusion> (jnienv, native__this, global::Android.Runtime.JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Uxcam.Datamodel.IUXCamOcclusion __this = global::Java.Lang.Object.GetObject<global::Com.Uxcam.Datamodel.IUXCamOcclusion> (jnienv, native__this, global::Android.Runtime.JniHandleOwnership.DoNotTransfer)!;
 			// Returns a new local reference that the Java caller takes over.
 			return global::Android.Runtime.JavaList.ToLocalJniHandle (__this.Screens);
 		}
