@@ -7,7 +7,7 @@ namespace Com.Facebook.Applinks {
 
 	// Metadata.xml XPath class reference: path="/api/package[@name='com.facebook.applinks']/class[@name='FacebookAppLinkResolver']"
 	[global::Android.Runtime.Register ("com/facebook/applinks/FacebookAppLinkResolver", DoNotGenerateAcw=true)]
-	public class FacebookAppLinkResolver : global::Java.Lang.Object, global::Com.LanteTo.IAppLinkResolver {
+	public class FacebookAppLinkResolver : global::Java.Lang.Object, global::Com.Facebook.Bolts.IAppLinkResolver {
 		/// <summary>
 		/// Raw JNI class handle, taken from the same peer-member table that every call in this type
 		/// uses.
@@ -92,7 +92,7 @@ namespace Com.Facebook.Applinks {
 
 		// Metadata.xml XPath method reference: path="/api/package[@name='com.facebook.applinks']/class[@name='FacebookAppLinkResolver']/method[@name='getAppLinkFromUrlInBackground' and count(parameter)=1 and parameter[1][@type='android.net.Uri']]"
 		[global::Android.Runtime.Register ("getAppLinkFromUrlInBackground", "(Landroid/net/Uri;)Lcom/facebook/bolts/Task;", "GetGetAppLinkFromUrlInBackground_Landroid_net_Uri_Handler")]
-		public virtual unsafe global::Com.LanteTo.Task? GetAppLinkFromUrlInBackground (global::Android.Net.Uri? uri)
+		public virtual unsafe global::Com.Facebook.Bolts.Task? GetAppLinkFromUrlInBackground (global::Android.Net.Uri? uri)
 		{
 			// A null uri is passed to Java as a null reference.
 			try {
@@ -101,7 +101,7 @@ namespace Com.Facebook.Applinks {
 				var __rm = _members.InstanceMethods.InvokeVirtualObjectMethod ("getAppLinkFromUrlInBackground.(Landroid/net/Uri;)Lcom/facebook/bolts/Task;", this, __args);
 				// The returned local reference is handed to the wrapper, which takes ownership of
 				// it; a null result gives null.
-				return global::Java.Lang.Object.GetObject<global::Com.LanteTo.Task> (__rm.Handle, JniHandleOwnership.TransferLocalRef);
+				return global::Java.Lang.Object.GetObject<global::Com.Facebook.Bolts.Task> (__rm.Handle, JniHandleOwnership.TransferLocalRef);
 			} finally {
 				// Keeps uri reachable until the call returns, so its Java object cannot be
 				// collected while its raw handle is in use.
@@ -129,7 +129,7 @@ namespace Com.Facebook.Applinks {
 
 		// Metadata.xml XPath method reference: path="/api/package[@name='com.facebook.applinks']/class[@name='FacebookAppLinkResolver']/method[@name='getAppLinkFromUrlsInBackground' and count(parameter)=1 and parameter[1][@type='java.util.List&lt;android.net.Uri&gt;']]"
 		[global::Android.Runtime.Register ("getAppLinkFromUrlsInBackground", "(Ljava/util/List;)Lcom/facebook/bolts/Task;", "GetGetAppLinkFromUrlsInBackground_Ljava_util_List_Handler")]
-		public virtual unsafe global::Com.LanteTo.Task? GetAppLinkFromUrlsInBackground (global::System.Collections.Generic.IList<global::Android.Net.Uri>? uris)
+		public virtual unsafe global::Com.Facebook.Bolts.Task? GetAppLinkFromUrlsInBackground (global::System.Collections.Generic.IList<global::Android.Net.Uri>? uris)
 		{
 			// Makes a Java list holding the items of uris; this local reference is owned here and
 			// released in the finally block.
@@ -138,7 +138,7 @@ namespace Com.Facebook.Applinks {
 				JniArgumentValue* __args = stackalloc JniArgumentValue [1];
 				__args [0] = new JniArgumentValue (native_uris);
 				var __rm = _members.InstanceMethods.InvokeVirtualObjectMethod ("getAppLinkFromUrlsInBackground.(Ljava/util/List;)Lcom/facebook/bolts/Task;", this, __args);
-				return global::Java.Lang.Object.GetObject<global::Com.LanteTo.Task> (__rm.Handle, JniHandleOwnership.TransferLocalRef);
+				return global::Java.Lang.Object.GetObject<global::Com.Facebook.Bolts.Task> (__rm.Handle, JniHandleOwnership.TransferLocalRef);
 			} finally {
 				// Deleted even when the call throws, so repeated calls do not fill the JNI local
 				// reference table.

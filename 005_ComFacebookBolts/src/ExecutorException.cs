@@ -2,7 +2,7 @@ using Android.Runtime;
 using Java.Interop;
 using System;
 
-namespace Com.LanteTo
+namespace Com.Facebook.Bolts
 {
 	[global::Android.Runtime.RegisterAttribute("com/facebook/bolts/ExecutorException", DoNotGenerateAcw=true)]
 	public sealed class ExecutorException : global::Java.Lang.RuntimeException {

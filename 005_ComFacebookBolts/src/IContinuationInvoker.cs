@@ -2,7 +2,7 @@ using System;
 using Android.Runtime;
 using Java.Interop;
 
-namespace Com.LanteTo
+namespace Com.Facebook.Bolts
 {
 	/// <summary>
 	/// Invoker that lets a Java Continuation object be called as the managed IContinuation.
@@ -60,40 +60,40 @@ namespace Com.LanteTo
 			JNIEnv.DeleteLocalRef (local_ref);
 		}
 
-		static Delegate? cb_then_Lcom_lanteto_Task_;
+		static Delegate? cb_then_Lcom_facebook_bolts_Task_;
 #pragma warning disable 0169
 		/// <summary>
 		/// The delegate is cached in a static field so the collector never frees a callback the
 		/// Java side may still call.
 		/// </summary>
-		static Delegate GetThen_Lcom_lanteto_Task_Handler ()
+		static Delegate GetThen_Lcom_facebook_bolts_Task_Handler ()
 		{
-			if (cb_then_Lcom_lanteto_Task_ == null)
-				cb_then_Lcom_lanteto_Task_ = JNINativeWrapper.CreateDelegate ((_JniMarshal_PPL_L) n_Then_Lcom_lanteto_Task_);
-			return cb_then_Lcom_lanteto_Task_;
+			if (cb_then_Lcom_facebook_bolts_Task_ == null)
+				cb_then_Lcom_facebook_bolts_Task_ = JNINativeWrapper.CreateDelegate ((_JniMarshal_PPL_L) n_Then_Lcom_facebook_bolts_Task_);
+			return cb_then_Lcom_facebook_bolts_Task_;
 		}
 
-		static IntPtr n_Then_Lcom_lanteto_Task_ (IntPtr jnienv, IntPtr native__this, IntPtr native_task)
+		static IntPtr n_Then_Lcom_facebook_bolts_Task_ (IntPtr jnienv, IntPtr native__this, IntPtr native_task)
 		{
 			IContinuation __this = global::Java.Lang.Object.GetObject<IContinuation> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
-			global::Com.LanteTo.Task? task = global::Java.Lang.Object.GetObject<global::Com.LanteTo.Task> (native_task, JniHandleOwnership.DoNotTransfer);
+			global::Com.Facebook.Bolts.Task? task = global::Java.Lang.Object.GetObject<global::Com.Facebook.Bolts.Task> (native_task, JniHandleOwnership.DoNotTransfer);
 			// Whatever Then returns, including null, goes back as a local JNI reference for the
 			// Java caller.
 			return JNIEnv.ToLocalJniHandle (__this.Then (task));
 		}
 #pragma warning restore 0169
 
-		IntPtr id_then_Lcom_lanteto_Task_;
-		public unsafe global::Java.Lang.Object? Then (global::Com.LanteTo.Task task)
+		IntPtr id_then_Lcom_facebook_bolts_Task_;
+		public unsafe global::Java.Lang.Object? Then (global::Com.Facebook.Bolts.Task task)
 		{
 			// Looked up on first use only; a zero ID means not yet resolved.
-			if (id_then_Lcom_lanteto_Task_ == IntPtr.Zero)
-				id_then_Lcom_lanteto_Task_ = JNIEnv.GetMethodID (class_ref, "then", "(Lcom/facebook/bolts/Task;)Ljava/lang/Object;");
+			if (id_then_Lcom_facebook_bolts_Task_ == IntPtr.Zero)
+				id_then_Lcom_facebook_bolts_Task_ = JNIEnv.GetMethodID (class_ref, "then", "(Lcom/facebook/bolts/Task;)Ljava/lang/Object;");
 			JValue* __args = stackalloc JValue [1];
 			__args [0] = new JValue (task);
 			// A null return from Java becomes a null managed object, matching the nullable return
 			// type.
-			return global::Java.Lang.Object.GetObject<global::Java.Lang.Object> (JNIEnv.CallObjectMethod (Handle, id_then_Lcom_lanteto_Task_, __args), JniHandleOwnership.TransferLocalRef);
+			return global::Java.Lang.Object.GetObject<global::Java.Lang.Object> (JNIEnv.CallObjectMethod (Handle, id_then_Lcom_facebook_bolts_Task_, __args), JniHandleOwnership.TransferLocalRef);
 		}
 
 		static readonly JniPeerMembers _members = new XAPeerMembers ("com/facebook/bolts/Continuation", typeof (IContinuationInvoker));

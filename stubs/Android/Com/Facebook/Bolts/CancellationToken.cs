@@ -1,6 +1,6 @@
 // Plain stand-in (stubs/) for the task library's CancellationToken, which no part holds: named by
 // the bindings only as a result.
-namespace Com.LanteTo
+namespace Com.Facebook.Bolts
 {
     public partial class CancellationToken : Java.Lang.Object
     {

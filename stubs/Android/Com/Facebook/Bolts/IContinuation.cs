@@ -2,7 +2,7 @@
 // 005 holds its invoker): what runs when a task completes.
 using Android.Runtime;
 
-namespace Com.LanteTo
+namespace Com.Facebook.Bolts
 {
     public partial interface IContinuation : IJavaObject
     {

@@ -2,7 +2,7 @@ using System;
 using Android.Runtime;
 using Java.Interop;
 
-namespace Com.LanteTo
+namespace Com.Facebook.Bolts
 {
 	/// <summary>
 	/// Invoker used when a Java object implementing AppLinkResolver crosses into .NET without a
@@ -89,7 +89,7 @@ namespace Com.LanteTo
 #pragma warning restore 0169
 
 		IntPtr id_getAppLinkFromUrlInBackground_Landroid_net_Uri_;
-		public unsafe global::Com.LanteTo.Task GetAppLinkFromUrlInBackground (global::Android.Net.Uri? url)
+		public unsafe global::Com.Facebook.Bolts.Task GetAppLinkFromUrlInBackground (global::Android.Net.Uri? url)
 		{
 			// The method ID is looked up lazily on the concrete class and cached per instance; it
 			// stays zero until the first call.
@@ -99,7 +99,7 @@ namespace Com.LanteTo
 			__args [0] = new JValue (url);
 			// The result arrives as a local reference whose ownership passes to the returned
 			// wrapper.
-			return global::Java.Lang.Object.GetObject<global::Com.LanteTo.Task> (JNIEnv.CallObjectMethod  (Handle, id_getAppLinkFromUrlInBackground_Landroid_net_Uri_, __args), JniHandleOwnership.TransferLocalRef)!;
+			return global::Java.Lang.Object.GetObject<global::Com.Facebook.Bolts.Task> (JNIEnv.CallObjectMethod  (Handle, id_getAppLinkFromUrlInBackground_Landroid_net_Uri_, __args), JniHandleOwnership.TransferLocalRef)!;
 		}
 
 		static readonly JniPeerMembers _members = new XAPeerMembers ("com/facebook/bolts/AppLinkResolver", typeof (IAppLinkResolverInvoker));

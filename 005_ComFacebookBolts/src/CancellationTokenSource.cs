@@ -2,7 +2,7 @@ using Android.Runtime;
 using Java.Interop;
 using System;
 
-namespace Com.LanteTo
+namespace Com.Facebook.Bolts
 {
 	/// <summary>
 	/// Managed wrapper over the Java CancellationTokenSource; every member forwards to the Java
@@ -53,12 +53,12 @@ namespace Com.LanteTo
 			}
 		}
 
-		public unsafe global::Com.LanteTo.CancellationToken Token {
+		public unsafe global::Com.Facebook.Bolts.CancellationToken Token {
 			[global::Android.Runtime.Register ("getToken", "()Lcom/facebook/bolts/CancellationToken;", "")]
 			get {
 				// The returned local reference is handed to GetObject, which takes ownership; a
 				// null Java result yields a null wrapper.
-				return global::Java.Lang.Object.GetObject<global::Com.LanteTo.CancellationToken> (_members.InstanceMethods.InvokeNonvirtualObjectMethod ("getToken.()Lcom/facebook/bolts/CancellationToken;", this, null).Handle, JniHandleOwnership.TransferLocalRef);
+				return global::Java.Lang.Object.GetObject<global::Com.Facebook.Bolts.CancellationToken> (_members.InstanceMethods.InvokeNonvirtualObjectMethod ("getToken.()Lcom/facebook/bolts/CancellationToken;", this, null).Handle, JniHandleOwnership.TransferLocalRef);
 			}
 		}
 

@@ -2,7 +2,7 @@
 // (part 005 holds its invoker, part 004 an implementation): resolves a link to an app link task.
 using Android.Runtime;
 
-namespace Com.LanteTo
+namespace Com.Facebook.Bolts
 {
     public partial interface IAppLinkResolver : IJavaObject
     {
