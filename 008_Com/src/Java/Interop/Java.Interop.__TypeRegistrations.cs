@@ -14,10 +14,10 @@ namespace Java.Interop {
 	class __TypeRegistrations {
 		
 		// stores package to type mappings for the com.facebook.gamingservices.model android library project
-		static string[] package_com_zenlalio_model_mappings;
+		static string[] package_com_facebook_gamingservices_model_mappings;
 		
 		// stores package to type mappings for the com.facebook.gamingservices android library project
-		static string[] package_com_zenlalio_mappings;
+		static string[] package_com_facebook_gamingservices_mappings;
 		
 		public static void RegisterPackages ()
 		{
@@ -26,7 +26,7 @@ namespace Java.Interop {
 			TypeManager.RegisterPackages (
 				new string[]{"com/facebook/gamingservices/model", "com/facebook/gamingservices"},
 
-				new System.Converter<string, System.Type>[]{(System.Converter<string, System.Type>)lookup_com_zenlalio_model_package, (System.Converter<string, System.Type>)lookup_com_zenlalio_package});
+				new System.Converter<string, System.Type>[]{(System.Converter<string, System.Type>)lookup_com_facebook_gamingservices_model_package, (System.Converter<string, System.Type>)lookup_com_facebook_gamingservices_package});
 		}
 		
 		/// <summary>
@@ -41,29 +41,29 @@ namespace Java.Interop {
 			return type == null ? null : System.Type.GetType (type);
 		}
 		
-		static System.Type lookup_com_zenlalio_model_package (string klass)
+		static System.Type lookup_com_facebook_gamingservices_model_package (string klass)
 		{
 			// The table is built on first lookup without a lock. A racing second build produces an
 			// identical array, so either assignment is equivalent.
-			if (package_com_zenlalio_model_mappings == null) {
-				package_com_zenlalio_model_mappings = new string[]{
-						"com/facebook/gamingservices/model/ContextChooseContent$CREATOR:Com.ZenlaLio.Model.ContextChooseContent/Creator",
-						"com/facebook/gamingservices/model/ContextCreateContent$CREATOR:Com.ZenlaLio.Model.ContextCreateContent/Creator",
-						"com/facebook/gamingservices/model/ContextSwitchContent$CREATOR:Com.ZenlaLio.Model.ContextSwitchContent/Creator",
+			if (package_com_facebook_gamingservices_model_mappings == null) {
+				package_com_facebook_gamingservices_model_mappings = new string[]{
+						"com/facebook/gamingservices/model/ContextChooseContent$CREATOR:Com.Facebook.Gamingservices.Model.ContextChooseContent/Creator",
+						"com/facebook/gamingservices/model/ContextCreateContent$CREATOR:Com.Facebook.Gamingservices.Model.ContextCreateContent/Creator",
+						"com/facebook/gamingservices/model/ContextSwitchContent$CREATOR:Com.Facebook.Gamingservices.Model.ContextSwitchContent/Creator",
 				};
 			}
-			return Lookup (package_com_zenlalio_model_mappings, klass);
+			return Lookup (package_com_facebook_gamingservices_model_mappings, klass);
 		}
 		
-		static System.Type lookup_com_zenlalio_package (string klass)
+		static System.Type lookup_com_facebook_gamingservices_package (string klass)
 		{
-			if (package_com_zenlalio_mappings == null) {
-				package_com_zenlalio_mappings = new string[]{
-						"com/facebook/gamingservices/Tournament$CREATOR:Com.ZenlaLio.Tournament/Creator",
-						"com/facebook/gamingservices/TournamentConfig$CREATOR:Com.ZenlaLio.TournamentConfig/Creator",
+			if (package_com_facebook_gamingservices_mappings == null) {
+				package_com_facebook_gamingservices_mappings = new string[]{
+						"com/facebook/gamingservices/Tournament$CREATOR:Com.Facebook.Gamingservices.Tournament/Creator",
+						"com/facebook/gamingservices/TournamentConfig$CREATOR:Com.Facebook.Gamingservices.TournamentConfig/Creator",
 				};
 			}
-			return Lookup (package_com_zenlalio_mappings, klass);
+			return Lookup (package_com_facebook_gamingservices_mappings, klass);
 		}
 	}
 }

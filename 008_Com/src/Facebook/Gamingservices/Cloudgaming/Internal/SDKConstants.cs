@@ -2,7 +2,7 @@ using System;
 using Android.Runtime;
 using Java.Interop;
 
-namespace Com.ZenlaLio.Cloudgaming.Internal {
+namespace Com.Facebook.Gamingservices.Cloudgaming.Internal {
 	// Metadata.xml XPath class reference: path="/api/package[@name='com.facebook.gamingservices.cloudgaming.internal']/class[@name='SDKConstants']"
 	[global::Android.Runtime.Register ("com/facebook/gamingservices/cloudgaming/internal/SDKConstants", DoNotGenerateAcw=true)]
 	public class SDKConstants : global::Java.Lang.Object {

@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 using Android.Runtime;
 using Java.Interop;
 
-namespace Com.ZenlaLio.Cloudgaming {
+namespace Com.Facebook.Gamingservices.Cloudgaming {
 
 	/// <summary>
 	/// Binds the existing Java class at this path. DoNotGenerateAcw stops the build from emitting a
@@ -73,7 +73,7 @@ namespace Com.ZenlaLio.Cloudgaming {
 
 		// Metadata.xml XPath method reference: path="/api/package[@name='com.facebook.gamingservices.cloudgaming']/class[@name='InAppPurchaseLibrary']/method[@name='cancelSubscription' and count(parameter)=3 and parameter[1][@type='android.content.Context'] and parameter[2][@type='java.lang.String'] and parameter[3][@type='com.facebook.gamingservices.cloudgaming.DaemonRequest.Callback']]"
 		[global::Android.Runtime.Register ("cancelSubscription", "(Landroid/content/Context;Ljava/lang/String;Lcom/facebook/gamingservices/cloudgaming/DaemonRequest$Callback;)V", "")]
-		public static unsafe void CancelSubscription (global::Android.Content.Context? context, string? purchaseToken, global::Com.ZenlaLio.Cloudgaming.DaemonRequest.ICallback? callback)
+		public static unsafe void CancelSubscription (global::Android.Content.Context? context, string? purchaseToken, global::Com.Facebook.Gamingservices.Cloudgaming.DaemonRequest.ICallback? callback)
 		{
 			// This creates a JNI local reference that the finally block must free. Every NewString
 			// here needs exactly one matching DeleteLocalRef.
@@ -104,7 +104,7 @@ namespace Com.ZenlaLio.Cloudgaming {
 
 		// Metadata.xml XPath method reference: path="/api/package[@name='com.facebook.gamingservices.cloudgaming']/class[@name='InAppPurchaseLibrary']/method[@name='consumePurchase' and count(parameter)=3 and parameter[1][@type='android.content.Context'] and parameter[2][@type='java.lang.String'] and parameter[3][@type='com.facebook.gamingservices.cloudgaming.DaemonRequest.Callback']]"
 		[global::Android.Runtime.Register ("consumePurchase", "(Landroid/content/Context;Ljava/lang/String;Lcom/facebook/gamingservices/cloudgaming/DaemonRequest$Callback;)V", "")]
-		public static unsafe void ConsumePurchase (global::Android.Content.Context? context, string? purchaseToken, global::Com.ZenlaLio.Cloudgaming.DaemonRequest.ICallback? callback)
+		public static unsafe void ConsumePurchase (global::Android.Content.Context? context, string? purchaseToken, global::Com.Facebook.Gamingservices.Cloudgaming.DaemonRequest.ICallback? callback)
 		{
 			// Same layout and cleanup as CancelSubscription. Only the Java method named in the
 			// lookup key differs.
@@ -125,7 +125,7 @@ namespace Com.ZenlaLio.Cloudgaming {
 
 		// Metadata.xml XPath method reference: path="/api/package[@name='com.facebook.gamingservices.cloudgaming']/class[@name='InAppPurchaseLibrary']/method[@name='getCatalog' and count(parameter)=2 and parameter[1][@type='android.content.Context'] and parameter[2][@type='com.facebook.gamingservices.cloudgaming.DaemonRequest.Callback']]"
 		[global::Android.Runtime.Register ("getCatalog", "(Landroid/content/Context;Lcom/facebook/gamingservices/cloudgaming/DaemonRequest$Callback;)V", "")]
-		public static unsafe void GetCatalog (global::Android.Content.Context? context, global::Com.ZenlaLio.Cloudgaming.DaemonRequest.ICallback? callback)
+		public static unsafe void GetCatalog (global::Android.Content.Context? context, global::Com.Facebook.Gamingservices.Cloudgaming.DaemonRequest.ICallback? callback)
 		{
 			// There are no strings to convert here, so there are no local references to free. The
 			// finally block only keeps the peers alive.
@@ -143,7 +143,7 @@ namespace Com.ZenlaLio.Cloudgaming {
 
 		// Metadata.xml XPath method reference: path="/api/package[@name='com.facebook.gamingservices.cloudgaming']/class[@name='InAppPurchaseLibrary']/method[@name='getPurchases' and count(parameter)=2 and parameter[1][@type='android.content.Context'] and parameter[2][@type='com.facebook.gamingservices.cloudgaming.DaemonRequest.Callback']]"
 		[global::Android.Runtime.Register ("getPurchases", "(Landroid/content/Context;Lcom/facebook/gamingservices/cloudgaming/DaemonRequest$Callback;)V", "")]
-		public static unsafe void GetPurchases (global::Android.Content.Context? context, global::Com.ZenlaLio.Cloudgaming.DaemonRequest.ICallback? callback)
+		public static unsafe void GetPurchases (global::Android.Content.Context? context, global::Com.Facebook.Gamingservices.Cloudgaming.DaemonRequest.ICallback? callback)
 		{
 			const string __id = "getPurchases.(Landroid/content/Context;Lcom/facebook/gamingservices/cloudgaming/DaemonRequest$Callback;)V";
 			try {
@@ -159,7 +159,7 @@ namespace Com.ZenlaLio.Cloudgaming {
 
 		// Metadata.xml XPath method reference: path="/api/package[@name='com.facebook.gamingservices.cloudgaming']/class[@name='InAppPurchaseLibrary']/method[@name='getSubscribableCatalog' and count(parameter)=2 and parameter[1][@type='android.content.Context'] and parameter[2][@type='com.facebook.gamingservices.cloudgaming.DaemonRequest.Callback']]"
 		[global::Android.Runtime.Register ("getSubscribableCatalog", "(Landroid/content/Context;Lcom/facebook/gamingservices/cloudgaming/DaemonRequest$Callback;)V", "")]
-		public static unsafe void GetSubscribableCatalog (global::Android.Content.Context? context, global::Com.ZenlaLio.Cloudgaming.DaemonRequest.ICallback? callback)
+		public static unsafe void GetSubscribableCatalog (global::Android.Content.Context? context, global::Com.Facebook.Gamingservices.Cloudgaming.DaemonRequest.ICallback? callback)
 		{
 			const string __id = "getSubscribableCatalog.(Landroid/content/Context;Lcom/facebook/gamingservices/cloudgaming/DaemonRequest$Callback;)V";
 			try {
@@ -175,7 +175,7 @@ namespace Com.ZenlaLio.Cloudgaming {
 
 		// Metadata.xml XPath method reference: path="/api/package[@name='com.facebook.gamingservices.cloudgaming']/class[@name='InAppPurchaseLibrary']/method[@name='getSubscriptions' and count(parameter)=2 and parameter[1][@type='android.content.Context'] and parameter[2][@type='com.facebook.gamingservices.cloudgaming.DaemonRequest.Callback']]"
 		[global::Android.Runtime.Register ("getSubscriptions", "(Landroid/content/Context;Lcom/facebook/gamingservices/cloudgaming/DaemonRequest$Callback;)V", "")]
-		public static unsafe void GetSubscriptions (global::Android.Content.Context? context, global::Com.ZenlaLio.Cloudgaming.DaemonRequest.ICallback? callback)
+		public static unsafe void GetSubscriptions (global::Android.Content.Context? context, global::Com.Facebook.Gamingservices.Cloudgaming.DaemonRequest.ICallback? callback)
 		{
 			const string __id = "getSubscriptions.(Landroid/content/Context;Lcom/facebook/gamingservices/cloudgaming/DaemonRequest$Callback;)V";
 			try {
@@ -191,7 +191,7 @@ namespace Com.ZenlaLio.Cloudgaming {
 
 		// Metadata.xml XPath method reference: path="/api/package[@name='com.facebook.gamingservices.cloudgaming']/class[@name='InAppPurchaseLibrary']/method[@name='onReady' and count(parameter)=2 and parameter[1][@type='android.content.Context'] and parameter[2][@type='com.facebook.gamingservices.cloudgaming.DaemonRequest.Callback']]"
 		[global::Android.Runtime.Register ("onReady", "(Landroid/content/Context;Lcom/facebook/gamingservices/cloudgaming/DaemonRequest$Callback;)V", "")]
-		public static unsafe void OnReady (global::Android.Content.Context? context, global::Com.ZenlaLio.Cloudgaming.DaemonRequest.ICallback? callback)
+		public static unsafe void OnReady (global::Android.Content.Context? context, global::Com.Facebook.Gamingservices.Cloudgaming.DaemonRequest.ICallback? callback)
 		{
 			// Same two-argument layout as GetCatalog. Only the method name in the key differs.
 			const string __id = "onReady.(Landroid/content/Context;Lcom/facebook/gamingservices/cloudgaming/DaemonRequest$Callback;)V";
@@ -208,7 +208,7 @@ namespace Com.ZenlaLio.Cloudgaming {
 
 		// Metadata.xml XPath method reference: path="/api/package[@name='com.facebook.gamingservices.cloudgaming']/class[@name='InAppPurchaseLibrary']/method[@name='purchase' and count(parameter)=4 and parameter[1][@type='android.content.Context'] and parameter[2][@type='java.lang.String'] and parameter[3][@type='java.lang.String'] and parameter[4][@type='com.facebook.gamingservices.cloudgaming.DaemonRequest.Callback']]"
 		[global::Android.Runtime.Register ("purchase", "(Landroid/content/Context;Ljava/lang/String;Ljava/lang/String;Lcom/facebook/gamingservices/cloudgaming/DaemonRequest$Callback;)V", "")]
-		public static unsafe void Purchase (global::Android.Content.Context? context, string? productID, string? developerPayload, global::Com.ZenlaLio.Cloudgaming.DaemonRequest.ICallback? callback)
+		public static unsafe void Purchase (global::Android.Content.Context? context, string? productID, string? developerPayload, global::Com.Facebook.Gamingservices.Cloudgaming.DaemonRequest.ICallback? callback)
 		{
 			// Each string gets its own local reference, and the finally block deletes each one
 			// once.
@@ -235,7 +235,7 @@ namespace Com.ZenlaLio.Cloudgaming {
 
 		// Metadata.xml XPath method reference: path="/api/package[@name='com.facebook.gamingservices.cloudgaming']/class[@name='InAppPurchaseLibrary']/method[@name='purchaseSubscription' and count(parameter)=3 and parameter[1][@type='android.content.Context'] and parameter[2][@type='java.lang.String'] and parameter[3][@type='com.facebook.gamingservices.cloudgaming.DaemonRequest.Callback']]"
 		[global::Android.Runtime.Register ("purchaseSubscription", "(Landroid/content/Context;Ljava/lang/String;Lcom/facebook/gamingservices/cloudgaming/DaemonRequest$Callback;)V", "")]
-		public static unsafe void PurchaseSubscription (global::Android.Content.Context? context, string? productID, global::Com.ZenlaLio.Cloudgaming.DaemonRequest.ICallback? callback)
+		public static unsafe void PurchaseSubscription (global::Android.Content.Context? context, string? productID, global::Com.Facebook.Gamingservices.Cloudgaming.DaemonRequest.ICallback? callback)
 		{
 			// Unlike Purchase, this takes no developer payload, so only one local reference is
 			// created and freed.

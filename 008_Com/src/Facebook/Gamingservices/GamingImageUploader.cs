@@ -2,7 +2,7 @@ using System;
 using Android.Runtime;
 using Java.Interop;
 
-namespace Com.ZenlaLio {
+namespace Com.Facebook.Gamingservices {
 
 	// Metadata.xml XPath class reference: path="/api/package[@name='com.facebook.gamingservices']/class[@name='GamingImageUploader']"
 	[global::Android.Runtime.Register ("com/facebook/gamingservices/GamingImageUploader", DoNotGenerateAcw=true)]
@@ -108,7 +108,7 @@ namespace Com.ZenlaLio {
 		/// </summary>
 		static void n_UploadToMediaLibrary_Ljava_lang_String_Landroid_graphics_Bitmap_Z (IntPtr jnienv, IntPtr native__this, IntPtr native_caption, IntPtr native_imageBitmap, bool shouldLaunchMediaDialog)
 		{
-			var __this = global::Java.Lang.Object.GetObject<global::Com.ZenlaLio.GamingImageUploader> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			var __this = global::Java.Lang.Object.GetObject<global::Com.Facebook.Gamingservices.GamingImageUploader> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			var caption = global::Android.Runtime.JNIEnv.GetString (native_caption, JniHandleOwnership.DoNotTransfer)!;
 			var imageBitmap = global::Java.Lang.Object.GetObject<global::Android.Graphics.Bitmap> (native_imageBitmap, JniHandleOwnership.DoNotTransfer);
 			__this.UploadToMediaLibrary (caption, imageBitmap, shouldLaunchMediaDialog);
@@ -161,7 +161,7 @@ namespace Com.ZenlaLio {
 		/// </summary>
 		static void n_UploadToMediaLibrary_Ljava_lang_String_Landroid_graphics_Bitmap_ZLcom_facebook_GraphRequest_Callback_ (IntPtr jnienv, IntPtr native__this, IntPtr native_caption, IntPtr native_imageBitmap, bool shouldLaunchMediaDialog, IntPtr native__callback)
 		{
-			var __this = global::Java.Lang.Object.GetObject<global::Com.ZenlaLio.GamingImageUploader> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			var __this = global::Java.Lang.Object.GetObject<global::Com.Facebook.Gamingservices.GamingImageUploader> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			var caption = global::Android.Runtime.JNIEnv.GetString (native_caption, JniHandleOwnership.DoNotTransfer)!;
 			var imageBitmap = global::Java.Lang.Object.GetObject<global::Android.Graphics.Bitmap> (native_imageBitmap, JniHandleOwnership.DoNotTransfer);
 			var _callback = global::Java.Lang.Object.GetObject<global::Com.Facebook.GraphRequest.ICallback> (native__callback, JniHandleOwnership.DoNotTransfer)!;
@@ -208,7 +208,7 @@ namespace Com.ZenlaLio {
 		/// </summary>
 		static void n_UploadToMediaLibrary_Ljava_lang_String_Landroid_net_Uri_Z (IntPtr jnienv, IntPtr native__this, IntPtr native_caption, IntPtr native_imageUri, bool shouldLaunchMediaDialog)
 		{
-			var __this = global::Java.Lang.Object.GetObject<global::Com.ZenlaLio.GamingImageUploader> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			var __this = global::Java.Lang.Object.GetObject<global::Com.Facebook.Gamingservices.GamingImageUploader> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			var caption = global::Android.Runtime.JNIEnv.GetString (native_caption, JniHandleOwnership.DoNotTransfer)!;
 			var imageUri = global::Java.Lang.Object.GetObject<global::Android.Net.Uri> (native_imageUri, JniHandleOwnership.DoNotTransfer);
 			__this.UploadToMediaLibrary (caption, imageUri, shouldLaunchMediaDialog);
@@ -246,7 +246,7 @@ namespace Com.ZenlaLio {
 
 		static void n_UploadToMediaLibrary_Ljava_lang_String_Landroid_net_Uri_ZLcom_facebook_GraphRequest_Callback_ (IntPtr jnienv, IntPtr native__this, IntPtr native_caption, IntPtr native_imageUri, bool shouldLaunchMediaDialog, IntPtr native__callback)
 		{
-			var __this = global::Java.Lang.Object.GetObject<global::Com.ZenlaLio.GamingImageUploader> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			var __this = global::Java.Lang.Object.GetObject<global::Com.Facebook.Gamingservices.GamingImageUploader> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			var caption = global::Android.Runtime.JNIEnv.GetString (native_caption, JniHandleOwnership.DoNotTransfer)!;
 			var imageUri = global::Java.Lang.Object.GetObject<global::Android.Net.Uri> (native_imageUri, JniHandleOwnership.DoNotTransfer);
 			var _callback = global::Java.Lang.Object.GetObject<global::Com.Facebook.GraphRequest.ICallback> (native__callback, JniHandleOwnership.DoNotTransfer)!;
@@ -285,7 +285,7 @@ namespace Com.ZenlaLio {
 
 		static void n_UploadToMediaLibrary_Ljava_lang_String_Ljava_io_File_Z (IntPtr jnienv, IntPtr native__this, IntPtr native_caption, IntPtr native_imageFile, bool shouldLaunchMediaDialog)
 		{
-			var __this = global::Java.Lang.Object.GetObject<global::Com.ZenlaLio.GamingImageUploader> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			var __this = global::Java.Lang.Object.GetObject<global::Com.Facebook.Gamingservices.GamingImageUploader> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			var caption = global::Android.Runtime.JNIEnv.GetString (native_caption, JniHandleOwnership.DoNotTransfer)!;
 			var imageFile = global::Java.Lang.Object.GetObject<global::Java.IO.File> (native_imageFile, JniHandleOwnership.DoNotTransfer);
 			__this.UploadToMediaLibrary (caption, imageFile, shouldLaunchMediaDialog);
@@ -322,7 +322,7 @@ namespace Com.ZenlaLio {
 
 		static void n_UploadToMediaLibrary_Ljava_lang_String_Ljava_io_File_ZLcom_facebook_GraphRequest_Callback_ (IntPtr jnienv, IntPtr native__this, IntPtr native_caption, IntPtr native_imageFile, bool shouldLaunchMediaDialog, IntPtr native__callback)
 		{
-			var __this = global::Java.Lang.Object.GetObject<global::Com.ZenlaLio.GamingImageUploader> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			var __this = global::Java.Lang.Object.GetObject<global::Com.Facebook.Gamingservices.GamingImageUploader> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			var caption = global::Android.Runtime.JNIEnv.GetString (native_caption, JniHandleOwnership.DoNotTransfer)!;
 			var imageFile = global::Java.Lang.Object.GetObject<global::Java.IO.File> (native_imageFile, JniHandleOwnership.DoNotTransfer);
 			var _callback = global::Java.Lang.Object.GetObject<global::Com.Facebook.GraphRequest.ICallback> (native__callback, JniHandleOwnership.DoNotTransfer)!;

@@ -2,7 +2,7 @@
 using System;
 using Android.Runtime;
 
-namespace Com.ZenlaLio.Cloudgaming.Internal
+namespace Com.Facebook.Gamingservices.Cloudgaming.Internal
 {
     public sealed partial class SDKMessageEnum : Java.Lang.Enum
     {

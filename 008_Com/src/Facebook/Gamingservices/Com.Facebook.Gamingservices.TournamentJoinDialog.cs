@@ -5,7 +5,7 @@ using System.Linq;
 using Android.Runtime;
 using Java.Interop;
 
-namespace Com.ZenlaLio {
+namespace Com.Facebook.Gamingservices {
 	
 	
 	// Metadata.xml XPath class reference: path="/api/package[@name='com.facebook.gamingservices']/class[@name='TournamentJoinDialog']"
@@ -33,12 +33,12 @@ namespace Com.ZenlaLio {
 			}
 		}
 		[global::Android.Runtime.Register ("Companion")]
-		public static new global::Com.ZenlaLio.TournamentJoinDialog.Companion CompanionField {
+		public static new global::Com.Facebook.Gamingservices.TournamentJoinDialog.Companion CompanionField {
 			get {
 				// The static field is read through JNI on every access rather than cached.
 				const string __id = "Companion.Lcom/facebook/gamingservices/TournamentJoinDialog$Companion;";
 				var __v = _members.StaticFields.GetObjectValue (__id);
-				return global::Java.Lang.Object.GetObject<global::Com.ZenlaLio.TournamentJoinDialog.Companion> (__v.Handle, JniHandleOwnership.TransferLocalRef);
+				return global::Java.Lang.Object.GetObject<global::Com.Facebook.Gamingservices.TournamentJoinDialog.Companion> (__v.Handle, JniHandleOwnership.TransferLocalRef);
 			}
 		}
 		
@@ -292,7 +292,7 @@ namespace Com.ZenlaLio {
 			/// <summary>
 			/// Nested Java classes use the $ separator in their JNI name.
 			/// </summary>
-			static readonly global::Java.Interop.JniPeerMembers _members = new global::Android.Runtime.XAPeerMembers ("com/facebook/gamingservices/TournamentJoinDialog$Companion", typeof (global::Com.ZenlaLio.TournamentJoinDialog.Companion));
+			static readonly global::Java.Interop.JniPeerMembers _members = new global::Android.Runtime.XAPeerMembers ("com/facebook/gamingservices/TournamentJoinDialog$Companion", typeof (global::Com.Facebook.Gamingservices.TournamentJoinDialog.Companion));
 		}
 		
 		
@@ -419,7 +419,7 @@ namespace Com.ZenlaLio {
 				}
 			}
 			
-			static readonly global::Java.Interop.JniPeerMembers _members = new global::Android.Runtime.XAPeerMembers ("com/facebook/gamingservices/TournamentJoinDialog$Result", typeof (global::Com.ZenlaLio.TournamentJoinDialog.Result));
+			static readonly global::Java.Interop.JniPeerMembers _members = new global::Android.Runtime.XAPeerMembers ("com/facebook/gamingservices/TournamentJoinDialog$Result", typeof (global::Com.Facebook.Gamingservices.TournamentJoinDialog.Result));
 		}
 	}
 }

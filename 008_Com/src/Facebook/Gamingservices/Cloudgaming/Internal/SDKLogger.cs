@@ -8,7 +8,7 @@ using Java.Lang;
 using Org.Json;
 
 
-namespace Com.ZenlaLio.Cloudgaming.Internal {
+namespace Com.Facebook.Gamingservices.Cloudgaming.Internal {
 	// Metadata.xml XPath class reference: path="/api/package[@name='com.facebook.gamingservices.cloudgaming.internal']/class[@name='SDKLogger']"
 	[global::Android.Runtime.Register ("com/facebook/gamingservices/cloudgaming/internal/SDKLogger", DoNotGenerateAcw=true)]
 	public class SDKLogger : global::Java.Lang.Object {
@@ -51,7 +51,7 @@ namespace Com.ZenlaLio.Cloudgaming.Internal {
 
 		// Metadata.xml XPath method reference: path="/api/package[@name='com.facebook.gamingservices.cloudgaming.internal']/class[@name='SDKLogger']/method[@name='getInstance' and count(parameter)=1 and parameter[1][@type='android.content.Context']]"
 		[global::Android.Runtime.Register ("getInstance", "(Landroid/content/Context;)Lcom/facebook/gamingservices/cloudgaming/internal/SDKLogger;", "")]
-		public static unsafe global::Com.ZenlaLio.Cloudgaming.Internal.SDKLogger GetInstance (global::Android.Content.Context context)
+		public static unsafe global::Com.Facebook.Gamingservices.Cloudgaming.Internal.SDKLogger GetInstance (global::Android.Content.Context context)
 		{
 			try {
 				JniArgumentValue* __args = stackalloc JniArgumentValue [1];
@@ -61,7 +61,7 @@ namespace Com.ZenlaLio.Cloudgaming.Internal {
 				var __rm = _members.StaticMethods.InvokeObjectMethod ("getInstance.(Landroid/content/Context;)Lcom/facebook/gamingservices/cloudgaming/internal/SDKLogger;", __args);
 				// TransferLocalRef gives the wrapper ownership of the local reference returned by
 				// getInstance, which it then releases. A null Java result comes back as null.
-				return global::Java.Lang.Object.GetObject<global::Com.ZenlaLio.Cloudgaming.Internal.SDKLogger> (__rm.Handle, JniHandleOwnership.TransferLocalRef);
+				return global::Java.Lang.Object.GetObject<global::Com.Facebook.Gamingservices.Cloudgaming.Internal.SDKLogger> (__rm.Handle, JniHandleOwnership.TransferLocalRef);
 			} finally {
 				// This keeps the context wrapper alive until the native call returns. Without it
 				// the wrapper could be collected mid-call and its Java handle released.
@@ -85,7 +85,7 @@ namespace Com.ZenlaLio.Cloudgaming.Internal {
 		{
 			// The handle is owned by the Java caller, so DoNotTransfer leaves it alone. The "!"
 			// only silences nullability warnings and performs no null check.
-			var __this = global::Java.Lang.Object.GetObject<Com.ZenlaLio.Cloudgaming.Internal.SDKLogger> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			var __this = global::Java.Lang.Object.GetObject<Com.Facebook.Gamingservices.Cloudgaming.Internal.SDKLogger> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			__this.LogGameLoadComplete ();
 		}
 #pragma warning restore 0169
@@ -109,7 +109,7 @@ namespace Com.ZenlaLio.Cloudgaming.Internal {
 		/// callback delegate exists for this overload.
 		/// </summary>
 		[global::Android.Runtime.Register ("logInternalError", "(Landroid/content/Context;Lcom/facebook/gamingservices/cloudgaming/internal/SDKMessageEnum;Ljava/lang/Exception;)V", "")]
-		public static unsafe void LogInternalError (global::Android.Content.Context? context, global::Com.ZenlaLio.Cloudgaming.Internal.SDKMessageEnum? functionType, global::Java.Lang.Exception? e)
+		public static unsafe void LogInternalError (global::Android.Content.Context? context, global::Com.Facebook.Gamingservices.Cloudgaming.Internal.SDKMessageEnum? functionType, global::Java.Lang.Exception? e)
 		{
 			const string __id = "logInternalError.(Landroid/content/Context;Lcom/facebook/gamingservices/cloudgaming/internal/SDKMessageEnum;Ljava/lang/Exception;)V";
 			try {
@@ -127,13 +127,13 @@ namespace Com.ZenlaLio.Cloudgaming.Internal {
 			}
 		}
 
-		static Delegate? cb_logInternalError_Lcom_zenlalio_cloudgaming_internal_SDKMessageEnum_Ljava_lang_Exception_;
+		static Delegate? cb_logInternalError_Lcom_facebook_gamingservices_cloudgaming_internal_SDKMessageEnum_Ljava_lang_Exception_;
 #pragma warning disable 0169
-		static Delegate GetLogInternalError_Lcom_zenlalio_cloudgaming_internal_SDKMessageEnum_Ljava_lang_Exception_Handler ()
+		static Delegate GetLogInternalError_Lcom_facebook_gamingservices_cloudgaming_internal_SDKMessageEnum_Ljava_lang_Exception_Handler ()
 		{
-			if (cb_logInternalError_Lcom_zenlalio_cloudgaming_internal_SDKMessageEnum_Ljava_lang_Exception_ is null)
-				cb_logInternalError_Lcom_zenlalio_cloudgaming_internal_SDKMessageEnum_Ljava_lang_Exception_ = JNINativeWrapper.CreateDelegate ((_JniMarshal_PPLL_V) n_LogInternalError_Lcom_zenlalio_cloudgaming_internal_SDKMessageEnum_Ljava_lang_Exception_);
-			return cb_logInternalError_Lcom_zenlalio_cloudgaming_internal_SDKMessageEnum_Ljava_lang_Exception_;
+			if (cb_logInternalError_Lcom_facebook_gamingservices_cloudgaming_internal_SDKMessageEnum_Ljava_lang_Exception_ is null)
+				cb_logInternalError_Lcom_facebook_gamingservices_cloudgaming_internal_SDKMessageEnum_Ljava_lang_Exception_ = JNINativeWrapper.CreateDelegate ((_JniMarshal_PPLL_V) n_LogInternalError_Lcom_facebook_gamingservices_cloudgaming_internal_SDKMessageEnum_Ljava_lang_Exception_);
+			return cb_logInternalError_Lcom_facebook_gamingservices_cloudgaming_internal_SDKMessageEnum_Ljava_lang_Exception_;
 		}
 
 		/// <summary>
@@ -141,20 +141,20 @@ namespace Com.ZenlaLio.Cloudgaming.Internal {
 		/// static three-argument overload has an empty connector in its Register attribute, so it
 		/// is never routed back into managed code.
 		/// </summary>
-		static void n_LogInternalError_Lcom_zenlalio_cloudgaming_internal_SDKMessageEnum_Ljava_lang_Exception_ (IntPtr jnienv, IntPtr native__this, IntPtr native_functionType, IntPtr native_e)
+		static void n_LogInternalError_Lcom_facebook_gamingservices_cloudgaming_internal_SDKMessageEnum_Ljava_lang_Exception_ (IntPtr jnienv, IntPtr native__this, IntPtr native_functionType, IntPtr native_e)
 		{
-			var __this = global::Java.Lang.Object.GetObject<Com.ZenlaLio.Cloudgaming.Internal.SDKLogger> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			var __this = global::Java.Lang.Object.GetObject<Com.Facebook.Gamingservices.Cloudgaming.Internal.SDKLogger> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			// A zero handle yields null here despite the "!". The override receives that null as
 			// it is.
-			var functionType = global::Java.Lang.Object.GetObject<Com.ZenlaLio.Cloudgaming.Internal.SDKMessageEnum> (native_functionType, JniHandleOwnership.DoNotTransfer)!;
+			var functionType = global::Java.Lang.Object.GetObject<Com.Facebook.Gamingservices.Cloudgaming.Internal.SDKMessageEnum> (native_functionType, JniHandleOwnership.DoNotTransfer)!;
 			var e = global::Java.Lang.Object.GetObject<Java.Lang.Exception> (native_e, JniHandleOwnership.DoNotTransfer)!;
 			__this.LogInternalError (functionType, e);
 		}
 #pragma warning restore 0169
 
 		// Metadata.xml XPath method reference: path="/api/package[@name='com.facebook.gamingservices.cloudgaming.internal']/class[@name='SDKLogger']/method[@name='logInternalError' and count(parameter)=2 and parameter[1][@type='com.facebook.gamingservices.cloudgaming.internal.SDKMessageEnum'] and parameter[2][@type='java.lang.Exception']]"
-		[global::Android.Runtime.Register ("logInternalError", "(Lcom/facebook/gamingservices/cloudgaming/internal/SDKMessageEnum;Ljava/lang/Exception;)V", "GetLogInternalError_Lcom_zenlalio_cloudgaming_internal_SDKMessageEnum_Ljava_lang_Exception_Handler")]
-		public unsafe virtual void LogInternalError (global::Com.ZenlaLio.Cloudgaming.Internal.SDKMessageEnum? functionType, global::Java.Lang.Exception? e)
+		[global::Android.Runtime.Register ("logInternalError", "(Lcom/facebook/gamingservices/cloudgaming/internal/SDKMessageEnum;Ljava/lang/Exception;)V", "GetLogInternalError_Lcom_facebook_gamingservices_cloudgaming_internal_SDKMessageEnum_Ljava_lang_Exception_Handler")]
+		public unsafe virtual void LogInternalError (global::Com.Facebook.Gamingservices.Cloudgaming.Internal.SDKMessageEnum? functionType, global::Java.Lang.Exception? e)
 		{
 			const string __id = "logInternalError.(Lcom/facebook/gamingservices/cloudgaming/internal/SDKMessageEnum;Ljava/lang/Exception;)V";
 			try {
@@ -182,7 +182,7 @@ namespace Com.ZenlaLio.Cloudgaming.Internal {
 
 		static void n_LogLoginSuccess (IntPtr jnienv, IntPtr native__this)
 		{
-			var __this = global::Java.Lang.Object.GetObject<Com.ZenlaLio.Cloudgaming.Internal.SDKLogger> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			var __this = global::Java.Lang.Object.GetObject<Com.Facebook.Gamingservices.Cloudgaming.Internal.SDKLogger> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			__this.LogLoginSuccess ();
 		}
 #pragma warning restore 0169
@@ -209,7 +209,7 @@ namespace Com.ZenlaLio.Cloudgaming.Internal {
 
 		static void n_LogPreparingRequest_Ljava_lang_String_Ljava_lang_String_Lorg_json_JSONObject_ (IntPtr jnienv, IntPtr native__this, IntPtr native_functionType, IntPtr native_requestID, IntPtr native_payloads)
 		{
-			var __this = global::Java.Lang.Object.GetObject<Com.ZenlaLio.Cloudgaming.Internal.SDKLogger> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			var __this = global::Java.Lang.Object.GetObject<Com.Facebook.Gamingservices.Cloudgaming.Internal.SDKLogger> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			// GetString copies the Java string into a managed string. DoNotTransfer leaves the
 			// caller's reference in place, and a null Java string yields null.
 			string? functionType = JNIEnv.GetString (native_functionType, JniHandleOwnership.DoNotTransfer)!;
@@ -259,7 +259,7 @@ namespace Com.ZenlaLio.Cloudgaming.Internal {
 
 		static void n_LogSendingErrorResponse_Lcom_facebook_FacebookRequestError_Ljava_lang_String_ (IntPtr jnienv, IntPtr native__this, IntPtr native_error, IntPtr native_requestID)
 		{
-			var __this = global::Java.Lang.Object.GetObject<Com.ZenlaLio.Cloudgaming.Internal.SDKLogger> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			var __this = global::Java.Lang.Object.GetObject<Com.Facebook.Gamingservices.Cloudgaming.Internal.SDKLogger> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			var error = global::Java.Lang.Object.GetObject<Com.Facebook.FacebookRequestError> (native_error, JniHandleOwnership.DoNotTransfer)!;
 			string? requestID = JNIEnv.GetString (native_requestID, JniHandleOwnership.DoNotTransfer)!;
 			__this.LogSendingErrorResponse (error, requestID);
@@ -296,7 +296,7 @@ namespace Com.ZenlaLio.Cloudgaming.Internal {
 
 		static void n_LogSendingSuccessResponse_Ljava_lang_String_ (IntPtr jnienv, IntPtr native__this, IntPtr native_requestID)
 		{
-			var __this = global::Java.Lang.Object.GetObject<Com.ZenlaLio.Cloudgaming.Internal.SDKLogger> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			var __this = global::Java.Lang.Object.GetObject<Com.Facebook.Gamingservices.Cloudgaming.Internal.SDKLogger> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			string? requestID = JNIEnv.GetString (native_requestID, JniHandleOwnership.DoNotTransfer)!;
 			__this.LogSendingSuccessResponse (requestID);
 		}
@@ -330,7 +330,7 @@ namespace Com.ZenlaLio.Cloudgaming.Internal {
 
 		static void n_LogSentRequest_Ljava_lang_String_Ljava_lang_String_Lorg_json_JSONObject_ (IntPtr jnienv, IntPtr native__this, IntPtr native_functionType, IntPtr native_requestID, IntPtr native_payloads)
 		{
-			var __this = global::Java.Lang.Object.GetObject<Com.ZenlaLio.Cloudgaming.Internal.SDKLogger> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			var __this = global::Java.Lang.Object.GetObject<Com.Facebook.Gamingservices.Cloudgaming.Internal.SDKLogger> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			string? functionType = JNIEnv.GetString (native_functionType, JniHandleOwnership.DoNotTransfer)!;
 			string? requestID = JNIEnv.GetString (native_requestID, JniHandleOwnership.DoNotTransfer)!;
 			var payloads = global::Java.Lang.Object.GetObject<Org.Json.JSONObject> (native_payloads, JniHandleOwnership.DoNotTransfer)!;
@@ -369,7 +369,7 @@ namespace Com.ZenlaLio.Cloudgaming.Internal {
 
 		static void n_SetAppID_Ljava_lang_String_ (IntPtr jnienv, IntPtr native__this, IntPtr native_appID)
 		{
-			var __this = global::Java.Lang.Object.GetObject<Com.ZenlaLio.Cloudgaming.Internal.SDKLogger> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			var __this = global::Java.Lang.Object.GetObject<Com.Facebook.Gamingservices.Cloudgaming.Internal.SDKLogger> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			string? appID = JNIEnv.GetString (native_appID, JniHandleOwnership.DoNotTransfer)!;
 			__this.SetAppID (appID);
 		}
@@ -403,7 +403,7 @@ namespace Com.ZenlaLio.Cloudgaming.Internal {
 
 		static void n_SetSessionID_Ljava_lang_String_ (IntPtr jnienv, IntPtr native__this, IntPtr native_sessionID)
 		{
-			var __this = global::Java.Lang.Object.GetObject<Com.ZenlaLio.Cloudgaming.Internal.SDKLogger> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			var __this = global::Java.Lang.Object.GetObject<Com.Facebook.Gamingservices.Cloudgaming.Internal.SDKLogger> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			string? sessionID = JNIEnv.GetString (native_sessionID, JniHandleOwnership.DoNotTransfer)!;
 			__this.SetSessionID (sessionID);
 		}
@@ -435,7 +435,7 @@ namespace Com.ZenlaLio.Cloudgaming.Internal {
 
 		static void n_SetUserID_Ljava_lang_String_ (IntPtr jnienv, IntPtr native__this, IntPtr native_userID)
 		{
-			var __this = global::Java.Lang.Object.GetObject<Com.ZenlaLio.Cloudgaming.Internal.SDKLogger> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			var __this = global::Java.Lang.Object.GetObject<Com.Facebook.Gamingservices.Cloudgaming.Internal.SDKLogger> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			string? userID = JNIEnv.GetString (native_userID, JniHandleOwnership.DoNotTransfer)!;
 			__this.SetUserID (userID);
 		}

@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 using Android.Runtime;
 using Java.Interop;
 
-namespace Com.ZenlaLio.Cloudgaming.Internal {
+namespace Com.Facebook.Gamingservices.Cloudgaming.Internal {
 
 	/// <summary>
 	/// Holds analytics event names and parameter keys as constants. Instances carry no state of

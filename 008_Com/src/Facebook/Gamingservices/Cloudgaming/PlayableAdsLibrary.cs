@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 using Android.Runtime;
 using Java.Interop;
 
-namespace Com.ZenlaLio.Cloudgaming {
+namespace Com.Facebook.Gamingservices.Cloudgaming {
 
 	/// <summary>
 	/// Binds the existing Java class at this path. No Java wrapper is emitted for it, so the Java
@@ -57,7 +57,7 @@ namespace Com.ZenlaLio.Cloudgaming {
 
 		// Metadata.xml XPath method reference: path="/api/package[@name='com.facebook.gamingservices.cloudgaming']/class[@name='PlayableAdsLibrary']/method[@name='markGameLoaded' and count(parameter)=3 and parameter[1][@type='android.content.Context'] and parameter[2][@type='org.json.JSONObject'] and parameter[3][@type='com.facebook.gamingservices.cloudgaming.DaemonRequest.Callback']]"
 		[global::Android.Runtime.Register ("markGameLoaded", "(Landroid/content/Context;Lorg/json/JSONObject;Lcom/facebook/gamingservices/cloudgaming/DaemonRequest$Callback;)V", "")]
-		public static unsafe void MarkGameLoaded (global::Android.Content.Context? context, global::Org.Json.JSONObject? parameters, global::Com.ZenlaLio.Cloudgaming.DaemonRequest.ICallback? callback)
+		public static unsafe void MarkGameLoaded (global::Android.Content.Context? context, global::Org.Json.JSONObject? parameters, global::Com.Facebook.Gamingservices.Cloudgaming.DaemonRequest.ICallback? callback)
 		{
 			const string __id = "markGameLoaded.(Landroid/content/Context;Lorg/json/JSONObject;Lcom/facebook/gamingservices/cloudgaming/DaemonRequest$Callback;)V";
 			try {
@@ -81,7 +81,7 @@ namespace Com.ZenlaLio.Cloudgaming {
 
 		// Metadata.xml XPath method reference: path="/api/package[@name='com.facebook.gamingservices.cloudgaming']/class[@name='PlayableAdsLibrary']/method[@name='openAppStore' and count(parameter)=3 and parameter[1][@type='android.content.Context'] and parameter[2][@type='org.json.JSONObject'] and parameter[3][@type='com.facebook.gamingservices.cloudgaming.DaemonRequest.Callback']]"
 		[global::Android.Runtime.Register ("openAppStore", "(Landroid/content/Context;Lorg/json/JSONObject;Lcom/facebook/gamingservices/cloudgaming/DaemonRequest$Callback;)V", "")]
-		public static unsafe void OpenAppStore (global::Android.Content.Context? context, global::Org.Json.JSONObject? parameters, global::Com.ZenlaLio.Cloudgaming.DaemonRequest.ICallback? callback)
+		public static unsafe void OpenAppStore (global::Android.Content.Context? context, global::Org.Json.JSONObject? parameters, global::Com.Facebook.Gamingservices.Cloudgaming.DaemonRequest.ICallback? callback)
 		{
 			// Same argument layout and cleanup as MarkGameLoaded. Only the Java method named in
 			// the lookup key differs.

@@ -2,7 +2,7 @@ using System;
 using Android.Runtime;
 using Java.Interop;
 
-namespace Com.ZenlaLio {
+namespace Com.Facebook.Gamingservices {
 
 	// Metadata.xml XPath class reference: path="/api/package[@name='com.facebook.gamingservices']/class[@name='GamingPayload']"
 	[global::Android.Runtime.Register ("com/facebook/gamingservices/GamingPayload", DoNotGenerateAcw=true)]
