@@ -993,7 +993,7 @@ namespace Com.Facebook {
 
 			[global::System.Diagnostics.CodeAnalysis.SuppressMessage ("Trimming", "IL2111:UnrecognizedReflectionPattern", Justification = "https://github.com/dotnet/runtime/issues/119229")]
 			[global::System.Diagnostics.CodeAnalysis.SuppressMessage ("AOT", "IL3050", Justification = "https://github.com/dotnet/runtime/issues/119229")]
-			[global::Android.Runtime.Register ("onInitialized", "()V", "GetOnInitializedHandler:Com.Facebook.FacebookSdk/IInitializeCallbackInvoker, Com.Facebook.Android.IxneVan")]
+			[global::Android.Runtime.Register ("onInitialized", "()V", "GetOnInitializedHandler:Com.Facebook.FacebookSdk/IInitializeCallbackInvoker, Com.Facebook.Android.FacebookCore")]
 
 			void OnInitialized ();
 

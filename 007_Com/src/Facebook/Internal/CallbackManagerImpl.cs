@@ -258,7 +258,7 @@ namespace Com.Facebook.Internal
 		public interface ICallback : global::Android.Runtime.IJavaObject, global::Java.Interop.IJavaPeerable
 		{
 			// Metadata.xml XPath method reference: path="/api/package[@name='com.facebook.internal']/class[@name='CallbackManagerImpl.Callback']/method[@name='onActivityResult' and count(parameter)=2 and parameter[1][@type='int'] and parameter[2][@type='android.content.Intent']]"
-			[Register ("onActivityResult", "(ILandroid/content/Intent;)Z", "GetOnActivityResult_ILandroid_content_Intent_Handler:Com.Facebook.Internal.CallbackManagerImpl/ICallbackInvoker, Com.Facebook.Android.IxneVan")]
+			[Register ("onActivityResult", "(ILandroid/content/Intent;)Z", "GetOnActivityResult_ILandroid_content_Intent_Handler:Com.Facebook.Internal.CallbackManagerImpl/ICallbackInvoker, Com.Facebook.Android.FacebookCore")]
 			bool OnActivityResult (int resultCode, global::Android.Content.Intent? data);
 		}
 

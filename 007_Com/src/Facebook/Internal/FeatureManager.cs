@@ -990,7 +990,7 @@ namespace Com.Facebook.Internal {
 			/// any of them is renamed, Java calls to onCompleted can no longer find the managed
 			/// handler.
 			/// </summary>
-			[global::Android.Runtime.Register ("onCompleted", "(Z)V", "GetOnCompleted_ZHandler:Com.Facebook.Internal.FeatureManager/ICallbackInvoker, Com.Facebook.Android.IxneVan")]
+			[global::Android.Runtime.Register ("onCompleted", "(Z)V", "GetOnCompleted_ZHandler:Com.Facebook.Internal.FeatureManager/ICallbackInvoker, Com.Facebook.Android.FacebookCore")]
 			void OnCompleted (bool enabled);
 		}
 	}

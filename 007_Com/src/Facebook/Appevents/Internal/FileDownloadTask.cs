@@ -227,7 +227,7 @@ public sealed class FileDownloadTask : global::Android.OS.AsyncTask
         /// The connector string names the handler method and invoker type that the runtime uses to
         /// route Java calls to managed implementations.
         /// </summary>
-        [Register("onComplete", "(Ljava/io/File;)V", "GetOnComplete_Ljava_io_File_Handler:Com.Facebook.Appevents.Internal.FileDownloadTask/ICallbackInvoker, Com.Facebook.Android.IxneVan")]
+        [Register("onComplete", "(Ljava/io/File;)V", "GetOnComplete_Ljava_io_File_Handler:Com.Facebook.Appevents.Internal.FileDownloadTask/ICallbackInvoker, Com.Facebook.Android.FacebookCore")]
         void OnComplete(Java.IO.File @file);
     }
 }

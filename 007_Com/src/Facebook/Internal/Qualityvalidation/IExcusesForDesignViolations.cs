@@ -10,7 +10,7 @@ namespace Com.Facebook.Internal.Qualityvalidation {
 		/// <summary>
 		/// Maps to the Java method value() returning an Excuse array.
 		/// </summary>
-		[global::Android.Runtime.Register ("value", "()[Lcom/facebook/internal/qualityvalidation/Excuse;", "GetValueHandler:Com.Facebook.Internal.Qualityvalidation.IExcusesForDesignViolationsInvoker, Com.Facebook.Android.IxneVan")]
+		[global::Android.Runtime.Register ("value", "()[Lcom/facebook/internal/qualityvalidation/Excuse;", "GetValueHandler:Com.Facebook.Internal.Qualityvalidation.IExcusesForDesignViolationsInvoker, Com.Facebook.Android.FacebookCore")]
 		global::Com.Facebook.Internal.Qualityvalidation.IExcuse[] Value ();
     }
 }

@@ -2,24 +2,13 @@ using System;
 using Android.Runtime;
 using Java.Interop;
 
-namespace Com.IxneVan;
+namespace Com.Facebook.Core;
 
-// Metadata.xml XPath class reference: path="/api/package[@name='com.facebook.core']/class[@name='BuildConfig']"
-[global::Android.Runtime.Register ("com/facebook/core/BuildConfig", DoNotGenerateAcw=true)]
-public sealed partial class BuildConfig : global::Java.Lang.Object {
-	// Metadata.xml XPath field reference: path="/api/package[@name='com.facebook.core']/class[@name='BuildConfig']/field[@name='BUILD_TYPE']"
-	[Register ("BUILD_TYPE")]
-	public const string BuildType = (string) "release";
-
-	// Metadata.xml XPath field reference: path="/api/package[@name='com.facebook.core']/class[@name='BuildConfig']/field[@name='DEBUG']"
-	[Register ("DEBUG")]
-	public const bool Debug = (bool) false;
-
-	// Metadata.xml XPath field reference: path="/api/package[@name='com.facebook.core']/class[@name='BuildConfig']/field[@name='LIBRARY_PACKAGE_NAME']"
-	[Register ("LIBRARY_PACKAGE_NAME")]
-	public const string LibraryPackageName = (string) "com.facebook.core";
+// Metadata.xml XPath class reference: path="/api/package[@name='com.facebook.core']/class[@name='Core']"
+[global::Android.Runtime.Register ("com/facebook/core/Core", DoNotGenerateAcw=true)]
+public sealed partial class Core : global::Java.Lang.Object {
 	/// <summary>
-	/// Raw JNI class handle for the Java BuildConfig class.
+	/// Raw JNI class handle for the Java Core class.
 	/// </summary>
 	internal static new IntPtr class_ref {
 		get {
@@ -31,7 +20,7 @@ public sealed partial class BuildConfig : global::Java.Lang.Object {
 	[global::System.ComponentModel.EditorBrowsable (global::System.ComponentModel.EditorBrowsableState.Never)]
 	[global::System.Diagnostics.DebuggerBrowsable (global::System.Diagnostics.DebuggerBrowsableState.Never)]
 	public override global::Java.Interop.JniPeerMembers JniPeerMembers {
-		// All JNI lookups for BuildConfig go through the one static _members table.
+		// Returns the shared static _members table.
 		get {
 			return _members;
 		}
@@ -41,7 +30,6 @@ public sealed partial class BuildConfig : global::Java.Lang.Object {
 	[global::System.ComponentModel.EditorBrowsable (global::System.ComponentModel.EditorBrowsableState.Never)]
 	[global::System.Diagnostics.DebuggerBrowsable (global::System.Diagnostics.DebuggerBrowsableState.Never)]
 	protected override IntPtr ThresholdClass {
-		// Same class handle as class_ref, used by the base type as its threshold class.
 		get {
 			return _members.JniPeerType.PeerReference.Handle;
 		}
@@ -57,28 +45,23 @@ public sealed partial class BuildConfig : global::Java.Lang.Object {
 	}
 
 	/// <summary>
-	/// Wraps an existing Java BuildConfig object; ownership follows transfer.
+	/// Wraps an existing Java Core object; ownership follows transfer.
 	/// </summary>
-	internal BuildConfig (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) {}
-	/// <summary>
-	/// Must name the same Java class as the Register attribute; the constants above are compiled in
-	/// and never read through it.
-	/// </summary>
-	static readonly JniPeerMembers _members = new XAPeerMembers ("com/facebook/core/BuildConfig", typeof (BuildConfig));
+	internal Core (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer) {}
+	static readonly JniPeerMembers _members = new XAPeerMembers ("com/facebook/core/Core", typeof (Core));
 
-
-	// Metadata.xml XPath constructor reference: path="/api/package[@name='com.facebook.core']/class[@name='BuildConfig']/constructor[@name='BuildConfig' and count(parameter)=0]"
+	// Metadata.xml XPath constructor reference: path="/api/package[@name='com.facebook.core']/class[@name='Core']/constructor[@name='Core' and count(parameter)=0]"
 	[Register (".ctor", "()V", "")]
-	public unsafe BuildConfig ()
+	public unsafe Core ()
 		: base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 	{
-		// A non-zero handle means a Java peer already exists, so no second instance is created.
+		// Returns early when a Java peer is already attached, so no duplicate Java object is made.
 		if (Handle != IntPtr.Zero)
 			return;
 
+		// Start, set handle, then finish, in that order, so the peer is bound before
+		// FinishCreateInstance runs.
 		var __r = _members.InstanceMethods.StartCreateInstance ("()V", GetType (), null);
-		// The handle must be set before FinishCreateInstance, which needs this peer bound to the
-		// new object.
 		SetHandle (__r.Handle, JniHandleOwnership.TransferLocalRef);
 		_members.InstanceMethods.FinishCreateInstance ("()V", this, null);
 	}
