@@ -979,7 +979,7 @@ public class SandboxFragment : Fodbold.Droid.AppUI.Base.FragmentBase, IViewFor<S
             {
                 f.SetTextColor(StyleManager.AppColor.Black.Color);
                 f.SetRoundedBackground(StyleManager.AppColor.White.Color, StyleManager.AppColor.Black.Color, 1.Px(), 0);
-                f.SetTypeface(StyleManager.AppFont.Medium(), 14); // issue 13322
+                f.SetTypeface(StyleManager.AppFont.Medium(), 14);
                 f.SetSingleLine(false);
                 f.SetPadding(5.Px(), 5.Px(), 5.Px(), 5.Px()); // just to make the background rounded corners visible
                 f.Text = "Klubaktiviteter"; // to test hyphenation
@@ -1185,7 +1185,7 @@ public class SandboxFragment : Fodbold.Droid.AppUI.Base.FragmentBase, IViewFor<S
             {
                 f.SetTextColor(StyleManager.AppColor.Black.Color);
                 f.SetRoundedBackground(StyleManager.AppColor.White.Color, StyleManager.AppColor.Black.Color, 1.Px(), 0);
-                f.SetTypeface(StyleManager.AppFont.Medium(), 14); // issue 13322
+                f.SetTypeface(StyleManager.AppFont.Medium(), 14);
                 f.SetSingleLine(false);
                 f.SetPadding(5.Px(), 5.Px(), 5.Px(), 5.Px()); // just to make the background rounded corners visible
                 f.HtmlText = text;
@@ -1804,7 +1804,7 @@ public class SandboxFragment : Fodbold.Droid.AppUI.Base.FragmentBase, IViewFor<S
             new MessageCenterComposerFragment(messageCenterComposerViewInteraction).Present();
             return;
         }
-        else if (configuration.IsDirectInstanceOfType<GenericViewEditPageViewInteractionBase>()) // Issue #11855 Android
+        else if (configuration.IsDirectInstanceOfType<GenericViewEditPageViewInteractionBase>())
         {
             var config = (GenericViewEditPageViewInteractionBase)configuration;
             var container = new SSConstraintLayout(Context);
@@ -1821,7 +1821,7 @@ public class SandboxFragment : Fodbold.Droid.AppUI.Base.FragmentBase, IViewFor<S
             configuration.IsHandled = true;
             return;
         }
-        else if (configuration.IsDirectInstanceOfType<GenericFormControlStackEditPageViewInteraction>()) // Issue #11855 Android
+        else if (configuration.IsDirectInstanceOfType<GenericFormControlStackEditPageViewInteraction>())
         {
             var config = (GenericFormControlStackEditPageViewInteraction)configuration;
             var fieldStack = new FormControlStackView(Context);
@@ -1860,7 +1860,7 @@ public class SandboxFragment : Fodbold.Droid.AppUI.Base.FragmentBase, IViewFor<S
     {
         public FootballDialogContentView1(Android.Content.Context context) : base(context)
         {
-            this.SetBackgroundColor(StyleManager.AppColor.DangerYellow.Color); // Issue 13080 Android
+            this.SetBackgroundColor(StyleManager.AppColor.DangerYellow.Color);
         }
     }
 
