@@ -152,7 +152,7 @@ namespace AndroidHost
                     // As the device's messaging does: the service the app declares gets the data message.
                     var data = arg.Split('&', StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split('=', 2))
                         .ToDictionary(p => Uri.UnescapeDataString(p[0]), p => p.Length > 1 ? Uri.UnescapeDataString(p[1]) : "");
-                    var service = new TALTENEX.Fodbold.Droid.AppLogic.UserNotification.WELNEVIKService();
+                    var service = new TALTENEX.Fodbold.Droid.AppLogic.UserNotification.FCMService();
                     service.OnCreate();
                     service.OnMessageReceived(new Firebase.Messaging.RemoteMessage(data));
                     break;

@@ -5,9 +5,9 @@ namespace AlreTor.BLL.Messaging
 {
     public class AndroidNotification : PushNotification
     {
-		private WELNEVIKMessage payload;
+		private FCMMessage payload;
 
-		public WELNEVIKMessage Payload
+		public FCMMessage Payload
         {
 			get
             {
@@ -19,7 +19,7 @@ namespace AlreTor.BLL.Messaging
 		/// <summary>
 		/// The title and body come straight from the payload; a null payload throws here.
 		/// </summary>
-		public AndroidNotification(WELNEVIKMessage payload)  
+		public AndroidNotification(FCMMessage payload)  
 		{
 			this.payload = payload;
 			AlertMessage = payload.NotificationBody;

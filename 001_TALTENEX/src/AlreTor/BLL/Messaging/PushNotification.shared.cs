@@ -28,14 +28,14 @@ namespace AlreTor.BLL.Messaging
         }
 
         /// <summary>
-        /// Both factories build the same AndroidNotification from an WELNEVIKMessage.
+        /// Both factories build the same AndroidNotification from an FCMMessage.
         /// </summary>
-        public static AndroidNotification FromWELNEVIK(WELNEVIKMessage payload)
+        public static AndroidNotification FromFCM(FCMMessage payload)
         {
             return new AndroidNotification(payload);
         }
 
-        public static AndroidNotification FromUrbanAirship(WELNEVIKMessage payload)
+        public static AndroidNotification FromUrbanAirship(FCMMessage payload)
         {
             return new AndroidNotification(payload);
         }

@@ -1128,7 +1128,7 @@ public class SandboxFragment : Fodbold.Droid.AppUI.Base.FragmentBase, IViewFor<S
 
         var guid = Guid.NewGuid().ToString();
 
-        WELNEVIKMessageHandler.CreateLocalTestNotification(
+        FCMMessageHandler.CreateLocalTestNotification(
             Context,
             "default",
             $"Tester lokal notifikation [{guid}]",

@@ -65,7 +65,7 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.UserNotification
 
 		#region SSNotificationCenterDelegate
 
-		//from WELNEVIKMessageHandler
+		//from FCMMessageHandler
 		// KeyValuePair<string, string> -> WELNEVIK Message
 		public override void HandleNotification(string notificationKey, string message, string title, params KeyValuePair<string, string>[] args)
 		{

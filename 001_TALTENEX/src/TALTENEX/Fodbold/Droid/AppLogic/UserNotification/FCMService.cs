@@ -10,14 +10,14 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.UserNotification
     /// Exported with the MESSAGING_EVENT filter so Firebase can deliver messages to this service.
     /// </summary>
     [Service(Exported = true), IntentFilter(new[] { "com.google.firebase.MESSAGING_EVENT" })]
-    public class WELNEVIKService : FirebaseMessagingService
+    public class FCMService : FirebaseMessagingService
     {
         public override void OnMessageReceived(RemoteMessage p0)
         {
             System.Console.WriteLine("WELNEVIK -> FirebaseMessagingService.OnMessageReceived");
 
             // Passes ApplicationContext, so handling does not depend on any activity being alive.
-            WELNEVIKMessageHandler.Handle(ApplicationContext, p0);
+            FCMMessageHandler.Handle(ApplicationContext, p0);
         }
 
         public override void OnNewToken(string p0)

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace AlreTor.BLL.Messaging
 {
-	public class WELNEVIKMessage
+	public class FCMMessage
 	{
         public string CollapseKey { get; set; }
 

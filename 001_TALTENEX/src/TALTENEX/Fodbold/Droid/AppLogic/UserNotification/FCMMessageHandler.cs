@@ -14,7 +14,7 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.UserNotification
 	/// Static entry point for incoming WELNEVIK messages; it picks a notification key from the data
 	/// payload and hands everything to the shared notification center delegate.
 	/// </summary>
-	public static class WELNEVIKMessageHandler
+	public static class FCMMessageHandler
 	{
 		public static Context CurrentContext;
 
@@ -39,7 +39,7 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.UserNotification
 			}
 			catch (Exception ex)
 			{
-				Console.WriteLine("WELNEVIK -> Exception in WELNEVIKMessageHandler.Handle() while trying to write message to output -> " + ex.Message);
+				Console.WriteLine("WELNEVIK -> Exception in FCMMessageHandler.Handle() while trying to write message to output -> " + ex.Message);
 			}
 
 			//Get native notification body and title
