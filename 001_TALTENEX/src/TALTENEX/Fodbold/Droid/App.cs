@@ -579,8 +579,8 @@ namespace TALTENEX.Fodbold.Droid
         IDisposable _serviceProxyMessageListener;
         IDisposable _connectivityScopeReadyListener;
 
-        bool _didInitWELNEVIK;
-        bool _didPokeWELNEVIKServer;
+        bool _didInitFCM;
+        bool _didPokeFCMServer;
         List<TutorialUrlDTO> _pendingTutorials;
 
         /// <summary>
@@ -642,7 +642,7 @@ namespace TALTENEX.Fodbold.Droid
         {
             get
             {
-                return PermissionsUtils.DidInitBasePermissions && _didInitWELNEVIK;
+                return PermissionsUtils.DidInitBasePermissions && _didInitFCM;
             }
         }
 
@@ -880,7 +880,7 @@ namespace TALTENEX.Fodbold.Droid
         /// </summary>
         async void UpdateDeviceToken(string token)
         {
-            var refreshedToken = GetWELNEVIKRefreshedToken(true);
+            var refreshedToken = GetFCMRefreshedToken(true);
             if (refreshedToken.HasVisibleCharacters())
                 token = refreshedToken;
 
@@ -909,9 +909,9 @@ namespace TALTENEX.Fodbold.Droid
             if (InitializationComplete)
                 return;
 
-            if (!_didInitWELNEVIK)
+            if (!_didInitFCM)
             {
-                InitWELNEVIK();
+                InitFCM();
             }
             else
             {
@@ -968,13 +968,13 @@ namespace TALTENEX.Fodbold.Droid
         /// The flag is set before Firebase starts, so a re-entrant StepInitialization during token
         /// upload goes to LaunchTutorialsIfPending instead of initialising WELNEVIK twice.
         /// </summary>
-        void InitWELNEVIK()
+        void InitFCM()
         {
-            _didInitWELNEVIK = true;
+            _didInitFCM = true;
 
             Firebase.FirebaseApp.InitializeApp(AppContext);
 
-            CheckWELNEVIKToken();
+            CheckFCMToken();
         }
 
         /// <summary>
@@ -982,17 +982,17 @@ namespace TALTENEX.Fodbold.Droid
         /// CoreSettings row 1, then a new GUID. A GUID-shaped stored token, or a new GUID, means no
         /// real WELNEVIK token is known yet, so the WELNEVIK server is poked to fetch one.
         /// </summary>
-        void CheckWELNEVIKToken()
+        void CheckFCMToken()
         {
             try
             {
                 // Reads without clearing; UpdateDeviceToken reads it again with clear set, so the
                 // saved value is emptied only once the upload path is taken.
-                var welnevikToken = GetWELNEVIKRefreshedToken();
-                if (welnevikToken.HasCharacters())
+                var fcmToken = GetFCMRefreshedToken();
+                if (fcmToken.HasCharacters())
                 {
-                    UpdateDeviceToken(welnevikToken);
-                    Console.WriteLine("Device => Refresh device with token: " + welnevikToken);
+                    UpdateDeviceToken(fcmToken);
+                    Console.WriteLine("Device => Refresh device with token: " + fcmToken);
                 }
                 else
                 {
@@ -1010,34 +1010,34 @@ namespace TALTENEX.Fodbold.Droid
                             // A stored token that parses as a Guid is a placeholder from an
                             // earlier run, not a real WELNEVIK token.
                             if (isGuid)
-                                PokeWELNEVIKServer();
+                                PokeFCMServer();
 
                             Console.WriteLine("Device => Refresh device with storedtoken: " + storedNotificationToken);
                         }
                         else
                         {
                             UpdateDeviceToken(Guid.NewGuid().ToString());
-                            PokeWELNEVIKServer();
+                            PokeFCMServer();
                             Console.WriteLine("Device => Set guid as devicetoken - no storedtoken");
                         }
                     }
                     else
                     {
                         UpdateDeviceToken(Guid.NewGuid().ToString());
-                        PokeWELNEVIKServer();
+                        PokeFCMServer();
                         Console.WriteLine("Device => Set guid as devicetoken - no local db");
                     }
                 }
             }
             catch (Exception ex)
             {
-                Console.WriteLine("Exception in CheckWELNEVIKToken method: " + ex.Message);
+                Console.WriteLine("Exception in CheckFCMToken method: " + ex.Message);
             }
         }
 
-        string GetWELNEVIKRefreshedToken()
+        string GetFCMRefreshedToken()
         {
-            return GetWELNEVIKRefreshedToken(false);
+            return GetFCMRefreshedToken(false);
         }
 
         /// <summary>
@@ -1045,7 +1045,7 @@ namespace TALTENEX.Fodbold.Droid
         /// string, not removed. Callers test HasCharacters or HasVisibleCharacters, so an empty
         /// string reads as "no token". Returns null when the key was never written.
         /// </summary>
-        string GetWELNEVIKRefreshedToken(bool clear)
+        string GetFCMRefreshedToken(bool clear)
         {
             var pref = AndroidX.Preference.PreferenceManager.GetDefaultSharedPreferences(ApplicationContext);
             string refreshedToken = pref.GetString("welnevik_refreshed_token", null);
@@ -1064,11 +1064,11 @@ namespace TALTENEX.Fodbold.Droid
         /// Runs at most once per process. The flag is set right after Start, not after completion,
         /// so a second call while the task runs returns at once. The task deletes the instance ID,
         /// then asks for a new token; if GetToken throws, a fresh GUID is uploaded instead, and
-        /// PokeWELNEVIKServer will not retry it later in this process.
+        /// PokeFCMServer will not retry it later in this process.
         /// </summary>
-        void PokeWELNEVIKServer()
+        void PokeFCMServer()
         {
-            if (_didPokeWELNEVIKServer)
+            if (_didPokeFCMServer)
                 return;
 
             var t = new Task(() =>
@@ -1098,7 +1098,7 @@ namespace TALTENEX.Fodbold.Droid
 
             t.Start();
 
-            _didPokeWELNEVIKServer = true;
+            _didPokeFCMServer = true;
         }
 
         #endregion

@@ -97,7 +97,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root
                 // A "google.message_id" extra marks a launch from a tapped WELNEVIK notification. It is
                 // queued before any early Finish below, so the tap is not lost.
                 if (Intent.Extras.ContainsKey("google.message_id"))
-                    ParseWelnevikFromIntent(); //Notifikation klik er WELNEVIK beskeder
+                    ParseFcmFromIntent(); //Notifikation klik er WELNEVIK beskeder
             }
 
             //Hvis java kallder create kan vi afvise alle andre opstarter så app altid starter via RootActivity (eller restarter)
@@ -305,7 +305,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root
         }
 
         // Errors are only logged, so a bad payload never stops the launch.
-        private void ParseWelnevikFromIntent()
+        private void ParseFcmFromIntent()
         {
             try
             {
