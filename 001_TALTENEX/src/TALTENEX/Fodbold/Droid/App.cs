@@ -636,7 +636,7 @@ namespace TALTENEX.Fodbold.Droid
         }
 
         /// <summary>
-        /// True only after base permissions have been requested and WELNEVIK initialization has started.
+        /// True only after base permissions have been requested and FCM initialization has started.
         /// </summary>
         public bool InitializationComplete
         {
@@ -870,7 +870,7 @@ namespace TALTENEX.Fodbold.Droid
 
         #endregion
 
-        #region WELNEVIK
+        #region FCM
 
         /// <summary>
         /// Prefers a refreshed token saved in preferences over the passed one, and consumes it. The
@@ -901,8 +901,8 @@ namespace TALTENEX.Fodbold.Droid
 
         /// <summary>
         /// Called once when the connectivity scope is ready and again after every device token
-        /// upload. The first call starts WELNEVIK; later calls only try to open pending tutorials. It
-        /// stops once base permissions are asked and WELNEVIK has started.
+        /// upload. The first call starts FCM; later calls only try to open pending tutorials. It
+        /// stops once base permissions are asked and FCM has started.
         /// </summary>
         void StepInitialization()
         {
@@ -962,11 +962,11 @@ namespace TALTENEX.Fodbold.Droid
             }
         }
 
-        #region WELNEVIK
+        #region FCM
 
         /// <summary>
         /// The flag is set before Firebase starts, so a re-entrant StepInitialization during token
-        /// upload goes to LaunchTutorialsIfPending instead of initialising WELNEVIK twice.
+        /// upload goes to LaunchTutorialsIfPending instead of initialising FCM twice.
         /// </summary>
         void InitFCM()
         {
@@ -980,7 +980,7 @@ namespace TALTENEX.Fodbold.Droid
         /// <summary>
         /// Token source order: a refreshed token saved in preferences, then the token stored in
         /// CoreSettings row 1, then a new GUID. A GUID-shaped stored token, or a new GUID, means no
-        /// real WELNEVIK token is known yet, so the WELNEVIK server is poked to fetch one.
+        /// real FCM token is known yet, so the FCM server is poked to fetch one.
         /// </summary>
         void CheckFCMToken()
         {
@@ -1008,7 +1008,7 @@ namespace TALTENEX.Fodbold.Droid
                             var isGuid = Guid.TryParse(storedNotificationToken, out guid);
 
                             // A stored token that parses as a Guid is a placeholder from an
-                            // earlier run, not a real WELNEVIK token.
+                            // earlier run, not a real FCM token.
                             if (isGuid)
                                 PokeFCMServer();
 

@@ -11,7 +11,7 @@ using TALTENEX.Fodbold.Droid.AppLogic.Utils;
 namespace TALTENEX.Fodbold.Droid.AppLogic.UserNotification
 {
 	/// <summary>
-	/// Static entry point for incoming WELNEVIK messages; it picks a notification key from the data
+	/// Static entry point for incoming FCM messages; it picks a notification key from the data
 	/// payload and hands everything to the shared notification center delegate.
 	/// </summary>
 	public static class FCMMessageHandler
@@ -24,7 +24,7 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.UserNotification
 			// delegate.
 			CurrentContext = context;
 
-			Console.WriteLine("WELNEVIK Message");
+			Console.WriteLine("FCM Message");
 
 			// GetNotification is null for data-only messages, so title and body then come from the
 			// data map.
@@ -35,11 +35,11 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.UserNotification
 			try
 			{
 				notification = message.GetNotification();
-				Console.WriteLine("WELNEVIK -> RemoteMessage -> {0}", message);
+				Console.WriteLine("FCM -> RemoteMessage -> {0}", message);
 			}
 			catch (Exception ex)
 			{
-				Console.WriteLine("WELNEVIK -> Exception in FCMMessageHandler.Handle() while trying to write message to output -> " + ex.Message);
+				Console.WriteLine("FCM -> Exception in FCMMessageHandler.Handle() while trying to write message to output -> " + ex.Message);
 			}
 
 			//Get native notification body and title
@@ -61,18 +61,18 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.UserNotification
 			{
 				try
 				{
-					Console.WriteLine("WELNEVIK Message (MessageCenter) -> Checking login");
+					Console.WriteLine("FCM Message (MessageCenter) -> Checking login");
 
 					//Is user logged in?
 					if (AppLogic.Utils.StorageUtils.SharedPreferences.ReadLocalUserLoggedIn())
 					{
-						Console.WriteLine("WELNEVIK Message (MessageCenter) -> User was logged in!");
+						Console.WriteLine("FCM Message (MessageCenter) -> User was logged in!");
 						CreateNotification("messageCenter", body, title, message.Data?.ToArray());
 					}
 				}
 				catch (Exception ex)
 				{
-					Console.WriteLine("WELNEVIK Message -> Exception in Message() trying to check login: " + ex.Message);
+					Console.WriteLine("FCM Message -> Exception in Message() trying to check login: " + ex.Message);
 				}
 			}
 			else
@@ -120,7 +120,7 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.UserNotification
 
 		/// <summary>
 		/// Same path as CreateNotification but with a caller-supplied context, so a notification
-		/// can be raised locally without an WELNEVIK message.
+		/// can be raised locally without an FCM message.
 		/// </summary>
 		public static void CreateLocalTestNotification(Context context, string notificationKey, string message, string title, params KeyValuePair<string, string>[] args)
 		{

@@ -14,7 +14,7 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.UserNotification
     {
         public override void OnMessageReceived(RemoteMessage p0)
         {
-            System.Console.WriteLine("WELNEVIK -> FirebaseMessagingService.OnMessageReceived");
+            System.Console.WriteLine("FCM -> FirebaseMessagingService.OnMessageReceived");
 
             // Passes ApplicationContext, so handling does not depend on any activity being alive.
             FCMMessageHandler.Handle(ApplicationContext, p0);
@@ -26,7 +26,7 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.UserNotification
             // Each refresh overwrites the stored token under "welnevik_refreshed_token". Readers must
             // use the same key.
             StorageUtils.SharedPreferences.Write("welnevik_refreshed_token", p0);
-            System.Console.WriteLine("WELNEVIK -> Refreshed token received");
+            System.Console.WriteLine("FCM -> Refreshed token received");
         }
     }
 }

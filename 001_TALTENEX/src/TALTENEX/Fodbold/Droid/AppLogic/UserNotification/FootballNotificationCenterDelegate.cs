@@ -66,7 +66,7 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.UserNotification
 		#region SSNotificationCenterDelegate
 
 		//from FCMMessageHandler
-		// KeyValuePair<string, string> -> WELNEVIK Message
+		// KeyValuePair<string, string> -> FCM Message
 		public override void HandleNotification(string notificationKey, string message, string title, params KeyValuePair<string, string>[] args)
 		{
 			SSLogger.Log("NotificationCenterDelegate.HandleNotification");

@@ -72,7 +72,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root
         private SSConstraintLayout _rootLayout;
         private long _checkDeviceStart;
 
-        // Order matters here. The splash or theme must be set before base.OnCreate, WELNEVIK extras are
+        // Order matters here. The splash or theme must be set before base.OnCreate, FCM extras are
         // read before the launch is routed, and the layout must be inflated before PickLiveOrTest
         // touches the logo views.
         protected override void OnCreate(Bundle savedInstanceState)
@@ -94,10 +94,10 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root
 
             if (Intent.Extras is not null)
             {
-                // A "google.message_id" extra marks a launch from a tapped WELNEVIK notification. It is
+                // A "google.message_id" extra marks a launch from a tapped FCM notification. It is
                 // queued before any early Finish below, so the tap is not lost.
                 if (Intent.Extras.ContainsKey("google.message_id"))
-                    ParseFcmFromIntent(); //Notifikation klik er WELNEVIK beskeder
+                    ParseFcmFromIntent(); //Notifikation klik er FCM beskeder
             }
 
             //Hvis java kallder create kan vi afvise alle andre opstarter så app altid starter via RootActivity (eller restarter)
@@ -311,7 +311,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root
             {
                 if (Intent.Extras.ContainsKey("MessageCenter"))
                 {
-                    Console.WriteLine("WELNEVIK Message (MessageCenter) -> Checking login");
+                    Console.WriteLine("FCM Message (MessageCenter) -> Checking login");
                     // MessageCenter notifications are dropped when no user is logged in.
                     if (AuthorizationUtils.IsUserLoggedIn() == false)
                         return;
@@ -322,7 +322,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root
                 //Launch app from notification message while app is in the background / started
                 var notificationResponse = new SSNotificationResponse
                 {
-                    Payload = Intent.Extras.ToDictionary(), //Payload is usually the WELNEVIK data message
+                    Payload = Intent.Extras.ToDictionary(), //Payload is usually the FCM data message
                     Notification = new FootballNotificationInfo
                     {
                         Message = Intent.Extras.GetString("Message")
