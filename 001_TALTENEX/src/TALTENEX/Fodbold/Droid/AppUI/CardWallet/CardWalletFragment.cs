@@ -311,7 +311,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet
             }
 
             _bannerContainer = new LinearLayout(Context);
-            _bannerContainer.SetRoundedBackground(StyleManager.AppColor.Transparent.Color, (int)10.Px());
+            _bannerContainer.SetRoundedBackground(StyleManager.AppColor.Transparent.Color, 10.Px());
             _bannerContainer.Visibility = ViewStates.Invisible;
 
             // The order matters: the spacer, then the container, are added to the header.
@@ -323,7 +323,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet
 
             _bannerView = BannerView<LinearLayout.LayoutParams>.Create(Context, new SponsorInfo(SponsorBannerType.WalletMainSponsor));
             _bannerView.SetLinearLayoutParameters(LP.MatchParent, LP.MatchParent);
-            _bannerView.Background = ShapeFactory.RoundedRect.CreateDrawable(StyleManager.AppColor.White.Color, (int)5.Px());
+            _bannerView.Background = ShapeFactory.RoundedRect.CreateDrawable(StyleManager.AppColor.White.Color, 5.Px());
 
             _bannerView.LoadWithPicassoTarget = true;
 

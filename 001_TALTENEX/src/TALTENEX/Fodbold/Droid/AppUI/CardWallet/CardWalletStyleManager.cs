@@ -55,7 +55,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet
 			{
 				var style = new TextStyleSettings()
 				{
-					Color = (global::Android.Graphics.Color)StyleManager.AppColor.Black.Color,
+					Color = StyleManager.AppColor.Black.Color,
 					Size = FontBaseSizeHeadline,
 					Bold = true,
 					RelativeSizeProportion = 1,
@@ -83,7 +83,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet
 			{
 				var style = new TextStyleSettings()
 				{
-					Color = (global::Android.Graphics.Color)StyleManager.AppColor.DarkGray.Color,
+					Color = StyleManager.AppColor.DarkGray.Color,
 					Size = FontBaseSizeSubheadline,
 					RelativeSizeProportion = 1,
 				};
@@ -106,7 +106,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet
 				var style = new TextStyleSettings()
 				{
 					Bold = true,
-					Color = (global::Android.Graphics.Color)StyleManager.AppColor.DarkGray.Color,
+					Color = StyleManager.AppColor.DarkGray.Color,
 					Size = FontBaseSizeSubheadline,
 					RelativeSizeProportion = 1,
 				};
@@ -128,7 +128,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet
 			{
 				var style = new TextStyleSettings()
 				{
-					Color = (global::Android.Graphics.Color)StyleManager.AppColor.DarkGray.Color,
+					Color = StyleManager.AppColor.DarkGray.Color,
 					Size = FontBaseSizeBody,
 					RelativeSizeProportion = 1,
 				};
@@ -151,7 +151,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet
 				var style = new TextStyleSettings()
 				{
 					Bold = true,
-					Color = (global::Android.Graphics.Color)StyleManager.AppColor.DarkGray.Color,
+					Color = StyleManager.AppColor.DarkGray.Color,
 					Size = FontBaseSizeBody,
 					RelativeSizeProportion = 1,
 				};
@@ -173,7 +173,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet
 			{
 				var style = new TextStyleSettings()
 				{
-					Color = (global::Android.Graphics.Color)StyleManager.AppColor.DarkGray.Color,
+					Color = StyleManager.AppColor.DarkGray.Color,
 					Size = FontBaseSizeCaption1,
 					RelativeSizeProportion = 1,
 				};
@@ -196,7 +196,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet
 				var style = new TextStyleSettings()
 				{
 					Bold = true,
-					Color = (global::Android.Graphics.Color)StyleManager.AppColor.DarkGray.Color,
+					Color = StyleManager.AppColor.DarkGray.Color,
 					Size = FontBaseSizeCaption1,
 					RelativeSizeProportion = 1,
 				};
@@ -218,7 +218,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet
 			{
 				var style = new TextStyleSettings()
 				{
-					Color = (global::Android.Graphics.Color)StyleManager.AppColor.FootballBlack.Color,
+					Color = StyleManager.AppColor.FootballBlack.Color,
 					Size = FontBaseSizeCaption2,
 					RelativeSizeProportion = 1,
 				};
@@ -240,7 +240,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet
 			{
 				var style = new TextStyleSettings()
 				{
-					Color = (global::Android.Graphics.Color)StyleManager.AppColor.FootballBlack.Color,
+					Color = StyleManager.AppColor.FootballBlack.Color,
 					Size = FontBaseSizeCaption3,
 					RelativeSizeProportion = 1,
 				};
@@ -262,7 +262,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet
 			{
 				var style = new TextStyleSettings()
 				{
-					Color = (global::Android.Graphics.Color)StyleManager.AppColor.FootballBlack.Color,
+					Color = StyleManager.AppColor.FootballBlack.Color,
 					Size = FontBaseSizeCaption4,
 					RelativeSizeProportion = 1,
 				};
@@ -284,7 +284,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet
 			{
 				var style = new TextStyleSettings()
 				{
-					Color = (global::Android.Graphics.Color)StyleManager.AppColor.Black.Color,
+					Color = StyleManager.AppColor.Black.Color,
 					Size = FontBaseSizeListItemTitle,
 					Bold = true,
 					RelativeSizeProportion = 1,
@@ -309,7 +309,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet
 				// list-title style.
 				var style = new TextStyleSettings()
 				{
-					Color = (global::Android.Graphics.Color)StyleManager.AppColor.FootballBlack.Color,
+					Color = StyleManager.AppColor.FootballBlack.Color,
 					Size = FontBaseSizeListItemDetail,
 					Bold = false,
 					RelativeSizeProportion = 1,
@@ -325,27 +325,27 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet
 
 			public static TextStyleSettings BoldBlack(int size)
 			{
-				return Bold(size, (global::Android.Graphics.Color)StyleManager.AppColor.Black.Color);
+				return Bold(size, StyleManager.AppColor.Black.Color);
 			}
 
 			public static TextStyleSettings BoldWhite(int size)
 			{
-				return Bold(size, (global::Android.Graphics.Color)StyleManager.AppColor.White.Color);
+				return Bold(size, StyleManager.AppColor.White.Color);
 			}
 
 			public static TextStyleSettings BoldDarkGray(int size)
 			{
-				return Bold(size, (global::Android.Graphics.Color)StyleManager.AppColor.DarkGray.Color);
+				return Bold(size, StyleManager.AppColor.DarkGray.Color);
 			}
 
 			public static TextStyleSettings BoldGray(int size)
 			{
-				return Bold(size, (global::Android.Graphics.Color)StyleManager.AppColor.Gray.Color);
+				return Bold(size, StyleManager.AppColor.Gray.Color);
 			}
 
 			public static TextStyleSettings BoldLightGray(int size)
 			{
-				return Bold(size, (global::Android.Graphics.Color)StyleManager.AppColor.LightGray.Color);
+				return Bold(size, StyleManager.AppColor.LightGray.Color);
 			}
 
 			/// <summary>
@@ -366,27 +366,27 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet
 
 			public static TextStyleSettings RegularBlack(int size)
 			{
-				return Regular(size, (global::Android.Graphics.Color)StyleManager.AppColor.Black.Color);
+				return Regular(size, StyleManager.AppColor.Black.Color);
 			}
 
 			public static TextStyleSettings RegularWhite(int fontSize)
 			{
-				return Regular(fontSize, (global::Android.Graphics.Color)StyleManager.AppColor.White.Color);
+				return Regular(fontSize, StyleManager.AppColor.White.Color);
 			}
 
 			public static TextStyleSettings RegularDarkGray(int size)
 			{
-				return Regular(size, (global::Android.Graphics.Color)StyleManager.AppColor.DarkGray.Color);
+				return Regular(size, StyleManager.AppColor.DarkGray.Color);
 			}
 
 			public static TextStyleSettings RegularGray(int size)
 			{
-				return Regular(size, (global::Android.Graphics.Color)StyleManager.AppColor.Gray.Color);
+				return Regular(size, StyleManager.AppColor.Gray.Color);
 			}
 
 			public static TextStyleSettings RegularLightGray(int size)
 			{
-				return Regular(size, (global::Android.Graphics.Color)StyleManager.AppColor.LightGray.Color);
+				return Regular(size, StyleManager.AppColor.LightGray.Color);
 			}
 
 			/// <summary>

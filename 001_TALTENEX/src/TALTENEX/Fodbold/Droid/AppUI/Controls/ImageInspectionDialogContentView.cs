@@ -52,7 +52,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls
             // instead.
             if (!WaistUpPortrait)
             {
-                verticalStack.AddSpacerView((int)(25.Px()));
+                verticalStack.AddSpacerView(25.Px());
             }
 
             var imageView = new FDKCircularImageView(

@@ -138,13 +138,13 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls
                 switch (_sizeCategory)
                 {
                     case SizeCategory.Normal:
-                        return (int)50.Px();
+                        return 50.Px();
                     case SizeCategory.Small:
-                        return (int)40.Px();
+                        return 40.Px();
                     case SizeCategory.XSmall:
-                        return (int)30.Px();
+                        return 30.Px();
                     case SizeCategory.XXSmall:
-                        return (int)24.Px();
+                        return 24.Px();
                     default:
                         return 0;
                 }

@@ -180,11 +180,11 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.AccessCard
             {
                 x.ConstrainWidth(_flipView, CardWidth.Percent(_flipViewPercentWidth));
                 x.ConstrainHeight(_flipView, _flipView.ActualHeight);
-                x.Connect(_flipView.Id, (int)ConstraintSet.Left, _centerXGuideDisplayed, (int)ConstraintSet.Left);
-                x.Connect(_flipView.Id, (int)ConstraintSet.Right, _centerXGuideDisplayed, (int)ConstraintSet.Right);
+                x.Connect(_flipView.Id, ConstraintSet.Left, _centerXGuideDisplayed, ConstraintSet.Left);
+                x.Connect(_flipView.Id, ConstraintSet.Right, _centerXGuideDisplayed, ConstraintSet.Right);
                 // The flip view is pinned to the parent's bottom, 20 units up. Id 0 refers to the
                 // parent in ConstraintSet.
-                x.Connect(_flipView.Id, (int)ConstraintSet.Bottom, 0, (int)ConstraintSet.Bottom, 20.Pixels());
+                x.Connect(_flipView.Id, ConstraintSet.Bottom, 0, ConstraintSet.Bottom, 20.Pixels());
             });
         }
         

@@ -169,14 +169,14 @@ public class ClubAccessCardView : CardViewBase {
             DefaultConstraintSet.With(x => {
                 x.ConstrainWidth(_watermarkImage, CardWidth.Percent(100));
                 x.ConstrainHeight(_watermarkImage, CardWidth.Percent(100));
-                x.Connect(_watermarkImage.Id, (int)ConstraintSet.Left, (int)ConstraintSet.ParentId,
-                    (int)ConstraintSet.Left);
-                x.Connect(_watermarkImage.Id, (int)ConstraintSet.Right, (int)ConstraintSet.ParentId,
-                    (int)ConstraintSet.Right);
-                x.Connect(_watermarkImage.Id, (int)ConstraintSet.Top, (int)ConstraintSet.ParentId,
-                    (int)ConstraintSet.Top);
-                x.Connect(_watermarkImage.Id, (int)ConstraintSet.Bottom, (int)ConstraintSet.ParentId,
-                    (int)ConstraintSet.Bottom);
+                x.Connect(_watermarkImage.Id, ConstraintSet.Left, ConstraintSet.ParentId,
+                    ConstraintSet.Left);
+                x.Connect(_watermarkImage.Id, ConstraintSet.Right, ConstraintSet.ParentId,
+                    ConstraintSet.Right);
+                x.Connect(_watermarkImage.Id, ConstraintSet.Top, ConstraintSet.ParentId,
+                    ConstraintSet.Top);
+                x.Connect(_watermarkImage.Id, ConstraintSet.Bottom, ConstraintSet.ParentId,
+                    ConstraintSet.Bottom);
             });
             DefaultConstraintSet.ApplyTo(this);
         }

@@ -158,12 +158,12 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.ClubCard
                 var yAtPercent50 = AddYGuideAtPercent(50, "y50");
                 DefaultConstraintSet.With(x =>
                 {
-                    x.Connect(_recyclerView.Id, (int)ConstraintSet.Left, 0, (int)ConstraintSet.Left);
-                    x.Connect(_recyclerView.Id, (int)ConstraintSet.Right, 0, (int)ConstraintSet.Right);
+                    x.Connect(_recyclerView.Id, ConstraintSet.Left, 0, ConstraintSet.Left);
+                    x.Connect(_recyclerView.Id, ConstraintSet.Right, 0, ConstraintSet.Right);
                     // Top and bottom are both tied to the 50% guide, which centres the strip
                     // vertically on that line. The height is fixed to one cell, not stretched.
-                    x.Connect(_recyclerView.Id, (int)ConstraintSet.Top, yAtPercent50, (int)ConstraintSet.Top);
-                    x.Connect(_recyclerView.Id, (int)ConstraintSet.Bottom, yAtPercent50, (int)ConstraintSet.Bottom);
+                    x.Connect(_recyclerView.Id, ConstraintSet.Top, yAtPercent50, ConstraintSet.Top);
+                    x.Connect(_recyclerView.Id, ConstraintSet.Bottom, yAtPercent50, ConstraintSet.Bottom);
                     // Width 0 with left and right constraints makes the list span the full width
                     // of the parent.
                     x.ConstrainWidth(_recyclerView, 0);
@@ -184,10 +184,10 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet.ClubCard
 
                 DefaultConstraintSet.With(x =>
                 {
-                    x.Connect(_recyclerView.Id, (int)ConstraintSet.Left, 0, (int)ConstraintSet.Left);
-                    x.Connect(_recyclerView.Id, (int)ConstraintSet.Right, 0, (int)ConstraintSet.Right);
-                    x.Connect(_recyclerView.Id, (int)ConstraintSet.Top, 0, (int)ConstraintSet.Top);
-                    x.Connect(_recyclerView.Id, (int)ConstraintSet.Bottom, 0, (int)ConstraintSet.Bottom);
+                    x.Connect(_recyclerView.Id, ConstraintSet.Left, 0, ConstraintSet.Left);
+                    x.Connect(_recyclerView.Id, ConstraintSet.Right, 0, ConstraintSet.Right);
+                    x.Connect(_recyclerView.Id, ConstraintSet.Top, 0, ConstraintSet.Top);
+                    x.Connect(_recyclerView.Id, ConstraintSet.Bottom, 0, ConstraintSet.Bottom);
                     x.ConstrainWidth(_recyclerView, 0);
                     x.ConstrainHeight(_recyclerView, 0);
                     x.SetAlpha(_recyclerView.Id, 0);

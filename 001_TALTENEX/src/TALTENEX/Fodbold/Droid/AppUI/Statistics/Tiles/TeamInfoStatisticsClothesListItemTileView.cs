@@ -84,7 +84,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Statistics.Tiles
 
                 x.ConstrainWidth(middleSpacer, 1);
                 x.ConstrainHeight(middleSpacer, 10.Px());
-                x.Connect(middleSpacer.Id, (int)ConstraintSet.Top, homeClothes.Id, (int)ConstraintSet.Bottom, 0.Pixels());
+                x.Connect(middleSpacer.Id, ConstraintSet.Top, homeClothes.Id, ConstraintSet.Bottom, 0.Pixels());
                 x.ConstrainLeft(middleSpacer);
 
                 x.ConstrainWidth(awayClothes, LP.MatchParent);
@@ -94,7 +94,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Statistics.Tiles
 
                 x.ConstrainWidth(bottomSpacer, 1);
                 x.ConstrainHeight(bottomSpacer, 10.Px());
-                x.Connect(bottomSpacer.Id, (int)ConstraintSet.Top, awayClothes.Id, (int)ConstraintSet.Bottom, 0.Pixels());
+                x.Connect(bottomSpacer.Id, ConstraintSet.Top, awayClothes.Id, ConstraintSet.Bottom, 0.Pixels());
                 x.ConstrainLeft(bottomSpacer);
             });
         }

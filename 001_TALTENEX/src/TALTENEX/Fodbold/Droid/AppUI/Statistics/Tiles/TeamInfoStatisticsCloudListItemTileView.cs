@@ -73,7 +73,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Statistics.Tiles
 
                 ConstraintExtensions.ConstrainWidth(x, bottomSpacer, 1);
                 ConstraintExtensions.ConstrainHeight(x, bottomSpacer, 10.Px());
-                x.Connect(bottomSpacer.Id, (int)ConstraintSet.Top, contentHolder.Id, (int)ConstraintSet.Bottom, 0.Pixels());
+                x.Connect(bottomSpacer.Id, ConstraintSet.Top, contentHolder.Id, ConstraintSet.Bottom, 0.Pixels());
                 ConstraintExtensions.ConstrainLeft(x, bottomSpacer);
             });
         }

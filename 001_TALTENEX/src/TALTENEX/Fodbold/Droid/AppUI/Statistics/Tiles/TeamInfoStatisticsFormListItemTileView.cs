@@ -80,7 +80,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Statistics.Tiles
                 // view.
                 ConstraintExtensions.ConstrainWidth(x, bottomSpacer, 1);
                 ConstraintExtensions.ConstrainHeight(x, bottomSpacer, 10.Px());
-                x.Connect(bottomSpacer.Id, (int)ConstraintSet.Top, formView.Id, (int)ConstraintSet.Bottom, 0.Pixels());
+                x.Connect(bottomSpacer.Id, ConstraintSet.Top, formView.Id, ConstraintSet.Bottom, 0.Pixels());
                 ConstraintExtensions.ConstrainLeft(x, bottomSpacer);
             });
         }
