@@ -162,7 +162,7 @@ namespace TALTENEX.Fodbold.Droid.AppLogic.Utils
         {
             // The TypefaceSpan(Typeface) constructor exists only from API 28 (P). Below that only
             // bold or normal is kept; the family and italics are lost.
-            if ((int)VersionUtils.AndroidSdk.Level >= (int)Android.OS.BuildVersionCodes.P) {
+            if (VersionUtils.AndroidSdk.Level >= (int)Android.OS.BuildVersionCodes.P) {
                 return new TypefaceSpan (preferedFont);
             } else {
                 return new StyleSpan (preferedFont.IsBold ? Android.Graphics.TypefaceStyle.Bold : Android.Graphics.TypefaceStyle.Normal);

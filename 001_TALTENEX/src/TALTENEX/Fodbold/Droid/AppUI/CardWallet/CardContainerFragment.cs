@@ -134,7 +134,7 @@ public class CardContainerFragment : FragmentBase, IViewFor<CardContainerViewMod
     int CardPreviewTopEdge => 90.Pixels();
 
     public int CardPeekHeight => 50.Pixels();
-    int CardStackOverlap => (int)WalletUtils.GetCardCornerRadius(CardWidth).RoundedInt();
+    int CardStackOverlap => WalletUtils.GetCardCornerRadius(CardWidth).RoundedInt();
     float CardAspectRatio => AlreTor.BLL.SizeFormat.CreditCard.AspectRatio();
     int ViewHeight => ViewHeightFull - 45.Pixels();
     int ViewHeightFull => RootLayout.ActualSize().Height;

@@ -57,8 +57,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CardWallet
 			int animationViewWidth = (int)Math.Round(AlreTor.BLL.CurrentPlatform.Screen.Width / 6d);
 			_animationView.LayoutParameters = new RelativeLayout.LayoutParams(animationViewWidth, LP.MatchParent);
 			AddView(_animationView);
-			int animationTextWidth = (int)(AlreTor.BLL.CurrentPlatform.Screen.Width.Percent(5));
-			int animationTextHeight = (int)(animationTextWidth * 6);
+			int animationTextWidth = AlreTor.BLL.CurrentPlatform.Screen.Width.Percent(5);
+			int animationTextHeight = animationTextWidth * 6;
 			_animationText = new ImageView(Context);
 			_animationText.SetScaleType(ImageView.ScaleType.CenterInside);
 			_animationText.LayoutParameters = new RelativeLayout.LayoutParams(animationTextWidth, animationTextHeight);

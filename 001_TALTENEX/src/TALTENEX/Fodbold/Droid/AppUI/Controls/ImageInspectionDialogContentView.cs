@@ -72,14 +72,14 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls
                 // A waist-up portrait has no top spacer or bottom padding. Its image fills the
                 // stack height at the inspection width, and clipping is turned off on the stack.
                 verticalStack.ClipToOutline = false;
-                imageView.SetLinearLayoutParameters((int)StyleManager.Dimension.Images.Inspection, LP.MatchParent);
+                imageView.SetLinearLayoutParameters(StyleManager.Dimension.Images.Inspection, LP.MatchParent);
             }
             else
             {
                 // Other images are a square with the inspection size on each side, followed by
                 // form padding.
-                imageView.SetLinearLayoutParameters((int)StyleManager.Dimension.Images.Inspection, (int)StyleManager.Dimension.Images.Inspection);
-                verticalStack.AddSpacerView((int)StyleManager.Dimension.FormControlInnerPadding);
+                imageView.SetLinearLayoutParameters(StyleManager.Dimension.Images.Inspection, StyleManager.Dimension.Images.Inspection);
+                verticalStack.AddSpacerView(StyleManager.Dimension.FormControlInnerPadding);
             }
 
             ANLayoutConstraints.Activate(new[]

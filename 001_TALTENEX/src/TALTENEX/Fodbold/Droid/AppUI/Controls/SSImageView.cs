@@ -39,7 +39,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls
 		/// Used as the decode width when the view has not been measured yet; zero or less turns off
 		/// sized decoding.
 		/// </summary>
-		public int FallbackDecodedGifImageWidth { get; set; } = (int)Screen.Width;
+		public int FallbackDecodedGifImageWidth { get; set; } = Screen.Width;
 
 		public GifCachingStrategy GifCaching { get; set; } = GifCachingStrategy.CacheAll;
 		private (string url, byte[] data) _gifCacheSingle;

@@ -513,7 +513,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root
 
                 cs.ConstrainCenterX(_taltenexLogo);
                 cs.ConstrainCenterYAtPercent(_taltenexLogo, 35);
-                cs.ConstrainSize(_taltenexLogo, (int)taltenexLogoWidth, (int)taltenexLogoHeight);
+                cs.ConstrainSize(_taltenexLogo, taltenexLogoWidth, taltenexLogoHeight);
 
                 //spinner
                 cs.SetAlpha(image, 0f);

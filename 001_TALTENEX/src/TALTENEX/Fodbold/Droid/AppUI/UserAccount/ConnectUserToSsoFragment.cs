@@ -78,12 +78,12 @@ namespace TALTENEX.Fodbold.Droid.AppUI.UserAccount
 
             var connectButton = FDKButton.CreateColored(Context, FDKButton.FDKButtonHeight.Large, "Kæd sammen", StyleManager.AppColor.White.Color, StyleManager.AppColor.CtaRed.Color);
             ScrollView.AddStackedSubview(connectButton);
-            connectButton.SetLinearLayoutParameters(LP.MatchParent, (int)connectButton.ActualHeight, margins);
+            connectButton.SetLinearLayoutParameters(LP.MatchParent, connectButton.ActualHeight, margins);
             connectButton.Click += (_, _) => Answer(skipped: false);
 
             var skipButton = FDKButton.CreateColored(Context, FDKButton.FDKButtonHeight.Large, "Spring over", StyleManager.AppColor.BackgroundRed.Color, StyleManager.AppColor.White.Color);
             ScrollView.AddStackedSubview(skipButton);
-            skipButton.SetLinearLayoutParameters(LP.MatchParent, (int)skipButton.ActualHeight, margins);
+            skipButton.SetLinearLayoutParameters(LP.MatchParent, skipButton.ActualHeight, margins);
             skipButton.Click += (_, _) => Answer(skipped: true);
 
             ScrollView.FadeTo(1);

@@ -146,7 +146,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.UserAccount
             ScrollView.AddStackedSubview(submitButton);
             // The height is taken from the button's own ActualHeight instead of wrap content, so
             // it is read after creation with the large height.
-            submitButton.SetLinearLayoutParameters(LP.MatchParent, (int)submitButton.ActualHeight, new Margins(20.Px(), 10.Px(), 20.Px(), 0));
+            submitButton.SetLinearLayoutParameters(LP.MatchParent, submitButton.ActualHeight, new Margins(20.Px(), 10.Px(), 20.Px(), 0));
             submitButton.Click += (_, _) => Submit();
 
             // Focus goes to the e-mail field so the user can type at once.

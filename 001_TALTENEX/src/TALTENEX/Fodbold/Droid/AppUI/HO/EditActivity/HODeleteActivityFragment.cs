@@ -259,7 +259,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.HO.EditActivity
 	        this.ScrollView.AddStackedSubview(this.deleteButton!);
 	        // The height comes from the factory-made button's own ActualHeight, so only the width
 	        // is fixed here.
-	        this.deleteButton!.SetLinearLayoutParameters(200.Px(), (int)this.deleteButton.ActualHeight);
+	        this.deleteButton!.SetLinearLayoutParameters(200.Px(), this.deleteButton.ActualHeight);
         }
 	}
 }

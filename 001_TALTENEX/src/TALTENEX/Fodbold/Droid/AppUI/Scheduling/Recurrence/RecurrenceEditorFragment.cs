@@ -177,7 +177,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Scheduling.Recurrence
             ScrollView.AddStackedSubview(_segmentedControl);
             // The bar height is twice the corner radius, so the segmented control's ends are fully
             // rounded.
-            _segmentedControl.SetLinearLayoutParameters(LP.MatchParent, (int)(_segmentedControl.BarCornerRadius * 2), StyleManager.Dimension.FormControlSideMargins);
+            _segmentedControl.SetLinearLayoutParameters(LP.MatchParent, _segmentedControl.BarCornerRadius * 2, StyleManager.Dimension.FormControlSideMargins);
 
             // Animation is off while segments are added and the control is built, then turned back
             // on so only user-driven changes animate.
