@@ -1110,7 +1110,7 @@ public static class TileFactory
                 break;
             case TileIdentifier.DetailsListItem:
                 tileConfig = (ListItemTileConfiguration)tileModel.Extras;
-                listItemCellView = cell.CellView ?? (cell.CellView = new ListItemDetailsTileView(context, (ListItemTileConfiguration)tileConfig));
+                listItemCellView = cell.CellView ?? (cell.CellView = new ListItemDetailsTileView(context, tileConfig));
 
                 (cell.CellView as ListItemDetailsTileView).UpdateTile(tileModel);
                 break;

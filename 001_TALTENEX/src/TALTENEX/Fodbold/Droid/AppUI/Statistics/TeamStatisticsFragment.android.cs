@@ -41,7 +41,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Statistics
         public new TeamStatisticsViewModel ViewModel
         {
             get { return (TeamStatisticsViewModel)BaseViewModel; }
-            set { BaseViewModel = (TeamStatisticsViewModel)value; }
+            set { BaseViewModel = value; }
         }
 
         object IViewFor.ViewModel

@@ -25,7 +25,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Exercise.ExerciseCreateEdit
         public ExerciseAddExerciseToTrainingViewModel ViewModel
         {
             get => (ExerciseAddExerciseToTrainingViewModel) BaseViewModel;
-            set => BaseViewModel = (ExerciseAddExerciseToTrainingViewModel) value;
+            set => BaseViewModel = value;
         }
 
         object IViewFor.ViewModel

@@ -43,7 +43,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Exercise.ExerciseCreateEdit
         public ExerciseCreateAndEditTrainingViewModel ViewModel
         {
             get => (ExerciseCreateAndEditTrainingViewModel) BaseViewModel;
-            set => BaseViewModel = (ExerciseCreateAndEditTrainingViewModel) value;
+            set => BaseViewModel = value;
         }
 
         object IViewFor.ViewModel

@@ -45,7 +45,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Exercise.ExerciseItem
         public ExerciseTrainingItemViewModel ViewModel
         {
             get => (ExerciseTrainingItemViewModel) BaseViewModel;
-            set => BaseViewModel = (ExerciseTrainingItemViewModel) value;
+            set => BaseViewModel = value;
         }
 
         /// <summary>
