@@ -399,8 +399,7 @@ public static class ButtonFactory
 
     public static DropdownButton CreateDropdownButton(Context context, ButtonConfiguration configuration)
     {
-        var button = new DropdownButton(context, configuration);
-        return button;
+        return new DropdownButton(context, configuration);
     }
 
     public static DropdownButton AddDropdownButton(ScrollViewExtended to, ButtonConfiguration configuration)

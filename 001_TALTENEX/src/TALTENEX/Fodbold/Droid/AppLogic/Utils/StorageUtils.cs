@@ -184,8 +184,7 @@ public static class StorageUtils
         {
             try
             {
-                var fileSysTree = FileSystemUtils.GetFileTree(context.GetExternalFilesDir(null).AbsolutePath);
-                return fileSysTree;
+                return FileSystemUtils.GetFileTree(context.GetExternalFilesDir(null).AbsolutePath);
             }
             catch(Exception)
             {

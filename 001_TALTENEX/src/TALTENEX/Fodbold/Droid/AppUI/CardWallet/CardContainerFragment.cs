@@ -480,8 +480,7 @@ public class CardContainerFragment : FragmentBase, IViewFor<CardContainerViewMod
     private CardViewFragment GetCard(string id)
     {
         // SingleOrDefault expects card IDs to be unique. It throws if two cards share an ID.
-        var card = Cards.SingleOrDefault(x => x.ID == id);
-        return card;
+        return Cards.SingleOrDefault(x => x.ID == id);
     }
 
 

@@ -995,8 +995,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.ClubCMS.Composer
 
             public override RecyclerView.ViewHolder CreateRecyclerViewHolder(Context context, Action<int> clickListener)
             {
-                var viewHolderClass = new ClubCMSComposerSelectCategoryRecyclerViewHolder(GetRecyclerViewHolderView(context), clickListener);
-                return viewHolderClass;
+                return new ClubCMSComposerSelectCategoryRecyclerViewHolder(GetRecyclerViewHolderView(context), clickListener);
             }
         }
 
