@@ -1045,7 +1045,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                         }
                     }
 
-                    var recovery = await RxInteraction.Command.AwaitConfirmationDialog($"Der mangler en '{(string)evName}' hændelse på kampen. Vil du godkende uden denne?", TXT.Get("ref_report_approve"), RxInteraction.Command.ApproveOption(), RxInteraction.Command.CancelOption());
+                    var recovery = await RxInteraction.Command.AwaitConfirmationDialog($"Der mangler en '{evName}' hændelse på kampen. Vil du godkende uden denne?", TXT.Get("ref_report_approve"), RxInteraction.Command.ApproveOption(), RxInteraction.Command.CancelOption());
                     RefReportApproveConfirmed = (recovery == RxInteraction.Command.RecoveryOption.Approve);
                     return null;
                 }

@@ -56,7 +56,7 @@ public class HOPersonContentViewModel : HOViewModelBase
         IsBusy = true;
         // The person id is cast to long for the service; the sender is the locally signed-in
         // person.
-        var result = await ServiceAPI.Person.SendUserInformation((long)ActivityPerson.Person.Id, Team.ClubGUID, AuthorizationUtils.LocalPerson.ID);
+        var result = await ServiceAPI.Person.SendUserInformation(ActivityPerson.Person.Id, Team.ClubGUID, AuthorizationUtils.LocalPerson.ID);
         if (result != null)
         {
             if (result.IsSuccess)

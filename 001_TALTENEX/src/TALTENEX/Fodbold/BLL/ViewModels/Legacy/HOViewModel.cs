@@ -257,7 +257,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Legacy
             DBReturnStatus response = null;
             // The member's person and team person are used when a member is given; otherwise the
             // person tied to the selected Team is used.
-            long targetPersonID = activityMember != null ? (long)activityMember.Person.Id : HoUtils.GetTeamActivitTargetPerson(this.Team).ID;
+            long targetPersonID = activityMember != null ? activityMember.Person.Id : HoUtils.GetTeamActivitTargetPerson(this.Team).ID;
             int? teamPersonID = null;
 
             if(activityMember != null)
@@ -324,7 +324,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Legacy
         public async void SetActivityPersonStatus(TeamActivityTeamMemberPersonModel activityMember, SignUpStatusKind status, System.Action completeAction, System.Action<Exception, string> failureAction)
         {
             DBReturnStatus response = null;
-            long targetPersonID = activityMember != null ? (long)activityMember.Person.Id : HoUtils.GetTeamActivitTargetPerson(this.Team).ID;
+            long targetPersonID = activityMember != null ? activityMember.Person.Id : HoUtils.GetTeamActivitTargetPerson(this.Team).ID;
             int? teamPersonID = null;
 
             if (activityMember != null)

@@ -333,9 +333,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.HO.EditActivity
 				if(personModel != null)
 				{
 					if(personModel.IsSelected.GetValueOrDefault())
-						await DeleteTeamActivityPersonAccess.Execute((long)personModel.Person.Id);
+						await DeleteTeamActivityPersonAccess.Execute(personModel.Person.Id);
 					else
-						await InsertTeamActivityPersonAccess.Execute((long)personModel.Person.Id);
+						await InsertTeamActivityPersonAccess.Execute(personModel.Person.Id);
 				}
 				
 				var teamMemberGroupModel = listItem.Payload as TeamMemberGroupModel;
