@@ -531,7 +531,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             }
 
             var warnings = TXT.Get("none");
-            var warningsWorqz = false;
+            var hasWarnings = false;
 
             // Only a positive balance counts as a warning. A zero, negative or missing balance
             // shows the "none" text.
@@ -540,7 +540,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 if (_requestDetail.DebtorBalance.Value > 0)
                 {
                     warnings = $"Medlemmets saldo er {_requestDetail.DebtorBalance.Value}";
-                    warningsWorqz = true;
+                    hasWarnings = true;
                 }
             }
 
@@ -558,7 +558,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
                 Label(TXT.Get("warnings")),
                 AttributedTextItem.Newline,
-                MakeText(warnings, warningsWorqz),
+                MakeText(warnings, hasWarnings),
                 AttributedTextItem.Newlines(2),
 
                 Label("Sidst indmeldt"),

@@ -1145,7 +1145,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 var klubOfficeAssignmentsResult = await ServiceAPI.Feed.GetListTask();
                 var nationalTeamMatchesResult = await ServiceAPI.Feed.GetListNationalTeamMatches();
                 var feedNewsResult = await ServiceAPI.News.GetFeedList();
-                var deligthersResult = await ServiceAPI.Feed.GetListDelighters();
+                var delightersResult = await ServiceAPI.Feed.GetListDelighters();
                 var birthDaysResult = await ServiceAPI.Feed.GetListBirthdays();
                 var postTasks = await ServiceAPI.Feed.GetListPostTask();
                 List<PageAdsModel> pageGoogleAdsResult = await ServiceAPI.Page.GetListPageAds("FrontPage");
@@ -1158,7 +1158,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 {
                     // Entries whose type id is not a defined enum value are dropped, so tile views
                     // never get a type they cannot render.
-                    List<Delighter> delighters = deligthersResult.ListOrDefault.FindAll(x => Enum.IsDefined(typeof(DelighterType), x.eTypeId));
+                    List<Delighter> delighters = delightersResult.ListOrDefault.FindAll(x => Enum.IsDefined(typeof(DelighterType), x.eTypeId));
                     List<Task> preTasks = preTasksResult.ListOrDefault.FindAll(x => Enum.IsDefined(typeof(TaskType), x.eTypeId));
                     List<Task> postTask = postTasks.ListOrDefault.FindAll(x => Enum.IsDefined(typeof(TaskType), x.eTypeId));
 
@@ -1186,7 +1186,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                     this.FeedKlubOfficeAssignments = klubOfficeAssignmentsResult.ListOrDefault;
                     this.FeedNationalTeamMatches = nationalTeamMatchesResult.ListOrDefault;
                     this.FeedNews = feedNewsResult.ListOrDefault;
-                    this.FeedDelighters = deligthersResult.ListOrDefault;
+                    this.FeedDelighters = delightersResult.ListOrDefault;
                     this.FeedBirthdays = birthDaysResult.ListOrDefault;
                     this.PostTasks = postTasks.ListOrDefault;
 

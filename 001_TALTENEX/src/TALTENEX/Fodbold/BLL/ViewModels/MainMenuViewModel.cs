@@ -192,12 +192,12 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                     var item = items[i];
                     item.Index = i;
 
-                    var cci = (DataItem[])item.Data;
+                    var categoryItems = (DataItem[])item.Data;
 
-                    if (cci.NotNullAndAny())
+                    if (categoryItems.NotNullAndAny())
                     {
-                        for (var j = 0; j < cci.Length; j++)
-                            ((AlreTor.BLL.MenuControl.SSMenuControlItemModel)cci[j].Data).SetIndexPath(j, i);
+                        for (var j = 0; j < categoryItems.Length; j++)
+                            ((AlreTor.BLL.MenuControl.SSMenuControlItemModel)categoryItems[j].Data).SetIndexPath(j, i);
                     }
                 }
 

@@ -41,11 +41,11 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             set => this.RaiseAndSetIfChanged(ref messageBeforeTriggered, value);
         }
 
-        private string messagefterTriggered;
+        private string messageAfterTriggered;
         public string MessageAfterTriggered
         {
-            get => messagefterTriggered;
-            set => this.RaiseAndSetIfChanged(ref messagefterTriggered, value);
+            get => messageAfterTriggered;
+            set => this.RaiseAndSetIfChanged(ref messageAfterTriggered, value);
         }
 
         private bool triggered;

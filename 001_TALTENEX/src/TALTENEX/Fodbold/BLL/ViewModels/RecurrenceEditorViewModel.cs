@@ -229,7 +229,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 								case MonthlyModes.Advanced:
 									{
 										MonthlyAdvanced.Interval = recurrence.Interval;
-										int dayocurrenceIndex = 0;
+										int dayOccurrenceIndex = 0;
 										int daysOfWeekIndex = 0;
 
 
@@ -240,8 +240,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 											// Instance -1 means the last occurrence in the month
 											// and maps to index 4; instances 1 to 4 map to indexes
 											// 0 to 3, e.g. instance 3 gives index 2 (Third).
-											dayocurrenceIndex = singleday.Instance == -1 ? 4 : singleday.Instance - 1;
-											MonthlyAdvanced.SetDayOccurrence(dayocurrenceIndex);
+											dayOccurrenceIndex = singleday.Instance == -1 ? 4 : singleday.Instance - 1;
+											MonthlyAdvanced.SetDayOccurrence(dayOccurrenceIndex);
 
 											switch (singleday.DayOfWeek)
 											{
@@ -266,8 +266,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 											// not from the day instances, and it uses the same
 											// mapping, so -1 gives index 4.
 											var pos = recurrence.BySetPos.First();
-											dayocurrenceIndex = pos == -1 ? 4 : pos - 1;
-											MonthlyAdvanced.SetDayOccurrence(dayocurrenceIndex);
+											dayOccurrenceIndex = pos == -1 ? 4 : pos - 1;
+											MonthlyAdvanced.SetDayOccurrence(dayOccurrenceIndex);
 
 											daysOfWeekIndex = 0;
 											// The group is recognised only by its size: five days

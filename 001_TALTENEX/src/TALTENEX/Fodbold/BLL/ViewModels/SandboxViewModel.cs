@@ -855,11 +855,11 @@ public class SandboxViewModel : ViewModelBase
         await throttle.Finalize();
         DismissHud();
         // Matched on FodaClubId. With no match the user gets an error alert and no page is opened.
-        var fodaID = clubAccessModels.FirstOrDefault(x => x.FodaClubId == fodaClubId);
+        var clubAccess = clubAccessModels.FirstOrDefault(x => x.FodaClubId == fodaClubId);
 
-        if (fodaID != null)
+        if (clubAccess != null)
         {
-            RequestPage(new System.AppPageManager.PageRequest<ClubAccessModel>("KlubOfficePlayerCertificateRequestListPage", fodaID));
+            RequestPage(new System.AppPageManager.PageRequest<ClubAccessModel>("KlubOfficePlayerCertificateRequestListPage", clubAccess));
         }
         else
         {

@@ -888,15 +888,15 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
             int index = TabFlags.IndexOf(TabFlag.TeamCard);
 
-            string strVT = "";
+            string badgeText = "";
                 
             // With officials shown, 11 players and an official count still at -1 give "11/0".
             // Without officials the badge is just "11".
-            strVT = TeamCard.ShowOfficials ?
+            badgeText = TeamCard.ShowOfficials ?
             $"{_teamCardPlayersCount.Clamp(0, int.MaxValue)}/{_teamCardOfficialsCount.Clamp(0, int.MaxValue)}" :
             $"{_teamCardPlayersCount.Clamp(0, int.MaxValue)}";
 
-            UpdateTabBarBadgeValue(index, strVT);
+            UpdateTabBarBadgeValue(index, badgeText);
 
             // The opponent badge is only written when the opponent count is not negative and
             // opponent players are not hidden.
@@ -904,11 +904,11 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             {
                 index = TabFlags.IndexOf(TabFlag.TeamCardOpponent);
 
-                strVT = TeamCard.ShowOfficials ?
+                badgeText = TeamCard.ShowOfficials ?
                 $"{_teamCardOpponentPlayersCount.Clamp(0, int.MaxValue)}/{_teamCardOpponentOfficialsCount.Clamp(0, int.MaxValue)}" :
                 $"{_teamCardOpponentPlayersCount.Clamp(0, int.MaxValue)}";
 
-                UpdateTabBarBadgeValue(index, strVT);
+                UpdateTabBarBadgeValue(index, badgeText);
             }
         }
 

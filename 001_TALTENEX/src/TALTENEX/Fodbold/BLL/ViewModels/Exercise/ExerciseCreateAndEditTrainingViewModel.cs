@@ -177,12 +177,12 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Exercise
             IsBusy = true;
             try
             {
-                var repsonse = await ServiceAPI.Exercise.DeleteTraining(_exerciseTraining.ID, AppResources.GetCurrentUserID(), AppResources.GetDeviceID());
-                if (repsonse.IsSuccess)
+                var response = await ServiceAPI.Exercise.DeleteTraining(_exerciseTraining.ID, AppResources.GetCurrentUserID(), AppResources.GetDeviceID());
+                if (response.IsSuccess)
                 {
 
                     IsBusy = false;
-                    RxInteraction.Command.ShowToast(repsonse.MessageText);
+                    RxInteraction.Command.ShowToast(response.MessageText);
                     // The owner is told after the toast so it can close or refresh the page; this
                     // instance is not reloaded after a delete.
                     _deleteExercises?.Invoke();
@@ -190,7 +190,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Exercise
                 else
                 {
                     IsBusy = false;
-                    RxInteraction.Command.ShowToast(repsonse.MessageText);
+                    RxInteraction.Command.ShowToast(response.MessageText);
                 }
                 return new DBReturnStatus();
             }

@@ -1543,8 +1543,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.HO
             else if (item.TeamActivityPersonTaskMember != null)
             {
                 // Only members with a task person (Id > 0) have a task icon.
-                var tname = item.TeamActivityPersonTaskMember.TeamActivityTaskPerson?.Id > 0;
-                if (tname)
+                var hasTaskPerson = item.TeamActivityPersonTaskMember.TeamActivityTaskPerson?.Id > 0;
+                if (hasTaskPerson)
                 {
                     return new ImageReference(
                         Path.Combine(item.TeamActivityPersonTaskMember.TeamActivityTaskPerson.ImagePath.GetRemoteGetDirectoryPath(), item.TeamActivityPersonTaskMember.TeamActivityTaskPerson.ImageName),

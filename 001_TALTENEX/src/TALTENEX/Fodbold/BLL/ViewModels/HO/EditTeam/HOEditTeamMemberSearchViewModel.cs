@@ -214,10 +214,10 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.HO.EditTeam
             int departmentId = SelectedDepartment != null ? SelectedDepartment.Id : 0;
             int teamDbId = SelectedTeam != null ? SelectedTeam.Id : 0;
             string name = NameSearchText ?? "";
-            int yearFom = SelectedYearFrom;
+            int yearFrom = SelectedYearFrom;
             int yearTo = SelectedYearTo;
             List<MemberModel> response = await TeamMember.GetMemberSearch(teamId, clubGuidHome, clubGuidCoop, departmentId,
-                teamDbId, name, yearFom, yearTo);
+                teamDbId, name, yearFrom, yearTo);
             IsBusy = false;
             if (response != null)
             {
