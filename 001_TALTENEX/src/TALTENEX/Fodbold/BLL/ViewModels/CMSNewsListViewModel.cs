@@ -220,9 +220,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             }
             catch
             {
-                var res = new DBReturnDTO() { Value = -3, Message = "Der opstod desværre en fejl under sletningen." };
-
-                return res;
+                return new DBReturnDTO() { Value = -3, Message = "Der opstod desværre en fejl under sletningen." };
             }
         }
 

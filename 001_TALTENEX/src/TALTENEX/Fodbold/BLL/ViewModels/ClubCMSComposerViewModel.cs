@@ -225,10 +225,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
 
         // SAVE TO FILE
-        var result = AppFileAPI.ClubCMS.SaveNewsDraft(WorkingItem);
-
-
-        return result;
+        return AppFileAPI.ClubCMS.SaveNewsDraft(WorkingItem);
       }
       catch (Exception e)
       {

@@ -159,9 +159,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 		{
 			try
 			{
-				var result = await ServiceAPI.ClubCard.InsertClubCardSponsorVisit(cardModel.Person.ID, cardModel.Id, new int[] { sponsor.Id }, CardSponsorVisitType.SponsorPage, null);
-
-				return result;
+				return await ServiceAPI.ClubCard.InsertClubCardSponsorVisit(cardModel.Person.ID, cardModel.Id, new int[] { sponsor.Id }, CardSponsorVisitType.SponsorPage, null);
 			}
 			catch
 			{

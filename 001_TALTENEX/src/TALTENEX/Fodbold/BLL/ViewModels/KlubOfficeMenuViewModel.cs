@@ -144,8 +144,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 if (response == null)
                 {
                     ShowAlertDialog(TXT.DefaultErrorMessage, TXT.Error, TXT.Close);
-                    DBReturnStatus status = DBReturnStatus.FromNullResponse();
-                    return status;
+                    return DBReturnStatus.FromNullResponse();
                 }
 
                 if (!response.IsSuccess)

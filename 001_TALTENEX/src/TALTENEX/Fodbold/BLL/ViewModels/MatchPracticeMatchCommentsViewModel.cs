@@ -92,9 +92,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 // Only the user id is needed to attribute the comment; the person id is discarded.
                 UserAccount.ReadUserAndPerson(out int userId, out long _);
 
-                var result = await ServiceAPI.MatchPractice.SaveTeamPracticeMatchRequestComment(matchRequest.Id, userId, comment.Comment);
-
-                return result;
+                return await ServiceAPI.MatchPractice.SaveTeamPracticeMatchRequestComment(matchRequest.Id, userId, comment.Comment);
             }
             catch (Exception e)
             {
@@ -114,9 +112,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
                 UserAccount.ReadUserAndPerson(out int userId, out long _);
 
-                var result = await ServiceAPI.MatchPractice.DeleteTeamPracticeMatchRequestComment(comment.Id, userId);
-
-                return result;
+                return await ServiceAPI.MatchPractice.DeleteTeamPracticeMatchRequestComment(comment.Id, userId);
             }
             catch (Exception e)
             {

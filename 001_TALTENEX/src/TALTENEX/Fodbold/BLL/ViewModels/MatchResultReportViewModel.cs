@@ -94,9 +94,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                     singleSet.Add(i.ToString());
                 }
 
-                var nestedSet = new List<List<string>> { singleSet , singleSet };
-
-                return nestedSet;
+                return new List<List<string>> { singleSet , singleSet };
             }
         }
 
@@ -110,9 +108,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                     singleSet.Add(i.ToString());
                 }
 
-                var nestedSet = new List<List<string>> { singleSet, singleSet };
-
-                return nestedSet;
+                return new List<List<string>> { singleSet, singleSet };
             }
         }
 

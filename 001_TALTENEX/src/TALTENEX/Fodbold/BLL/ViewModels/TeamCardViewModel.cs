@@ -580,9 +580,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
             // The command always yields a new, empty DBReturnStatus. The outcome is only reported
             // through the toasts above.
-            DBReturnStatus rs = new DBReturnStatus();
-            
-            return rs;
+            return new DBReturnStatus();
         }
 
         public async Task<Tuple<string, int, Exception>> AddTeamCardPlayerAsync(long personId, int playerNumber, bool isSubstitute, bool hasDispensation, bool isSubstituteKeeper, bool hasDispensationToPlaySameDay)

@@ -1781,9 +1781,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             });
 
             // Returned in number order. No formation-based ordering is applied.
-            var toSortWithFormation = tmp;
-
-            return toSortWithFormation;
+            return tmp;
         }
 
         public List<MatchTeamCardPersonDTO> GetOfficialsForLineup(TeamSide teamSide)

@@ -28,8 +28,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
                 var result = await client.Post(payload);
                 
-                var cards = TALTENEX.Fodbold.BLL.DAL.AppService.DTO.WalletCardDTO.ParseList(result);
-                return cards;
+                return TALTENEX.Fodbold.BLL.DAL.AppService.DTO.WalletCardDTO.ParseList(result);
             }
             catch
             {
