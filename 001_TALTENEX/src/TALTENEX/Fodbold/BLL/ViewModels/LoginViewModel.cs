@@ -194,14 +194,14 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             // the provider from it.
             valueObservables.Add(RxMessageBus.Listen<SsoInfo>("FacebookUserInfoReceived").Subscribe(sso =>
             {
-                LoginTypeProgressing = 2;
+                LoginTypeProgressing = LoginTypes.FacebookLogin;
 
                 HandleSsoInfo(sso);
             }));
 
             valueObservables.Add(RxMessageBus.Listen<SsoInfo>("AppleSignInUserInfoReceived").Subscribe(sso =>
             {
-                LoginTypeProgressing = 3;
+                LoginTypeProgressing = LoginTypes.AppleLogin;
 
                 HandleSsoInfo(sso);
             }));
@@ -217,7 +217,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
         {
             LogInSuccess = null;
             LogInProgressing = true;
-            LoginTypeProgressing = 1;
+            LoginTypeProgressing = LoginTypes.TALTENEXLogin;
 
             // The short delay lets the progress state reach the view before the network call
             // starts.
