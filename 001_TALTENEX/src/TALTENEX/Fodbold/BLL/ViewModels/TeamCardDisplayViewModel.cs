@@ -383,7 +383,7 @@ public class TeamCardDisplayViewModel : ViewModelBase
                     // Person.FullName.
                     grouped[0].Add(new TeamCardItemModel()
                     {
-                        ID = -100,
+                        ID = TeamCardItemModel.NoneSetInfoItemID,
                         SectionTitle = "Spillere"
                     });
                 }
@@ -429,7 +429,7 @@ public class TeamCardDisplayViewModel : ViewModelBase
                 {
                     grouped[0].Add(new TeamCardItemModel()
                     {
-                        ID = -100,
+                        ID = TeamCardItemModel.NoneSetInfoItemID,
                         SectionTitle = "Spillere"
                     });
                 }
@@ -477,7 +477,7 @@ public class TeamCardDisplayViewModel : ViewModelBase
             {
                 officialsGroup.Add(new TeamCardItemModel()
                 {
-                    ID = -100,
+                    ID = TeamCardItemModel.NoneSetInfoItemID,
                     SectionTitle = "Officials"
                 });
             }
@@ -520,7 +520,7 @@ public class TeamCardDisplayViewModel : ViewModelBase
                 {
                     ShowVisualClickEffect = !_isOpponent
                 };
-                if (payload.ID != -100)
+                if (payload.ID != TeamCardItemModel.NoneSetInfoItemID)
                 {
                     x.Title = payload.Person.FullName;
                     if (payload.IsPlayer)

@@ -123,7 +123,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Match
 					CellIdentifier = tid.ToString(),
 					TileConfiguration = cfg,
 					SectionHeaderConfiguration = new ListSectionHeaderConfiguration { Title = "Spillere" },
-					Payload = new TeamCardItemModel { ID = -100 } //-100 SIGNALS EMPTY ROW
+					Payload = new TeamCardItemModel { ID = TeamCardItemModel.NoneSetInfoItemID } //-100 SIGNALS EMPTY ROW
 				};
 				mylist.Add(model);
 			}
@@ -166,7 +166,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Match
 						CellIdentifier = tid.ToString(),
 						TileConfiguration = cfg,
 						SectionHeaderConfiguration = new ListSectionHeaderConfiguration { Title = "Officials" },
-						Payload = new TeamCardItemModel { ID = -100 } //-100 SIGNALS EMPTY ROW
+						Payload = new TeamCardItemModel { ID = TeamCardItemModel.NoneSetInfoItemID } //-100 SIGNALS EMPTY ROW
 					};
 					mylist2.Add(model);
 				}
