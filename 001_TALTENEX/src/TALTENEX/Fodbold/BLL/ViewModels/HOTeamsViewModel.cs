@@ -24,7 +24,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
     public class HOTeamsViewModel : HOViewModelBase
     {
         /// <summary>
-        /// Each call to the getter builds a new array and looks up the texts again. The loop at 263
+        /// Each call to the getter builds a new array and looks up the texts again. The loop in InitPageHeaderItems
         /// reads it on every iteration.
         /// </summary>
         static (string, string, bool)[] Tabs
