@@ -468,12 +468,12 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             }
             
             
-            const int USR_PW_LENTGH_LIMIT = 4;
+            const int USR_PW_LENGTH_LIMIT = 4;
             // Usernames need at least 4 characters; for example "abc" is rejected and "abcd" is
             // accepted.
-            if (_userNameText.IsNullEmptyOrWhiteSpace() || _userNameText.Length < USR_PW_LENTGH_LIMIT)
+            if (_userNameText.IsNullEmptyOrWhiteSpace() || _userNameText.Length < USR_PW_LENGTH_LIMIT)
             {
-                RxInteraction.Command.ShowAlertDialog("Brugernavnet kræver en længde på mindst " + USR_PW_LENTGH_LIMIT + " karakterer");
+                RxInteraction.Command.ShowAlertDialog("Brugernavnet kræver en længde på mindst " + USR_PW_LENGTH_LIMIT + " karakterer");
                 return false;
             }
 
