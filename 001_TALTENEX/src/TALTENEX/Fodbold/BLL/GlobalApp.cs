@@ -412,7 +412,7 @@ TALTENEX udleverer ikke informationer om dig til tredjepart. Dog undtaget situat
                 // through Instance, so later calls skip this block.
                 GlobalApp.Init(context.PackageManager.GetPackageInfo(context.PackageName, 0).PackageName,
                                context.PackageManager.GetPackageInfo(context.PackageName, 0).VersionName,
-                               (int)context.PackageManager.GetPackageInfo(context.PackageName, 0).VersionCode,
+                               context.PackageManager.GetPackageInfo(context.PackageName, 0).VersionCode,
                                context.PackageName,
                                Build.VERSION.Release,
                                AlreTor.BLL.Platform.Android);

@@ -42,7 +42,7 @@ namespace TALTENEX.Fodbold.BLL
             {
                 return new PersonDTO()
                 {
-                    ID = (long)person.Id,
+                    ID = person.Id,
                     FirstName = person.FirstName,
                     LastName = person.LastName,
                     Gender = person.Gender,

@@ -85,10 +85,10 @@ namespace TALTENEX.Fodbold.BLL.ControlConfiguration
         /// <summary>
         /// Icon size in pixels, converted from 16 units through Px.
         /// </summary>
-        public static int PreferredIconSize => (int)16.Px();
-        public int PreferredButtonHeight { get; set; } = (int)40.Px();
+        public static int PreferredIconSize => 16.Px();
+        public int PreferredButtonHeight { get; set; } = 40.Px();
 
-        public int FDKButtonSpacing { get; set; } = (int)10.Px();
+        public int FDKButtonSpacing { get; set; } = 10.Px();
 
         public Action<ButtonGroupConfiguration> UpdateButtons { get; set; }
         #endregion

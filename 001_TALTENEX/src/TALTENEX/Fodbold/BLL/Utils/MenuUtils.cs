@@ -309,7 +309,7 @@ namespace TALTENEX.Fodbold.BLL.Utils
                 public static int DefaultIconSize => 26.Px();
                 public static int DefaultSquareSize => 55.Px();
                 public static int DefaultCornerRadius => 12.Px();
-                public static int DefaultVerticalSpacing => (int)10.Px();
+                public static int DefaultVerticalSpacing => 10.Px();
 
                 public static SSMenuControlItemModel RedItem()
                 {
@@ -361,7 +361,7 @@ namespace TALTENEX.Fodbold.BLL.Utils
                 /// </summary>
                 public static int DefaultSquareSize = 55.Px();
                 public static int DefaultCornerRadius = 12.Px();
-                public static int DefaultVerticalSpacing = (int)10.Px();
+                public static int DefaultVerticalSpacing = 10.Px();
 
                 public static SSMenuControlItemModel RedItem()
                 {

@@ -132,7 +132,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
 			}
 			private set
 			{
-				_Type = (TeamActivityType)value;
+				_Type = value;
 			}
 		}
 
