@@ -15,8 +15,7 @@ namespace TALTENEX.Fodbold.BLL.Extensions
         public static string StatusDisplayText(this Passport passport)
         {
             // Only the inactive text is upper-cased.
-            var text = passport.IsActive() ? TXT.Get("active2") : TXT.Get("inactive2").ToUpper();
-            return text;
+            return passport.IsActive() ? TXT.Get("active2") : TXT.Get("inactive2").ToUpper();
         }
     }
 }

@@ -38,8 +38,7 @@ namespace TALTENEX.Fodbold.BLL.Helper
         /// </summary>
         public static DateTime GetUndefined()
         {
-            var result = DateHelper.ParseISO8601ExtendedDateString("0001-01-01T00:00:00");
-            return result;
+            return DateHelper.ParseISO8601ExtendedDateString("0001-01-01T00:00:00");
         }
 
         /// <summary>
@@ -67,28 +66,24 @@ namespace TALTENEX.Fodbold.BLL.Helper
         /// </summary>
         public static string GetMatchProgramRoundDateString(DateTime dt)
         {
-            var str = string.Format("{0} {1}", DanishDayNames[(int)dt.DayOfWeek], dt.ToString("dd.MM.yyyy"));
-            return str;
+            return string.Format("{0} {1}", DanishDayNames[(int)dt.DayOfWeek], dt.ToString("dd.MM.yyyy"));
         }
 
         public static string GetMatchProgramWeekDateString(DateTime dt, int weekNumer, string prefix, bool displayYear)
         {
             if (displayYear)
             {
-                var str = string.Format("{0} {1}, {2}", prefix, weekNumer.ToString(), dt.Year.ToString());
-                return str;
+                return string.Format("{0} {1}, {2}", prefix, weekNumer.ToString(), dt.Year.ToString());
             }
             else
             {
-                var str = string.Format("{0} {1}", prefix, weekNumer.ToString());
-                return str;
+                return string.Format("{0} {1}", prefix, weekNumer.ToString());
             }
         }
 
         public static string GetMatchProgramMonthDateString(DateTime dt)
         {
-            var str = string.Format("{0} {1}", DanishMonthNames[dt.Month - 1], dt.ToString("yyyy"));
-            return str;
+            return string.Format("{0} {1}", DanishMonthNames[dt.Month - 1], dt.ToString("yyyy"));
         }
 
         #endregion
@@ -111,14 +106,12 @@ namespace TALTENEX.Fodbold.BLL.Helper
             var dayOfMonth = dt.Day;
             var month = DanishMonthNames[dt.Month - 1].ToLower();
             var time = dt.ToString("HH:mm");
-            var result = $"{day} d. {dayOfMonth}. {month} kl. {time}";
-            return result;
+            return $"{day} d. {dayOfMonth}. {month} kl. {time}";
         }
 
         public static string GetMonthNameFullYearDateString(DateTime dt)
         {
-            var str = string.Format("{0} {1}", DanishMonthNames[dt.Month - 1], dt.ToString("yyyy"));
-            return str;
+            return string.Format("{0} {1}", DanishMonthNames[dt.Month - 1], dt.ToString("yyyy"));
         }
 
         public static string GetHODialogStatusTime(DateTime dt)
@@ -178,8 +171,7 @@ namespace TALTENEX.Fodbold.BLL.Helper
         {
             var c = DanishMonthNames[dt.Month - 1].ToLower();
             var dnl = DanishDayNamesShort[(int)dt.DayOfWeek];
-            var result = string.Format("{0} d. {1}. {2} {3}", dnl, dt.Day, c, dt.Year);
-            return result;
+            return string.Format("{0} d. {1}. {2} {3}", dnl, dt.Day, c, dt.Year);
         }
 
         public static string GetDateMonthYearTimeString(DateTime dt)
@@ -187,8 +179,7 @@ namespace TALTENEX.Fodbold.BLL.Helper
             var c = DanishMonthNames[dt.Month - 1].ToLower();
             var dnl = DanishDayNamesShort[(int)dt.DayOfWeek];
             var time = dt.ToString("HH:mm");
-            var result = string.Format("{0} d. {1}. {2} {3} kl. {4}", dnl, dt.Day, c, dt.Year, time);
-            return result;
+            return string.Format("{0} d. {1}. {2} {3} kl. {4}", dnl, dt.Day, c, dt.Year, time);
         }
 
         /// <summary>
@@ -199,8 +190,7 @@ namespace TALTENEX.Fodbold.BLL.Helper
             var c = DanishMonthNames[dt.Month - 1].ToLower();
             var dnl = DanishDayNamesShort[(int)dt.DayOfWeek];
             var time = dt.ToString("HH:mm:ss");
-            var result = string.Format("{0} d. {1}. {2} {3} kl. {4}", dnl, dt.Day, c, dt.Year, time);
-            return result;
+            return string.Format("{0} d. {1}. {2} {3} kl. {4}", dnl, dt.Day, c, dt.Year, time);
         }
 
         public static string GetDefaultFriendlyDateString(DateTime dt)

@@ -29,8 +29,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.API
                     payload.AddItem("Pool", poolId);
                     var json = await proxy.Post(payload);
                     SSLogger.Log(json);
-                    var list = MatchVideoDTO.ParseList(json);
-                    return list;
+                    return MatchVideoDTO.ParseList(json);
                 }
                 catch
                 {

@@ -73,8 +73,7 @@ public static partial class ServiceAPI
 
                 var res = await service.Get();
                 Console.WriteLine(res);
-                var liveMatchInfo = LiveMatchInfo.FromServiceResponse(res!);
-                return liveMatchInfo;
+                return LiveMatchInfo.FromServiceResponse(res!);
             }
             catch
             {

@@ -196,8 +196,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
         {
             try
             {
-                ClubActivityDTO login = new ClubActivityDTO(xe);
-                return login;
+                return new ClubActivityDTO(xe);
             }
             catch
             {

@@ -89,8 +89,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
         {
             try
             {
-                ClubActivityOrderLineDTO login = new ClubActivityOrderLineDTO(xe);
-                return login;
+                return new ClubActivityOrderLineDTO(xe);
             }
             catch
             {

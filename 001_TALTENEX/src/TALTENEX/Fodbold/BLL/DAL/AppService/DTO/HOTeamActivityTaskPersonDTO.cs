@@ -210,8 +210,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
 			try
 			{
 				HOTeamActivityTaskPersonDTO m = new HOTeamActivityTaskPersonDTO();
-				var single = m.ParseXElement(xc) ? m : null;
-				return single;
+				return m.ParseXElement(xc) ? m : null;
 			}
 			catch
 			{

@@ -68,8 +68,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
                 // the second call.
                 xdoc.Root.StripNameSpaces();
 
-                var r = new ServiceResult<NTeamTeamTypeDTO>(NTeamTeamTypeDTO.GetList(xdoc.Root.StripNameSpaces()));
-                return r;
+                return new ServiceResult<NTeamTeamTypeDTO>(NTeamTeamTypeDTO.GetList(xdoc.Root.StripNameSpaces()));
             }
             catch (Exception ex)
             {

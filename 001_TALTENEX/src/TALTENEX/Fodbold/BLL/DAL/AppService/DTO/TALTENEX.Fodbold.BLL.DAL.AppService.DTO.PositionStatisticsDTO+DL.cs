@@ -30,13 +30,11 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
             {
                 XElement xe = XDocument.Parse(xml).Root.StripNameSpaces();
                 PositionStatisticsDTO item = GetSingle(xe);
-                var result = new ServiceResult<PositionStatisticsDTO>(item);
-                return result;
+                return new ServiceResult<PositionStatisticsDTO>(item);
             }
             catch (System.Exception ex)
             {
-                var result = new ServiceResult<PositionStatisticsDTO>(false, ex);
-                return result;
+                return new ServiceResult<PositionStatisticsDTO>(false, ex);
             }
         }
 

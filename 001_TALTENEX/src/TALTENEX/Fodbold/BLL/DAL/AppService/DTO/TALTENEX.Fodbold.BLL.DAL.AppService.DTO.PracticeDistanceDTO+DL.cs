@@ -27,13 +27,11 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
             {
                 XElement xe = XDocument.Parse(xml).Root.StripNameSpaces();
                 PracticeDistanceDTO item = GetSingle(xe);
-                var result = new ServiceResult<PracticeDistanceDTO>(item);
-                return result;
+                return new ServiceResult<PracticeDistanceDTO>(item);
             }
             catch (System.Exception ex)
             {
-                var result = new ServiceResult<PracticeDistanceDTO>(false, ex);
-                return result;
+                return new ServiceResult<PracticeDistanceDTO>(false, ex);
             }
         }
 
@@ -47,13 +45,11 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
             {
                 XElement xe = XDocument.Parse(xml).Root.StripNameSpaces();
                 var item = GetList(xe);
-                var result = new ServiceResult<PracticeDistanceDTO>(item);
-                return result;
+                return new ServiceResult<PracticeDistanceDTO>(item);
             }
             catch (System.Exception ex)
             {
-                var result = new ServiceResult<PracticeDistanceDTO>(false, ex);
-                return result;
+                return new ServiceResult<PracticeDistanceDTO>(false, ex);
             }
         }
 

@@ -22,13 +22,11 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
             {
                 XElement xe = XDocument.Parse(xml).Root.StripNameSpaces();
                 PracticeLevelDTO item = GetSingle(xe);
-                var result = new ServiceResult<PracticeLevelDTO>(item);
-                return result;
+                return new ServiceResult<PracticeLevelDTO>(item);
             }
             catch (System.Exception ex)
             {
-                var result = new ServiceResult<PracticeLevelDTO>(false, ex);
-                return result;
+                return new ServiceResult<PracticeLevelDTO>(false, ex);
             }
         }
 
@@ -38,13 +36,11 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
             {
                 XElement xe = XDocument.Parse(xml).Root.StripNameSpaces();
                 var item = GetList(xe);
-                var result = new ServiceResult<PracticeLevelDTO>(item);
-                return result;
+                return new ServiceResult<PracticeLevelDTO>(item);
             }
             catch (System.Exception ex)
             {
-                var result = new ServiceResult<PracticeLevelDTO>(false, ex);
-                return result;
+                return new ServiceResult<PracticeLevelDTO>(false, ex);
             }
         }
 

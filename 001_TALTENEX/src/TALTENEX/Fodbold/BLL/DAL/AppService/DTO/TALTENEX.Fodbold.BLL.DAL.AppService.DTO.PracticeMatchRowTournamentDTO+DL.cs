@@ -33,13 +33,11 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
             {
                 XElement xe = XDocument.Parse(xml).Root.StripNameSpaces();
                 PracticeMatchRowTournamentDTO item = GetSingle(xe);
-                var result = new ServiceResult<PracticeMatchRowTournamentDTO>(item);
-                return result;
+                return new ServiceResult<PracticeMatchRowTournamentDTO>(item);
             }
             catch (System.Exception ex)
             {
-                var result = new ServiceResult<PracticeMatchRowTournamentDTO>(false, ex);
-                return result;
+                return new ServiceResult<PracticeMatchRowTournamentDTO>(false, ex);
             }
         }
 
@@ -49,13 +47,11 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
             {
                 XElement xe = XDocument.Parse(xml).Root.StripNameSpaces();
                 var item = GetList(xe);
-                var result = new ServiceResult<PracticeMatchRowTournamentDTO>(item);
-                return result;
+                return new ServiceResult<PracticeMatchRowTournamentDTO>(item);
             }
             catch (System.Exception ex)
             {
-                var result = new ServiceResult<PracticeMatchRowTournamentDTO>(false, ex);
-                return result;
+                return new ServiceResult<PracticeMatchRowTournamentDTO>(false, ex);
             }
         }
 

@@ -34,13 +34,11 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
             {
                 XElement xe = XDocument.Parse(xml).Root.StripNameSpaces();
                 PracticeResponseStatusDTO item = GetSingle(xe);
-                var result = new ServiceResult<PracticeResponseStatusDTO>(item);
-                return result;
+                return new ServiceResult<PracticeResponseStatusDTO>(item);
             }
             catch (System.Exception ex)
             {
-                var result = new ServiceResult<PracticeResponseStatusDTO>(false, ex);
-                return result;
+                return new ServiceResult<PracticeResponseStatusDTO>(false, ex);
             }
         }
 
@@ -50,13 +48,11 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
             {
                 XElement xe = XDocument.Parse(xml).Root.StripNameSpaces();
                 var item = GetList(xe);
-                var result = new ServiceResult<PracticeResponseStatusDTO>(item);
-                return result;
+                return new ServiceResult<PracticeResponseStatusDTO>(item);
             }
             catch (System.Exception ex)
             {
-                var result = new ServiceResult<PracticeResponseStatusDTO>(false, ex);
-                return result;
+                return new ServiceResult<PracticeResponseStatusDTO>(false, ex);
             }
         }
 

@@ -38,8 +38,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.API.FDK
                 {
                     return new Response<Condition>(new ServiceNullResponseException());
                 }
-                var response = new Response<Condition>(service.ParseResponse<Condition>(result));
-                return response;
+                return new Response<Condition>(service.ParseResponse<Condition>(result));
             }
             catch (Exception ex)
             {
@@ -65,8 +64,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.API.FDK
                 {
                     return new Response<Condition>(new ServiceNullResponseException());
                 }
-                var response = new Response<Condition>(service.ParseResponse<Condition>(result));
-                return response;
+                return new Response<Condition>(service.ParseResponse<Condition>(result));
             }
             catch (Exception ex)
             {
