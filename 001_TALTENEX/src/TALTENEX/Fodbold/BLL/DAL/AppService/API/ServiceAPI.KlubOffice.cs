@@ -265,7 +265,7 @@ public static partial class ServiceAPI
                 var service = new ServiceProxy<string>(ApiMethod("KlubOffice", $"RejectPlayerCertificateRequest"), Lib.TaltenexWebApi);
                 service.AddQueryStringParameter("deviceId", Lib.AppResources.GetDevice().ID);
                 service.AddQueryStringParameter("appversion", Lib.AppResources.GetAppVersion()?.ToString());
-                var payload = new KOPlayerCertificateRejectModelateModel() { Id = id, UserId = userId, Remark = remark, QuestionAnswerList = questionnaireAnswers};
+                var payload = new KOPlayerCertificateRejectModel() { Id = id, UserId = userId, Remark = remark, QuestionAnswerList = questionnaireAnswers};
                 var response = await service.Post(payload);
                 return service.ParseResponse<DBReturnStatus>(response);
             }

@@ -5,7 +5,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO.KlubOffice
     /// <summary>
     /// Rejects a player certificate request, with the reason and the questionnaire answers.
     /// </summary>
-    public class KOPlayerCertificateRejectModelateModel
+    public class KOPlayerCertificateRejectModel
     {
         public int Id { get; set; }
         public int UserId { get; set; }
