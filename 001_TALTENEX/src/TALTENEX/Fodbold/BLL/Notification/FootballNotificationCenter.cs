@@ -126,9 +126,9 @@ public class FootballNotificationCenter : SSNotificationCenter {
                     int teamId = deepLink.GetQueryParameterValue("teamId").ToInt();
                     bool isReferee = deepLink.GetQueryParameterValue("referee").ToInt().ToBoolean();
 
-                    // referee=1 counts only when UserType.HasTypeID(5). Otherwise statistics open
+                    // referee=1 counts only when the user has the Ref_Referee type. Otherwise statistics open
                     // with isReferee false.
-                    if (isReferee && !UserType.HasTypeID(5)) {
+                    if (isReferee && !UserType.HasTypeID((int)UserType.TypeName.Ref_Referee)) {
                         isReferee = false;
                     }
 

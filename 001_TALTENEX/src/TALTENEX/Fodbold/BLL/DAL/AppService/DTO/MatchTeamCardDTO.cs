@@ -387,7 +387,7 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
                     return result;
 
                 Players.ForEach(x => result[0].Add(new TeamCardItemModel { ID = x.ID, Number = x.Number, IsSubstitue = x.IsSubstitue, HasDispensation = x.HasDispensation, HasDispensationToPlaySameDay = x.HasDispensationToPlaySameDay, IsSubstituteKeeper = x.IsSubstituteKeeper, ProfileImage = x.ProfileImage, Person = new PersonDTO { ID = x.PersonID, FirstName = x.PersonFirstName, LastName = x.PersonLastName, BirthDate = x.PersonBirthDate }, SectionTitle = "Spillere", IsGrassrootPlayer = true }));
-                result[1].Add(new TeamCardItemModel { ID = -100, SectionTitle = "Officials" });
+                result[1].Add(new TeamCardItemModel { ID = TeamCardItemModel.NoneSetInfoItemID, SectionTitle = "Officials" });
 
                 return result;
             }
