@@ -897,11 +897,11 @@ public static class ListItemModelFactory
                     // Convert.ChangeType throws when the value cannot become a DateTime, which
                     // makes the calling Wrap return null. Months run 1 to 12, so subtract 1 to
                     // index the name table.
-                    DateTime dateTime2 = (DateTime)Convert.ChangeType(obj, typeof(System.DateTime));
-                    return DateUtils.DanishMonthNames[dateTime2.Month - 1];
+                    DateTime monthDate = (DateTime)Convert.ChangeType(obj, typeof(System.DateTime));
+                    return DateUtils.DanishMonthNames[monthDate.Month - 1];
                 case SectionTitleDateTimeFormatting.Year:
-                    DateTime dateTime3 = (DateTime)Convert.ChangeType(obj, typeof(System.DateTime));
-                    return dateTime3.Year.ToString();
+                    DateTime yearDate = (DateTime)Convert.ChangeType(obj, typeof(System.DateTime));
+                    return yearDate.Year.ToString();
                 case SectionTitleDateTimeFormatting.MonthYear:
                     DateTime dateTime = (DateTime)Convert.ChangeType(obj, typeof(System.DateTime));
                     // Example: a date in March 2024 gives the March name from the table, then "
