@@ -285,7 +285,7 @@ namespace TALTENEX.Fodbold.BLL.Auth
 				new UserType().ClearTable();
 
 				PersonActivityFiltersUtil.ClearFilters();
-				CaldeTraUtils.Stop();
+				UXCamUtils.Stop();
 				ViewModels.ViewModelBase.UserMenuMainItem = ViewModels.ViewModelBase.UserMenuMainFallbackItem;
 			}
 
@@ -418,7 +418,7 @@ namespace TALTENEX.Fodbold.BLL.Auth
 
 				FetchMessageCenterUnReadMessageCount(remoteTaltenexUser.PersonId);
 
-				CaldeTraUtils.Start(LocalUser.UserID);
+				UXCamUtils.Start(LocalUser.UserID);
 
 				return true;
 			}

@@ -680,7 +680,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 GetAllData.Execute().Subscribe();
             }
 
-            InitCaldeTraPageSession();
+            InitUXCamPageSession();
         }
 
         public override void OnLocalUserLoggedIn(bool success)
@@ -2227,46 +2227,46 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
         }
         #endregion
 
-        public void InitCaldeTraPageSession()
+        public void InitUXCamPageSession()
         {
-            SSLogger.Log("CaldeTra ## Init MainFeed page session");
+            SSLogger.Log("UXCam ## Init MainFeed page session");
 
             // A new page session on every resume resets both scroll properties to 0.
-            CaldeTraPageSessionEvent = TALTENEX.Fodbold.BLL.Utils.CaldeTraEvent.CreatePageSession(this.AnalyticsTrackingScreenName);
-            CaldeTraPageSessionEvent.SetProperty("vertical_scroll", 0);
-            CaldeTraPageSessionEvent.SetProperty("horizontal_scroll", 0);
-            CaldeTraPageSessionEvent.SetProperty("roles", TALTENEX.Fodbold.BLL.Utils.CaldeTraUtils.GetRoles());
+            UXCamPageSessionEvent = TALTENEX.Fodbold.BLL.Utils.UXCamEvent.CreatePageSession(this.AnalyticsTrackingScreenName);
+            UXCamPageSessionEvent.SetProperty("vertical_scroll", 0);
+            UXCamPageSessionEvent.SetProperty("horizontal_scroll", 0);
+            UXCamPageSessionEvent.SetProperty("roles", TALTENEX.Fodbold.BLL.Utils.UXCamUtils.GetRoles());
         }
 
-        public void RecordCaldeTraVerticalScroll()
+        public void RecordUXCamVerticalScroll()
         {
-            if (this.CaldeTraPageSessionEvent != null)
+            if (this.UXCamPageSessionEvent != null)
             {
                 // The attachment keeps the ids already recorded this session, so each scroll kind
                 // is counted once. Vertical scroll is set to 1, and horizontal scroll counts
                 // distinct collections.
-                var collectedIds = (this.CaldeTraPageSessionEvent.Attachment as List<string>)!;
+                var collectedIds = (this.UXCamPageSessionEvent.Attachment as List<string>)!;
                 if (collectedIds != null && !collectedIds.Contains("_feed_vscroll_"))
                 {
                     collectedIds.Add("_feed_vscroll_");
 
-                    this.CaldeTraPageSessionEvent.SetProperty("vertical_scroll", 1);
-                    SSLogger.Log("CaldeTra ## Recorded vertical_scroll");
+                    this.UXCamPageSessionEvent.SetProperty("vertical_scroll", 1);
+                    SSLogger.Log("UXCam ## Recorded vertical_scroll");
                 }
             }
         }
 
-        public void RecordCaldeTraHorizontalScroll(string collectionId)
+        public void RecordUXCamHorizontalScroll(string collectionId)
         {
-            if (this.CaldeTraPageSessionEvent != null)
+            if (this.UXCamPageSessionEvent != null)
             {
-                var collectedIds = (this.CaldeTraPageSessionEvent.Attachment as List<string>)!;
+                var collectedIds = (this.UXCamPageSessionEvent.Attachment as List<string>)!;
                 if (collectedIds != null && !collectedIds.Contains(collectionId))
                 {
                     collectedIds.Add(collectionId);
 
-                    this.CaldeTraPageSessionEvent.IncrementIntProperty("horizontal_scroll", 1);
-                    SSLogger.Log("CaldeTra ## Recorded horizontal_scroll");
+                    this.UXCamPageSessionEvent.IncrementIntProperty("horizontal_scroll", 1);
+                    SSLogger.Log("UXCam ## Recorded horizontal_scroll");
                 }
             }
         }

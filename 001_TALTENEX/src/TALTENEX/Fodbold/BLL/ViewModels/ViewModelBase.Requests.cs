@@ -760,7 +760,7 @@ public partial class ViewModelBase
     /// <summary>
     /// The analytics session event of the page while it is shown; null when none runs.
     /// </summary>
-    public TALTENEX.Fodbold.BLL.Utils.CaldeTraEvent CaldeTraPageSessionEvent { get; set; }
+    public TALTENEX.Fodbold.BLL.Utils.UXCamEvent UXCamPageSessionEvent { get; set; }
 
     /// <summary>
     /// Opens the result report of a match. The match is read with the user's view of it; with a

@@ -210,7 +210,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PageHeaders
                         StyleManager.Dimension.PageHeaderSideMargin, Screen.Width, index =>
                         {
     
-                        }, index => ViewModel?.RecordCaldeTraHorizontalScroll(_personActivityRecyclerView.Identifier));
+                        }, index => ViewModel?.RecordUXCamHorizontalScroll(_personActivityRecyclerView.Identifier));
                     
                 _personActivityRecyclerView.SetPadding(StyleManager.Dimension.PageHeaderSideMargin, 0, StyleManager.Dimension.PageHeaderSideMargin, 0);
                 // Lets tiles scroll through the side padding instead of being cut at the margin.
@@ -317,7 +317,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PageHeaders
                         100.Px(), Screen.Width, index =>
                         {
     
-                        }, index => ViewModel?.RecordCaldeTraHorizontalScroll(_liveMatchesRecyclerView.Identifier));
+                        }, index => ViewModel?.RecordUXCamHorizontalScroll(_liveMatchesRecyclerView.Identifier));
                     
                 _liveMatchesRecyclerView.SetRelativeLayoutParameters(LP.MatchParent, 120.Px(), new LayoutRuleInfo(LayoutRules.Below, fakeView.Id));
                 _liveMatchesRecyclerView.Id = NextControlId();

@@ -216,7 +216,7 @@ public class MainFeedFragment : FragmentBase, IViewFor<MainFeedViewModel> {
 
     public override void OnGlobalScrollStarted(Direction direction) {
         base.OnGlobalScrollStarted(direction);
-        ViewModel.RecordCaldeTraVerticalScroll();
+        ViewModel.RecordUXCamVerticalScroll();
     }
 
     private void InitView() {
@@ -735,7 +735,7 @@ public class MainFeedFragment : FragmentBase, IViewFor<MainFeedViewModel> {
             startIndex);
         view.Build();
         view.SetLinearLayoutParameters(Screen.Width, presetViewHeight);
-        view.OnIndexDidChange = (x) => ViewModel.RecordCaldeTraHorizontalScroll(x.Identifier);
+        view.OnIndexDidChange = (x) => ViewModel.RecordUXCamHorizontalScroll(x.Identifier);
         return view;
     }
 

@@ -11,12 +11,12 @@ using Com.Uxcam;
 namespace TALTENEX.Fodbold.BLL.Utils
 {
     /// <summary>
-    /// Static holder for the CaldeTra session state of one signed-in user; every tracking call is
+    /// Static holder for the UXCam session state of one signed-in user; every tracking call is
     /// ignored until StartTracker has run.
     /// </summary>
-    public class CaldeTraUtils
+    public class UXCamUtils
     {
-        private const string s_key = "YOUR_CALDETRA_APP_KEY";
+        private const string s_key = "YOUR_UXCAM_APP_KEY";
 
         private static int s_userId;
         private static UserTrackingDTO s_tracking;
@@ -25,7 +25,7 @@ namespace TALTENEX.Fodbold.BLL.Utils
         /// Events waiting to be logged on a later screen, so that data such as the exit target can
         /// be added before they are sent.
         /// </summary>
-        private static List<CaldeTraEvent> s_eventQueue = new();
+        private static List<UXCamEvent> s_eventQueue = new();
 
         public static string GetRoles()
         {
@@ -77,7 +77,7 @@ namespace TALTENEX.Fodbold.BLL.Utils
         /// Adds an event to the queue, which is pushed to along on next screen.
         /// This gives us info about exit targets etc.
         /// </summary>
-        public static void QueuePageSessionEvent(CaldeTraEvent uxEvent)
+        public static void QueuePageSessionEvent(UXCamEvent uxEvent)
         {
             if (!s_running) { return; }
             if (s_eventQueue.Contains(uxEvent)) { return; }
@@ -86,7 +86,7 @@ namespace TALTENEX.Fodbold.BLL.Utils
             enrichEvent(uxEvent);
             s_eventQueue.Add(uxEvent);
 
-            SSLogger.Log($"CaldeTra ## Event queued: {uxEvent.PublishName}");
+            SSLogger.Log($"UXCam ## Event queued: {uxEvent.PublishName}");
         }
 
         /// <summary>
@@ -98,7 +98,7 @@ namespace TALTENEX.Fodbold.BLL.Utils
         }
 
         /// <summary>
-        /// Pushes page session events in the queue to CaldeTra
+        /// Pushes page session events in the queue to UXCam
         /// </summary>
         public static void DispatchPageSessionEventQueue()
         {
@@ -112,7 +112,7 @@ namespace TALTENEX.Fodbold.BLL.Utils
         }
 
         /// <summary>
-        /// Pushes regular events in the queue to CaldeTra
+        /// Pushes regular events in the queue to UXCam
         /// </summary>
         public static void DispatchEventQueue()
         {
@@ -121,9 +121,9 @@ namespace TALTENEX.Fodbold.BLL.Utils
         }
 
         /// <summary>
-        /// Logs event instantly to CaldeTra
+        /// Logs event instantly to UXCam
         /// </summary>
-        public static void LogEvent(CaldeTraEvent uxEvent)
+        public static void LogEvent(UXCamEvent uxEvent)
         {
             if (!s_running) { return; }
             enrichEvent(uxEvent);
@@ -133,7 +133,7 @@ namespace TALTENEX.Fodbold.BLL.Utils
             {
                 UXCam.LogEvent(uxEvent.PublishName, uxEvent.Properties.ToOrgJsonObject());
 
-                SSLogger.Log($"CaldeTra ## Event logged: {uxEvent.PublishName}");
+                SSLogger.Log($"UXCam ## Event logged: {uxEvent.PublishName}");
 
                 // The properties are joined one per line with a leading tab, only for the log
                 // output.
@@ -144,12 +144,12 @@ namespace TALTENEX.Fodbold.BLL.Utils
                     props = $"{props}\t-> {p.Key}: {p.Value}\n";
                 });
 
-                SSLogger.Log($"CaldeTra ## Properties:\r\n{props.TrimEnd('\n')}");
+                SSLogger.Log($"UXCam ## Properties:\r\n{props.TrimEnd('\n')}");
             }
             else
             {
                 UXCam.LogEvent(uxEvent.PublishName);
-                SSLogger.Log($"CaldeTra ## Event logged: {uxEvent.PublishName}");
+                SSLogger.Log($"UXCam ## Event logged: {uxEvent.PublishName}");
             }
         }
 
@@ -187,7 +187,7 @@ namespace TALTENEX.Fodbold.BLL.Utils
             s_running = true;
         }
 
-        private static void enrichEvent(CaldeTraEvent uxEvent)
+        private static void enrichEvent(UXCamEvent uxEvent)
         {
             // For example, an event created at 10:00:00 and enriched at 10:00:42 gets
             // prefix_duration_seconds 42, with prefix "page" for page sessions.
@@ -213,7 +213,7 @@ namespace TALTENEX.Fodbold.BLL.Utils
     /// One analytics event with a property bag; use Create or CreatePageSession so that event_type
     /// is always set.
     /// </summary>
-    public class CaldeTraEvent
+    public class UXCamEvent
     {
         private readonly Dictionary<string, object> _properties = new();
 
@@ -229,16 +229,16 @@ namespace TALTENEX.Fodbold.BLL.Utils
             Name, $"{TrackingConfig.PathPrefix1}{TrackingConfig.PathSeparator}{TrackingConfig.PathPrefix2}{TrackingConfig.PathSeparator}")}";
         public Dictionary<string, object> Properties => _properties;
         public object Attachment { get; set; }
-        private CaldeTraEvent()
+        private UXCamEvent()
         {
             // The creation time is where the timeline starts, so the duration is measured from
             // construction.
             Created = DateTime.Now;
         }
 
-        public static CaldeTraEvent Create(string name)
+        public static UXCamEvent Create(string name)
         {
-            var e = new CaldeTraEvent
+            var e = new UXCamEvent
             {
                 Name = name
             };
@@ -246,9 +246,9 @@ namespace TALTENEX.Fodbold.BLL.Utils
             return e;
         }
 
-        public static CaldeTraEvent CreatePageSession(string name)
+        public static UXCamEvent CreatePageSession(string name)
         {
-            var e = new CaldeTraEvent
+            var e = new UXCamEvent
             {
                 Name = name,
                 Attachment = new List<string>(),
