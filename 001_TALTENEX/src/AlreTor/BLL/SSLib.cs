@@ -18,10 +18,4 @@ namespace AlreTor.BLL
             public static bool HandlerSSMediaPickerRegistrationInBase { get; set; }
         }
     }
-
-    /// <summary>The library's other name for the same resource delegate.</summary>
-    public static class CaldeLin
-    {
-        public static AppResourceDelegate AppResources => SSLib.AppResources;
-    }
 }

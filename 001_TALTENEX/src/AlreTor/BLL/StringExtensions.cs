@@ -1029,7 +1029,7 @@ namespace AlreTor.BLL
         /// </summary>
         public static string ToHtmlWithViewportMetaTag(this string bodyContent, double initialScale, double maximumScale)
         {
-            var customFont = CaldeLin.AppResources.GetHtmlFontFaceCSS() ?? "";
+            var customFont = SSLib.AppResources.GetHtmlFontFaceCSS() ?? "";
             var head = "<head><meta name='viewport' content='width=device-width, initial-scale=" + initialScale.ToString() + ",maximum-scale=" + maximumScale.ToString() + "'/>" + customFont + "</head>";
             var html = $"<html>{head}<body>{bodyContent}</body></html>";
             return html;
@@ -1046,7 +1046,7 @@ namespace AlreTor.BLL
         /// </summary>
         public static string ToHtmlWithViewportMetaTag(this string bodyContent, double initialScale, double maximumScale, bool useCustomFontIfAvailable)
         {
-            var customFontFace = useCustomFontIfAvailable ? (CaldeLin.AppResources.GetHtmlFontFaceCSS() ?? "") : "";
+            var customFontFace = useCustomFontIfAvailable ? (SSLib.AppResources.GetHtmlFontFaceCSS() ?? "") : "";
             var head = "<head><meta name='viewport' content='width=device-width, initial-scale=" + initialScale.ToString() + ",maximum-scale=" + maximumScale.ToString() + "'/>" + customFontFace + "</head>";
             string html;
             string fontFamily;
@@ -1055,12 +1055,12 @@ namespace AlreTor.BLL
             {
                 // The regular app font is used when available; otherwise the system family is the
                 // fallback.
-                fontFamily = CaldeLin.AppResources.GetAppFontFamilyName(SystemFontWeight.Regular) ?? CaldeLin.AppResources.GetSystemFontFamilyName();
+                fontFamily = SSLib.AppResources.GetAppFontFamilyName(SystemFontWeight.Regular) ?? SSLib.AppResources.GetSystemFontFamilyName();
                 html = $"<html>{head}<body style='font-family:{fontFamily}; font-size: {fontSize};'>{bodyContent}</body></html>";
             }
             else
             {
-                fontFamily = CaldeLin.AppResources.GetSystemFontFamilyName();
+                fontFamily = SSLib.AppResources.GetSystemFontFamilyName();
                 html = $"<html>{head}<body style='font-family:{fontFamily}; font-size: {fontSize};'>{bodyContent}</body></html>";
             }
             return html;

@@ -9,7 +9,7 @@ using Android.Views.Animations;
 using Android.Widget;
 using AndroidX.Core.Graphics.Drawable;
 using Java.Lang;
-using static AlreTor.BLL.CaldeLin;
+using static AlreTor.BLL.SSLib;
 using AlreTor.BLL.CurrentPlatform.Animation;
 using AlreTor.BLL.CurrentPlatform.Factories;
 using AlreTor.BLL.CurrentPlatform.Views;

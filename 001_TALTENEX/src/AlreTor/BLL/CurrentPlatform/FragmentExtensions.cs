@@ -3,7 +3,7 @@ using Android.Views;
 using AndroidX.Fragment.App;
 using AlreTor.BLL.CurrentPlatform.Dialogs;
 using AlreTor.BLL.CurrentPlatform.Sheets;
-using static AlreTor.BLL.CaldeLin;
+using static AlreTor.BLL.SSLib;
 using Google.Android.Material.DatePicker;
 using Google.Android.Material.TimePicker;
 using Fragment = AndroidX.Fragment.App.Fragment;

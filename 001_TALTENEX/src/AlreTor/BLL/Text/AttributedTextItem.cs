@@ -11,7 +11,7 @@ namespace AlreTor.BLL.Text
         /// </summary>
         public Android.Graphics.Typeface Font
         {
-            get { return CaldeLin.AppResources.GetAppFont(FontWeight); }
+            get { return SSLib.AppResources.GetAppFont(FontWeight); }
         }
 
         public SystemFontWeight FontWeight { get; set; } = SystemFontWeight.Regular;

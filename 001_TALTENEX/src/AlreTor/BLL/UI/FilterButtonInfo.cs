@@ -8,7 +8,7 @@ namespace AlreTor.BLL.UI
         /// Caption comes from the "filters" text resource; the icon is a fixed resource name.
         /// </summary>
         public FilterButtonInfo(System.Action action)
-            :base(CaldeLin.AppResources.GetTextResource("filters"), action)
+            :base(SSLib.AppResources.GetTextResource("filters"), action)
         {
             this.IconResource = "MO_Filter_80";
         }

@@ -58,7 +58,7 @@ namespace AlreTor.BLL.CurrentPlatform.FlexibleScroll
 
         public virtual int MinHeaderHeight()
         {
-            return CaldeLin.AppResources.GetFlexibleScrollDefaultHeaderMinHeight();
+            return SSLib.AppResources.GetFlexibleScrollDefaultHeaderMinHeight();
         }
     }
 }

@@ -14,7 +14,7 @@ using AlreTor.BLL.CurrentPlatform.Helpers;
 using AlreTor.BLL.CurrentPlatform.Sheets;
 using AlreTor.BLL.CurrentPlatform.Utilities;
 using AlreTor.BLL.CurrentPlatform.Views;
-using static AlreTor.BLL.CaldeLin;
+using static AlreTor.BLL.SSLib;
 using AlreTor.BLL.Media;
 using Microsoft.Maui.Storage;
 using File = Java.IO.File;

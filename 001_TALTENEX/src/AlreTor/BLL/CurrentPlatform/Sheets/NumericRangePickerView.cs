@@ -4,7 +4,7 @@ using System.Linq;
 using Android.Content;
 using Android.Views;
 using Android.Widget;
-using static AlreTor.BLL.CaldeLin;
+using static AlreTor.BLL.SSLib;
 
 using AndroidX.Fragment.App;
 using AlreTor.BLL.CurrentPlatform.Views;
@@ -76,8 +76,8 @@ namespace AlreTor.BLL.CurrentPlatform.Sheets
 
             if (_includeNotChosenItem)
             {
-                _items1.Add(new Item(CaldeLin.AppResources.GetTextResource("not_chosen"), NotChosenItemData));
-                _items2.Add(new Item(CaldeLin.AppResources.GetTextResource("not_chosen"), NotChosenItemData));
+                _items1.Add(new Item(SSLib.AppResources.GetTextResource("not_chosen"), NotChosenItemData));
+                _items2.Add(new Item(SSLib.AppResources.GetTextResource("not_chosen"), NotChosenItemData));
             }
         
             

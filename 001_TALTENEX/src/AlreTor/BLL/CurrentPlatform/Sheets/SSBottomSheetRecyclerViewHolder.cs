@@ -6,7 +6,7 @@ using Android.Widget;
 
 using AndroidX.Core.Graphics;
 
-using static AlreTor.BLL.CaldeLin;
+using static AlreTor.BLL.SSLib;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Views;
 

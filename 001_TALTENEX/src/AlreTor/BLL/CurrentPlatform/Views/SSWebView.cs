@@ -11,7 +11,7 @@ using Android.Webkit;
 using Android.Widget;
 using Java.Interop;
 using Microsoft.Maui.ApplicationModel;
-using static AlreTor.BLL.CaldeLin;
+using static AlreTor.BLL.SSLib;
 using AlreTor.BLL;
 using AlreTor.BLL.ControlConfiguration;
 using AlreTor.BLL.CurrentPlatform.Utilities;
