@@ -62,7 +62,7 @@ public static class FileUtils
       string path = System.IO.Path.Combine(Android.OS.Environment.ExternalStorageDirectory.AbsolutePath, "share.png");
       FileStream fileStream = new FileStream(path, FileMode.Create);
       // Quality 100 is ignored for PNG, which is lossless.
-      bmp.Compress(Bitmap.CompressFormat.Png, 100, (Stream) fileStream);
+      bmp.Compress(Bitmap.CompressFormat.Png, 100, fileStream);
       fileStream.Close();
       return (true, path);
     }
@@ -70,7 +70,7 @@ public static class FileUtils
     {
       // Any failure, including a null bitmap, is reported as false with a null path rather than
       // thrown.
-      return (false, (string) null);
+      return (false, null);
     }
   }
 }

@@ -9,7 +9,7 @@ public static class GooglePlayUtils
   public static (bool success, string message, int code) IsPlayServicesAvailable(Context context)
   {
     bool playServicesAvailable = false;
-    string str = (string) null;
+    string str = null;
     // Zero is the success result; any other code is an error code.
     int code = GoogleApiAvailability.Instance.IsGooglePlayServicesAvailable(context);
     switch (code)

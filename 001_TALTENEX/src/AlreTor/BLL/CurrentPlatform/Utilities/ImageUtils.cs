@@ -28,9 +28,9 @@ public static class ImageUtils
     bool fromCamera = false)
   {
     // Returns null when the file path or EXIF read fails; callers must handle null.
-    Task<ImageMetaData> task = new Task<ImageMetaData>((Func<ImageMetaData>) (() =>
+    Task<ImageMetaData> task = new Task<ImageMetaData>(() =>
     {
-      ImageMetaData imageMetaData = (ImageMetaData) null;
+      ImageMetaData imageMetaData = null;
       try
       {
         string filePath;
@@ -55,7 +55,7 @@ public static class ImageUtils
       {
       }
       return imageMetaData;
-    }));
+    });
     task.Start();
     await task;
     return task.Result;
@@ -87,7 +87,7 @@ public static class ImageUtils
     Android.Net.Uri fileUri,
     bool fromCamera = false)
   {
-    Task<Bitmap> task = new Task<Bitmap>((Func<Bitmap>) (() =>
+    Task<Bitmap> task = new Task<Bitmap>(() =>
     {
       try
       {
@@ -115,7 +115,7 @@ public static class ImageUtils
       {
       }
       return bitmap;
-    }));
+    });
     task.Start();
     await task;
     bitmap = task.Result;
@@ -133,7 +133,7 @@ public static class ImageUtils
   {
     try
     {
-      ImageMetaData imageMetaData = (ImageMetaData) null;
+      ImageMetaData imageMetaData = null;
       try
       {
         string filePath;
@@ -179,7 +179,7 @@ public static class ImageUtils
   {
     // Asks the media provider for the file-system path column of the URI.
     string[] projection = new string[1]{ "_data" };
-    ICursor cursor = context.ContentResolver.Query(uri, projection, (string) null, (string[]) null, (string) null);
+    ICursor cursor = context.ContentResolver.Query(uri, projection, null, null, null);
     int columnIndex = cursor.GetColumnIndex("_data");
     cursor.MoveToFirst();
     return cursor.GetString(columnIndex);
@@ -235,7 +235,7 @@ public static class ImageUtils
     }
     catch (Exception ex)
     {
-      return (Bitmap) null;
+      return null;
     }
   }
 
@@ -251,7 +251,7 @@ public static class ImageUtils
     }
     catch (Exception ex)
     {
-      return (Bitmap) null;
+      return null;
     }
   }
 
@@ -274,7 +274,7 @@ public static class ImageUtils
     }
     catch (Exception ex)
     {
-      return (Bitmap) null;
+      return null;
     }
   }
 
@@ -286,7 +286,7 @@ public static class ImageUtils
     }
     catch (Exception ex)
     {
-      return (Bitmap) null;
+      return null;
     }
   }
 
@@ -298,17 +298,17 @@ public static class ImageUtils
       Bitmap bitmap = (await new HttpClient().GetByteArrayAsync(imageUrl)).ToBitmap();
       if (bitmap != null)
         return bitmap;
-      return (Bitmap) null;
+      return null;
     }
     catch (HttpRequestException ex)
     {
-      System.SSLogger.Log((object) ex);
-      return (Bitmap) null;
+      System.SSLogger.Log(ex);
+      return null;
     }
     catch (Exception ex)
     {
-      System.SSLogger.Log((object) ex);
-      return (Bitmap) null;
+      System.SSLogger.Log(ex);
+      return null;
     }
   }
 
@@ -322,7 +322,7 @@ public static class ImageUtils
     catch (Exception ex)
     {
       System.SSLogger.Log($"Exception in ImageUtils.Base64ToBitmap -> {ex}");
-      return (Bitmap) null;
+      return null;
     }
   }
 
@@ -331,14 +331,14 @@ public static class ImageUtils
     try
     {
       MemoryStream memoryStream = new MemoryStream();
-      bmp.Compress(Bitmap.CompressFormat.Jpeg, quality, (Stream) memoryStream);
+      bmp.Compress(Bitmap.CompressFormat.Jpeg, quality, memoryStream);
       byte[] array = memoryStream.ToArray();
       return Convert.ToBase64String(array, 0, array.Length);
     }
     catch (Exception ex)
     {
       System.SSLogger.Log($"Exception in ImageUtils.BitmapToBase64 -> {ex}");
-      return (string) null;
+      return null;
     }
   }
 

@@ -19,7 +19,7 @@ public class PhoneDialer
 
   private void ShowDialog(List<string> nums)
   {
-    string message = (string) null;
+    string message = null;
     List<string> stringList = new List<string>();
     // Null and empty numbers are dropped; if none remain, no dialog is shown.
     for (int index = 0; index < nums.Count; ++index)
@@ -33,13 +33,13 @@ public class PhoneDialer
     if (stringList.Count == 1)
     {
       message = stringList.First<string>();
-      DialogUtils.ShowConfirmation(this._context, "Ring op", message, new SSAction("Fortryd"), new SSAction("Ring op", (object) message, (Action<SSAction>) (action => this.OpenDialer((string) action.Payload))));
+      DialogUtils.ShowConfirmation(this._context, "Ring op", message, new SSAction("Fortryd"), new SSAction("Ring op", message, action => this.OpenDialer((string) action.Payload)));
     }
     else
     {
       message = "Tryk på et nummer for at ringe op";
       List<SSAction> dialogOptions = new List<SSAction>();
-      stringList.ForEach((Action<string>) (x => dialogOptions.Add(new SSAction(x, (object) x, (Action<SSAction>) (action => this.OpenDialer((string) action.Payload))))));
+      stringList.ForEach(x => dialogOptions.Add(new SSAction(x, x, action => this.OpenDialer((string) action.Payload))));
       dialogOptions.Add(new SSAction("Fortryd"));
       DialogUtils.ShowConfirmation(this._context, "Ring op", message, dialogOptions.ToArray());
     }
@@ -57,9 +57,9 @@ public class PhoneDialer
 
   public static void Dial(Context context, params string[] numbers)
   {
-    if (((ICollection<string>) numbers).NullOrEmpty<string>())
+    if (numbers.NullOrEmpty<string>())
       return;
-    PhoneDialer.Dial(context, ((IEnumerable<string>) numbers).ToList<string>());
+    PhoneDialer.Dial(context, numbers.ToList<string>());
   }
 
   private static void Dial(Context context, List<string> numbers)

@@ -33,7 +33,7 @@ public class SMSUtils
   public static void Compose(string recipient)
   {
     // A null body opens the composer with no text.
-    new SMSUtils(recipient, (string) null).ShowComposer();
+    new SMSUtils(recipient, null).ShowComposer();
   }
 
   public static void Compose(string recipient, string bodyText)
