@@ -413,11 +413,11 @@ namespace AlreTor.BLL
         public static string MonthName(this DateTime dt)
         {
             // Month is 1–12, so index 0 must be January and the arrays need 12 entries.
-            return DateTimeInfo.DanishMonthNames[(int)dt.Month - 1];
+            return DateTimeInfo.DanishMonthNames[dt.Month - 1];
         }
         public static string MonthNameShort(this DateTime dt)
         {
-            return DateTimeInfo.DanishMonthNamesShort[(int)dt.Month - 1];
+            return DateTimeInfo.DanishMonthNamesShort[dt.Month - 1];
         }
         public static string DayMonth(this DateTime dt)
         {
@@ -608,7 +608,7 @@ namespace AlreTor.BLL
         {
             // The cast selects the string-prefix overload. Without it, null would be ambiguous
             // between the overloads.
-            return dt.FormatTimeHHMM((string)null, allowMidnight);
+            return dt.FormatTimeHHMM(null, allowMidnight);
         }
         public static string FormatTimeHHMM(this DateTime dt, bool withDefaultPrefix, bool allowMidnight = true)
         {
@@ -640,7 +640,7 @@ namespace AlreTor.BLL
         /// <returns></returns>
         public static string FormatTimeHHMMSS(this DateTime dt, bool allowMidnight = true)
         {
-            return dt.FormatTimeHHMMSS((string)null, allowMidnight);
+            return dt.FormatTimeHHMMSS(null, allowMidnight);
         }
         public static string FormatTimeHHMMSS(this DateTime dt, bool withDefaultPrefix, bool allowMidnight = true)
         {

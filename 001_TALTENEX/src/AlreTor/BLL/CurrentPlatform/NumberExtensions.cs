@@ -76,7 +76,7 @@ namespace AlreTor.BLL.CurrentPlatform
             {
                 return 0;
             }
-            return ((int)dips.RoundedInt().Clamp(1, int.MaxValue)).Px();
+            return dips.RoundedInt().Clamp(1, int.MaxValue).Px();
         }
 
         /// <summary>

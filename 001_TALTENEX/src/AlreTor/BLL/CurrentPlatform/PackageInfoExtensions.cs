@@ -23,7 +23,7 @@ namespace AlreTor.BLL.CurrentPlatform
             }
 
             // On older devices the int VersionCode is still the only one available.
-            return (Int32)packageInfo.VersionCode;
+            return packageInfo.VersionCode;
         }
     }
 }

@@ -127,7 +127,7 @@ public class SSBarGraphView : SSConstraintLayout, IViewFor<SSBarGraphViewModel>
                             // chart.
                             constraints.ConstrainPercentWidth(dpv.Id, (float)x.PercentageSpan/100f);                                                        
                             constraints.ConstrainHeight(dpv.Id, BarThickness);
-                            constraints.Connect(dpv.Id, (int)ConstraintSet.Start, dpv.StartConstraintGuideId, (int)ConstraintSet.End);
+                            constraints.Connect(dpv.Id, ConstraintSet.Start, dpv.StartConstraintGuideId, ConstraintSet.End);
                         });
                     }
                     break;
@@ -153,7 +153,7 @@ public class SSBarGraphView : SSConstraintLayout, IViewFor<SSBarGraphViewModel>
                                 constraints.ConstrainWidth(dpv, BarThickness);
                                 // Every bar is anchored to the parent's bottom edge, so heights
                                 // grow upward from a shared baseline.
-                                constraints.Connect(dpv.Id, (int)ConstraintSet.Bottom, 0, (int)ConstraintSet.Bottom);
+                                constraints.Connect(dpv.Id, ConstraintSet.Bottom, 0, ConstraintSet.Bottom);
                             });
                             break;
 
@@ -171,8 +171,8 @@ public class SSBarGraphView : SSConstraintLayout, IViewFor<SSBarGraphViewModel>
 
                             cs.With(constraints =>
                             {
-                                constraints.Connect(dpv.Id, (int)ConstraintSet.Start, dpv.StartConstraintGuideId, (int)ConstraintSet.Start);
-                                constraints.Connect(dpv.Id, (int)ConstraintSet.Bottom, 0, (int)ConstraintSet.Bottom);                          
+                                constraints.Connect(dpv.Id, ConstraintSet.Start, dpv.StartConstraintGuideId, ConstraintSet.Start);
+                                constraints.Connect(dpv.Id, ConstraintSet.Bottom, 0, ConstraintSet.Bottom);                          
                                 constraints.ConstrainPercentHeight(dpv.Id, (float)pSpan);
                                 // The total thickness is divided among all bars using integer
                                 // division. For example, a thickness of 105 with 4 bars gives 26
@@ -248,14 +248,14 @@ public class SSBarGraphView : SSConstraintLayout, IViewFor<SSBarGraphViewModel>
                 x.ConstrainWidth(ValueLabel, LP.WrapContent);
                 x.ConstrainHeight(ValueLabel, LP.WrapContent);
 
-                x.Connect(ValueLabel.Id, (int)ConstraintSet.Top, 0, (int)ConstraintSet.Top);
-                x.Connect(ValueLabel.Id, (int)ConstraintSet.Bottom, 0, (int)ConstraintSet.Bottom);
+                x.Connect(ValueLabel.Id, ConstraintSet.Top, 0, ConstraintSet.Top);
+                x.Connect(ValueLabel.Id, ConstraintSet.Bottom, 0, ConstraintSet.Bottom);
 
                 // Without edge alignment, the label is centred horizontally in the bar.
                 if (!alignToEdges)
                 {
-                    x.Connect(ValueLabel.Id, (int)ConstraintSet.Start, 0, (int)ConstraintSet.Start);
-                    x.Connect(ValueLabel.Id, (int)ConstraintSet.End, 0, (int)ConstraintSet.End);
+                    x.Connect(ValueLabel.Id, ConstraintSet.Start, 0, ConstraintSet.Start);
+                    x.Connect(ValueLabel.Id, ConstraintSet.End, 0, ConstraintSet.End);
                 }
                 else
                 {
@@ -263,9 +263,9 @@ public class SSBarGraphView : SSConstraintLayout, IViewFor<SSBarGraphViewModel>
                     // last bar's label keeps a 10px end margin, and middle bars get both margins.
                     // A lone bar, being both first and last, also gets both.
                     if (isFirst || (!isFirst && !isLast))
-                        x.Connect(ValueLabel.Id, (int)ConstraintSet.Start, 0, (int)ConstraintSet.Start, 10.Px());
+                        x.Connect(ValueLabel.Id, ConstraintSet.Start, 0, ConstraintSet.Start, 10.Px());
                     if (isLast || (!isFirst && !isLast))
-                        x.Connect(ValueLabel.Id, (int)ConstraintSet.End, 0, (int)ConstraintSet.End, 10.Px());
+                        x.Connect(ValueLabel.Id, ConstraintSet.End, 0, ConstraintSet.End, 10.Px());
                 }
 
                 // The label constraints are applied inside the constructor, so they are in place

@@ -341,7 +341,7 @@ namespace AlreTor.BLL.CurrentPlatform.Navigation
 
             string fragmentTag = null;
 
-            FragmentTransaction transaction = FragmentManager.BeginTransaction() as FragmentTransaction;
+            FragmentTransaction transaction = FragmentManager.BeginTransaction();
 
             // The previous screen is hidden, not removed, so it keeps its state and can be shown
             // again when popped back to.

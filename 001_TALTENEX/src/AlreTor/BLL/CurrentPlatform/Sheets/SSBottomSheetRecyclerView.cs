@@ -315,7 +315,7 @@ namespace AlreTor.BLL.CurrentPlatform.Sheets
                     }
                     else
                     {
-                        vh.LeftIconImageView.SetImage((Android.Net.Uri)null);
+                        vh.LeftIconImageView.SetImage(null);
                     }
 
                     // Hides the icon column when no image was set, so the title takes the space.

@@ -25,7 +25,7 @@ public static class FileUtils
           // deleting the item.
           Java.IO.File[] files = item.ListFiles();
           if (files != null)
-            files.ForEach<Java.IO.File>((Action<Java.IO.File>) (x => FileUtils.DeleteRecursive(x)));
+            files.ForEach<Java.IO.File>(x => FileUtils.DeleteRecursive(x));
         }
         item.Delete();
       }

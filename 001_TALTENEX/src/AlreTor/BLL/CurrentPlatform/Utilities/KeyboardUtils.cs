@@ -41,7 +41,7 @@ public static class KeyboardUtils
         ((InputMethodManager) context.GetSystemService("input_method")).HideSoftInputFromWindow(KeyboardUtils.OnScreenKeyboard.keyboardResponder.WindowToken, HideSoftInputFlags.None);
       else
         ((InputMethodManager) context.GetSystemService("input_method")).HideSoftInputFromWindow(textField?.WindowToken, HideSoftInputFlags.None);
-      KeyboardUtils.OnScreenKeyboard.keyboardResponder = (View) null;
+      KeyboardUtils.OnScreenKeyboard.keyboardResponder = null;
     }
 
     public static void Hide(View textField) => KeyboardUtils.OnScreenKeyboard.Hide(textField.Context, textField);

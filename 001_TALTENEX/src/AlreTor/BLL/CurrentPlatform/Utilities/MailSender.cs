@@ -37,7 +37,7 @@ public class MailSender
       {
         Subject = this._subject,
         Body = this._bodyText,
-        To = ((IEnumerable<string>) this._recipients).ToList<string>()
+        To = this._recipients.ToList<string>()
       });
       return true;
     }
@@ -57,7 +57,7 @@ public class MailSender
 
   public static void Compose(string recipient, string subject, string bodyText)
   {
-    MailSender.Compose(new string[1]{ recipient }, subject, bodyText, false, (Action<bool, string>) null);
+    MailSender.Compose(new string[1]{ recipient }, subject, bodyText, false, null);
   }
 
   public static void Compose(
@@ -114,7 +114,7 @@ public class MailSender
         To = recipients
       };
       // Each entry is a file path to attach; a null list adds no attachments.
-      attachments?.ForEach((Action<string>) (x => message.Attachments.Add(new EmailAttachment(x))));
+      attachments?.ForEach(x => message.Attachments.Add(new EmailAttachment(x)));
       await Email.ComposeAsync(message);
       return;
     }

@@ -15,7 +15,7 @@ public static class MobilePayUtils
   public static void Init(DialogFragment fragment)
   {
     // Must run before a launcher is needed; the registered callback gets a null action.
-    MobilePayUtils._mobilePayLauncher = fragment.RegisterForActivityResult((ActivityResultContract) new ActivityResultContracts.StartActivityForResult(), (IActivityResultCallback) new SSActivityResultCallback((Action<ActivityResult>) null));
+    MobilePayUtils._mobilePayLauncher = fragment.RegisterForActivityResult(new ActivityResultContracts.StartActivityForResult(), new SSActivityResultCallback((Action<ActivityResult>) null));
   }
 
   public static void Launch(Android.Net.Uri uri)

@@ -179,7 +179,7 @@ namespace AlreTor.BLL.CurrentPlatform.Utilities
             totalMemory = Java.Lang.Runtime.GetRuntime().TotalMemory();
             allocated = Java.Lang.Runtime.GetRuntime().TotalMemory() - Java.Lang.Runtime.GetRuntime().FreeMemory();
             heapSizeLimit = Java.Lang.Runtime.GetRuntime().MaxMemory();
-            nativeAllocated =  (System.Int64)Android.OS.Debug.NativeHeapAllocatedSize;
+            nativeAllocated =  Android.OS.Debug.NativeHeapAllocatedSize;
         }
 
         public static bool RebootDevice()

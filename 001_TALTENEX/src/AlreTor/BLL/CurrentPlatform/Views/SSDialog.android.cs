@@ -246,7 +246,7 @@ namespace AlreTor.BLL.CurrentPlatform.Views
             _dialogView.AddView(_bottomSpacer);
             // The spacer gives bottom padding of ContentPadding. SetBottomSpacerHeight can resize
             // it later.
-            _bottomSpacer.SetRelativeLayoutParameters(LP.MatchParent, (int)SSDialogSettings.ContentPadding, new LayoutRuleInfo(LayoutRules.Below, ContentView));
+            _bottomSpacer.SetRelativeLayoutParameters(LP.MatchParent, SSDialogSettings.ContentPadding, new LayoutRuleInfo(LayoutRules.Below, ContentView));
 
             // Content can close the dialog through this delegate, with the same effect as the
             // close button, including OnCloseButtonTapped.
