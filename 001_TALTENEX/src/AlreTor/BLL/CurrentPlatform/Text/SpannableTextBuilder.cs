@@ -216,7 +216,7 @@ namespace AlreTor.BLL.CurrentPlatform.Text
         public Android.Text.Style.MetricAffectingSpan GetFontStyleSpan (Typeface preferedFont) {
             // TypefaceSpan with a Typeface needs API 28. Older versions keep only the bold or
             // normal style, not the face.
-            if (VersionUtils.AndroidSdk.Level >= 28) {
+            if (VersionUtils.AndroidSdk.Level >= VersionUtils.Api.PIE) {
                 return new Android.Text.Style.TypefaceSpan(preferedFont);
             }
 

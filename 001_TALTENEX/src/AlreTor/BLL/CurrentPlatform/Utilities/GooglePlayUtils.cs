@@ -14,7 +14,7 @@ public static class GooglePlayUtils
     int code = GoogleApiAvailability.Instance.IsGooglePlayServicesAvailable(context);
     switch (code)
     {
-      case 0:
+      case ConnectionResult.Success:
         str = "Google Play Services is available.";
         playServicesAvailable = true;
         break;

@@ -20,7 +20,7 @@ public static class KeyboardUtils
       // Focus is requested only when asked for and not already held, before the keyboard is shown.
       if (requestFocus && !textField.HasFocus)
         textField.RequestFocus();
-      ((InputMethodManager) context.GetSystemService("input_method")).ShowSoftInput(textField, 0);
+      ((InputMethodManager) context.GetSystemService(Context.InputMethodService)).ShowSoftInput(textField, 0);
     }
 
     public static void Show(Context context, View textField)
@@ -38,9 +38,9 @@ public static class KeyboardUtils
       // With no field given, the remembered field's window token is used; the remembered field is
       // cleared either way.
       if (KeyboardUtils.OnScreenKeyboard.keyboardResponder != null && textField == null)
-        ((InputMethodManager) context.GetSystemService("input_method")).HideSoftInputFromWindow(KeyboardUtils.OnScreenKeyboard.keyboardResponder.WindowToken, HideSoftInputFlags.None);
+        ((InputMethodManager) context.GetSystemService(Context.InputMethodService)).HideSoftInputFromWindow(KeyboardUtils.OnScreenKeyboard.keyboardResponder.WindowToken, HideSoftInputFlags.None);
       else
-        ((InputMethodManager) context.GetSystemService("input_method")).HideSoftInputFromWindow(textField?.WindowToken, HideSoftInputFlags.None);
+        ((InputMethodManager) context.GetSystemService(Context.InputMethodService)).HideSoftInputFromWindow(textField?.WindowToken, HideSoftInputFlags.None);
       KeyboardUtils.OnScreenKeyboard.keyboardResponder = null;
     }
 

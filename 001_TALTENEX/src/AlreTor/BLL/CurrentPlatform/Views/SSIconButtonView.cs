@@ -146,10 +146,9 @@ namespace AlreTor.BLL.CurrentPlatform.Views
             DefaultConstraintSet.With(cs => { 
                 cs.ConstrainCenterX(_stackView);
                 cs.ConstrainCenterY(_stackView);
-                // -2 is the wrap-content size, so the stack keeps its natural size and is centred
-                // in the button.
-                cs.ConstrainWidth(_stackView, -2);
-                cs.ConstrainHeight(_stackView, -2);
+                // Wrap content, so the stack keeps its natural size and is centred in the button.
+                cs.ConstrainWidth(_stackView, LP.WrapContent);
+                cs.ConstrainHeight(_stackView, LP.WrapContent);
                 cs.ApplyTo(this);
             });
 
