@@ -7,11 +7,11 @@ namespace AlreTor.BLL.CurrentPlatform.Text
     /// <summary>
     /// Draws its text unchanged and adjusts only the first and last lines it covers.
     /// </summary>
-    public class Span42 : ReplacementSpan, ILineHeightSpan
+    public class TopLineSpaceSpan : ReplacementSpan, ILineHeightSpan
     {
         int _topLineSpace;
 
-        public Span42(int topLineSpace)
+        public TopLineSpaceSpan(int topLineSpace)
         {
             _topLineSpace = topLineSpace;
         }
