@@ -35,7 +35,7 @@ namespace System
         /// </summary>
         public static class FeatureCheck
         {
-            public static bool P11294
+            public static bool RefereeMatchEvents
             {
                 get
                 {

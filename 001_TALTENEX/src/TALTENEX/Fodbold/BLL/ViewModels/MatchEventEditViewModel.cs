@@ -414,7 +414,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 					}
 				}
 
-				if (FeatureCheck.P11294 && selectableOfficials.NotNullAndAny())
+				if (FeatureCheck.RefereeMatchEvents && selectableOfficials.NotNullAndAny())
 				{
 					eventMatchTeamCardPlayers.Add(new());
 					selectableOfficials.ForEach(x =>

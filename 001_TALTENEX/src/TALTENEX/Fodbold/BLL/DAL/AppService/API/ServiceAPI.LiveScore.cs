@@ -58,11 +58,11 @@ public static partial class ServiceAPI
                 service.AddRequestParameter(matchId);
                 service.AddRequestParameter(poolId);
                 service.AddRequestParameter(userId);
-                // While the feature check P11294 is off, the Referee category is sent as "4"
+                // While the feature check RefereeMatchEvents is off, the Referee category is sent as "4"
                 // rather than as its own enum value. Once the check is on, the enum's integer goes
                 // unchanged.
                 service.AddRequestParameter(eventCategory == MatchEventCategory.Referee &&
-                                            !System.DarkLaunch.FeatureCheck.P11294
+                                            !System.DarkLaunch.FeatureCheck.RefereeMatchEvents
                     ? "4"
                     : ((int)eventCategory).ToString());
                 // lastLocalEventId and commentId tell the server where the client already stands.
