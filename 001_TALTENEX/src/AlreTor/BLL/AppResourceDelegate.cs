@@ -21,7 +21,6 @@ using Activity = Android.App.Activity;
 using Dialog = Android.App.Dialog;
 using Environment = System.Environment;
 using Uri = Android.Net.Uri;
-using Object1 = Java.Lang.Object;
 #if ANDROID
 #endif
 #if IOS
