@@ -804,8 +804,7 @@ namespace AlreTor.BLL
             try
             {
                 var plainTextBytes = Encoding.UTF8.GetBytes(str);
-                var base64 = Convert.ToBase64String(plainTextBytes);
-                return base64;
+                return Convert.ToBase64String(plainTextBytes);
             }
             catch (Exception e)
             {
@@ -826,8 +825,7 @@ namespace AlreTor.BLL
                 var charCount = decoder.GetCharCount(todecode_byte, 0, todecode_byte.Length);
                 var decoded_char = new char[charCount];
                 decoder.GetChars(todecode_byte, 0, todecode_byte.Length, decoded_char, 0);
-                var result = new String(decoded_char);
-                return result;
+                return new String(decoded_char);
             }
             catch (Exception e)
             {
@@ -1031,8 +1029,7 @@ namespace AlreTor.BLL
         {
             var customFont = SSLib.AppResources.GetHtmlFontFaceCSS() ?? "";
             var head = "<head><meta name='viewport' content='width=device-width, initial-scale=" + initialScale.ToString() + ",maximum-scale=" + maximumScale.ToString() + "'/>" + customFont + "</head>";
-            var html = $"<html>{head}<body>{bodyContent}</body></html>";
-            return html;
+            return $"<html>{head}<body>{bodyContent}</body></html>";
         }
 
         public static string ToHtmlWithViewportMetaTag(this string bodyContent, bool useCustomFontIfAvailable)

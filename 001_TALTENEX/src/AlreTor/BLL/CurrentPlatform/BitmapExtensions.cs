@@ -61,8 +61,7 @@ namespace AlreTor.BLL.CurrentPlatform
             if (shouldResize)
             {
                 //create the scaled, resized or downsized bitmap
-                var scaledBitmap = Bitmap.CreateScaledBitmap(input, destWidth, destHeight, true);
-                return scaledBitmap;
+                return Bitmap.CreateScaledBitmap(input, destWidth, destHeight, true);
             }
 
             return input;
@@ -78,8 +77,7 @@ namespace AlreTor.BLL.CurrentPlatform
         public static Bitmap Resize(this Bitmap input, int destWidth, int destHeight)
         {
             //create the scaled, resized or downsized bitmap
-            var scaledBitmap = Bitmap.CreateScaledBitmap(input, destWidth, destHeight, true);
-            return scaledBitmap;
+            return Bitmap.CreateScaledBitmap(input, destWidth, destHeight, true);
         }
 
         /// <summary>

@@ -35,8 +35,7 @@ namespace AlreTor.BLL.CurrentPlatform
             // These are the tight pixel bounds of the drawn glyphs, which can be narrower than the
             // advance width from MeasureText.
             target.Paint.GetTextBounds(txt, 0, txt.Length, bounds);
-            Size ret = new Size(bounds.Width(), bounds.Height());
-            return ret;
+            return new Size(bounds.Width(), bounds.Height());
         }
 
         public static Size[] StringSizes(this string[] texts, TextView target)
@@ -79,9 +78,7 @@ namespace AlreTor.BLL.CurrentPlatform
 
             // The width is the width passed in, not the text's own width; only the height depends
             // on the text.
-            Size ret = new Size(layout.Width, layout.Height);
-           
-            return ret;
+            return new Size(layout.Width, layout.Height);
         }
         public static Size StringSize(this string text, float textSize, Typeface typeface, int width, int padding = 0, float spacingMultiplier = 1f)
         {
@@ -106,15 +103,12 @@ namespace AlreTor.BLL.CurrentPlatform
                 includePad
             );
 
-            Size ret = new Size(layout.Width, layout.Height);
-
-            return ret;
+            return new Size(layout.Width, layout.Height);
         }
 
         public static float StringWidth(this string txt, TextView target)
         {
-            float bounds = target.Paint.MeasureText(txt);
-            return bounds;
+            return target.Paint.MeasureText(txt);
         }
 
         public static Size[] StringWidths(this string[] texts, EditText target)

@@ -695,9 +695,7 @@ namespace AlreTor.BLL.RxUI
                     AlertButtonTitle = "OK"
                 };
 
-                var recoveryOption = await Interactions.Commands.Handle(command);
-
-                return recoveryOption;
+                return await Interactions.Commands.Handle(command);
             }
 
             public static async Task<RecoveryOption> AwaitAlertDialog(string message, string buttonTitle)
@@ -709,9 +707,7 @@ namespace AlreTor.BLL.RxUI
                     AlertButtonTitle = buttonTitle
                 };
 
-                var recoveryOption = await Interactions.Commands.Handle(command);
-
-                return recoveryOption;
+                return await Interactions.Commands.Handle(command);
             }
 
             public static async Task<RecoveryOption> AwaitAlertDialog(string message, Exception exception, string buttonTitle)
@@ -724,9 +720,7 @@ namespace AlreTor.BLL.RxUI
                     AlertButtonTitle = buttonTitle
                 };
 
-                var recoveryOption = await Interactions.Commands.Handle(command);
-
-                return recoveryOption;
+                return await Interactions.Commands.Handle(command);
             }
 
             public static async Task<RecoveryOption> AwaitAlertDialog(string message, string caption, Exception exception, string buttonTitle)
@@ -740,9 +734,7 @@ namespace AlreTor.BLL.RxUI
                     AlertButtonTitle = buttonTitle
                 };
 
-                var recoveryOption = await Interactions.Commands.Handle(command);
-
-                return recoveryOption;
+                return await Interactions.Commands.Handle(command);
             }
 
             public static async Task<RecoveryOption> AwaitAlertDialog(string message, string caption, string buttonTitle)
@@ -755,9 +747,7 @@ namespace AlreTor.BLL.RxUI
                     AlertButtonTitle = buttonTitle
                 };
 
-                var recoveryOption = await Interactions.Commands.Handle(command);
-
-                return recoveryOption;
+                return await Interactions.Commands.Handle(command);
             }
             #endregion
 
@@ -773,9 +763,7 @@ namespace AlreTor.BLL.RxUI
                     AlertIsCancelable = isCancelable
                 };
 
-                var recoveryOption = await Interactions.Commands.Handle(command);
-
-                return recoveryOption;
+                return await Interactions.Commands.Handle(command);
             }
 
             public static async Task<RecoveryOption> AwaitAlertDialog(string message, string buttonTitle, bool isCancelable)
@@ -788,9 +776,7 @@ namespace AlreTor.BLL.RxUI
                     AlertIsCancelable = isCancelable
                 };
 
-                var recoveryOption = await Interactions.Commands.Handle(command);
-
-                return recoveryOption;
+                return await Interactions.Commands.Handle(command);
             }
 
             public static async Task<RecoveryOption> AwaitAlertDialog(string message, Exception exception, string buttonTitle, bool isCancelable)
@@ -804,9 +790,7 @@ namespace AlreTor.BLL.RxUI
                     AlertIsCancelable = isCancelable
                 };
 
-                var recoveryOption = await Interactions.Commands.Handle(command);
-
-                return recoveryOption;
+                return await Interactions.Commands.Handle(command);
             }
 
             public static async Task<RecoveryOption> AwaitAlertDialog(string message, string caption, Exception exception, string buttonTitle, bool isCancelable)
@@ -821,9 +805,7 @@ namespace AlreTor.BLL.RxUI
                     AlertIsCancelable = isCancelable
                 };
 
-                var recoveryOption = await Interactions.Commands.Handle(command);
-
-                return recoveryOption;
+                return await Interactions.Commands.Handle(command);
             }
 
             public static async Task<RecoveryOption> AwaitAlertDialog(string message, string caption, string buttonTitle, bool isCancelable)
@@ -837,9 +819,7 @@ namespace AlreTor.BLL.RxUI
                     AlertIsCancelable = isCancelable
                 };
 
-                var recoveryOption = await Interactions.Commands.Handle(command);
-
-                return recoveryOption;
+                return await Interactions.Commands.Handle(command);
             }
 
             #endregion
@@ -898,9 +878,7 @@ namespace AlreTor.BLL.RxUI
                     RecoveryCommands = new List<Command> { recoveryOption1, recoveryOption2 }
                 };
 
-                var recoveryOption = await Interactions.Commands.Handle(command);
-
-                return recoveryOption;
+                return await Interactions.Commands.Handle(command);
             }
 
             public static async Task<RecoveryOption> AwaitConfirmationDialog(string message, string caption, Command recoveryOption1, Command recoveryOption2)
@@ -913,9 +891,7 @@ namespace AlreTor.BLL.RxUI
                     RecoveryCommands = new List<Command> { recoveryOption1, recoveryOption2 }
                 };
 
-                var recoveryOption = await Interactions.Commands.Handle(command);
-
-                return recoveryOption;
+                return await Interactions.Commands.Handle(command);
             }
 
             /// <summary>
@@ -932,9 +908,7 @@ namespace AlreTor.BLL.RxUI
                     RecoveryCommands = new List<Command> { recoveryOption1, recoveryOption2, recoveryOption3 }
                 };
 
-                var recoveryOption = await Interactions.Commands.Handle(command);
-
-                return recoveryOption;
+                return await Interactions.Commands.Handle(command);
             }
 
             #endregion
@@ -992,9 +966,7 @@ namespace AlreTor.BLL.RxUI
                     AlertIsCancelable = isCancelable
                 };
 
-                var recoveryOption = await Interactions.Commands.Handle(command);
-
-                return recoveryOption;
+                return await Interactions.Commands.Handle(command);
             }
 
             public static async Task<RecoveryOption> AwaitConfirmationDialog(string message, string caption, bool isCancelable, Command recoveryOption1, Command recoveryOption2)
@@ -1008,9 +980,7 @@ namespace AlreTor.BLL.RxUI
                     AlertIsCancelable = isCancelable
                 };
 
-                var recoveryOption = await Interactions.Commands.Handle(command);
-
-                return recoveryOption;
+                return await Interactions.Commands.Handle(command);
             }
 
             public static async Task<RecoveryOption> AwaitConfirmationDialog(string message, string caption, bool isCancelable, Command recoveryOption1, Command recoveryOption2, Command recoveryOption3)
@@ -1024,9 +994,7 @@ namespace AlreTor.BLL.RxUI
                     AlertIsCancelable = isCancelable
                 };
 
-                var recoveryOption = await Interactions.Commands.Handle(command);
-
-                return recoveryOption;
+                return await Interactions.Commands.Handle(command);
             }
 
             #endregion
@@ -1128,9 +1096,7 @@ namespace AlreTor.BLL.RxUI
                     DisplayDuration = displayDurationMS
                 };
 
-                var recoveryOption = await Interactions.Commands.Handle(command);
-
-                return recoveryOption;
+                return await Interactions.Commands.Handle(command);
             }
 
             /// <summary>
@@ -1147,9 +1113,7 @@ namespace AlreTor.BLL.RxUI
                     CommandName = buttonText
                 };
 
-                var recoveryOption = await Interactions.Commands.Handle(command);
-
-                return recoveryOption;
+                return await Interactions.Commands.Handle(command);
             }
 
             /// <summary>
@@ -1167,9 +1131,7 @@ namespace AlreTor.BLL.RxUI
                     CommandActionColor = buttonColor
                 };
 
-                var recoveryOption = await Interactions.Commands.Handle(command);
-
-                return recoveryOption;
+                return await Interactions.Commands.Handle(command);
             }
 
             #endregion
@@ -1556,9 +1518,7 @@ namespace AlreTor.BLL.RxUI
                     RecoveryCommands = new List<Command> { recoveryOption1, recoveryOption2 }
                 };
 
-                var recoveryOption = await Interactions.Commands.Handle(command);
-
-                return recoveryOption;
+                return await Interactions.Commands.Handle(command);
             }
 
             public static async Task<RecoveryOption> AwaitMediaPicker(Command recoveryOption1, Command recoveryOption2)
@@ -1569,9 +1529,7 @@ namespace AlreTor.BLL.RxUI
                     RecoveryCommands = new List<Command> { recoveryOption1, recoveryOption2 }
                 };
 
-                var recoveryOption = await Interactions.Commands.Handle(command);
-
-                return recoveryOption;
+                return await Interactions.Commands.Handle(command);
             }
             #endregion
 

@@ -866,8 +866,7 @@ namespace AlreTor.BLL.CurrentPlatform.Views
 
         RelativeLayout GetNavBarLeftButtonsContainer()
         {
-            RelativeLayout leftButtonsContainer = FindViewById<RelativeLayout>(leftNavigationBarButtonsContainerRes);
-            return leftButtonsContainer;
+            return FindViewById<RelativeLayout>(leftNavigationBarButtonsContainerRes);
         }
 
         #endregion
@@ -888,8 +887,7 @@ namespace AlreTor.BLL.CurrentPlatform.Views
 
         LinearLayout GetNavBarRightButtonsContainer()
         {
-            LinearLayout rightButtonsContainer = FindViewById<LinearLayout>(rightNavigationBarButtonsContainerRes);
-            return rightButtonsContainer;
+            return FindViewById<LinearLayout>(rightNavigationBarButtonsContainerRes);
         }
 
         #endregion
