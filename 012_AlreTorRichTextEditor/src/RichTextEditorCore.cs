@@ -210,30 +210,30 @@ namespace AlreTor.RichTextEditor
             public override void OnPageStarted (WebView view, string url, Android.Graphics.Bitmap favicon)
             {
                 base.OnPageStarted (view, url, favicon);
-                var view1 = (RichTextEditorCore)view;
+                var editor = (RichTextEditorCore)view;
                 // isReady is cleared whenever a page starts, so queued commands wait until the
                 // new page has finished loading.
-                view1.isReady = false;
-                view1.PageStarted?.Invoke ();
+                editor.isReady = false;
+                editor.PageStarted?.Invoke ();
             }
 
             public override void OnPageFinished (WebView view, string url)
             {
                 base.OnPageFinished (view, url);
-                var view1 = (RichTextEditorCore)view;
-                view1.isReady = true;
+                var editor = (RichTextEditorCore)view;
+                editor.isReady = true;
                 if (url.Equals (assetHtml)) {
                     // OnInitialized fires only for the asset page, never for LoadHtml or
                     // LoadFromUrl pages.
-                    view1.OnInitialized?.Invoke (true);
+                    editor.OnInitialized?.Invoke (true);
                 }
-                view1.PageFinished?.Invoke ();
+                editor.PageFinished?.Invoke ();
             }
 
             public override bool ShouldOverrideUrlLoading (WebView view, IWebResourceRequest request)
             {
                 var url = request.Url.ToString ();
-                var view1 = (RichTextEditorCore)view;
+                var editor = (RichTextEditorCore)view;
 
                 string decode;
                 // If decoding fails, returning false lets the WebView load the URL itself.
@@ -246,11 +246,11 @@ namespace AlreTor.RichTextEditor
                 // The prefix test uses the raw URL, but handlers get the decoded text, so percent
                 // escapes such as %20 arrive as spaces.
                 if (url.IndexOf (callBackScheme) == 0) {
-                    view1.Callback (decode);
+                    editor.Callback (decode);
                     return true;
                 }
                 else if (url.IndexOf (stateScheme) == 0) {
-                    view1.StateCheck (decode);
+                    editor.StateCheck (decode);
                     return true;
                 }
                 // Every other URL is consumed as well, so following a link never navigates the

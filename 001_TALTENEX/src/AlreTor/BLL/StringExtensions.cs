@@ -1315,7 +1315,7 @@ namespace AlreTor.BLL
         /// <summary>
         /// The pattern does not cross newlines, so a tag that spans a line break is left in place.
         /// </summary>
-        public static string StripHtml2(this string source)
+        public static string StripHtmlTags(this string source)
         {
             return regexCompiled.Replace(source, string.Empty);
         }

@@ -170,7 +170,7 @@ namespace AlreTor.BLL.CurrentPlatform
         /// <returns>The bitmap.</returns>
         /// <param name="v">the View to draw.</param>
         /// <param name="margins">margins from View</param>
-        public static Bitmap GetBitmap3(this View v, Margins margins, Action<Bitmap> callback)
+        public static Bitmap GetCroppedBitmap(this View v, Margins margins, Action<Bitmap> callback)
         {
             // Margins are subtracted from the view size, so the result is sized to the cropped
             // area. The margins must be smaller than the view, or CreateBitmap throws.

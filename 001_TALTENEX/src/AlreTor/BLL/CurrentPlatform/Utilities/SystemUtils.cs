@@ -86,18 +86,18 @@ namespace AlreTor.BLL.CurrentPlatform.Utilities
         {
             // Checks run in order and stop at the first hit, so the file probe runs only when the
             // build tags look normal.
-            if (CheckRoot1()){
+            if (HasTestKeysBuild()){
                 return true;
             }
 
-            if (CheckRoot2()){
+            if (HasSuperuserApk()){
                 return true;
             }
 
             return false;
         }
 
-        static bool CheckRoot1()
+        static bool HasTestKeysBuild()
         {
             string buildTags = Android.OS.Build.Tags;
             // A device counts as rooted when its build is signed with test keys.
@@ -109,7 +109,7 @@ namespace AlreTor.BLL.CurrentPlatform.Utilities
             return false;
         }
 
-        static bool CheckRoot2()
+        static bool HasSuperuserApk()
         {
             try
             {

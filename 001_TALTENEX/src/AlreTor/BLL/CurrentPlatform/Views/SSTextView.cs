@@ -268,8 +268,8 @@ namespace AlreTor.BLL.CurrentPlatform.Views
 
 			InitBuilderIfNeeded(size);
 			var alignmentSpan = new AlignmentSpanStandard(GetAttributedTextAlignment(alignment));
-			var sizeSpan3 = _builder.GetTextSizeSpan(size);
-			_builder.Append(text, new ForegroundColorSpan(color), _builder.GetFontStyleSpan(font), sizeSpan3, alignmentSpan);
+			var sizeSpan = _builder.GetTextSizeSpan(size);
+			_builder.Append(text, new ForegroundColorSpan(color), _builder.GetFontStyleSpan(font), sizeSpan, alignmentSpan);
 		}
 
 		public void AddAttributedText(string text, Typeface font, float size, Color color, TextAlignment alignment, int lineSpacing)
