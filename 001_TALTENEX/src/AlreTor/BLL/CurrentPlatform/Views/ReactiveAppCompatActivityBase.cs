@@ -137,19 +137,17 @@ namespace AlreTor.BLL.CurrentPlatform.Views
                 IsFromSavedInstanceState = savedInstanceState != null && savedInstanceState.IsSavedInstanceState();
                 if (IsFromSavedInstanceState)
                 {
-                    // These keys must match the ones written in OnSaveInstanceState exactly,
-                    // including the password key that lacks the prefix the others carry; changing
-                    // one side alone silently restores null.
+                    // These keys must match the ones written in OnSaveInstanceState exactly;
+                    // changing one side alone silently restores null. Passwords are not saved, so
+                    // the services come back without them.
                     var savedProdURL = savedInstanceState.GetString("alretor_saved_serviceinfo_prod_url");
                     var savedProdUN = savedInstanceState.GetString("alretor_saved_serviceinfo_prod_un");
-                    var savedProdPW = savedInstanceState.GetString("saved_serviceinfo_prod_pw");
                     // A missing boolean key reads as false, so a service that was never saved
                     // restores as not a web API.
                     var savedProdIsWebApi = savedInstanceState.GetBoolean("alretor_saved_serviceinfo_prod_iswebapi");
 
                     var savedTestURL = savedInstanceState.GetString("alretor_saved_serviceinfo_test_url");
                     var savedTestUN = savedInstanceState.GetString("alretor_saved_serviceinfo_test_un");
-                    var savedTestPW = savedInstanceState.GetString("alretor_saved_serviceinfo_test_pw");
                     var savedTestIsWebApi = savedInstanceState.GetBoolean("alretor_saved_serviceinfo_test_iswebapi");
                     
                     // Global is re-initialised from the bundle before RestoreSavedInstanceState so
@@ -158,11 +156,11 @@ namespace AlreTor.BLL.CurrentPlatform.Views
                     Global.InitIfNeeded(this, savedInstanceState.GetString("alretor_saved_application_runmode").ToEnum<AlreTor.BLL.Sys.Version.ApplicationRunmode>(true),
                                         savedProdURL,
                                         savedProdUN,
-                                        savedProdPW,
+                                        null,
                                         savedProdIsWebApi,
                                         savedTestURL,
                                         savedTestUN,
-                                        savedTestPW,
+                                        null,
                                         savedTestIsWebApi);
                     // RestoreSavedInstanceState is also called from OnRestoreInstanceState, so a
                     // restored activity runs it twice; overrides should tolerate being called
@@ -267,7 +265,6 @@ namespace AlreTor.BLL.CurrentPlatform.Views
                     if (ServiceInfo.DefaultService.Credentials != null)
                     {
                         outState.PutString("alretor_saved_serviceinfo_prod_un", ServiceInfo.DefaultService.Credentials.UserName);
-                        outState.PutString("saved_serviceinfo_prod_pw", ServiceInfo.DefaultService.Credentials.Password);
                     }
 
                     outState.PutBoolean("alretor_saved_serviceinfo_prod_iswebapi", ServiceInfo.DefaultService.IsWebApi);
@@ -279,7 +276,6 @@ namespace AlreTor.BLL.CurrentPlatform.Views
                     if (ServiceInfo.DefaultTestService.Credentials != null)
                     {
                         outState.PutString("alretor_saved_serviceinfo_test_un", ServiceInfo.DefaultTestService.Credentials.UserName);
-                        outState.PutString("alretor_saved_serviceinfo_test_pw", ServiceInfo.DefaultTestService.Credentials.Password);
                     }
 
                     outState.PutBoolean("alretor_saved_serviceinfo_test_iswebapi", ServiceInfo.DefaultTestService.IsWebApi);
