@@ -107,11 +107,10 @@ namespace AlreTor.BLL.Net
                         timeout = TimeSpan.FromMilliseconds(resourceTimeout);
                     }
 
-                    // Accept any HTTPS cert
+                    // A service that asks to accept any HTTPS cert still gets the default certificate check
                     if (service?.AcceptAnyServerCertificate == true)
                     {
                         var clientHandler = new HttpClientHandler();
-                        clientHandler.ServerCertificateCustomValidationCallback = HttpClientHandler.DangerousAcceptAnyServerCertificateValidator;                        
                         client = new ManagedHttpClient(clientHandler) { ClientId = Guid.NewGuid().ToString(), IsIdle = true, IsSecure = secure };
                     }
                     else

@@ -14,8 +14,8 @@ namespace AlreTor.BLL.DAL.Remote.Service
         public static bool IsTest { get; set; }
 
         /// <summary>
-        /// When set, HttpClientPool builds its clients with the service's headers and certificate
-        /// policy; otherwise it makes plain clients that authenticate with the credentials.
+        /// When set, HttpClientPool builds its clients with the service's headers (and the default
+        /// certificate check); otherwise it makes plain clients that authenticate with the credentials.
         /// </summary>
         public static bool ManageHttpClients { get; set; } = true;
 
