@@ -4,6 +4,7 @@ using AndroidX.ConstraintLayout.Widget;
 using AlreTor.BLL;
 using AlreTor.BLL.CurrentPlatform;
 using AlreTor.BLL.CurrentPlatform.Views;
+using AlreTor.BLL.Charts;
 using AlreTor.BLL.Geometry;
 using Xunit;
 
@@ -91,6 +92,20 @@ namespace TALTENEX.Tests.CurrentPlatform
             Assert.Equal(lp.LeftToLeft, lp.RightToRight);
             Assert.Equal(0.3f, layout.GetGuideline(lp.LeftToLeft).GuidePercent, 3);
             Assert.Equal(lp.LeftToLeft, layout.GetXGuideAtPercent(30));
+        }
+
+        [Fact]
+        public void Centering_at_a_percent_on_an_axis_pins_both_edges_to_one_guide_at_that_percent()
+        {
+            var layout = new SSConstraintLayout(Context);
+            var view = new View(Context);
+            layout.AddViewWithId(view);
+
+            ANLayoutConstraints.Activate(view.ConstrainCenterAtPercent(Axis.Y, 40));
+
+            var lp = (ConstraintLayout.LayoutParams)view.LayoutParameters;
+            Assert.Equal(lp.TopToTop, lp.BottomToBottom);
+            Assert.Equal(0.4f, layout.GetGuideline(lp.TopToTop).GuidePercent, 3);
         }
     }
 }

@@ -247,11 +247,11 @@ namespace AlreTor.BLL.CurrentPlatform
             }
         }
 
-        public static ANLayoutConstraint ConstrainCenterAtPercent(this View view, ConstraintAnchor anchor, int margin)
+        public static ANLayoutConstraint ConstrainCenterAtPercent(this View view, Axis axis, int percent)
         {
             if (view?.Parent is SSConstraintLayout constraintLayout)
             {
-                constraintLayout.DefaultConstraintSet.ConstrainToParent(view, anchor, margin);
+                constraintLayout.DefaultConstraintSet.ConstrainCenterAtPercent(view, axis, percent);
 
                 return ANLayoutConstraint.Create(constraintLayout, constraintLayout.DefaultConstraintSet);
             }
