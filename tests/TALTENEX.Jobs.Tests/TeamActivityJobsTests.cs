@@ -217,6 +217,33 @@ namespace TALTENEX.Jobs.Tests
         }
 
         [Fact]
+        public void A_member_who_may_delete_only_own_comments_gets_the_delete_button_on_own_comments_only()
+        {
+            var host = LoggedIn();
+            TeamWithActivity(host);
+            string Comment(int id, int user, int person, string name, string text)
+            {
+                var by = $"<ID>{user}</ID><Person><ID>{person}</ID><FirstName>{name}</FirstName><LastName>Holm</LastName></Person><WebName>{name} Holm</WebName>";
+                return $"<TeamComment><Id>{id}</Id><TeamActivity><Id>9901</Id></TeamActivity><Person><ID>{person}</ID></Person><Created>2026-12-10T18:00:00</Created><CreatedBy>{by}</CreatedBy><TeamPerson>7701</TeamPerson><Comment>{text}</Comment><IsPrivateComment>false</IsPrivateComment><CommentType>0</CommentType><SignUpStatusId>0</SignUpStatusId><UserPerson>{by}</UserPerson><ParentId>0</ParentId><IsDeletable>true</IsDeletable></TeamComment>";
+            }
+            host.Answer(AppService + "GetHOCommentList/9901/9001/True.xml",
+                "<TeamComments>" + Comment(301, 501, 9001, "Mette", "Husk benskinner") + Comment(302, 502, 9002, "Lars", "Jeg tager bolde med") + "</TeamComments>");
+
+            host.FromMenu("Træner", "Holdaktiviteter");
+            Assert.NotNull(host.Do("tap:Træning tirsdag"));
+            var comments = host.Do("tap:Comments");
+
+            // A tile's rows from its comment to its reply button: the time, then the delete button (an ImageView) when it shows.
+            bool DeleteShown(string text)
+            {
+                var rows = comments[comments.IndexOf($"FDKLabel \"{text}\"")..];
+                return rows[..rows.IndexOf("SSIconButtonView")].Contains(" ImageView\n");
+            }
+            Assert.True(DeleteShown("Husk benskinner"), comments);
+            Assert.False(DeleteShown("Jeg tager bolde med"), comments);
+        }
+
+        [Fact]
         public void Team_activity_page_notification_shows_on_the_activity_page()
         {
             var host = LoggedIn();

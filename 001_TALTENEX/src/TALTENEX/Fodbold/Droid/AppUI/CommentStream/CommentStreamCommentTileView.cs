@@ -2,6 +2,7 @@ using Android.Content;
 using Android.Graphics;
 using Android.Views;
 using Android.Widget;
+using TALTENEX.Fodbold.BLL;
 using TALTENEX.Fodbold.BLL.CommentStream;
 using TALTENEX.Fodbold.BLL.ControlConfiguration;
 using static TALTENEX.Fodbold.BLL.Lib;
@@ -171,7 +172,7 @@ public class CommentStreamCommentTileView : ListItemTileView
         var commentConfiguration = (CommentStreamCommentTileConfiguration)Configuration;
 
         var allowReply = commentConfiguration.CommentFeatures.Has(CommentFeatureFlags.Reply);
-        var allowDelete = commentConfiguration.CommentFeatures.Has(CommentFeatureFlags.DeleteOwn) ||
+        var allowDelete = (commentConfiguration.CommentFeatures.Has(CommentFeatureFlags.DeleteOwn) && _comment.CreatedBy?.Person?.IsLoggedInLocally() == true) ||
                           commentConfiguration.CommentFeatures.Has(CommentFeatureFlags.DeleteAll);
 
 
