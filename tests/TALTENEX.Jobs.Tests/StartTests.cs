@@ -16,5 +16,16 @@ namespace TALTENEX.Jobs.Tests
                 Assert.Contains($"FDKLabel \"{headline}\"", screen);
             Assert.Contains(host.Posted("/UpdateDeviceData"), body => body.Contains("<Platform>2</Platform>"));
         }
+
+        [Fact]
+        public void A_list_item_tile_is_built_without_a_configuration()
+        {
+            var host = AppOnHost.Shared;
+            host.ToMainFeed();
+
+            var tile = host.Run(_ => new TALTENEX.Fodbold.Droid.AppUI.CommonTiles.ListItemTileView(Android.App.ActivityStack.Top, null));
+
+            Assert.NotNull(tile.ContentView);
+        }
     }
 }

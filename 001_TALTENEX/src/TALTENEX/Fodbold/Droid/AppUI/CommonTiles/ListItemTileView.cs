@@ -115,9 +115,10 @@ namespace TALTENEX.Fodbold.Droid.AppUI.CommonTiles
 			else
 			{
 				_initWithVisualClickEffect = true;
+				// Without a configuration the tile is built from a default one, which the steps
+				// below read.
+				Configuration = new ListItemTileConfiguration(TileIdentifier.ListItem);
 			}
-			// This dereferences Configuration even on the branch above that allowed it to be null,
-			// so a null configuration only gets as far as this line.
 			if (Configuration.IsPersonActivityFrontpageItem)
 			{
 				CellPadding = new Margins(StyleManager.Dimension.TileFeedMargin, 0, StyleManager.Dimension.TileFeedMargin, 0);
