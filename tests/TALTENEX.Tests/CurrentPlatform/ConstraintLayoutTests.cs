@@ -39,6 +39,17 @@ namespace TALTENEX.Tests.CurrentPlatform
         }
 
         [Fact]
+        public void The_layout_factory_fills_a_relative_layout_with_a_content_layout_of_the_type_asked_for()
+        {
+            var (relative, linear) = TALTENEX.Fodbold.Droid.AppLogic.Factory.LayoutFactory.CreateRelativeLayout<LinearLayout>(Context);
+            var (_, constraint) = TALTENEX.Fodbold.Droid.AppLogic.Factory.LayoutFactory.CreateRelativeLayout<ConstraintLayout>(Context);
+
+            Assert.IsType<LinearLayout>(linear);
+            Assert.Same(relative, linear.Parent);
+            Assert.IsType<SSConstraintLayout>(constraint);
+        }
+
+        [Fact]
         public void A_view_outside_a_constraint_layout_gets_no_constraint()
         {
             var frame = new FrameLayout(Context);

@@ -35,17 +35,17 @@ public static class LayoutFactory
     }
 
     /// <summary>
-    /// Convert.ChangeType returns the object itself only when it already is a T. For any other
-    /// ViewGroup T, which needs IConvertible, the call throws instead of converting.
+    /// The content layout is a T built with the context; for T the SSConstraintLayout or one of its
+    /// bases it is an SSConstraintLayout.
     /// </summary>
     public static (RelativeLayout relativeLayout, T contentLayout) CreateRelativeLayout<T> (Context context) where T : global::Android.Views.ViewGroup
     {
         var relativeLayout = new RelativeLayout(context:context);
-        var contentLayout  = new SSConstraintLayout(context:context);
+        var contentLayout  = typeof(T).IsAssignableFrom(typeof(SSConstraintLayout)) ? (T)(global::Android.Views.ViewGroup)new SSConstraintLayout(context:context) : (T)System.Activator.CreateInstance(typeof(T), context);
 
         relativeLayout.AddView(child:contentLayout);
         contentLayout.FillLayout();
 
-        return (relativeLayout, (T)System.Convert.ChangeType(value:contentLayout, conversionType: typeof(T)));
+        return (relativeLayout, contentLayout);
     }
 }
