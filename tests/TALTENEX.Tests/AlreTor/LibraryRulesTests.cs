@@ -67,5 +67,15 @@ namespace TALTENEX.Tests.AlreTor
             Assert.Equal(100.0, 140.0.Clamp(0, 100));
             Assert.Equal("1.5 KB", 1536L.ToReadableFileSize());
         }
+
+        [Fact]
+        public void Invert_flips_the_callers_boolean()
+        {
+            var expanded = true;
+
+            expanded.Invert();
+
+            Assert.False(expanded);
+        }
     }
 }

@@ -4,7 +4,7 @@ namespace AlreTor.BLL
 {
     public static class BooleanExtensions
     {
-        public static void Invert(this Boolean b)
+        public static void Invert(this ref Boolean b)
         {
             b = !b;
         }
