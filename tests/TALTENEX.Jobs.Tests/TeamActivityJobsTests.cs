@@ -161,6 +161,25 @@ namespace TALTENEX.Jobs.Tests
         }
 
         [Fact]
+        public void Team_activity_edit_asks_before_closing_with_unsaved_changes()
+        {
+            var host = LoggedIn();
+            TeamWithActivity(host);
+            host.Answer(Api + "TeamActivity/GetTeamActivity.json",
+                "{\"Id\":9901,\"Name\":\"Træning tirsdag\",\"TypeId\":1,\"TypeName\":\"Træning\",\"SignUpTypeId\":1,\"Description\":\"Husk drikkedunk\",\"StartTime\":\"2027-01-12T17:00:00\",\"EndTime\":\"2027-01-12T18:30:00\",\"MeetingPlace\":\"Bane 2\",\"IsOpenForSignup\":true,\"IsOpenForSignoff\":true,\"IsPublic\":true}");
+            host.Answer(Api + "TeamActivity/GetTeamActivityTypeList.json", "[{\"Id\":1,\"Name\":\"Træning\",\"DefaultSignupTypeId\":1,\"IsActive\":true}]");
+            host.Answer(Api + "TeamActivity/GetTeamActivitySignUpTypeList.json", "[{\"Id\":1,\"Name\":\"Tilmelding\"}]");
+
+            host.FromMenu("Træner", "Holdaktiviteter");
+            Assert.NotNull(host.Do("tap:Træning tirsdag"));
+            Assert.NotNull(host.Do("tap:Activity"));
+            Assert.NotNull(host.Do("tap:Rediger aktivitet"));
+            Assert.NotNull(host.Do("type:Træning tirsdag=Træning onsdag"));
+
+            Assert.Contains("Der er ændringer på aktiviteten som ikke er gemt", host.Do("back"));
+        }
+
+        [Fact]
         public void Team_edit_creates_a_player_group_and_posts_it()
         {
             var host = LoggedIn();

@@ -257,7 +257,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.HO.EditActivity
                 RxMessageBus.SendMessage(true, "HOActivityInfoIsDirty");
                 RxMessageBus.SendMessage(ActivityVM.Activity.Id, "HOTeamActivitiesListIsDirty");
                 // Marks the current values as the saved state for the parent view model.
-                ActivityVM.SavedActivity = ActivityVM.Activity;
+                ActivityVM.SavedActivity = ActivityVM.Activity.FromJson(ActivityVM.Activity.ToJson());
             }
             else
             {

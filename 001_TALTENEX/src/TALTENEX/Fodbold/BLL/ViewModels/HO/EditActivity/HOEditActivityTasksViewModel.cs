@@ -256,8 +256,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.HO.EditActivity
             {
                 // Setting this again covers direct command use without the tile callback.
                 ActivityVM.Activity.OpenForCarSelection = isChecked;
-                // SavedActivity is the same instance as Activity after loading, so on that path
-                // this assignment changes nothing further.
+                // SavedActivity is a copy of Activity, so this keeps ActivityDidChange false for
+                // this field.
                 ActivityVM.SavedActivity.OpenForCarSelection = ActivityVM.Activity.OpenForCarSelection;
                 
                 RxMessageBus.SendMessage(true, "HOActivityInfoIsDirty");

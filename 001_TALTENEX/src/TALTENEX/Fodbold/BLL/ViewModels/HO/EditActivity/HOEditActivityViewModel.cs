@@ -88,8 +88,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.HO.EditActivity
 
         /// <summary>
         /// Compares JSON snapshots of the current and saved activity. It throws if either is still
-        /// null, for example before loading finishes. Because SavedActivity is assigned the same
-        /// instance as Activity, edits made on that object change both.
+        /// null, for example before loading finishes. SavedActivity is a copy of Activity, so edits
+        /// made on Activity do not change it.
         /// </summary>
         public bool ActivityDidChange
         {
@@ -154,9 +154,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.HO.EditActivity
             if (response != null)
             {
                 this.Activity = response;
-                // This stores a reference, not a copy, so the baseline tracks later edits to
-                // Activity.
-                this.SavedActivity = this.Activity;
+                // This stores a copy, not a reference, so the baseline keeps the loaded values.
+                this.SavedActivity = this.Activity.FromJson(this.Activity.ToJson());
             }
 
             return response;
