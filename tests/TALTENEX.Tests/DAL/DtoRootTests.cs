@@ -41,6 +41,19 @@ namespace TALTENEX.Tests.DAL
         }
 
         [Fact]
+        public void SignupTypes_AreReadAsSignupTypes()
+        {
+            var list = System.Xml.Linq.XElement.Parse("<ArrayOfTeamActivitySignupType>"
+                + "<TeamActivitySignupType><Id>2</Id><Name>Tilmelding</Name></TeamActivitySignupType>"
+                + "</ArrayOfTeamActivitySignupType>");
+
+            var types = HOTeamActivitySignupTypeDTO.GetList(list);
+
+            var type = Assert.IsType<HOTeamActivitySignupTypeDTO>(Assert.Single(types));
+            Assert.Equal((2, "Tilmelding"), (type.Id, type.Name));
+        }
+
+        [Fact]
         public void AReplyThatIsNoXml_GivesAFailedResultOrNull()
         {
             var orders = OrderNewsDTO.ParseList("Service unavailable");

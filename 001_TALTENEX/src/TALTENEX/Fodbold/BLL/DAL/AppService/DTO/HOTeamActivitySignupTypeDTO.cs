@@ -62,16 +62,16 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.DTO
 		/// Elements only looks at direct children of xe, so the sign-up type entries must sit
 		/// straight under the element passed in.
 		/// </summary>
-		public static List<HOTeamActivityTypeDTO> GetList(XElement xe)
+		public static List<HOTeamActivitySignupTypeDTO> GetList(XElement xe)
 		{
 			try
 			{
-				List<HOTeamActivityTypeDTO> types = new List<HOTeamActivityTypeDTO>();
+				List<HOTeamActivitySignupTypeDTO> types = new List<HOTeamActivitySignupTypeDTO>();
 				var descendants = xe.Elements("TeamActivitySignupType");
 
 				foreach (XElement x in descendants)
 				{
-					var t = new HOTeamActivityTypeDTO();
+					var t = new HOTeamActivitySignupTypeDTO();
 
 					if (t.ParseXElement(x))
 						types.Add(t);
