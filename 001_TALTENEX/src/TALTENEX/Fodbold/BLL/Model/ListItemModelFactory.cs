@@ -611,13 +611,13 @@ public static class ListItemModelFactory
 
                 sectionInfo.Title = sectionTitle;
                 sectionInfo.Index = lastReturnList;
-                // A section is only empty here when its title just changed, so for i > 0 this
-                // marks the row as the start of a new section. The flag is named IsLastItem but is
-                // set on the first row of each later section; the renderer reads it as it stands.
+                // A section is only empty here when its title just changed, so for i > 0 the row
+                // before this one was the last of its section. The final row is the last of its own.
                 if (i > 0 && currentSection.Count == 0)
                 {
-                    sectionInfo.IsLastItem = true;
+                    returnList[lastReturnList - 1].Last().Section.IsLastItem = true;
                 }
+                sectionInfo.IsLastItem = i == sourceList.Count - 1;
 
                 var listItem = new ListItemModel()
                 {
@@ -634,8 +634,7 @@ public static class ListItemModelFactory
 
                 currentSection.Add(listItem);
                 // Set after the Add so the count includes this row: a count of 1 means the row
-                // opened its section. The first row of the whole list gets IsFirstItem but not the
-                // flag above, because i is 0.
+                // opened its section.
                 sectionInfo.IsFirstItem = (currentSection.Count == 1);
                 // Row and section come from the grouped output, not the source index. Example:
                 // titles A, A, B give paths (0,0), (1,0), (0,1), while Index stays 0, 1, 2.
@@ -675,8 +674,9 @@ public static class ListItemModelFactory
                 sectionInfo.Index = lastReturnList;
                 if (i > 0 && currentSection.Count == 0)
                 {
-                    sectionInfo.IsLastItem = true;
+                    returnList[lastReturnList - 1].Last().Section.IsLastItem = true;
                 }
+                sectionInfo.IsLastItem = i == sourceList.Count - 1;
 
                 var listItem = new ListItemModel()
                 {
@@ -730,8 +730,9 @@ public static class ListItemModelFactory
                 sectionInfo.Index = lastReturnList;
                 if (i > 0 && currentSection.Count == 0)
                 {
-                    sectionInfo.IsLastItem = true;
+                    returnList[lastReturnList - 1].Last().Section.IsLastItem = true;
                 }
+                sectionInfo.IsLastItem = i == sourceList.Count - 1;
 
                 var listItem = new ListItemModel()
                 {
@@ -780,8 +781,9 @@ public static class ListItemModelFactory
                 sectionInfo.Index = lastReturnList;
                 if (i > 0 && currentSection.Count == 0)
                 {
-                    sectionInfo.IsLastItem = true;
+                    returnList[lastReturnList - 1].Last().Section.IsLastItem = true;
                 }
+                sectionInfo.IsLastItem = i == sourceList.Count - 1;
 
                 var listItem = new ListItemModel()
                 {
@@ -830,8 +832,9 @@ public static class ListItemModelFactory
                 sectionInfo.Index = lastReturnList;
                 if (i > 0 && currentSection.Count == 0)
                 {
-                    sectionInfo.IsLastItem = true;
+                    returnList[lastReturnList - 1].Last().Section.IsLastItem = true;
                 }
+                sectionInfo.IsLastItem = i == sourceList.Count - 1;
 
                 var listItem = new ListItemModel()
                 {
