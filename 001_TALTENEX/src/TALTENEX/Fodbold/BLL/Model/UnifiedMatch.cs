@@ -1264,15 +1264,15 @@ namespace TALTENEX.Fodbold.BLL.Model
                 return result;
             }
 
-            // The Pool mode returns RowName and the Row mode returns PoolName. Any other mode
+            // The Pool mode returns PoolName and the Row mode returns RowName. Any other mode
             // gives an empty string.
             switch (configuration.RowPoolDisplay)
             {
                 case RowPoolDisplayMode.Pool:
-                    result = RowName ?? "";
+                    result = PoolName ?? "";
                     break;
                 case RowPoolDisplayMode.Row:
-                    result = PoolName ?? "";
+                    result = RowName ?? "";
                     break;
                 case RowPoolDisplayMode.RowPool:
                     {

@@ -664,10 +664,10 @@ namespace TALTENEX.Fodbold.BLL.Model
 			switch (configuration.RowPoolDisplay)
 			{
 				case RowPoolDisplayMode.Pool:
-					result = RowName ?? "";
+					result = PoolName ?? "";
 					break;
 				case RowPoolDisplayMode.Row:
-					result = PoolName ?? "";
+					result = RowName ?? "";
 					break;
 				// This case joins row and pool the same way RowPool does. A blank part is skipped
 				// rather than left as an empty slot.
