@@ -192,6 +192,20 @@ namespace TALTENEX.Jobs.Tests
         }
 
         [Fact]
+        public void Club_office_player_certificates_without_statuses_show_no_requests_and_are_not_left_busy()
+        {
+            var host = LoggedIn();
+            ClubOfficeAreas(host, "{\"Id\":5,\"Name\":\"Spillercertifikater\",\"DisplayName\":\"Anmodninger om spillercertifikat\",\"PageName\":\"PlayerCertificatePage\",\"IconName\":\"MO_DummyIcon_80\",\"Priority\":5}");
+            host.Answer(Api + "KlubOffice/GetListClubAssignmentRequestStatus.json", "[]");
+
+            host.FromMenu("Klub", "Klubkontor");
+            var list = host.Do("tap:Spillercertifikater");
+
+            Assert.Contains("FDKLabel \"Ingen anmodninger at vise\"", list);
+            Assert.DoesNotContain("SSHud", list);
+        }
+
+        [Fact]
         public void Team_activity_deposits_list_what_was_paid_out_and_post_a_new_request()
         {
             var host = LoggedIn();

@@ -335,8 +335,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
 			// Do not pursue server-call if we havent found available request-statuses
 			if (_selectedRequestStatus == null) {
-				// IsBusy stays true on this path, and BuildList then runs with Requests unchanged
-				// (null on a first load), so the "no requests" notice is shown.
+				// BuildList then runs with Requests unchanged (null on a first load), so the "no
+				// requests" notice is shown.
+				IsBusy = false;
 				return null;
 			}
 			
