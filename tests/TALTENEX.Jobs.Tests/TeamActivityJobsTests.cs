@@ -203,6 +203,25 @@ namespace TALTENEX.Jobs.Tests
         }
 
         [Fact]
+        public void A_message_to_the_team_lists_each_receiver_with_how_that_receiver_gets_it()
+        {
+            var host = LoggedIn();
+            TeamWithActivity(host);
+            host.Answer(AppService + "GetMessageReceiverList.xml", "<ArrayOfMessageReceiver>" +
+                "<MessageReceiver><Person><ID>9001</ID><FirstName>Mette</FirstName><LastName>Holm</LastName></Person><ShowText>Træner</ShowText><RelationPersonId/><Role>Coach</Role><lNotificationSettingType><string>App</string></lNotificationSettingType></MessageReceiver>" +
+                "<MessageReceiver><Person><ID>9101</ID><FirstName>Mikkel</FirstName><LastName>Uhre</LastName></Person><ShowText>Spiller</ShowText><RelationPersonId/><Role>Player</Role><lNotificationSettingType><string>E-mail</string><string>SMS</string></lNotificationSettingType></MessageReceiver></ArrayOfMessageReceiver>");
+
+            host.FromMenu("Træner", "Holdaktiviteter");
+            Assert.NotNull(host.Do("tap:Mere"));
+            Assert.Contains("FDKLabel \"NEW MESSAGE\"", host.Do("tap:Send besked til holdet"));
+            // The recipients button next to "Til:" (the header's two icon buttons come first).
+            var receivers = host.Do("press:SSIconButtonView:3");
+
+            Assert.Contains("FDKLabel \"Mette Holm Træner Modtages som: App\"", receivers);
+            Assert.Contains("FDKLabel \"Mikkel Uhre Spiller Modtages som: E-mail, SMS\"", receivers);
+        }
+
+        [Fact]
         public void Team_activity_comments_show_the_comments_the_backend_gave()
         {
             var host = LoggedIn();

@@ -66,7 +66,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
                     x.Title = payload.Receiver.Person.FullName;
 
-                    string notificationSettingsText = GetNotificationSettingTypesText(AuthorizationUtils.LocalPerson.ID);
+                    string notificationSettingsText = GetNotificationSettingTypesText(payload.Receiver.Person.ID);
                     bool hasNotificationSettingsText = notificationSettingsText.HasVisibleCharacters();
 
                     List<TextRow> textDetails = new();
