@@ -3,6 +3,7 @@ using System.Reactive.Threading.Tasks;
 using AlreTor.BLL;
 using AlreTor.BLL.DAL.Remote.Service;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
+using TALTENEX.Fodbold.BLL.ViewModels;
 using TALTENEX.Fodbold.BLL.ViewModels.NTeam;
 using TALTENEX.Tests.AlreTor;
 using Xunit;
@@ -46,6 +47,18 @@ namespace TALTENEX.Tests.ViewModels
             var again = await vm.GetMatches.Execute().ToTask().WaitAsync(TimeSpan.FromSeconds(10));
 
             Assert.Equal(9001, Assert.Single(again).Id);
+        }
+
+        [Fact]
+        public async Task A_player_request_with_no_answer_leaves_the_player_page_not_busy()
+        {
+            server.Replies.Enqueue((404, ""));
+            var vm = new NTeamPlayerViewModel(new NTeamPlayerDTO { Id = 577 }, Gender.Male, new NTeamTeamTypeDTO { Id = 330, Name = "A-landsholdet" });
+
+            await vm.GetPlayer.Execute().ToTask().WaitAsync(TimeSpan.FromSeconds(10));
+
+            Assert.False(vm.IsBusy);
+            Assert.Null(vm.Player);
         }
     }
 }

@@ -93,7 +93,17 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
         {
             IsBusy = true;
 
-            var response = await ServiceAPI.NTeam.GetPlayer(playerId);
+            ServiceResult<NTeamPlayerDTO> response = null;
+            try
+            {
+                response = await ServiceAPI.NTeam.GetPlayer(playerId);
+            }
+            catch
+            {
+                // A failed request (no answer, or a reply that is not XML) throws; it loads no
+                // player, as a reply that does not parse, instead of leaving the page busy and
+                // ending the app through the command's error.
+            }
 
             IsBusy = false;
 
