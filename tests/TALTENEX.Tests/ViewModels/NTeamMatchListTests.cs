@@ -4,6 +4,7 @@ using AlreTor.BLL;
 using AlreTor.BLL.DAL.Remote.Service;
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.ViewModels;
+using TALTENEX.Fodbold.BLL.ViewModels.Match;
 using TALTENEX.Fodbold.BLL.ViewModels.NTeam;
 using TALTENEX.Tests.AlreTor;
 using Xunit;
@@ -59,6 +60,18 @@ namespace TALTENEX.Tests.ViewModels
 
             Assert.False(vm.IsBusy);
             Assert.Null(vm.Player);
+        }
+
+        [Fact]
+        public async Task A_national_match_request_with_no_answer_leaves_the_match_page_not_busy()
+        {
+            server.Replies.Enqueue((404, ""));
+            var vm = new MatchViewModel(9001, Gender.Male, new NTeamTeamTypeDTO { Id = 330, Name = "A-landsholdet" });
+
+            await vm.GetNationalMatch.Execute().ToTask().WaitAsync(TimeSpan.FromSeconds(10));
+
+            Assert.False(vm.IsBusy);
+            Assert.Null(vm.Match);
         }
     }
 }

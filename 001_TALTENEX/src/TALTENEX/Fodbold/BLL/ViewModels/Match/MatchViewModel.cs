@@ -602,7 +602,17 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Match
         {
             IsBusy = true;
 
-            var result = await API.ServiceAPI.NTeam.GetMatch(matchId);
+            AlreTor.BLL.DAL.Remote.Service.ServiceResult<NTeamMatchDTO> result = null;
+            try
+            {
+                result = await API.ServiceAPI.NTeam.GetMatch(matchId);
+            }
+            catch
+            {
+                // A failed request (no answer, or a reply that is not XML) throws; it leaves Match
+                // unchanged, as an empty response does, instead of leaving the page busy and
+                // ending the app through the command's error.
+            }
 
             IsBusy = false;
 
