@@ -85,6 +85,21 @@ namespace TALTENEX.Jobs.Tests
             Assert.Contains("FDKLabel \"SERVICE LOG\"", screen);
             Assert.Contains("FDKLabel \"Filtre\"", screen);
         }
+
+        [Fact]
+        public void An_alert_still_open_when_an_app_link_opens_another_page_gives_its_caller_an_answer()
+        {
+            var host = AppOnHost.Shared;
+            ToFeed(host);
+
+            var answered = host.Run(_ => AlreTor.BLL.RxUI.RxInteraction.Command.AwaitAlertDialog("Kampen er flyttet", "Info", "OK", true));
+            Assert.Contains("TextView \"Kampen er flyttet\"", host.Run(_ => { AndroidHost.Host.Settle(); return AndroidHost.Host.Screen(); }));
+            Assert.NotNull(host.Do("link:https://web.club.example/fodboldapp?page=RuntimeLog"));
+
+            Assert.True(answered.Wait(5000));
+            ToFeed(host);
+            host.Do("tap:OK");
+        }
     
         [Fact]
         public void A_clubs_quarantines_tab_shows_the_bookings_the_backend_gave()

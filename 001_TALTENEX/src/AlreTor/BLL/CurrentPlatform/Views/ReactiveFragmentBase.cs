@@ -620,14 +620,14 @@ namespace AlreTor.BLL.CurrentPlatform.Views
 
                                     handler.Post( () =>
                                     {
-                                        DialogUtils.ShowAlert(Activity, command.Message.EmptyIfNull(), command.Caption.EmptyIfNull(), command.AlertButtonTitle, cancelable: command.AlertIsCancelable, onOkAction: () =>
+                                        alertDialog = DialogUtils.ShowAlert(Activity, command.Message.EmptyIfNull(), command.Caption.EmptyIfNull(), command.AlertButtonTitle, cancelable: command.AlertIsCancelable, onOkAction: () =>
                                         {
                                             waiting = false;
                                         });
                                     });
 
-                                    // The loop holds the interaction pending until the OK callback
-                                    // clears waiting.
+                                    // The loop holds the interaction pending until the alert goes
+                                    // away (OK, back or a touch outside) or the page is left.
                                     while ( waiting )
                                     {
                                         if ( interactionHandler == null && alertDialog != null )
