@@ -445,7 +445,7 @@ namespace AlreTor.BLL.CurrentPlatform.Views
                             {
                                 new Handler(Looper.MainLooper).Post(new Java.Lang.Runnable(() =>
                                 {
-                                    DialogUtils.ShowAlert(
+                                    alertDialog = DialogUtils.ShowAlert(
                                         this,
                                         cmd.Message.EmptyIfNull(),
                                         cmd.Caption.EmptyIfNull(),
@@ -458,9 +458,9 @@ namespace AlreTor.BLL.CurrentPlatform.Views
                                 // open.
                                 while (waiting)
                                 {
-                                    // alertDialog is never assigned in this branch, so this
-                                    // condition cannot become true here; only the dismiss callback
-                                    // ends the wait.
+                                    // Once OnPause has cleared interactionHandler, leaving the
+                                    // activity ends the wait with None; otherwise the dismiss
+                                    // callback ends it.
                                     if ((interactionHandler == null) && (alertDialog != null))
                                     {
                                         recoveryOption = Command.RecoveryOption.None;
