@@ -287,8 +287,9 @@ public class SSMenuControlItemView : RelativeLayout
         }
         if (Model.IconLabelText.HasVisibleCharacters())
         {
-            // IconLabel is created whenever the first model has icon label text, but it is never
-            // added to the layout.
+            // IconLabel is created with the icon when its first model has icon label text, else by
+            // the first later model that has one; it is never added to the layout.
+            IconLabel ??= new TextView(Context);
             IconLabel.Text = Model.IconLabelText.ToUpper();
         }
     }
