@@ -27,5 +27,24 @@ namespace TALTENEX.Tests.CurrentPlatform
 
             Assert.Equal("LIVE", cell.IconLabel.Text);
         }
+
+        [Fact]
+        public void Enabling_a_tab_that_is_not_selected_leaves_the_marker_under_the_selected_tab()
+        {
+            var strip = new SSTabStrip(Context, Color.Black, Color.White, Color.Gray,
+                new SSTabStripItemModel("Kampe"), new SSTabStripItemModel("Stilling"), new SSTabStripItemModel("Hold"));
+            strip.Build();
+            strip.Measure(View.MeasureSpec.MakeMeasureSpec(300, MeasureSpecMode.Exactly), View.MeasureSpec.MakeMeasureSpec(48, MeasureSpecMode.Exactly));
+            strip.Layout(0, 0, 300, 48);
+            var marker = strip.GetChildAt(1);
+
+            strip.SelectItem(1);
+            Assert.Equal(100, ((RelativeLayout.LayoutParams)marker.LayoutParameters).LeftMargin);
+
+            strip.SetItemEnabled(2, false);
+            strip.SetItemEnabled(2, true);
+
+            Assert.Equal(100, ((RelativeLayout.LayoutParams)marker.LayoutParameters).LeftMargin);
+        }
     }
 }

@@ -170,9 +170,10 @@ namespace AlreTor.BLL.CurrentPlatform.Views
 			if (index <= itemViews.Count - 1)
 			{
 				itemViews[index].Enabled = enabled;
+				// Only the item's look follows; the marker stays under the selected tab.
+				itemViews[index].SetItemAlpha(enabled ? 100 : ItemUnselectedAlpha);
+				itemViews[index].SetAlpha(enabled ? 100 : 0.25f);
 			}
-
-			UpdateSelectedItemVisuals(index);
 		}
 
 		/// <summary>
