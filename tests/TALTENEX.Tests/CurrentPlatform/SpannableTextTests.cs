@@ -1,6 +1,7 @@
 using Android.Graphics;
 using Android.Text.Style;
 using AlreTor.BLL.CurrentPlatform.Text;
+using AlreTor.BLL.CurrentPlatform.Views;
 using Xunit;
 
 namespace TALTENEX.Tests.CurrentPlatform
@@ -33,6 +34,18 @@ namespace TALTENEX.Tests.CurrentPlatform
 
             builder.BaseSpannableTextStyleSettings = new TextStyleSettings { SizeRaw = 14f };
             Assert.Equal(1.5f, builder.GetTextSizeSpan(21f).SizeChange);
+        }
+
+        [Fact]
+        public void A_new_line_first_on_a_text_view_keeps_its_text_size()
+        {
+            var label = new SSTextView(Android.App.Application.Context);
+            label.SetTextSize(14f);
+            var size = label.TextSize;
+
+            label.AddAttributedNewLine();
+
+            Assert.Equal(size, label.TextSize, 0.01f);
         }
     }
 }

@@ -187,7 +187,8 @@ namespace AlreTor.BLL.CurrentPlatform.Views
 
 		void InitBuilderIfNeeded()
 		{
-			InitBuilderIfNeeded(this.TextSize);
+			// The view's own size in sp, the unit of the sizes passed in.
+			InitBuilderIfNeeded(this.TextSize / Resources.DisplayMetrics.ScaledDensity);
 		}
 
 		/// <summary>
