@@ -87,6 +87,24 @@ namespace TALTENEX.Jobs.Tests
         }
 
         [Fact]
+        public void A_related_content_tile_updated_with_an_icon_after_none_drops_the_descriptions_bottom_pin()
+        {
+            var bottoms = AppOnHost.Shared.Run(a =>
+            {
+                var tile = new TALTENEX.Fodbold.Droid.AppUI.Root.Tiles.FeedFavoriteRelatedContentListItemTileView(a, new TALTENEX.Fodbold.BLL.ControlConfiguration.ListItemTileConfiguration(TALTENEX.Fodbold.BLL.TileIdentifier.FeedFavoriteRelatedContentListItemTileView));
+                var description = (Android.Views.View)tile.GetType().GetField("_contentDescription", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(tile);
+                int Bottom(string icon)
+                {
+                    tile.UpdateTile(new TALTENEX.Fodbold.BLL.Model.ListItemModel { Payload = new TALTENEX.Fodbold.BLL.Model.RelatedContentListItemModel { IconBundleRef = icon, ContentDescription = [] } });
+                    return ((AndroidX.ConstraintLayout.Widget.ConstraintLayout.LayoutParams)description.LayoutParameters).BottomToBottom;
+                }
+                return (Bottom(null), Bottom("ic_magnifier"));
+            });
+
+            Assert.Equal((AndroidX.ConstraintLayout.Widget.ConstraintSet.ParentId, AndroidX.ConstraintLayout.Widget.ConstraintSet.Unset), bottoms);
+        }
+
+        [Fact]
         public void Main_feed_shows_the_live_matches_with_the_see_more_tile_and_a_tapped_news_tile_opens_the_news_item()
         {
             var host = WithFeedData();

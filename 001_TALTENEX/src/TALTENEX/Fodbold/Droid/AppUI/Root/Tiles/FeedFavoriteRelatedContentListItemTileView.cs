@@ -137,13 +137,14 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Root.Tiles
                 if (_iconBundleRef.NotNullAndAny())
                 {
                     _icon.SetImageDrawable(_iconBundleRef.GetImageDrawable());
+                    // A reused tile may still have the bottom pin of an update without an icon.
+                    _contentDescription.Deactivate(ConstraintAnchor.Bottom);
                 }
                 else
                 {
                     _icon.SetImageDrawable(null);
-                    // Without an icon the description is also pinned to the bottom. This
-                    // constraint is added on each such update and never removed, so a reused tile
-                    // that later gets an icon keeps it.
+                    // Without an icon the description is also pinned to the bottom; an update
+                    // with an icon removes the pin again.
                     ANLayoutConstraints.Activate(
                         _contentDescription.ConstrainBottom(StyleManager.Dimension.TileOuterPadding)
                     );
