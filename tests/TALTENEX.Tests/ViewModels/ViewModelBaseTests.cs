@@ -34,6 +34,21 @@ namespace TALTENEX.Tests.ViewModels
 
             Assert.Empty(vm.SectionedListItems);
         }
+
+        [Fact]
+        public async Task A_team_groups_page_ended_with_its_pager_no_longer_reloads_when_the_groups_change()
+        {
+            var vm = new TALTENEX.Fodbold.BLL.ViewModels.HO.EditTeam.HOEditTeamMemberGroupsViewModel(new TALTENEX.Fodbold.BLL.DAL.AppService.DTO.HOTeamDTO());
+            await Task.Delay(500);
+            var loads = 0;
+            vm.WhenAnyValue(x => x.IsBusy).Skip(1).Where(b => b).Subscribe(_ => loads++);
+
+            vm.OnParentPagerFinish();
+            MessageBus.Current.SendMessage(true, "HOEditTeamMemberGroupListIsDirty");
+            await Task.Delay(500);
+
+            Assert.Equal(0, loads);
+        }
     }
 
     [Collection("Backend")]

@@ -40,13 +40,20 @@ public class HOEditTeamMemberGroupsViewModel : HOViewModelBase
         // waiting for the page to resume.
         this.GetTeamMemberGroups.Execute().Subscribe();
         // The payload value is ignored; any message on this key triggers a full reload.
-        RxMessageBus.Listen<bool>("HOEditTeamMemberGroupListIsDirty").Subscribe(x =>
+        valueObservables.Add(RxMessageBus.Listen<bool>("HOEditTeamMemberGroupListIsDirty").Subscribe(x =>
         {
             this.GetTeamMemberGroups.Execute().Subscribe();
-        });
+        }));
         this.AnalyticsTrackingSegment = TrackingAppSegment.KK;
     }
     #endregion
+
+    // A pager child is not finished by its own page; the edit team page ends it here.
+    public override void OnParentPagerFinish()
+    {
+        base.OnParentPagerFinish();
+        CleanUp();
+    }
 
     #region Methods
     private async Task<List<TeamMemberGroupModel>> GetTeamMemberGroupsImpl()

@@ -47,13 +47,20 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.HO.EditTeam
             HOTeam = hoTeam;
             // On each dirty signal the list reloads and "HOPersonListIsDirty" is forwarded, so
             // screens listening for person changes refresh as well.
-            RxMessageBus.Listen<bool>("HOEditTeamMemberListIsDirty").Subscribe( x =>
+            valueObservables.Add(RxMessageBus.Listen<bool>("HOEditTeamMemberListIsDirty").Subscribe( x =>
             {
                 GetTeamMemberList.Execute().Subscribe();
                 RxMessageBus.SendMessage(true, "HOPersonListIsDirty");
-            });
+            }));
 
             AnalyticsTrackingSegment = TrackingAppSegment.KK;
+        }
+
+        // A pager child is not finished by its own page; the edit team page ends it here.
+        public override void OnParentPagerFinish()
+        {
+            base.OnParentPagerFinish();
+            CleanUp();
         }
         private async Task<List<TeamMemberModel>> GetTeamMemberListImpl()
         {
