@@ -163,6 +163,9 @@ namespace TALTENEX.Jobs.Tests
             host.Do("tap:LOG IND");
             host.Do("tap:Create profile");
             Assert.Contains("FDKLabel \"Send\"", host.Do("tap:Fan"));
+            // Send with no address typed tells of the error instead of doing nothing.
+            Assert.Contains("TextView \"Unfortunately an error occurred\"", host.Do("tap:Send"));
+            host.Do("tap:OK");
             host.Do("type:=sofie@example.dk");
             Assert.Contains("\"Vi fandt ikke din e-mailadresse i vores system.\"", host.Do("tap:Send"));
             host.Do("tap:Opret profil");

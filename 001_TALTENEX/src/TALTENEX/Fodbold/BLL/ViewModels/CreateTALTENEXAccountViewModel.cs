@@ -149,8 +149,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
         /// <summary>
         /// On success this chains straight into a password reset, so an existing account always
         /// gets a reset mail before any dialog is shown. The command always yields null; results
-        /// reach the user only through dialogs, and any exception is swallowed after clearing
-        /// IsBusy.
+        /// reach the user only through dialogs, and any exception is shown in an error alert after
+        /// clearing IsBusy.
         /// </summary>
         private async Task<DBReturnStatus> CheckEmailExistImpl()
         {
@@ -260,6 +260,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             catch
             {
                 IsBusy = false;
+                ShowAlertDialog(TXT.DefaultErrorMessage, TXT.Error, TXT.Ok);
                 return null;
             }
         }
