@@ -46,7 +46,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.SelectableList
 		private string _title { get; set; }
 		/// <summary>
 		/// This is the row that gets the selected mark when multiple selection is off. It is set to
-		/// -1 once the list has been scrolled to it, and again whenever a filter is applied,
+		/// -1 once the list has been shown with it, and again whenever a filter is applied,
 		/// because the positions then no longer match the full list.
 		/// </summary>
 		private int _initiallySelectedIndex { get; set; }
@@ -181,11 +181,12 @@ namespace TALTENEX.Fodbold.Droid.AppUI.SelectableList
             // Scrolling to the initial row needs the items to be in the adapter first.
             FillRecyclerView(_items);
             RecyclerView.ScrollToRow(_initiallySelectedIndex);
-            _initiallySelectedIndex = -1;
 
             // Waits before giving the search bar focus, most likely so the screen has finished
-            // showing before the keyboard appears.
+            // showing before the keyboard appears. The rows are bound by then, so the initial
+            // row has its mark before the index is reset.
             await Task.Delay(750);
+            _initiallySelectedIndex = -1;
 			_searchBar.BecomeFirstResponder();
 		}
 
@@ -335,8 +336,8 @@ namespace TALTENEX.Fodbold.Droid.AppUI.SelectableList
                     else
 					{
 						// In single selection, the mark follows _initiallySelectedIndex, which is
-						// -1 after the first fill or any filter. From then on no row is marked
-						// this way.
+						// -1 once the first fill has been shown or after any filter. From then on
+						// no row is marked this way.
 						vh.ShowSelected = position == Controller._initiallySelectedIndex;
 					}
 
