@@ -614,6 +614,18 @@ namespace TALTENEX.Jobs.Tests
         }
 
         [Fact]
+        public void A_practice_match_request_whose_opponent_club_is_not_in_its_unions_clubs_still_opens()
+        {
+            The_club_office_opens_a_practice_match_request_filled_from_its_details_and_creates_the_match();
+            var host = ToMainFeed();
+            var details = Api + "KlubOffice/GetPracticeMatchRequest/951.json";
+            host.Answer(details, File.ReadAllText(Path.Combine(host.DataFolder, details)).Replace("\"OpponentClubId\":2", "\"OpponentClubId\":3"));
+            Open(host, "Klub", "Klubkontor");
+            host.Do("tap:Træningskampe");
+            Assert.Contains("\"Club Boldklubben Nord\"", host.Do("tap:Viby IF U17"));
+        }
+
+        [Fact]
         public void Selecting_a_player_for_the_team_card_posts_the_player()
         {
             var (host, user, person) = LoggedIn();

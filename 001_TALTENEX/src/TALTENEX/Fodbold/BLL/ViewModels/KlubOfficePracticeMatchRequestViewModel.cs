@@ -483,6 +483,11 @@ public class KlubOfficePracticeMatchRequestViewModel : ViewModelBase
 
         var opponentClubs = await ClubAPI.GetListByUnion(_selectedOpponentUnion.Id);
         HandleOpponentClubPicked(opponentClubs?.SingleOrDefault(x => x.Id == requestDetails.OpponentClubId));
+        if (_selectedOpponentClub == null)
+        {
+            DismissHud();
+            return;
+        }
         // Same reason as for the own team: picking the opponent club prefilled its name, and the
         // stored name replaces that here.
         if (_requestDetails.OpponentTeamName != null)
