@@ -626,6 +626,26 @@ namespace TALTENEX.Jobs.Tests
         }
 
         [Fact]
+        public void The_practice_match_search_lists_the_requests_it_found()
+        {
+            var host = ToMainFeed();
+            host.Answer(Service + "GetTeamPracticeMatchRequestSearch.xml", "<MatchRequests><MatchRequest><Id>5</Id><Title>Viby IF U17</Title><Date>2027-03-20T00:00:00</Date></MatchRequest></MatchRequests>");
+            var vm = host.Run(_ => new TALTENEX.Fodbold.BLL.ViewModels.MatchPracticeSearchMatchesViewModel());
+            var found = host.Run(_ =>
+            {
+                vm.InitForms();
+                vm.FlatListItems = new() { new() };
+                vm.SelectedClub = new() { ID = 1, Name = "Aarhus Fremad" };
+                List<TALTENEX.Fodbold.BLL.DAL.AppService.DTO.MatchRequestDTO> result = null;
+                vm.Search.Execute().Subscribe(r => result = r);
+                AndroidHost.Host.Settle();
+                return result;
+            });
+            Assert.Equal("Viby IF U17", Assert.Single(found).Title);
+            Assert.Contains(vm.FlatListItems, x => x.Title == "Viby IF U17");
+        }
+
+        [Fact]
         public void Selecting_a_player_for_the_team_card_posts_the_player()
         {
             var (host, user, person) = LoggedIn();

@@ -468,9 +468,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
                     items.ForEach(x =>
                     {
-                        var request = (ExerciseDTO)x.Payload;
+                        var request = (MatchRequestDTO)x.Payload;
                         var extras = new ListItemTileConfiguration(TileIdentifier.ListItem) { ShowVisualClickEffect = false };
-                        x.Title = request.Name;
+                        x.Title = request.Title;
                         x.ShowChevron = true;
                         x.CellIdentifier = TileIdentifier.ListItem.ToString();
                         x.TileConfiguration = extras;
