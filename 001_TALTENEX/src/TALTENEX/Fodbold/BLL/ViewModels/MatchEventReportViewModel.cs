@@ -690,7 +690,7 @@ public class MatchEventReportViewModel : ViewModelBase
                         var backgroundColor = ColorInfo.FromColorString("F6F6F6");
                         listItem.CellBackgroundColor = AlreTor.BLL.Drawing.ColorInfo.FromColorString("F6F6F6");
 
-                        var matchVideoHighLight = DebugUtils.GetMatchVideoHighLight();
+                        var matchVideoHighLight = new MatchVideoHighLight { VideoUrl = _highlightVideo.Url, VideoStart = livescore.HighLightVideoStart.Value, VideoDuration = livescore.HighlightVideoDuration ?? int.MaxValue };
 
                         flatList.Insert(listItem.Index + 1, new ListItemModel
                         {
