@@ -626,6 +626,17 @@ namespace TALTENEX.Jobs.Tests
         }
 
         [Fact]
+        public void A_practice_match_request_opens_when_the_age_groups_come_back_blank()
+        {
+            The_club_office_opens_a_practice_match_request_filled_from_its_details_and_creates_the_match();
+            var host = ToMainFeed();
+            host.Answer(Api + "PracticeMatch/GetListPracticeMatchDivision.json", "");
+            Open(host, "Klub", "Klubkontor");
+            host.Do("tap:Træningskampe");
+            Assert.Contains("\"Club Viby IF\"", host.Do("tap:Viby IF U17"));
+        }
+
+        [Fact]
         public void The_practice_match_search_lists_the_requests_it_found()
         {
             var host = ToMainFeed();

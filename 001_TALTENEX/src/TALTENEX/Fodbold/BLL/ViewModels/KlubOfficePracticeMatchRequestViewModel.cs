@@ -472,7 +472,7 @@ public class KlubOfficePracticeMatchRequestViewModel : ViewModelBase
         }
 
         var divisions = await PracticeMatchAPI.GetListPracticeMatchDivision(_selectedMyClub.UnionId, _selectedMyTeamGender);
-        HandleMyDivisionPicked(divisions.SingleOrDefault(x => x.Id == requestDetails.DivisionId));
+        HandleMyDivisionPicked(divisions?.SingleOrDefault(x => x.Id == requestDetails.DivisionId));
 
         HandleOpponentUnionPicked(_availableUnions.SingleOrDefault(x => x.Id == requestDetails.OpponentClubUnionId));
         if (_selectedOpponentUnion == null)
@@ -503,7 +503,7 @@ public class KlubOfficePracticeMatchRequestViewModel : ViewModelBase
         }
 
         var opponentDivisions = await PracticeMatchAPI.GetListPracticeMatchDivision(_selectedOpponentClub.UnionId, _selectedOpponentTeamGender);
-        HandleOpponentDivisionPicked(opponentDivisions.SingleOrDefault(x => x.Id == requestDetails.OpponentDivisionId));
+        HandleOpponentDivisionPicked(opponentDivisions?.SingleOrDefault(x => x.Id == requestDetails.OpponentDivisionId));
         if (_selectedMyClub == null || _selectedMyTeamDivision == null || _selectedMyTeamGender == null)
         {
             DismissHud();
@@ -511,7 +511,7 @@ public class KlubOfficePracticeMatchRequestViewModel : ViewModelBase
         }
 
         var levels = await PracticeMatchAPI.GetListPracticeMatchLevel(_selectedMyClub.UnionId, _selectedMyTeamDivision.Id, _selectedMyTeamGender);
-        HandleLevelPicked(levels.SingleOrDefault(x => x.Id == requestDetails.LevelId), TeamSide.Home);
+        HandleLevelPicked(levels?.SingleOrDefault(x => x.Id == requestDetails.LevelId), TeamSide.Home);
         if (_selectedLevel == null)
         {
             DismissHud();
@@ -519,7 +519,7 @@ public class KlubOfficePracticeMatchRequestViewModel : ViewModelBase
         }
         
         var fieldTypes = await PracticeMatchAPI.GetListPracticeMatchFieldType(_selectedMyClub.UnionId, _selectedMyTeamDivision.Id, _selectedLevel.Id, _selectedMyTeamGender);
-        HandleFieldTypePicked(fieldTypes.SingleOrDefault(x => x.Id == requestDetails.FieldTypeId));
+        HandleFieldTypePicked(fieldTypes?.SingleOrDefault(x => x.Id == requestDetails.FieldTypeId));
         // A missing referee or settlement id becomes -1, which GetRefereeTypes treats as "no
         // preset".
         await GetRefereeTypes(requestDetails.MatchRefereeTypeId ?? -1, requestDetails.SettlementTypeId ?? -1);
