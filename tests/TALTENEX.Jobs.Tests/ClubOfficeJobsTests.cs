@@ -290,7 +290,7 @@ namespace TALTENEX.Jobs.Tests
         {
             var host = LoggedIn();
             host.Answer(AppService + "GetManagerCourseList.xml",
-                "<Courses><Course><Id>301</Id><Name>DBU C-træner modul 1</Name><Number>C1-2027</Number><CourseDates>09.01.2027 09:00 - 17:00</CourseDates><DateFrom>2027-01-09T00:00:00</DateFrom><DateTo>2027-01-10T00:00:00</DateTo><Days>2</Days><Hours>16</Hours><LocationName>Idrætshuset</LocationName><LocationAddress>Stadionvej 1</LocationAddress><LocationCity>Nordby</LocationCity><LocationZipCode>9000</LocationZipCode><Settelment>Kursus</Settelment><SettlementId>4401</SettlementId><Status>Aktiv</Status><TimeFrom>09:00</TimeFrom><TimeTo>17:00</TimeTo><EvaluationDate>2027-01-20T00:00:00</EvaluationDate></Course></Courses>");
+                "<Courses><Course><Id>301</Id><Name>DBU C-træner modul 1</Name><Number>C1-2027</Number><CourseDates>09.01.2027 09:00 - 17:00\\n</CourseDates><DateFrom>2027-01-09T00:00:00</DateFrom><DateTo>2027-01-10T00:00:00</DateTo><Days>2</Days><Hours>16</Hours><LocationName>Idrætshuset</LocationName><LocationAddress>Stadionvej 1</LocationAddress><LocationCity>Nordby</LocationCity><LocationZipCode>9000</LocationZipCode><Settelment>Kursus</Settelment><SettlementId>4401</SettlementId><Status>Aktiv</Status><TimeFrom>09:00</TimeFrom><TimeTo>17:00</TimeTo><EvaluationDate>2027-01-20T00:00:00</EvaluationDate></Course></Courses>");
             host.Answer(AppService + "GetCourseMemberList.xml",
                 "<CourseMembers><CourseMember><HasArrived>false</HasArrived><PersonId>9200</PersonId><PersonName>Sara Lund</PersonName><SettlementId>4401</SettlementId><PersonImage></PersonImage><Registered>2026-12-01T10:00:00</Registered><RegisteredBy></RegisteredBy></CourseMember></CourseMembers>");
             host.Answer(AppService + "SetCourseMemberArrival.xml", "<DBReturn><Value>1</Value><IsSuccess>true</IsSuccess><Message>Ankomst registreret</Message></DBReturn>");
@@ -305,6 +305,8 @@ namespace TALTENEX.Jobs.Tests
 
                 Assert.Contains("FDKLabel \"Sara Lund\"", course);
                 Assert.Contains("Idrætshuset Stadionvej 1 9000 Nordby", course);
+                // The trailing break in CourseDates leaves one settlement line.
+                Assert.Contains("FDKLabel \"09:00 - 17:00\"", course);
                 Assert.Contains("CourseScanTileView", course);
                 Assert.Contains("ZXingSurfaceView", host.Do("tap:Scan"));
 

@@ -132,10 +132,10 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Course.Tiles
                         TimeTo = splitStr[3]
                     });
                 }
-                else
+                else if (splitStr.Length >= 5)
                 {
-                    // Any other count is read as a date range with five tokens, e.g. "01.05 02.05
-                    // 10:00 - 12:00"; fewer than five tokens throws here.
+                    // Five or more tokens are read as a date range, e.g. "01.05 02.05 10:00 -
+                    // 12:00"; an entry with fewer tokens (a blank or trailing break) is skipped.
                     datesUnformatted.Add(new CourseInfoViewModel.CourseDate
                     {
                         DateFrom = splitStr[0],
