@@ -1,5 +1,6 @@
 using TALTENEX.Fodbold.BLL.DAL.AppService.DTO;
 using TALTENEX.Fodbold.BLL.TeamStatistics;
+using TALTENEX.Fodbold.BLL.ViewModels;
 using Xunit;
 
 namespace TALTENEX.Tests.BLL
@@ -20,6 +21,17 @@ namespace TALTENEX.Tests.BLL
             Assert.Equal(7, model.MaxRawValue);
             Assert.Equal(10, model.MaxScaleValue);
             Assert.Equal(2, model.ScaleModulusValue);
+        }
+
+        [Fact]
+        public void The_player_roles_share_name_is_the_player_of_the_loaded_statistics()
+        {
+            // A team the person plays on selects the player role.
+            var vm = new TeamStatisticsViewModel { SelectedTeam = new() { Payload = new PersonTeamsStatisticsDTO { IsPlayer = true } } };
+            vm.TeamStatistics = new TeamStatisticsDTO(System.Xml.Linq.XElement.Parse("<TeamStatistics><PlayerStatistic><Person><ID>7</ID><FirstName>Jonas</FirstName><LastName>Bech</LastName></Person><Matches>3</Matches></PlayerStatistic></TeamStatistics>"));
+            typeof(TeamStatisticsViewModel).GetMethod("BuildStatsModels", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(vm, null);
+
+            Assert.Equal("Jonas Bech", vm.ShareFilterPersonName);
         }
     }
 }

@@ -251,9 +251,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
             {
                 if (IsPlayer)
                 {
-                    // PlayerStatisticsPerson can be null when no player tile exists, and that
-                    // would throw here.
-                    return PlayerStatisticsPerson.FullName;
+                    // PlayerStatisticsPerson is null when no player model was built; no name
+                    // is returned then.
+                    return PlayerStatisticsPerson?.FullName;
                 }
                 else
                 {
@@ -560,6 +560,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                         };
                     }
                 }
+                StatsModels = new() { perStat };
 
                 var playerStatPlayerConfig = new PlayerStatisticTileConfiguration(
                         TileIdentifier.PlayerStatisticListItem)
