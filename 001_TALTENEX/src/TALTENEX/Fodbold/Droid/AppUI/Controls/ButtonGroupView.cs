@@ -50,6 +50,12 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls
             _outerStackView.ChildCount != 0 ? 
             (LinearLayout)_outerStackView.Children()[_outerStackView.Children().Count - 1] : null;
 
+        /// <summary>
+        /// The buttons in CurrentRow, leaving out the spacers that follow fixed-width buttons in a
+        /// vertical group.
+        /// </summary>
+        int CurrentRowButtonCount => CurrentRow.Children().Count(x => x.Tag?.ToString() != "stacked_spacer");
+
         List<FrameLayout> _separators = new List<FrameLayout>();
 
         Action<ButtonGroupView, View> _touchDownAction = null;
@@ -155,7 +161,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls
                 // A new row starts before the first button and whenever the current row already
                 // holds MaxColumns buttons. For example, 5 buttons with MaxColumns 2 give rows of
                 // 2, 2 and 1.
-                if (CurrentRow == null || CurrentRow.ChildCount == _configuration.MaxColumns)
+                if (CurrentRow == null || CurrentRowButtonCount == _configuration.MaxColumns)
                 {
                     // A full-width line of 1px goes between rows, never above the first one.
                     // Whether it is drawn depends on the view's own Configuration.Separators.
@@ -194,7 +200,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls
                     // A middle separator is drawn only if this is not the last configuration and
                     // the row still has room after the button was added. In effect, the last
                     // button in each row gets no trailing line.
-                    if (x != _configuration.ButtonConfigurations.Last() && CurrentRow.ChildCount < _configuration.MaxColumns)
+                    if (x != _configuration.ButtonConfigurations.Last() && CurrentRowButtonCount < _configuration.MaxColumns)
                     {
                         var separator = GetSeparatorView();
                         // The separator is drawn inside the button. In a horizontal layout it is a
@@ -282,7 +288,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls
             {
                 config.ButtonConfigurations.OrderedByButtonRole(Configuration.Orientation).ForEach(x =>
                 {
-                    if (CurrentRow == null || CurrentRow.ChildCount == config.MaxColumns)
+                    if (CurrentRow == null || CurrentRowButtonCount == config.MaxColumns)
                     {
                         if (_outerStackView.ChildCount > 0 && Configuration.Separators != Separator.None)
                         {
@@ -313,7 +319,7 @@ namespace TALTENEX.Fodbold.Droid.AppUI.Controls
 
                     if (config.Separators.HasFlag(Separator.Middle) || config.Separators.HasFlag(Separator.All))
                     {
-                        if (x != config.ButtonConfigurations.Last() && CurrentRow.ChildCount < config.MaxColumns)
+                        if (x != config.ButtonConfigurations.Last() && CurrentRowButtonCount < config.MaxColumns)
                         {
                             var separator = GetSeparatorView();
                             if (button is SSConstraintLayout btnConstraint)
