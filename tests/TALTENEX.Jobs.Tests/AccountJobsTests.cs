@@ -229,6 +229,21 @@ namespace TALTENEX.Jobs.Tests
         }
 
         [Fact]
+        public void A_club_access_card_shown_full_size_draws_its_logos_and_QR_code_above_its_colour()
+        {
+            var layers = host.Run(_ =>
+            {
+                var card = new TALTENEX.Fodbold.Droid.AppUI.CardWallet.ClubAccessCard.ClubAccessCardView(Android.App.ActivityStack.Top, TALTENEX.Fodbold.BLL.DAL.AppService.DTO.ClubAccessCardDTO.GetSingle(
+                    System.Xml.Linq.XElement.Parse("<Card><PrimaryColor>#003F87</PrimaryColor><SecondaryColor>#FFD200</SecondaryColor><TertiaryColor>#FFFFFF</TertiaryColor><QRCode>BIF-12</QRCode><Person/></Card>")), 1000) { ViewMode = WalletLib.BLL.CardViewMode.Display };
+                card.BuildDisplayed();
+                return Enumerable.Range(0, card.ChildCount).Select(i => card.GetChildAt(i).GetType().Name).ToList();
+            });
+
+            // The primary-colour layer is a plain SSConstraintLayout; later children are drawn above it.
+            Assert.True(layers.IndexOf("RightSideView") > layers.LastIndexOf("SSConstraintLayout"));
+        }
+
+        [Fact]
         public void A_message_opens_from_the_inbox_and_the_reply_is_posted_to_its_sender()
         {
             LogInIfNeeded();

@@ -124,11 +124,11 @@ public class ClubAccessCardView : CardViewBase {
         HideExpandedContent();
 
         AddWatermarkImageIfNeeded();
-        // In display mode the right side view is added before the bottom layers, so they are drawn
-        // above it.
-        InitRightSideView();
         InitBottomBackgroundView();
         InitBottomView();
+        // The right side view is added after the bottom layers, as in Build, so the primary-colour
+        // layer does not cover its logos and QR code.
+        InitRightSideView();
         InitPersonView();
         InitGenuinenessView();
 
