@@ -67,6 +67,16 @@ namespace TALTENEX.Tests.AlreTor
         }
 
         [Fact]
+        public void Each_groups_last_item_is_marked_last_the_final_groups_too()
+        {
+            var settings = new List<NotificationSetting> { new() { CategoryName = "Beskeder" }, new() { CategoryName = "Mig" } };
+
+            global::AlreTor.BLL.DAL.Remote.Service.DTO.BaseGroupableDTO.GroupBy(settings, "CategoryName");
+
+            Assert.True(settings[0].IsLastInGroup && settings[1].IsLastInGroup);
+        }
+
+        [Fact]
         public void A_download_that_fails_for_good_raises_OnFailed()
         {
             var failed = new System.Threading.Tasks.TaskCompletionSource<bool>();

@@ -57,7 +57,7 @@ namespace AlreTor.BLL.DAL.Remote.Service.DTO
                     var eventGroup = result[groupIndex];
 
                     // A new, still empty group means the previous grouped item closed its group. The
-                    // last item overall is never marked as last in its group.
+                    // last item overall closes the final group after the loop.
                     if (previous != null && eventGroup.Count == 0)
                     {
                         previous.IsLastInGroup = true;
@@ -71,6 +71,7 @@ namespace AlreTor.BLL.DAL.Remote.Service.DTO
                     item.IndexPath = new IndexPath(eventGroup.Count - 1, groupIndex);
                     previous = item;
                 }
+                if (previous != null) previous.IsLastInGroup = true;
 
                 return result;
             }
