@@ -70,6 +70,8 @@ namespace AlreTor.BLL.ViewModels
                         item.IsFirstInGroup = groupItems.Count == 1;
                     }
                 }
+                // No next group opens after the final one, so its last item is marked here.
+                if (listOfLists.Count > 0) listOfLists[^1][^1].IsLastInGroup = true;
                 // The setter raises the change notice once, after every group and flag is in
                 // place.
                 GroupedItems = listOfLists;
@@ -130,6 +132,8 @@ namespace AlreTor.BLL.ViewModels
                         item.IsFirstInGroup = groupItems.Count == 1;
                     }
                 }
+                // No next group opens after the final one, so its last item is marked here.
+                if (listOfLists.Count > 0) listOfLists[^1][^1].IsLastInGroup = true;
                 GroupedItems = listOfLists;
                 return true;
             }
@@ -191,6 +195,8 @@ namespace AlreTor.BLL.ViewModels
                         item.IsFirstInGroup = isFirstTGroupableInGroup;
                     }
                 }
+                // No next group opens after the final one, so its last item is marked here.
+                if (listOfLists.Count > 0) listOfLists[^1][^1].Item.IsLastInGroup = true;
                 // GroupedItems is not touched here, only the sectioned list is replaced.
                 GroupedSectionedDataItems = listOfLists;
                 return true;
@@ -248,6 +254,8 @@ namespace AlreTor.BLL.ViewModels
                         item.IsFirstInGroup = isFirstTGroupableInGroup;
                     }
                 }
+                // No next group opens after the final one, so its last item is marked here.
+                if (listOfLists.Count > 0) listOfLists[^1][^1].Item.IsLastInGroup = true;
                 GroupedSectionedDataItems = listOfLists;
                 return true;
             }
