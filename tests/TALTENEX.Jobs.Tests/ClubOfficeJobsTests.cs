@@ -462,6 +462,8 @@ namespace TALTENEX.Jobs.Tests
             host.FromMenu("Træner", "Øvelser");
             Assert.NotNull(host.Do("tap:Årgang Not chosen"));
             Assert.Contains("Årgang U12", host.Do("tap:U12"));
+            // A first search that the network fails (nothing listens on port 1) leaves the next one free to run.
+            host.Run(a => { Environment.SetEnvironmentVariable(global::AlreTor.BLL.DAL.Remote.Service.ServiceProxy.BackendSettingName, "http://127.0.0.1:1"); return AndroidHost.Host.Do(a, "tap:Søg"); });
             var found = host.Do("tap:Søg");
 
             Assert.Contains("FDKLabel \"Afslutning efter vendingsspil\"", found);

@@ -308,6 +308,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Exercise
             }
             catch
             {
+                IsBusy = false;
                 return new List<ExerciseDTO>();
             }
         }
@@ -380,6 +381,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Exercise
             }
             catch (Exception e)
             {
+                IsBusy = false;
                 Console.WriteLine(e.Message);
                 return new List<ExerciseTrainingDTO>();
             }
@@ -459,6 +461,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Exercise
             }
             catch (Exception)
             {
+                IsBusy = false;
                 return new List<UserExerciseTrainingDTO>();
             }
         }
