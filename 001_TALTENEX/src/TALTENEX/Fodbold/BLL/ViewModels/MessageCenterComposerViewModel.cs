@@ -83,8 +83,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 .SkipWhile(x => x.IsNullEmptyOrWhiteSpace())
                 .Subscribe(x =>
                 {
-                    // The recipient list is fetched only once, on the first real search text;
-                    // later keystrokes only filter.
+                    // The recipient list is fetched only once, on the first real search text (and
+                    // again on the next one after a failed fetch); later keystrokes only filter.
                     if (didSearch == false)
                     {
                         GetMessageReceiverList.Execute().Subscribe();
@@ -121,6 +121,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                         await ServiceAPI.MessageCenter.GetMessageReceiverListHO(Name, cfg.TeamID,
                             cfg.ClubGuid, true, true, true, cfg.ActivityID, 0, -1);
                 }
+
+                // A failed fetch (null) lets the next search text fetch again.
+                didSearch = receivers != null;
 
                 if (receivers.NotNullAndAny())
                 {
