@@ -215,10 +215,11 @@ namespace TALTENEX.Jobs.Tests
         {
             LogInIfNeeded();
             // A club card (type 2) and a coach licence (type 3), in the app service's wallet list.
-            host.Answer("appservice.football-app.example/GetWalletCardList.xml", "<WalletCards>"
+            var cards = "<WalletCards>"
                 + "<WalletCard><Type>2</Type><Card><Id>11</Id><Number>55501</Number><Name>Medlemskort</Name><ClubName>Hvidovre IF</ClubName><PrimaryColor>#C8102E</PrimaryColor><SecondaryColor>#FFFFFF</SecondaryColor><NoSponsors>true</NoSponsors><Person><ID>90210</ID><FirstName>Anna</FirstName><LastName>Jensen</LastName><ClubMemberNumber>55501</ClubMemberNumber></Person></Card></WalletCard>"
                 + "<WalletCard><Type>3</Type><Card><Number>4321</Number><TypeName>UEFA B-licens</TypeName><IsValid>true</IsValid><ValidTo>2027-12-31T00:00:00</ValidTo><Person><ID>90210</ID><FirstName>Anna</FirstName><LastName>Jensen</LastName></Person></Card></WalletCard>"
-                + "</WalletCards>");
+                + "</WalletCards>";
+            host.Answer("appservice.football-app.example/GetWalletCardList.xml", cards);
 
             host.Do("tap:Mig");
             var screen = host.Do("tap:Kortholder");
@@ -226,6 +227,13 @@ namespace TALTENEX.Jobs.Tests
             Assert.Contains("\"Medlemskort Hvidovre IF\"", screen);
             Assert.Contains("\"ANNA JENSEN MEDLEMS NR. 55501\"", screen);
             Assert.Contains("\"UEFA B-licens Anna Jensen\"", screen);
+
+            // After a sharing result the wallet reloads its cards; more cards than shown still end in "WalletcardsUpdated".
+            host.Answer("appservice.football-app.example/GetWalletCardList.xml", cards.Replace("</WalletCards>", cards[13..^14] + "</WalletCards>"));
+            var updates = 0;
+            using var listening = host.Run(_ => ReactiveUI.MessageBus.Current.Listen<object>("WalletcardsUpdated").Subscribe(_ => updates++));
+            host.Run(_ => { ReactiveUI.MessageBus.Current.SendMessage(new global::AlreTor.BLL.DAL.Remote.Service.DTO.DBReturnDTO(), "ACard_UpdateSharingResult"); AndroidHost.Host.Settle(); return 0; });
+            Assert.Equal(1, updates);
         }
 
         [Fact]

@@ -148,14 +148,15 @@ public class CardContainerFragment : FragmentBase, IViewFor<CardContainerViewMod
     #endregion
 
     /// <summary>
-    /// Pairs cards and models by index, so Cards must hold at least as many entries as CardModels.
-    /// Any exception stops the loop partway through and skips the "WalletcardsUpdated" message.
+    /// Pairs cards and models by index, as far as both go; a model beyond the cards shown gets no
+    /// card here. Any exception stops the loop partway through and skips the "WalletcardsUpdated"
+    /// message.
     /// </summary>
     private void UpdateCards()
     {
         try
         {
-            for (int i = 0; i < ViewModel.CardModels.Count; i++)
+            for (int i = 0; i < ViewModel.CardModels.Count && i < Cards.Count; i++)
             {
                 Cards[i].UpdateCardModel(ViewModel.CardModels[i]);
                 // Sets the model on the fragment view and on its view model, so both see the new
