@@ -29,6 +29,23 @@ namespace TALTENEX.Tests.DAL
         }
 
         [Fact]
+        public async Task Updating_a_team_absence_sends_the_callers_remove_from_activities_choice()
+        {
+            server.Replies.Enqueue((200, "{\"IsSuccess\":true}"));
+            var saved = TALTENEX.Fodbold.BLL.Lib.AppResources;
+            TALTENEX.Fodbold.BLL.Lib.AppResources = new DeviceSeven();
+            try { await ServiceAPI.HOTeamActivity.UpdateHOTeamAbsence(5, 77, Guid.Empty, 9001, 0, 0, "Syg", true); }
+            finally { TALTENEX.Fodbold.BLL.Lib.AppResources = saved; }
+
+            Assert.Contains("removeFromActivities=True", server.Last.RawUrl);
+        }
+
+        class DeviceSeven : TALTENEX.Fodbold.BLL.FodboldAppResourceDelegate
+        {
+            public override TALTENEX.Fodbold.BLL.DAL.AppService.DTO.FDK.Device GetDevice() => new() { ID = 7 };
+        }
+
+        [Fact]
         public async Task The_team_card_access_check_posts_its_ids_to_the_app_service_and_returns_its_answer()
         {
             server.Replies.Enqueue((200, "<DBReturn><Value>1</Value><IsSuccess>true</IsSuccess><Message>ok</Message><Data /></DBReturn>"));

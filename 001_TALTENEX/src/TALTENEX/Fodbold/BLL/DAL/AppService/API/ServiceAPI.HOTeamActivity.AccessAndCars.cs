@@ -469,11 +469,12 @@ namespace TALTENEX.Fodbold.BLL.DAL.AppService.API
         {
             try
             {
-                // UpdateAbsence always sends AbsenceSignOffTypeId as 0, and the
-                // removeFromActivities argument is never put on the request, so callers cannot
-                // change the sign-off type or pass that flag through this method.
+                // UpdateAbsence always sends AbsenceSignOffTypeId as 0, so callers cannot change the
+                // sign-off type through this method. A removeFromActivities choice goes in the query
+                // string, as DeleteTeamMember sends it; none leaves it out.
                 var proxy = new ServiceProxy<string>(ServiceAPI.ApiMethod("TeamActivity", "UpdateAbsence"), Lib.TaltenexWebApi);
                 proxy.AddQueryStringParameter("deviceId", Lib.AppResources.GetDevice().ID);
+                if (removeFromActivities != null) proxy.AddQueryStringParameter("removeFromActivities", removeFromActivities);
                 var absence = new HOTeamActivityAbsence { Id = id, TeamId = teamId, ClubId = clubGuid, PersonId = personId, StartDate = startDate, EndDate = endDate, Comment = comment ?? "" , UserId = AuthorizationUtils.LocalUser.UserID, AbsenceSignOffTypeId = 0 };
                 var result = await proxy.Post(absence);
                 Console.WriteLine(result);
