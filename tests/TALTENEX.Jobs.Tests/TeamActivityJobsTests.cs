@@ -136,8 +136,8 @@ namespace TALTENEX.Jobs.Tests
             Assert.Contains(host.Posted("/TeamActivity/InsertTeamActivity"), body => body.Contains("\"Name\":\"Ekstra træning\"") && body.Contains("\"TypeId\":1"));
         }
 
-        [Fact]
-        public void Team_activity_edit_posts_the_changed_activity()
+        // Logs in as the coach and opens the team activity's editor; returns its screen.
+        static (AppOnHost Host, string Edit) OpenActivityEditor()
         {
             var host = LoggedIn();
             TeamWithActivity(host);
@@ -145,13 +145,19 @@ namespace TALTENEX.Jobs.Tests
                 "{\"Id\":9901,\"Name\":\"Træning tirsdag\",\"TypeId\":1,\"TypeName\":\"Træning\",\"SignUpTypeId\":1,\"Description\":\"Husk drikkedunk\",\"StartTime\":\"2027-01-12T17:00:00\",\"EndTime\":\"2027-01-12T18:30:00\",\"MeetingPlace\":\"Bane 2\",\"IsOpenForSignup\":true,\"IsOpenForSignoff\":true,\"IsPublic\":true}");
             host.Answer(Api + "TeamActivity/GetTeamActivityTypeList.json", "[{\"Id\":1,\"Name\":\"Træning\",\"DefaultSignupTypeId\":1,\"IsActive\":true}]");
             host.Answer(Api + "TeamActivity/GetTeamActivitySignUpTypeList.json", "[{\"Id\":1,\"Name\":\"Tilmelding\"}]");
-            host.Answer(Api + "TeamActivity/UpdateTeamActivity.json", Ok);
 
             host.FromMenu("Træner", "Holdaktiviteter");
             Assert.NotNull(host.Do("tap:Træning tirsdag"));
             // The coach lands on the participants; the activity tab shows the coach's header buttons.
             Assert.NotNull(host.Do("tap:Activity"));
-            var edit = host.Do("tap:Rediger aktivitet");
+            return (host, host.Do("tap:Rediger aktivitet"));
+        }
+
+        [Fact]
+        public void Team_activity_edit_posts_the_changed_activity()
+        {
+            var (host, edit) = OpenActivityEditor();
+            host.Answer(Api + "TeamActivity/UpdateTeamActivity.json", Ok);
             Assert.Contains("FDKLabel \"REDIGER AKTIVITET\"", edit);
             Assert.Contains("FDKLabel \"Date 12-01-2027\"", edit);
             Assert.NotNull(host.Do("type:Træning tirsdag=Træning onsdag"));
@@ -163,17 +169,7 @@ namespace TALTENEX.Jobs.Tests
         [Fact]
         public void Team_activity_edit_asks_before_closing_with_unsaved_changes()
         {
-            var host = LoggedIn();
-            TeamWithActivity(host);
-            host.Answer(Api + "TeamActivity/GetTeamActivity.json",
-                "{\"Id\":9901,\"Name\":\"Træning tirsdag\",\"TypeId\":1,\"TypeName\":\"Træning\",\"SignUpTypeId\":1,\"Description\":\"Husk drikkedunk\",\"StartTime\":\"2027-01-12T17:00:00\",\"EndTime\":\"2027-01-12T18:30:00\",\"MeetingPlace\":\"Bane 2\",\"IsOpenForSignup\":true,\"IsOpenForSignoff\":true,\"IsPublic\":true}");
-            host.Answer(Api + "TeamActivity/GetTeamActivityTypeList.json", "[{\"Id\":1,\"Name\":\"Træning\",\"DefaultSignupTypeId\":1,\"IsActive\":true}]");
-            host.Answer(Api + "TeamActivity/GetTeamActivitySignUpTypeList.json", "[{\"Id\":1,\"Name\":\"Tilmelding\"}]");
-
-            host.FromMenu("Træner", "Holdaktiviteter");
-            Assert.NotNull(host.Do("tap:Træning tirsdag"));
-            Assert.NotNull(host.Do("tap:Activity"));
-            Assert.NotNull(host.Do("tap:Rediger aktivitet"));
+            var (host, _) = OpenActivityEditor();
             Assert.NotNull(host.Do("type:Træning tirsdag=Træning onsdag"));
 
             Assert.Contains("Der er ændringer på aktiviteten som ikke er gemt", host.Do("back"));
