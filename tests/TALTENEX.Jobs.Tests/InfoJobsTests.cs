@@ -78,6 +78,21 @@ namespace TALTENEX.Jobs.Tests
         }
 
         [Fact]
+        public void A_link_to_the_facts_of_a_club_match_with_no_result_shown_opens_the_match_on_its_info()
+        {
+            var host = AppOnHost.Shared;
+            host.ToMainFeed();
+            ClubMatch(host);
+            host.ToMainFeed();
+
+            // Match 800 shows no result, so it has no facts tab: the link's tab is not there.
+            var screen = host.Do("link:https://web.club.example/fodboldapp?page=match&matchId=800&poolId=301&subpath=tab:MatchFact");
+            Assert.Contains("FDKLabel \"MATCH 800 Herre 1. division, 1. division\"", screen);
+            Assert.Contains("TextView \"Line-ups\"", screen);
+            Assert.Contains("FDKLabel \"Vejrudsigt\"", screen);
+        }
+
+        [Fact]
         public void A_stadiums_field_overview_opens_the_image_slide_show()
         {
             var host = AppOnHost.Shared;

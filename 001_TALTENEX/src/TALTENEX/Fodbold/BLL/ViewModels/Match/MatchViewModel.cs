@@ -370,9 +370,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Match
                 Extras = tabBarConfiguration
             });
 
-            // IndexOf returns -1 when the deep-linked tab is absent. For example, "TeamFormation"
-            // on a national match gives -1, which makes GetContentPageSponsorInfo index TabFlags
-            // at -1. Unknown links keep index 0, the Info tab.
+            // IndexOf returns -1 when the deep-linked tab is absent, for example "TeamFormation"
+            // on a national match, or "MatchFact" when no result is shown. Such links, like unknown
+            // ones, keep index 0, the Info tab.
             int pageIndex = 0;
             switch (_deepLink)
             {
@@ -387,6 +387,10 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Match
                 case "TeamFormation":
                     pageIndex = TabFlags.IndexOf(TabFlag.TeamFormation);
                     break;
+            }
+            if (pageIndex < 0)
+            {
+                pageIndex = 0;
             }
 
             // The sponsor banner matches the tab first shown, so it is chosen from the deep-link
