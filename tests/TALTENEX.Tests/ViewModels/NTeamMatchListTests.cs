@@ -73,5 +73,23 @@ namespace TALTENEX.Tests.ViewModels
             Assert.False(vm.IsBusy);
             Assert.Null(vm.Match);
         }
+
+        [Fact]
+        public async Task A_loaded_national_match_is_what_the_match_request_gives()
+        {
+            server.Replies.Enqueue((200, "<NationalTeamMatch><Id>900</Id><MatchName>Landskamp</MatchName><MatchDate>2026-12-20T00:00:00</MatchDate><MatchTime>18:00</MatchTime><HomeTeam>Danmark</HomeTeam><AwayTeam>Sverige</AwayTeam><PlacementId>1</PlacementId><lReferees/><lPlayers/><lEvents/></NationalTeamMatch>"));
+            var vm = new MatchViewModel(900, Gender.Male, new NTeamTeamTypeDTO { Id = 330, Name = "A-landsholdet" });
+            // The loaded match builds the page header, whose tab bar asks the app for its font.
+            var saved = TALTENEX.Fodbold.BLL.Lib.AppResources;
+            TALTENEX.Fodbold.BLL.Lib.AppResources = new TALTENEX.Fodbold.BLL.FodboldAppResourceDelegate();
+            try
+            {
+                var match = await vm.GetNationalMatch.Execute().ToTask().WaitAsync(TimeSpan.FromSeconds(10));
+
+                Assert.NotNull(vm.Match);
+                Assert.Same(vm.Match, match);
+            }
+            finally { TALTENEX.Fodbold.BLL.Lib.AppResources = saved; }
+        }
     }
 }

@@ -630,6 +630,8 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Match
                 {
                     this.Match.ShowResult = true;
                 }
+
+                return this.Match;
             }
 
             return null;
