@@ -421,10 +421,15 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Match
         void UpdatePageHeaderButtonsIfNeeded()
         {
             // A referee match that allows removal gets a remove button. Other referee matches and
-            // national matches get no extra buttons. Each call adds another group, because nothing
-            // is removed first in this branch.
+            // national matches get no extra buttons. The remove group never changes, so it is
+            // added on the first call only.
             if (Match.IsRefMatch && Match.RefMatch.RefereeMatch.ShowRemoveButton)
             {
+                if (_pageHeaderConfiguration.ChildControlConfigurations.Any(x => x.Identifier == "remove"))
+                {
+                    return;
+                }
+
                 // Add a remove button if specified
                 _pageHeaderConfiguration.ChildControlConfigurations.Add(
                     new ButtonGroupConfiguration(ButtonGroupConfiguration.ButtonTypes.SSIconButton, AlreTor.BLL.Orientation.Horizontal, ButtonGroupConfiguration.Separator.All, new ButtonConfiguration[]
@@ -435,6 +440,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Match
                             .SetTintColor(StyleManager.AppColor.FootballBlack.ColorInfo)
                             .SetAction(() => { BeginUpdateMatchSelect(); })
                     })
+                    { Identifier = "remove" }
                 );
             }
             else if (!Match.National.IsNationalMatch && !Match.IsRefMatch)
