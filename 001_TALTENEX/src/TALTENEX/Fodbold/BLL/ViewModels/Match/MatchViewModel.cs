@@ -581,7 +581,17 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Match
         {
             IsBusy = true;
 
-            var result = await API.ServiceAPI.Match.GetMatchExtended(matchId, poolId);
+            AlreTor.BLL.DAL.Remote.Service.ServiceResult<MatchExtended> result = null;
+            try
+            {
+                result = await API.ServiceAPI.Match.GetMatchExtended(matchId, poolId);
+            }
+            catch
+            {
+                // A request that gets no answer throws; it gives no match, as an empty response
+                // does, instead of leaving the page busy and ending the app through the command's
+                // error.
+            }
 
             IsBusy = false;
 
