@@ -119,6 +119,36 @@ namespace TALTENEX.Jobs.Tests
             Assert.Contains("FDKLabel \"Jonas Bech\"", host.Do("tap:Spillerstats"));
         }
 
+        // The team statistics from the front page's delighter, for a person on two teams, the first with a contact person.
+        static AppOnHost ToTeamStatisticsOfTwoTeams()
+        {
+            var host = AppOnHost.Shared;
+            host.ToMainFeed();
+            host.Answer($"{Api}Feed/GetListDelighters.json", "[{\"Text\":\"Hvidovre IF har scoret flest mål\",\"ButtonText\":\"Se holdets stats\",\"Emojicode\":\"U+26BD\",\"TeamId\":51,\"eTypeId\":3}]");
+            host.Answer($"{App}GetPersonTeamsStatistics.xml", "<ArrayOfPersonTeamsStatistics><PersonTeamsStatistics><TeamId>51</TeamId><TeamName>Hvidovre IF</TeamName><PoolId>301</PoolId><PoolName>1. division</PoolName><HOContactPersons><Person><ID>9100</ID><FirstName>Sofie</FirstName><LastName>Holm</LastName></Person></HOContactPersons></PersonTeamsStatistics>" +
+                "<PersonTeamsStatistics><TeamId>52</TeamId><TeamName>Avedøre IF</TeamName><RowName>U19</RowName><PoolId>302</PoolId><PoolName>Pulje 2</PoolName></PersonTeamsStatistics></ArrayOfPersonTeamsStatistics>");
+            host.Answer($"{App}GetTeamStatistics.xml", "<TeamStatistics><Matches>10</Matches><Wons>7</Wons></TeamStatistics>");
+            host.Do("tap:Contact");
+            host.ToMainFeed();
+            Assert.Contains("FDKLabel \"Vundne: 7\"", host.Do("tap:Se holdets stats"));
+            return host;
+        }
+
+        [Fact]
+        public void A_contact_persons_statistics_switched_to_a_team_without_that_person_are_the_teams_own()
+        {
+            var host = ToTeamStatisticsOfTwoTeams();
+            Assert.NotNull(host.Do("tap:Vælg rolle"));
+            Assert.NotNull(host.Do("tap:Kontaktperson Kampe med Sofie på holdkortet"));
+            Assert.EndsWith("<Team>51</Team><Pool>301</Pool><Type>3</Type><Person>9100</Person></Payload>", host.Posted("/GetTeamStatistics").Last());
+            Assert.NotNull(host.Do("tap:Vælg hold"));
+
+            var stats = host.Do("tap:Avedøre IF U19 (Pulje 2)");
+
+            Assert.EndsWith("<Team>52</Team><Pool>302</Pool><Type>0</Type></Payload>", host.Posted("/GetTeamStatistics").Last());
+            Assert.Contains("Du ser nu statistik for Avedøre IF som  The team", stats);
+        }
+
         [Fact]
         public void MY_FOOTBALLs_stats_shortcut_opens_the_team_statistics()
         {

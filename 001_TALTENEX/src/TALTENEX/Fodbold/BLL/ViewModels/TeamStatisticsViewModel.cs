@@ -53,8 +53,9 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 TALTENEX.Fodbold.BLL.DAL.AppService.DTO.PersonTeamsStatisticsDTO team = value.Payload;
 
                 // Player teams always force the Player role. For other teams, a Coach or Player
-                // role the team does not support falls back to Team, so the role picker never
-                // keeps a role that has no entry for the new team.
+                // role the team does not support, or a contact person the team does not list,
+                // falls back to Team, so the role picker never keeps a role that has no entry for
+                // the new team. Outside the ContactPerson role no contact person is kept.
                 if (team.IsPlayer)
                 {
                     StatisticsType = (int)StatisticTypes.Player;
@@ -72,12 +73,22 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                         StatisticsType = (int)StatisticTypes.Team;
                     }
 
+                    if (StatisticsType == (int)StatisticTypes.ContactPerson && team.HOContactPersons?.Any(x => x.ID == ContactPerson?.ID) != true)
+                    {
+                        StatisticsType = (int)StatisticTypes.Team;
+                    }
+
                     // RoleName is rewritten only for the Team role. A Coach or ContactPerson role
                     // that stays valid keeps its current label.
                     if (StatisticsType == (int)StatisticTypes.Team)
                     {
                         RoleName = TXT.Get("the_team");
                     }
+                }
+
+                if (StatisticsType != (int)StatisticTypes.ContactPerson)
+                {
+                    ContactPerson = null;
                 }
 
                 // The role fields are adjusted before the team is stored and the change is raised,
