@@ -150,6 +150,20 @@ namespace TALTENEX.Jobs.Tests
         }
 
         [Fact]
+        public void Team_statistics_that_the_network_fails_replace_the_previous_teams_tiles_with_a_retry_message()
+        {
+            var host = ToTeamStatisticsOfTwoTeams();
+            Assert.NotNull(host.Do("tap:Vælg hold"));
+
+            // Nothing listens on port 1: the new team's statistics request fails.
+            host.Run(a => { Environment.SetEnvironmentVariable(global::AlreTor.BLL.DAL.Remote.Service.ServiceProxy.BackendSettingName, "http://127.0.0.1:1"); return AndroidHost.Host.Do(a, "tap:Avedøre IF U19 (Pulje 2)"); });
+            var stats = host.Screen();
+
+            Assert.DoesNotContain("FDKLabel \"Vundne: 7\"", stats);
+            Assert.Contains("FDKLabel \"Unfortunately an error occurred. Please try again later\"", stats);
+        }
+
+        [Fact]
         public void MY_FOOTBALLs_stats_shortcut_opens_the_team_statistics()
         {
             var host = AppOnHost.Shared;

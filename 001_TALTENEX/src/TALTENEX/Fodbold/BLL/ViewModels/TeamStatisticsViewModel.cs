@@ -343,6 +343,14 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
                 // content briefly until SectionedListItems is replaced.
                 IsBusy = false;
                 BuildStatsModels();
+                if (TeamStatistics == null)
+                {
+                    // A failed request (null) replaces the list with a retry message instead of
+                    // leaving the tiles of the previous team or role.
+                    SectionedListItems =
+                        ListItemModelFactory.NoDataDescription.SectionedList(TXT.ErrorRetryLaterMessage);
+                }
+
                 return this.TeamStatistics;
             }
             catch
