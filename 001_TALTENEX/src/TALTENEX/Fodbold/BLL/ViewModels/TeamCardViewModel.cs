@@ -617,7 +617,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels
 
                     itemModels.ForEach(x =>
                     {
-                        MatchTeamCardPlayerDTO item = (MatchTeamCardPlayerDTO)x.Data;
+                        MatchTeamCardDTO.Player item = (MatchTeamCardDTO.Player)x.Data;
 
                         ListItemTileConfiguration configuration = new ListItemTileConfiguration(TileIdentifier.ListItem);
                         configuration.ShowVisualClickEffect = true;
