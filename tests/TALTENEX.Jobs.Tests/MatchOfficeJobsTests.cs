@@ -637,6 +637,18 @@ namespace TALTENEX.Jobs.Tests
         }
 
         [Fact]
+        public void A_practice_match_request_whose_unions_did_not_load_says_so_at_the_union_picker()
+        {
+            The_club_office_opens_a_practice_match_request_filled_from_its_details_and_creates_the_match();
+            var host = ToMainFeed();
+            host.Answer(Api + "Union/GetListUnion.json", "");
+            Open(host, "Klub", "Klubkontor");
+            host.Do("tap:Træningskampe");
+            host.Do("tap:Viby IF U17");
+            Assert.Contains("\"Ingen tilgængelige valgmuligheder\"", host.Do("tap:Union Vælg din lokalunion"));
+        }
+
+        [Fact]
         public void The_practice_match_search_lists_the_requests_it_found()
         {
             var host = ToMainFeed();

@@ -988,10 +988,11 @@ public class KlubOfficePracticeMatchRequestViewModel : ViewModelBase
         {
             _availableUnions = await GetUnions();
         }
-        // Falls through after the notice, so an empty picker may still be requested.
+        // Stops after the notice, so no empty picker is requested.
         if (_availableUnions.NullOrEmpty())
         {
             NotifyInputBlocked(TXT.NoOptionsAvailable);
+            return;
         }
         var items = new List<PickerSheetListItemModel>();
         var unions = _availableUnions;
@@ -1157,6 +1158,7 @@ public class KlubOfficePracticeMatchRequestViewModel : ViewModelBase
         if (_availableUnions.NullOrEmpty())
         {
             NotifyInputBlocked(TXT.NoOptionsAvailable);
+            return;
         }
         var items = new List<PickerSheetListItemModel>();
         var unions = _availableUnions;
