@@ -1221,7 +1221,8 @@ public class KlubOfficePracticeMatchRequestViewModel : ViewModelBase
         UpdateFormDropdownButtonLabelText(_opponentInfoFormConfig, "club", club?.Name ?? "Vælg modstanderholdets klub");
         _textInputOpponentTeamName = UpdateFormTextInputValue(_opponentInfoFormConfig, "teamname", club?.Name);
         // Changing the opponent club requests a new check of the entered ID, because the lookup
-        // depends on the club.
+        // depends on the club, so the last checked ID is forgotten first.
+        _lastCheckedTaltenexId = null;
         ValidateTaltenexIdAndDisplay(TextInputOpponentTaltenexId);
     }
     
