@@ -1475,8 +1475,8 @@ public class KlubOfficePracticeMatchRequestViewModel : ViewModelBase
                     ItemSelected = a =>
                     {
                         var refereeType = (RefereeType) ((PickerSheetListItemModel) a).Payload;
-                        // The entry with Id -1 stands for "no referee" and is stored as the
-                        // default rather than as a choice.
+                        // The entry with Id -1 stands for "no referee" and is stored through
+                        // the null path.
                         HandleRefereeTypePicked(refereeType.Id == -1 ? null : refereeType);
                     }
                 });
@@ -1491,9 +1491,9 @@ public class KlubOfficePracticeMatchRequestViewModel : ViewModelBase
     }
     private void HandleRefereeTypePicked(RefereeType refereeType)
     {
-        // A null pick falls back to the first available type, but the label still shows the "none"
-        // text because it uses the argument.
-        _selectedRefereeType = refereeType ?? _availableRefereeTypes?.FirstOrDefault();
+        // A null pick falls back to the available "no referee" entry (id -1), as the label shows
+        // the "none" text.
+        _selectedRefereeType = refereeType ?? _availableRefereeTypes?.FirstOrDefault(x => x.Id == -1);
         UpdateFormDropdownButtonLabelText(_levelFormConfig, "referee_usage", refereeType?.Name ?? TXT.RefereeSettlement_None);
         HandleRefereeSettlementPicked(null);
         // Settlement is only offered for real referee types. Id 0, id -1 and null hide it.

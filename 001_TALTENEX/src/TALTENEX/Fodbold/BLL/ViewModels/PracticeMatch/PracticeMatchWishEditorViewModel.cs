@@ -846,8 +846,10 @@ public class PracticeMatchWishEditorViewModel : ViewModelBase
     {
         _selectedMyTeamGender = gender;
         UpdateFormDropdownButtonLabelText(_myInfoFormConfig, "gender", gender?.Name ?? "Vælg dit holds køn");
-        // Gender changes the set of referee types, so the current choice is cleared.
+        // Gender changes the set of referee types, so the current choice is cleared and the types
+        // are fetched again.
         HandleRefereeTypePicked(null);
+        GetRefereeTypes();
     }
 
     private void PickMyDivision(DivisionModel initialValue)
@@ -888,6 +890,7 @@ public class PracticeMatchWishEditorViewModel : ViewModelBase
         _selectedMyTeamDivision = division;
         UpdateFormDropdownButtonLabelText(_myInfoFormConfig, "division", division?.Name ?? "Vælg dit holds alder");
         HandleRefereeTypePicked(null);
+        GetRefereeTypes();
     }
 
     #endregion
@@ -1236,7 +1239,7 @@ public class PracticeMatchWishEditorViewModel : ViewModelBase
                 {
                     RefereeType model = (RefereeType) ((PickerSheetListItemModel)arg).Payload;
                     // An entry with id -1 is the "no referee" choice and is stored through the
-                    // null path, which falls back to the first available type.
+                    // null path, which stores that entry again.
                     HandleRefereeTypePicked(model.Id == -1 ? null : model);
                 }
             }));
@@ -1252,10 +1255,9 @@ public class PracticeMatchWishEditorViewModel : ViewModelBase
 
     private void HandleRefereeTypePicked(RefereeType refereeType)
     {
-        // The stored type falls back to the first available type when null is passed, but the
-        // label and the settlement visibility use the argument itself, so a reset shows "none"
-        // while _selectedRefereeType may still hold an entry.
-        _selectedRefereeType = refereeType ?? _availableRefereeTypes?.FirstOrDefault();
+        // The stored type falls back to the available "no referee" entry (id -1) when null is
+        // passed, so a reset that shows "none" also stores none.
+        _selectedRefereeType = refereeType ?? _availableRefereeTypes?.FirstOrDefault(x => x.Id == -1);
         UpdateFormDropdownButtonLabelText(_levelFormConfig, "referee_usage", refereeType?.Name ?? TXT.RefereeSettlement_None);
         HandleRefereeSettlementPicked(null);
         // The settlement dropdown is shown only for a positive referee type id, so both the -1
