@@ -531,18 +531,23 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Exercise
                 WrappedListItems = new List<ListItemModel>();
                 if (UserExerciseTraining.NotNullAndAny())
                 {
+                    // Rows keep the indexes of GetListOfUsersExerciseTrainingImpl, and only
+                    // _expandedItemIds decides which exercises are expanded.
+                    int rowIndex = 0;
                     UserExerciseTraining.ForEach(x =>
                     {
                         switch (x.ItemType)
                         {
                             case (int)UserExerciseTrainingItemType.Exercise:
-                                WrappedListItems.Add(GetExerciseListItemModel(index, JsonConvert.DeserializeObject<ExerciseDTO>(x.Item.ToJson()), collapsed));
+                                WrappedListItems.Add(GetExerciseListItemModel(rowIndex, JsonConvert.DeserializeObject<ExerciseDTO>(x.Item.ToJson())));
                                 break;
                             case (int)UserExerciseTrainingItemType.ExerciseTraining:
                             case (int)UserExerciseTrainingItemType.UserExerciseTraining:
-                                WrappedListItems.Add(GetExerciseTrainingListItemModel(index, JsonConvert.DeserializeObject<ExerciseTrainingDTO>(x.Item.ToJson())));
+                                WrappedListItems.Add(GetExerciseTrainingListItemModel(rowIndex, JsonConvert.DeserializeObject<ExerciseTrainingDTO>(x.Item.ToJson())));
                                 break;
                         }
+
+                        rowIndex++;
                     });
                 }
 
