@@ -104,6 +104,20 @@ namespace TALTENEX.Jobs.Tests
 
             Assert.Contains(host.Posted("/KlubOffice/ApproveClubAssignmentRequest"), body => body == "[4]");
         }
+        [Fact]
+        public void Club_office_keeps_the_clubs_header_when_the_user_removes_their_profile_image()
+        {
+            var host = LoggedIn();
+            ClubOfficeAreas(host, "{\"Id\":1,\"Name\":\"Klubskifte\",\"DisplayName\":\"Klubskifteanmodninger\",\"PageName\":\"PersonClubAssignmentRequestPage\",\"IconName\":\"MO_DummyIcon_80\",\"Priority\":1}");
+            host.Answer(Api + "Person/DeletePersonProfileImage.json", "{\"IsSuccess\":true,\"ReturnValue\":1,\"MessageText\":\"OK\"}");
+
+            Assert.Contains("FDKLabel \"BOLDKLUBBEN NORD\"", host.FromMenu("Klub", "Klubkontor"));
+            host.Do("tap:Go to the profile page");
+            host.Do("tap:Fjern");
+            host.Do("tap:Delete");
+
+            Assert.Contains("FDKLabel \"BOLDKLUBBEN NORD\"", host.Do("back"));
+        }
         /// <summary>The club office's club and its areas, as the backend gives them.</summary>
         static void ClubOfficeAreas(AppOnHost host, string areas)
         {

@@ -30,8 +30,8 @@ using System.Threading;
 namespace TALTENEX.Fodbold.Droid.AppUI.PageHeaders
 {
     /// <summary>
-    /// Person header view; it redraws on changes to the view model's Person and on successful
-    /// updates of the signed-in user.
+    /// Person header view; it redraws on changes to the view model's Person and, when it shows
+    /// the signed-in user, on successful updates of that user.
     /// </summary>
     public class PersonPageHeaderView : EntityModuleView, IViewFor<PersonPageHeaderViewModel>
     {
@@ -125,9 +125,10 @@ namespace TALTENEX.Fodbold.Droid.AppUI.PageHeaders
                 {
                     UpdateHeaderView();
                 }));
-            // After the signed-in user has been updated, the header takes that user's name and
-            // picture; this happens whatever this header is showing.
+            // After the signed-in user has been updated, a header showing that user takes the
+            // user's new name and picture; a header of another person or a club keeps its own.
             valueObservables.Add(MessageBus.Current.Listen<bool>("DidFinishUpdatingUserSuccessfully")
+                .Where(b => _person.ID == AuthorizationUtils.LocalPerson.ID)
                 .ObserveOn(SynchronizationContext.Current)
                 .Subscribe(b =>
                 {
