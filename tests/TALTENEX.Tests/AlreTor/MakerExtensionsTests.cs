@@ -87,5 +87,29 @@ namespace TALTENEX.Tests.AlreTor
 
             Assert.True(failed.Task.Wait(TimeSpan.FromSeconds(10)));
         }
+
+        [Fact]
+        public void A_downloaded_file_that_cannot_be_saved_raises_OnFailed()
+        {
+            using var server = new ServiceProxyTests.TestServer();
+            var key = "LocationPinImage_" + Guid.NewGuid().ToString("N");
+            var downloader = new global::AlreTor.BLL.Net.FileDownloader(server.Url + "/pin_red.png", key);
+            System.IO.Directory.CreateDirectory(downloader.LocalPath);
+            var done = new System.Threading.Tasks.TaskCompletionSource<bool>();
+            var failed = false;
+            downloader.OnFailed += (sender, e) => failed = true;
+            downloader.OnFinished += (sender, e) => done.TrySetResult(true);
+            try
+            {
+                downloader.Start();
+
+                Assert.True(done.Task.Wait(TimeSpan.FromSeconds(10)));
+                Assert.True(failed && downloader.Failed && !downloader.Finished);
+            }
+            finally
+            {
+                System.IO.Directory.Delete(downloader.LocalPath);
+            }
+        }
     }
 }

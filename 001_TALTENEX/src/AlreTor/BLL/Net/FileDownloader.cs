@@ -28,8 +28,12 @@ namespace AlreTor.BLL.Net
                 File.WriteAllBytes(this.LocalPath, this.data);
                 OnLocalFileSaved.Raise(this);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                error = ex;
+                finished = false;
+                failed = true;
+                RaiseOnFailed();
             }
         }
 
