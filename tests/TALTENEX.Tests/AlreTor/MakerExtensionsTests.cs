@@ -51,6 +51,12 @@ namespace TALTENEX.Tests.AlreTor
         }
 
         [Fact]
+        public void A_text_without_a_period_is_its_own_first_sentence()
+        {
+            Assert.Equal("Kampen er aflyst", "Kampen er aflyst".FirstSentense());
+        }
+
+        [Fact]
         public void Grouped_items_get_their_row_in_the_group_and_the_group_as_section()
         {
             var settings = new List<NotificationSetting>

@@ -116,14 +116,14 @@ namespace AlreTor.BLL
         }
 
         /// <summary>
-        /// Without a '.', IndexOf gives -1 and Substring(0, 0) returns an empty string, not the
-        /// input. The catch only handles null.
+        /// Without a '.', the whole text is the first sentence. The catch only handles null.
         /// </summary>
         public static string FirstSentense(this string str)
         {
             try
             {
-                return str.Substring(0, str.IndexOf('.') + 1);
+                int end = str.IndexOf('.');
+                return end < 0 ? str : str.Substring(0, end + 1);
             }
             catch
             {
