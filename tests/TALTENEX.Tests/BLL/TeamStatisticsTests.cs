@@ -5,6 +5,8 @@ using Xunit;
 
 namespace TALTENEX.Tests.BLL
 {
+    // In the backend collection: the view model's own sponsor request must not reach another test's server.
+    [Collection("Backend")]
     public class TeamStatisticsTests
     {
         static List<GoalStatisticsDTO> Goals(params int[] intervals) => intervals.Select(x => new GoalStatisticsDTO { MinuteInterval = x }).ToList();

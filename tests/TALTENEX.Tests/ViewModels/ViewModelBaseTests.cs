@@ -9,6 +9,8 @@ using Xunit;
 
 namespace TALTENEX.Tests.ViewModels
 {
+    // In the backend collection: the team groups page's own load must not reach another test's server.
+    [Collection("Backend")]
     public class ViewModelBaseTests
     {
         [Fact]
