@@ -543,6 +543,7 @@ namespace TALTENEX.Jobs.Tests
                 "\"RowTournamentList\":[{\"UnionId\":1,\"Gender\":{\"Id\":1,\"Name\":\"Herrer\"},\"Division\":{\"Id\":17,\"Name\":\"U17\"},\"Level\":{\"Id\":2,\"Name\":\"A-niveau\"},\"FieldType\":{\"Id\":11,\"Name\":\"11-mands\"}}]}");
             host.Answer(Api + "Club/GetListByUnion@unionId=1&deviceId=7.json", "[{\"Id\":2,\"Name\":\"Viby IF\",\"UnionId\":1}]");
             host.Answer(Api + "Stadium/GetListByClub@clubId=1&deviceId=7.json", "[{\"Id\":5,\"Name\":\"Riisvangen\"}]");
+            host.Answer(Api + "PracticeMatch/GetListRefereeType.json", "[{\"Id\":1,\"Name\":\"Klubdommer\"},{\"Id\":-1,\"Name\":\"Ingen dommer\"}]");
             host.Answer(Api + "PracticeMatch/InsertWish@deviceId=7.json", "{\"IsSuccess\":true,\"ReturnValue\":801,\"MessageText\":\"Sendt til godkendelse\"}");
 
             Open(host, "Kamp", "Træningskampe");
@@ -553,8 +554,10 @@ namespace TALTENEX.Jobs.Tests
                 Assert.NotNull(host.Do("tap:" + step));
             host.Do("type:Angiv modstanderholdets holdnavn=Viby IF U17");
             foreach (var step in new[] { "Gender Vælg modstanderholdets køn", "Herrer", "Age Vælg modstanderholdets alder", "U17",
-                "Level Angiv kampens niveau", "A-niveau", "Field type Vælg banetypen", "11-mands" })
+                "Level Angiv kampens niveau", "A-niveau", "Field type Vælg banetypen", "11-mands", "Referee Klubdommer" })
                 Assert.NotNull(host.Do("tap:" + step));
+            // The "no referee" entry is stored as picked, not the first referee type.
+            Assert.Contains("\"Referee Ingen (vi sørger selv for dommer)\"", host.Do("tap:Ingen dommer"));
             // The date sheet's OK takes today; the time sheet's hour and minute are typed (a time other than now).
             Assert.NotNull(host.Do("tap:Date"));
             Assert.NotNull(host.Do("tap:OK"));
@@ -568,43 +571,7 @@ namespace TALTENEX.Jobs.Tests
 
             var done = host.Do("tap:Create");
             Assert.Contains("\"Sendt til godkendelse\"", done);
-            Assert.Contains(host.Posted("/InsertWish"), p => p.Contains("Viby IF U17") && p.Contains("Aarhus Fremad"));
-        }
-
-        [Fact]
-        public void A_practice_match_wish_with_no_referee_picked_posts_no_referee()
-        {
-            var (host, user, person) = LoggedIn();
-            host.Answer(Api + $"PracticeMatch/GetList@userId={user}&deviceId=7.json", "[]");
-            host.Answer(Api + "Row/GetListRowGender@deviceId=7.json", "[{\"Id\":1,\"Name\":\"Herrer\"}]");
-            host.Answer(Api + $"PracticeMatch/GetInitial@personId={person}&deviceId=7.json",
-                "{\"ClubList\":[{\"Id\":1,\"Name\":\"Aarhus Fremad\",\"UnionId\":1}],\"TeamList\":[],\"UnionList\":[{\"Id\":1,\"Name\":\"DBU Jylland\"}],\"RefereeSettlementTypeList\":[]," +
-                "\"RowTournamentList\":[{\"UnionId\":1,\"Gender\":{\"Id\":1,\"Name\":\"Herrer\"},\"Division\":{\"Id\":17,\"Name\":\"U17\"},\"Level\":{\"Id\":2,\"Name\":\"A-niveau\"},\"FieldType\":{\"Id\":11,\"Name\":\"11-mands\"}}]}");
-            host.Answer(Api + "Club/GetListByUnion@unionId=1&deviceId=7.json", "[{\"Id\":2,\"Name\":\"Viby IF\",\"UnionId\":1}]");
-            host.Answer(Api + "Stadium/GetListByClub@clubId=1&deviceId=7.json", "[{\"Id\":5,\"Name\":\"Riisvangen\"}]");
-            host.Answer(Api + "PracticeMatch/GetListRefereeType.json", "[{\"Id\":1,\"Name\":\"Klubdommer\"},{\"Id\":-1,\"Name\":\"Ingen dommer\"}]");
-            host.Answer(Api + "PracticeMatch/InsertWish@deviceId=7.json", "{\"IsSuccess\":true,\"ReturnValue\":802,\"MessageText\":\"Sendt til godkendelse\"}");
-
-            Open(host, "Kamp", "Træningskampe");
-            host.Do("tap:Create friendly match");
-            foreach (var step in new[] { "Club Vælg din klub", "Aarhus Fremad", "Gender Vælg dit holds køn", "Herrer", "Age Vælg dit holds alder", "U17",
-                "Union Vælg modstanderholdets lokalunion", "DBU Jylland", "Club Vælg modstanderholdets klub", "Viby IF" })
-                Assert.NotNull(host.Do("tap:" + step));
-            host.Do("type:Angiv modstanderholdets holdnavn=Viby IF U17");
-            foreach (var step in new[] { "Gender Vælg modstanderholdets køn", "Herrer", "Age Vælg modstanderholdets alder", "U17",
-                "Level Angiv kampens niveau", "A-niveau", "Field type Vælg banetypen", "11-mands", "Referee Klubdommer" })
-                Assert.NotNull(host.Do("tap:" + step));
-            Assert.Contains("\"Referee Ingen (vi sørger selv for dommer)\"", host.Do("tap:Ingen dommer"));
-            Assert.NotNull(host.Do("tap:Date"));
-            Assert.NotNull(host.Do("tap:OK"));
-            Assert.NotNull(host.Do("tap:Time"));
-            Assert.NotNull(host.Do("type:Hour=" + (DateTime.Now.Hour == 10 ? 11 : 10)));
-            Assert.NotNull(host.Do("tap:OK"));
-            host.Do("tap:Place Angiv spillested");
-            host.Do("tap:Riisvangen");
-
-            Assert.Contains("\"Sendt til godkendelse\"", host.Do("tap:Create"));
-            Assert.Contains("\"MatchRefereeTypeId\":-1,", host.Posted("/InsertWish").Last());
+            Assert.Contains(host.Posted("/InsertWish"), p => p.Contains("Viby IF U17") && p.Contains("Aarhus Fremad") && p.Contains("\"MatchRefereeTypeId\":-1,"));
         }
 
         [Fact]

@@ -589,8 +589,7 @@ namespace TALTENEX.Fodbold.BLL.ViewModels.Match
             catch
             {
                 // A request that gets no answer throws; it gives no match, as an empty response
-                // does, instead of leaving the page busy and ending the app through the command's
-                // error.
+                // does.
             }
 
             IsBusy = false;
