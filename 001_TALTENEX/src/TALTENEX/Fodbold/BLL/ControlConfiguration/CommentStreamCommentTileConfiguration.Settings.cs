@@ -7,7 +7,7 @@ namespace TALTENEX.Fodbold.BLL.ControlConfiguration;
 /// Settings shared by every comment tile in a stream; the tile reads them on each update, so
 /// changing a flag takes effect on the next rebind.
 /// </summary>
-public class CommentStreamCommentTileConfiguration
+public partial class CommentStreamCommentTileConfiguration
 {
     public CommentFeatureFlags CommentFeatures { get; set; }
     public Action<CommentModel> DeleteButtonClicked { get; set; }

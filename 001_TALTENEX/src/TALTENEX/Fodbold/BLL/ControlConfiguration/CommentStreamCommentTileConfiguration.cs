@@ -8,14 +8,8 @@ namespace TALTENEX.Fodbold.BLL.ControlConfiguration
     /// <summary>
     /// Comment tile. The reply and delete callbacks receive the comment they were raised for.
     /// </summary>
-    public class CommentStreamCommentTileConfiguration : ListItemTileConfiguration
+    public partial class CommentStreamCommentTileConfiguration : ListItemTileConfiguration
     {
-        #region Properties
-        public CommentFeatureFlags CommentFeatures { get; set; }
-        public Action<CommentModel> ReplyButtonClicked { get; set; }
-        public Action<CommentModel> DeleteButtonClicked { get; set; }
-        #endregion
-
         #region ctor
         public CommentStreamCommentTileConfiguration(TileIdentifier identifier) : base(identifier)
         {
